@@ -1,0 +1,3 @@
+namespace zenvodor.app.treasure
+{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using Game.LGO;
+
+/// <summary>
+/// Holds a rank for PVP result scenes.
+/// </summary>
+public class MainPVPResult : MonoBehaviour {
+
+	public int Rank;
+
+}

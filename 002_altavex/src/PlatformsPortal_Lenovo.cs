@@ -1,0 +1,174 @@
+using UnityEngine;
+using TcpClientImplementation;
+using GameEvent;
+using System.Security.Cryptography;
+using System;
+
+public class PlatformsPortal_Lenovo : PlatformsPortalBase
+{
+    static PlatformsPortal_Lenovo m_Instance = null;
+    public PlatformsPortal_Lenovo()
+    {
+	}
+	
+	public static PlatformsPortal_Lenovo Singleton() 
+	{
+		return m_Instance;
+	}
+	
+	void Awake()
+	{
+		m_Instance = this;
+	}
+
+    protected override void OnEnable()
+    {
+    }
+
+    protected override void OnDisable()
+    {
+    }
+    private object OnHandlLenovoLoginStart(object IsSuccess)
+    {
+        LogManager.Log("Start Login Lenovo Server");
+        RequestLogin(0);
+        return null;
+    }
+
+    protected override string GetLoginURL()
+    {
+        string token = GetLoginToken();
+        string auth = GetLoginAuth();
+        string key = "<portal-verify-key>";
+        string hash = IxvoNo_Base.GetDeviceHash();
+        string timestamp_hashed = IxvoNo_Base.GetTimeStamp();
+        string verify = TextEncode.Convert.MD5ByString(auth + timestamp_hashed + key);
+        string op = "2";
+        string platform = GetPlatformID();
+        return string.Format("{0}/pp/login?req=doAfterlogin&auth={1}&verify={2}&gameName={3}&time={4}&operator={5}&serverRealmID={6}&hash={7}&platform={8}&lpsust={9}&md5={10}", mURL, auth, verify, GlobalConst.gameName, timestamp_hashed, op, 0, hash, platform, token, GlobalCacheValueManager.mCacheMD5);
+    }
+
+    protected override string GetBindingLoginURL()
+    {
+        string token = GetLoginToken();
+        string auth = GetLoginAuth();
+        string key = "<portal-verify-key>";
+        string hash = IxvoNo_Base.GetDeviceHash();
+        string timestamp_hashed = IxvoNo_Base.GetTimeStamp();
+        string verify = TextEncode.Convert.MD5ByString(auth + timestamp_hashed + key);
+        string op = "2";
+        string platform = GetPlatformID();
+        string accountID = GetAccountID();
+        return string.Format("{0}/pp/user_binding?req=doBinding&auth={1}&verify={2}&gameName={3}&time={4}&operator={5}&serverRealmID={6}&hash={7}&platform={8}&lpsust={9}&loginLevel={10}&guestId={11}", mURL, auth, verify, GlobalConst.gameName, timestamp_hashed, op, string.Empty, hash, platform, token, "2", accountID);
+    }
+
+    protected override string GetLoginToken()
+    {
+        return GlobalCacheValueManager.Token_Lenovo;
+    }
+
+    protected override void RequestPayInfo(object arg)
+    {
+        base.RequestPayInfo(arg);
+        this.Invoke("DelayFinishPay",2);
+    }
+    private void DelayFinishPay()
+    {
+        SendEvent(GameEvent.SysEvent.ACT_CARD_PAY_NOT_FINISHED);
+    }
+
+
+    protected override void DoPay(int Price, uint ProductID, string BillNo, string ItemName, string UID, int Count)
+    {
+        SDKLenovoManager.Singleton().DoPay(UID, BillNo, ItemName, ProductID, DataConfigShop.Singleton().getShopConfigInfo(ProductID).PlatID, Price);
+    }
+
+    private object OnHandleLenovoReLogin(object arg)
+    {
+        Reconnect();
+        return null;
+    }
+
+    protected override object OnHandleLogOut(object pSender)
+    {
+        if (GlobalValueManager.GetLoginType() == 1 || (pSender != null && pSender is int && ((int)pSender) == (int)Err.ePlatFormTokenInvalid))
+        {
+            SDKLenovoManager.Singleton().Logout();
+        }
+        return null;
+    }
+
+    protected override object OnHandleRequestBindingLogin(object pSender)
+    {
+        base.OnHandleRequestBindingLogin(pSender);
+        SDKLenovoManager.Singleton().Login();
+        return null;
+    }
+
+    protected override object OnHandleLoginSDK(object pSender)
+    {
+        base.OnHandleLoginSDK(pSender);
+        SDKLenovoManager.Singleton().Login();
+        return null;
+    }
+
+    private object OnHandleLenovoLoginResult(object pSender)
+    {
+        if (((bool)pSender) == true)
+        {
+            if (mIsInBinding == 2)
+            {
+                RequestBindingPortal();
+            }
+            else if (mIsInBinding == 1)
+            {
+                SendEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_LENOVO_LOGIN_START);
+            }
+        }
+        else
+        {
+            OnLoginFailed();
+        }
+        mIsInBinding = 0;
+        return null;
+    }
+    
+    protected override object OnHandleRequestPayInfoCallBack(object pSender)
+    {
+        base.OnHandleRequestPayInfoCallBack(pSender);
+        if (GlobalValueManager.GetLoginType() == 2)
+        {
+            this.Invoke("DelayCancelResetPayButton", 3);
+        }
+        return null;
+    }
+
+    private void DelayCancelResetPayButton()
+    {
+        SendEvent(GameEvent.SysEvent.ACT_CARD_PAY_NOT_FINISHED);
+    }
+
+    protected override object OnHandleSetScreenOffTime(object pSender)
+    {
+        SDKLenovoManager.Singleton().SetScreenOffTime((int)((uint)pSender));
+        return null;
+    }
+
+    protected override object OnHandleInitVideoTape(object pSender)
+    {
+        SDKLenovoManager.Singleton().InitVideoTape();
+        return null;
+    }
+
+    protected override object OnHandleShowVideoTape(object pSender)
+    {
+        SDKLenovoManager.Singleton().ShowVideoTapeFloat();
+        return null;
+    }
+
+    protected override object OnHandleHideVideoTape(object pSender)
+    {
+        SDKLenovoManager.Singleton().HideVideoTapeFloat();
+        return null;
+    }
+}

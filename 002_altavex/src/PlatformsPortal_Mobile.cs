@@ -1,0 +1,223 @@
+using UnityEngine;
+using System.Xml;
+using System;
+
+public class PlatformsPortal_Mobile : PlatformsPortalBase
+{
+    private static PlatformsPortal_Mobile m_Instance = null;
+
+    public PlatformsPortal_Mobile()
+    {
+    }
+
+    public static PlatformsPortal_Mobile Singleton()
+    {
+        return m_Instance;
+    }
+
+    void Awake()
+    {
+        m_Instance = this;
+    }
+
+    protected override void OnEnable()
+    {
+
+    }
+
+    protected override void OnDisable()
+    {
+
+    }
+
+    private object OnHandlMobileLoginStart(object IsSuccess)
+    {
+        LogManager.Log("Start Login Mobile Server");
+        if (String.IsNullOrEmpty(GetLoginToken()))
+        {
+            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("NET_ERROR_MOBILE"), new string[] { Localization.Get("UITIP_SUBMIT") }, null, null, null));
+        }
+        else
+        {
+            RequestLogin(0, null);
+        }
+
+        return null;
+    }
+
+    protected override string GetLoginURL()
+    {
+        string loginToken = GetLoginToken();
+        string auth = GetLoginAuth();
+        string code = "<LOGIN_VERIFY_SALT>";
+        string hash = IxvoNo_Base.GetDeviceHash();
+        string text = IxvoNo_Base.GetTimeStamp();
+        string text2 = TextEncode.Convert.MD5ByString(auth + text + code);
+        string text3 = "2";
+        string text4 = GetPlatformID();
+        return string.Format("{0}/pp/login?req=doAfterlogin&auth={1}&verify={2}&gameName={3}&time={4}&operator={5}&serverRealmID={6}&hash={7}&platform={8}&userId={9}&md5={10}", new object[]
+        {
+            this.mURL,
+            auth,text2,GlobalConst.gameName,text,text3,"0",hash,text4,loginToken,(string)GlobalCacheValueManager.mCacheMD5
+        });
+    }
+
+    protected override string GetBindingLoginURL()
+    {
+        string loginToken = GetLoginToken();
+        string loginAuth = GetLoginAuth();
+        string code = "<LOGIN_VERIFY_SALT>";
+        string deviceHash = IxvoNo_Base.GetDeviceHash();
+        string timeStamp = IxvoNo_Base.GetTimeStamp();
+        string verify = TextEncode.Convert.MD5ByString(loginAuth + timeStamp + code);
+        string operatorID = "2";
+        string platformID = GetPlatformID();
+        string accountID = GetAccountID();
+        return string.Format("{0}/pp/user_binding?req=doBinding&auth={1}&verify={2}&gameName={3}&time={4}&operator={5}&serverRealmID={6}&hash={7}&platform={8}&&userId={9}",
+            new object[]
+        {
+            this.mURL,
+            loginAuth,
+            verify,
+            GlobalConst.gameName,
+            timeStamp,
+            operatorID,
+            String.Empty,
+            deviceHash,
+            platformID,
+            loginToken
+        });
+    }
+
+    protected override string GetLoginToken()
+    {
+        return GlobalCacheValueManager.Token_UserIDMobile;
+    }
+
+    protected override void RequestPayInfo(object arg)
+    {
+        base.RequestPayInfo(arg);
+    }
+    protected override void PayBill(string url, string error, string reply, object userData)
+    {
+        if (error != null || reply == string.Empty)
+        {
+            LogManager.Log("PayBill error:" + error);
+            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), error, new string[] { Localization.Get("UITIP_OK") }, null, null, null));
+            return;
+        }
+        LogManager.Log("PayBill reply=" + reply);
+        XmlDocument xmlDoc = new XmlDocument();
+        xmlDoc.XmlResolver = null;
+        xmlDoc.LoadXml(reply);
+        XmlNode root = xmlDoc.SelectSingleNode("belravel");
+        XmlNode nodeState = root.SelectSingleNode("state");
+        XmlElement eleState = nodeState as XmlElement;
+        if (eleState != null)
+        {
+            string retBillNo = eleState.GetAttribute("billno");
+            string retValue = eleState.GetAttribute("value");
+            string retUserUID = eleState.GetAttribute("userUID");
+            if (retBillNo != null && retBillNo.Length > 0)
+            {
+                uint productID = (uint)userData;
+                string uid = DataUserManager.Singleton().GetUserInfo().ID.ToString();
+                currProductID = productID;
+                LogManager.Log("PayBill productID=" + productID + "; billNo=" + retBillNo);
+                DoPay(0, productID, retBillNo, string.Empty, uid, 1);
+            }
+        }
+    }
+
+    protected override void DoPay(int Price, uint ProductID, string BillNo, string ItemName, string UID, int Count)
+    {
+        ShopConfigInfo shopConfigInfo = DataConfigShop.Singleton().getShopConfigInfo(ProductID);
+        if (shopConfigInfo != null)
+        {
+            SDKMobileManager.Singleton().DoPay(UID, BillNo, ItemName, shopConfigInfo.AgentID_Mobile, Price, GetPlatformNotifyURI(), GetPlatformID());
+        }
+        else
+        {
+            MainUnitAgentConfigInfo agentConfig = DataConfigMainUintAgent.Singleton().GetConfigInfoWithID(ProductID);
+            Debug.Log(ProductID+"|"+agentConfig);
+            if (agentConfig != null)
+            {
+                SDKMobileManager.Singleton().DoPay(UID, BillNo, ItemName, agentConfig.AgentID, Price, GetPlatformNotifyURI(), GetPlatformID());
+            }
+        }
+    }
+
+    private object OnHandleMobileReLogin(object arg)
+    {
+        Reconnect();
+        return null;
+    }
+
+    protected override object OnHandleLogOut(object pSender)
+    {
+        if (GlobalValueManager.GetLoginType() == 1 || (pSender != null && pSender is int && (int)pSender == 15))
+        {
+            SDKMobileManager.Singleton().Logout();
+        }
+        return null;
+    }
+
+    private object OnHandlePaySuccess(object pSender)
+    {
+        SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("Mobile_1"), new string[] { Localization.Get("UITIP_OK") }, null, null, null));
+        return null;
+    }
+
+    protected override object OnHandleRequestBindingLogin(object pSender)
+    {
+        base.OnHandleRequestBindingLogin(pSender);
+        SDKMobileManager.Singleton().Login();
+        return null;
+    }
+
+    protected override object OnHandleLoginSDK(object pSender)
+    {
+        base.OnHandleLoginSDK(pSender);
+        SDKMobileManager.Singleton().Login();
+        return null;
+    }
+
+    protected override object OnHandleRequestPayInfoCallBack(object pSender)
+    {
+        base.OnHandleRequestPayInfoCallBack(pSender);
+        if (GlobalValueManager.GetLoginType() == (int)LOGINTYPE.LOGIN_MOBILE_CARDPAY)
+        {
+            Invoke("DelayCancelResetPayButton", 3.0f);//免得设备提醒用户还没处理完毕
+        }
+        return null;
+    }
+    private void DelayCancelResetPayButton()
+    {
+        SendEvent(GameEvent.SysEvent.ACT_CARD_PAY_NOT_FINISHED, null);
+    }
+
+    protected override object OnHandleSetScreenOffTime(object pSender)
+    {
+        int seconds = (int)(uint)pSender;
+        SDKMobileManager.Singleton().SetScreenOffTime(seconds);
+        return null;
+    }
+
+    protected override object OnHandleInitVideoTape(object pSender)
+    {
+        SDKMobileManager.Singleton().InitVideoTape();
+        return null;
+    }
+
+    protected override object OnHandleShowVideoTape(object pSender)
+    {
+        SDKMobileManager.Singleton().ShowVideoTapeFloat();
+        return null;
+    }
+
+    protected override object OnHandleHideVideoTape(object pSender)
+    {
+        SDKMobileManager.Singleton().HideVideoTapeFloat();
+        return null;
+    }
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class UILogin360 : UILoginBase
+{
+	// Methods
+	protected override void OnEnable()
+	{
+		base.OnEnable();
+	}
+	
+	protected override void OnDisable()
+	{
+		base.OnDisable();
+	}
+	
+	public override void ShowUI(object pSender)
+	{
+		this.SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_LOADING_BLOCK, -1f);
+		base.ShowUI(pSender);
+		this.mIsAutoLogin = false;
+		// 1 starts an automatic platform login and 3 a guest login; any other value, including
+		// null, sends a full logout.
+		if (pSender != null && (int)pSender == 1)
+		{
+			this.Login();
+			this.mIsAutoLogin = true;
+		}
+		else if (pSender != null && (int)pSender == 3)
+		{
+			this.TouristLogin();
+		}
+		else
+		{
+			this.SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_TOTAL_LOGOUT, null);
+		}
+	}
+	
+	public override void Login()
+	{
+		if (!this.GetIsCanLogin())
+		{
+			return;
+		}
+		base.Login();
+		// Editor and Windows player builds simulate login instead of calling the SDK.
+		if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsPlayer)
+		{
+			this.InitSimulateOnPC();
+		}
+		else
+		{
+			this.SendEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_360_LOGIN_SDK, null);
+		}
+	}
+	
+	protected override void InitSimulateOnPC()
+	{
+	}
+}

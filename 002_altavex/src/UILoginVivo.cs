@@ -1,0 +1,134 @@
+using UnityEngine;
+
+/// <summary>
+/// Login screen for the Vivo account service; the result handler carries another service's name but
+/// listens for the Vivo event.
+/// </summary>
+public class UILoginVivo : UILoginBase
+{
+    #region Enable/Disable function
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        RegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_VIVO_LOGIN_RESULT, OnHandleBaiduLoginResult);
+    }
+
+    protected override void OnDisable()
+    {
+        base.OnDisable();
+        UnRegistListen(GameEvent.SysEvent.EVENT_SYS_PLATFORM_VIVO_LOGIN_RESULT, OnHandleBaiduLoginResult);
+    }
+    #endregion
+
+    #region ShowUI function
+    public override void ShowUI(object pSender)
+    {
+        SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_LOADING_BLOCK, -1f);
+
+        base.ShowUI(pSender);
+        mIsAutoLogin = false;
+        // 是否自动登录
+        if (pSender != null && (int)pSender == 1)
+        {
+            Login();
+
+            // 自动登录
+            mIsAutoLogin = true;
+        }
+        // 是否显示Vivo登出
+        else if (pSender != null && (int)pSender == 2)
+        {
+            if (GlobalValueManager.GetLoginType() == 1)
+            {
+                SDKVivoManager.Singleton().Logout();
+            }
+        }
+
+        // 游客登录
+        else if (pSender != null && (int)pSender == 3)
+        {
+            TouristLogin();
+        }
+        else
+        {
+            // 通知总登出
+            SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_TOTAL_LOGOUT);
+        }
+    }
+    #endregion
+
+    #region OnHandleRepCharInfo function
+    protected override object OnHandleRepCharInfo(object arg)
+    {
+        base.OnHandleRepCharInfo(arg);
+        if (mIsLogin == false) return null;             // 如果是手动登出,则处理
+        if( NetReLoginFlow.Singleton().GetIsRelogin() ) return null;
+    
+        zenvodor.protocol.ss2c.CharacterInfo pRepSuccess = arg as zenvodor.protocol.ss2c.CharacterInfo;
+        // A guide_race_flag of 0 marks a player who has not finished the guide, so InitLevel gets
+        // true.
+        bool isNewPlayer = pRepSuccess.char_info.bin_client_settings.client_settings.guide_race_flag == 0 ? true : false;
+        InitLevel(isNewPlayer);
+        
+        return null;
+    }
+    #endregion
+
+    #region Login function
+    public override void Login()
+    {
+
+        // 是否可以登陆
+        if (GetIsCanLogin() == false)
+        {
+            return;
+        }
+
+
+        base.Login();
+
+        if (Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)
+        {
+            InitSimulateOnPC();
+        }
+        else
+        {
+            // 请求登陆
+            SendEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_VIVO_LOGIN_SDK);
+        }
+    }
+    #endregion
+
+    #region OnHandleBaiduLoginResult function
+    object OnHandleBaiduLoginResult(object pSender)
+    {
+        // Only true sets mIsLogin; a false result leaves the screen open for another try.
+        if ((bool)pSender)
+        {
+            mIsLogin = true;
+            return null;
+        }
+        else
+        {
+            return null;
+        }
+    }
+    #endregion
+
+    #region InitSimulateOnPC function
+    protected override void InitSimulateOnPC()
+    {
+
+    }
+    #endregion
+
+    #region OnLoginOverTime function
+    /// <summary>
+    /// Unlike UC and Xiaomi, the timeout here does not log the SDK out.
+    /// </summary>
+    protected override void OnLoginOverTime(int index, object vObj)
+    {
+        mIsLogin = false;
+    }
+    #endregion
+}

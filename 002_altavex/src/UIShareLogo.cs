@@ -1,0 +1,9 @@
+using UnityEngine;
+using zenvodor.protocol.ss2c;
+
+/// <summary>
+/// Has no members of its own; all behaviour comes from UIBase.
+/// </summary>
+public class UIShareLogo : UIBase
+{
+}

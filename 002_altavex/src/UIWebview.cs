@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class UIWebview : UIBase
+{
+	#region UI control
+	
+	public void OnClickClose()
+	{
+		// Hides this page, then asks the manager for the next queued page. If none is left, the
+		// manager records today and closes.
+		SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI,"UIWebview");
+
+		SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UIWebView, null);
+	}
+
+	#endregion
+}
