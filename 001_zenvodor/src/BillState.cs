@@ -7,4 +7,8 @@ public enum BillState
     StartCheckBill_EnterGame,
     StartCheckBill_Pay,
     StartPay_Pay,
+    StartCheckBill_Diamond_Pay,
+    StartPay_Diamond_Pay,
+    StartCheckBill_Resurrection_Pay,
+    StartPay_Resurrection_Pay,
 }

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using GameEvent;
+using static zenvodor.protocol.c2ss;
+using static GameEvent;
 using CodeStage;
 using Object = UnityEngine.Object;
-using ChatProtocol.c2s;
-using zenvodor.logic.chat.pojo;
 
 static public class CommonFunction 
 {

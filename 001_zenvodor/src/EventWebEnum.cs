@@ -213,4 +213,7 @@
         kMSGIDX_REP_COMPETITION_TRANSFER_RESULT = 19113, 
         kMSGIDX_REQ_RUNE_COMPOSE = 5796, 
         kMSGIDX_REP_RUNE_OPERATE_RESULT = 19762, 
+        // No request waiting (NetGameFlow's default), and the relogin as a whole timing out.
+        eDevelop_NONE = 0,
+        eDevelopRelogingGame = 1,
     };

@@ -1,16 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Only StartCheckBill_Pay and StartPay_Pay are set or tested here.
-/// </summary>
-public enum BillState{
-		StartCheckBill_Pay,
-		StartPay_Pay,
-		StartCheckBill_Diamond_Pay,
-		StartPay_Diamond_Pay,
-		StartCheckBill_Resurrection_Pay,
-		StartPay_Resurrection_Pay
-}
 
 	public class SDKGoogleHKManager : Controller {
 

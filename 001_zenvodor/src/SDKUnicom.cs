@@ -1,5 +1,4 @@
 using UnityEngine;
-using Plugin;
 
 public class SDKUnicomPayInfo : SDKPayInfo	
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
-using GameEvent;
-using Plugin;
+using static GameEvent;
 
 
 public class SDKUnicomManager : Controller

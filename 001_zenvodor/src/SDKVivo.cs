@@ -1,5 +1,4 @@
 using UnityEngine;
-using Plugin;
 using System.Xml;
 
 public class SDKVivoInitInfo : SDKInitInfo

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Plugin;
 
 public class SDKWDJPayInfo : SDKPayInfo
 {

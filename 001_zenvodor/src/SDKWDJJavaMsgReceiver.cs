@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
-using GameEvent;
-using Plugin;
+using static GameEvent;
 
 
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-public delegate void OnCombinePackageCallbackDelegate( string state );
 
 /// <summary>
 /// 差异更新安装器

@@ -26,6 +26,25 @@ public class XmlTextLoader
 
 		return string.Empty;
 	}
+	/// <summary>
+	/// Attribute text to a number as the level rows read it: empty or non-numeric text gives
+	/// DefaultValue instead of throwing. Numbers use the invariant culture, as XmlConvert does.
+	/// </summary>
+	public uint ToUInt32(string Value, uint DefaultValue = 0)
+	{
+		uint Result;
+		return uint.TryParse(Value, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out Result) ? Result : DefaultValue;
+	}
+	public int ToInt32(string Value, int DefaultValue = 0)
+	{
+		int Result;
+		return int.TryParse(Value, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out Result) ? Result : DefaultValue;
+	}
+	public double ToDouble(string Value, double DefaultValue = 0)
+	{
+		double Result;
+		return double.TryParse(Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out Result) ? Result : DefaultValue;
+	}
 	public bool Read()
 	{
 		return reader.Read();

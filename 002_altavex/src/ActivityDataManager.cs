@@ -1151,13 +1151,13 @@ public class ActivityDataManager : DataUserBase
     {
         string strTip = string.Empty;
         uint actTime = 0;
-        ActivityInfo actInfo = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(zenvodor.app.activity.ActivityType.AT_VIP_INVEST);
+        ActivityInfo actInfo = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_INVESTMENT_CAR);
         DataUserInfo userInfo = DataUserManager.Singleton().GetUserInfo();
         // Before the server reports the invest activity as active, the window is derived from
         // account creation time. It opens InvestGainOpenTime after creation and stays open for
         // InvestGainEffectTime. For example, created at 1000 with open time 100 and effect time
         // 50, purchases are allowed for times 1100 through 1149.
-        if (actInfo == null || actInfo.activityStatus != zenvodor.app.activity.ActivityEvent.EVENT0)//活动未激活
+        if (actInfo == null || actInfo.activityStatus != zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)//活动未激活
         {
             uint nDelayTime = userInfo.create_time + DataConfigGame.InvestGainOpenTime;
             uint nCloseTime = userInfo.create_time + DataConfigGame.InvestGainOpenTime + DataConfigGame.InvestGainEffectTime;
@@ -1251,7 +1251,7 @@ public class ActivityDataManager : DataUserBase
         }
         else if (index == 1)
         {
-            if (!DataUserManager.Singleton().GetUserInstance().IsRaceOpen((uint)zenvodor.app.scene.CompetitionType.CT_DIAMOND_RACE))
+            if (!DataUserManager.Singleton().GetUserInstance().IsRaceOpen((uint)zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION))
             {
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("RACE_DIAMOND_PVP_CLOSE"), new string[] { Localization.Get("UITIP_SUBMIT") }));
                 return;
@@ -1271,8 +1271,8 @@ public class ActivityDataManager : DataUserBase
             ShowUIInfo uiInfo = new ShowUIInfo();
             uiInfo.UIName = UINameConst.UIOnlineRaceGradeSelection;
             RaceInfo ri = new RaceInfo();
-            ri.competitionType = zenvodor.app.scene.CompetitionType.CT_DIAMOND_RACE;
-            ri.m_RaceModel = zenvodor.app.scene.PvpModel.PvpModelThreeToThree;
+            ri.competitionType = zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION;
+            ri.m_RaceModel = zenvodor.app.scene.PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
             uiInfo.pSender = ri;
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, uiInfo);
         }
@@ -1345,11 +1345,11 @@ public class ActivityDataManager : DataUserBase
     /// <returns></returns>
     public bool IsOverInvest()
     {
-        ActivityInfo actInfo = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(zenvodor.app.activity.ActivityType.AT_VIP_INVEST);
+        ActivityInfo actInfo = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_INVESTMENT_CAR);
         DataUserInfo userInfo = DataUserManager.Singleton().GetUserInfo();
         // This uses the same two-mode window as CanInvest. Here it only answers whether any
         // purchase is still possible, without showing tips or checking cost.
-        if (actInfo == null || actInfo.activityStatus != zenvodor.app.activity.ActivityEvent.EVENT0)//活动未激活
+        if (actInfo == null || actInfo.activityStatus != zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)//活动未激活
         {
             uint nDelayTime = userInfo.create_time + DataConfigGame.InvestGainOpenTime;
             uint nCloseTime = userInfo.create_time + DataConfigGame.InvestGainOpenTime + DataConfigGame.InvestGainEffectTime;

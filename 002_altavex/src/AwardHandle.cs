@@ -2,10 +2,8 @@ using zenvodor.app.item;
 using zenvodor.app.car;
 using zenvodor.app.unit;
 using zenvodor.app.scene;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.s2cc;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.csv;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 
 /// <summary>
@@ -128,13 +126,13 @@ public class AwardHandle: UnityEngine.MonoBehaviour
 	{
 		switch((ConfigRewardType)type)
 		{
-		case ConfigRewardType.REWARD_ATTR:
+		case ConfigRewardType.COIN:
 			return RewardType.ATTR;
-		case ConfigRewardType.REWARD_ITEM:
+		case ConfigRewardType.ITEM:
 			return RewardType.ITEM;
-		case ConfigRewardType.REWARD_CAR:
+		case ConfigRewardType.CAR:
 			return RewardType.CAR;
-		case ConfigRewardType.REWARD_ROLE:
+		case ConfigRewardType.GIRL:
 			return RewardType.GIRL;
 		default:
 			return RewardType.INVALID;
@@ -213,43 +211,43 @@ public class RewardElemInfo
 	{
 		switch(elem.effect_type)
 		{
-		case UseEffectType.kItem:
+		case UseEffectType.USE_ITEM_EFFECT_SPECIFY_ITEM:
 			type = RewardType.ITEM;
 			id = elem.effect_value;
 			value = elem.effect_expend;
 			break;
 		
-		case UseEffectType.kRune:
+		case UseEffectType.USE_ITEM_EFFECT_RUNE:
 			type = RewardType.Rune;
 			id = elem.effect_value;
 			value = elem.effect_expend;
 			break;
 			
-		case UseEffectType.kCar:
+		case UseEffectType.USE_ITEM_EFFECT_SPECIFY_CAR:
 			type = RewardType.CAR;
 			id = elem.effect_value;
 			value = elem.effect_expend;
 			break;
 		
-		case UseEffectType.kModule:
+		case UseEffectType.USE_ITEM_EFFECT_GIRL:
 			type = RewardType.GIRL;
 			id = elem.effect_value;
 			value = elem.effect_expend;
 			break;
 		
-		case UseEffectType.kFame:
+		case UseEffectType.USE_ITEM_EFFECT_INTEGRAL:
 			type = RewardType.ATTR;
 			id = 44u;
 			value = elem.effect_value;
 			break;
 		
-		case UseEffectType.kDiamond:
+		case UseEffectType.USE_ITEM_EFFECT_COPPER:
 			type = RewardType.ATTR;
 			id = 4u;
 			value = elem.effect_value;
 			break;
 		
-		case UseEffectType.kGold:
+		case UseEffectType.USE_ITEM_EFFECT_GOLD:
 			type = RewardType.ATTR;
 			id = 3u;
 			value = elem.effect_value;

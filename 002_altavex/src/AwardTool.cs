@@ -24,13 +24,13 @@ public class AwardTool
 		// the UI.
 		switch((UnitModType)type)
 		{
-		case UnitModType.FreeDiamonds:
+		case UnitModType.UMT_copper:
 			return Localization.Get("CURRENCY_GOLD");
-		case UnitModType.Diamonds:
+		case UnitModType.UMT_gold:
 			return Localization.Get("CURRENCY_DIAMOND");
-		case UnitModType.Honor:
+		case UnitModType.UMT_honor:
 			return Localization.Get("CURRENCY_HONOR");
-		case UnitModType.Present:
+		case UnitModType.UMT_group_consume_funds_count:
 			return Localization.Get("CURRENCY_CONTRIBUTION");
 		default:		
 			return "类型错误,type = " + type;

@@ -1,18 +1,16 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
-using GameEvent;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static GameEvent;
 using zenvodor.app.scene;
 using zenvodor.app.chat;
-using zenvodor.app.fleet;
 using System.Text.RegularExpressions;
 using System.Text;
 using zenvodor.app.item;
 using zenvodor.app.unit;
 using zenvodor.app.activity;
-using zenvodor.app.worldmap.competition;
 
 
 public class ChatDataManager : DataUserBase
@@ -159,7 +157,7 @@ public class ChatDataManager : DataUserBase
     private object OnHandleActivityStatusUpdate(object pSender)
     {
         RepActivityStatusUpdate reqInfo = pSender as RepActivityStatusUpdate;
-        if (reqInfo.activity_type == ActivityType.ACT_ONLINE_COMPETITION && reqInfo.status == ActivityEvent.AEVT_START)
+        if (reqInfo.activity_type == ActivityType.ACTIVITY_TYPE_PVP && reqInfo.status == ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
         {
             ChatInfo tempinfo = getChatInfoInPool();
             tempinfo.chat_type = ChatType.CHAT_MYSTIC;
@@ -429,7 +427,7 @@ public class ChatDataManager : DataUserBase
             case ChatType.CHAT_SYSTEM:
                 // Leader-change and challenge notices belong to the fleet channel and follow the
                 // guild rules. All other system notices go to the world list.
-                if (info.notice_info != null && (info.notice_info.type == NoticeSystemType.NSC_GROUP_LEADER_CHANGE || info.notice_info.type == NoticeSystemType.GROUP_CHALLENGE_NOTIFY))
+                if (info.notice_info != null && (info.notice_info.type == NoticeSystemType.NOTICE_SYSTEM_TYPE_GROUP_SET_MASTER || info.notice_info.type == NoticeSystemType.NOTICE_SYSTEM_TYPE_GROUPCHALL_NOFITY_BE_ATTACK))
                 {
                     // The guild list trims before inserting, hence the test against msg_max_count
                     // - 1: with 50 entries, one is evicted first so the list ends at 50 again.
@@ -663,28 +661,28 @@ public class ChatDataManager : DataUserBase
         string typename = string.Empty;
         switch (type)
         {
-            case CompetitionType.CM_CAREER:
+            case CompetitionType.eCAREER_COMPETITION:
                 typename = Localization.Get("RACE_CAREER_COMPETITION");
                 break;
-            case CompetitionType.CAMDICITON_EX2:
+            case CompetitionType.eCAR_MASTER_COMPETITION:
                 typename = Localization.Get("RACE_MASTER_COMPETITION");
                 break;
-            case CompetitionType.CAMDICITON_EX3:
+            case CompetitionType.eGOLD_COMPETITION:
                 typename = Localization.Get("RACE_GOLD_COMPETITION");
                 break;
-            case CompetitionType.CAMDICITON_EX4:
+            case CompetitionType.eCLASSICAL_COMPETITION:
                 typename = Localization.Get("RACE_CLASSICAL_COMPETITION");
                 break;
-            case CompetitionType.CM_RELAY:
+            case CompetitionType.eRELAY_COMPETITION:
                 typename = Localization.Get("RACE_RELAY_COMPETITION");
                 break;
-            case CompetitionType.CM_BOUNTY:
+            case CompetitionType.eREWARD_COMPETITION:
                 typename = Localization.Get("RACE_REWARD_COMPETITION");
                 break;
-            case CompetitionType.CM_CARGROUP:
+            case CompetitionType.eCARTEAM_COMPETITION:
                 typename = Localization.Get("RACE_CARTEAM_COMPETITION");
                 break;
-            case CompetitionType.CM_ONLINE:
+            case CompetitionType.eONLINE_COMPETITION:
                 typename = Localization.Get("RACE_ONLINE_COMPETITION");
                 break;
         }
@@ -852,7 +850,7 @@ public class ChatDataManager : DataUserBase
         string msg = string.Empty;
         switch (info.type)
         {
-            case NoticeSystemType.NSC_BUY_CAR:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_BUY_CAR:
                 {
                     chatInfo.sender_name = info.m_NscBuyCar.char_name;
                     chatInfo.sender_idx = info.m_NscBuyCar.char_idx;
@@ -863,7 +861,7 @@ public class ChatDataManager : DataUserBase
                     chatInfo.chat_txt = msg;
                 }
                 break;
-            case NoticeSystemType.NSC_COLLECT_CAR_COUNT_MAX:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_COLLECT_CAR_COUNT_MAX:
                 {
                     chatInfo.sender_name = info.m_NscCollectCarCountMax.char_name;
                     chatInfo.sender_idx = info.m_NscCollectCarCountMax.char_idx;
@@ -872,7 +870,7 @@ public class ChatDataManager : DataUserBase
                     chatInfo.chat_txt = msg;
                 }
                 break;
-            case NoticeSystemType.NSC_MAIN_THING_LEVEL:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_MAIN_THING_LEVEL_5:
                 {
                     chatInfo.sender_name = info.m_NscMainThingLevel.char_name;
                     chatInfo.sender_idx = info.m_NscMainThingLevel.char_idx;
@@ -885,7 +883,7 @@ public class ChatDataManager : DataUserBase
                     chatInfo.chat_txt = msg;
                 }
                 break;
-            case NoticeSystemType.NSC_ALL_MAIN_THING_LEVEL:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_CAR_ALL_MAIN_THING_LEVEL_5:
                 {
                     chatInfo.sender_name = info.m_NscAllMainThingLevel.char_name;
                     chatInfo.sender_idx = info.m_NscAllMainThingLevel.char_idx;
@@ -896,7 +894,7 @@ public class ChatDataManager : DataUserBase
                     chatInfo.chat_txt = msg;
                 }
                 break;
-            case NoticeSystemType.NSC_PARTS_LEVEL:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_PARTS_LEVEL:
                 {
                     chatInfo.sender_name = info.m_NscPartsLevel.char_name;
                     chatInfo.sender_idx = info.m_NscPartsLevel.char_idx;
@@ -909,7 +907,7 @@ public class ChatDataManager : DataUserBase
                     chatInfo.chat_txt = msg;
                 }
                 break;
-            case NoticeSystemType.NSC_SKILL_LEVEL:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_SKILL_LEVEL:
                 {
                     int Idtype = ProfileDataManager.Instance.GetDriveType((UnitModType)info.m_NscSkillLevel.skill_idx);
                     DriverConfigInfo drivingInfo = DataConfigDriver.Singleton().GetConfigDriverWithType((uint)Idtype, info.m_NscSkillLevel.level);
@@ -927,7 +925,7 @@ public class ChatDataManager : DataUserBase
                     }
                 }
                 break;
-            case NoticeSystemType.NSC_CAREER_ALL_MAX_STAR:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_CAREER_COMPETITION_ALL_5_STAR:
                 {
                     chatInfo.sender_name = info.m_NscCareerAllMaxStar.char_name;
                     chatInfo.sender_idx = info.m_NscCareerAllMaxStar.char_idx;
@@ -936,7 +934,7 @@ public class ChatDataManager : DataUserBase
                     chatInfo.chat_txt = msg;
                 }
                 break;
-            case NoticeSystemType.NSC_VIP_LEVEL:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_VIP_LEVEL:
                 {
                     chatInfo.sender_name = info.m_NscVipLevel.char_name;
                     chatInfo.sender_idx = info.m_NscVipLevel.char_idx;
@@ -951,7 +949,7 @@ public class ChatDataManager : DataUserBase
                     chatInfo.chat_txt = Localization.Get("CHAT_40");
                 }
                 break;
-            case NoticeSystemType.NSC_SERVICING_BULLETIN:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_SERVICING_BULLETIN:
                 {
                     // This reuses the CHAT_2 key and fills XX/YY with the close duration and start
                     // time.
@@ -963,7 +961,7 @@ public class ChatDataManager : DataUserBase
                     chatInfo.chat_txt = msg;
                 }
                 break;
-            case NoticeSystemType.SNC_INDIANA:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_INDIANA:
                 {
                     msg = Localization.Get("CHAT_3");
                     chatInfo.sender_name = info.m_NscIndiana.char_name;
@@ -972,21 +970,21 @@ public class ChatDataManager : DataUserBase
                     chatInfo.chat_txt = msg;
                 }
                 break;
-            case NoticeSystemType.NSC_RANK_AWARD:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_RANK_AWARD:
                 {
                     msg = Localization.Get("RACE_REWARD_TIANDAO");
                     msg = msg.Replace("XX", getCompetitionNameByType(info.m_NscRankAward.rank_type));
                     chatInfo.chat_txt = msg;                  
                 }
                 break;
-            case NoticeSystemType.NSC_PVP_TYPE_13:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_PVP_JOIN:
                 {
                     msg = Localization.Get("RACE_CHARACTER_UPSTEP");
                     msg = msg.Replace("YY", getCarQuiltyName(info.m_NscPVPType_13.car_level));
                     chatInfo.chat_txt = msg;                  
                 }
                 break;
-            case NoticeSystemType.NSC_GROUP_LEVEL:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_GROUP_LEVEL:
                 {
                     msg = Localization.Get("RACE_GROUP_LEVEL");
                     msg = msg.Replace("XX", info.m_NscGroupLevel.group_name);
@@ -994,7 +992,7 @@ public class ChatDataManager : DataUserBase
                     chatInfo.chat_txt = msg;
                 }
                 break;
-            case NoticeSystemType.NSC_GROUP_RECEIVE_RECRUIT:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_GROUP_RECRUIT:
                 {
                     msg = Localization.Get("RACE_GROUP_RECRUIT");
                     // morale_id is used directly as an index into CarTeam_Worth, so it must fall
@@ -1004,7 +1002,7 @@ public class ChatDataManager : DataUserBase
                     chatInfo.chat_txt = msg;
                 }
                 break;
-            case NoticeSystemType.NSC_GROUP_RANK:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_GROUP_RANK:
                 {
                     // The fleet list is indexed up to 2 without a length check, so the notice must
                     // always carry at least three entries. A non-zero group_idx at a slot marks
@@ -1030,12 +1028,12 @@ public class ChatDataManager : DataUserBase
                     chatInfo.chat_txt = msg;
                 }
                 break;
-             case NoticeSystemType.NSC_PVE_RANK:
+             case NoticeSystemType.NOTICE_SYSTEM_TYPE_PVE_RANK:
                 {
                     float rankscore;
-                    if (info.m_NscPveRank.ins_type == CompetitionType.CM_BOUNTY)
+                    if (info.m_NscPveRank.ins_type == CompetitionType.eREWARD_COMPETITION)
                         rankscore = (268435455 - info.m_NscPveRank.score) / 1000;
-                    else if (info.m_NscPveRank.ins_type == CompetitionType.CM_CAREER)
+                    else if (info.m_NscPveRank.ins_type == CompetitionType.eCAREER_COMPETITION)
                         rankscore = info.m_NscPveRank.score / 100;
                     else
                         rankscore = info.m_NscPveRank.score;
@@ -1055,7 +1053,7 @@ public class ChatDataManager : DataUserBase
                 }
                 break;
 
-            case NoticeSystemType.NSC_PVP_WIN_STREAK:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_PVP_WIN_STREAK:
                 {
                     // Only streak counts listed exactly in pvp_winning_streak produce text. Any
                     // other count leaves msg empty, so chat_txt becomes an empty string.
@@ -1073,7 +1071,7 @@ public class ChatDataManager : DataUserBase
                     chatInfo.chat_txt = msg;                  
                 }
                 break;
-            case NoticeSystemType.NSC_PVE_ALLENGEALL:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_ALLENGE_COMPETITION:
                 {
                     msg = Localization.Get("RACE_CARCHANLLENGE_WINNER");
                     CarConfigInfo infoCar = DataConfigCar.Singleton().getCarConfigInfo(info.m_NscPveAllengeall.car_id);
@@ -1086,14 +1084,14 @@ public class ChatDataManager : DataUserBase
                     chatInfo.chat_txt = msg;
                 }
                 break;
-            case NoticeSystemType.NSC_GROUP_LEADER_CHANGE:
+            case NoticeSystemType.NOTICE_SYSTEM_TYPE_GROUP_SET_MASTER:
                 {
                     msg = Localization.Get("FLEET_MANAGE_21");
                     msg = string.Format(msg, info.m_NscGroupSetMaster.char_name);
                     chatInfo.chat_txt = msg;
                 }
                 break;
-        case NoticeSystemType.GROUP_CHALLENGE_NOTIFY:
+        case NoticeSystemType.NOTICE_SYSTEM_TYPE_GROUPCHALL_NOFITY_BE_ATTACK:
                 {
                     msg = Localization.Get("RACE_CARTEAMCHALLENGE1");
                     msg = string.Format(msg, new object[4] { info.m_NscGroupChallNofityBeAttack.group_name_1, info.m_NscGroupChallNofityBeAttack.char_name

@@ -1,5 +1,5 @@
 using UnityEngine;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 public class ChatMainButton : Controller
 {

@@ -1,8 +1,8 @@
 using System.Xml;
 using zenvodor.app.car;
 using zenvodor.app.scene;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 
 /// <summary>

@@ -67,6 +67,7 @@ public class DataConfigGame : DataConfigBase
     public static bool Girl_intoPlaySound = false;
 
     public static uint CarrerStartID = 100001;              // 服务器默认开放主线ID
+    public const uint CareerMapID = 1000;                   // level id of the lobby scene Scene_0_1, as every other load of it passes
     #endregion
 
     public static string LanbetecShareAppID = string.Empty;

@@ -74,7 +74,7 @@ public class DataConfigLevel : DataConfigBase
 		List<LevelDataInfo> info = new List<LevelDataInfo>();
 		foreach ( LevelDataInfo data in infoDic )
 		{
-			if ( data.MainType == CompetitionType.Career && data.SubType == chapterID )
+			if ( data.MainType == CompetitionType.eCAREER_COMPETITION && data.SubType == chapterID )
 			{
                 info.Add(data);
 			}
@@ -113,7 +113,7 @@ public class DataConfigLevel : DataConfigBase
         }
         // Match results are bubble-sorted by ascending ExType. The sort is stable, so file order
         // is kept within the same ExType.
-        if (MainType == CompetitionType.Match)
+        if (MainType == CompetitionType.eBIG_AWARD_COMPETITION)
         {
             LevelDataInfo temp;
             for (int p = 0; p < targetLevelInfoDic.Count - 1; p++)

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using TWUnitModType = zenvodor.app.unit.UnitModType;
+using zenvodor.app.shop;
 
 /// <summary>
 /// Shop offer table keyed by offer ID.
@@ -112,9 +113,9 @@ public class DataConfigShop:DataConfigBase
 	{
 		switch (modType)
 		{
-		case TWUnitModType.DIAMOND:
+		case TWUnitModType.UMT_gold:
 			return ShopType.Shop_Diamond;
-		case TWUnitModType.COIN:
+		case TWUnitModType.UMT_copper:
 			return ShopType.Shop_Gold;
 		}
 		// Any other unit type maps to Shop_Null.

@@ -1,7 +1,7 @@
 using System.Xml;
 using zenvodor.app.scene;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 
 /// <summary>

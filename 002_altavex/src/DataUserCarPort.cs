@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameEvent;
+using static GameEvent;
 
 public class DataUserCarPort : DataUserBase
 {
@@ -96,8 +96,8 @@ public class DataUserCarPort : DataUserBase
             LogManager.Log("操作类型为：" + (int)op.op_type);
             switch (op.op_type)
             {
-                case zenvodor.app.item.ItemOperationType.EIOT_ADD:
-                    if (op.add_item.unitID.type == zenvodor.app.unit.UnitType.UT_RACE_CAR)
+                case zenvodor.app.item.ItemOperationType.ITEM_OPERATION_TYPE_ADD_ITEM:
+                    if (op.add_item.unitID.type == zenvodor.app.unit.UnitType.UNITTYPE_CAR)
                     {
                         if (m_CarPortInfo.ContainsKey(op.add_item.unitID.innerUnion.car.car_idx))
                         {
@@ -114,7 +114,7 @@ public class DataUserCarPort : DataUserBase
                             }
                             // The item group picks the target: robot parts go to the main units,
                             // everything else to the sub units, both indexed by slot_idx.
-                            if ((zenvodor.app.item.ItemGroupID)op.add_item.item_info.group == zenvodor.app.item.ItemGroupID.EIGI_ROBOT_PART)
+                            if ((zenvodor.app.item.ItemGroupID)op.add_item.item_info.group == zenvodor.app.item.ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_MASTER)
                                 tempData.UpdateMainUnitInfo(op.add_item.item_info.slot_idx, modulePart);
                             else
                                 tempData.UpdateSubUnitInfo(op.add_item.item_info.slot_idx, modulePart);
@@ -125,8 +125,8 @@ public class DataUserCarPort : DataUserBase
                     }
                     
                     break;
-                case zenvodor.app.item.ItemOperationType.EIOT_UPDATE_AMOUNT:
-                    if (op.update_amount.obj_id.type == zenvodor.app.unit.UnitType.UT_RACE_CAR)
+                case zenvodor.app.item.ItemOperationType.ITEM_OPERATION_TYPE_AMOUNT_UPDATE:
+                    if (op.update_amount.obj_id.type == zenvodor.app.unit.UnitType.UNITTYPE_CAR)
                     {
                         if (m_CarPortInfo.ContainsKey(op.update_amount.obj_id.innerUnion.car.car_idx))
                         {
@@ -141,7 +141,7 @@ public class DataUserCarPort : DataUserBase
                                 modulePart.type_idx = 0;
                                 modulePart.exp = 0;
                             }
-                            if (op.update_amount.group == zenvodor.app.item.ItemGroupID.EIGI_ROBOT_PART)
+                            if (op.update_amount.group == zenvodor.app.item.ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_MASTER)
                             {
                                 tempData.UpdateMainUnitInfo(op.update_amount.slot, modulePart);
                                 SoundManager.Singleton().m_SoundEffect.Play("Button_Upgrade");
@@ -154,11 +154,11 @@ public class DataUserCarPort : DataUserBase
                         }
                     }
                     break;
-                case zenvodor.app.item.ItemOperationType.EIOT_Swap_AMOUNT:
+                case zenvodor.app.item.ItemOperationType.ITEM_OPERATION_TYPE_POSITION_CHANGE:
                     break;
-                case zenvodor.app.item.ItemOperationType.EIOT_SET_ITEM_DATA:
+                case zenvodor.app.item.ItemOperationType.ITEM_OPERATION_TYPE_DATA_CHANGE:
                     int unitIDtype = (int)op.item_data.unitID.type;
-                    if (op.item_data.unitID.type == zenvodor.app.unit.UnitType.UT_RACE_CAR)
+                    if (op.item_data.unitID.type == zenvodor.app.unit.UnitType.UNITTYPE_CAR)
                     {
                         if (m_CarPortInfo.ContainsKey(op.item_data.unitID.innerUnion.car.car_idx))
                         {
@@ -176,7 +176,7 @@ public class DataUserCarPort : DataUserBase
                             // make old and new always match. It reads m_SubUnit even for robot
                             // parts.
                             compareInfo(tempData.m_SubUnit[(int)op.item_data.item_info.slot_idx].m_ID, op.item_data.item_info.item_type_idx, (zenvodor.app.item.ItemGroupID)op.item_data.item_info.group);
-                            if ((zenvodor.app.item.ItemGroupID)op.item_data.item_info.group == zenvodor.app.item.ItemGroupID.EIGI_ROBOT_PART)
+                            if ((zenvodor.app.item.ItemGroupID)op.item_data.item_info.group == zenvodor.app.item.ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_MASTER)
                                 tempData.UpdateMainUnitInfo(op.item_data.item_info.slot_idx, modulePart);
                             else
                                 tempData.UpdateSubUnitInfo(op.item_data.item_info.slot_idx, modulePart);
@@ -193,7 +193,7 @@ public class DataUserCarPort : DataUserBase
 
     void compareInfo(uint old_id, uint new_id, zenvodor.app.item.ItemGroupID group)
     {
-        if (group == zenvodor.app.item.ItemGroupID.EIGI_ROBOT_PART)
+        if (group == zenvodor.app.item.ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_MASTER)
         {
             // Events and sounds fire only when the type index changes, so an update that only
             // changes exp stays silent.

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameEvent;
+using static GameEvent;
 using zenvodor.protocol;
 using Mod = zenvodor.app.unit.UnitModType;
 using zenvodor.app.unit;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using Net;
 using CodeStage;
 
@@ -301,77 +301,77 @@ public class DataUserInfo : DataUserBase
         // Dictionary.Add throws on a duplicate key, so each Mod value may appear only once in this
         // table.
         _typeToFuncHandle = new Dictionary<Mod, HandleCharacterInfoFieldChange>();
-        _typeToFuncHandle.Add(Mod.EUMT_COPPER, handleCharacterInfoFieldChange_Copper);
-        _typeToFuncHandle.Add(Mod.EUMT_GOLD, handleCharacterInfoFieldChange_Diamond);
-        _typeToFuncHandle.Add(Mod.EUMT_PHYSICAL, handleCharacterInfoFieldChange_Physical);
-        _typeToFuncHandle.Add(Mod.EUMT_PHYSICAL_REC_NUM, handleCharacterInfoFieldChange_PhysicalRecoverCount);
-        _typeToFuncHandle.Add(Mod.EUMT_VIP_LEVEL, handleCharacterInfoFieldChange_vip_level);
-        _typeToFuncHandle.Add(Mod.EUMT_VIP_REWARD_FLAG, handleCharacterInfoFieldChange_vip_forever_reward_flag);
-        _typeToFuncHandle.Add (Mod.EUMT_VIP_ACTIVITY_FOREVER_FLAG, handle_vip_activity_forever_flag);
-        _typeToFuncHandle.Add (Mod.EUMT_VIP_DAILY_FLAG, handle_vip_activity_daily_flag);
-        _typeToFuncHandle.Add (Mod.EUMT_INVEST_FLAG, handle_invest_flag);
-        _typeToFuncHandle.Add (Mod.EUMT_DRIVER_LV, handle_driver_level);
-        _typeToFuncHandle.Add (Mod.EUMT_GROUP_CONSUME_FUNDS, handle_group_consume_funds_count);
-        _typeToFuncHandle.Add (Mod.EUMT_LEAGUE_LEFT_JOIN_TIMES, handle_league_left_join_times);
-        _typeToFuncHandle.Add (Mod.EUMT_LEAGUE_TICKET_FLAG, handle_league_ticket_flag);
+        _typeToFuncHandle.Add(Mod.UMT_copper, handleCharacterInfoFieldChange_Copper);
+        _typeToFuncHandle.Add(Mod.UMT_gold, handleCharacterInfoFieldChange_Diamond);
+        _typeToFuncHandle.Add(Mod.UMT_physical, handleCharacterInfoFieldChange_Physical);
+        _typeToFuncHandle.Add(Mod.UMT_physical_auto_recover_count, handleCharacterInfoFieldChange_PhysicalRecoverCount);
+        _typeToFuncHandle.Add(Mod.UMT_vip_level, handleCharacterInfoFieldChange_vip_level);
+        _typeToFuncHandle.Add(Mod.UMT_vip_forever_reward_flag, handleCharacterInfoFieldChange_vip_forever_reward_flag);
+        _typeToFuncHandle.Add (Mod.UMT_vip_activity_forever_flag, handle_vip_activity_forever_flag);
+        _typeToFuncHandle.Add (Mod.UMT_vip_activity_daily_flag, handle_vip_activity_daily_flag);
+        _typeToFuncHandle.Add (Mod.UMT_invest, handle_invest_flag);
+        _typeToFuncHandle.Add (Mod.UMT_driver_level, handle_driver_level);
+        _typeToFuncHandle.Add (Mod.UMT_group_consume_funds_count, handle_group_consume_funds_count);
+        _typeToFuncHandle.Add (Mod.UMT_league_left_join_times, handle_league_left_join_times);
+        _typeToFuncHandle.Add (Mod.UMT_league_ticket_flag, handle_league_ticket_flag);
 
-        _typeToFuncHandle.Add(Mod.EUMT_BUY_GOLD, handleCharacterInfoFieldChange_total_buy_diamond);
-        _typeToFuncHandle.Add(Mod.EUMT_COST_GIFT_FLAG, handleGiftCountFieldChange);
-        _typeToFuncHandle.Add(Mod.EUMT_MORALE, handleCharacterInfoFieldChange_morale);
-        _typeToFuncHandle.Add(Mod.EUMT_REACTION_LEVEL, handleCharacterInfoFieldChange_reaction_level);
-        _typeToFuncHandle.Add(Mod.EUMT_CONTROL_LEVEL, handleCharacterInfoFieldChange_control_level);
-        _typeToFuncHandle.Add(Mod.EUMT_DRIFT_LEVEL, handleCharacterInfoFieldChange_drift_level);
-        _typeToFuncHandle.Add(Mod.EUMT_INJECTION_TWO_LEVEL, handleCharacterInfoFieldChange_injection_two_level);
-        _typeToFuncHandle.Add(Mod.EUMT_INJECTION_ULTIMATE_LEVEL, handleCharacterInfoFieldChange_injection_ultimate_level);
-        _typeToFuncHandle.Add(Mod.EUMT_TREASURE_STEP_COUNTER, handleCharacterInfoFieldChange_treasure_step_count);
-        _typeToFuncHandle.Add(Mod.EUMT_TREASURE_PLAY_COUNTER, handleCharacterInfoFieldChange_treasure_play_count);
-        _typeToFuncHandle.Add(Mod.EUMT_TREASURE_FREE_COUNTER, handleCharacterInfoFieldChange_treasure_free_count);
-        _typeToFuncHandle.Add(Mod.EUMT_BUY_PHYSICAL_COUNT, handleCharacterInfoFieldChange_buy_physical_count);
-        _typeToFuncHandle.Add(Mod.EUMT_CUP, handleCharacterInfoFieldChangeCupCount);
-        _typeToFuncHandle.Add(Mod.EUMT_CAR_TEAM_IDX, handleCharacterInfoFieldChange_CarTeamID);
-        _typeToFuncHandle.Add(Mod.EUMT_TREASURE_BOX_FREE_COUNTER, handleCharacterInfoFieldChange_treasure_box_free_count);
-        _typeToFuncHandle.Add(Mod.EUMT_NEW_HAND_AWARD_STEP, this.OnHandleNewHandAwardStep);
-        _typeToFuncHandle.Add(Mod.EUMT_CHATER_REWARD_FLAG, this.OnHandleChaterRewardFlag);
-        _typeToFuncHandle.Add((Mod.EUMT_HONOR), this.OnHandleHonor);
-        _typeToFuncHandle.Add(Mod.EUMT_VIP_CARD_LEVEL, this.OnHandleVipCardLevel);
-        _typeToFuncHandle.Add(Mod.EUMT_VIP_CARD_HAS_REWARD, this.OnHandleVipCardHasReward);
-        _typeToFuncHandle.Add(Mod.EUMT_NOBLE_GIFT_LEVEL, this.OnHandleNobleGiftLevel);
-        _typeToFuncHandle.Add(Mod.EUMT_ITEM_EQUIP_UP_BUFF_TIME, this.OnHandleEquipUpBuffTime);
-        _typeToFuncHandle.Add(Mod.EUMT_LAST_ENTER_DAY_COUNT, this.OnHandleLastEnterDayCount);
-        _typeToFuncHandle.Add(Mod.EUMT_LOTTERY_FREE_COUNT, this.OnHandleLotteryFreeCount);
-        _typeToFuncHandle.Add(Mod.EUMT_LOTTERY_COPPER_COUNT, this.OnHandleLotteryCopperCount);
-        _typeToFuncHandle.Add(Mod.EUMT_LOTTERY_PERIOD, this.OnHandleLotteryPeriod);
-        _typeToFuncHandle.Add(Mod.EUMT_LOTTERY_GOLD_COUNT, this.OnHandleLotteryGoldCount);
-        _typeToFuncHandle.Add(Mod.EUMT_LOTTERY_OP_TIME, this.OnHandleLotteryOpTime);
-        _typeToFuncHandle.Add(Mod.EUMT_ACTIVE_SUM, this.OnHandleActiviteSum);
-        _typeToFuncHandle.Add(Mod.EUMT_CODE_KEY_FLAG, this.OnHandleCodeKeyFlag);
-        _typeToFuncHandle.Add(Mod.EUMT_FIRST_WIN_TIME, this.OnHandlePVPFirstWinTime);
-        _typeToFuncHandle.Add(Mod.EUMT_ACTIVE_AWARD_FLAG, this.OnHandleActiviteRewardFlag);
-        _typeToFuncHandle.Add(Mod.EUMT_EXCHANGE_CLASSICAL_FLAG, this.OnHandleExchangeClassicFlag);
-        _typeToFuncHandle.Add(Mod.EUMT_TREASURE_HONOUR_COUNT, this.OnHandleTreasureHonourCount);
-        _typeToFuncHandle.Add(Mod.EUMT_GROUP_ID, this.OnHandleGroupID);
-        _typeToFuncHandle.Add(Mod.EUMT_GOLD_CROWN,OnHandleGoldCrown);
-        _typeToFuncHandle.Add(Mod.EUMT_SILVER_CROWN,OnHandleSilverCrown);
-        _typeToFuncHandle.Add(Mod.EUMT_COPPER_CROWN,OnHandleCopperCrown);
-        _typeToFuncHandle.Add(Mod.EUMT_CAR_TEAM_REWARD_FLAG,OnHandleCarTeamRewardFlag);
-        _typeToFuncHandle.Add(Mod.EUMT_PVP_WIN_STREAK_TIMES,OnHandlePVPWinTreakTimes);
-        _typeToFuncHandle.Add (Mod.EUMT_PVP_SCORE, this.OnHandlePvpScore);
-        _typeToFuncHandle.Add (Mod.EUMT_PVP_TOTAL_TIMES, this.OnHandlePvpTotalTimes);
-        _typeToFuncHandle.Add (Mod.EUMT_PVP_WIN_TIMES, this.OnHandlePvpWinTimes);
-        _typeToFuncHandle.Add (Mod.EUMT_LANBETEC_TODAY_DISTANCE, this.OnHandleLanbetecTodayDistance);
-        _typeToFuncHandle.Add (Mod.EUMT_LANBETEC_TODAY_TIME, this.OnHandleLanbetecTodayTime);
-        _typeToFuncHandle.Add (Mod.EUMT_LANBETEC_LAST_WEEK_DISTANCE, this.OnHandleLanbetecLastWeekDistance);
-        _typeToFuncHandle.Add (Mod.EUMT_CARTEAM_CHALL_CD, this.OnHandleCarTeamChallCD);
-        _typeToFuncHandle.Add (Mod.EUMT_CARTEAM_CHALL_TIMES, this.OnHandleCarTeamChallTimes);
-        _typeToFuncHandle.Add (Mod.EUMT_PVP_WIN_STEAK_AWARD_TIMES, this.OnHandlePVPWinStreakAwardTimes);
-        _typeToFuncHandle.Add (Mod.EUMT_TOTAL_STAR, this.OnHandleTotalStar);
+        _typeToFuncHandle.Add(Mod.UMT_total_buy_diamond, handleCharacterInfoFieldChange_total_buy_diamond);
+        _typeToFuncHandle.Add(Mod.UMT_cost_gift_count, handleGiftCountFieldChange);
+        _typeToFuncHandle.Add(Mod.UMT_morale, handleCharacterInfoFieldChange_morale);
+        _typeToFuncHandle.Add(Mod.UMT_reaction_level, handleCharacterInfoFieldChange_reaction_level);
+        _typeToFuncHandle.Add(Mod.UMT_control_level, handleCharacterInfoFieldChange_control_level);
+        _typeToFuncHandle.Add(Mod.UMT_drift_level, handleCharacterInfoFieldChange_drift_level);
+        _typeToFuncHandle.Add(Mod.UMT_injection_two_level, handleCharacterInfoFieldChange_injection_two_level);
+        _typeToFuncHandle.Add(Mod.UMT_injection_ultimate_level, handleCharacterInfoFieldChange_injection_ultimate_level);
+        _typeToFuncHandle.Add(Mod.UMT_treasure_step_count, handleCharacterInfoFieldChange_treasure_step_count);
+        _typeToFuncHandle.Add(Mod.UMT_treasure_play_count, handleCharacterInfoFieldChange_treasure_play_count);
+        _typeToFuncHandle.Add(Mod.UMT_treasure_free_count, handleCharacterInfoFieldChange_treasure_free_count);
+        _typeToFuncHandle.Add(Mod.UMT_buy_physical_count, handleCharacterInfoFieldChange_buy_physical_count);
+        _typeToFuncHandle.Add(Mod.UMT_cup, handleCharacterInfoFieldChangeCupCount);
+        _typeToFuncHandle.Add(Mod.UMT_car_team_idx, handleCharacterInfoFieldChange_CarTeamID);
+        _typeToFuncHandle.Add(Mod.UMT_treasure_box_free_count, handleCharacterInfoFieldChange_treasure_box_free_count);
+        _typeToFuncHandle.Add(Mod.UMT_new_hand_award_step, this.OnHandleNewHandAwardStep);
+        _typeToFuncHandle.Add(Mod.UMT_chater_reward_flag, this.OnHandleChaterRewardFlag);
+        _typeToFuncHandle.Add((Mod.UMT_honor), this.OnHandleHonor);
+        _typeToFuncHandle.Add(Mod.UMT_vip_card_level, this.OnHandleVipCardLevel);
+        _typeToFuncHandle.Add(Mod.UMT_vip_card_has_reward, this.OnHandleVipCardHasReward);
+        _typeToFuncHandle.Add(Mod.UMT_noble_gift_level, this.OnHandleNobleGiftLevel);
+        _typeToFuncHandle.Add(Mod.UMT_item_equip_up_buff_time, this.OnHandleEquipUpBuffTime);
+        _typeToFuncHandle.Add(Mod.UMT_last_enter_day_count, this.OnHandleLastEnterDayCount);
+        _typeToFuncHandle.Add(Mod.UMT_lottery_free_count, this.OnHandleLotteryFreeCount);
+        _typeToFuncHandle.Add(Mod.UMT_lottery_copper_count, this.OnHandleLotteryCopperCount);
+        _typeToFuncHandle.Add(Mod.UMT_lottery_period, this.OnHandleLotteryPeriod);
+        _typeToFuncHandle.Add(Mod.UMT_lottery_gold_count, this.OnHandleLotteryGoldCount);
+        _typeToFuncHandle.Add(Mod.UMT_lottery_op_time, this.OnHandleLotteryOpTime);
+        _typeToFuncHandle.Add(Mod.UMT_active_sum, this.OnHandleActiviteSum);
+        _typeToFuncHandle.Add(Mod.UMT_code_key_flag, this.OnHandleCodeKeyFlag);
+        _typeToFuncHandle.Add(Mod.UMT_pvp_first_win_time, this.OnHandlePVPFirstWinTime);
+        _typeToFuncHandle.Add(Mod.UMT_active_award_flag, this.OnHandleActiviteRewardFlag);
+        _typeToFuncHandle.Add(Mod.UMT_has_exchange_classical_integral, this.OnHandleExchangeClassicFlag);
+        _typeToFuncHandle.Add(Mod.UMT_treasure_honour_count, this.OnHandleTreasureHonourCount);
+        _typeToFuncHandle.Add(Mod.UMT_group_idx, this.OnHandleGroupID);
+        _typeToFuncHandle.Add(Mod.UMT_gold_crown,OnHandleGoldCrown);
+        _typeToFuncHandle.Add(Mod.UMT_silver_crown,OnHandleSilverCrown);
+        _typeToFuncHandle.Add(Mod.UMT_copper_crown,OnHandleCopperCrown);
+        _typeToFuncHandle.Add(Mod.UMT_car_team_reward_flag,OnHandleCarTeamRewardFlag);
+        _typeToFuncHandle.Add(Mod.UMT_pvp_win_streak_times,OnHandlePVPWinTreakTimes);
+        _typeToFuncHandle.Add (Mod.UMT_pvp_score, this.OnHandlePvpScore);
+        _typeToFuncHandle.Add (Mod.UMT_pvp_total_times, this.OnHandlePvpTotalTimes);
+        _typeToFuncHandle.Add (Mod.UMT_pvp_win_times, this.OnHandlePvpWinTimes);
+        _typeToFuncHandle.Add (Mod.UMT_lanbetec_today_distance, this.OnHandleLanbetecTodayDistance);
+        _typeToFuncHandle.Add (Mod.UMT_lanbetec_today_time, this.OnHandleLanbetecTodayTime);
+        _typeToFuncHandle.Add (Mod.UMT_lanbetec_last_week_distance, this.OnHandleLanbetecLastWeekDistance);
+        _typeToFuncHandle.Add (Mod.UMT_car_team_chall_cd, this.OnHandleCarTeamChallCD);
+        _typeToFuncHandle.Add (Mod.UMT_car_team_chall_fight_times, this.OnHandleCarTeamChallTimes);
+        _typeToFuncHandle.Add (Mod.UMT_pvp_win_streak_award_times, this.OnHandlePVPWinStreakAwardTimes);
+        _typeToFuncHandle.Add (Mod.UMT_total_star, this.OnHandleTotalStar);
 
-		_typeToFuncHandle.Add (Mod.EUMT_WORLD_COMP_JOIN_TIMES, this.OnHandle_world_comp_join_times);
-		_typeToFuncHandle.Add (Mod.EUMT_WORLD_GRADE, this.OnHandle_world_grade);
-		_typeToFuncHandle.Add (Mod.EUMT_WORLD_INTEGRAL, this.OnHandle_world_integral);
-		_typeToFuncHandle.Add (Mod.EUMT_WORLD_CLASSIFY_TIMES, this.OnHandle_classify_times);
-		_typeToFuncHandle.Add (Mod.EUMT_WORLD_GRADE_AWARD, this.OnHandle_grade_award_flag);
-        _typeToFuncHandle.Add(Mod.EUMT_WORLD_MAX_GRADE, this.OnHandle_world_max_grade);
+		_typeToFuncHandle.Add (Mod.UMT_world_comp_join_times, this.OnHandle_world_comp_join_times);
+		_typeToFuncHandle.Add (Mod.UMT_world_grade, this.OnHandle_world_grade);
+		_typeToFuncHandle.Add (Mod.UMT_world_integral, this.OnHandle_world_integral);
+		_typeToFuncHandle.Add (Mod.UMT_classify_times, this.OnHandle_classify_times);
+		_typeToFuncHandle.Add (Mod.UMT_grade_award_flag, this.OnHandle_grade_award_flag);
+        _typeToFuncHandle.Add(Mod.UMT_world_max_grade, this.OnHandle_world_max_grade);
     }
 
     void Update()
@@ -635,21 +635,21 @@ public class DataUserInfo : DataUserBase
 		LogManager.Log("金币 oldValue:" + oldValue + " /newValue:" + CoinCount + " /deltaValue:" + Mathf.Abs((long)(oldValue - CoinCount)));
         // The event id is the base id plus the field's Mod value, so listeners subscribe per
         // field. The payload is the old value, and the new value is read back from this object.
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_COPPER, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_copper, oldValue);
     }
     void handleCharacterInfoFieldChange_Diamond(byte[] raw)
     {
         uint oldValue = (uint)DiamondCount;
 		DiamondCount = BitConverter.ToUInt32(raw, 0);
         LogManager.Log("钻石 oldValue:" + oldValue + " /newValue:" + DiamondCount + " /deltaValue:" + (oldValue - DiamondCount));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_GOLD, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_gold, oldValue);
     }
     void handleCharacterInfoFieldChange_Physical(byte[] raw)
     {
         byte oldValue = (byte)PhysicalCount;
         PhysicalCount = raw[0];
         LogManager.Log("体力oldValue:" + oldValue + " /newValue:" + PhysicalCount + " /deltaValue:" + (oldValue - PhysicalCount) + " Time:" + DateTime.Now);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_PHYSICAL, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_physical, oldValue);
         // The countdown is restarted when stamina went up, or when it was at the cap of 5 or more
         // before the change, which means a consumption has just started regeneration.
         if (PhysicalCount - oldValue > 0 || oldValue >= 5)
@@ -664,21 +664,21 @@ public class DataUserInfo : DataUserBase
         ushort oldValue = physicalAutoRecoverCount;
         physicalAutoRecoverCount = raw[0];
         LogManager.Log("体力恢复次数oldValue:" + oldValue + " /newValue:" + physicalAutoRecoverCount + " /deltaValue:" + (oldValue - physicalAutoRecoverCount) + " Time:" + DateTime.Now);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_PHYSICAL_REC_NUM, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_physical_auto_recover_count, oldValue);
     }
     void handleCharacterInfoFieldChange_vip_level(byte[] raw)
     {
         byte oldValue = VipLevel;
         VipLevel = raw[0];
         LogManager.Log("VIP oldValue:" + oldValue + " /newValue:" + VipLevel + " /deltaValue:" + (oldValue - VipLevel));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_VIP_LEVEL, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_vip_level, oldValue);
     }
     void handleCharacterInfoFieldChange_vip_forever_reward_flag(byte[] raw)
     {
         ulong oldValue = vip_forever_reward_flag;
         vip_forever_reward_flag = BitConverter.ToUInt64(raw, 0);
         LogManager.Log("vip领奖记录 oldValue:" + oldValue + " /newValue:" + vip_forever_reward_flag + " /deltaValue:" + (oldValue - vip_forever_reward_flag));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_VIP_REWARD_FLAG, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_vip_forever_reward_flag, oldValue);
     }
 
     // VIP礼包 永久奖励
@@ -687,7 +687,7 @@ public class DataUserInfo : DataUserBase
         ulong oldValue = vipActivityForeverFlag;
         vipActivityForeverFlag = BitConverter.ToUInt64(raw, 0);
         LogManager.Log("vip礼包活动永久标记 oldValue:" + oldValue + " /newValue:" + vipActivityForeverFlag + " /deltaValue:" + (oldValue - vipActivityForeverFlag));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_VIP_ACTIVITY_FOREVER_FLAG, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_vip_activity_forever_flag, oldValue);
     }
 
     // VIP礼包 每日限时领取
@@ -696,7 +696,7 @@ public class DataUserInfo : DataUserBase
         ulong oldValue = vipActivityDailyFlag;
         vipActivityDailyFlag = BitConverter.ToUInt64(raw, 0);
         LogManager.Log("vip每日礼包领取标记 oldValue:" + oldValue + " /newValue:" + vipActivityDailyFlag + " /deltaValue:" + (oldValue - vipActivityDailyFlag));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_VIP_DAILY_FLAG, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_vip_activity_daily_flag, oldValue);
     }
 
     // 投资车行
@@ -705,7 +705,7 @@ public class DataUserInfo : DataUserBase
         uint oldValue = investFlag;
         investFlag = BitConverter.ToUInt32(raw, 0);
         LogManager.Log("投资车行标记 oldValue:" + oldValue + " /newValue:" + investFlag + " /deltaValue:" + (oldValue - investFlag));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_INVEST_FLAG, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_invest, oldValue);
     }
 
     // 大联赛票
@@ -714,7 +714,7 @@ public class DataUserInfo : DataUserBase
         byte oldValue = league_ticket_flag;
         league_ticket_flag = raw[0];
         LogManager.Log("大奖赛入场券使用标志 oldValue:" + oldValue + " /newValue:" + league_ticket_flag + " /deltaValue:" + (oldValue - league_ticket_flag));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_LEAGUE_TICKET_FLAG, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_league_ticket_flag, oldValue);
     }
 
     // 大联赛次数
@@ -723,7 +723,7 @@ public class DataUserInfo : DataUserBase
         uint oldValue = league_left_join_times;
         league_left_join_times = BitConverter.ToUInt32(raw, 0);
         LogManager.Log("大联赛剩余参赛次数 oldValue:" + oldValue + " /newValue:" + league_left_join_times + " /deltaValue:" + (oldValue - league_left_join_times));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_LEAGUE_LEFT_JOIN_TIMES, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_league_left_join_times, oldValue);
     }
 
     // 车手等级
@@ -732,7 +732,7 @@ public class DataUserInfo : DataUserBase
         byte oldValue = driversLv;
         driversLv = raw[0];
         LogManager.Log("车手等级 oldValue:" + oldValue + " /newValue:" + driversLv + " /deltaValue:" + (oldValue - driversLv));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_DRIVER_LV, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_driver_level, oldValue);
     }
 
     // 帮派贡献
@@ -741,7 +741,7 @@ public class DataUserInfo : DataUserBase
         uint oldValue = group_consume_funds_count;
         group_consume_funds_count = BitConverter.ToUInt32(raw, 0);
         LogManager.Log("帮派贡献消费量 oldValue:" + oldValue + " /newValue:" + group_consume_funds_count + " /deltaValue:" + (oldValue - group_consume_funds_count));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_GROUP_CONSUME_FUNDS, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_group_consume_funds_count, oldValue);
     }
 
     void handleCharacterInfoFieldChange_total_buy_diamond(byte[] raw)
@@ -749,28 +749,28 @@ public class DataUserInfo : DataUserBase
         uint oldValue = totalBuyDiamond;
         totalBuyDiamond = BitConverter.ToUInt32(raw, 0);
         LogManager.Log("购买钻石总数 oldValue:" + oldValue + " /newValue:" + totalBuyDiamond + " /deltaValue:" + (oldValue - totalBuyDiamond));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_BUY_GOLD, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_total_buy_diamond, oldValue);
     }
     void handleGiftCountFieldChange(byte[] raw)
     {
         uint oldValue = costGiftCount;
         costGiftCount = raw[0];
         LogManager.Log("充值礼包领取阶段 oldValue:" + oldValue + " /newValue:" + costGiftCount + " /deltaValue:" + (oldValue - costGiftCount));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_COST_GIFT_FLAG, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_cost_gift_count, oldValue);
     }
     void handleCharacterInfoFieldChange_morale(byte[] raw)
     {
         uint oldValue = morale;
         morale = BitConverter.ToUInt32(raw, 0);
         LogManager.Log("身价 oldValue:" + oldValue + " /newValue:" + morale + " /deltaValue:" + (oldValue - morale));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_MORALE, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_morale, oldValue);
     }
     void handleCharacterInfoFieldChange_reaction_level(byte[] raw)
     {
         byte oldValue = reaction_level;
         reaction_level = raw[0];
         LogManager.Log("反应速度 oldValue:" + oldValue + " /newValue:" + reaction_level + " /deltaValue:" + (oldValue - reaction_level));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_REACTION_LEVEL, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_reaction_level, oldValue);
     }
     void handleCharacterInfoFieldChange_control_level(byte[] raw)
     {
@@ -778,7 +778,7 @@ public class DataUserInfo : DataUserBase
         control_level = raw[0];
 
         LogManager.Log("操控技术 oldValue:" + oldValue + " /newValue:" + control_level + " /deltaValue:" + (oldValue - control_level));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_CONTROL_LEVEL, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_control_level, oldValue);
     }
     void handleCharacterInfoFieldChange_drift_level(byte[] raw)
     {
@@ -786,7 +786,7 @@ public class DataUserInfo : DataUserBase
         drift_level = raw[0];
 
         LogManager.Log("飘移技术 oldValue:" + oldValue + " /newValue:" + drift_level + " /deltaValue:" + (oldValue - drift_level));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_DRIFT_LEVEL, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_drift_level, oldValue);
     }
     void handleCharacterInfoFieldChange_injection_two_level(byte[] raw)
     {
@@ -794,7 +794,7 @@ public class DataUserInfo : DataUserBase
         injection_two_level = raw[0];
 
         LogManager.Log("二级喷射技术 oldValue:" + oldValue + " /newValue:" + injection_two_level + " /deltaValue:" + (oldValue - injection_two_level));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_INJECTION_TWO_LEVEL, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_injection_two_level, oldValue);
     }
     void handleCharacterInfoFieldChange_injection_ultimate_level(byte[] raw)
     {
@@ -802,35 +802,35 @@ public class DataUserInfo : DataUserBase
         injection_ultimate_level = raw[0];
 
         LogManager.Log("终极喷射技术 oldValue:" + oldValue + " /newValue:" + injection_ultimate_level + " /deltaValue:" + (oldValue - injection_ultimate_level));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_INJECTION_ULTIMATE_LEVEL, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_injection_ultimate_level, oldValue);
     }
     void handleCharacterInfoFieldChange_treasure_step_count(byte[] raw)
     {
         ushort oldValue = treasure_step_count;
         treasure_step_count = BitConverter.ToUInt16(raw, 0);
         LogManager.Log("夺宝移动步长 oldValue:" + oldValue + " /newValue:" + treasure_step_count + " /deltaValue:" + (oldValue - treasure_step_count));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_TREASURE_STEP_COUNTER, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_treasure_step_count, oldValue);
     }
     void handleCharacterInfoFieldChange_treasure_play_count(byte[] raw)
     {
         uint oldValue = treasure_play_count;
         treasure_play_count = BitConverter.ToUInt32(raw, 0);
         LogManager.Log("夺宝次数 oldValue:" + oldValue + " /newValue:" + treasure_play_count + " /deltaValue:" + (int)(oldValue - treasure_play_count));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_TREASURE_PLAY_COUNTER, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_treasure_play_count, oldValue);
     }
     void handleCharacterInfoFieldChange_treasure_free_count(byte[] raw)
     {
         uint oldValue = treasure_free_count;
         treasure_free_count = BitConverter.ToUInt16(raw, 0);
         LogManager.Log("免费夺宝使用次数 oldValue:" + oldValue + " /newValue:" + treasure_free_count + " /deltaValue:" + (int)(oldValue - treasure_free_count));
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_TREASURE_FREE_COUNTER, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_treasure_free_count, oldValue);
     }
     void handleCharacterInfoFieldChange_buy_physical_count(byte[] raw)
     {
         ushort oldValue = buy_physical_count;
         buy_physical_count = BitConverter.ToUInt16(raw, 0);
         LogManager.Log("体力购买次数 oldValue:" + oldValue + " /newValue:" + buy_physical_count);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_BUY_PHYSICAL_COUNT, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_buy_physical_count, oldValue);
     }
     void handleCharacterInfoFieldChangeCupCount(byte[] raw)
     {
@@ -839,7 +839,7 @@ public class DataUserInfo : DataUserBase
 
         LogManager.Log("奖杯个数 oldValue:" + oldValue + " /newValue:" + cup);
         freeLotteryTime = (int)Math.Min(cup / 10 + 1, 10);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_CUP, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_cup, oldValue);
     }
     void handleCharacterInfoFieldChange_CarTeamID(byte[] raw)
     {
@@ -847,7 +847,7 @@ public class DataUserInfo : DataUserBase
         car_team_idx = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("车队ID oldValue:" + oldValue + " /newValue:" + car_team_idx);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_CAR_TEAM_IDX, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_car_team_idx, oldValue);
     }
     void handleCharacterInfoFieldChange_treasure_box_free_count(byte[] raw)
     {
@@ -855,7 +855,7 @@ public class DataUserInfo : DataUserBase
         treasure_box_free_count = raw[0];
 
         LogManager.Log("免费夺宝使用次数 oldValue:" + oldValue + " /newValue:" + treasure_box_free_count);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_TREASURE_BOX_FREE_COUNTER, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_treasure_box_free_count, oldValue);
     }
     void OnHandleNewHandAwardStep(byte[] raw)
     {
@@ -863,7 +863,7 @@ public class DataUserInfo : DataUserBase
         newHandAwardStep = BitConverter.ToUInt16(raw, 0);
 
         LogManager.Log("玩家新手领奖阶段ID oldValue:" + oldValue + " /newValue:" + newHandAwardStep);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_NEW_HAND_AWARD_STEP, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_new_hand_award_step, oldValue);
     }
     void OnHandleChaterRewardFlag(byte[] raw)
     {
@@ -871,7 +871,7 @@ public class DataUserInfo : DataUserBase
         chapterRewardFlag = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("章节领奖标志位： oldValue:" + oldValue + " /newValue:" + chapterRewardFlag);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_CHATER_REWARD_FLAG, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_chater_reward_flag, oldValue);
     }
 
     void OnHandleHonor(byte[] raw)
@@ -880,7 +880,7 @@ public class DataUserInfo : DataUserBase
         honor = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("荣誉值： oldValue:" + oldValue + " /newValue:" + honor);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_HONOR, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_honor, oldValue);
     }
 
     void OnHandleVipCardLevel(byte[] raw)
@@ -889,7 +889,7 @@ public class DataUserInfo : DataUserBase
         vip_card_lv = raw[0];
 
         LogManager.Log("月卡等级： oldValue:" + oldValue + " /newValue:" + vip_card_lv);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_VIP_CARD_LEVEL, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_vip_card_level, oldValue);
     }
 
     void OnHandleVipCardHasReward(byte[] raw)
@@ -899,7 +899,7 @@ public class DataUserInfo : DataUserBase
         has_rec_vip_card_reward = raw [0] == 0 ? false : true;
 
         LogManager.Log("月卡奖励已领取： oldValue:" + oldValue + " /newValue:" + has_rec_vip_card_reward);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_VIP_CARD_HAS_REWARD, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_vip_card_has_reward, oldValue);
     }
 
     void OnHandleNobleGiftLevel(byte[] raw)
@@ -908,7 +908,7 @@ public class DataUserInfo : DataUserBase
         noble_gift_lv = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("豪车礼包等级： oldValue:" + oldValue + " /newValue:" + noble_gift_lv);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_NOBLE_GIFT_LEVEL, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_noble_gift_level, oldValue);
     }
 
     void OnHandleEquipUpBuffTime(byte[] raw)
@@ -917,7 +917,7 @@ public class DataUserInfo : DataUserBase
         item_equip_up_buff_time = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("改装BUFF时间： oldValue:" + oldValue + " /newValue:" + item_equip_up_buff_time);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_ITEM_EQUIP_UP_BUFF_TIME, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_item_equip_up_buff_time, oldValue);
     }
 
     void OnHandleLastEnterDayCount(byte[] raw)
@@ -926,7 +926,7 @@ public class DataUserInfo : DataUserBase
         last_enter_day_count = raw[0];
 
         LogManager.Log("连续登录天： oldValue:" + oldValue + " /newValue:" + last_enter_day_count);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_LAST_ENTER_DAY_COUNT, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_last_enter_day_count, oldValue);
     }
 
     void OnHandleLotteryFreeCount(byte[] raw)
@@ -935,7 +935,7 @@ public class DataUserInfo : DataUserBase
         lottery_free_count = raw[0];
 
         LogManager.Log("老虎机免费抽奖次数： oldValue:" + oldValue + " /newValue:" + lottery_free_count);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_LOTTERY_FREE_COUNT, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_lottery_free_count, oldValue);
     }
 
     void OnHandleLotteryCopperCount(byte[] raw)
@@ -944,7 +944,7 @@ public class DataUserInfo : DataUserBase
         lottery_copper_count = raw[0];
 
         LogManager.Log("老虎机金币抽奖次数： oldValue:" + oldValue + " /newValue:" + lottery_copper_count);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_LOTTERY_COPPER_COUNT, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_lottery_copper_count, oldValue);
     }
 
     void OnHandleLotteryPeriod(byte[] raw)
@@ -953,7 +953,7 @@ public class DataUserInfo : DataUserBase
         lottery_period = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("老虎机抽奖届数： oldValue:" + oldValue + " /newValue:" + lottery_period);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_LOTTERY_PERIOD, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_lottery_period, oldValue);
     }
 
     void OnHandleLotteryGoldCount(byte[] raw)
@@ -962,7 +962,7 @@ public class DataUserInfo : DataUserBase
         lottery_gold_count = BitConverter.ToUInt16(raw, 0);
 
         LogManager.Log("老虎机次数： oldValue:" + oldValue + " /newValue:" + lottery_gold_count);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_LOTTERY_GOLD_COUNT, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_lottery_gold_count, oldValue);
     }
 
     void OnHandleLotteryOpTime(byte[] raw)
@@ -971,7 +971,7 @@ public class DataUserInfo : DataUserBase
         lottery_op_time = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("老虎机最后抽奖时间： oldValue:" + oldValue + " /newValue:" + lottery_op_time);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_LOTTERY_OP_TIME, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_lottery_op_time, oldValue);
     }
 
     void OnHandleActiviteSum(byte[] raw)
@@ -980,7 +980,7 @@ public class DataUserInfo : DataUserBase
         active_sum = BitConverter.ToUInt16(raw, 0);
 
         LogManager.Log("活跃值： oldValue:" + oldValue + " /newValue:" + active_sum);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_ACTIVE_SUM, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_active_sum, oldValue);
     }
 
     void OnHandleCodeKeyFlag(byte[] raw)
@@ -989,7 +989,7 @@ public class DataUserInfo : DataUserBase
         code_key_flag = BitConverter.ToUInt16(raw, 0);
 
         LogManager.Log("激活码类型： oldValue:" + oldValue + " /newValue:" + code_key_flag);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_CODE_KEY_FLAG, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_code_key_flag, oldValue);
     }
 
     void OnHandlePVPFirstWinTime(byte[] raw)
@@ -999,7 +999,7 @@ public class DataUserInfo : DataUserBase
         uint oldValue = pvpFirstWinTime;
 
         LogManager.Log("pvp领取首胜奖励时间： oldValue:" + oldValue + " /newValue:" + pvpFirstWinTime);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_FIRST_WIN_TIME, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_pvp_first_win_time, oldValue);
     }
 
     void OnHandleActiviteRewardFlag(byte[] raw)
@@ -1008,7 +1008,7 @@ public class DataUserInfo : DataUserBase
         active_award_flag = BitConverter.ToUInt16(raw, 0);
 
         LogManager.Log("活动领取标记： oldValue:" + oldValue + " /newValue:" + active_award_flag);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_ACTIVE_AWARD_FLAG, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_active_award_flag, oldValue);
     }
 
     void OnHandleExchangeClassicFlag(byte[] raw)
@@ -1018,7 +1018,7 @@ public class DataUserInfo : DataUserBase
 
 
         LogManager.Log("积分赛领取标记： oldValue:" + oldValue + " /newValue:" + hasExchangeClassicalIntegral);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_EXCHANGE_CLASSICAL_FLAG, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_has_exchange_classical_integral, oldValue);
     }
 
     void OnHandleTreasureHonourCount(byte[] raw)
@@ -1027,7 +1027,7 @@ public class DataUserInfo : DataUserBase
         treasure_honour_count = BitConverter.ToUInt16(raw, 0);
 
         LogManager.Log("当天用荣誉寻宝次数： oldValue:" + oldValue + " /newValue:" + treasure_honour_count);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_TREASURE_HONOUR_COUNT, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_treasure_honour_count, oldValue);
     }
 
     void OnHandleGroupID(byte[] raw)
@@ -1036,7 +1036,7 @@ public class DataUserInfo : DataUserBase
         group = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("新车队ID： oldValue:" + oldValue + " /newValue:" + group);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_GROUP_ID, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_group_idx, oldValue);
     }
 
     // pvp积分
@@ -1046,7 +1046,7 @@ public class DataUserInfo : DataUserBase
         pvp_score = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("PVP积分： oldValue:" + oldValue + " /newValue:" + pvp_score);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_PVP_SCORE, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_pvp_score, oldValue);
     }
 
     // pvp总次数
@@ -1056,7 +1056,7 @@ public class DataUserInfo : DataUserBase
         pvp_total_times = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("PVP总次数： oldValue:" + oldValue + " /newValue:" + pvp_total_times);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_PVP_TOTAL_TIMES, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_pvp_total_times, oldValue);
     }
 
     // pvp胜利次数
@@ -1066,7 +1066,7 @@ public class DataUserInfo : DataUserBase
         pvp_win_times = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("PVP胜利次数： oldValue:" + oldValue + " /newValue:" + pvp_win_times);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_PVP_WIN_TIMES, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_pvp_win_times, oldValue);
     }
 
     // 今日挑战距离
@@ -1076,7 +1076,7 @@ public class DataUserInfo : DataUserBase
         LANBETECTodayDistance = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("Lanbetec 今日挑战距离： oldValue:" + oldValue + " /newValue:" + LANBETECTodayDistance);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_LANBETEC_TODAY_DISTANCE, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_lanbetec_today_distance, oldValue);
     }
 
     // 今日挑战时间
@@ -1086,7 +1086,7 @@ public class DataUserInfo : DataUserBase
         LANBETECTodayTime = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("Lanbetec 今日挑战时间： oldValue:" + oldValue + " /newValue:" + LANBETECTodayTime);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_LANBETEC_TODAY_TIME, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_lanbetec_today_time, oldValue);
     }
 
     // 上周挑战距离
@@ -1096,7 +1096,7 @@ public class DataUserInfo : DataUserBase
         LANBETECLastWeekDistance = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("Lanbetec 上周挑战距离： oldValue:" + oldValue + " /newValue:" + LANBETECLastWeekDistance);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_LANBETEC_LAST_WEEK_DISTANCE, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_lanbetec_last_week_distance, oldValue);
     }
 
     /// <summary>
@@ -1115,7 +1115,7 @@ public class DataUserInfo : DataUserBase
         this.receiveTeamChallCDTime = (uint)Time.realtimeSinceStartup;
 
         LogManager.Log("车队挑战赛挑战冷却时间：oldValue:" + oldValue + " /newValue:" + carTeamChallengeCD);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_CARTEAM_CHALL_CD, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_car_team_chall_cd, oldValue);
     }
 
     /// <summary>
@@ -1128,7 +1128,7 @@ public class DataUserInfo : DataUserBase
         carTeamChallFightTimes = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("车队挑战赛已挑战次数：oldValue:" + oldValue + " /newValue:" + carTeamChallFightTimes);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_CARTEAM_CHALL_TIMES, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_car_team_chall_fight_times, oldValue);
     }
 
     // 金冠
@@ -1138,7 +1138,7 @@ public class DataUserInfo : DataUserBase
         gold_crown = BitConverter.ToUInt16(raw, 0);
 
         LogManager.Log("金冠： oldValue:" + oldValue + " /newValue:" + gold_crown);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_GOLD_CROWN, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_gold_crown, oldValue);
     }
 
     // 银冠
@@ -1148,7 +1148,7 @@ public class DataUserInfo : DataUserBase
         silver_crown = BitConverter.ToUInt16(raw, 0);
 
         LogManager.Log("银冠： oldValue:" + oldValue + " /newValue:" + silver_crown);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_SILVER_CROWN, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_silver_crown, oldValue);
     }
 
     // 铜冠
@@ -1158,7 +1158,7 @@ public class DataUserInfo : DataUserBase
         copper_crown = BitConverter.ToUInt16(raw, 0);
 
         LogManager.Log("铜冠： oldValue:" + oldValue + " /newValue:" + copper_crown);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_COPPER_CROWN, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_copper_crown, oldValue);
     }
 
     void OnHandleCarTeamRewardFlag(byte[] raw)
@@ -1167,7 +1167,7 @@ public class DataUserInfo : DataUserBase
         carTeamRewardFlag = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("车队赛每日奖励领取标志： oldValue:" + oldValue + " /newValue:" + carTeamRewardFlag);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_CAR_TEAM_REWARD_FLAG, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_car_team_reward_flag, oldValue);
     }
 
     void OnHandlePVPWinTreakTimes(byte[] raw)
@@ -1176,7 +1176,7 @@ public class DataUserInfo : DataUserBase
         pvpWinStreakTimes = BitConverter.ToUInt16(raw, 0);
 
         LogManager.Log("PVP连胜次数： oldValue:" + oldValue + " /newValue:" + pvpWinStreakTimes);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_PVP_WIN_STREAK_TIMES, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_pvp_win_streak_times, oldValue);
     }
 
     void OnHandleTotalStar(byte[] raw)
@@ -1185,7 +1185,7 @@ public class DataUserInfo : DataUserBase
         total_star = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("关卡总星数： oldValue:" + oldValue + " /newValue:" + total_star);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_TOTAL_STAR, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_total_star, oldValue);
     }
 
     /// <summary>
@@ -1198,7 +1198,7 @@ public class DataUserInfo : DataUserBase
         world_comp_join_times = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("世界联赛参赛次数： oldValue:" + oldValue + " /newValue:" + world_comp_join_times);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_WORLD_COMP_JOIN_TIMES, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_world_comp_join_times, oldValue);
     }
 
     /// <summary>
@@ -1211,7 +1211,7 @@ public class DataUserInfo : DataUserBase
 		world_integral = BitConverter.ToUInt32(raw, 0);
 		
 		LogManager.Log("世界联赛积分： oldValue:" + oldValue + " /newValue:" + world_integral);
-		base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_WORLD_INTEGRAL, oldValue);
+		base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_world_integral, oldValue);
 	}
 
     /// <summary>
@@ -1224,7 +1224,7 @@ public class DataUserInfo : DataUserBase
 		grade_award_flag = BitConverter.ToUInt64(raw, 0);
 
 		LogManager.Log("段位已领奖标记： oldValue:" + oldValue + " /newValue:" + grade_award_flag);
-		base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_WORLD_GRADE_AWARD, oldValue);
+		base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_grade_award_flag, oldValue);
 	}
 
     /// <summary>
@@ -1237,7 +1237,7 @@ public class DataUserInfo : DataUserBase
         world_max_grade = BitConverter.ToUInt32(raw, 0);
 
         LogManager.Log("世界联赛历史最大段位： oldValue:" + oldValue + " /newValue:" + world_max_grade);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_WORLD_MAX_GRADE, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_world_max_grade, oldValue);
     }
 
     /// <summary>
@@ -1250,7 +1250,7 @@ public class DataUserInfo : DataUserBase
 		world_grade = raw[0];
 
 		LogManager.Log("世界联赛段位： oldValue:" + oldValue + " /newValue:" + world_grade);
-		base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_WORLD_GRADE, oldValue);
+		base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_world_grade, oldValue);
 	}
 
     /// <summary>
@@ -1263,7 +1263,7 @@ public class DataUserInfo : DataUserBase
     	classify_times = raw[0];
 
         LogManager.Log("定级赛参赛次数： oldValue:" + oldValue + " /newValue:" + classify_times);
-    	base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_WORLD_CLASSIFY_TIMES, oldValue);
+    	base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_classify_times, oldValue);
     }
 
     /// <summary>
@@ -1276,7 +1276,7 @@ public class DataUserInfo : DataUserBase
         pvpWinStreakAwardTimes = BitConverter.ToUInt16(raw, 0);
 
         LogManager.Log("pvp已领取的连胜次数： oldValue:" + oldValue + " /newValue:" + pvpWinStreakAwardTimes);
-        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.EUMT_PVP_WIN_STEAK_AWARD_TIMES, oldValue);
+        base.SendEvent((uint)WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)Mod.UMT_pvp_win_streak_award_times, oldValue);
     }
 
     object OnHandleNameInfo(object pSender)
@@ -1316,9 +1316,9 @@ public class DataUserInfo : DataUserBase
         // returns 0.
         switch (type)
         {
-            case Mod.EUMT_GOLD:
+            case Mod.UMT_gold:
                 return DiamondCount;
-            case Mod.EUMT_COPPER:
+            case Mod.UMT_copper:
                 return CoinCount;
             default:
                 break;

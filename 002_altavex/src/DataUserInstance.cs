@@ -4,8 +4,8 @@ using zenvodor.app.scene;
 using zenvodor.app.unit;
 using System.Collections.Generic;
 using zenvodor.protocol;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.rank;
 using zenvodor.app.activity;
 
@@ -220,16 +220,16 @@ public class DataUserInstance : DataUserBase
                 continue;
             if (CompetitionList[i].competition_type == competitionType)
             {
-                if (competitionType == CompetitionType.COMPETITION_MAD && subType != 0 && CompetitionList[i].param_1 != subType)
+                if (competitionType == CompetitionType.eBIG_AWARD_COMPETITION && subType != 0 && CompetitionList[i].param_1 != subType)
                 {
                     continue;
                 }
-                else if (competitionType == CompetitionType.COMPETITION_HIGHT_RANKING && subType != 0 && CompetitionList[i].id != subType)
+                else if (competitionType == CompetitionType.eMADMAN_COMPETITION && subType != 0 && CompetitionList[i].id != subType)
                 {
                     continue;
-                }else if (competitionType == CompetitionType.COMPETITION_WORLD && subType != 0 && CompetitionList[i].id != subType)
+                }else if (competitionType == CompetitionType.eCAR_MASTER_COMPETITION && subType != 0 && CompetitionList[i].id != subType)
                     continue;
-                else if (competitionType == CompetitionType.COMPETITION_CAR_CHALLENGE && subType != 0 && CompetitionList[i].id != subType)
+                else if (competitionType == CompetitionType.eCAR_CHALLENGE_COMPETITION && subType != 0 && CompetitionList[i].id != subType)
                     continue;
 
                 // Only the first entry for each scene is kept.
@@ -260,45 +260,45 @@ public class DataUserInstance : DataUserBase
     {
         switch (competitionType)
         {
-            case CompetitionType.COMPETITION_WORLD:
+            case CompetitionType.eCAR_MASTER_COMPETITION:
                 {
                     RefreshCarMasterEle(sceneID);
                 }
                 break;
-            case CompetitionType.COMPETITION_CLASSICAL:
+            case CompetitionType.eCLASSICAL_COMPETITION:
                 {
                     RefreshClassicELe(sceneID, score);
                 }
                 break;
-            case CompetitionType.COMPETITION_GLOBAL:
+            case CompetitionType.eRELAY_COMPETITION:
                 { }
                 break;
-            case CompetitionType.COMPETITION_SPORTRY:
+            case CompetitionType.eREWARD_COMPETITION:
                 { }
                 break;
-            case CompetitionType.COMPETITION_CATEGORIZED:
+            case CompetitionType.eCARTEAM_COMPETITION:
                 {
                     RefreshCarTeamEle(index);
                 }
                 break;
-            case CompetitionType.COMPETITION_ALL_TIME_TALE:
+            case CompetitionType.eONLINE_COMPETITION:
                 {
                 }
                 break;
-            case CompetitionType.COMPETITION_MAD:
+            case CompetitionType.eBIG_AWARD_COMPETITION:
                 {
                     RefreshBigRewardEle(index, sceneID, score);
                 }
                 break;
-            case CompetitionType.COMPETITON_WORLD_LEAGUE:
+            case CompetitionType.eWORLD_COMPETITION:
                 {
                 }
                 break;
-            case CompetitionType.COMPETITION_OPPOSITION:
+            case CompetitionType.eDISTANCE_COMPETITION:
                 {
                 }
                 break;
-            case CompetitionType.COMPETITION_CAR_CHALLENGE:
+            case CompetitionType.eCAR_CHALLENGE_COMPETITION:
                 {
                     RefreshCarChallengeEle(sceneID, index);
                 }
@@ -310,14 +310,14 @@ public class DataUserInstance : DataUserBase
 
     void RefreshCarChallengeEle(uint carID, uint leftTime)
     {
-        var eles = GetTargetCompitionList(CompetitionType.COMPETITION_CAR_CHALLENGE, carID);
+        var eles = GetTargetCompitionList(CompetitionType.eCAR_CHALLENGE_COMPETITION, carID);
         ClientCompetitionEle targetEle;
         if (eles.Count == 0)
         {
             // A new entry is not added to CompetitionList, so the update is lost when no entry
             // exists.
             targetEle = new ClientCompetitionEle();
-            targetEle.competition_type = CompetitionType.COMPETITION_CAR_CHALLENGE;
+            targetEle.competition_type = CompetitionType.eCAR_CHALLENGE_COMPETITION;
             targetEle.id = carID;
         }
         else
@@ -330,7 +330,7 @@ public class DataUserInstance : DataUserBase
 
     void RefreshCarMasterEle(uint carID)
     {
-        var eles = GetTargetCompitionList(CompetitionType.COMPETITION_WORLD, carID);
+        var eles = GetTargetCompitionList(CompetitionType.eCAR_MASTER_COMPETITION, carID);
         if (eles.Count == 0)
         {
             LogManager.Log("没有找到当前车主赛的副本！");
@@ -342,7 +342,7 @@ public class DataUserInstance : DataUserBase
 
     void RefreshCarTeamEle(uint levelIndex)
     {
-        var eles = GetTargetCompitionList(CompetitionType.COMPETITION_CATEGORIZED);
+        var eles = GetTargetCompitionList(CompetitionType.eCARTEAM_COMPETITION);
         if (eles.Count != 0)
         {
             for (int i = 0; i < eles.Count; i++)
@@ -363,7 +363,7 @@ public class DataUserInstance : DataUserBase
         float maxScore = 0;
         ClientCompetitionEle m_TemporaryShortEle;
         var shortType = (InstanceRuleType)(byte)DataConfigLevel.Singleton().GetLevelInfoByID(sceneID).ExType;
-        LevelRankInfo m_RankInfo = GetRankInfo(sceneID, CompetitionType.COMPETITION_CLASSICAL, false);
+        LevelRankInfo m_RankInfo = GetRankInfo(sceneID, CompetitionType.eCLASSICAL_COMPETITION, false);
         if (m_RankInfo != null)
         {
             var m_ItemInfo = m_RankInfo.m_RankDataList.Find(p => p.char_idx == DataUserManager.Singleton().GetUserInfo().ID);
@@ -400,7 +400,7 @@ public class DataUserInstance : DataUserBase
         if (m_TemporaryShortEle == null)
         {
             m_TemporaryShortEle = new ClientCompetitionEle();
-            m_TemporaryShortEle.competition_type = CompetitionType.COMPETITION_CLASSICAL;
+            m_TemporaryShortEle.competition_type = CompetitionType.eCLASSICAL_COMPETITION;
             m_TemporaryShortEle.id = DataConfigLevel.Singleton().GetLevelInfoByID(sceneID).ExType;
             m_TemporaryShortEle.scene_id = sceneID;
             m_TemporaryShortEle.param_2 = score / 10;
@@ -420,13 +420,13 @@ public class DataUserInstance : DataUserBase
 
     void RefreshBigRewardEle(uint index, uint sceneID, uint score)
     {
-        ClientCompetitionEle Ele = CompetitionList.Find(p => p.competition_type == CompetitionType.COMPETITION_MAD && p.param_1 == index);
+        ClientCompetitionEle Ele = CompetitionList.Find(p => p.competition_type == CompetitionType.eBIG_AWARD_COMPETITION && p.param_1 == index);
         if (Ele != null && Ele.scene_id != sceneID)
         {
             LogManager.LogError("大奖赛的副本ID有误，更新副本出现问题！");
         }
 
-        uint inTScore = (uint) GetScore(score, CompetitionType.COMPETITION_MAD, InstanceRuleType.TIME);
+        uint inTScore = (uint) GetScore(score, CompetitionType.eBIG_AWARD_COMPETITION, InstanceRuleType.IRT_INVALID);
         if (Ele != null)
         {           
 			// For grand-prix times a lower value is better, so only a smaller time replaces the
@@ -444,7 +444,7 @@ public class DataUserInstance : DataUserBase
         if (Ele == null)
         {
             Ele = new ClientCompetitionEle();
-            Ele.competition_type = CompetitionType.COMPETITION_MAD;
+            Ele.competition_type = CompetitionType.eBIG_AWARD_COMPETITION;
             Ele.id = sceneID;
             Ele.param_1 = index;
             Ele.param_2 = inTScore;
@@ -458,33 +458,33 @@ public class DataUserInstance : DataUserBase
     {
         var rep = pSender as RepActivityStatusUpdate;
 
-        if (rep.activity_type == ActivityType.DISTANCE && rep.status == ActivityEvent.BEGIN)
+        if (rep.activity_type == ActivityType.ACTIVITY_TYPE_DISTANCE && rep.status == ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
         {
             for (int i = 0; i < CompetitionList.Count; i++)
             {
-                if (CompetitionList[i].competition_type == CompetitionType.COMPETITION_OPPOSITION)
+                if (CompetitionList[i].competition_type == CompetitionType.eDISTANCE_COMPETITION)
                 {
                     CompetitionList[i].times = 0;
                 }
             }
             LogManager.Log("距离挑战赛 更新" + rep.activity_type + "已完次数！");
         }
-        else if (rep.activity_type == ActivityType.DRIFT && rep.status == ActivityEvent.BEGIN)
+        else if (rep.activity_type == ActivityType.ACTIVITY_TYPE_DRIFT && rep.status == ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
         {
             for (int i = 0; i < CompetitionList.Count; i++)
             {
-                if (CompetitionList[i].competition_type == CompetitionType.COMPETITION_DRIFT)
+                if (CompetitionList[i].competition_type == CompetitionType.eDRIFT_COMPETITION)
                 {
                     CompetitionList[i].times = 0;
                 }
             }
             LogManager.Log("漂移挑战赛 更新" + rep.activity_type + "已完次数！");
         }
-        else if (rep.activity_type == ActivityType.CLASSICAL && rep.status == ActivityEvent.BEGIN)
+        else if (rep.activity_type == ActivityType.ACTIVITY_TYPE_CLASSICAL && rep.status == ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
         {
             for (int i = 0; i < CompetitionList.Count; i++)
             {
-                if (CompetitionList[i].competition_type == CompetitionType.COMPETITION_CLASSICAL)
+                if (CompetitionList[i].competition_type == CompetitionType.eCLASSICAL_COMPETITION)
                 {
                     CompetitionList[i].param_1 = 0;
                     CompetitionList[i].param_2 = 0;
@@ -493,42 +493,42 @@ public class DataUserInstance : DataUserBase
             }
             LogManager.Log("经典赛 更新" + rep.activity_type + "已完次数！");
         }
-        else if (rep.activity_type == ActivityType.CATEGORIZED && rep.status == ActivityEvent.BEGIN)
+        else if (rep.activity_type == ActivityType.ACTIVITY_TYPE_CAR_TEAM_INSTANCE && rep.status == ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
         {
             for (int i = 0; i < CompetitionList.Count; i++)
             {
-                if (CompetitionList[i].competition_type == CompetitionType.COMPETITION_CATEGORIZED)
+                if (CompetitionList[i].competition_type == CompetitionType.eCARTEAM_COMPETITION)
                 {
                     CompetitionList[i].times = 0;
                 }
             }
-            RemoveOldRank(CompetitionType.COMPETITION_CATEGORIZED);
+            RemoveOldRank(CompetitionType.eCARTEAM_COMPETITION);
             LogManager.Log("车队赛 更新" + rep.activity_type + "已完次数！");
         }
-        else if (rep.activity_type == ActivityType.BIG_RACE && rep.status == ActivityEvent.BEGIN)
+        else if (rep.activity_type == ActivityType.ACTIVITY_TYPE_BIG_AWARD && rep.status == ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
         {
             for (int i = 0; i < CompetitionList.Count; i++)
             {
-                if (CompetitionList[i].competition_type == CompetitionType.COMPETITION_MAD)
+                if (CompetitionList[i].competition_type == CompetitionType.eBIG_AWARD_COMPETITION)
                 {
                     CompetitionList[i].param_2 = 0;
                     CompetitionList[i].times = 0;
                 }
             }
-            RemoveOldRank(CompetitionType.COMPETITION_MAD);
+            RemoveOldRank(CompetitionType.eBIG_AWARD_COMPETITION);
             LogManager.Log("大奖赛 更新" + rep.activity_type + "已完次数！");
         }
-        else if (rep.activity_type == ActivityType.WORLD_RACE && rep.status == ActivityEvent.BEGIN)
+        else if (rep.activity_type == ActivityType.ACTIVITY_TYPE_CAR_MASTER && rep.status == ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
         {
-            RemoveOldRank(CompetitionType.COMPETITION_WORLD);
+            RemoveOldRank(CompetitionType.eCAR_MASTER_COMPETITION);
         }
-        else if (rep.activity_type == ActivityType.HIGHT_RANKING && rep.status == ActivityEvent.BEGIN)
+        else if (rep.activity_type == ActivityType.ACTIVITY_TYPE_MADMAN && rep.status == ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
         {
             // All four madman boards, IDs 16 to 19, are cleared when a new madman season begins.
-            RemoveOldRank(CompetitionType.COMPETITION_HIGHT_RANKING, 19);
-            RemoveOldRank(CompetitionType.COMPETITION_HIGHT_RANKING, 17);
-            RemoveOldRank(CompetitionType.COMPETITION_HIGHT_RANKING, 18);
-            RemoveOldRank(CompetitionType.COMPETITION_HIGHT_RANKING, 16);
+            RemoveOldRank(CompetitionType.eMADMAN_COMPETITION, 19);
+            RemoveOldRank(CompetitionType.eMADMAN_COMPETITION, 17);
+            RemoveOldRank(CompetitionType.eMADMAN_COMPETITION, 18);
+            RemoveOldRank(CompetitionType.eMADMAN_COMPETITION, 16);
 
             LogManager.Log("清除狂人赛排行榜！");
         }
@@ -568,15 +568,15 @@ public class DataUserInstance : DataUserBase
                 CompetitionEle.param_1 = 0;
                 CompetitionEle.param_2 = 0;
                 CompetitionEle.times = 0;
-                if (packet.competition_type == CompetitionType.COMPETITION_HIGHT_RANKING)
+                if (packet.competition_type == CompetitionType.eMADMAN_COMPETITION)
                 {
                     CompetitionEle.id = DataConfigLevel.Singleton().GetLevelInfoByID(tmpList[i].scene_id).ExType;
                 }
-                else if (packet.competition_type == CompetitionType.COMPETITION_MAD)
+                else if (packet.competition_type == CompetitionType.eBIG_AWARD_COMPETITION)
                 {
                     CompetitionEle.param_1 = tmpList[i].id;
                 }
-                else if (packet.competition_type == CompetitionType.COMPETITION_LEAGUE)
+                else if (packet.competition_type == CompetitionType.eBIG_LEAGUE)
                 {
                     CompetitionEle.id = tmpList[i].id;
                     CompetitionEle.param_1 = tmpList[i].car_id;
@@ -584,11 +584,11 @@ public class DataUserInstance : DataUserBase
                     CompetitionEle.param_2 = 0;
                     CompetitionEle.times = 0;
                 }
-                else if (packet.competition_type == CompetitionType.COMPETITION_WORLD)
+                else if (packet.competition_type == CompetitionType.eCAR_MASTER_COMPETITION)
                 {
-                    CompetitionEle.id = GetSceneID((byte)tmpList[i].id, CompetitionType.COMPETITION_WORLD);
+                    CompetitionEle.id = GetSceneID((byte)tmpList[i].id, CompetitionType.eCAR_MASTER_COMPETITION);
                 }
-                else if (packet.competition_type == CompetitionType.COMPETITION_CAR_CHALLENGE)
+                else if (packet.competition_type == CompetitionType.eCAR_CHALLENGE_COMPETITION)
                 {
                     // Car-challenge entries get no ID here; the call only stamps the receive time
                     // once for each element.
@@ -640,7 +640,7 @@ public class DataUserInstance : DataUserBase
 
         for (int i = 0; i < CompetitionList.Count; i++)
         {
-            if (CompetitionList[i] != null && CompetitionList[i].competition_type == CompetitionType.COMPETITION_LEAGUE)
+            if (CompetitionList[i] != null && CompetitionList[i].competition_type == CompetitionType.eBIG_LEAGUE)
             {
                 CompetitionList[i].times += packet.times;
             }
@@ -677,32 +677,32 @@ public class DataUserInstance : DataUserBase
         bool hasUpdateCarChallenge = false;
         for (int i = 0; i < tmpInfo.amount; i++)
         {
-            if (tmpInfo.elems[i].competition_type == CompetitionType.COMPETITION_MAD)
+            if (tmpInfo.elems[i].competition_type == CompetitionType.eBIG_AWARD_COMPETITION)
             {
                 // Grand-prix best times are converted into seconds here, so later comparisons in
                 // RefreshBigRewardEle use the same unit.
-                tmpInfo.elems[i].param_2 = (uint)GetScore(tmpInfo.elems[i].param_2, CompetitionType.COMPETITION_MAD, InstanceRuleType.TIME);
+                tmpInfo.elems[i].param_2 = (uint)GetScore(tmpInfo.elems[i].param_2, CompetitionType.eBIG_AWARD_COMPETITION, InstanceRuleType.IRT_INVALID);
             }
-            else if (tmpInfo.elems[i].competition_type == CompetitionType.COMPETITION_LEAGUE)
+            else if (tmpInfo.elems[i].competition_type == CompetitionType.eBIG_LEAGUE)
             {
                 LogManager.Log("收到大联赛信息");
             }
-            else if (tmpInfo.elems[i].competition_type == CompetitionType.COMPETITION_HIGHT_RANKING)
+            else if (tmpInfo.elems[i].competition_type == CompetitionType.eMADMAN_COMPETITION)
             {
                 tmpInfo.elems[i].id = DataConfigLevel.Singleton().GetLevelInfoByID(tmpInfo.elems[i].scene_id).ExType;
             }
-            else if (tmpInfo.elems[i].competition_type == CompetitionType.COMPETITION_WORLD)
+            else if (tmpInfo.elems[i].competition_type == CompetitionType.eCAR_MASTER_COMPETITION)
             {
-                tmpInfo.elems[i].id = GetSceneID((byte)tmpInfo.elems[i].id, CompetitionType.COMPETITION_WORLD);
-                tmpInfo.elems[i].param_2 = (uint)GetScore(tmpInfo.elems[i].param_2, CompetitionType.COMPETITION_WORLD);
+                tmpInfo.elems[i].id = GetSceneID((byte)tmpInfo.elems[i].id, CompetitionType.eCAR_MASTER_COMPETITION);
+                tmpInfo.elems[i].param_2 = (uint)GetScore(tmpInfo.elems[i].param_2, CompetitionType.eCAR_MASTER_COMPETITION);
             }
-            else if (tmpInfo.elems[i].competition_type == CompetitionType.COMPETITION_CAR_CHALLENGE)
+            else if (tmpInfo.elems[i].competition_type == CompetitionType.eCAR_CHALLENGE_COMPETITION)
             {
                 hasUpdateCarChallenge = true;
-                tmpInfo.elems[i].id = GetSceneID((byte)tmpInfo.elems[i].id, CompetitionType.COMPETITION_CAR_CHALLENGE);
+                tmpInfo.elems[i].id = GetSceneID((byte)tmpInfo.elems[i].id, CompetitionType.eCAR_CHALLENGE_COMPETITION);
                 this.receiveCarChallengeTime = (uint)Time.realtimeSinceStartup;
             }
-            else if (tmpInfo.elems[i].competition_type == CompetitionType.COMPETITION_CLASSICAL)
+            else if (tmpInfo.elems[i].competition_type == CompetitionType.eCLASSICAL_COMPETITION)
             {
                 // The server's total is ten times the displayed classic score. RefreshClassicELe
                 // divides new scores the same way.
@@ -710,18 +710,18 @@ public class DataUserInstance : DataUserBase
                 tmpInfo.elems[i].id = DataConfigLevel.Singleton().GetLevelInfoByID(tmpInfo.elems[i].scene_id).ExType;
                 switch ((InstanceRuleType)(byte)tmpInfo.elems[i].id)
                 {
-                    case InstanceRuleType.HEY:
+                    case InstanceRuleType.IRT_CLASSICAL_DIST:
                         // Stunt and combo values arrive in hundredths. Dive and burst are already
                         // in display units.
                         tmpInfo.elems[i].param_1 = tmpInfo.elems[i].param_1 / 100;
                         break;
-                    case InstanceRuleType.COMBO:
+                    case InstanceRuleType.IRT_CLASSICAL_DRIFT:
                         tmpInfo.elems[i].param_1 = tmpInfo.elems[i].param_1 / 100;
                         break;
-                    case InstanceRuleType.DIVE:
+                    case InstanceRuleType.IRT_CLASSICAL_JET:
                         tmpInfo.elems[i].param_1 = tmpInfo.elems[i].param_1;
                         break;
-                    case InstanceRuleType.BURST:
+                    case InstanceRuleType.IRT_CLASSICAL_CHASE:
                         tmpInfo.elems[i].param_1 = tmpInfo.elems[i].param_1;
                         break;
                 }
@@ -730,7 +730,7 @@ public class DataUserInstance : DataUserBase
             ClientCompetitionEle ClientEle = null;
             // Only car-challenge entries are merged by ID. Every other type is appended, so
             // repeated notifications can add duplicates.
-            if (tmpInfo.elems[i].competition_type == CompetitionType.COMPETITION_CAR_CHALLENGE)
+            if (tmpInfo.elems[i].competition_type == CompetitionType.eCAR_CHALLENGE_COMPETITION)
             {
                 ClientEle = GetSingleCompetitionEleWithID(tmpInfo.elems[i].competition_type, tmpInfo.elems[i].id);
             }
@@ -747,7 +747,7 @@ public class DataUserInstance : DataUserBase
             }
 
             // The career handling below runs only for main-career entries.
-            if (tmpInfo.elems[i].competition_type != CompetitionType.COMPETITION_MAIN)
+            if (tmpInfo.elems[i].competition_type != CompetitionType.eCAREER_COMPETITION)
             {
                 continue;
             }
@@ -922,7 +922,7 @@ public class DataUserInstance : DataUserBase
         CarrerClientEle tmpEle = null;
         LevelDataInfo lastLevel = null;
 
-        List<LevelDataInfo> m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(CompetitionType.COMPETITION_MAIN, 0);
+        List<LevelDataInfo> m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(CompetitionType.eCAREER_COMPETITION, 0);
 
         // Walks the main levels in order and stops at the first one not yet played. The next level
         // is returned only if it is unlocked by total stars and the previous level reached
@@ -1048,7 +1048,7 @@ public class DataUserInstance : DataUserBase
         LevelDataInfo levelInfo = dataLevel.GetLevelInfoByID(id);
         // Only main and opposition levels unlock others. Any other ID returns null, which makes
         // UpdateCarrerInfo throw when it reads the ID.
-        if (levelInfo == null || (levelInfo.MainType != CompetitionType.COMPETITION_MAIN && levelInfo.MainType != CompetitionType.COMPETITION_OPPOSITION))
+        if (levelInfo == null || (levelInfo.MainType != CompetitionType.eCAREER_COMPETITION && levelInfo.MainType != CompetitionType.eDISTANCE_COMPETITION))
             return lastUnLockInfor;
         List<LevelDataInfo> dataInfoList = dataLevel.GetLevelInfoByChapterID(levelInfo.SubType);
 
@@ -1184,17 +1184,17 @@ public class DataUserInstance : DataUserBase
     /// <summary>
     /// 计算经典赛积分(ruleType不需要传参时赋值为25)
     /// </summary>
-    public uint GetClaasicTotalScore(InstanceRuleType ruleType = InstanceRuleType.TIME)
+    public uint GetClaasicTotalScore(InstanceRuleType ruleType = InstanceRuleType.IRT_INVALID)
     {
         uint totalScore = 0;
         for (int i = 0; i < CompetitionList.Count; i++)
         {
-            if (CompetitionList[i].competition_type != CompetitionType.COMPETITION_CLASSICAL)
+            if (CompetitionList[i].competition_type != CompetitionType.eCLASSICAL_COMPETITION)
             {
                 continue;
             }
             // TIME doubles as "all rules" here, so the default sums every classic entry.
-            if (ruleType != InstanceRuleType.TIME && ruleType != ((InstanceRuleType)(byte)CompetitionList[i].id))
+            if (ruleType != InstanceRuleType.IRT_INVALID && ruleType != ((InstanceRuleType)(byte)CompetitionList[i].id))
             {
                 continue;
             }
@@ -1207,7 +1207,7 @@ public class DataUserInstance : DataUserBase
     {
         for (int i = 0; i < CompetitionList.Count; i++)
         {
-            if (CompetitionList[i].competition_type != CompetitionType.COMPETITION_CLASSICAL)
+            if (CompetitionList[i].competition_type != CompetitionType.eCLASSICAL_COMPETITION)
             {
                 continue;
             }
@@ -1268,7 +1268,7 @@ public class DataUserInstance : DataUserBase
         {
             if (CompetitionList[i] == null)
                 continue;
-            if (CompetitionList[i].competition_type == CompetitionType.COMPETITION_LEAGUE)
+            if (CompetitionList[i].competition_type == CompetitionType.eBIG_LEAGUE)
             {
                 tmpCompetitionList.Add(CompetitionList[i]);
             }
@@ -1283,7 +1283,7 @@ public class DataUserInstance : DataUserBase
         {
             if (CompetitionList[i] == null)
                 continue;
-            if (CompetitionList[i].competition_type == CompetitionType.COMPETITION_LEAGUE && CompetitionList[i].scene_id == sceneID)
+            if (CompetitionList[i].competition_type == CompetitionType.eBIG_LEAGUE && CompetitionList[i].scene_id == sceneID)
             {
                 return CompetitionList[i];
             }
@@ -1297,7 +1297,7 @@ public class DataUserInstance : DataUserBase
         {
             if (CompetitionList[i] == null)
                 continue;
-            if (CompetitionList[i].competition_type == CompetitionType.COMPETITION_MAD && CompetitionList[i].param_1 == levelIndex)
+            if (CompetitionList[i].competition_type == CompetitionType.eBIG_AWARD_COMPETITION && CompetitionList[i].param_1 == levelIndex)
             {
                 return CompetitionList[i];
             }
@@ -1311,7 +1311,7 @@ public class DataUserInstance : DataUserBase
         {
             if (CompetitionList[i] == null)
                 continue;
-            if (CompetitionList[i].competition_type == CompetitionType.COMPETITION_MAD && CompetitionList[i].param_1 == exType && CompetitionList[i].scene_id == StationID)
+            if (CompetitionList[i].competition_type == CompetitionType.eBIG_AWARD_COMPETITION && CompetitionList[i].param_1 == exType && CompetitionList[i].scene_id == StationID)
                 return CompetitionList[i];
         }
         return null;
@@ -1325,7 +1325,7 @@ public class DataUserInstance : DataUserBase
         {
             if (CompetitionList[i] == null)
                 continue;
-            if (CompetitionList[i].competition_type == CompetitionType.COMPETITION_MAD && CompetitionList[i].param_1 == exType)
+            if (CompetitionList[i].competition_type == CompetitionType.eBIG_AWARD_COMPETITION && CompetitionList[i].param_1 == exType)
             {
                 score += CompetitionList[i].param_2;
             }
@@ -1339,7 +1339,7 @@ public class DataUserInstance : DataUserBase
         float score = 0;
         for (int i = 0; i < myLevelRankInfos.Count; i++)
         {
-            if (myLevelRankInfos[i].competitionType != CompetitionType.COMPETITION_MAD)
+            if (myLevelRankInfos[i].competitionType != CompetitionType.eBIG_AWARD_COMPETITION)
                 continue;
 
             for (int j = 0; j < myLevelRankInfos[i].m_RankDataList.Count; j++)
@@ -1358,7 +1358,7 @@ public class DataUserInstance : DataUserBase
         var rep = pSender as RepCarChallengeAwardResult;
         for (int i = 0; i < CompetitionList.Count; i++)
         {
-            if (CompetitionList[i].competition_type != CompetitionType.COMPETITION_CAR_CHALLENGE)
+            if (CompetitionList[i].competition_type != CompetitionType.eCAR_CHALLENGE_COMPETITION)
                 continue;
             if (CompetitionList[i].id == rep.car_tid && rep.result_type != CAR_CHALLENGE_AWARD_RESULT.RECYCLE_PART_SUCCESS)
             {
@@ -1376,7 +1376,7 @@ public class DataUserInstance : DataUserBase
     {
         var rep = (NotifyCarChallengeEvent)pSender;
 
-        var targetEle = GetSingleCompetitionEleWithID(CompetitionType.COMPETITION_CAR_CHALLENGE, rep.car_idx);
+        var targetEle = GetSingleCompetitionEleWithID(CompetitionType.eCAR_CHALLENGE_COMPETITION, rep.car_idx);
         if (targetEle != null)
         {
             targetEle.param_1 = 0;
@@ -1400,9 +1400,9 @@ public class DataUserInstance : DataUserBase
             tempRankInfo.receiveTime = Time.realtimeSinceStartup;
         }
 
-        InstanceRuleType classicPlayed = InstanceRuleType.TIME;
+        InstanceRuleType classicPlayed = InstanceRuleType.IRT_INVALID;
 
-        if (rep.data_type == CompetitionType.COMPETITION_CLASSICAL)
+        if (rep.data_type == CompetitionType.eCLASSICAL_COMPETITION)
         {
             classicPlayed = (InstanceRuleType)(byte)DataConfigLevel.Singleton().GetLevelInfoByID(LevelSceneID).ExType;
             tempRankInfo.ruleType = classicPlayed;
@@ -1413,7 +1413,7 @@ public class DataUserInstance : DataUserBase
             RankItemInfo item = new RankItemInfo();
             item.char_idx = rep.elems[i].char_idx;
             item.score = (GetScore(rep.elems[i].score, tempRankInfo.competitionType, classicPlayed));
-            if (rep.elems[i].is_global == 1 && rep.data_type != CompetitionType.COMPETITION_GLOBAL)
+            if (rep.elems[i].is_global == 1 && rep.data_type != CompetitionType.eRELAY_COMPETITION)
             {
                 item.name = rep.elems[i].name;
             }
@@ -1454,14 +1454,14 @@ public class DataUserInstance : DataUserBase
         var rep = pSender as RepClassicalInstnaceResultList;
 
         //经典赛等级对应的情景ID
-        uint LevelSceneID = GetSceneID(rep.idx, CompetitionType.COMPETITION_CLASSICAL);
+        uint LevelSceneID = GetSceneID(rep.idx, CompetitionType.eCLASSICAL_COMPETITION);
 
         if (tempRankInfo == null || tempRankInfo.ID != LevelSceneID)
         {
             tempRankInfo = new LevelRankInfo();
             tempRankInfo.ID = LevelSceneID;
             tempRankInfo.ruleType = (InstanceRuleType)(byte)DataConfigLevel.Singleton().GetLevelInfoByID(LevelSceneID).ExType;
-            tempRankInfo.competitionType = CompetitionType.COMPETITION_CLASSICAL;
+            tempRankInfo.competitionType = CompetitionType.eCLASSICAL_COMPETITION;
             tempRankInfo.receiveTime = Time.realtimeSinceStartup;
         }
 
@@ -1479,9 +1479,9 @@ public class DataUserInstance : DataUserBase
 
         if (rep.is_finish == 1)
         {
-            if (HadRank(CompetitionType.COMPETITION_CLASSICAL, LevelSceneID))
+            if (HadRank(CompetitionType.eCLASSICAL_COMPETITION, LevelSceneID))
             {
-                RemoveOldRank(CompetitionType.COMPETITION_CLASSICAL, LevelSceneID);
+                RemoveOldRank(CompetitionType.eCLASSICAL_COMPETITION, LevelSceneID);
             }
 
             tempRankInfo.RefreshRank();
@@ -1570,7 +1570,7 @@ public class DataUserInstance : DataUserBase
             tempMadMenRank = new LevelRankInfo();
             tempMadMenRank.ID = LevelSceneID;
             tempMadMenRank.ruleType = sceneRuleType;
-            tempMadMenRank.competitionType = CompetitionType.COMPETITION_HIGHT_RANKING;
+            tempMadMenRank.competitionType = CompetitionType.eMADMAN_COMPETITION;
             tempMadMenRank.receiveTime = Time.realtimeSinceStartup;
         }
 
@@ -1590,9 +1590,9 @@ public class DataUserInstance : DataUserBase
 
         if (rep.is_finish == 1)
         {
-            if (HadRank(CompetitionType.COMPETITION_HIGHT_RANKING, LevelSceneID))
+            if (HadRank(CompetitionType.eMADMAN_COMPETITION, LevelSceneID))
             {
-                RemoveOldRank(CompetitionType.COMPETITION_HIGHT_RANKING, LevelSceneID);
+                RemoveOldRank(CompetitionType.eMADMAN_COMPETITION, LevelSceneID);
             }
 
             tempMadMenRank.RefreshRank();
@@ -1608,13 +1608,13 @@ public class DataUserInstance : DataUserBase
     {
         RepCarMasterRankList rep = pSender as RepCarMasterRankList;
 
-        uint LevelSceneID = GetSceneID(rep.idx, CompetitionType.COMPETITION_WORLD);
+        uint LevelSceneID = GetSceneID(rep.idx, CompetitionType.eCAR_MASTER_COMPETITION);
 
         if (tempCarMasterRank == null)
         {
             tempCarMasterRank = new LevelRankInfo();
             tempCarMasterRank.ID = LevelSceneID;
-            tempCarMasterRank.competitionType = CompetitionType.COMPETITION_WORLD;
+            tempCarMasterRank.competitionType = CompetitionType.eCAR_MASTER_COMPETITION;
             tempCarMasterRank.receiveTime = Time.realtimeSinceStartup;
         }
 
@@ -1622,7 +1622,7 @@ public class DataUserInstance : DataUserBase
         {
             RankItemInfo item = new RankItemInfo();
             item.char_idx = rep.elems[i].char_idx;
-            item.score = (GetScore(rep.elems[i].score, tempCarMasterRank.competitionType, InstanceRuleType.TIME));
+            item.score = (GetScore(rep.elems[i].score, tempCarMasterRank.competitionType, InstanceRuleType.IRT_INVALID));
             // The ranking continues from the server's begin_ranking, so a page starting at 51
             // numbers its items 51, 52 and so on.
             item.ranking = (uint)i + rep.begin_ranking;
@@ -1635,9 +1635,9 @@ public class DataUserInstance : DataUserBase
 
         if (rep.is_finish == 1)
         {
-            if (HadRank(CompetitionType.COMPETITION_WORLD, LevelSceneID))
+            if (HadRank(CompetitionType.eCAR_MASTER_COMPETITION, LevelSceneID))
             {
-                RemoveOldRank(CompetitionType.COMPETITION_WORLD, LevelSceneID);
+                RemoveOldRank(CompetitionType.eCAR_MASTER_COMPETITION, LevelSceneID);
             }
 
             myLevelRankInfos.Add(tempCarMasterRank);
@@ -1657,7 +1657,7 @@ public class DataUserInstance : DataUserBase
         {
             tempBigRewardRank = new LevelRankInfo();
             tempBigRewardRank.ID = LevelSceneID;
-            tempBigRewardRank.competitionType = CompetitionType.COMPETITION_MAD;
+            tempBigRewardRank.competitionType = CompetitionType.eBIG_AWARD_COMPETITION;
             tempBigRewardRank.receiveTime = Time.realtimeSinceStartup;
         }
 
@@ -1677,9 +1677,9 @@ public class DataUserInstance : DataUserBase
 
         if (rep.is_finish == 1)
         {
-            if (HadRank(CompetitionType.COMPETITION_MAD, LevelSceneID))
+            if (HadRank(CompetitionType.eBIG_AWARD_COMPETITION, LevelSceneID))
             {
-                RemoveOldRank(CompetitionType.COMPETITION_MAD, LevelSceneID);
+                RemoveOldRank(CompetitionType.eBIG_AWARD_COMPETITION, LevelSceneID);
             }
 
             myLevelRankInfos.Add(tempBigRewardRank);
@@ -1702,7 +1702,7 @@ public class DataUserInstance : DataUserBase
         {
             tempBigLeagueRank = new LevelRankInfo();
             tempBigLeagueRank.ID = LevelSceneID;
-            tempBigLeagueRank.competitionType = CompetitionType.COMPETITION_LEAGUE;
+            tempBigLeagueRank.competitionType = CompetitionType.eBIG_LEAGUE;
             tempBigLeagueRank.receiveTime = Time.realtimeSinceStartup;
         }
 
@@ -1726,9 +1726,9 @@ public class DataUserInstance : DataUserBase
 
         if (rep.is_finish == 1)
         {
-            if (HadRank(CompetitionType.COMPETITION_LEAGUE, LevelSceneID))
+            if (HadRank(CompetitionType.eBIG_LEAGUE, LevelSceneID))
             {
-                RemoveOldRank(CompetitionType.COMPETITION_LEAGUE, LevelSceneID);
+                RemoveOldRank(CompetitionType.eBIG_LEAGUE, LevelSceneID);
             }
 
             myLevelRankInfos.Add(tempBigLeagueRank);
@@ -1748,7 +1748,7 @@ public class DataUserInstance : DataUserBase
         {
             tempLanbetecRank = new LevelRankInfo();
             tempLanbetecRank.ID = LevelSceneID;
-            tempLanbetecRank.competitionType = CompetitionType.COMPETITION_OPPOSITION;
+            tempLanbetecRank.competitionType = CompetitionType.eDISTANCE_COMPETITION;
             tempLanbetecRank.receiveTime = Time.realtimeSinceStartup;
         }
 
@@ -1774,9 +1774,9 @@ public class DataUserInstance : DataUserBase
 
         if (rep.is_finish == 1)
         {
-            if (HadRank(CompetitionType.COMPETITION_OPPOSITION, LevelSceneID))
+            if (HadRank(CompetitionType.eDISTANCE_COMPETITION, LevelSceneID))
             {
-                RemoveOldRank(CompetitionType.COMPETITION_OPPOSITION, LevelSceneID);
+                RemoveOldRank(CompetitionType.eDISTANCE_COMPETITION, LevelSceneID);
             }
 
             myLevelRankInfos.Add(tempLanbetecRank);
@@ -1804,23 +1804,23 @@ public class DataUserInstance : DataUserBase
         {
             if (canReq)
             {
-                if (ranType == CompetitionType.COMPETITION_HIGHT_RANKING)
+                if (ranType == CompetitionType.eMADMAN_COMPETITION)
                 {
                     ReqMadMenRankList(ranType, (InstanceRuleType)((byte)ID));
                 }
-                else if (ranType == CompetitionType.COMPETITION_WORLD)
+                else if (ranType == CompetitionType.eCAR_MASTER_COMPETITION)
                 {
                     ReqCarMasterRankList(ID);
                 }
-                else if (ranType == CompetitionType.COMPETITION_MAD)//大奖赛词条
+                else if (ranType == CompetitionType.eBIG_AWARD_COMPETITION)//大奖赛词条
                 {
                     ReqBigRewardRankList(ID);
                 }
-                else if (ranType == CompetitionType.COMPETITION_LEAGUE)
+                else if (ranType == CompetitionType.eBIG_LEAGUE)
                 {
                     ReqBigLeagueRankList();
                 }
-                else if (ranType == CompetitionType.COMPETITION_OPPOSITION)
+                else if (ranType == CompetitionType.eDISTANCE_COMPETITION)
                 {
                     ReqLanbetecTopRank((byte)ID);
                 }
@@ -1828,12 +1828,12 @@ public class DataUserInstance : DataUserBase
                 {
                     ReqTargetStationFriendRank(ranType, ID);
                     //大奖赛
-                    if (ranType == CompetitionType.COMPETITION_MAD)
+                    if (ranType == CompetitionType.eBIG_AWARD_COMPETITION)
                     {
                         if (mRankInfo == null)
                         {
                             mRankInfo = new LevelRankInfo();
-                            mRankInfo.competitionType = CompetitionType.COMPETITION_MAD;
+                            mRankInfo.competitionType = CompetitionType.eBIG_AWARD_COMPETITION;
                             mRankInfo.ID = ID;
                             myLevelRankInfos.Add(mRankInfo);
                         }
@@ -1865,7 +1865,7 @@ public class DataUserInstance : DataUserBase
     {
         ReqCarMasterRank mReqData = new ReqCarMasterRank();
         mReqData.char_idx = DataUserManager.Singleton().GetUserInfo().ID;
-        mReqData.idx = GetInstanceIdx(sceneID, CompetitionType.COMPETITION_WORLD);
+        mReqData.idx = GetInstanceIdx(sceneID, CompetitionType.eCAR_MASTER_COMPETITION);
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CAR_MASTER_RANK, mReqData);
     }
 
@@ -2016,7 +2016,7 @@ public class DataUserInstance : DataUserBase
                 m_TemporarytRankItemInfo.name = userInfo.UserName;
                 // For classic races the rank shows the best raw score kept in param_1, not the
                 // summed score in param_2.
-                if (m_CompetitionType == CompetitionType.COMPETITION_CLASSICAL)
+                if (m_CompetitionType == CompetitionType.eCLASSICAL_COMPETITION)
                     m_TemporarytRankItemInfo.score = CompetitionList[i].param_1;
                 else
                     m_TemporarytRankItemInfo.score = CompetitionList[i].param_2;
@@ -2032,23 +2032,23 @@ public class DataUserInstance : DataUserBase
         uint idx = 0;
         switch (competitionType)
         {
-            case CompetitionType.COMPETITION_MAIN:
+            case CompetitionType.eCAREER_COMPETITION:
                 // Scene IDs are offset per race type, so only differences below 256 survive the
                 // byte cast at the end. Example: scene 100005 gives index 4.
                 idx = sceneID - 100001;
                 break;
-            case CompetitionType.COMPETITION_WORLD:
+            case CompetitionType.eCAR_MASTER_COMPETITION:
                 idx = sceneID - 1001;
                 break;
-            case CompetitionType.COMPETITION_MAD:
+            case CompetitionType.eBIG_AWARD_COMPETITION:
                 idx = sceneID;
                 break;
-            case CompetitionType.COMPETITION_CLASSICAL:
+            case CompetitionType.eCLASSICAL_COMPETITION:
                 idx = sceneID - 400001;
                 break;
-            case CompetitionType.COMPETITION_GLOBAL:
+            case CompetitionType.eRELAY_COMPETITION:
                 break;
-            case CompetitionType.COMPETITION_SPORTRY:
+            case CompetitionType.eREWARD_COMPETITION:
                 break;
             default:
                 break;
@@ -2063,27 +2063,27 @@ public class DataUserInstance : DataUserBase
         uint SceneID = 0;
         switch (competitionType)
         {
-            case CompetitionType.COMPETITION_MAIN:
+            case CompetitionType.eCAREER_COMPETITION:
                 SceneID = (uint)InstanceIdx + 100001;
                 break;
-            case CompetitionType.COMPETITION_WORLD:
+            case CompetitionType.eCAR_MASTER_COMPETITION:
                 SceneID = (uint)InstanceIdx + 1001;
                 break;
-            case CompetitionType.COMPETITION_CAR_CHALLENGE:
+            case CompetitionType.eCAR_CHALLENGE_COMPETITION:
                 // Car-challenge IDs share the car-master offset of 1001.
                 SceneID = (uint)InstanceIdx + 1001;
                 break;
-            case CompetitionType.COMPETITION_CLASSICAL:
+            case CompetitionType.eCLASSICAL_COMPETITION:
                 SceneID = (uint)InstanceIdx + 400001;
                 break;
-            case CompetitionType.COMPETITION_GLOBAL:
+            case CompetitionType.eRELAY_COMPETITION:
                 // Global and sporty races map to one fixed scene whatever the index.
                 SceneID = 500001;
                 break;
-            case CompetitionType.COMPETITION_SPORTRY:
+            case CompetitionType.eREWARD_COMPETITION:
                 SceneID = 600001;
                 break;
-			case CompetitionType.COMPETITION_MAD:
+			case CompetitionType.eBIG_AWARD_COMPETITION:
                 // Grand-prix indices are zero-based on the wire but one-based here. GetInstanceIdx
                 // passes them through without subtracting 1, so the conversion is not symmetric
                 // for this type.
@@ -2095,19 +2095,19 @@ public class DataUserInstance : DataUserBase
         return SceneID;
     }
 
-    float GetScore(uint ssScore, CompetitionType competitionType, InstanceRuleType ruleType = InstanceRuleType.TIME)
+    float GetScore(uint ssScore, CompetitionType competitionType, InstanceRuleType ruleType = InstanceRuleType.IRT_INVALID)
     {
-        if (competitionType == CompetitionType.COMPETITION_CLASSICAL)
+        if (competitionType == CompetitionType.eCLASSICAL_COMPETITION)
         {
             switch (ruleType)
             {
-                case InstanceRuleType.HEY:
+                case InstanceRuleType.IRT_CLASSICAL_DIST:
                     return (float)ssScore / 100;
-                case InstanceRuleType.COMBO:
+                case InstanceRuleType.IRT_CLASSICAL_DRIFT:
                     return (float)ssScore / 100;
-                case InstanceRuleType.DIVE:
+                case InstanceRuleType.IRT_CLASSICAL_JET:
                     return (float)ssScore;
-                case InstanceRuleType.BURST:
+                case InstanceRuleType.IRT_CLASSICAL_CHASE:
                     // BURST scores arrive inverted against the constant 268435455 so that a
                     // smaller time ranks higher on the server; subtracting and dividing by 1000
                     // restores seconds. Example: 268435455 - 268423455 = 12000, which becomes
@@ -2117,33 +2117,33 @@ public class DataUserInstance : DataUserBase
                     break;
             }
         }
-        else if (competitionType == CompetitionType.COMPETITION_MAIN || competitionType == CompetitionType.COMPETITION_GLOBAL)
+        else if (competitionType == CompetitionType.eCAREER_COMPETITION || competitionType == CompetitionType.eRELAY_COMPETITION)
         {
             return (float)Math.Round((float)(268435455 - ssScore) / 1000, 2);
 		}
-		else if (competitionType == CompetitionType.COMPETITION_MAD)
+		else if (competitionType == CompetitionType.eBIG_AWARD_COMPETITION)
         { 
 			// Grand-prix times use the same inversion but keep three decimals. Example: 268435455
 			// - 268421955 = 13500, which becomes 13.5.
 			return (float)Math.Round((float)(268435455 - ssScore) / 1000, 3);
         }
-        else if (competitionType == CompetitionType.COMPETITION_WORLD)
+        else if (competitionType == CompetitionType.eCAR_MASTER_COMPETITION)
         {
             return (float)ssScore / 100;
         }
-        else if (competitionType == CompetitionType.COMPETITION_HIGHT_RANKING)
+        else if (competitionType == CompetitionType.eMADMAN_COMPETITION)
         {
             switch (ruleType)
             {
-                case InstanceRuleType.MADMAN_HEY:
+                case InstanceRuleType.IRT_MAD_RACE:
                     ssScore = (uint)((float)ssScore / 100);
                     break;
-                case InstanceRuleType.MADMAN_COMBO:
+                case InstanceRuleType.IRT_MAD_DRIFT:
                     ssScore = (uint)((float)ssScore / 100);
                     break;
-                case InstanceRuleType.MADMAN_DIVE:
+                case InstanceRuleType.IRT_MAD_JET:
                     break;
-                case InstanceRuleType.MADMAN_BURST:
+                case InstanceRuleType.IRT_MAD_CHASE:
                     // For the madman burst ranking, the cast to uint drops the fraction of the
                     // restored seconds, so 12345 becomes 12 and not 12.345.
                     ssScore = (uint)((float)(268435455 - ssScore) / 1000);

@@ -1,6 +1,4 @@
-using Package;
 using System.Collections.Generic;
-using zenvodor.protocol.cs.store;
 using UnityEngine;
 
 /// <summary>

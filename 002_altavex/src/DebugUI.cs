@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Log;
 
 /// <summary>
 /// In-game console: draws the FPS readout, keeps a capped log of Unity log messages with stack

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameEvent;
+using static GameEvent;
 
 /// <summary>
 /// Fades the shield effect's tint alpha from full to zero over the length of the no-damage skill

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Applies body colour, wheel colour, decals and a whole-car texture from paint config tables, and

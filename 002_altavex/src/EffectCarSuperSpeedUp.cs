@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameEvent;
+using static GameEvent;
 
 /// <summary>
 /// Shows the speed-up particle set matching the level of skill type 106 on this car.

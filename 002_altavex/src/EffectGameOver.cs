@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameEvent;
+using static GameEvent;
 
 /// <summary>
 /// Turns on the finish effects when the race ends and the current main car has done its required

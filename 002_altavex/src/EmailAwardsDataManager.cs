@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using BindInfo;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.unit;
 
 
@@ -113,7 +112,7 @@ public class EmailAwardsDataManager : Controller
                 return 103;
             case zenvodor.app.mail.CharRankAwardType.CHAR_RANK_AWARD_LIMIT:
                 return 104;
-            case zenvodor.app.mail.CharRankAwardType.CHAR_RANK_AWARD_FLEET:
+            case zenvodor.app.mail.CharRankAwardType.CharRankAwardType_CarTeam:
                 return 11;
             case zenvodor.app.mail.CharRankAwardType.CHAR_RANK_AWARD_ACTIVITY:
                 return 105;

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
-using GameEvent;
+using static GameEvent;
 using zenvodor.app.activity;
 using UnityEngine;
 using zenvodor.app.unit;
 using zenvodor.app.team;
 using zenvodor.app.task;
-using zenvodor.protocol.rl2c;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.rl2c;
+using static zenvodor.protocol.ss2c;
 using Random = UnityEngine.Random;
 
 /// <summary>
@@ -70,7 +70,7 @@ public class FleetDataManager: DataUserBase
     /// </summary>
     private void OnEnable()
     {
-        RegistEvent(WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)zenvodor.app.unit.UnitModType.charAttr_group, OnUserChange);
+        RegistEvent(WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)zenvodor.app.unit.UnitModType.UMT_group_idx, OnUserChange);
         RegistEvent(WebEvent.kMSGIDX_REP_GROUP_OPERATION_ERROR, OnHandleCarTeamOperationError);
         RegistEvent(WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT, OnHandleCarTeamOperationResult);
         RegistEvent(WebEvent.kMSGIDX_REP_GROUP_LIST, OnHandleCarTeamList);
@@ -85,7 +85,7 @@ public class FleetDataManager: DataUserBase
 
     private void OnDisable()
     {
-        UnRegistEvent(WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)zenvodor.app.unit.UnitModType.charAttr_group, OnUserChange);
+        UnRegistEvent(WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + (uint)zenvodor.app.unit.UnitModType.UMT_group_idx, OnUserChange);
         UnRegistEvent(WebEvent.kMSGIDX_REP_GROUP_OPERATION_ERROR, OnHandleCarTeamOperationError);
         UnRegistEvent(WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT, OnHandleCarTeamOperationResult);
         UnRegistEvent(WebEvent.kMSGIDX_REP_GROUP_LIST, OnHandleCarTeamList);
@@ -147,16 +147,16 @@ public class FleetDataManager: DataUserBase
 
             switch (pResult.result)
             {
-                case CarTeamResultType.CAR_TEAM_NOT_LEADER:  // 没有权限
+                case CarTeamResultType.GROUP_RESULT_TYPE_CHAR_POSITION_NULL:  // 没有权限
                     vMsg = Localization.Get("FLEET_ERROR_1");
                     break;
                 case CarTeamResultType.CAR_TEAM_HAS_DONATE:
                     vMsg = Localization.Get("FLEET_ERROR_2");
                     break;
-                case CarTeamResultType.CAR_TEAM_NOT_HAVE:
+                case CarTeamResultType.CAR_TEMP_RESULT_TYPE_TEAM_NOT_EXIST:
                     vMsg = Localization.Get("FLEET_ERROR_3");
                     break;
-                case CarTeamResultType.CAR_TEAM_APPLY_LIST_NUM_ERROR:
+                case CarTeamResultType.GROUP_RESULT_TYPE_IN_APPLY_LIST:
                     vMsg = Localization.Get("FLEET_ERROR_4");
                     // The refused team is recorded in tmpApplyDic so that CanJoinFleet refuses a
                     // second application to it with CAR_TEAM_53.
@@ -164,33 +164,33 @@ public class FleetDataManager: DataUserBase
                     info.fleet_id = pResult.team_idx;
                     AddAppList(info);
                     break;
-                case CarTeamResultType.CAR_TEAM_TICKET_NUM_ERROR:
+                case CarTeamResultType.GROUP_RESULT_TYPE_GROUP_FUNDS:
                     vMsg = Localization.Get("FLEET_ERROR_5");
                     break;
                 case CarTeamResultType.CAR_TEAM_APPLY_WITHDRAW_FAIL:
                     vMsg = Localization.Get("FLEET_ERROR_6");
                     break;
-                case CarTeamResultType.CAR_TEAM_MEMBER_MAX:
+                case CarTeamResultType.CAR_TEMP_RESULT_TYPE_PEOPLE_FULL:
                     vMsg = Localization.Get("FLEET_ERROR_7");
                     break;
                 case CarTeamResultType.CAR_TEAM_MEMBER_MANAGER:
                     // The same result code gets a different text depending on which operation
                     // failed. Any other event type leaves vMsg empty, so nothing is shown.
-                    if (pResult.event_type == CarTeamEventType.CAR_TEAM_EVENT_CHANGE_MEMBER_POWER)
+                    if (pResult.event_type == CarTeamEventType.GROUP_EVENT_TYPE_PURVIEW_TYPE)
                         vMsg = Localization.Get("FLEET_ERROR_8");
-                    else if (pResult.event_type == CarTeamEventType.CAR_TEAM_EVENT_JOIN || pResult.event_type == CarTeamEventType.CAR_TEAM_EVENT_GET_MEMBER_LIST)
+                    else if (pResult.event_type == CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN || pResult.event_type == CarTeamEventType.GROUP_EVENT_TYPE_APPLY_LIST_TYPE)
                         vMsg = Localization.Get("FLEET_ERROR_13");
                     break;
-                case CarTeamResultType.CAR_TEAM_SKILL_LEVEL_ERROR:
+                case CarTeamResultType.GROUP_RESULT_TYPE_UP_LEVLE_NULL:
                     vMsg = Localization.Get("FLEET_ERROR_11");
                     break;
                 case CarTeamResultType.CAR_TEAM_ONLY_ADD_VICE:
-                    if (pResult.event_type == CarTeamEventType.CAR_TEAM_EVENT_JOIN)
+                    if (pResult.event_type == CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN)
                         vMsg = Localization.Get("FLEET_ERROR_12");
                     else
                         vMsg = Localization.Get("FLEET_ERROR_9");
                     break;
-                case CarTeamResultType.CAR_TEAM_INPUT_NAME_ERROR:
+                case CarTeamResultType.CAR_TEAM_RESULT_TYPE_TEAM_NAME_REPEAT:
                     vMsg = Localization.Get("FLEET_ERROR_10");
                     break;
                 default:
@@ -220,18 +220,18 @@ public class FleetDataManager: DataUserBase
         }
         switch (pResult.event_type)
         {
-            case CarTeamEventType.CAR_TEAM_EVENT_CREATE:
+            case CarTeamEventType.CAR_TEAM_EVENT_TYPE_CREATE:
                 FleetMyData.Instance().Init(pResult.createTeam);
                 PopUpCreateTeamTip();
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_TEAM_DATA_UPDATE:
+            case CarTeamEventType.CAR_TEAM_EVENT_TYPE_DATA:
                 FleetMyData.Instance().UpdateData(pResult.teamData);
                 SendEvent(EventFleet.EVENT_FLEET_DATA_UPDATE);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_MEMBER_JOIN:
+            case CarTeamEventType.CAR_TEAM_EVENT_TYPE_NOTICE_MEMBER_JOIN:
                 OpNoticeMemberJoin(pResult.memberJoin);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_MEMBER_QUIT:
+            case CarTeamEventType.CAR_TEAM_EVENT_TYPE_NOTICE_MEMBER_QUIT:
                 // Read before MemberQuit runs, so the comparison uses the leader_id held before
                 // the member is removed. The flag is only consumed by PopUpTeamLeaderChangeTip,
                 // which shows its tip only when the local player is the leader at that moment and
@@ -243,59 +243,59 @@ public class FleetDataManager: DataUserBase
                     LeaderChange = true;
                 }
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_MEMBER_INTEGER_CHANGE:
+            case CarTeamEventType.CAR_TEAM_EVENT_TYPE_INTEGER_CHANGE:
                 FleetMyData.Instance().MemberIntegerUpdate(pResult.member_integer_change);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_DISMISS:
-            case CarTeamEventType.CAR_TEAM_EVENT_LEAVE:
+            case CarTeamEventType.CAR_TEAM_EVENT_TYPE_DELETE:
+            case CarTeamEventType.CAR_TEAM_EVENT_TYPE_QUIT:
                 FleetMyData.Instance().resetData();
                 SendEvent(EventFleet.EVENT_FLEET_FREE);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_DRAW_AWARD:
+            case CarTeamEventType.CAR_TEAM_EVENT_TYPE_RANK_AWARD_TEAM:
                 OpRankAwardFinished();
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_RANK:
+            case CarTeamEventType.CAR_TEAM_EVENT_TYPE_DP_RANK:
                 FleetMyData.Instance().UpdateRankData(pResult.rankData);
                 SendEvent(EventFleet.EVENT_FLEET_RANK_DATA_UPDATE);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_MEMBER_DONATE:
+            case CarTeamEventType.GROUP_EVENT_TYPE_AIMS_FUNDS:
                 OpDonateFunds(pResult.memberDonate);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_GET_MEMBER_POWER:
+            case CarTeamEventType.GROUP_EVENT_TYPE_PURVIEW_TYPE:
                 OpChangeMemberPower(pResult.memberPower);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_EDIT_JOIN_STYLE:
+            case CarTeamEventType.GROUP_EVENT_TYPE_SET_JOIN_TYPE:
                 OpChangeFleetSet(pResult.joinStyle);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_UPGRADE:
+            case CarTeamEventType.GROUP_EVENT_TYPE_UP_LEVEL_TYPE:
                 OpUpgradeFleet(pResult.teamBaseData);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_MAINTAIN:
+            case CarTeamEventType.GROUP_EVENT_TYPE_MAINTAINING_TYPE:
                 OpMaintainFleet(pResult.teamBaseData);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_KICK:
+            case CarTeamEventType.CAR_TEAM_EVENT_TYPE_DELETE_MEMBER:
                 OpKickMember(pResult.memberQuit);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_REQUEST_TEAM:
+            case CarTeamEventType.GROUP_EVENT_TYPE_ADD_APPLY_LIST_TYPE:
                 OpAddApplyList(pResult.teamBaseData);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_LOOK_TEAM_INFO:
+            case CarTeamEventType.GROUP_EVENT_TYPE_GROUP_DATA:
                 OpFleetInfo(pResult.lookFleetInfo);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_ENLIST_TIME_UPDATE:
+            case CarTeamEventType.GROUP_EVENT_TYPE_ADD_GROUP_LIST_TYPE:
                 FleetMyData.Instance().enlist_time = pResult.teamBaseData.enlist_time;
                 SendEvent(EventFleet.EVENT_FLEET_DATA_UPDATE);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_SKILL_UPDATE:
+            case CarTeamEventType.GROUP_EVENT_TYPE_SKIL_LEVEL_UP:
                 FleetMyData.Instance().UpdateSkill(pResult.skill_up);
                 SendEvent(EventFleet.EVENT_FLEET_SKILL_UPGRADE, pResult.skill_up.skill_type);
                 SendEvent(EventFleet.EVENT_FLEET_DATA_UPDATE);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_SKILL_LIST:
+            case CarTeamEventType.GROUP_EVENT_TYPE_SKIL_LEVEL:
                 FleetMyData.Instance().UpdateSkill(pResult.skill_data);
                 SendEvent(EventFleet.EVENT_FLEET_DATA_UPDATE);
                 break;
-            case CarTeamEventType.CAR_TEAM_EVENT_CHANGE_LEADER:
+            case CarTeamEventType.GROUP_EVENT_TYPE_SET_MASTER:
                 uint old_leader = FleetMyData.Instance().leader_id;
                 FleetMyData.Instance().UpdateLeader(pResult.char_idx);
                 FleetMemberInfo old_info = FleetMyData.Instance().GetMemberData(old_leader);
@@ -568,9 +568,9 @@ public class FleetDataManager: DataUserBase
         {
             return null;
         }
-        if (pResult.activity_type == ActivityType.ACTIVITY_TIMING)
+        if (pResult.activity_type == ActivityType.ACTIVITY_TYPE_CAR_TEAM_INSTANCE)
         {
-            if (pResult.status == ActivityEvent.ACT_OPEN_NOTICE)
+            if (pResult.status == ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
             {
                 m_activityPeriod = pResult.innerUnion.activityInfo.car_team_period;
             }
@@ -646,19 +646,19 @@ public class FleetDataManager: DataUserBase
                 // The manager and vice-leader counters move only when the role actually flips.
                 // Re-applying the same role leaves them unchanged. For example, PURVIEW_2 sent to
                 // someone who is already a manager adds nothing.
-                if (!old_manage && member_power.purview_type == PurviewType.PURVIEW_2)
+                if (!old_manage && member_power.purview_type == PurviewType.GROUP_PURVIEW_TYPE_OFFICER)
                 {
                     FleetMyData.Instance().managerNum += 1;
                 }
-                else if (old_manage && member_power.purview_type != PurviewType.PURVIEW_2)
+                else if (old_manage && member_power.purview_type != PurviewType.GROUP_PURVIEW_TYPE_OFFICER)
                 {
                     FleetMyData.Instance().managerNum -= 1;
                 }
-                if (!old_vice && member_power.purview_type == PurviewType.SUB_LEADER)
+                if (!old_vice && member_power.purview_type == PurviewType.GROUP_PURVIEW_TYPE_ASSISTANT)
                 {
                     FleetMyData.Instance().viceLeaderNum += 1;
                 }
-                else if (old_vice && member_power.purview_type != PurviewType.SUB_LEADER)
+                else if (old_vice && member_power.purview_type != PurviewType.GROUP_PURVIEW_TYPE_ASSISTANT)
                 {
                     FleetMyData.Instance().viceLeaderNum -= 1;
                 }
@@ -1122,13 +1122,13 @@ public class FleetDataManager: DataUserBase
         // Any other role is logged and dropped.
         switch (purview_type)
         {
-            case PurviewType.PURVIEW_2:        //任命经理
+            case PurviewType.GROUP_PURVIEW_TYPE_OFFICER:        //任命经理
                 if (!CanRenderManager(id, showWarn))
                 {
                     return;
                 }
                 break;
-            case PurviewType.PURVIEW_0:      //罢免
+            case PurviewType.GROUP_PURVIEW_TYPE_MEMBER:      //罢免
                 if (isPop)
                 {
                     PopupChangeJob(id, pos, purview_type, showWarn);
@@ -1139,7 +1139,7 @@ public class FleetDataManager: DataUserBase
                     SendReqChangeMemberPower(id, pos, purview_type, showWarn);
                     return;
                 }
-            case PurviewType.SUB_LEADER:    //设为副官
+            case PurviewType.GROUP_PURVIEW_TYPE_ASSISTANT:    //设为副官
                 if (!CanSetViceLeader(id, showWarn))
                 {
                     return;
@@ -1774,7 +1774,7 @@ public class FleetDataManager: DataUserBase
                 return false;
             }
         }
-        if (!CostDataManager.CheckCostEnough((uint)UnitModType.charAttr_diamond, money))
+        if (!CostDataManager.CheckCostEnough((uint)UnitModType.UMT_gold, money))
         {
             return false;
         }
@@ -2204,8 +2204,8 @@ public class FleetDataManager: DataUserBase
             return false;
         }
         // Awards can be drawn only while the team activity is in ACT_OPEN_NOTICE.
-        ActivityInfo info = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(ActivityType.ACTIVITY_CAR_TEAM);
-        if (info == null || info.activityStatus != ActivityEvent.ACT_OPEN_NOTICE)
+        ActivityInfo info = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(ActivityType.ACTIVITY_TYPE_CAR_TEAM_AWARD);
+        if (info == null || info.activityStatus != ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
         {
             if (showWarn)
             {
@@ -2638,10 +2638,10 @@ public class FleetDataManager: DataUserBase
             }
             return false;
         }
-        ActivityInfo info = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(ActivityType.ACTIVITY_TIMING);
+        ActivityInfo info = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(ActivityType.ACTIVITY_TYPE_CAR_TEAM_INSTANCE);
         // The timed race is blocked only when its activity is missing or has ended. Any other
         // status lets the player through.
-        if (info == null || info.activityStatus == ActivityEvent.ACT_OPEN_END)
+        if (info == null || info.activityStatus == ActivityEvent.ACTIVITY_EVENT_TYPE_CLOSE)
         {
             if (showWarn)
             {

@@ -80,7 +80,7 @@ public class FleetMyData : FleetInfo
         LogManager.Log("服务器返回的刷新时间->->->" + rankRefreshTime);
         LogManager.Log("倒计时->" + nextRankRefreshTimeStr);
         // A newly created fleet defaults to automatic joining.
-        join_type = zenvodor.app.team.GroupJoinType.Auto;//默认创建车队 加入方式为自动
+        join_type = zenvodor.app.team.GroupJoinType.GROUP_JOIN_TYPE_NULL;//默认创建车队 加入方式为自动
         morale_index = 0;
     }
     //更新数据时调用
@@ -144,27 +144,27 @@ public class FleetMyData : FleetInfo
         // applied.
         switch (skill_up.skill_type)
         {
-            case zenvodor.app.team.GroupSkillType.ALMS:
+            case zenvodor.app.team.GroupSkillType.GROUP_SKILL_ENGINE_TYPE:
                 skill_info.skil_lv_0 = skill_up.skill_lv;
                 break;
-            case zenvodor.app.team.GroupSkillType.WANT_DRIVER_SKILL:
+            case zenvodor.app.team.GroupSkillType.GROUP_SKILL_GEAR_BOX_TYPE:
                 skill_info.skil_lv_1 = skill_up.skill_lv;
                 break;
-            case zenvodor.app.team.GroupSkillType.WANT_DRIVER_INST:
+            case zenvodor.app.team.GroupSkillType.GROUP_SKILL_FRAME_TYPE:
                 skill_info.skil_lv_2 = skill_up.skill_lv;
                 break;
-            case zenvodor.app.team.GroupSkillType.FLEET_LEVEL:
+            case zenvodor.app.team.GroupSkillType.GROUP_SKILL_CHASSIS_TYPE:
                 skill_info.skil_lv_3 = skill_up.skill_lv;
                 break;
-            case zenvodor.app.team.GroupSkillType.FLEET_MEMBER:
+            case zenvodor.app.team.GroupSkillType.GROUP_SKILL_NITROGEN_TYPE:
                 skill_info.skil_lv_4 = skill_up.skill_lv;
                 break;
-            case zenvodor.app.team.GroupSkillType.FLEET_MAINTAINING:
+            case zenvodor.app.team.GroupSkillType.GROUP_SKILL_ANTI_COLLISION_TYPE:
                 skill_info.skil_lv_5 = skill_up.skill_lv;
                 break;
             // The shop level is stored in shop_lv, not in skill_info, so GetSkillLv returns 0 for
             // SHOP.
-            case zenvodor.app.team.GroupSkillType.SHOP:
+            case zenvodor.app.team.GroupSkillType.GROUP_SKIL_SHOP_TYPE:
                 shop_lv = skill_up.skill_lv;
                 break;
 
@@ -176,17 +176,17 @@ public class FleetMyData : FleetInfo
     {
         switch (type)
         {
-            case zenvodor.app.team.GroupSkillType.ALMS:
+            case zenvodor.app.team.GroupSkillType.GROUP_SKILL_ENGINE_TYPE:
                 return skill_info.skil_lv_0;
-            case zenvodor.app.team.GroupSkillType.WANT_DRIVER_SKILL:
+            case zenvodor.app.team.GroupSkillType.GROUP_SKILL_GEAR_BOX_TYPE:
                 return skill_info.skil_lv_1;
-            case zenvodor.app.team.GroupSkillType.WANT_DRIVER_INST:
+            case zenvodor.app.team.GroupSkillType.GROUP_SKILL_FRAME_TYPE:
                 return skill_info.skil_lv_2;
-            case zenvodor.app.team.GroupSkillType.FLEET_LEVEL:
+            case zenvodor.app.team.GroupSkillType.GROUP_SKILL_CHASSIS_TYPE:
                 return skill_info.skil_lv_3;
-            case zenvodor.app.team.GroupSkillType.FLEET_MEMBER:
+            case zenvodor.app.team.GroupSkillType.GROUP_SKILL_NITROGEN_TYPE:
                 return skill_info.skil_lv_4;
-            case zenvodor.app.team.GroupSkillType.FLEET_MAINTAINING:
+            case zenvodor.app.team.GroupSkillType.GROUP_SKILL_ANTI_COLLISION_TYPE:
                 return skill_info.skil_lv_5;
         }
         // SHOP and any unknown type fall through to 0.
@@ -199,12 +199,12 @@ public class FleetMyData : FleetInfo
         // This order must match the index order of skill_info.skillList, because entry i is read
         // together with typeList[i].
         List<uint> typeList = new List<uint>();
-        typeList.Add((uint)zenvodor.app.team.GroupSkillType.ALMS);
-        typeList.Add((uint)zenvodor.app.team.GroupSkillType.WANT_DRIVER_SKILL);
-        typeList.Add((uint)zenvodor.app.team.GroupSkillType.WANT_DRIVER_INST);
-        typeList.Add((uint)zenvodor.app.team.GroupSkillType.FLEET_LEVEL);
-        typeList.Add((uint)zenvodor.app.team.GroupSkillType.FLEET_MEMBER);
-        typeList.Add((uint)zenvodor.app.team.GroupSkillType.FLEET_MAINTAINING);
+        typeList.Add((uint)zenvodor.app.team.GroupSkillType.GROUP_SKILL_ENGINE_TYPE);
+        typeList.Add((uint)zenvodor.app.team.GroupSkillType.GROUP_SKILL_GEAR_BOX_TYPE);
+        typeList.Add((uint)zenvodor.app.team.GroupSkillType.GROUP_SKILL_FRAME_TYPE);
+        typeList.Add((uint)zenvodor.app.team.GroupSkillType.GROUP_SKILL_CHASSIS_TYPE);
+        typeList.Add((uint)zenvodor.app.team.GroupSkillType.GROUP_SKILL_NITROGEN_TYPE);
+        typeList.Add((uint)zenvodor.app.team.GroupSkillType.GROUP_SKILL_ANTI_COLLISION_TYPE);
 
         for (int i = 0; i < typeList.Count; i++)
         {
@@ -283,7 +283,7 @@ public class FleetMyData : FleetInfo
             FleetMemberInfo member = GetMemberData(leader_id);
             if (member != null)
             {
-                member.purview_type = zenvodor.app.team.PurviewType.LEADER;
+                member.purview_type = zenvodor.app.team.PurviewType.GROUP_PURVIEW_TYPE_MASTER;
             }
         }
         // Removes by position only; the char_id check in DelMember is skipped.
@@ -344,7 +344,7 @@ public class FleetMyData : FleetInfo
         {
             if (memberList[i].char_idx == pre_leader_id)
             {
-                memberList[i].purview_type = zenvodor.app.team.PurviewType.MEMBER;
+                memberList[i].purview_type = zenvodor.app.team.PurviewType.GROUP_PURVIEW_TYPE_MEMBER;
                 isSet = true;
             }
 
@@ -362,7 +362,7 @@ public class FleetMyData : FleetInfo
                 }
                 leader_id = vId;
                 leader_name = memberList[i].name;
-                memberList[i].purview_type = zenvodor.app.team.PurviewType.LEADER;
+                memberList[i].purview_type = zenvodor.app.team.PurviewType.GROUP_PURVIEW_TYPE_MASTER;
                 isUnset = true;
             }
             if (isSet && isUnset)
@@ -390,7 +390,7 @@ public class FleetMyData : FleetInfo
         info.honor_count = HonorScore;
         info.op_time = op_time;
         info.integer = 0;
-        info.purview_type = zenvodor.app.team.PurviewType.MEMBER;
+        info.purview_type = zenvodor.app.team.PurviewType.GROUP_PURVIEW_TYPE_MEMBER;
         AddMemberData(info);
         return info;
     }
@@ -485,13 +485,13 @@ public class FleetMyData : FleetInfo
     {
         // Assumes the local player is in memberList; if not, myInfo is null and this line throws.
         FleetMemberInfo myInfo = GetMyMemberData;
-        myInfo.award_state = zenvodor.app.team.CarTeamAwardState.HAVE_RECEIVED;
+        myInfo.award_state = zenvodor.app.team.CarTeamAwardState.CAR_TEAM_AWARD_STATE_HAVE;
         if (!m_memberDic.ContainsKey(myInfo.char_idx))
         {
             LogManager.LogError("ChangeSelfDrawAwardState ->m_memberDic not have id,id = " + myInfo.char_idx);
             return;
         }
-        m_memberDic[myInfo.char_idx].award_state = zenvodor.app.team.CarTeamAwardState.HAVE_RECEIVED;
+        m_memberDic[myInfo.char_idx].award_state = zenvodor.app.team.CarTeamAwardState.CAR_TEAM_AWARD_STATE_HAVE;
     }
 
     private void ClearAllMemberInteger()

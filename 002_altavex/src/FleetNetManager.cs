@@ -1,5 +1,5 @@
 using UnityEngine;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 
 /// <summary>
 /// Builds and sends fleet requests; Instance holds the most recently constructed object, and stays
@@ -24,7 +24,7 @@ public class FleetNetManager : DataUserBase
     public void ReqMyCarTeamData()
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_DATA;
+        req.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_DATA;
         // Each request is serialized with ToBin() before SendEvent.
         req.ToBin();
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_OPERATION, req);
@@ -34,9 +34,9 @@ public class FleetNetManager : DataUserBase
     public void ReqJoinCarTeam(uint team_id)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_JOIN;
+        req.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN;
         // DRIVER type: the local player joins the fleet directly.
-        req.join_member_type = zenvodor.app.team.JoinMemberType.DRIVER;
+        req.join_member_type = zenvodor.app.team.JoinMemberType.JOIN_MEMBER_JOIN_TYPE;
         req.car_team_idx = team_id;
         req.ToBin();
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_OPERATION, req);
@@ -46,9 +46,9 @@ public class FleetNetManager : DataUserBase
     public void ReqApplyMemberJoin(uint team_id, uint char_id)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_JOIN;
+        req.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN;
         // MEMBER type with char_idx: acts on another player's join application.
-        req.join_member_type = zenvodor.app.team.JoinMemberType.MEMBER;
+        req.join_member_type = zenvodor.app.team.JoinMemberType.JOIN_MEMBER_APPLY_TYPE;
         req.car_team_idx = team_id;
         req.char_idx = char_id;
         req.ToBin();
@@ -58,7 +58,7 @@ public class FleetNetManager : DataUserBase
     public void ReqChangeMemberPower(uint char_id, byte pos, zenvodor.app.team.PurviewType purview_type)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_POWER;
+        req.event_type = zenvodor.app.team.CarTeamEventType.GROUP_EVENT_TYPE_PURVIEW_TYPE;
         req.purview_type = purview_type;
         req.pos = pos;
         req.char_idx = char_id;
@@ -69,7 +69,7 @@ public class FleetNetManager : DataUserBase
     public void ReqKickMember(int pos, uint char_id)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_KICK;
+        req.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_DELETE_MEMBER;
         req.pos = (byte)pos;
         req.char_idx = char_id;
         req.ToBin();
@@ -79,7 +79,7 @@ public class FleetNetManager : DataUserBase
     public void ReqCreateWorldCarTeam(string team_name, int morale_index)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_CREATE;
+        req.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_CREATE;
         req.team_name = team_name;
         // The server expects a 1-based morale index, e.g. UI index 0 is sent as 1.
         req.morale_index = (byte)(morale_index + 1);
@@ -90,7 +90,7 @@ public class FleetNetManager : DataUserBase
     public void ReqQuitCarTeam()
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_QUIT;
+        req.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_QUIT;
         req.ToBin();
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_OPERATION, req);
     }
@@ -99,7 +99,7 @@ public class FleetNetManager : DataUserBase
     public void ReqUpgradeFleet(byte lv)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_UPGRADE;
+        req.event_type = zenvodor.app.team.CarTeamEventType.GROUP_EVENT_TYPE_UP_LEVEL_TYPE;
         req.fleet_lv = lv;
         req.ToBin();
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_OPERATION, req);
@@ -108,7 +108,7 @@ public class FleetNetManager : DataUserBase
     public void ReqMaintainFleet()
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_MAINTAIN;
+        req.event_type = zenvodor.app.team.CarTeamEventType.GROUP_EVENT_TYPE_MAINTAINING_TYPE;
         req.ToBin();
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_OPERATION, req);
     }
@@ -116,7 +116,7 @@ public class FleetNetManager : DataUserBase
     public void ReqMoneyDonateFleet(uint money)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_ALMS;
+        req.event_type = zenvodor.app.team.CarTeamEventType.GROUP_EVENT_TYPE_AIMS_FUNDS;
         req.alms_funds = money;
         req.ToBin();
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_OPERATION, req);
@@ -125,7 +125,7 @@ public class FleetNetManager : DataUserBase
     public void ReqChangeFleetSet(int morale_index, zenvodor.app.team.GroupJoinType join_type)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_INFO_SET;
+        req.event_type = zenvodor.app.team.CarTeamEventType.GROUP_EVENT_TYPE_SET_JOIN_TYPE;
         // Uses the same 1-based morale offset as team creation.
         req.morale_index = (byte)(morale_index + 1);
         req.join_type = join_type;
@@ -136,7 +136,7 @@ public class FleetNetManager : DataUserBase
     public void ReqCarTeamList(uint team_id)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_LIST;
+        req.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_GLOBAL_CAR_TEAM_LIST;
         req.car_team_idx = team_id;
         // Asks for up to 50 fleets per page, starting from team_id.
         req.num = 50;
@@ -158,7 +158,7 @@ public class FleetNetManager : DataUserBase
     public void ReqFleetPointList()
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_POINTS;
+        req.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_DP_RANK;
         req.ToBin();
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_OPERATION, req);
     }
@@ -175,7 +175,7 @@ public class FleetNetManager : DataUserBase
     public void ReqFleetApplyList(ulong list_id)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_APPLY_LIST;
+        req.event_type = zenvodor.app.team.CarTeamEventType.GROUP_EVENT_TYPE_APPLY_LIST_TYPE;
         req.list_idx = list_id;
         // Asks for up to 40 applications per page, starting from list_id.
         req.num = 40;
@@ -187,7 +187,7 @@ public class FleetNetManager : DataUserBase
     public void ReqDrawAward()
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_AWARD;
+        req.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_RANK_AWARD_TEAM;
         req.ToBin();
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_OPERATION, req);
     }
@@ -196,7 +196,7 @@ public class FleetNetManager : DataUserBase
     public void ReqFleetInfo(uint fleet_id)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_FLEET_INFO;
+        req.event_type = zenvodor.app.team.CarTeamEventType.GROUP_EVENT_TYPE_GROUP_DATA;
         req.car_team_idx = fleet_id;
         req.ToBin();
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_OPERATION, req);
@@ -205,7 +205,7 @@ public class FleetNetManager : DataUserBase
     public void ReqEnlistFleet()
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_ENLIST;
+        req.event_type = zenvodor.app.team.CarTeamEventType.GROUP_EVENT_TYPE_ADD_GROUP_LIST_TYPE;
         req.ToBin();
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_OPERATION, req);
     }
@@ -213,7 +213,7 @@ public class FleetNetManager : DataUserBase
     public void ReqDelApplyMember(uint char_idx)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_DELETE;
+        req.event_type = zenvodor.app.team.CarTeamEventType.GROUP_EVENT_TYPE_DELETE_MEMBER_APPLY;
         req.char_idx = char_idx;
         req.ToBin();
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_OPERATION, req);
@@ -222,7 +222,7 @@ public class FleetNetManager : DataUserBase
     public void ReqUpgradeSkill(zenvodor.app.team.GroupSkillType type, byte lv)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_GROUP_SKILL;
+        req.event_type = zenvodor.app.team.CarTeamEventType.GROUP_EVENT_TYPE_SKIL_LEVEL_UP;
         req.skill_type = type;
         req.skill_lv = lv;
         req.ToBin();
@@ -232,7 +232,7 @@ public class FleetNetManager : DataUserBase
     public void ReqChangeLeader(uint id, byte pos)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_CHANGE_LEADER;
+        req.event_type = zenvodor.app.team.CarTeamEventType.GROUP_EVENT_TYPE_SET_MASTER;
         req.char_idx = id;
         req.pos = pos;
         req.ToBin();
@@ -242,7 +242,7 @@ public class FleetNetManager : DataUserBase
     public void ReqUpgradeShop(uint shop_lv)
     {
         ReqCarTeamOperation req = new ReqCarTeamOperation();
-        req.event_type = zenvodor.app.team.CarTeamEventType.CARTEAM_UPGRADE_SHOP;
+        req.event_type = zenvodor.app.team.CarTeamEventType.GROUP_EVENT_TYPE_SHOP_LEVEL_UP;
         // Values above 255 are truncated by the byte cast.
         req.shop_lv = (byte)shop_lv;
         req.ToBin();

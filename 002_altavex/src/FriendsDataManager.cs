@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.unit;
 using zenvodor.protocol;
 
@@ -208,7 +208,7 @@ public class FriendsDataManager : DataUserBase
     string showStr = string.Empty;
     switch ((FriendOperatorType)vMsg.opt_type)
     {
-      case FriendOperatorType.FRIEND_OPT_ADD:
+      case FriendOperatorType.eADD_FRIEND:
         // An add for an existing friend is logged and ignored. The tip is shown only for a new
         // entry.
         if (IsFriends(friendInfo.char_idx))
@@ -221,7 +221,7 @@ public class FriendsDataManager : DataUserBase
         showStr = "[00ff00]" + friendInfo.name + "[-]" + Localization.Get("FRIEND_1");
         TipManager.Instance.ShowTip(showStr);
         break;
-      case FriendOperatorType.FRIEND_OPT_REMOVE:
+      case FriendOperatorType.eREMOVE_FRIEND:
         // The name is read before the entry is removed, because the tip needs fInfo.name.
         if (!m_friendsDic.TryGetValue(friendInfo.char_idx, out fInfo))
         {
@@ -271,7 +271,7 @@ public class FriendsDataManager : DataUserBase
     bool showTip = true;
     switch (vMsg.result)
     {
-      case PresentResult.PRESENT_SUCCESS:
+      case PresentResult.ePRESENT_SUCCESS:
         if (fInfo != null)
         {
           fInfo.be_present = true;
@@ -280,7 +280,7 @@ public class FriendsDataManager : DataUserBase
         // switch, shows a localized tip keyed by the enum name.
         showTip = false;
         break;
-      case PresentResult.PRESENT_RECEIVER_FULL:
+      case PresentResult.eBE_PRESENT_CNT_FULL:
         if (fInfo != null)
         {
           // When the receiver is full, the local count is set to the configured cap, which keeps
@@ -289,7 +289,7 @@ public class FriendsDataManager : DataUserBase
           fInfo.be_present_isFull = true;
         }
         break;
-      case PresentResult.PRESENT_ALREADY_PRESENTED:
+      case PresentResult.eALREADY_PRESENT:
         if (fInfo != null)
         {
           fInfo.be_present = true;
@@ -310,7 +310,7 @@ public class FriendsDataManager : DataUserBase
     RepFriendBigAwardDataList vMsg = arg as RepFriendBigAwardDataList;
     // Only the final packet of the big award competition triggers a refresh. The scores are then
     // read from the user instance for each friend.
-    if (vMsg == null || vMsg.is_finish != 1 || vMsg.competition_type != zenvodor.app.scene.CompetitionType.BIG_AWARD)
+    if (vMsg == null || vMsg.is_finish != 1 || vMsg.competition_type != zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION)
     {
       return null;
     }
@@ -598,7 +598,7 @@ public class FriendsDataManager : DataUserBase
 
   public uint GetClassicScore()
   {
-    return DataUserManager.Singleton().GetUserInstance().GetClaasicTotalScore(zenvodor.app.scene.InstanceRuleType.CLASSIC_COMMON_RULE);
+    return DataUserManager.Singleton().GetUserInstance().GetClaasicTotalScore(zenvodor.app.scene.InstanceRuleType.IRT_INVALID);
   }
 
   public int GetFriendsCount()
@@ -690,7 +690,7 @@ public class FriendsDataManager : DataUserBase
       }
       // check is lock
       zenvodor.app.girl.LookCarGirlInfo look_girl_info = car_girl_data.look_girl_info[i];
-      if (look_girl_info.isLock == zenvodor.app.girl.State.GIRL_STATE_UNLOCK)
+      if (look_girl_info.isLock == zenvodor.app.girl.State.State_Enable)
       {
         // get model config
         ModelConfigInfo config = DataConfigModel.Singleton().m_typeList[i];

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using CodeStage;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 
 /// <summary>
 /// Opponent car driver: follows the path toward a random offset near the next node, swerves around

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameEvent;
+using static GameEvent;
 
 public class GameCarProps : GameCarSkill
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
-using GameEvent;
-using Framework;
+using static GameEvent;
 
 public class GameCarPursue : GameCarAI
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using System.Collections.Generic;
-using GameEvent;
+using static GameEvent;
 
 public class GameCarPursueNPC : GameCarNPCCollider {
 

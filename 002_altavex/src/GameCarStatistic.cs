@@ -1,9 +1,4 @@
-using Cmd;
-using GameDefine;
-using GameEvent;
-using GameMessage;
-using MessageCenter;
-using MyUtility;
+using static GameEvent;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Client;
 
 /// <summary>
 /// 因为部分车辆和玩家一样，高度不需要处理，所以放在这里

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using System.Collections;
 using System.Collections.Generic;
-using zenvodor.protocol.cs2c;
 
 /// <summary>
 /// Tutorial race scene that pauses or slows game time on guide prompts and shows the tutorial

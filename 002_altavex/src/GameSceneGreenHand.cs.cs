@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.scene;
 /// <summary>
 /// 场景 新手引导---Driver教学

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using ICSharpCode.SharpZipLib.Zip;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.scene;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.scene;
 
 /// <summary>

@@ -1,13 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using zenvodor.app.player;
 using zenvodor.protocol;
-using zenvodor.app.logic.scene;
 using zenvodor.app.scene;
-using zenvodor.data;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Team challenge scene: builds AI cars at the PVP_ start points, starts every car with throttle

@@ -1,11 +1,8 @@
 using UnityEngine;
-using zenvodor.app.player;
 using zenvodor.protocol;
-using zenvodor.app.logic.scene;
 using zenvodor.app.scene;
-using zenvodor.data;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Classic race: on a win it sends the result to the server and shows the result screen once the
@@ -114,7 +111,7 @@ public class GameSceneMainClassics : GameSceneMainGame
         ResultInfo.m_PlayerInfo.m_CurrentNo2Times = m_GameCarPlayer.mCurrentNo2Times;
         ResultInfo.m_PlayerInfo.m_CurrentMaxSpeed = (int)m_GameCarPlayer.mCurrentMaxSpeed;
 
-        ResultInfo.rankInfo = DataUserManager.Singleton().GetUserInstance().GetRankInfo(m_ID, CompetitionType.classical, false);
+        ResultInfo.rankInfo = DataUserManager.Singleton().GetUserInstance().GetRankInfo(m_ID, CompetitionType.eCLASSICAL_COMPETITION, false);
 
         ClassicResult_info ClassicInfo = new ClassicResult_info();
         ClassicInfo.carPlayerInfo = m_GameCarPlayer;

@@ -1,11 +1,7 @@
 using UnityEngine;
 using System;
-using zenvodor.app.player;
 using zenvodor.protocol;
-using zenvodor.app.logic.scene;
 using zenvodor.app.scene;
-using zenvodor.data;
-using zenvodor.script;
 
 //经典模式追击
 public class GameSceneMainClassicsPursue : GameSceneMainClassics

@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using zenvodor.data;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Friends' garage scene: it finishes initialisation after short delays instead of waiting for a

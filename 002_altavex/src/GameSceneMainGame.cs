@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.scene;
 
 public class GameSceneMainGame : GameSceneBase

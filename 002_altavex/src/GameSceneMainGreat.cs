@@ -18,7 +18,7 @@ public class GameSceneMainGreat : GameSceneMainGame
 	/// </summary>
 	protected override object OnListenGameOver(object pSender)
 	{
-        if( DataUserManager.Singleton().GetUserActivity().IsRaceOpen( ActivityType.ACT_GREAT_INSTANCE ) )
+        if( DataUserManager.Singleton().GetUserActivity().IsRaceOpen( ActivityType.ACTIVITY_TYPE_BIG_AWARD ) )
 		{
 			base.OnListenGameOver(pSender);
 		}
@@ -50,7 +50,7 @@ public class GameSceneMainGreat : GameSceneMainGame
 	{
 		// Normal results run when ka is set or the activity is still open; otherwise the race is
 		// treated as a standalone scene and the player is offered a return.
-		if ( ka != null || DataUserManager.Singleton().GetUserActivity().IsRaceOpen( ActivityType.ACT_GREAT_INSTANCE ) )
+		if ( ka != null || DataUserManager.Singleton().GetUserActivity().IsRaceOpen( ActivityType.ACTIVITY_TYPE_BIG_AWARD ) )
 		{
 			base.UpdateInstanceResult() ;
 		}

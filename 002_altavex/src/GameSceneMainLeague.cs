@@ -54,7 +54,7 @@ public class GameSceneMainLeague : GameSceneMainGame
 	protected override object OnListenGameOver(object pSender)
 	{
 		// Game-over is passed on only while the guild battle activity is open.
-		if (DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.ACT_GUILD_BATTLE))
+		if (DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.ACTIVITY_TYPE_BIG_LEAGUE))
 		{
 			base.OnListenGameOver(pSender);
 		}
@@ -63,7 +63,7 @@ public class GameSceneMainLeague : GameSceneMainGame
 
 	protected override void UpdateInstanceResult()
 	{
-		if ( ka != null || DataUserManager.Singleton().GetUserActivity().IsRaceOpen( ActivityType.ACT_GUILD_BATTLE ) )
+		if ( ka != null || DataUserManager.Singleton().GetUserActivity().IsRaceOpen( ActivityType.ACTIVITY_TYPE_BIG_LEAGUE ) )
 		{
 			base.UpdateInstanceResult();
 		}

@@ -3,17 +3,10 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using zenvodor.app.washer;
-using zenvodor.app.food;
-using zenvodor.app.mall;
 using zenvodor.app.scene;
-using zenvodor.app.wiki;
-using zenvodor.app.common;
 using zenvodor.app.activity;
-using zenvodor.conf.events;
-using zenvodor.conf.washer;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Online one-on-one race scene. It waits for the server's battle-begin notice before racing and

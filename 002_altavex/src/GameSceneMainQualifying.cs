@@ -1,10 +1,7 @@
 using System;
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.app.washer;
-using zenvodor.conf.washer;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.scene;
-using zenvodor.app.common;
 using LitJson;
 using zenvodor.app.activity;
 using ICSharpCode.SharpZipLib.Core;
@@ -132,7 +129,7 @@ public class GameSceneMainQualifying : GameSceneMainGame
     {
         // The event state is checked each time. Once the world race has closed, results are
         // replaced by a tip, shown only once per flow and not during relogin.
-        IsOverQualifyingActivity = !(DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.kWorldRace));
+        IsOverQualifyingActivity = !(DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.ACTIVITY_TYPE_WORLD_LEAGUE));
 
 
         if (IsOverQualifyingActivity && ka == null) {
@@ -163,7 +160,7 @@ public class GameSceneMainQualifying : GameSceneMainGame
     {
         
         // Nothing is reported if the event has already closed.
-        if (DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.kWorldRace)) {
+        if (DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.ACTIVITY_TYPE_WORLD_LEAGUE)) {
             mIsRefreshRank = false;
             RefreshCarRanck();
             RefreshCarRanckBaseOnlyDistance();

@@ -1,9 +1,8 @@
-using zenvodor.log;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 using zenvodor.app.team;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 
 
 public class GameSceneMainTeam : GameSceneMainGame
@@ -18,7 +17,7 @@ public class GameSceneMainTeam : GameSceneMainGame
     {
         // The base game-over handling runs only while the team activity is still open; once it
         // closes, the end is handled in UpdateInstanceResult.
-        if (DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_TEAM))
+        if (DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_CAR_TEAM_INSTANCE))
         {
             base.OnListenGameOver(pSender);
         }
@@ -44,7 +43,7 @@ public class GameSceneMainTeam : GameSceneMainGame
     protected override void UpdateInstanceResult()
     {
         IsOverTeamActivity = !DataUserManager.Singleton().GetUserActivity().
-                IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_TEAM);
+                IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_CAR_TEAM_INSTANCE);
 
         // Normal results are used while the activity is open or ka is set; otherwise, once the
         // game has ended, one tip appears offering a return to the hub.

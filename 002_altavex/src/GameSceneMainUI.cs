@@ -1,7 +1,6 @@
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.log;
+using static zenvodor.protocol.c2ss;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

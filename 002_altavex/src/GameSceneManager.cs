@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using GameEvent;
+using static GameEvent;
 
 //场景管理，在此管理只加载新场景前的一些事项，控制场景加载
 public class GameSceneManager : Controller

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.item;
 
 
@@ -133,12 +133,12 @@ public class ItemDataManager : DataUserBase
 
             switch (elem.op_type)
             {
-                case ItemOperationType.EnumAdd: OnAddItem(elem.add_item); break;
-                case ItemOperationType.EnumUpdateAmount: OnUpdateAmount(elem.update_amount); break;
+                case ItemOperationType.ITEM_OPERATION_TYPE_ADD_ITEM: OnAddItem(elem.add_item); break;
+                case ItemOperationType.ITEM_OPERATION_TYPE_AMOUNT_UPDATE: OnUpdateAmount(elem.update_amount); break;
                 // Moves use the message-level action rather than a per-element one, so every move
                 // in a reply is handled the same way.
-                case ItemOperationType.EnumUpdatePosition: OnUpdatePos(recMsg.action, elem.move_item); break;
-                case ItemOperationType.EnumUpdateData: OnUpdateData(elem.item_data); break; 
+                case ItemOperationType.ITEM_OPERATION_TYPE_POSITION_CHANGE: OnUpdatePos(recMsg.action, elem.move_item); break;
+                case ItemOperationType.ITEM_OPERATION_TYPE_DATA_CHANGE: OnUpdateData(elem.item_data); break; 
             }
         }
         return null;
@@ -151,7 +151,7 @@ public class ItemDataManager : DataUserBase
         // Only items added to the player are mirrored; adds for other unit types are ignored.
         switch (ItemData.unitID.type)
         {
-            case zenvodor.app.unit.UnitType.PLAYER:
+            case zenvodor.app.unit.UnitType.UNITTYPE_PLAYER:
                 OnAddItemToPlayer(ItemData.item_info); break;
         }
     }
@@ -177,7 +177,7 @@ public class ItemDataManager : DataUserBase
 
         switch (ItemData.obj_id.type)
         {
-            case zenvodor.app.unit.UnitType.PLAYER:
+            case zenvodor.app.unit.UnitType.UNITTYPE_PLAYER:
                 OnUpdateAmoutToPlayer(ItemData); break;
         }
     }
@@ -214,7 +214,7 @@ public class ItemDataManager : DataUserBase
             case zenvodor.app.item.ItemAction.ITEM_ACTION_EQUIP:
                 switch (ItemData.src_unit.type)
                 {
-                    case zenvodor.app.unit.UnitType.PLAYER:
+                    case zenvodor.app.unit.UnitType.UNITTYPE_PLAYER:
                         OnDelItemByPlayer(ItemData.src_slot); break;
                 }
                 break;
@@ -238,7 +238,7 @@ public class ItemDataManager : DataUserBase
         
         switch (itemData.unitID.type)
         {
-            case zenvodor.app.unit.UnitType.PLAYER:
+            case zenvodor.app.unit.UnitType.UNITTYPE_PLAYER:
                 OnUpdateDataByPlayer(itemData.item_info); break;
         }
     }
@@ -539,7 +539,7 @@ public class ItemDataManager : DataUserBase
         if (CanUseItem(info, showWarn) == false) return;
 
         UseDstObject use_obj = new UseDstObject();
-        use_obj.dst_type = zenvodor.app.item.UseDstObjectType.DST_UNIT_ID;
+        use_obj.dst_type = zenvodor.app.item.UseDstObjectType.USE_DST_OBJECT_TYPE_CHARACTER;
         use_obj.unit_id.innerUnion.player.char_idx = DataUserManager.Singleton().GetUserInfo().ID;
 
         ItemNetManager.Instance.ReqUseItem(1, info.slot, use_obj, count);

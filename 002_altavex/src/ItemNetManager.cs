@@ -1,6 +1,6 @@
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.item;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
-using GameEvent;
-using CFG.PackageConfig;
+using static GameEvent;
 public abstract class IxvoNoDef
 {
     protected IxvoNoDef() { }

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using static UIClientUpdate;
 
 /// <summary>
 /// Drives the startup load of every data table in a fixed order inside one coroutine and reports a

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.ss2c;
-using zenvodor.app.sale;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.treasure;
 
 /// <summary>
@@ -113,10 +112,10 @@ public class LotteryDataManager : DataUserBase
             return null;
         }
         // Only the car-team activity carries the lottery period.
-        if (msg.activity_type != zenvodor.app.activity.ActivityType.ACTIVITY_CAR_TEAM)
+        if (msg.activity_type != zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_CAR_TEAM_AWARD)
             return null;
         // 开启
-        if (msg.status == zenvodor.app.activity.ActivityEvent.ACTIVITY_BEGIN)
+        if (msg.status == zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
         {
             // The period is stored only when the activity begins; other status changes keep the
             // old value but still raise the update event.
@@ -457,8 +456,8 @@ public class LotteryDataManager : DataUserBase
             // running; otherwise 0 is compared.
             if (m_Period == 0)
             {
-                ActivityInfo info = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(zenvodor.app.activity.ActivityType.ACTIVITY_CAR_TEAM);
-                if (info != null && info.activityStatus == zenvodor.app.activity.ActivityEvent.ACTIVITY_BEGIN)
+                ActivityInfo info = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_CAR_TEAM_AWARD);
+                if (info != null && info.activityStatus == zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
                 {
                     m_Period = info.carTeamPeriod;
                 }
@@ -470,8 +469,8 @@ public class LotteryDataManager : DataUserBase
     {
         get
         {
-           ActivityInfo info = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(zenvodor.app.activity.ActivityType.ACTIVITY_CAR_TEAM);
-           if (info != null && info.activityStatus == zenvodor.app.activity.ActivityEvent.ACTIVITY_BEGIN)
+           ActivityInfo info = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_CAR_TEAM_AWARD);
+           if (info != null && info.activityStatus == zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
             return true;
 
            return false;            

@@ -1,5 +1,5 @@
 using UnityEngine;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.treasure;
 
 /// <summary>

@@ -118,7 +118,7 @@ public class MainGame : Controller
 	{
 		// Sends an empty static-activity notice before the level is set up.
 		zenvodor.protocol.ss2c.RepActivityStatusUpdate tmpNotice = new zenvodor.protocol.ss2c.RepActivityStatusUpdate();
-		tmpNotice.activity_type = zenvodor.app.activity.ActivityType.ACT_STATIC;
+		tmpNotice.activity_type = zenvodor.app.activity.ActivityType.INVALID_ACTIVITY_TYPE;
 		tmpNotice.status = zenvodor.app.activity.ActivityEvent.EVT_NONE;
 		tmpNotice.innerUnion = null;
 		SendEvent(GameEvent.WebEvent.kMSGIDX_REP_NOTICE_ACTIVITY_UPDATE,tmpNotice);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.LGO;
 
 /// <summary>
 /// Scene-set race outcome copied onto a player car for result-screen testing.

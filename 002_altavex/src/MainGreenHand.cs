@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.LGO;
 
 /// <summary>
 /// Tutorial race bootstrap. It either opens control selection first or builds the tutorial level

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.LGO;
 
 /// <summary>
 /// Holds a rank for PVP result scenes.

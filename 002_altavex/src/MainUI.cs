@@ -1,6 +1,4 @@
 using System;
-using zenvodor.nethelper;
-using zenvodor.protocol.c2db;
 using zenvodor.protocol;
 using ICSharpCode.SharpZipLib.GZip;
 using UnityEngine;

@@ -21,31 +21,31 @@ public class NameTool : MonoBehaviour
 	{
 		switch (type) 
 		{
-			case CompetitionType.kCareer: 
+			case CompetitionType.eCAREER_COMPETITION: 
 				return Localization.Get("STRING_eCAREER_COMPETITION");
-			case CompetitionType.kCarMaster: 
+			case CompetitionType.eCAR_MASTER_COMPETITION: 
 				return Localization.Get("STRING_eCAR_MASTER_COMPETITION");
-			case CompetitionType.kGold:
+			case CompetitionType.eGOLD_COMPETITION:
 				return Localization.Get("STRING_eGOLD_COMPETITION");
-			case CompetitionType.kClassical:
+			case CompetitionType.eCLASSICAL_COMPETITION:
 				return Localization.Get("STRING_eCLASSICAL_COMPETITION");
-			case CompetitionType.kRelay:
+			case CompetitionType.eRELAY_COMPETITION:
 				return Localization.Get("STRING_eRELAY_COMPETITION");
-			case CompetitionType.kReward:
+			case CompetitionType.eREWARD_COMPETITION:
 				return Localization.Get("STRING_eREWARD_COMPETITION");
-			case CompetitionType.kCarTeam:
+			case CompetitionType.eCARTEAM_COMPETITION:
 				return Localization.Get("STRING_eCARTEAM_COMPETITION");
-			case CompetitionType.kOnline:
+			case CompetitionType.eONLINE_COMPETITION:
 				return Localization.Get("STRING_eONLINE_COMPETITION");
-			case CompetitionType.kBigAward:
+			case CompetitionType.eBIG_AWARD_COMPETITION:
 				return Localization.Get("STRING_eBIG_AWARD_COMPETITION");
 				
-			case CompetitionType.kIrtRaceOne:
+			case CompetitionType.eDISTANCE_COMPETITION:
 				return Localization.Get("STRING_IRT_CLASSICAL_DIST");
-			case CompetitionType.kIrtRaceTwo:
+			case CompetitionType.eDRIFT_COMPETITION:
 				return Localization.Get("STRING_IRT_CLASSICAL_DRIFT");
 
-			case CompetitionType.kMiycarClassical:
+			case CompetitionType.eMADMAN_COMPETITION:
 				return Localization.Get("eMADMAN_COMPETITION");
 
 			default:
@@ -62,7 +62,7 @@ public class NameTool : MonoBehaviour
         LevelDataInfo cfg = null;
 		switch (type)
 		{
-		case CompetitionType.kBigAward:
+		case CompetitionType.eBIG_AWARD_COMPETITION:
 			// For kBigAward, id is a daily reward competition id, and the name shown is its
 			// scene's level name.
 			ClientCompetitionEle dailyReward = DataUserManager.Singleton().GetUserInstance().GetDailyRewardCompetition (id);
@@ -77,7 +77,7 @@ public class NameTool : MonoBehaviour
 				return string.Empty;
 			}
 			return cfg.Name;
-		case CompetitionType.kCarMaster:
+		case CompetitionType.eCAR_MASTER_COMPETITION:
 			// For kCarMaster, id is offset by 1001 to reach the car config id, so id 5 reads car
 			// 1006.
 			CarConfigInfo config = DataConfigCar.Singleton().getCarConfigInfo((uint)(id + 1001));

@@ -1,5 +1,3 @@
-using zenvodor.protocol.c2ms;
-using zenvodor.nethelper;
 using UnityEngine;
 
 /// <summary>

@@ -1,15 +1,10 @@
 using System;
 using zenvodor.app.unit;
-using zenvodor.data;
-using zenvodor.nethelper;
-using zenvodor.protocol.c2db;
 using zenvodor.protocol.c2ls;
-using zenvodor.protocol.db2c;
 using zenvodor.protocol;
 using zenvodor.protocol.login;
-using zenvodor.protocol.ms2c;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using zenvodor.protocol.ls2c;
 using zenvodor.protocol.fep2c;
 using zenvodor.protocol.c2fep;

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using kr;
 
 /// <summary>
 /// 重登流程Controller
@@ -91,7 +90,7 @@ public class NetReLoginFlow : NetFlowBase
 
                 // Team PVP relay carries up to three car type ids, in m_UserCarList order; cars
                 // past the third are dropped.
-                if(aGameSceneMainGame!=null && aGameSceneMainGame.MainType == zenvodor.app.scene.CompetitionType.CT_TEAM_PVP)
+                if(aGameSceneMainGame!=null && aGameSceneMainGame.MainType == zenvodor.app.scene.CompetitionType.eRELAY_COMPETITION)
                 {
                     List<GameCarPlayer> data = aGameSceneMainGame.m_UserCarList;                                        
                     for(int i=0;i<data.Count; ++i)
@@ -112,7 +111,7 @@ public class NetReLoginFlow : NetFlowBase
 
                     LogManager.Log("Relay relogin"+ relay_car_idx.car_idx + " " + relay_car_idx.car_idx2 + " " + relay_car_idx.car_idx3);                   
                 }
-                else if (aGameSceneMainGame != null && aGameSceneMainGame.MainType == zenvodor.app.scene.CompetitionType.CT_UZOZ_MASTER)
+                else if (aGameSceneMainGame != null && aGameSceneMainGame.MainType == zenvodor.app.scene.CompetitionType.eCAR_CHALLENGE_COMPETITION)
                 {
                     // These casts assume any CT_UZOZ_MASTER scene is a
                     // GameSceneMainChallengeMaster; otherwise they yield null and the member
@@ -592,7 +591,7 @@ public class NetReLoginFlow : NetFlowBase
     {
         if (GameSceneManager.Singleton().mCurrentLevel != null)
         {
-            if (GameSceneManager.Singleton().mCurrentLevel.m_MainType == (uint)zenvodor.app.scene.CompetitionType.CT_PK)
+            if (GameSceneManager.Singleton().mCurrentLevel.m_MainType == (uint)zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION)
             {
                 return true;
             }

@@ -1,4 +1,3 @@
-using zenvodor.data;
 using zenvodor.app.scene;
 /// <summary>
 /// Per-player data for an online race.

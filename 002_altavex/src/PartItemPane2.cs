@@ -1,6 +1,5 @@
 using UnityEngine;
 using zenvodor.protocol;
-using zenvodor.data;
 
 public class PartItemPane2 : Controller {
 

@@ -1,5 +1,4 @@
 using System;
-using Framework;
 
 public class PlatformsPortal_4399 : PlatformsPortalBase
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
-using Attribute;
-using GameEvent;
+using static GameEvent;
 using System;
+using zenvodor.protocol.login;
 
 public class PlatformsPortal_Belravel : PlatformsPortalBase
 {
@@ -95,8 +95,8 @@ public class PlatformsPortal_Belravel : PlatformsPortalBase
 
     object OnHandlePaySuccess(object pSender)
     {
-        SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(CFG.Language.Localization.Get("UITIP_HINT"),
-            CFG.Language.Localization.Get("Belravel_1"), new string[] { CFG.Language.Localization.Get("UITIP_OK") }));
+        SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"),
+            Localization.Get("Belravel_1"), new string[] { Localization.Get("UITIP_OK") }));
         return null;
     }
 

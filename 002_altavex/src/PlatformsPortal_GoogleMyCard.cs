@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using TcpClientImplementation;
-using GameEvent;
+using static GameEvent;
 using System.Security.Cryptography;
 using System.Text;
 using System;

@@ -1,6 +1,5 @@
 using UnityEngine;
-using TcpClientImplementation;
-using GameEvent;
+using static GameEvent;
 using System.Security.Cryptography;
 using System;
 

@@ -1,8 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using UnityEngine;
-using GameEvent;
-using Cyrivan;
+using static GameEvent;
 /// <summary>
 /// Tencent connector; sign-in state comes from TencentUserDataMgr rather than a cached token, so
 /// the URLs read openId, accessToken and refreshToken directly.

@@ -1,8 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using UnityEngine;
-using GameEvent;
-using Cyrivan;
+using static GameEvent;
 /// <summary>
 /// UC connector; sign-in uses the session token cached in GlobalCacheValueManager.
 /// </summary>

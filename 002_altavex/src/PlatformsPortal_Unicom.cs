@@ -2,9 +2,7 @@ using System;
 using System.Security.Cryptography;
 using UnityEngine;
 using System.Xml;
-using GameEvent;
-using Cyrivan;
-using ItemAsset;
+using static GameEvent;
 
 /// <summary>
 /// Unicom connector; payment first fetches a bill number from the portal, then pays with the agent

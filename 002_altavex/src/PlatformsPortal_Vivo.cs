@@ -1,8 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using UnityEngine;
-using GameEvent;
-using Cyrivan;
+using static GameEvent;
 /// <summary>
 /// Vivo connector; payment goes through the portal with product details that the Vivo SDK callback
 /// uses.

@@ -1,8 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using UnityEngine;
-using GameEvent;
-using Cyrivan;
+using static GameEvent;
 /// <summary>
 /// WDJ connector; requests carry both the cached WDJ uid and the token.
 /// </summary>

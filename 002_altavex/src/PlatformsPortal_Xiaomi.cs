@@ -1,8 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using UnityEngine;
-using GameEvent;
-using Cyrivan;
+using static GameEvent;
 /// <summary>
 /// Xiaomi connector; requests carry the Xiaomi uid and session token from the cache.
 /// </summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
-using Attribute;
-using GameEvent;
+using static GameEvent;
 using System;
 using System.Net.NetworkInformation;
 using System.Xml;
@@ -8,6 +7,7 @@ using System.Security.Cryptography;
 using System.Text;
 using ICSharpCode.SharpZipLib.Zip;
 using TextEncode;
+using zenvodor.protocol.login;
 public class PlatformsPortal_iOS : PlatformsPortalBase
 {
     static PlatformsPortal_iOS m_Instance;
@@ -142,14 +142,14 @@ public class PlatformsPortal_iOS : PlatformsPortalBase
         {
             LogManager.Log("LoginGame error:" + error);
             SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_LOADING_TRANSPARENT);
-            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(CFG.Language.Localization.Get("UITIP_HINT"),
-            error, new string[] { CFG.Language.Localization.Get("UITIP_OK") }));
+            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"),
+            error, new string[] { Localization.Get("UITIP_OK") }));
         }
         else if (reply == string.Empty)
         {
             SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_LOADING_TRANSPARENT);
-            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(CFG.Language.Localization.Get("UITIP_HINT"),
-            CFG.Language.Localization.Get("PPHelper_2"), new string[] { CFG.Language.Localization.Get("UITIP_OK") }));
+            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"),
+            Localization.Get("PPHelper_2"), new string[] { Localization.Get("UITIP_OK") }));
         }
         else
         {
@@ -177,8 +177,8 @@ public class PlatformsPortal_iOS : PlatformsPortalBase
                     CalteViaUtil.SetRefreshToken(string.Empty);
                     CalteViaUtil.SetAccessToken(string.Empty);
                     CalteViaUtil.SetOpenId(string.Empty);
-                    SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(CFG.Language.Localization.Get("UITIP_HINT"),
-                        CFG.Language.Localization.Get("TENCENT_31"), new string[] { CFG.Language.Localization.Get("UITIP_OK") }));
+                    SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"),
+                        Localization.Get("TENCENT_31"), new string[] { Localization.Get("UITIP_OK") }));
                     return;
                 }
 
@@ -190,8 +190,8 @@ public class PlatformsPortal_iOS : PlatformsPortalBase
             {
                 Debug.LogError("No server information. state:" + GlobalCacheValueManager.state);
                 SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_LOADING_TRANSPARENT);
-                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(CFG.Language.Localization.Get("UITIP_HINT"),
-                CFG.Language.Localization.Get("UITIP_OUT_OF_SERVER"), new string[] { CFG.Language.Localization.Get("UITIP_OK") }));
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"),
+                Localization.Get("UITIP_OUT_OF_SERVER"), new string[] { Localization.Get("UITIP_OK") }));
                 return;
             }
             refElem = ServerNode as XmlElement;
@@ -217,8 +217,8 @@ public class PlatformsPortal_iOS : PlatformsPortalBase
             reply == string.Empty)
         {
             LogManager.Log("PayAppStoreBill error:" + error);
-            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(CFG.Language.Localization.Get("UITIP_HINT"),
-            error, new string[] { CFG.Language.Localization.Get("UITIP_OK") }));
+            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"),
+            error, new string[] { Localization.Get("UITIP_OK") }));
         }
         else
         {
@@ -247,8 +247,8 @@ public class PlatformsPortal_iOS : PlatformsPortalBase
                     LogManager.Log("PayAppStoreBill productID=" + currProductID + "; billNo=" + transactionID);
                     PlayerPrefs.SetString("AppStoreTransactionReceipt", string.Empty);
                     SendEvent(GameEvent.SysEvent.kMSGIDX_REQ_PAY_SUCCESS);
-                    SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(CFG.Language.Localization.Get("UITIP_HINT"),
-                    CFG.Language.Localization.Get("Belravel_1"), new string[] { CFG.Language.Localization.Get("UITIP_OK") }));
+                    SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"),
+                    Localization.Get("Belravel_1"), new string[] { Localization.Get("UITIP_OK") }));
                 }
             }
         }

@@ -1,15 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Attribute;
-using GameEvent;
+using static GameEvent;
 using System;
 using System.Net.NetworkInformation;
 using System.Security.Cryptography;
 using System.Text;
 using ICSharpCode.SharpZipLib.Zip;
 using TextEncode;
-using Att;
-using CFG;
+using zenvodor.protocol.login;
 public class PlatformsPortal_iOSHongKong : PlatformsJsonPortalBase
 {
     static PlatformsPortal_iOSHongKong m_Instance;

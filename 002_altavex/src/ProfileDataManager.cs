@@ -1,8 +1,8 @@
 using UnityEngine;
 using zenvodor.app.unit;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Keeps the player's driver skill levels, driver training progress, honor title and VIP activation
@@ -215,15 +215,15 @@ public class ProfileDataManager : DataUserBase
     {
         switch (type)
         {
-            case UnitModType.UMT_DriverReaction:
+            case UnitModType.UMT_reaction_level:
                 return 1;
-            case UnitModType.UMT_DriverControl:
+            case UnitModType.UMT_control_level:
                 return 2;
-            case UnitModType.UMT_DriverDrift:
+            case UnitModType.UMT_drift_level:
                 return 3;
-            case UnitModType.UMT_DriverInjection2:
+            case UnitModType.UMT_injection_two_level:
                 return 4;
-            case UnitModType.UMT_DriverInjection3:
+            case UnitModType.UMT_injection_ultimate_level:
                 return 5;
             default:
                 return 255;
@@ -240,19 +240,19 @@ public class ProfileDataManager : DataUserBase
         uint level = 0;
         switch ((DriveType)type)
         {
-            case DriveType.Reaction:
+            case DriveType.DRIVE_TYPE_REACTION:
                 level = userInfo.reaction_level;
                 break;
-            case DriveType.Control:
+            case DriveType.DRIVE_TYPE_CONTROL:
                 level = userInfo.control_level;
                 break;
-            case DriveType.Drift:
+            case DriveType.DRIVE_TYPE_DRIFT:
                 level = userInfo.drift_level;
                 break;
-            case DriveType.Injection_Two:
+            case DriveType.DRIVE_TYPE_INJECTION_TWO:
                 level = userInfo.injection_two_level;
                 break;
-            case DriveType.Injection_Ultimate:
+            case DriveType.DRIVE_TYPE_INJECTION_ULTIMATE:
                 level = userInfo.injection_ultimate_level;
                 break;
         }
@@ -270,19 +270,19 @@ public class ProfileDataManager : DataUserBase
         uint level = 0;
         switch ((DriveType)type)
         {
-            case DriveType.Reaction:
+            case DriveType.DRIVE_TYPE_REACTION:
                 level = (uint)Mathf.Min(select_reaction_level, userInfo.reaction_level);
                 break;
-            case DriveType.Control:
+            case DriveType.DRIVE_TYPE_CONTROL:
                 level = (uint)Mathf.Min(select_control_level, userInfo.control_level);
                 break;
-            case DriveType.Drift:
+            case DriveType.DRIVE_TYPE_DRIFT:
                 level = (uint)Mathf.Min(select_drift_level, userInfo.drift_level);
                 break;
-            case DriveType.Injection_Two:
+            case DriveType.DRIVE_TYPE_INJECTION_TWO:
                 level = (uint)Mathf.Min(select_injection_two_level, userInfo.injection_two_level);
                 break;
-            case DriveType.Injection_Ultimate:
+            case DriveType.DRIVE_TYPE_INJECTION_ULTIMATE:
                 level = (uint)Mathf.Min(select_injection_ultimate_level, userInfo.injection_ultimate_level);
                 break;
         }

@@ -1,6 +1,6 @@
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.unit;
 /// <summary>
 /// This builds the driver and honor request messages and sends each one as an event keyed by its

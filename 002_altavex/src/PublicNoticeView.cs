@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 public class PublicNoticeView : Controller
 {

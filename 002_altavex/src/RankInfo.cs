@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using zenvodor.app.scene;
-using zenvodor.data;
-using zenvodor.protocol.cs.rank;
-using zenvodor.protocol.cs;
-using zenvodor.protocol.cs.enemy;
 
 
 //  每一个RankInfo代表一个排行榜页面（比如显示单人竞速排名那一页，那么它就包含了单人竞速的MainType）
@@ -149,7 +145,7 @@ public class LevelRankInfo
     {
         // Only CT_Enemy boards are updated by this overload. Every other type returns without
         // changing anything.
-        if (MainType != CompetitionType.CT_Enemy)
+        if (MainType != CompetitionType.eMADMAN_COMPETITION)
             return;
 
         RankItemInfo targetRankItemInfo = null;
@@ -256,7 +252,7 @@ public class LevelRankInfo
                 // This tests the competitionType field, not the completitionType argument. For
                 // Conquer only a lower value replaces the score, and it stores carID in param. For
                 // all other types the score is always overwritten.
-                if (competitionType == CompetitionType.CT_Conquer)
+                if (competitionType == CompetitionType.eCAR_MASTER_COMPETITION)
                 {
                     if (Value < vTargetItem.score)
                     {
@@ -279,7 +275,7 @@ public class LevelRankInfo
             vTargetItem.ranking = (uint)(m_RankDataList.Count + 1);//排名为当前最大人数
             vTargetItem.name = Name;
             vTargetItem.score = (float)System.Math.Round((double)Value, 2);
-            if (competitionType == CompetitionType.CT_Conquer)
+            if (competitionType == CompetitionType.eCAR_MASTER_COMPETITION)
             {
                 // A Conquer entry's param is a single uint car id.
                 vTargetItem.param = carID;
@@ -321,7 +317,7 @@ public class LevelRankInfo
         //对比选手ID
         if (vX > vY)
         {
-            if (competitionType == CompetitionType.CT_RunningRank || competitionType == CompetitionType.CT_Conquer)
+            if (competitionType == CompetitionType.eCARTEAM_COMPETITION || competitionType == CompetitionType.eCAR_MASTER_COMPETITION)
                 return -1;
             else
                 return 1;
@@ -329,7 +325,7 @@ public class LevelRankInfo
         }
         if (vX < vY)
         {
-            if (competitionType == CompetitionType.CT_RunningRank || competitionType == CompetitionType.CT_Conquer)
+            if (competitionType == CompetitionType.eCARTEAM_COMPETITION || competitionType == CompetitionType.eCAR_MASTER_COMPETITION)
                 return 1;
             else
                 return -1;
@@ -343,22 +339,22 @@ public class LevelRankInfo
     /// score ascending. RunningRank, SpeedPass and the other instance or enemy rules sort
     /// descending. Any other type leaves the list order unchanged.
     /// </summary>
-    private void SortRank(CompetitionType competitionType, InstanceRuleType ruleType = InstanceRuleType.IRT_None)
+    private void SortRank(CompetitionType competitionType, InstanceRuleType ruleType = InstanceRuleType.IRT_INVALID)
     {
-        if (competitionType == CompetitionType.CT_Drift || competitionType == CompetitionType.CT_SingleRank || competitionType == CompetitionType.CT_Conquer)
+        if (competitionType == CompetitionType.eDRIFT_COMPETITION || competitionType == CompetitionType.eRELAY_COMPETITION || competitionType == CompetitionType.eCAR_MASTER_COMPETITION)
         {
             m_RankDataList.Sort(new RankInfoSortor());
         }
-        else if (competitionType == CompetitionType.CT_RunningRank || competitionType == CompetitionType.CT_SpeedPass)
+        else if (competitionType == CompetitionType.eCARTEAM_COMPETITION || competitionType == CompetitionType.eDISTANCE_COMPETITION)
         {
             m_RankDataList.Sort(new RankInfoSortor1());
         }
-        else if (competitionType == CompetitionType.CT_Instance)
+        else if (competitionType == CompetitionType.eCLASSICAL_COMPETITION)
         {
             LogManager.Log("InstanceRuleType:" + ruleType.ToString());
             switch (ruleType)
             {
-                case InstanceRuleType.IRT_NormalWarrior:
+                case InstanceRuleType.IRT_CLASSICAL_CHASE:
                     m_RankDataList.Sort(new RankInfoSortor());
                     break;
                 default:
@@ -366,10 +362,10 @@ public class LevelRankInfo
                     break;
             }
         }
-        else if (competitionType == CompetitionType.CT_Enemy)
+        else if (competitionType == CompetitionType.eMADMAN_COMPETITION)
         {
             // CarLevelRule 
-            if (ruleType == InstanceRuleType.IRT_CarLevelRule)
+            if (ruleType == InstanceRuleType.IRT_MAD_CHASE)
                 m_RankDataList.Sort(new RankInfoSortor());
             else
                 m_RankDataList.Sort(new RankInfoSortor1());

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Helpers shared by the result screens for merging reward lists.

@@ -1,6 +1,6 @@
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Carries every mode's result data to the count screen; only the field for m_RaceType is read when

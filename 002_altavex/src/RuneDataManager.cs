@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.rune;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 
 
 public class RuneDataManager : DataUserBase

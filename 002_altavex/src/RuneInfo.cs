@@ -1,5 +1,5 @@
 using zenvodor.app.rune;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 public class RuneInfo
 {

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using zenvodor.app.rune;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 
 public class RuneNetManager : DataUserBase

@@ -1,5 +1,6 @@
 using UnityEngine;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
+using zenvodor.app.shop;
 
 
 /// <summary>
@@ -99,11 +100,11 @@ public class SecretShopItem : Controller
 		effectObj.SetActive(m_Info.pool_type == zenvodor.app.shop.ShopPoolType.SUPER_SHOP_POOL);
 		
 		// For any other buy type, the price label keeps its previous text.
-		if(m_Info.buy_type == zenvodor.app.item.UseEffectType.USE_EFFECT_USE_GOLD_COIN)
+		if(m_Info.buy_type == zenvodor.app.item.UseEffectType.USE_ITEM_EFFECT_COPPER)
 		{
 			m_labelPrice.text = m_Info.buy_value + Localization.Get("CURRENCY_GOLD");
 		}
-		else if(m_Info.buy_type == zenvodor.app.item.UseEffectType.USE_EFFECT_USE_DIAMOND)
+		else if(m_Info.buy_type == zenvodor.app.item.UseEffectType.USE_ITEM_EFFECT_GOLD)
 		{
 			m_labelPrice.text = m_Info.buy_value + Localization.Get("CURRENCY_DIAMOND");
 		}
@@ -141,7 +142,7 @@ public class SecretShopItem : Controller
 	public void BuyButtonOnClick()
 	{
 		if(m_Info == null) return;
-		if(m_Info.buy_type == zenvodor.app.item.UseEffectType.USE_EFFECT_USE_GOLD_COIN)
+		if(m_Info.buy_type == zenvodor.app.item.UseEffectType.USE_ITEM_EFFECT_COPPER)
 		{
 			// Balance is checked locally first. The request is sent only when funds suffice or the
 			// currency is neither coin nor diamond.
@@ -152,7 +153,7 @@ public class SecretShopItem : Controller
 				return;
 			}
 		}
-		else if(m_Info.buy_type == zenvodor.app.item.UseEffectType.USE_EFFECT_USE_DIAMOND)
+		else if(m_Info.buy_type == zenvodor.app.item.UseEffectType.USE_ITEM_EFFECT_GOLD)
 		{
 			if(DataUserManager.Singleton().GetUserInfo().DiamondCount < m_Info.buy_value)
 			{
@@ -174,7 +175,7 @@ public class SecretShopItem : Controller
         {
             ShowUIInfo showUIInfo = new ShowUIInfo();
             showUIInfo.UIName = "UIShop";
-            if (m_Info.buy_type == zenvodor.app.item.UseEffectType.USE_EFFECT_USE_DIAMOND)
+            if (m_Info.buy_type == zenvodor.app.item.UseEffectType.USE_ITEM_EFFECT_GOLD)
             {
                 showUIInfo.pSender = System.Convert.ToUInt32(ShopType.Shop_Diamond);
             }
@@ -210,8 +211,8 @@ public class SecretShopItem : Controller
             ShowUIInfo info = new ShowUIInfo();
             info.UIName = "UIOnlineRaceGradeSelection";
             RaceInfo tempRaceInfo = new RaceInfo();
-            tempRaceInfo.competitionType = zenvodor.app.scene.CompetitionType.DIAMOND_COMPETITION;
-            tempRaceInfo.m_RaceModel = zenvodor.app.scene.PvpModel.COMPETITION_USE_DIAMOND;
+            tempRaceInfo.competitionType = zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION;
+            tempRaceInfo.m_RaceModel = zenvodor.app.scene.PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
             info.pSender = tempRaceInfo;
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, info);
         }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using zenvodor.app.shop;
 /// <summary>
 /// Quantity picker for one shop entry, shown with a ShopConfigInfo as pSender; works out the total
 /// cost and sends one or two purchase requests.
@@ -240,8 +241,8 @@ public class ShopBuyMaterView : UIBase
             ShowUIInfo showInfo = new ShowUIInfo();
             showInfo.UIName = "UIOnlineRaceGradeSelection";
             RaceInfo race_info = new RaceInfo();
-            race_info.competitionType = zenvodor.app.scene.CompetitionType.Ladder;
-            race_info.m_RaceModel = zenvodor.app.scene.PvpModel.real;
+            race_info.competitionType = zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION;
+            race_info.m_RaceModel = zenvodor.app.scene.PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
             showInfo.pSender = race_info;
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, showInfo);
         }

@@ -5,11 +5,9 @@ using System.Xml;
 using System.Collections.Generic;
 using System.Text;
 using zenvodor.app.shop;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
-using zenvodor.app.player;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.unit;
-using zenvodor.app.race;
 using zenvodor.app.scene;
 
 public class ShopDataManager : DataUserBase
@@ -546,8 +544,8 @@ public class ShopDataManager : DataUserBase
             ShowUIInfo showInfo = new ShowUIInfo();
             showInfo.UIName = "UIOnlineRaceGradeSelection";
             RaceInfo data = new RaceInfo();
-            data.competitionType = CompetitionType.COMPETITION_TYPE_Diamond;
-            data.m_RaceModel = PvpModel.PVP_MODEL_DIAMOND;
+            data.competitionType = CompetitionType.eONLINE_COMPETITION;
+            data.m_RaceModel = PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
             showInfo.pSender = data;
             this.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, showInfo);
         }
@@ -768,13 +766,13 @@ public class ShopDataManager : DataUserBase
             string msg = string.Empty;
             switch (result.err_type)
             {
-                case ShopError.SHOP_ERROR_NONE:
+                case ShopError.SHOPERROR_NONE:
                     SoundManager.Singleton().m_SoundEffect.Play("UIShopBuySuccess");
                     // The fleet count is changed only on success. Errors show a short message for
                     // 2 seconds instead.
                     UpdateFleetShopBuyCount(fleetShopCfg.Key,result.itemCount);
                     break;
-                case ShopError.SHOP_ERROR_NO_MONEY:
+                case ShopError.SHOPERROR_NOT_ENOUGH_MONEY:
                     msg = Localization.Get("SHOP_8", true);
                     break;
                 case ShopError.SHOP_ERROR_NO_ENERGY:

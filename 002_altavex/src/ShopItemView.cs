@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using zenvodor.app.shop;
 
 /// <summary>
 /// One shop grid cell: shows reward, price and tag, and sends a buy click to the quantity view, a
@@ -298,8 +299,8 @@ public class ShopItemView : UIBase
             ShowUIInfo showInfo = new ShowUIInfo();
             showInfo.UIName = "UIOnlineRaceGradeSelection";
             RaceInfo race_info = new RaceInfo();
-            race_info.competitionType = zenvodor.app.scene.CompetitionType.Ladder;
-            race_info.m_RaceModel = zenvodor.app.scene.PvpModel.real;
+            race_info.competitionType = zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION;
+            race_info.m_RaceModel = zenvodor.app.scene.PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
             showInfo.pSender = race_info;
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, showInfo);
         }

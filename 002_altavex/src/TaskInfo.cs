@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using zenvodor.app.task;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 public class TaskInfo

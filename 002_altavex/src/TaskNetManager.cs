@@ -1,7 +1,6 @@
 using zenvodor.app.car;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.gs2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 
 public class TaskNetManager : DataUserBase

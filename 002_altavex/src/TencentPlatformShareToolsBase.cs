@@ -5,7 +5,6 @@ using Tencent = SDKToolsWrapperForAndroid;
 #elif UNITY_IPHONE
 using Tencent = SDKToolsWrapperForiOS;
 #else
-using Tencent = SDKToolsWrapperForWin;
 #endif
 
 using MapCell = System.Collections.Generic.Dictionary<string, object>;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Xml;
-using Res;
 using System.Xml.Serialization;
 using CodeStage;
 using TMAssistantU3DSDK;

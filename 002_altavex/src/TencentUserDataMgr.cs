@@ -6,7 +6,6 @@ using TencentSDKAppCommunicate;
 using TMAssistantU3DSDKCommunicate;
 using TMAssistantU3DSDK;
 using CodeStage;
-using BSDK;
 
 public class PersonInfo
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using com.yw.utils;
-using melnezo;
 
 
 /// <summary>

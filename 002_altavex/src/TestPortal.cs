@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using com.google.play.games;
-using com.yw.sqlitedb;
 using UnityEngine;
-using OpenWife;
 
 /// <summary>
 /// This tests requests for friend details through the third-party portal.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using UnityEngine;
 using zenvodor.app.car;
 using zenvodor.app.scene;
@@ -346,7 +346,7 @@ public class TopRankInsInfo
         set
         {
             m_carrer_index = value;
-            var infoArray = DataConfigLevel.Singleton().GetTargetRaceInfo(CompetitionType.COMPETITION_TYPE_CARRER_NORMAL);
+            var infoArray = DataConfigLevel.Singleton().GetTargetRaceInfo(CompetitionType.eCAREER_COMPETITION);
             int maxCount = infoArray.Count;
             // Out-of-range indices clamp to the last normal career race; an empty race list makes
             // maxCount - 1 wrap to 65535 as a ushort.

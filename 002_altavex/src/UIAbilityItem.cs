@@ -5,8 +5,8 @@ using UnityEngine;
 using zenvodor;
 using zenvodor.app.unit;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Skill card with a front face showing level, cost and unlock text, and a rear face used to pick
@@ -339,7 +339,7 @@ public class UIAbilityItem : Controller
         }
        
         ReqDriveLevel req = new ReqDriveLevel();
-        req.opt_type = DriveLevelOptType.DRIVE_OPT_SET_LEVEL;
+        req.opt_type = DriveLevelOptType.EDriveLevelOptType_Select;
         req.drive_type = (DriveType)(byte)m_driveType;
         // The level is sent as a byte, so levels above 255 would wrap.
         req.level = (byte)m_tmpLv;
@@ -452,20 +452,20 @@ public class UIAbilityItem : Controller
         
         switch (rep.opt_type)
         {
-            case DriveLevelOptType.DRIVE_OPT_SET_LEVEL:
+            case DriveLevelOptType.EDriveLevelOptType_Select:
                 {
-                    if (rep.result == DriveResultType.DRIVE_RESULT_SUCCEED)
+                    if (rep.result == DriveResultType.DRIVE_RESULT_TYPE_SUCCED)
                     {
                         SaveSetSelectLv();
                     }
                 }
                 break;
 
-            case DriveLevelOptType.DRIVE_OPT_LEVEL_UP:
+            case DriveLevelOptType.EDriveLevelOptType_UpLevel:
                 {
                     if ((uint)rep.drive_type == m_driveType)
                     {
-                        if (rep.result == DriveResultType.DRIVE_RESULT_SUCCEED)
+                        if (rep.result == DriveResultType.DRIVE_RESULT_TYPE_SUCCED)
                         {
 
                             // The set effect is armed only on the level 1 to higher level upgrade,

@@ -1,9 +1,8 @@
 using System;
 using System.Collections;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.ui;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.achievement;
 using UnityEngine;
 /// <summary>

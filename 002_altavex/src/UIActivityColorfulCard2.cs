@@ -1,5 +1,5 @@
 using UnityEngine;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 /************************************************************
  * 作用：三色卡活动类2
  *

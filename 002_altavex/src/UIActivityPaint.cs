@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.data;
 
 /// <summary>
 /// 涂装强制

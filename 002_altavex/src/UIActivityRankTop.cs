@@ -1,5 +1,4 @@
 using UnityEngine;
-using zenvodor.data;
 
 public class UIActivityRankTop : MonoBehaviour 
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.data;
-using zenvodor.common;
 
 /// <summary>
 /// 充值回馈

@@ -1,5 +1,4 @@
 using UnityEngine;
-using zenvodor.data;
 
 /// <summary>
 /// 充值回馈奖励列表中的item

@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using zenvodor.sc.hall;
-using zenvodor.data;
 using zenvodor.app.achievement;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 
 /// <summary>
 /// 广告改装

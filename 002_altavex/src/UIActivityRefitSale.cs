@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.data;
-using zenvodor.common;
 
 /// <summary>
 /// 改装打折

@@ -1,10 +1,5 @@
 using UnityEngine;
-using TdsUtility;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.s2css.web2server;
-using zenvodor.protocol.ss2c.web2client;
-using zenvodor.protocol.cs2ss.x2server;
-using zenvodor.protocol.constant;
+using static zenvodor.protocol.ss2c;
 
 //此小界面由符文礼包组成
 public class UIActivityRuneGift : UIActivityBase 

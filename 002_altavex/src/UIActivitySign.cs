@@ -1,13 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using TdsUtility;
 using zenvodor.app.award;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.s2css.web2server;
-using zenvodor.protocol.ss2c.web2client;
-using zenvodor.protocol.cs2ss.x2server;
-using zenvodor.protocol.constant;
+using static zenvodor.protocol.ss2c;
 
 
 public class UIActivitySign : UIActivityBase 

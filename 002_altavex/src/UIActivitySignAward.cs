@@ -1,5 +1,5 @@
 using UnityEngine;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 //签到物品
 public class UIActivitySignAward : UIAwardItem

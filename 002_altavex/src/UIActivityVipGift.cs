@@ -1,11 +1,8 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using TdsUtility;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.s2css.web2server;
-using zenvodor.protocol.ss2c.web2client;
-using zenvodor.protocol.constant;
+using static zenvodor.protocol.ss2c;
+using Object = UnityEngine.Object;
 
 
 public class UIActivityVipGift : UIActivityBase {

@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using TdsUtility;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.s2css.web2server;
-using zenvodor.protocol.ss2c.web2client;
-using zenvodor.protocol.constant;
+using static zenvodor.protocol.ss2c;
 
 public class UIActivityVipGiftItem : Controller {
 

@@ -1,4 +1,3 @@
-using zenvodor.data;
 using UnityEngine;
 
 /// <summary>

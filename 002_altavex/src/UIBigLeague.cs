@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor.protocol;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Main league screen: rolls the summed top-three prize pool onto digit counters, shows each
@@ -172,7 +172,7 @@ public class UIBigLeague : UIBase
     {
         RepGlobalInstanceList instance = (RepGlobalInstanceList)pSender;
         // Only league instance updates trigger a fresh request for join times.
-        if (instance.competition_type == zenvodor.app.scene.CompetitionType.kCOMPETITION_TYPE_LEAGUE)
+        if (instance.competition_type == zenvodor.app.scene.CompetitionType.eBIG_LEAGUE)
         {
             ReqData();
         }
@@ -237,7 +237,7 @@ public class UIBigLeague : UIBase
             TipManager.Instance.ShowTip(tip, null, null, null);
             return;
         }
-        if (!DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_LEAGUE))
+        if (!DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_LEAGUE))
         {
             TipManager.Instance.ShowTip(Localization.Get("BIG_LEAGUE_20"), null, null, null);
             return;

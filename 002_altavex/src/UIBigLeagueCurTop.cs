@@ -1,7 +1,7 @@
 using UnityEngine;
 using zenvodor.protocol;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 
 /// <summary>
 /// Current-week ranking tab; the list comes from the server in one or more parts.

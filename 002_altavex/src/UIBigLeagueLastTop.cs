@@ -1,6 +1,6 @@
 using UnityEngine;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 
 /// <summary>
 /// Last-week ranking tab; unlike the current tab it has no empty-list tip.

@@ -85,7 +85,7 @@ public class UIBigLeagueRacingStartInterface : UIRaceStartBase
 		base.Start();
 		this.InitCostPanel();
 		this.InitControl();
-		this.currentRankInfo = this.m_UserInstance.GetRankInfo(0u, zenvodor.app.scene.CompetitionType.COMPETITION_TYPE_BIGREWARD, true);
+		this.currentRankInfo = this.m_UserInstance.GetRankInfo(0u, zenvodor.app.scene.CompetitionType.eBIG_LEAGUE, true);
 		// Shows the repeat-entry text once the player already has a rank above 0 in this event.
 		this.m_ButtonLabel.text = (this.currentRankInfo != null && this.currentRankInfo.GetRankWithID(DataUserManager.Singleton().GetUserInfo().ID) > 0) ? Localization.Get("ENTER_GAME_AGAIN", true) : Localization.Get("ENTER_GAME_FIRST", true);
 		this.InitList();
@@ -146,7 +146,7 @@ public class UIBigLeagueRacingStartInterface : UIRaceStartBase
 	{
 		// If the event has closed, shows a notice and sends the main and league screens to be
 		// shown in its place.
-		if (!DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TOP_COMPETITION))
+		if (!DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_LEAGUE))
 		{
 			base.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT", true), Localization.Get("RACE_CONTROL_3", true), new string[]
 			{
@@ -201,7 +201,7 @@ public class UIBigLeagueRacingStartInterface : UIRaceStartBase
 		zenvodor.protocol.ss2c.RepGlobalInstanceList repGlobalInstanceList = (zenvodor.protocol.ss2c.RepGlobalInstanceList)pSender;
 		// Ignores instance lists for other competition types and partial lists. Only the final
 		// packet, with is_finish 1, refreshes the screen.
-		if (repGlobalInstanceList.competition_type != zenvodor.app.scene.CompetitionType.COMPETITION_TYPE_BIGREWARD)
+		if (repGlobalInstanceList.competition_type != zenvodor.app.scene.CompetitionType.eBIG_LEAGUE)
 		{
 			return null;
 		}
@@ -222,7 +222,7 @@ public class UIBigLeagueRacingStartInterface : UIRaceStartBase
 		this.currentLevelData = DataConfigLevel.Singleton().GetLevelInfoByID(this.m_RacingID);
 		this.times = this.clientCompetitionEle.times;
 		this.InitControl();
-		this.currentRankInfo = this.m_UserInstance.GetRankInfo(0u, zenvodor.app.scene.CompetitionType.COMPETITION_TYPE_BIGREWARD, true);
+		this.currentRankInfo = this.m_UserInstance.GetRankInfo(0u, zenvodor.app.scene.CompetitionType.eBIG_LEAGUE, true);
 		return null;
 	}
 
@@ -353,7 +353,7 @@ public class UIBigLeagueRacingStartInterface : UIRaceStartBase
 		{
 			// Fetches the rank info for this level index, with the last argument false, unlike the
 			// call in Start.
-			this.currentRankInfo = this.m_UserInstance.GetRankInfo((uint)this.levelIndex, zenvodor.app.scene.CompetitionType.COMPETITION_TYPE_BIGREWARD, false);
+			this.currentRankInfo = this.m_UserInstance.GetRankInfo((uint)this.levelIndex, zenvodor.app.scene.CompetitionType.eBIG_LEAGUE, false);
 			this.InitList();
 			this.InitMyselfScoreInfo();
 		}
@@ -487,7 +487,7 @@ public class UIBigLeagueRacingStartInterface : UIRaceStartBase
 			LogManager.LogError("本地关卡配置数据为空！");
 			return;
 		}
-		if (!DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TOP_COMPETITION))
+		if (!DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_LEAGUE))
 		{
 			base.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT", true), Localization.Get("RACE_CONTROL_3", true), new string[]
 			{
@@ -605,7 +605,7 @@ public class UIBigLeagueRacingStartInterface : UIRaceStartBase
 		// The local attempt count is lowered only when attempts remained at the time of the reply.
 		if (this.m_UserInstance != null && this.clientCompetitionEle != null && this.clientCompetitionEle.times > 0)
 		{
-			this.m_UserInstance.UpdateBigLeagueCompitionTimes(zenvodor.app.scene.CompetitionType.COMPETITION_TYPE_BIGREWARD, this.m_RacingID);
+			this.m_UserInstance.UpdateBigLeagueCompitionTimes(zenvodor.app.scene.CompetitionType.eBIG_LEAGUE, this.m_RacingID);
 		}
 		return null;
 	}
@@ -805,7 +805,7 @@ public class UIBigLeagueRacingStartInterface : UIRaceStartBase
 
 	private bool IsRewardRaceOpen()
 	{
-		return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_REWARD);
+		return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_LEAGUE_SEND_AWARD);
 	}
 
 	private void InitList()

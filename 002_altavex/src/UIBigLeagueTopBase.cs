@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Shared base for the current and last ranking tabs: it collects rows from a reply sent in parts,

@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor.protocol;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 public partial class UIBigLeagueTopReward : UIBase
 {
@@ -16,7 +16,7 @@ public partial class UIBigLeagueTopReward : UIBase
     private Dictionary<int, UIBigLeagueTopRewardItem> m_itemDic = new Dictionary<int, UIBigLeagueTopRewardItem>();
     void Start()
     {
-        rank_info = DataUserManager.Singleton().GetUserInstance().GetRankInfo(0, zenvodor.app.scene.CompetitionType.kCOMPETITION_TYPE_LEAGUE, true);
+        rank_info = DataUserManager.Singleton().GetUserInstance().GetRankInfo(0, zenvodor.app.scene.CompetitionType.eBIG_LEAGUE, true);
         ShowList();
         AddTop3InList();
     }
@@ -43,10 +43,10 @@ public partial class UIBigLeagueTopReward : UIBase
         UIBigLeagueTopRewardItem item;
         // The reward table is read from the league rank config at the fixed extra type 23; if it
         // is missing, the list is left empty.
-        RankDataInfo info = DataConfigRank.Singleton().GetTargetRank(zenvodor.app.scene.CompetitionType.kCOMPETITION_TYPE_LEAGUE, 23);
+        RankDataInfo info = DataConfigRank.Singleton().GetTargetRank(zenvodor.app.scene.CompetitionType.eBIG_LEAGUE, 23);
         if (info == null)
         {
-            LogManager.LogError("rankInfo is null,mainType = " + (uint)zenvodor.app.scene.CompetitionType.kCOMPETITION_TYPE_LEAGUE + ",exType = " + 23);
+            LogManager.LogError("rankInfo is null,mainType = " + (uint)zenvodor.app.scene.CompetitionType.eBIG_LEAGUE + ",exType = " + 23);
             return;
         }
         for (int i = 0; i < info.RankUInt.Length; ++i)
@@ -105,7 +105,7 @@ public partial class UIBigLeagueTopReward : UIBase
         // Reacts only to the last part of a current-rank reply; the payload is not null-checked.
         if (req.is_finish == 1)
         {
-            rank_info = DataUserManager.Singleton().GetUserInstance().GetRankInfo(0, zenvodor.app.scene.CompetitionType.kCOMPETITION_TYPE_LEAGUE, false);
+            rank_info = DataUserManager.Singleton().GetUserInstance().GetRankInfo(0, zenvodor.app.scene.CompetitionType.eBIG_LEAGUE, false);
             AddTop3InList();
         }
         return null;

@@ -4,8 +4,7 @@ using System;
 using zenvodor.app.unit;
 using zenvodor.app.scene;
 using zenvodor.app.activity;
-using zenvodor.protocol.ss2c;
-using AssemblyCSharp;
+using static zenvodor.protocol.ss2c;
 
 public class UIBigRewardRacingInterface : UIRaceBase
 {
@@ -55,7 +54,7 @@ public class UIBigRewardRacingInterface : UIRaceBase
         DataUserActivity activityData = DataUserManager.Singleton().GetUserActivity();
         // When the big-reward race is no longer open, shows a tip and then switches to the main
         // interface and the big-league screen.
-        if (!activityData.IsRaceOpen((ActivityType)zenvodor.app.scene.CompetitionType.COMPETITION_TYPE_BIG))
+        if (!activityData.IsRaceOpen((ActivityType)zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION))
         {
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT", true), Localization.Get("RACE_CONTROL_3", true), new string[] { Localization.Get("UITIP_SUBMIT", true) }));
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIMainInterface");
@@ -105,7 +104,7 @@ public class UIBigRewardRacingInterface : UIRaceBase
 
     void InitControl()
     {
-        m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(zenvodor.app.scene.CompetitionType.COMPETITION_TYPE_DAILY, 0, false);
+        m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION, 0, false);
         m_BigRewardData = m_UserInstance.GetBigLeagueCompetitionList();
         m_RaceTimeLabel.text = string.Empty;
         m_RewardTimeLabel.text = string.Empty;
@@ -134,7 +133,7 @@ public class UIBigRewardRacingInterface : UIRaceBase
     private object OnHandleUpdateInstance(object pSender)
     {
         RepGlobalInstanceList msg = (RepGlobalInstanceList)pSender;
-        if (msg.competition_type != CompetitionType.COMPETITION_TYPE_DAILY || msg.is_finish != 1)
+        if (msg.competition_type != CompetitionType.eBIG_AWARD_COMPETITION || msg.is_finish != 1)
         {
             return null;
         }

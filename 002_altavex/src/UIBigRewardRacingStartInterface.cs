@@ -57,7 +57,7 @@ public class UIBigRewardRacingStartInterface : UIRaceStartBase
         InitControl();
         // Fetched after InitControl because the button text and list below read ks; a null ks is
         // treated as "never entered".
-        ks = m_UserInstance.GetRankInfo((uint)levelIndex, zenvodor.app.scene.CompetitionType.CT_BIG_AWARD_INSTANCE, true);
+        ks = m_UserInstance.GetRankInfo((uint)levelIndex, zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION, true);
         m_ButtonLabel.text = (ks == null || ks.GetRankWithID(DataUserManager.Singleton().GetUserInfo().ID) <= 0) ? Localization.Get("ENTER_GAME_FIRST", true) : Localization.Get("ENTER_GAME_AGAIN", true);
         // InitList before InitMyselfScoreInfo only matters for layout; both read the same ks and
         // tolerate it being null.
@@ -92,7 +92,7 @@ public class UIBigRewardRacingStartInterface : UIRaceStartBase
         zenvodor.protocol.ss2c.RepGlobalInstanceList data = pSender as zenvodor.protocol.ss2c.RepGlobalInstanceList;
         // Only the finished big-award batch is handled; partial or other-competition updates are
         // ignored, and data is assumed non-null here.
-        if (data.competition_type != zenvodor.app.scene.CompetitionType.CT_BIG_AWARD_INSTANCE || data.is_finish != 1)
+        if (data.competition_type != zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION || data.is_finish != 1)
         {
             return null;
         }
@@ -111,7 +111,7 @@ public class UIBigRewardRacingStartInterface : UIRaceStartBase
         InitControl();
         // Rank info is re-read here without refreshing the list; the list redraws on the rank-list
         // reply instead.
-        ks = m_UserInstance.GetRankInfo((uint)levelIndex, zenvodor.app.scene.CompetitionType.CT_BIG_AWARD_INSTANCE, true);
+        ks = m_UserInstance.GetRankInfo((uint)levelIndex, zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION, true);
 
         return null;
     }
@@ -134,7 +134,7 @@ public class UIBigRewardRacingStartInterface : UIRaceStartBase
         }
         // Rank tiers are keyed by levelIndex + 1, so the config numbering starts one above the
         // stage index.
-        rankConfigData = DataConfigRank.Singleton().GetTargetRanks(zenvodor.app.scene.CompetitionType.CT_BIG_AWARD_INSTANCE, (uint)levelIndex + 1);
+        rankConfigData = DataConfigRank.Singleton().GetTargetRanks(zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION, (uint)levelIndex + 1);
         m_NameLabel.text = "[69b2f3]" + Localization.Get("RACE_CONTROL_6", true) + "[-] [ffffff]" + currentLevelData.Name;
         // Above 100000 the reward goes through a format string; at or below it the plain number is
         // shown.
@@ -202,7 +202,7 @@ public class UIBigRewardRacingStartInterface : UIRaceStartBase
         {
             // Passing false here versus true in Start changes how GetRankInfo fetches; this path
             // follows a finished server reply.
-            ks = m_UserInstance.GetRankInfo((uint)levelIndex, zenvodor.app.scene.CompetitionType.CT_BIG_AWARD_INSTANCE, false);
+            ks = m_UserInstance.GetRankInfo((uint)levelIndex, zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION, false);
             InitList();
             InitMyselfScoreInfo();
         }
@@ -379,7 +379,7 @@ public class UIBigRewardRacingStartInterface : UIRaceStartBase
         // other code.
         if (m_UserInstance != null && kr != null && kr.times > 0)
         {
-            m_UserInstance.UpdateCompitionTimes(zenvodor.app.scene.CompetitionType.CT_BIG_AWARD_INSTANCE, m_RacingID);
+            m_UserInstance.UpdateCompitionTimes(zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION, m_RacingID);
         }
         return null;
     }
@@ -448,7 +448,7 @@ public class UIBigRewardRacingStartInterface : UIRaceStartBase
     /// </summary>
     private bool IsRewardRaceOpen()
     {
-        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.AT_RaceReward);
+        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_AWARD);
     }
 
     private void InitList()

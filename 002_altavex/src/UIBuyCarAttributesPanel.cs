@@ -1,5 +1,5 @@
 using UnityEngine;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.shop;
 using zenvodor.app.item;
 using System;
@@ -144,7 +144,7 @@ public class UIBuyCarAttributesPanel : Controller {
     {
         // pSend is expected to be a ShopHandleResult; any other type makes the cast return null
         // and this line throws.
-        if ((pSend as ShopHandleResult).err_type == ShopError.ERROR_SUCCESS)
+        if ((pSend as ShopHandleResult).err_type == ShopError.SHOPERROR_NONE)
         {
 
             // Rebuilding the panel after a purchase hides the buy buttons, since the car is now
@@ -162,7 +162,7 @@ public class UIBuyCarAttributesPanel : Controller {
 
             LogManager.Log("车辆购买成功！");
         }
-        else if ((pSend as ShopHandleResult).err_type == ShopError.ERROR_USER_CURRENCY_NOT_ENOUGH)
+        else if ((pSend as ShopHandleResult).err_type == ShopError.SHOPERROR_NOT_ENOUGH_MONEY)
         {
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("SHOP_21"), new string[] { Localization.Get("UITIP_SUBMIT") }, null, null, null, true, true));
             LogManager.Log("金币或者钻石不足！");
@@ -771,7 +771,7 @@ public class UIBuyCarAttributesPanel : Controller {
                 sui.UIName = "UIOnlineRaceGradeSelection";
                 RaceInfo temp_RaceInfo = new RaceInfo();
                 temp_RaceInfo.competitionType = (zenvodor.app.scene.CompetitionType)DiamondConstant.PK_ID;
-                temp_RaceInfo.m_RaceModel = zenvodor.app.scene.PvpModel.PM_DIAMOND;
+                temp_RaceInfo.m_RaceModel = zenvodor.app.scene.PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
                 sui.pSender = temp_RaceInfo;
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, sui);
                 #endregion

@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
 using zenvodor.app.scene;
-using zenvodor.app.common;
 using zenvodor.app.unit;
-using zenvodor.app.struc;
-using zenvodor.app.scenetraceon;
+using zenvodor.app.shop;
 
 /// <summary>
 /// Showroom screen: loads the shop scene, then keeps the car port, the attribute panel, the page

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
 
 /// <summary>
@@ -184,7 +184,7 @@ public class UICarChallengeParkingInterface : UIRaceStartBase
         mCacheList.Sort(new SortChallengeEle());
         eles = mCacheList.ToArray();
         mCacheList.Clear();
-        uint curMasterId = DataUserManager.Singleton().GetUserInstance().m_raceType2TimeDic[(uint)CompetitionType.CompetitionCarTeam];
+        uint curMasterId = DataUserManager.Singleton().GetUserInstance().m_raceType2TimeDic[(uint)CompetitionType.eCAR_CHALLENGE_COMPETITION];
         MasterRaceConfigInfo mInfo = DataConfigMasterRace.Singleton().GetMasterInfoWithTimes(curMasterId);
         fastCost = mInfo.FinCostValue;
         List<uint> TargetList = new List<uint>();
@@ -243,7 +243,7 @@ public class UICarChallengeParkingInterface : UIRaceStartBase
 
         // Classical and hero races skip this start; other types pass the chosen target id and slot
         // on to level init.
-        if ((currentLevelData.MainType != CompetitionType.CompetitionClassical) && (currentLevelData.MainType != CompetitionType.CompetitionHero))
+        if ((currentLevelData.MainType != CompetitionType.eCLASSICAL_COMPETITION) && (currentLevelData.MainType != CompetitionType.TYPE_GUIDE))
         {
             DataLevelSendInfo mInfo = GetLevelSendInfo();
             if (mInfo == null)
@@ -255,7 +255,7 @@ public class UICarChallengeParkingInterface : UIRaceStartBase
             mInfo.Parm_B = TargetSlot;
             SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, mInfo);
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIMainGame");
-            if (currentLevelData.MainType == CompetitionType.CompetitionCarTeam)
+            if (currentLevelData.MainType == CompetitionType.eCAR_CHALLENGE_COMPETITION)
             {
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIMainGame_Pre_Start");
             }
@@ -397,7 +397,7 @@ public class UICarChallengeParkingInterface : UIRaceStartBase
 
         UIShowParkingItemInfo mInfo1 = arg.transform.parent.GetComponent<UIShowParkingItemInfo>();
         ReqCalcResultAtOnce mMsg = new zenvodor.protocol.c2ss.ReqCalcResultAtOnce();
-        mMsg.competition_type = CompetitionType.CompetitionCarTeam;
+        mMsg.competition_type = CompetitionType.eCAR_CHALLENGE_COMPETITION;
         mMsg.calc_type = CalcType.CalcResultActiveBuy;
         mMsg.scene_id = currentLevelData.ID;
         mMsg.slot_idx = mInfo1.m_SlotID;
@@ -416,7 +416,7 @@ public class UICarChallengeParkingInterface : UIRaceStartBase
         }
         else if (index == 1)
         {
-            if (!DataUserManager.Singleton().GetUserInstance().IsRaceOpen((uint)CompetitionType.CompetitionDiamondPvp))
+            if (!DataUserManager.Singleton().GetUserInstance().IsRaceOpen((uint)CompetitionType.eONLINE_COMPETITION))
             {
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("RACE_DIAMOND_PVP_CLOSE"), new string[] { Localization.Get("UITIP_SUBMIT") }, null, null, null, true));
                 return;
@@ -436,8 +436,8 @@ public class UICarChallengeParkingInterface : UIRaceStartBase
             ShowUIInfo mUIInfo = new ShowUIInfo();
             mUIInfo.UIName = UINameConst.UIOnlineRaceGradeSelection;
             RaceInfo mRaceInfo = new RaceInfo();
-            mRaceInfo.competitionType = CompetitionType.CompetitionDiamondPvp;
-            mRaceInfo.m_RaceModel = PvpModel.PvpModelUnlimit;
+            mRaceInfo.competitionType = CompetitionType.eONLINE_COMPETITION;
+            mRaceInfo.m_RaceModel = PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
             mUIInfo.pSender = mRaceInfo;
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, mUIInfo);
         }
@@ -476,8 +476,8 @@ public class UICarChallengeParkingInterface : UIRaceStartBase
 
         carIDs.Add((uint)pSender);
 
-        kr = m_UserInstance.GetSingleCompetitionEle(CompetitionType.CompetitionCarTeam, (uint)carIDs[0]);
-        m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(CompetitionType.CompetitionCarTeam, 0, false);
+        kr = m_UserInstance.GetSingleCompetitionEle(CompetitionType.eCAR_CHALLENGE_COMPETITION, (uint)carIDs[0]);
+        m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(CompetitionType.eCAR_CHALLENGE_COMPETITION, 0, false);
         for (int i = 0; i < m_LevelData.Count; i++)
         {
             // If several levels unlock with this car, the last match is the one kept.

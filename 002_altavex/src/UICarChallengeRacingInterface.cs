@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using zenvodor.app.scene;
 using zenvodor.app.shop;
-using zenvodor.foundation;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 /// <summary>
@@ -126,7 +125,7 @@ public class UICarChallengeRacingInterface : UIRaceBase
 
 	private void InitControl()
 	{
-		m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(CompetitionType.kCarChallenge);
+		m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(CompetitionType.eCAR_CHALLENGE_COMPETITION);
 		// Levels must be sorted before InitScrollViewItem, since page order and the first centred
 		// grid follow list order.
 		SortLevelItem();
@@ -190,7 +189,7 @@ public class UICarChallengeRacingInterface : UIRaceBase
 	private object OnHandleBuyCarResult(object pSend)
 	{
 		ShopHandleResult shopHandleResult = pSend as ShopHandleResult;
-		if (shopHandleResult.err_type == ShopError.kError_0)
+		if (shopHandleResult.err_type == ShopError.SHOPERROR_NONE)
 		{
 			SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_NEWCAR"), Localization.Get("UITIP_HADNEWCAR"), new string[1]
 			{
@@ -198,7 +197,7 @@ public class UICarChallengeRacingInterface : UIRaceBase
 			}, null, null, null, boostCloseBtnTween: true, clickTween: true));
 			LogManager.Log("车辆购买成功！");
 		}
-		else if (shopHandleResult.err_type == ShopError.kErrorNoEnoughCurrency)
+		else if (shopHandleResult.err_type == ShopError.SHOPERROR_NOT_ENOUGH_MONEY)
 		{
 			SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("SHOP_17"), new string[1]
 			{
@@ -281,7 +280,7 @@ public class UICarChallengeRacingInterface : UIRaceBase
 				}
 			}
 			// Progress is found by the required car ID, not by the level ID.
-			clientCompetitionEle = m_UserInstance.GetSingleCompetitionEleWithID(CompetitionType.kCarChallenge, m_LevelData[i - 1].Unlock_CarsID);
+			clientCompetitionEle = m_UserInstance.GetSingleCompetitionEleWithID(CompetitionType.eCAR_CHALLENGE_COMPETITION, m_LevelData[i - 1].Unlock_CarsID);
 			GameObject gameObject = CreateNewItem(itemPrefab, m_LevelData[i - 1].ID, uIGrid.transform);
 			RegistNewButtonEvent(gameObject);
 			bool getIsOwnCar = carPort.GetIsOwnCar(m_LevelData[i - 1].Unlock_CarsID);
@@ -308,7 +307,7 @@ public class UICarChallengeRacingInterface : UIRaceBase
 		// Item objects are named by level ID, so the name is parsed back into the racing ID.
 		m_RacingID = Convert.ToUInt32(level.name);
 		currentLevelData = DataConfigLevel.Singleton().GetLevelInfoByID(m_RacingID);
-		List<ClientCompetitionEle> targetCompitionList = m_UserInstance.GetTargetCompitionList(CompetitionType.kCarChallenge, currentLevelData.Unlock_CarsID);
+		List<ClientCompetitionEle> targetCompitionList = m_UserInstance.GetTargetCompitionList(CompetitionType.eCAR_CHALLENGE_COMPETITION, currentLevelData.Unlock_CarsID);
 		// kr keeps its previous value when no entry exists for this car, so it may hold the state
 		// of a level picked earlier.
 		if (targetCompitionList != null && targetCompitionList.Count != 0)

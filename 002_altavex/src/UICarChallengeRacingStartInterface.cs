@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
-using zenvodor.app.sns;
 using zenvodor;
 
 public class UICarChallengeRacingStartInterface : UIRaceStartBase
@@ -357,7 +356,7 @@ public class UICarChallengeRacingStartInterface : UIRaceStartBase
         base.OnHandleCompletitionResetTime(pSender);
         // The ranking is fetched again after the reset. The true argument differs from the false
         // used when the list has finished.
-        ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.Invalid, true);
+        ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.eCAREER_COMPETITION, true);
         return null;
     }
 
@@ -366,9 +365,9 @@ public class UICarChallengeRacingStartInterface : UIRaceStartBase
         zenvodor.protocol.ss2c.RepFriendCompDataList datalist = pSender as zenvodor.protocol.ss2c.RepFriendCompDataList;
         // Rows are rebuilt only for the Invalid competition type and only once the server marks
         // the list as finished.
-        if (datalist.data_type == CompetitionType.Invalid && datalist.is_finish == 1)
+        if (datalist.data_type == CompetitionType.eCAREER_COMPETITION && datalist.is_finish == 1)
         {
-            ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.Invalid, false);
+            ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.eCAREER_COMPETITION, false);
 
             if (ks != null)
             {
@@ -544,7 +543,7 @@ public class UICarChallengeRacingStartInterface : UIRaceStartBase
         }
 
         // Talent and Draw levels get no level init and no in-game UI from this screen.
-        if (currentLevelData.MainType != CompetitionType.Talent && currentLevelData.MainType != CompetitionType.Draw)
+        if (currentLevelData.MainType != CompetitionType.TYPE_DEVIL && currentLevelData.MainType != CompetitionType.TYPE_GUIDE)
         {
             //插入关卡数据
             DataLevelSendInfo info = GetLevelSendInfo();
@@ -565,7 +564,7 @@ public class UICarChallengeRacingStartInterface : UIRaceStartBase
             //显示时间底框底框
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIMainGame");
 			// Only car-challenge levels get the pre-start overlay on top of UIMainGame.
-			if(currentLevelData.MainType == CompetitionType.CarChallenge)
+			if(currentLevelData.MainType == CompetitionType.eCAR_CHALLENGE_COMPETITION)
 			{
 				SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIMainGame_Pre_Start");
 			}

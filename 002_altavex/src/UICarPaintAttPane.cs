@@ -1,5 +1,5 @@
 using UnityEngine;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Stat panel for the paint screen: each bar shows the base-paint value, and a second bar plus a

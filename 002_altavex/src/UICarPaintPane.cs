@@ -2,10 +2,9 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using fogs.proto.msg;
 using zenvodor.protocol;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 
 /// <summary>
 /// Paint pane with two lists per paint area; picks are kept in m_changeList and previewed on the

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CallbackDef;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
 
 /// <summary>
@@ -350,7 +349,7 @@ public class UICarPaintView : Controller
         else if (index == 1)
         {
             //跳转到至尊竞速
-            if (!DataUserManager.Singleton().GetUserInstance().IsRaceOpen((uint)CompetitionType.CompetitionType_Online))
+            if (!DataUserManager.Singleton().GetUserInstance().IsRaceOpen((uint)CompetitionType.eONLINE_COMPETITION))
             {
                 this.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(
                                    Localization.Get("UITIP_HINT", true),
@@ -371,8 +370,8 @@ public class UICarPaintView : Controller
             ShowUIInfo mShowInfo = new ShowUIInfo();
             mShowInfo.UIName = "UIOnlineRaceGradeSelection";
             RaceInfo race_info = new RaceInfo();
-            race_info.competitionType = zenvodor.app.scene.CompetitionType.CompetitionType_Online;
-            race_info.m_RaceModel = PvpModel.PvpModel_VS;
+            race_info.competitionType = zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION;
+            race_info.m_RaceModel = PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
             mShowInfo.pSender = race_info;
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, mShowInfo);
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 public class UICarPreview : UIBase
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using DataCenter;
 using zenvodor.app.unit;
 using zenvodor.app.scene;
 
@@ -57,7 +56,7 @@ public partial class UICareerMapInterface : UIRaceBase
     {
 
         // Fall back to a localized default title when no career race config is found.
-        RaceDataInfo raceInfo = DataConfigRace.Singleton().GetTargetRace((uint)CompetitionType.CareerMode, MainType.None);
+        RaceDataInfo raceInfo = DataConfigRace.Singleton().GetTargetRace((uint)CompetitionType.eCAREER_COMPETITION, MainType.None);
         if (raceInfo != null)
         {
             SetTitle(raceInfo.Name);
@@ -73,7 +72,7 @@ public partial class UICareerMapInterface : UIRaceBase
 
         StarCount = (int)m_UserInstance.GetTotalStar();
         passInfo = m_UserInstance.CarrerList;
-        m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(CompetitionType.CareerMode, (uint)SelectType.MainScreen);
+        m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(CompetitionType.eCAREER_COMPETITION, (uint)SelectType.MainScreen);
         List<LevelDataInfo> unLockLevel = m_UserInstance.unLockCareerInfo;
         // A pending unlock is only used if it belongs to the main-screen level list. The previous
         // ID is then treated as the last playable level.

@@ -1,11 +1,7 @@
 using UnityEngine;
-using Mogo.Util;
 using System;
-using Mogo.GameData;
 using System.Collections.Generic;
-using Mogo.GameCode.Custom;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.cs.scene;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.unit;
 using zenvodor.protocol;
 using zenvodor.app.car;
@@ -386,7 +382,7 @@ public class UICareerRacingStartInterface : UIRaceStartBase
     protected override object OnHandleCompletitionResetTime(object pSender)
     {
         base.OnHandleCompletitionResetTime(pSender);
-        ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.TYPE_CAREER);
+        ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.eCAREER_COMPETITION);
         return null;
     }
 
@@ -395,9 +391,9 @@ public class UICareerRacingStartInterface : UIRaceStartBase
         RepFriendCompDataList repData = pSender as RepFriendCompDataList;
         // The list is only redrawn once the server marks the career friend list as finished. The
         // false argument is passed to GetRankInfo on this call, unlike the reset-time handler.
-        if (repData.data_type == CompetitionType.TYPE_CAREER && repData.is_finish == 1)
+        if (repData.data_type == CompetitionType.eCAREER_COMPETITION && repData.is_finish == 1)
         {
-            ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.TYPE_CAREER, false);
+            ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.eCAREER_COMPETITION, false);
             if (ks != null)
             {
                 ShowRankItem(ks.m_RankDataList);
@@ -542,7 +538,7 @@ public class UICareerRacingStartInterface : UIRaceStartBase
             else
             { levelData.SubType = 10; }
             SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, levelData);
-            if (currentLevelData.MainType == CompetitionType.TYPE_NEW_GUIDE)
+            if (currentLevelData.MainType == CompetitionType.eGREENHAND_COMPETITION)
             {
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo(UINameConst.UIMainGame_GreenHand, true));
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, UINameConst.UIMainGame_GreenHand_Hint);

@@ -1,6 +1,6 @@
 using UnityEngine;
 using zenvodor.protocol;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// One row in a paint-job list: shows name, icon, duration and remaining time, and reports clicks

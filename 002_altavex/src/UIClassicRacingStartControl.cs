@@ -1,10 +1,8 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
-using zenvodor.scene;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
-using zenvodor.common;
 
 /// <summary>
 /// Start screen for one classic race. ShowUI must run before Start, because Start and InitControl
@@ -60,7 +58,7 @@ public class UIClassicRacingStartControl : UIRaceStartBase
         //设置标题
         SetTitle(currentLevelData.Intro);
 
-        m_RankInfo = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.CLASSICAL, true);
+        m_RankInfo = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.eCLASSICAL_COMPETITION, true);
 
         if (m_RankInfo != null)
             ShowRankItem(m_RankInfo.m_RankDataList);
@@ -143,7 +141,7 @@ public class UIClassicRacingStartControl : UIRaceStartBase
     /// </summary>
     void InitEnterFee()
     {
-        InstanceRewardConfigInfo rewardinfo = DataConfigInstanceReward.Singleton().GetRewardConfigInfoByExType((uint)CompetitionType.CLASSICAL, (uint)0, currentLevelData.SubType);
+        InstanceRewardConfigInfo rewardinfo = DataConfigInstanceReward.Singleton().GetRewardConfigInfoByExType((uint)CompetitionType.eCLASSICAL_COMPETITION, (uint)0, currentLevelData.SubType);
         // With no reward config, no competition record, or zero tries, the fee stays 0 and every
         // cost widget is hidden. IsEnoughMoney lets the same zero-tries case through without a
         // charge.
@@ -220,10 +218,10 @@ public class UIClassicRacingStartControl : UIRaceStartBase
     object OnHandleUpdateInstance(object pSender)
     {
         RepGlobalInstanceList repInfo = (RepGlobalInstanceList)pSender;
-        if (repInfo.competition_type == CompetitionType.CLASSICAL && repInfo.is_finish == 1)
+        if (repInfo.competition_type == CompetitionType.eCLASSICAL_COMPETITION && repInfo.is_finish == 1)
         {
             LogManager.Log("更新经典赛数据！");
-            m_RankInfo = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.CLASSICAL, true);
+            m_RankInfo = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.eCLASSICAL_COMPETITION, true);
             InitControl();
         }
         return null;
@@ -233,7 +231,7 @@ public class UIClassicRacingStartControl : UIRaceStartBase
     {
         // The false argument differs from the true passed in Start. Its meaning is defined in
         // GetRankInfo.
-        m_RankInfo = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.CLASSICAL, false);
+        m_RankInfo = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.eCLASSICAL_COMPETITION, false);
         if (m_RankInfo != null)
             ShowRankItem(m_RankInfo.m_RankDataList);
         return null;
@@ -299,9 +297,9 @@ public class UIClassicRacingStartControl : UIRaceStartBase
     protected override object OnHandleRankListInstance(object pSender)
     {
         RepFriendCompDataList repInfo = pSender as RepFriendCompDataList;
-        if (repInfo.data_type == CompetitionType.CLASSICAL && repInfo.is_finish == 1)
+        if (repInfo.data_type == CompetitionType.eCLASSICAL_COMPETITION && repInfo.is_finish == 1)
         {
-            m_RankInfo = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.CLASSICAL, false);
+            m_RankInfo = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.eCLASSICAL_COMPETITION, false);
             if (m_RankInfo != null)
                 ShowRankItem(m_RankInfo.m_RankDataList);
         }
@@ -449,7 +447,7 @@ public class UIClassicRacingStartControl : UIRaceStartBase
         // Tries are counted only when param_2 is positive, and only after the base handler has
         // applied the server reply.
         if (m_CompitionEle!=null&&m_CompitionEle.param_2 > 0)
-            m_UserInstance.UpdateCompitionTimes(CompetitionType.CLASSICAL, m_RacingID);
+            m_UserInstance.UpdateCompitionTimes(CompetitionType.eCLASSICAL_COMPETITION, m_RacingID);
 
         return null;
     }

@@ -1,12 +1,7 @@
 using UnityEngine;
 using System;
-using zenvodor.protocol.cs2ss;
-using zenvodor.protocol.ss2c;
-using zenvodor.proto4all.common;
-using GameEvent;
-using zenvodor.tmassistant.updateselfsdk;
-using Kopio.JsonContracts;
-using DYMobileClientData;
+using static zenvodor.protocol.ss2c;
+using static GameEvent;
 
 /// <summary>
 /// Sizes are in bytes, as passed to GetMBFromB.

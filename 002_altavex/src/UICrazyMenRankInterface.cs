@@ -1,17 +1,9 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using zenvodor.protocol.cs2ss;
-using GameEvent;
-using Kopio.JsonContracts;
-using DYMobileClientData;
-using zenvodor.protocol.ss2c;
+using static GameEvent;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
-using zenvodor.proto4all.common;
-using NewProto;
-using zenvodor.alarm.structdef;
-using zenvodor.app.mission.achievement;
-using zenvodor.app.mission;
 
 /// <summary>
 /// Ranking screen for the four championship tiers; each tab shows that tier's list and the start
@@ -84,7 +76,7 @@ public class UICrazyMenRankInterface : UIRaceStartBase
     {
         // ks is kept in a base class field; the final true used in SwitchRaceGrade is not passed
         // here.
-        ks = m_UserInstance.GetRankInfo((uint)currentRuleType, CompetitionType.CT_MADMAN_RACE);
+        ks = m_UserInstance.GetRankInfo((uint)currentRuleType, CompetitionType.eMADMAN_COMPETITION);
         ShowRankItem(ks == null ? null : ks.m_RankDataList);
 
         return null;
@@ -94,9 +86,9 @@ public class UICrazyMenRankInterface : UIRaceStartBase
     {
         RepActivityStatusUpdate ac = pSender as RepActivityStatusUpdate;
 
-        if (ac.activity_type == zenvodor.app.activity.ActivityType.AT_CLIENT_MANIAC_CHAMPIONSHIP && ac.status == zenvodor.app.activity.ActivityEvent.AT_END)
+        if (ac.activity_type == zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_MADMAN && ac.status == zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_CLOSE)
         {
-            ks = m_UserInstance.GetRankInfo((uint)currentRuleType, CompetitionType.CT_MADMAN_RACE);
+            ks = m_UserInstance.GetRankInfo((uint)currentRuleType, CompetitionType.eMADMAN_COMPETITION);
             ShowRankItem(ks == null ? null : ks.m_RankDataList);
 
             LogManager.Log("刷新排行榜！");
@@ -118,22 +110,22 @@ public class UICrazyMenRankInterface : UIRaceStartBase
 
         if (currentTog.name == tog_1.name)
         {
-            currentRuleType = InstanceRuleType.IR_ManiacChampionship_Copper;
+            currentRuleType = InstanceRuleType.IRT_MAD_RACE;
         }
         else if (currentTog.name == tog_2.name)
         {
-            currentRuleType = InstanceRuleType.IR_ManiacChampionship_Silver;
+            currentRuleType = InstanceRuleType.IRT_MAD_DRIFT;
         }
         else if (currentTog.name == tog_3.name)
         {
-            currentRuleType = InstanceRuleType.IR_ManiacChampionship_Golden;
+            currentRuleType = InstanceRuleType.IRT_MAD_JET;
         }
         else
         {
-            currentRuleType = InstanceRuleType.IR_ManiacChampionship_Diamond;
+            currentRuleType = InstanceRuleType.IRT_MAD_CHASE;
         }
 
-        ks = m_UserInstance.GetRankInfo((uint)currentRuleType, CompetitionType.CT_MADMAN_RACE, true);
+        ks = m_UserInstance.GetRankInfo((uint)currentRuleType, CompetitionType.eMADMAN_COMPETITION, true);
 
         ShowRankItem(ks==null?null:ks.m_RankDataList);
     }
@@ -219,7 +211,7 @@ public class UICrazyMenRankInterface : UIRaceStartBase
 
     void OnClickStartGameButton(GameObject arg)
     {
-        List<ClientCompetitionEle> eles = m_UserInstance.GetTargetCompitionList(CompetitionType.CT_MADMAN_RACE, (uint)currentRuleType);
+        List<ClientCompetitionEle> eles = m_UserInstance.GetTargetCompitionList(CompetitionType.eMADMAN_COMPETITION, (uint)currentRuleType);
 
         if (eles == null || eles.Count == 0)
         {
@@ -235,16 +227,16 @@ public class UICrazyMenRankInterface : UIRaceStartBase
             // levelIndex follows the tab order, 0 to 3 from Copper to Diamond.
             switch (currentRuleType)
             {
-                case InstanceRuleType.IR_ManiacChampionship_Copper:
+                case InstanceRuleType.IRT_MAD_RACE:
                     levelIndex = 0;
                     break;
-                case InstanceRuleType.IR_ManiacChampionship_Silver:
+                case InstanceRuleType.IRT_MAD_DRIFT:
                     levelIndex = 1;
                     break;
-                case InstanceRuleType.IR_ManiacChampionship_Golden:
+                case InstanceRuleType.IRT_MAD_JET:
                     levelIndex = 2;
                     break;
-                case InstanceRuleType.IR_ManiacChampionship_Diamond:
+                case InstanceRuleType.IRT_MAD_CHASE:
                     levelIndex = 3;
                     break;
                 default:

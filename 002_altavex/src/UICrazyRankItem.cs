@@ -94,16 +94,16 @@ public class UICrazyRankItem : Controller
         // and any other rule shows the bare score.
         switch (ruleType)
         {
-            case InstanceRuleType.InstanceRule_CrazyRaceMap1Or3:
+            case InstanceRuleType.IRT_MAD_RACE:
                 label += Localization.Get("TXT_19");
                 break;
-            case InstanceRuleType.InstanceRule_CrazyRaceMap2:
+            case InstanceRuleType.IRT_MAD_DRIFT:
                 label += Localization.Get("TXT_19");
                 break;
-            case InstanceRuleType.InstanceRule_FirstTimeToCollectKey:
+            case InstanceRuleType.IRT_MAD_JET:
                 label += Localization.Get("TXT_16");
                 break;
-            case InstanceRuleType.InstanceRule_CrazyRaceMap4:
+            case InstanceRuleType.IRT_MAD_CHASE:
                 label += Localization.Get("TXT_20");
                 break;
             default:

@@ -1,11 +1,9 @@
 using System.Text.RegularExpressions;
-using DownLoadFiles;
-using zenvodor.client;
 using zenvodor.protocol;
 using zenvodor.protocol.c2ls;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor.protocol.ls2c;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 /// <summary>

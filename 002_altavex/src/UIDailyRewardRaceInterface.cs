@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using zenvodor.app.scene;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Grade-selection screen for the prize race: three toggles pick car grade 1-3, and the list shows
@@ -38,7 +38,7 @@ public class UIDailyRewardRaceInterface : UIRaceBase
     {
         SetTitle(Localization.Get("UIDailyRewardRacing_8"));
         raceInfo = new RaceInfo();
-        raceInfo.competitionType = CompetitionType.CT_BigAwardMatch;
+        raceInfo.competitionType = CompetitionType.eBIG_AWARD_COMPETITION;
         raceInfo.carQuality = 1;
         raceTimeLabel.text = Localization.Get("RACE_BIGREWARD_RACETIME");
         UIEventListener.Get(tog_1).onClick = SwitchRaceGrade;
@@ -78,7 +78,7 @@ public class UIDailyRewardRaceInterface : UIRaceBase
     object OnHandleListenInitLevelFinish(object pSender)
     {
         LogManager.Log("刷新大奖赛排行榜！");
-        tempRank = m_UserInstance.GetRankInfo((uint)raceInfo.carQuality, CompetitionType.CT_BigAwardMatch);
+        tempRank = m_UserInstance.GetRankInfo((uint)raceInfo.carQuality, CompetitionType.eBIG_AWARD_COMPETITION);
         if (tempRank != null && !HadRank(raceInfo.carQuality))
         {
             rankInfo.Add(tempRank);
@@ -92,9 +92,9 @@ public class UIDailyRewardRaceInterface : UIRaceBase
         RepFriendBigAwardDataList tempArg = pSender as RepFriendBigAwardDataList;
         // Replies may arrive in parts or belong to other competition types. Only a finished
         // prize-race reply triggers a redraw.
-        if (tempArg.competition_type == CompetitionType.CT_BigAwardMatch && tempArg.is_finish == 1)
+        if (tempArg.competition_type == CompetitionType.eBIG_AWARD_COMPETITION && tempArg.is_finish == 1)
         {
-            tempRank = m_UserInstance.GetRankInfo((uint)raceInfo.carQuality, CompetitionType.CT_BigAwardMatch);
+            tempRank = m_UserInstance.GetRankInfo((uint)raceInfo.carQuality, CompetitionType.eBIG_AWARD_COMPETITION);
             if (tempRank != null)
             {
                 if (!HadRank(raceInfo.carQuality))
@@ -132,7 +132,7 @@ public class UIDailyRewardRaceInterface : UIRaceBase
 
         currentTog = arg;
         // The extra true argument is passed only on grade switch, unlike the event handlers.
-        tempRank = m_UserInstance.GetRankInfo((uint)raceInfo.carQuality, CompetitionType.CT_BigAwardMatch, true);
+        tempRank = m_UserInstance.GetRankInfo((uint)raceInfo.carQuality, CompetitionType.eBIG_AWARD_COMPETITION, true);
         // HadRank keeps rankInfo to at most one entry per grade ID.
         if (tempRank != null && !HadRank(raceInfo.carQuality))
         {
@@ -245,7 +245,7 @@ public class UIDailyRewardRaceInterface : UIRaceBase
         // this grade. Only after both pass does it open car selection.
         if (!IsRewardRaceOpen())
         {
-            ActivityInfo info = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(zenvodor.app.activity.ActivityType.AT_BigAwardMatch);
+            ActivityInfo info = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_AWARD);
             string tempStr = Localization.Get("RACE_BIGREWARD_RACECLOSE");
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, 
                 new UITipShowInfo(Localization.Get("UITIP_HINT"),
@@ -273,7 +273,7 @@ public class UIDailyRewardRaceInterface : UIRaceBase
 
     bool IsRewardRaceOpen()
     {
-        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.AT_BigAwardMatch);
+        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_AWARD);
     }
 
     /// <summary>
@@ -312,7 +312,7 @@ public class UIDailyRewardRaceInterface : UIRaceBase
         ShowUIInfo tempInfo = new ShowUIInfo();
         // The rule screen receives the rank-reward config for the prize race and the current
         // grade.
-        tempInfo.pSender =rankConfig.GetTargetRanks(CompetitionType.CT_BigAwardMatch,(uint)raceInfo.carQuality);
+        tempInfo.pSender =rankConfig.GetTargetRanks(CompetitionType.eBIG_AWARD_COMPETITION,(uint)raceInfo.carQuality);
         tempInfo.UIName = "UIRewardRuleInterface";
         SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, tempInfo);
     }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using zenvodor.app.scene;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Start screen for one stage of the prize race. ShowUI must run before Start, because Start reads
@@ -65,7 +65,7 @@ public class UIDailyRewardRacingStartInterface : UIRaceStartBase
 
         // Only this stage's column of the grade leaderboard is shown; see
         // GetDailyRewardSubStationRankInfo.
-        tempRankInfo = m_UserInstance.GetRankInfo((uint)raceInfo.carQuality, CompetitionType.CT_BigAwardMatch, false);
+        tempRankInfo = m_UserInstance.GetRankInfo((uint)raceInfo.carQuality, CompetitionType.eBIG_AWARD_COMPETITION, false);
         if (tempRankInfo != null)
         {
             ShowRankItem(GetDailyRewardSubStationRankInfo(tempRankInfo));
@@ -125,7 +125,7 @@ public class UIDailyRewardRacingStartInterface : UIRaceStartBase
 
         // Only a finished prize-race reply refreshes the stage data. Other competition types and
         // partial replies are ignored.
-        if (info.competition_type != CompetitionType.CT_BigAwardMatch || info.is_finish != 1)
+        if (info.competition_type != CompetitionType.eBIG_AWARD_COMPETITION || info.is_finish != 1)
         {
             return null;
         }
@@ -484,7 +484,7 @@ public class UIDailyRewardRacingStartInterface : UIRaceStartBase
             // The play count is updated only when the stage already has a score.
             if (instanceInfo.param_2 > 0)
             {
-                m_UserInstance.UpdateCompitionTimes(CompetitionType.CT_BigAwardMatch, instanceInfo.scene_id);
+                m_UserInstance.UpdateCompitionTimes(CompetitionType.eBIG_AWARD_COMPETITION, instanceInfo.scene_id);
             }
         }
         return null;
@@ -492,6 +492,6 @@ public class UIDailyRewardRacingStartInterface : UIRaceStartBase
         
     bool IsRewardRaceOpen()
     {
-        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.AT_BigAwardMatch);
+        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_AWARD);
     }
 }

@@ -46,7 +46,7 @@ public class UIDailyRewardRankItemInfo : Controller
         UnRegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, OnHandleLoadedPortrait);
     }
 
-    public void ShowRankInfo(zenvodor.protocol.ss2c.RankItemInfo rankItem,int index)
+    public void ShowRankInfo(RankItemInfo rankItem,int index)
     {
         if (rankItem==null)
         {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using zenvodor.app.unit;
 using zenvodor.app.scene;
-using AssemblyCSharp;
 
 public class UIDailyRewradLevelInterface : UIRaceBase
 {
@@ -43,8 +42,8 @@ public class UIDailyRewradLevelInterface : UIRaceBase
     private void Start()
     {
         LogManager.Log("当前等级ID：" + level);
-        m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(zenvodor.app.scene.CompetitionType.COMPETITION_TYPE_DAILY, level, false);
-        m_ServerRewardInfo = m_UserInstance.GetTargetCompitionList(CompetitionType.COMPETITION_TYPE_DAILY, level);
+        m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION, level, false);
+        m_ServerRewardInfo = m_UserInstance.GetTargetCompitionList(CompetitionType.eBIG_AWARD_COMPETITION, level);
 
         InitScrollViewItem();
         SetTitle(Localization.Get("UIDailyRewardRacing_8", true));
@@ -98,12 +97,12 @@ public class UIDailyRewradLevelInterface : UIRaceBase
         zenvodor.protocol.ss2c.RepGlobalInstanceList msg = (zenvodor.protocol.ss2c.RepGlobalInstanceList)pSender;
         // Only a finished daily-competition list triggers a rebuild. All other messages are
         // ignored.
-        if (msg.competition_type != CompetitionType.COMPETITION_TYPE_DAILY || msg.is_finish != 1)
+        if (msg.competition_type != CompetitionType.eBIG_AWARD_COMPETITION || msg.is_finish != 1)
         {
             return null;
         }
         LogManager.Log("更新大奖赛关卡数据！");
-        m_ServerRewardInfo = m_UserInstance.GetTargetCompitionList(CompetitionType.COMPETITION_TYPE_DAILY, level);
+        m_ServerRewardInfo = m_UserInstance.GetTargetCompitionList(CompetitionType.eBIG_AWARD_COMPETITION, level);
         // The count is reset before the rebuild, and the page indicator takes its count from it
         // afterwards.
         gridCount = 0;

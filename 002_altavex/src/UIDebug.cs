@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using Log;
 using zenvodor.app.unit;
 using zenvodor.app.item;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 
 /// <summary>
 /// UIDebug.cs 
@@ -148,7 +147,7 @@ public class UIDebug : UIBase
                 uint itemid = uint.Parse(strList[1]);
                 uint itemcount = uint.Parse(strList[2]);
                 ItemCreate item = new ItemCreate();
-                item.group = ItemGroupID.eIGI_WALLET;
+                item.group = ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_WAREHOUSE;
                 // byte.MaxValue is sent as the slot index, as in OnCreateItem.
                 item.index = byte.MaxValue;
                 item.count = itemcount;
@@ -360,7 +359,7 @@ public class UIDebug : UIBase
         {
             count = 10000000;
         }
-        string msg = "mod,"+((int)UnitModType.eMoney)+","+count;
+        string msg = "mod,"+((int)UnitModType.UMT_copper)+","+count;
         sendServerCommand(msg);
     }
     public void OnChangeMoney()
@@ -376,7 +375,7 @@ public class UIDebug : UIBase
         {
             count = 10000000;
         }
-        string msg = "mod," + ((int)UnitModType.ePoint) + "," + count;
+        string msg = "mod," + ((int)UnitModType.UMT_gold) + "," + count;
         sendServerCommand(msg);
     }
     public void OnAddCup()
@@ -392,7 +391,7 @@ public class UIDebug : UIBase
         {
             count = 100;
         }
-        string msg = "mod," + ((int)UnitModType.ePvpCupCount) + "," + count;
+        string msg = "mod," + ((int)UnitModType.UMT_cup) + "," + count;
         sendServerCommand(msg);
     }
 
@@ -409,7 +408,7 @@ public class UIDebug : UIBase
         {
             count = 1;
         }
-        string msg = "mod," + ((int)UnitModType.eVipLevel) + "," + count;
+        string msg = "mod," + ((int)UnitModType.UMT_vip_level) + "," + count;
         sendServerCommand(msg);
     }
     public void OnRecharge()
@@ -425,7 +424,7 @@ public class UIDebug : UIBase
         {
             count = 100;
         }
-        string msg = "mod," + ((int)UnitModType.eTotalRechargeRmb) + "," + count;
+        string msg = "mod," + ((int)UnitModType.UMT_total_buy_diamond) + "," + count;
         sendServerCommand(msg);
     }
 
@@ -458,7 +457,7 @@ public class UIDebug : UIBase
         {
             count = 1;
         }
-        string msg = "mod," + ((int)UnitModType.eWorldWordClassifyGrade) + "," + count;
+        string msg = "mod," + ((int)UnitModType.UMT_world_grade) + "," + count;
         sendServerCommand(msg);
     }
 
@@ -475,7 +474,7 @@ public class UIDebug : UIBase
         {
             count = 100;
         }
-        string msg = "mod," + ((int)UnitModType.eWorldWordClassifyScore) + "," + count;
+        string msg = "mod," + ((int)UnitModType.UMT_world_integral) + "," + count;
         sendServerCommand(msg);
     }
 
@@ -492,7 +491,7 @@ public class UIDebug : UIBase
         {
             count = 1;
         }
-        string msg = "mod," + ((int)UnitModType.eWorldWordClassifyJoinCount) + "," + count;
+        string msg = "mod," + ((int)UnitModType.UMT_world_comp_join_times) + "," + count;
         sendServerCommand(msg);
     }
 
@@ -509,7 +508,7 @@ public class UIDebug : UIBase
         {
             count = 1;
         }
-        string msg = "mod," + ((int)UnitModType.eWorldWordClassifyCount) + "," + count;
+        string msg = "mod," + ((int)UnitModType.UMT_classify_times) + "," + count;
         sendServerCommand(msg);
     }
 
@@ -536,7 +535,7 @@ public class UIDebug : UIBase
         uint itemid = uint.Parse(input_itemID.label.text);
         uint itemcount = uint.Parse(input_itemCount.label.text);
         ItemCreate item = new ItemCreate();
-        item.group = ItemGroupID.eIGI_WALLET;
+        item.group = ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_WAREHOUSE;
         item.index = byte.MaxValue;
         item.count = itemcount;
         item.item_type = itemid;

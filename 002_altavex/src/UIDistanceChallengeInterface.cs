@@ -1,7 +1,7 @@
 using UnityEngine;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
 using System.Collections.Generic;
 using zenvodor.app.activity;
@@ -36,7 +36,7 @@ public class UIDistanceChallengeInterface:UIRaceStartBase
         SetTitle(Localization.Get("UIChallengeRace_1"));
 
         //初始化距离挑战数据
-        eles = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.CT_DISTANCE_CHALLENGE);
+        eles = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.eDISTANCE_COMPETITION);
 
         //初始化列表数据
         InitScrollViewItem();
@@ -136,7 +136,7 @@ public class UIDistanceChallengeInterface:UIRaceStartBase
         if (elem == null)
         {
             elem = new ReqChallengeRangList();
-            elem.competition_type = CompetitionType.CT_DISTANCE_CHALLENGE;
+            elem.competition_type = CompetitionType.eDISTANCE_COMPETITION;
         }
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CHALLENGE_RANG_LIST,elem);
     }
@@ -175,17 +175,17 @@ public class UIDistanceChallengeInterface:UIRaceStartBase
 
         // Only start and stop of the distance activity matter here; every other activity or status
         // is ignored.
-        if (rep.activity_type == ActivityType.AT_CHALLENGE_DISTANCE && rep.status == ActivityEvent.AE_MARATHON_CHALLENGE_START)
+        if (rep.activity_type == ActivityType.ACTIVITY_TYPE_DISTANCE && rep.status == ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
         {
             //重新初始化列表等
-            eles = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.CT_DISTANCE_CHALLENGE);
+            eles = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.eDISTANCE_COMPETITION);
             InitScrollViewItem();
 
             // Not cancelled first, so a repeated start notice while polling is already running
             // would schedule a second timer.
             InvokeRepeating("ReqAllChallengeInfo", 0, 5f);
         }
-        else if(rep.activity_type == ActivityType.AT_CHALLENGE_DISTANCE && rep.status == ActivityEvent.AE_MARATHON_CHALLENGE_STOP)
+        else if(rep.activity_type == ActivityType.ACTIVITY_TYPE_DISTANCE && rep.status == ActivityEvent.ACTIVITY_EVENT_TYPE_CLOSE)
         {
             //停止请求
             CancelInvoke("ReqAllChallengeInfo");
@@ -353,7 +353,7 @@ public class UIDistanceChallengeInterface:UIRaceStartBase
             LogManager.Log("更新已玩次数！");
             // Counts the play locally so the remaining plays and fee multiplier reflect it without
             // waiting for the server.
-            m_UserInstance.UpdateCompitionTimes(CompetitionType.CT_DISTANCE_CHALLENGE, m_RacingID);
+            m_UserInstance.UpdateCompitionTimes(CompetitionType.eDISTANCE_COMPETITION, m_RacingID);
         }
 
         CancelInvoke("ReqAllChallengeInfo");
@@ -362,7 +362,7 @@ public class UIDistanceChallengeInterface:UIRaceStartBase
 
     private bool IsRaceOpen()
     {
-        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.AT_CHALLENGE_DISTANCE);
+        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.ACTIVITY_TYPE_DISTANCE);
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
 using System.Collections.Generic;
 using zenvodor.app.activity;
@@ -33,7 +33,7 @@ public class UIDriftChallengeInterface:UIRaceStartBase
         SetTitle(Localization.Get("UIChallengeRace_1"));
 
         //初始化漂移挑战数据
-        eles = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.CT_DRIFT_CHALLENGE);
+        eles = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.eDRIFT_COMPETITION);
 
         //初始化列表数据
         InitScrollViewItem();
@@ -103,7 +103,7 @@ public class UIDriftChallengeInterface:UIRaceStartBase
         if (elem == null)
         {
             elem = new ReqChallengeRangList();
-            elem.competition_type = CompetitionType.CT_DRIFT_CHALLENGE;
+            elem.competition_type = CompetitionType.eDRIFT_COMPETITION;
         }
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CHALLENGE_RANG_LIST, elem);
     }
@@ -136,16 +136,16 @@ public class UIDriftChallengeInterface:UIRaceStartBase
     {
         RepActivityStatusUpdate rep = pSender as RepActivityStatusUpdate;
 
-        if (rep.activity_type == ActivityType.AT_CHALLENGE_DRIFT && rep.status == ActivityEvent.AE_MARATHON_CHALLENGE_START)
+        if (rep.activity_type == ActivityType.ACTIVITY_TYPE_DRIFT && rep.status == ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
         {
             //重新初始化列表等
-            eles = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.CT_DRIFT_CHALLENGE);
+            eles = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.eDRIFT_COMPETITION);
             InitScrollViewItem();
             // Not preceded by CancelInvoke, so a second start notice would add another 5 second
             // timer.
             InvokeRepeating("ReqAllChallengeInfo", 0, 5f);
         }
-        else if (rep.activity_type == ActivityType.AT_CHALLENGE_DRIFT && rep.status == ActivityEvent.AE_MARATHON_CHALLENGE_STOP)
+        else if (rep.activity_type == ActivityType.ACTIVITY_TYPE_DRIFT && rep.status == ActivityEvent.ACTIVITY_EVENT_TYPE_CLOSE)
         {
             //停止请求
             CancelInvoke("ReqAllChallengeInfo");
@@ -310,7 +310,7 @@ public class UIDriftChallengeInterface:UIRaceStartBase
         else
         {
             LogManager.Log("更新已玩次数！");
-            m_UserInstance.UpdateCompitionTimes(CompetitionType.CT_DRIFT_CHALLENGE, m_RacingID);
+            m_UserInstance.UpdateCompitionTimes(CompetitionType.eDRIFT_COMPETITION, m_RacingID);
         }
 
         CancelInvoke("ReqAllChallengeInfo");
@@ -319,7 +319,7 @@ public class UIDriftChallengeInterface:UIRaceStartBase
 
     private bool IsRaceOpen()
     {
-        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.AT_CHALLENGE_DRIFT);
+        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.ACTIVITY_TYPE_DRIFT);
     }
 
     /// <summary>

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
-using zenvodor.app.recharge.config;
-using zenvodor.app.honor;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.unit;
 
 
@@ -205,7 +203,7 @@ public class UIDriverFile : Controller
         honorList.AddRange(request.elems);
         // With no selected title the effect is cleared; the loop below still runs but matches
         // RHT_NULL only if an element has that type.
-        if (request.selected_type == RankHonorType.RHT_NULL)
+        if (request.selected_type == RankHonorType.RankHonorType_Invalid)
         {
             DestroyEffect();
         }

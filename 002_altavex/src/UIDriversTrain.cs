@@ -1,16 +1,6 @@
-using zenvodor.protocol.ss2c;
-using zenvodor.cb.c2s;
-using zenvodor.protocol.s2c;
-using zenvodor.protocol.cs2s;
-using twc.protocol.c2s;
-using twc.protocol.cs2s;
-using zenvodor.data;
-using zenvodor.protocol.GW;
-using twc.cfg;
+using static zenvodor.protocol.ss2c;
 using System.Collections.Generic;
 using UnityEngine;
-using twc.protocol.s2c;
-using zenvodor.cb;
 
 /// <summary>
 /// Driver training tab: driver level, experience progress, training cost, and car attributes at the

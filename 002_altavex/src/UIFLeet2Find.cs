@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Log;
 
 /// <summary>
 /// 组队搜索界面脚本

@@ -107,7 +107,7 @@ public class UIFleet2Award : UIBase
 
         // RankUInt holds the upper bound of each tier; a tier starts one past the previous tier's
         // bound.
-        RankDataInfo rankData = DataConfigRank.Singleton().GetTargetRank(CompetitionType.Type_ResultFleet, 1);
+        RankDataInfo rankData = DataConfigRank.Singleton().GetTargetRank(CompetitionType.eCARTEAM_COMPETITION, 1);
         uint str = 0;
         uint rankStart = 0;
         uint rankEnd = 0;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.app.user;
 using zenvodor.app.scene;
-using zenvodor.item;
 
 /// <summary>
 /// Donation dialog for tickets or diamonds; the amount is clamped to what the player holds.

@@ -271,7 +271,7 @@ public class UIFleet2Main : UIBase
         // upper bound, and an upper bound of 0 means no limit. Example: [3, 10, 0] gives bands
         // 1-3, 4-10 and 11 upward, so rank 7 takes reward index 1.
         uint fleetRank = FleetMyData.Instance().rank;
-        RankDataInfo rankInfo = DataConfigRank.Singleton().GetTargetRank(CompetitionType.CLUB_RANK, 1);
+        RankDataInfo rankInfo = DataConfigRank.Singleton().GetTargetRank(CompetitionType.eCARTEAM_COMPETITION, 1);
         uint rankScope = 0;
         for (int i = 0; i < rankInfo.RankUInt.Length; i++)
         {

@@ -175,12 +175,12 @@ public class UIFleet2ManageMemberItem : Controller
         if (m_memberInfo.isViceLeader)
         {
             FleetDataManager.Instance.ReqChangeMemberPower(m_memberInfo.char_idx,
-                m_memberInfo.pos, zenvodor.app.team.PurviewType.eNOR,true);
+                m_memberInfo.pos, zenvodor.app.team.PurviewType.GROUP_PURVIEW_TYPE_MEMBER,true);
         }
         else
         {
             FleetDataManager.Instance.ReqChangeMemberPower(m_memberInfo.char_idx,
-                m_memberInfo.pos,zenvodor.app.team.PurviewType.eMAN,true);
+                m_memberInfo.pos,zenvodor.app.team.PurviewType.GROUP_PURVIEW_TYPE_ASSISTANT,true);
         }
         
         // Fired right after the request with this row's current data, so listeners redraw from
@@ -200,11 +200,11 @@ public class UIFleet2ManageMemberItem : Controller
         // Toggles the role: a manager is set to eNOR, anyone else to eDEL.
         if (m_memberInfo.isManage)
         {
-            FleetDataManager.Instance.ReqChangeMemberPower(m_memberInfo.char_idx, m_memberInfo.pos, zenvodor.app.team.PurviewType.eNOR, true);
+            FleetDataManager.Instance.ReqChangeMemberPower(m_memberInfo.char_idx, m_memberInfo.pos, zenvodor.app.team.PurviewType.GROUP_PURVIEW_TYPE_MEMBER, true);
         }
         else
         {
-            FleetDataManager.Instance.ReqChangeMemberPower(m_memberInfo.char_idx, m_memberInfo.pos, zenvodor.app.team.PurviewType.eDEL, true);
+            FleetDataManager.Instance.ReqChangeMemberPower(m_memberInfo.char_idx, m_memberInfo.pos, zenvodor.app.team.PurviewType.GROUP_PURVIEW_TYPE_OFFICER, true);
         }
     }
 

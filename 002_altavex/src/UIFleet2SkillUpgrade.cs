@@ -103,7 +103,7 @@ public class UIFleet2SkillUpgrade : UIBase
         DataCarInfo cur_carInfo = DataUserManager.Singleton().GetUserCarPort().GetCurCarData();
         cur_c.InitWithConfig(cur_carInfo.m_CarID, cur_carInfo, DataUserManager.Singleton().GetUserInfo().driversLv, 1, true);
         // The current stats are always built with the dash skill list, whatever type is shown.
-        cur_c.SetTeamSkillLevel(FleetMyData.Instance().GetSkillList(GroupSkillType.GROUP_SKILL_DASH));
+        cur_c.SetTeamSkillLevel(FleetMyData.Instance().GetSkillList(GroupSkillType.GROUP_SKILL_NULL));
 
         // 时速100
         float cur_time = (float)System.Decimal.Round((decimal)cur_c.GetTimeWithSpeed(100), 2);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using zenvodor.app.protocol.component;
 
 /// <summary>
 /// Friends ranking strip. It rebuilds its rows from the user's rank data each time that data
@@ -159,7 +158,7 @@ public class UIFriendsRankPanel : Controller
         uint level = 1;
         for (uint index = 4;index >0; index--)
         {
-            LevelRankInfo levelRank = DataUserManager.Singleton().GetUserInstance().GetRankInfo(index,zenvodor.app.scene.CompetitionType.UserCompetitionSpeedFailure);
+            LevelRankInfo levelRank = DataUserManager.Singleton().GetUserInstance().GetRankInfo(index,zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION);
             if (levelRank ==null)
             {
                 continue;
@@ -171,7 +170,7 @@ public class UIFriendsRankPanel : Controller
             }
         }
 
-        return DataUserManager.Singleton().GetUserInstance().GetRankInfo(level, zenvodor.app.scene.CompetitionType.UserCompetitionSpeedFailure);
+        return DataUserManager.Singleton().GetUserInstance().GetRankInfo(level, zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION);
     }
 
     /// <summary>

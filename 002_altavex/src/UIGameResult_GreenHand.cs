@@ -72,7 +72,7 @@ public class UIGameResult_GreenHand : UIBase {
     }
 
     public void OnClickMaskBg() {
-        Log.LogManager.Log("点击了界面");
+        LogManager.Log("点击了界面");
         // Taps are ignored until setCanClick runs, about two seconds after setup.
         if (!m_needShowNext) {
             return;

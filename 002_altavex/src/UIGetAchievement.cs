@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using zenvodor.protocol;
-using zenvodor.protocol.ui;
 using UnityEngine;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 
 
 /// <summary>

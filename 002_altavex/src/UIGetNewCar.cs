@@ -1,6 +1,4 @@
 using zenvodor.app.scene;
-using zenvodor.app.struc;
-using zenvodor.render;
 using zenvodor.app.unit; 
 using UnityEngine;
 
@@ -70,7 +68,7 @@ public class UIGetNewCar :  UIBase
 		    SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI, "UIGetNewCarInterface");
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIShowCarDetailInterface");
 		}
-        else if (GameSceneManager.Singleton().mCurrentLevel.GetType() == typeof(zenvodor.app.scene.GameSceneGreenHand))//新手专用
+        else if (GameSceneManager.Singleton().mCurrentLevel.GetType() == typeof(GameSceneGreenHand))//新手专用
         {
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIMainGame_GreenHand_Over");
         }

@@ -1,5 +1,5 @@
 using UnityEngine; 
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 
 /// <summary>
 /// Shows the player's current world league grade with its cup icon; pSender must be a boxed uint

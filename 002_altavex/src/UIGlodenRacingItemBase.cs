@@ -135,7 +135,7 @@ public class UIGlodenRacingItemBase : UIRaceStartBase
         }
         else if (index == 1)
         {
-            if (!DataUserManager.Singleton().GetUserInstance().IsRaceOpen((uint)CompetitionType.DIAMOND_COMPETITION))
+            if (!DataUserManager.Singleton().GetUserInstance().IsRaceOpen((uint)CompetitionType.eONLINE_COMPETITION))
             {
                 this.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT", true),
                     Localization.Get("RACE_DIAMOND_PVP_CLOSE", true),
@@ -158,8 +158,8 @@ public class UIGlodenRacingItemBase : UIRaceStartBase
             ShowUIInfo rsInfo = new ShowUIInfo();
             rsInfo.UIName = "UIOnlineRaceGradeSelection";
             RaceInfo info = new RaceInfo();
-            info.competitionType = CompetitionType.DIAMOND_COMPETITION;
-            info.m_RaceModel = PvpModel.PVP_DIAMOND;
+            info.competitionType = CompetitionType.eONLINE_COMPETITION;
+            info.m_RaceModel = PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
             rsInfo.pSender = info;
             this.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, rsInfo);
         }

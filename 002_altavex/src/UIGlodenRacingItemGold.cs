@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using protocol.game;
 using zenvodor.protocol;
 using zenvodor.app.scene;
 
@@ -62,7 +61,7 @@ public class UIGlodenRacingItemGold : UIGlodenRacingItemBase
     {
         if (isOverNow)
         {
-            kr = m_UserInstance.GetTargetCompitionList(CompetitionType.GOLD_COMPETITION)[0];
+            kr = m_UserInstance.GetTargetCompitionList(CompetitionType.eGOLD_COMPETITION)[0];
             GoldRaceConfigInfo config = DataConfigGoldRace.Singleton().GetGoldInfoWithTimes(kr.times);
             uint temptime = 0;
             if (config != null && config.CD > 0)
@@ -73,7 +72,7 @@ public class UIGlodenRacingItemGold : UIGlodenRacingItemBase
                 temptime = (uint)(config.CD + 5 + TimeUtils.CurrentServerTime);
             }
             kr.param_1 = temptime;
-            m_UserInstance.UpdateCompitionTimes(CompetitionType.GOLD_COMPETITION, m_RacingID);
+            m_UserInstance.UpdateCompitionTimes(CompetitionType.eGOLD_COMPETITION, m_RacingID);
         }
         // The flag is cleared before Start runs, so a second refresh does not record the instant
         // finish twice.
@@ -87,18 +86,18 @@ public class UIGlodenRacingItemGold : UIGlodenRacingItemBase
         mOverNowBtn.SetActive(false);
 
         // The indexer throws if the dictionary has no entry for the gold race type.
-        time = m_UserInstance.m_raceType2TimeDic[(uint)CompetitionType.GOLD_COMPETITION];
+        time = m_UserInstance.m_raceType2TimeDic[(uint)CompetitionType.eGOLD_COMPETITION];
 
         //黄金赛按次数递增
         config = DataConfigGoldRace.Singleton().GetGoldInfoWithTimes((uint)(time + 1));
 
-        carGoldData = m_UserInstance.GetTargetCompitionList(CompetitionType.GOLD_COMPETITION);
+        carGoldData = m_UserInstance.GetTargetCompitionList(CompetitionType.eGOLD_COMPETITION);
         if (carGoldData != null && carGoldData.Count > 0)
         {
             kr = carGoldData[0];
             m_RacingID = kr.scene_id;
             mLeftTime = kr.param_1;
-            List<LevelDataInfo> LevelDataList = DataConfigLevel.Singleton().GetTargetRaceInfo(CompetitionType.GOLD_COMPETITION, 10, false);
+            List<LevelDataInfo> LevelDataList = DataConfigLevel.Singleton().GetTargetRaceInfo(CompetitionType.eGOLD_COMPETITION, 10, false);
             if (LevelDataList != null && LevelDataList.Count > 0)
             {
                 // Random.Range with int bounds excludes the upper bound, so every index in the
@@ -288,7 +287,7 @@ public class UIGlodenRacingItemGold : UIGlodenRacingItemBase
         zenvodor.protocol.c2ss.ReqCalcResultAtOnce req = new zenvodor.protocol.c2ss.ReqCalcResultAtOnce();
 
         // 比赛类型，金币赛
-        req.competition_type = CompetitionType.GOLD_COMPETITION;
+        req.competition_type = CompetitionType.eGOLD_COMPETITION;
         // 计算类型，普通计算
         req.calc_type = CalcType.NORMAL_CALC;
         // 计算所用的TID
@@ -314,7 +313,7 @@ public class UIGlodenRacingItemGold : UIGlodenRacingItemBase
         }
         else if (index == 1)
         {
-            if (!DataUserManager.Singleton().GetUserInstance().IsRaceOpen((uint)CompetitionType.DIAMOND_COMPETITION))
+            if (!DataUserManager.Singleton().GetUserInstance().IsRaceOpen((uint)CompetitionType.eONLINE_COMPETITION))
             {
                 this.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT", true),
                     Localization.Get("RACE_DIAMOND_PVP_CLOSE",true),
@@ -335,8 +334,8 @@ public class UIGlodenRacingItemGold : UIGlodenRacingItemBase
             ShowUIInfo rsInfo = new ShowUIInfo();
             rsInfo.UIName = "UIOnlineRaceGradeSelection";
             RaceInfo info = new RaceInfo();
-            info.competitionType = CompetitionType.DIAMOND_COMPETITION;
-            info.m_RaceModel = PvpModel.PVP_DIAMOND;
+            info.competitionType = CompetitionType.eONLINE_COMPETITION;
+            info.m_RaceModel = PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
             rsInfo.pSender = info;
             this.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, rsInfo);
         }
@@ -360,12 +359,12 @@ public class UIGlodenRacingItemGold : UIGlodenRacingItemBase
         zenvodor.protocol.ss2c.EnterScene info = arg as zenvodor.protocol.ss2c.EnterScene;
 
         // Only normal race instances are handled here; other scene types are ignored.
-        if (info.instance_create_rules.sub_rule_type != InstanceRuleType.NORMAL_RACE_INSTANCE)
+        if (info.instance_create_rules.sub_rule_type != InstanceRuleType.IRT_GOLD)
         {
             return null;
         }
         CarGirlDataManager.Singleton().CutDownGirlUseCount();
-        if (currentLevelData.MainType == CompetitionType.GOLD_COMPETITION)
+        if (currentLevelData.MainType == CompetitionType.eGOLD_COMPETITION)
         {
             DataLevelSendInfo LevelInfo = GetLevelSendInfo();
             if(LevelInfo == null)
@@ -379,7 +378,7 @@ public class UIGlodenRacingItemGold : UIGlodenRacingItemBase
             {
                 // The reward factor is CountParam, or 1 with no config, multiplied by the activity
                 // factor while the gold activity is open. CountParam 1.5 with factor 2 gives 3.
-                LevelInfo.mMainCharacterInfo[i].GoldRaceFactor = (config != null ? config.CountParam : 1) * (DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.GOLD_ACTIVITY) ? DataConfigGame.GoldActivityFactor : 1);
+                LevelInfo.mMainCharacterInfo[i].GoldRaceFactor = (config != null ? config.CountParam : 1) * (DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_TEN_ONE_COPPER_INSTANCE_DOUBLE_AWARD) ? DataConfigGame.GoldActivityFactor : 1);
             }
             // The cooldown is stamped locally when the race starts, using the same CD + 5 rule as
             // refresh.
@@ -393,7 +392,7 @@ public class UIGlodenRacingItemGold : UIGlodenRacingItemBase
             LogManager.LogError("关卡数据为空");
             return null;
         }
-        m_UserInstance.UpdateCompitionTimes(CompetitionType.GOLD_COMPETITION, m_RacingID);
+        m_UserInstance.UpdateCompitionTimes(CompetitionType.eGOLD_COMPETITION, m_RacingID);
 
         LogManager.Log(string.Empty);
         return null;

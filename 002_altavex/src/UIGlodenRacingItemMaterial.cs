@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameEvent;
-using zenvodor.logic;
-using zenvodor.protocol.cs2ss;
-using zenvodor.protocol.ss2c;
+using static GameEvent;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
 using zenvodor.app.activity;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor.protocol;
 
 /// <summary>
@@ -39,7 +37,7 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
         {
             // Index 0 is used without a check, so the material competition list must be non-empty
             // here.
-            this.kr = this.m_UserInstance.GetTargetCompitionList(CompetitionType.COMPETITION_TYPE_MATERIAL, 0)[0];
+            this.kr = this.m_UserInstance.GetTargetCompitionList(CompetitionType.eMATERIAL_COMPETITION, 0)[0];
             tmpInfo = DataConfigMaterialRace.Singleton().GetMaterialInfoWithTimes(kr.times);
             uint overCD;
 
@@ -51,7 +49,7 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
                 overCD = 0;
 
             kr.param_1 = overCD;
-            this.m_UserInstance.UpdateCompitionTimes(CompetitionType.COMPETITION_TYPE_MATERIAL, m_RacingID);
+            this.m_UserInstance.UpdateCompitionTimes(CompetitionType.eMATERIAL_COMPETITION, m_RacingID);
         }
         // The flag is cleared before Start so a later refresh does not apply the cooldown again.
         isOverNow = false;
@@ -62,7 +60,7 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
     {
         // This is the number of attempts already used. The config for the next attempt (time + 1)
         // sets the instant-finish price.
-        time = m_UserInstance.m_raceType2TimeDic[(uint)CompetitionType.COMPETITION_TYPE_MATERIAL];
+        time = m_UserInstance.m_raceType2TimeDic[(uint)CompetitionType.eMATERIAL_COMPETITION];
 
         tmpInfo = DataConfigMaterialRace.Singleton().GetMaterialInfoWithTimes(time + 1);
         // tmpInfo must not be null here. Every reachable attempt count needs a config row.
@@ -75,14 +73,14 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
 
         // The instant-finish button stays hidden unless a branch below shows it.
         this.mOverNowBtn.SetActive(false);
-        this.carMaterialData = this.m_UserInstance.GetTargetCompitionList(CompetitionType.COMPETITION_TYPE_MATERIAL, 0);
+        this.carMaterialData = this.m_UserInstance.GetTargetCompitionList(CompetitionType.eMATERIAL_COMPETITION, 0);
         if (carMaterialData != null && carMaterialData.Count != 0)
         {
             this.kr = this.carMaterialData[0];
             this.m_RacingID = this.kr.scene_id;
             // param_1 holds the cooldown end as a server timestamp. 0 or a past time means ready.
             this.mLeftTime = kr.param_1;
-            this.m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(zenvodor.app.scene.CompetitionType.COMPETITION_TYPE_MATERIAL, 0);
+            this.m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(zenvodor.app.scene.CompetitionType.eMATERIAL_COMPETITION, 0);
             if (this.m_LevelData == null || this.m_LevelData.Count <= 0)
             {
                 this.mLoseTimesLabel.text = Localization.Get("UIGlodenRace_5");
@@ -259,7 +257,7 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
             return;
         }
         ReqCalcResultAtOnce req = new ReqCalcResultAtOnce();
-        req.competition_type = CompetitionType.COMPETITION_TYPE_MATERIAL;
+        req.competition_type = CompetitionType.eMATERIAL_COMPETITION;
         req.calc_type = CalcType.CALC_TYPE_RESULT;
         req.car_tid =UICarPort.Singleton().GetCurrentCar().m_CarConfig.TypeId;
         req.scene_id = currentLevelData.ID;
@@ -281,7 +279,7 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
         else if (index == 1)
         {
             // The online option is blocked when the ladder race is closed.
-            if(!DataUserManager.Singleton().GetUserInstance().IsRaceOpen((uint)(CompetitionType.COMPETITION_TYPE_LADDER))){
+            if(!DataUserManager.Singleton().GetUserInstance().IsRaceOpen((uint)(CompetitionType.eONLINE_COMPETITION))){
                 SendEvent(UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("RACE_DIAMOND_PVP_CLOSE"), new string[] { Localization.Get("UITIP_SUBMIT") }, null, null));
                 return;
             }
@@ -299,8 +297,8 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
             ShowUIInfo racingUI = new ShowUIInfo();
             racingUI.UIName = "UIOnlineRaceGradeSelection";
             RaceInfo raceInfo = new RaceInfo();
-            raceInfo.competitionType = CompetitionType.COMPETITION_TYPE_LADDER;
-            raceInfo.m_RaceModel = PvpModel.PVP_MODEL_TEST;
+            raceInfo.competitionType = CompetitionType.eONLINE_COMPETITION;
+            raceInfo.m_RaceModel = PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
             racingUI.pSender = raceInfo;
             SendEvent(UIEvent.EVENT_UI_SHOW_UI, racingUI);
         }
@@ -357,7 +355,7 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
     void OnClickFinishRaceImmeliately(int index, System.Object vObj)
     {
         ReqCalcResultAtOnce reqCalcResultAtOnce = new ReqCalcResultAtOnce();
-        reqCalcResultAtOnce.competition_type = CompetitionType.COMPETITION_TYPE_MATERIAL;
+        reqCalcResultAtOnce.competition_type = CompetitionType.eMATERIAL_COMPETITION;
 
         // Button 0 asks for the normal result and button 1 for double reward. Any other index
         // sends the request with the default calc_type.
@@ -389,12 +387,12 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
         // enterScene is used without a null check, so arg must be an EnterScene.
         InstanceRuleType instanceRuleType = enterScene.instance_create_rules.sub_rule_type;
 
-        if (instanceRuleType == InstanceRuleType.INSTANCE_RULE_TYPE_CF_2006_MATERIAL)
+        if (instanceRuleType == InstanceRuleType.IRT_MATERIAL)
         {
             // The girl usage count goes down only for material instances, before the level is
             // built.
             CarGirlDataManager.Singleton().CutDownGirlUseCount();
-            if (currentLevelData.MainType == CompetitionType.COMPETITION_TYPE_MATERIAL)
+            if (currentLevelData.MainType == CompetitionType.eMATERIAL_COMPETITION)
             {
                 DataLevelSendInfo dataLevelSendInfo = GetLevelSendInfo();
                 if (dataLevelSendInfo == null)
@@ -408,7 +406,7 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
                     // The reward factor is the attempt's CountParam, multiplied by the gold
                     // activity factor while that activity is open. For example, 1.5 with a factor
                     // of 2 gives 3.
-                    dataLevelSendInfo.mMainCharacterInfo[i].GoldRaceFactor = (tmpConfigInfo == null ? 1 : tmpConfigInfo.CountParam) * (DataUserManager.Singleton().GetUserActivity().IsRaceOpen((uint)ActivityType.ACTIVITY_TYPE_COST_GOLD) ? DataConfigGame.GoldActivityFactor : 1.0d);
+                    dataLevelSendInfo.mMainCharacterInfo[i].GoldRaceFactor = (tmpConfigInfo == null ? 1 : tmpConfigInfo.CountParam) * (DataUserManager.Singleton().GetUserActivity().IsRaceOpen((uint)ActivityType.ACTIVITY_TYPE_TEN_ONE_MATERIAL_INSTANCE_DOUBLE_AWARD) ? DataConfigGame.GoldActivityFactor : 1.0d);
                 }
                 //设置敌人血量
                 for (int i = 0; i < dataLevelSendInfo.mEnemyInfo.Count; i++)
@@ -430,7 +428,7 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
                 return null;
             }
             // The attempt is counted after the level is sent, and only for material instances.
-            m_UserInstance.UpdateCompitionTimes(CompetitionType.COMPETITION_TYPE_MATERIAL, m_RacingID);
+            m_UserInstance.UpdateCompitionTimes(CompetitionType.eMATERIAL_COMPETITION, m_RacingID);
         }
 
         return null;

@@ -378,7 +378,7 @@ public class UIGlodenRacingStartInterface : UIRaceStartBase
         zenvodor.protocol.ss2c.RepFriendCompDataList rep = pSender as zenvodor.protocol.ss2c.RepFriendCompDataList;
         // The list is only drawn once the server marks the black-list data as finished; partial
         // pages are ignored.
-        if (rep.data_type == CompetitionType.BLACK_LIST
+        if (rep.data_type == CompetitionType.eCAREER_COMPETITION
             && rep.is_finish == 1)
         {
             ks = m_UserInstance.GetRankInfo(m_RacingID, (CompetitionType)0, false);
@@ -516,8 +516,8 @@ public class UIGlodenRacingStartInterface : UIRaceStartBase
 
         // Only career-sprint and blood-race scene entries continue; any other scene type leaves
         // this screen untouched.
-        if (enterScene.instance_create_rules.sub_rule_type == zenvodor.app.scene.InstanceRuleType.CarrerSprint
-            || enterScene.instance_create_rules.sub_rule_type == zenvodor.app.scene.InstanceRuleType.BloodRace)//生涯赛和金币赛
+        if (enterScene.instance_create_rules.sub_rule_type == zenvodor.app.scene.InstanceRuleType.IRT_CARRER
+            || enterScene.instance_create_rules.sub_rule_type == zenvodor.app.scene.InstanceRuleType.IRT_GOLD)//生涯赛和金币赛
         {
         }
         else
@@ -528,7 +528,7 @@ public class UIGlodenRacingStartInterface : UIRaceStartBase
         // it also drops when the level is neither gold nor material.
         CarGirlDataManager.Singleton().CutDownGirlUseCount();
 
-        if (currentLevelData.MainType == zenvodor.app.scene.CompetitionType.GOLD_RACE)//金币赛
+        if (currentLevelData.MainType == zenvodor.app.scene.CompetitionType.eGOLD_COMPETITION)//金币赛
         {
             DataLevelSendInfo sendInfo = GetLevelSendInfo();
             if (sendInfo == null)
@@ -536,7 +536,7 @@ public class UIGlodenRacingStartInterface : UIRaceStartBase
 
             // Only the first entry of the gold-race competition list is used; an empty list throws
             // here, since nothing checks the count before indexing.
-            kr = m_UserInstance.GetTargetCompitionList(zenvodor.app.scene.CompetitionType.GOLD_RACE, 0u)[0];
+            kr = m_UserInstance.GetTargetCompitionList(zenvodor.app.scene.CompetitionType.eGOLD_COMPETITION, 0u)[0];
             GoldRaceConfigInfo info = DataConfigGoldRace.Singleton().GetGoldInfoWithTimes(kr.times); 
 
             for (int k = 0; k < sendInfo.mMainCharacterInfo.Count; k++)
@@ -544,7 +544,7 @@ public class UIGlodenRacingStartInterface : UIRaceStartBase
                 // Reward factor is the per-attempt CountParam (1 without config) times the
                 // activity factor while the gold-race activity is open, e.g. 2 × 1.5 = 3. Every
                 // main character gets the same value.
-                sendInfo.mMainCharacterInfo[k].GoldRaceFactor = (info != null ? info.CountParam : 1) * (DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.GOLD_RACE) ? DataConfigGame.GoldActivityFactor : 1);
+                sendInfo.mMainCharacterInfo[k].GoldRaceFactor = (info != null ? info.CountParam : 1) * (DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_TEN_ONE_COPPER_INSTANCE_DOUBLE_AWARD) ? DataConfigGame.GoldActivityFactor : 1);
             }
 
 
@@ -553,19 +553,19 @@ public class UIGlodenRacingStartInterface : UIRaceStartBase
             SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, sendInfo);
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIMainGame");
         }
-        else if (currentLevelData.MainType == zenvodor.app.scene.CompetitionType.ATTRIBUTE_RACE)//材料赛
+        else if (currentLevelData.MainType == zenvodor.app.scene.CompetitionType.eMATERIAL_COMPETITION)//材料赛
         {
             DataLevelSendInfo sendInfo = GetLevelSendInfo();
             if (sendInfo == null)
                 return null;
 
-            kr = m_UserInstance.GetTargetCompitionList(zenvodor.app.scene.CompetitionType.ATTRIBUTE_RACE, 0u)[0];
+            kr = m_UserInstance.GetTargetCompitionList(zenvodor.app.scene.CompetitionType.eMATERIAL_COMPETITION, 0u)[0];
             MaterialRaceConfigInfo info = DataConfigMaterialRace.Singleton().GetMaterialInfoWithTimes(kr.times);
             for (int k = 0; k < sendInfo.mMainCharacterInfo.Count; k++)
             {
                 // Same factor rule as the gold race, but gated on the material-race activity while
                 // still using GoldActivityFactor.
-                sendInfo.mMainCharacterInfo[k].GoldRaceFactor = (info != null ? info.CountParam : 1) * (DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.MATERIAL_RACE) ? DataConfigGame.GoldActivityFactor : 1);
+                sendInfo.mMainCharacterInfo[k].GoldRaceFactor = (info != null ? info.CountParam : 1) * (DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_TEN_ONE_MATERIAL_INSTANCE_DOUBLE_AWARD) ? DataConfigGame.GoldActivityFactor : 1);
             }
 
             for (int k = 0; k < sendInfo.mEnemyInfo.Count; k++)
@@ -592,13 +592,13 @@ public class UIGlodenRacingStartInterface : UIRaceStartBase
 
         // The attempt count is updated with the scene id of the list entry picked above; kr must
         // have been set by the matching branch.
-        if (currentLevelData.MainType == zenvodor.app.scene.CompetitionType.GOLD_RACE)
+        if (currentLevelData.MainType == zenvodor.app.scene.CompetitionType.eGOLD_COMPETITION)
         {
-            m_UserInstance.UpdateCompitionTimes(zenvodor.app.scene.CompetitionType.GOLD_RACE, kr.scene_id);
+            m_UserInstance.UpdateCompitionTimes(zenvodor.app.scene.CompetitionType.eGOLD_COMPETITION, kr.scene_id);
         }
-        else if (currentLevelData.MainType == zenvodor.app.scene.CompetitionType.ATTRIBUTE_RACE)
+        else if (currentLevelData.MainType == zenvodor.app.scene.CompetitionType.eMATERIAL_COMPETITION)
         {
-            m_UserInstance.UpdateCompitionTimes(zenvodor.app.scene.CompetitionType.ATTRIBUTE_RACE, kr.scene_id);
+            m_UserInstance.UpdateCompitionTimes(zenvodor.app.scene.CompetitionType.eMATERIAL_COMPETITION, kr.scene_id);
         }
 
         return null;

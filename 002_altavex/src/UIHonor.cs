@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 
 /// <summary>

@@ -109,11 +109,11 @@ public class UIInvest : UIBase
 
     private void ShowTime()
     {
-        ActivityInfo _info = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(ActivityType.InvestGrow);
+        ActivityInfo _info = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(ActivityType.ACTIVITY_TYPE_INVESTMENT_CAR);
         uint _time = 0;
         // While the activity runs, its own countdown is used. Otherwise the end time is account
         // creation plus the open and effect times.
-        if (_info != null && _info.activityStatus == ActivityEvent.START)
+        if (_info != null && _info.activityStatus == ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
         {
             _time = TimeUtils.RemainTime(_info.countdown_time, _info.receiveTime);
         }

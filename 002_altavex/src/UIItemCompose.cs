@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.item;
+using zenvodor.app.shop;
 
 /// <summary>
 /// Window that merges fragments into a whole item: picks a count from 0 to the maximum possible,
@@ -72,7 +73,7 @@ public class UIItemCompose : UIBase
         result = pSender as RepItemShowResult;
         switch (result.action_type)
         {
-            case ItemAction.kItemCompose:
+            case ItemAction.ITEM_ACTION_COMPOSE:
                 #region ItemCompose
                 // Any error closes the window without showing a reward.
                 if (result.err_type != 0)

@@ -1,21 +1,9 @@
 using System.Security.Cryptography;
 using UnityEngine;
-using zenvodor.data;
-using zenvodor.framework.report;
-using zenvodor.framework.data;
 using zenvodor.protocol;
-using zenvodor.framework.localization;
-using zenvodor.framework.gameLog;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using LitJson;
-using zenvodor.protocol.c2web;
-using zenvodor.protocol.web2c;
-using zenvodor.protocol.c2rd;
-using zenvodor.protocol.rd2c;
-using zenvodor.protocol.c2gate;
-using zenvodor.protocol.gate2c;
-using zenvodor.protocol.s2c;
 
 /// <summary>
 /// Detail box for one item, reward or rune; the ShowUI payload type decides which labels and

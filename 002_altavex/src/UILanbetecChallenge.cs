@@ -1,11 +1,6 @@
-using zenvodor.data;
 using ProtoBuf;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.error;
-using com.talnero.xlrcr;
-using zenvodor.protocol.r2c;
-using zenvodor.net;
+using static zenvodor.protocol.c2ss;
 using UnityEngine;
 
 /// <summary>

@@ -1,10 +1,5 @@
-using zenvodor.data;
 using ProtoBuf;
 using zenvodor.protocol;
-using zenvodor.error;
-using zenvodor.protocol.r2c;
-using zenvodor.net;
-using com.talnero.xlrcr;
 using UnityEngine;
 
 /// <summary>

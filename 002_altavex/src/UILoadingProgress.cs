@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using zenvodor.protocol.ls2c;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 /// <summary>

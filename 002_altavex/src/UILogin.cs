@@ -2,8 +2,7 @@ using System;
 using zenvodor.protocol;
 using zenvodor.protocol.fep2c;
 using zenvodor.protocol.login;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.vo;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 /// <summary>

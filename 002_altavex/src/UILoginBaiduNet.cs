@@ -1,14 +1,9 @@
 using UnityEngine;
-using liuxingServer;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor.protocol.fep2c;
-using zenvodor.protocol.siconst;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.protocol.login;
-using zenvodor.protocol.dbmirror;
-using zenvodor.protocol.map;
-using zenvodor.protocol.parm;
 
 /// <summary>
 /// Login screen for the BaiduNet platform; auto login, guest login and any other entry are routed

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
-using liuxingServer;
 
-using zenvodor.protocol.c2fe;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor.protocol.fep2c;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.protocol.login;
 
 //! 基础登录界面

@@ -1,4 +1,5 @@
 using UnityEngine;
+using zenvodor.protocol.login;
 
 public class UILogin_Tourist_Button : MonoBehaviour
 {

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using zenvodor.protocol.login;
 
 public class UILoginiOS : UILoginBase
 {

@@ -1,8 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Mono_Android.Scripts.Utility;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Prize draw window: it lays out the slots, starts a draw with copper, gold or a carrier payment,

@@ -1,9 +1,8 @@
 using System;
 using UnityEngine;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.shop;
 using zenvodor.app.scene;
-using zenvodor.app.user;
 
 public class UIMainCarAttributesPanel : Controller
 {
@@ -159,7 +158,7 @@ public class UIMainCarAttributesPanel : Controller
         ShopHandleResult result = pSend as ShopHandleResult;
         // On success the price display is hidden and the button text changes. The garage then
         // switches to the bought car and the new-car screen opens.
-        if (result.err_type == ShopError.Ok)
+        if (result.err_type == ShopError.SHOPERROR_NONE)
         {
             coinSprite.SetActive(false);
             diamondSprite.SetActive(false);
@@ -175,7 +174,7 @@ public class UIMainCarAttributesPanel : Controller
 
 			LogManager.Log("车辆购买成功！");
         }
-        else if (result.err_type == ShopError.NoEnoughMoney)
+        else if (result.err_type == ShopError.SHOPERROR_NOT_ENOUGH_MONEY)
         {
             // A shortage reported by the server gets a plain tip, unlike the client-side check in
             // CanBuyCar, which offers the shop.
@@ -481,8 +480,8 @@ public class UIMainCarAttributesPanel : Controller
             ShowUIInfo pInfo = new ShowUIInfo();
             pInfo.UIName = "UIOnlineRaceGradeSelection";
             RaceInfo vInfo = new RaceInfo();
-            vInfo.competitionType = CompetitionType.DIAMOND_PVP;
-            vInfo.m_RaceModel = PvpModel.TIMES3;
+            vInfo.competitionType = CompetitionType.eONLINE_COMPETITION;
+            vInfo.m_RaceModel = PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
             pInfo.pSender = vInfo;
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, pInfo);
         }

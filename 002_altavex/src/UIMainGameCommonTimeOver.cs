@@ -109,7 +109,7 @@ public class UIMainGameCommonTimeOver : UIMainGameTimeOver_Base
 		zenvodor.app.shop.ShopError type = recv.err_type;
 		switch (type)
 		{
-			case zenvodor.app.shop.ShopError.SE_OK:
+			case zenvodor.app.shop.ShopError.SHOPERROR_NONE:
 				// The next target is set before TimeOut resumes the race, so the race starts with
 				// the updated goal.
 				SetTargetScore(PlayerBuyCount);

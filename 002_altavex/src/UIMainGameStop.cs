@@ -144,7 +144,7 @@ public class UIMainGameStop : UIBase
 
 			DataLevelSendInfo m_CurrentCopy = new DataLevelSendInfo();
 			m_CurrentCopy.ID = 1000;
-			m_CurrentCopy.MainType = (uint)zenvodor.app.scene.CompetitionType.CT_MAINCITY;
+			m_CurrentCopy.MainType = (uint)zenvodor.app.scene.CompetitionType.eCAR_TEAM_CHALL_COMPETITION;
 			m_CurrentCopy.SubType = 0;
 			m_CurrentCopy.MapPrefab = "Scene_0_1";
 			SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, m_CurrentCopy);
@@ -157,11 +157,11 @@ public class UIMainGameStop : UIBase
 			DataLevelSendInfo m_CurrentCopy = new DataLevelSendInfo();
 			// Sale-car and car-team challenges defer their entry UI into the level info, so it
 			// opens after the city loads. Other types show it at once.
-			if (GameSceneManager.Singleton().mCurrentLevel.MainType != zenvodor.app.scene.CompetitionType.CT_Sale_Car_Challenge && GameSceneManager.Singleton().mCurrentLevel.MainType != zenvodor.app.scene.CompetitionType.CT_Car_Team_Challenge)
+			if (GameSceneManager.Singleton().mCurrentLevel.MainType != zenvodor.app.scene.CompetitionType.eCAR_CHALLENGE_COMPETITION && GameSceneManager.Singleton().mCurrentLevel.MainType != zenvodor.app.scene.CompetitionType.eCAR_TEAM_CHALL_COMPETITION)
 			{
 				SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, ShowUIInfoByMainType());
 				
-				if (GameSceneManager.Singleton().mCurrentLevel.MainType == zenvodor.app.scene.CompetitionType.CT_SELECA_PLACE)
+				if (GameSceneManager.Singleton().mCurrentLevel.MainType == zenvodor.app.scene.CompetitionType.eBIG_LEAGUE)
 				{
 					SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIBigLeague");
 				}
@@ -174,7 +174,7 @@ public class UIMainGameStop : UIBase
 			}
 
 			m_CurrentCopy.ID = 1000;
-			m_CurrentCopy.MainType = (uint)zenvodor.app.scene.CompetitionType.CT_MAINCITY;
+			m_CurrentCopy.MainType = (uint)zenvodor.app.scene.CompetitionType.eCAR_TEAM_CHALL_COMPETITION;
 			m_CurrentCopy.SubType = 0;
 			m_CurrentCopy.MapPrefab = "Scene_0_1";
 			SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, m_CurrentCopy);
@@ -194,23 +194,23 @@ public class UIMainGameStop : UIBase
 
 		switch (GameSceneManager.Singleton().mCurrentLevel.MainType)
 		{
-			case zenvodor.app.scene.CompetitionType.CT_STORY_CHALLENGE:
+			case zenvodor.app.scene.CompetitionType.eCAREER_COMPETITION:
 				mInfo.UIName = "UICareerRacingStartInterface";
 				mInfo.pSender = GameSceneManager.Singleton().mCurrentLevel.m_ID;
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_ZILIAO:
+			case zenvodor.app.scene.CompetitionType.eGREENHAND_COMPETITION:
 				mInfo.UIName = "UICareerRacingStartInterface";
 				mInfo.pSender = GameSceneManager.Singleton().mCurrentLevel.m_ID;
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_CAR_MORE_CHALLENGE:
+			case zenvodor.app.scene.CompetitionType.eCAR_MASTER_COMPETITION:
 				mInfo.UIName = "UIOwnersRacingStartInterface";
 				mInfo.pSender = ((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer.mParameter.mCarID;
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_WAREHOUSE_CHALLENGE:
+			case zenvodor.app.scene.CompetitionType.eCLASSICAL_COMPETITION:
 				mInfo.UIName = "UIClassicRacingStartInterface";
 				mInfo.pSender = GameSceneManager.Singleton().mCurrentLevel.m_ID;
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_TURN_CHALLENGE:
+			case zenvodor.app.scene.CompetitionType.eRELAY_COMPETITION:
 				mInfo.UIName = "UIRelayRacingStartInterface";
 				List<uint> mTemp = new List<uint>();
 				// Relay races pass the car ID of every user car, in list order.
@@ -220,50 +220,50 @@ public class UIMainGameStop : UIBase
 				}
 				mInfo.pSender = mTemp;
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_REWARD:
+			case zenvodor.app.scene.CompetitionType.eREWARD_COMPETITION:
 				mInfo.UIName = "UIRewardRacingStartInterface";
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_PK_CHALLENGE:
+			case zenvodor.app.scene.CompetitionType.eCARTEAM_COMPETITION:
 				mInfo.UIName = "UITeamRacingStartInterface";
 				mInfo.pSender = ((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).levelIndex;
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_PVP_CHALLENGE:
+			case zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION:
 				mInfo.UIName = "UIOnlineRaceModelSelection";
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_BASTED_BONUS_CHALLENGE:
+			case zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION:
 				RaceInfo mRaceInfo = new RaceInfo();
 				mRaceInfo.selectedCarIDs.Add(((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer.mParameter.m_Info.TypeId);
 				mRaceInfo.carQuality = ((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).levelIndex;
 				mInfo.UIName = "UIBigRewardRacingStartInterface";
 				mInfo.pSender = mRaceInfo;
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_WORLD_MATCH:
+			case zenvodor.app.scene.CompetitionType.eWORLD_COMPETITION:
 				mInfo.UIName = "UIWorldMatch";
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_DISTANCE:
+			case zenvodor.app.scene.CompetitionType.eDISTANCE_COMPETITION:
 				mInfo.UIName = "UIDistanceChallengeInterface";
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_SELECA_PLACE:
+			case zenvodor.app.scene.CompetitionType.eBIG_LEAGUE:
 				mInfo.UIName = "UIMainInterface";
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_MadMen_Drift:
+			case zenvodor.app.scene.CompetitionType.eDRIFT_COMPETITION:
 				mInfo.UIName = "UIDriftChallengeInterface";
 				break;
 
-			case zenvodor.app.scene.CompetitionType.CT_MadMen_Climbing:
+			case zenvodor.app.scene.CompetitionType.eMADMAN_COMPETITION:
 				mInfo.UIName = "UICrazyMenRankInterface";
 				mInfo.pSender = ((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).levelIndex;
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_Sale_Car_Challenge:
+			case zenvodor.app.scene.CompetitionType.eCAR_CHALLENGE_COMPETITION:
 				mInfo.UIName = "UICarChallengeRacingInterface";
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_Up_And_Down:
+			case zenvodor.app.scene.CompetitionType.eGOLD_COMPETITION:
 				mInfo.UIName = "UIGlodenRacingInterface";
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_Big_Match:
+			case zenvodor.app.scene.CompetitionType.eMATERIAL_COMPETITION:
 				mInfo.UIName = "UIGlodenRacingInterface";
 				break;
-			case zenvodor.app.scene.CompetitionType.CT_Car_Team_Challenge:
+			case zenvodor.app.scene.CompetitionType.eCAR_TEAM_CHALL_COMPETITION:
 				mInfo.UIName = "UICarTeamChallengeRacingInterface";
 				break;
 			// Unknown types fall back to the main interface and log an error instead of throwing.

@@ -110,7 +110,7 @@ public class UIMainGameTimeOver : UIMainGameTimeOver_Base
 		zenvodor.app.shop.ShopError type = recv.err_type;
 		switch (type)
 		{
-			case zenvodor.app.shop.ShopError.SE_OK:
+			case zenvodor.app.shop.ShopError.SHOPERROR_NONE:
 				TimeOut(true, (int)DataConfigGame.Classical_Distance_Time_Add[2 - PlayerBuyCount]);
 				break;
 			default:

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Engine;
 /// <summary>
 /// 挑战赛时间耗光UI
 /// </summary>
@@ -145,7 +144,7 @@ public class UIMainGameTimeOver_ChallengeDrift : UIMainGameTimeOver_Base
         var data = pSender as zenvodor.protocol.ss2c.ShopHandleResult;
         // pSender is cast with as, so a reply of another type gives null and the field access
         // throws.
-        if (data.err_type != zenvodor.app.shop.ShopError.SHOP_OK)
+        if (data.err_type != zenvodor.app.shop.ShopError.SHOPERROR_NONE)
         {
             return null;
         }

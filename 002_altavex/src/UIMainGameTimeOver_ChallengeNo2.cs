@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Engine;
 /// <summary>
 /// 挑战赛时间耗光UI
 /// </summary>
@@ -145,7 +144,7 @@ public class UIMainGameTimeOver_ChallengeNo2 : UIMainGameTimeOver_Base
         IsClick = false;
         // A reply of another type casts to null and the next line throws.
         var data = pSender as zenvodor.protocol.ss2c.ShopHandleResult;
-        if (data.err_type != zenvodor.app.shop.ShopError.SHOP_OK)
+        if (data.err_type != zenvodor.app.shop.ShopError.SHOPERROR_NONE)
         {
             return null;
         }

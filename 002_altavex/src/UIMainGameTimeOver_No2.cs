@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Engine;
 /// <summary>
 /// 狂人赛时间耗光UI
 /// </summary>
@@ -172,7 +171,7 @@ public class UIMainGameTimeOver_No2 : UIMainGameTimeOver_Base
         // Cleared on any reply so a failure can be retried.
         IsClick = false;
         var data = pSender as zenvodor.protocol.ss2c.ShopHandleResult;
-        if (data.err_type != zenvodor.app.shop.ShopError.SHOP_OK)
+        if (data.err_type != zenvodor.app.shop.ShopError.SHOPERROR_NONE)
         {
             return null;
         }

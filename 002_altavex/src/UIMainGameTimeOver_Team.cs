@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using zenvodor.app.shop;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using UnityEngine;
 
 /// <summary>

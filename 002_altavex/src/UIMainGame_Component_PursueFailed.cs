@@ -1,5 +1,5 @@
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 
 /// <summary>
 /// Pursuit-failed screen; asks the server to transfer, then opens the menu that fits the mode being
@@ -101,7 +101,7 @@ public class UIMainGame_Component_PursueFailed : Controller
 		DataLevelSendInfo dataLevelSendInfo = new DataLevelSendInfo();
 		// In challenge modes the menu is cached on the level data and shown after the scene loads
 		// instead of right away.
-		if (GameSceneManager.Singleton().mCurrentLevel == null || (GameSceneManager.Singleton().mCurrentLevel.MainType != zenvodor.app.scene.CompetitionType.CT_CHALLENGE && GameSceneManager.Singleton().mCurrentLevel.MainType != zenvodor.app.scene.CompetitionType.CT_CHALLENGE_TEAM))
+		if (GameSceneManager.Singleton().mCurrentLevel == null || (GameSceneManager.Singleton().mCurrentLevel.MainType != zenvodor.app.scene.CompetitionType.eCAR_CHALLENGE_COMPETITION && GameSceneManager.Singleton().mCurrentLevel.MainType != zenvodor.app.scene.CompetitionType.eCAR_TEAM_CHALL_COMPETITION))
 		{
 			SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, showUIInfo);
 		}

@@ -2,8 +2,6 @@ using System;
 
 using UnityEngine;
 
-using DataStruct;
-using Protocols;
 
 
 /// <summary>

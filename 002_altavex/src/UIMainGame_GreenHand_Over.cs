@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Protocols;
-using DataStruct;
 
 public class UIMainGame_GreenHand_Over : UIBase {
     public float mShowSpaceTime;

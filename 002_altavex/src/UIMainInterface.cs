@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using zenvodor.app.shop;
 
 /// <summary>
 /// 主界面

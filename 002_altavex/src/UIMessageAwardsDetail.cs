@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Detail window for rank-award mail: fills the body text with instance name and rank, shows up to
@@ -103,7 +103,7 @@ public class UiMessageAwardsDetail : UIBase
         string Content = m_content_info.Content;
         switch(m_content_info.race_ins_type)
         {
-            case zenvodor.app.mail.CharRankAwardType.CHAR_RANK_AWARD_TYPE_MASTER:
+            case zenvodor.app.mail.CharRankAwardType.CharRankAwardType_CarMaster:
                 {
                     // The instance car id is 1001 plus race_idx, e.g. race_idx 3 looks up car 1001
                     // + 3 = 1004.
@@ -128,13 +128,13 @@ public class UiMessageAwardsDetail : UIBase
                     }
                 }
                 break;
-            case zenvodor.app.mail.CharRankAwardType.CHAR_RANK_AWARD_TYPE_CAR_TEAM:
+            case zenvodor.app.mail.CharRankAwardType.CharRankAwardType_CarTeam:
                 {
                 }
                 break;
-            case zenvodor.app.mail.CharRankAwardType.CHAR_RANK_AWARD_TYPE_GUILD:
+            case zenvodor.app.mail.CharRankAwardType.CharRankAwardType_BigAward:
                 {
-                    string instance = NameTool.GetInstanceName(zenvodor.app.scene.CompetitionType.eGUILD_COMPETITION, (int)m_content_info.race_idx);
+                    string instance = NameTool.GetInstanceName(zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION, (int)m_content_info.race_idx);
                     Content = m_content_info.Content.Replace("|ins|", "[FFFF00]" + instance + "[-]");
                     if (m_content_info.race_rank > DataConfigGame.GreatRankMax)
                     {
@@ -146,7 +146,7 @@ public class UiMessageAwardsDetail : UIBase
                     }
                 }
                 break;
-            case zenvodor.app.mail.CharRankAwardType.CHAR_RANK_AWARD_TYPE_ONLINE:
+            case zenvodor.app.mail.CharRankAwardType.CharRankAwardType_PVP:
                 break;
             case zenvodor.app.mail.CharRankAwardType.CHAR_RANK_AWARD_TYPE_LEVEL:
                 break;

@@ -1,11 +1,8 @@
 using UnityEngine;
-using GameEvent;
-using Log;
-using zenvodor.data;
-using zenvodor.crypt;
+using static GameEvent;
 using zenvodor.protocol;
-using zenvodor.app.ui;
 using zenvodor.app.scene;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Race-mode selection screen. ShowUI must run before Start, because Start reads m_UserInfo without
@@ -42,7 +39,7 @@ public class UIOnlineRaceModelSlection : UIBase
 
     void Start()
     {
-        RaceDataInfo info = DataConfigRace.Singleton().GetTargetRace((uint)CompetitionType.CompetitionType_PVP, MainType.None);
+        RaceDataInfo info = DataConfigRace.Singleton().GetTargetRace((uint)CompetitionType.eONLINE_COMPETITION, MainType.None);
         if (info != null)
         {
             SetTitle(info.Name);
@@ -202,9 +199,9 @@ public class UIOnlineRaceModelSlection : UIBase
 			CancelInvoke("ShowFirstWinTime");
 			return;
 		}
-		uint hours = zenvodor.data.TimeUtils.GetHours(m_UserInfo.GetPVPFirstWinTime);
-		uint mins = zenvodor.data.TimeUtils.GetMinutes(m_UserInfo.GetPVPFirstWinTime);
-		uint Secs = zenvodor.data.TimeUtils.GetSeconds(m_UserInfo.GetPVPFirstWinTime);
+		uint hours = TimeUtils.GetHours(m_UserInfo.GetPVPFirstWinTime);
+		uint mins = TimeUtils.GetMinutes(m_UserInfo.GetPVPFirstWinTime);
+		uint Secs = TimeUtils.GetSeconds(m_UserInfo.GetPVPFirstWinTime);
         timeString = string.Empty;
 		// Each field is zero-padded to two digits, for example 1 h 5 min 9 s becomes "01:05:09".
 		// Hours of 100 or more are shown in full.
@@ -240,7 +237,7 @@ public class UIOnlineRaceModelSlection : UIBase
 	{
         ShowUIInfo showInfo = new ShowUIInfo();
         showInfo.UIName = "UIPVPRewardRuleInterface";
-        showInfo.pSender = DataConfigRank.Singleton().GetTargetRanks(CompetitionType.CompetitionType_PVP, 0u);
+        showInfo.pSender = DataConfigRank.Singleton().GetTargetRanks(CompetitionType.eONLINE_COMPETITION, 0u);
         SendEvent(UIEvent.EVENT_UI_SHOW_UI, showInfo);
 	}
 	private void OnclickFirstWinItem(GameObject arg)
@@ -254,7 +251,7 @@ public class UIOnlineRaceModelSlection : UIBase
     void SelectionRaceReady(GameObject button)
     {
         RaceInfo raceInfo = new RaceInfo();
-        raceInfo.competitionType = CompetitionType.CompetitionType_PVP;
+        raceInfo.competitionType = CompetitionType.eONLINE_COMPETITION;
 
         // Buttons are told apart by GameObject name, so the four button objects need distinct
         // names.
@@ -262,20 +259,20 @@ public class UIOnlineRaceModelSlection : UIBase
         {
             // The one-on-one button becomes a friends-only race when the toggle is on.
             if(onlyFriendTog.value)
-                raceInfo.m_RaceModel = PvpModel.PvpModel_Friends;
+                raceInfo.m_RaceModel = PvpModel.ePVP_DOUBLE_FRIEND_MODEL;
             else
-                raceInfo.m_RaceModel = PvpModel.PvpModel_SingleCar;
+                raceInfo.m_RaceModel = PvpModel.ePVP_DOUBLE_MODEL;
         }
         else if (button.name == (sixModelButton.name))
         {
-            raceInfo.m_RaceModel = PvpModel.PvpModel_MultiCar;
+            raceInfo.m_RaceModel = PvpModel.ePVP_FOUR_MODEL;
             // Config times are in seconds and are shown as whole hours. 72000 gives 20, and
             // minutes are truncated.
             uint openHour = (uint)(DataConfigGame.PVPOpenTime / 3600);
             uint closeHour = (uint)(DataConfigGame.PVPCloseTime / 3600);
             if (!IsPVPOpen())
             {
-                ActivityInfo pvpActivity = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(zenvodor.app.activity.ActivityType.PvpTimeType);
+                ActivityInfo pvpActivity = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_PVP);
                 string hintString = Localization.Get("RACE_ONLINE_OPENTIME");
                 hintString = hintString.Replace("{0}", openHour.ToString());
                 hintString = hintString.Replace("{1}", closeHour.ToString());
@@ -285,7 +282,7 @@ public class UIOnlineRaceModelSlection : UIBase
         }
         else if (button.name == (diaModelButton_B.name))//四钻赛开始时间
         {
-            raceInfo.m_RaceModel = PvpModel.PvpModel_DiaFour;
+            raceInfo.m_RaceModel = PvpModel.ePVP_DIAMOND_FOUR_MODEL;
             if (!IsFourDiamondPVPOpen())
             {
                 string hintString = Localization.Get("RACE_FOUR_DIAMOND_ONLINE_OPENTIME");
@@ -307,7 +304,7 @@ public class UIOnlineRaceModelSlection : UIBase
         }
         else if (button.name == (diaModelButton.name))
         {
-            raceInfo.m_RaceModel = PvpModel.PvpModel_Dia;
+            raceInfo.m_RaceModel = PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
         }
 
         // Shared path for one-on-one, friends-only, six-car and diamond races. A button matching
@@ -322,12 +319,12 @@ public class UIOnlineRaceModelSlection : UIBase
 
     private bool IsPVPOpen()
     {
-        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.PvpTimeType);
+        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_PVP);
     }
 
     private bool IsFourDiamondPVPOpen()
     {
-        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.PvpDiaFourTimeType);
+        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BLACK_FAST_SPEED_PVP);
     }
 
     object OnPlayerDetailInfo(object pSender)
@@ -357,7 +354,7 @@ public class UIOnlineRaceModelSlection : UIBase
     }
     void OnClickReturn()
     {
-        Log.LogManager.Log("返回！");
+        LogManager.Log("返回！");
         SendEvent(UIEvent.EVENT_UI_HIDE_UI, "UIOnlineRaceModelSelection");
     }
     void OnClickShowHonorButton(GameObject arg)

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using zenvodor.app.scene;
 using zenvodor.app.team;
-using zenvodor.app.user;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.vo;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 public class UIOnlineRaceStartInterface : UIBase
@@ -329,7 +327,7 @@ public class UIOnlineRaceStartInterface : UIBase
 				tmpUserInfo.DriftLevel = notifyPvpCarInfoList.elems[j].playerInfo.drift_level;
 				tmpUserInfo.No2Level_2 = notifyPvpCarInfoList.elems[j].playerInfo.injection_two_level;
 				tmpUserInfo.No2Level_3 = notifyPvpCarInfoList.elems[j].playerInfo.injection_ultimate_level;
-				tmpUserInfo.FleetSkill = FleetMyData.Instance().GetSkillList(GroupSkillType._GROUP_SKILL_TYPE_RACE_ADD_DURATION);
+				tmpUserInfo.FleetSkill = FleetMyData.Instance().GetSkillList(GroupSkillType.GROUP_SKILL_NULL);
 				// Pos is the count of cars already added, so every car in the list gets a
 				// different slot, numbered 0, 1, 2 in arrival order.
 				tmpUserInfo.Pos = mCacheSendInfo.mMainCharacterInfo.Count + mCacheSendInfo.mEnemyInfo.Count;
@@ -508,7 +506,7 @@ public class UIOnlineRaceStartInterface : UIBase
 			SendEvent(GameEvent.WebEvent.kMSGIDX_SCENE_RES_LOADED, data2);
 			SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI, "UIOnlineRaceStartInterface");
 		}
-		else if (enterScene.instance_create_rules.sub_rule_type == InstanceRuleType.INSTANCE_RULE_PVP_1V1FIGHT)
+		else if (enterScene.instance_create_rules.sub_rule_type == InstanceRuleType.IRT_PVP_ARENA)
 		{
 			EnterScene enterScene2 = pSender as EnterScene;
 			currentLevelData = DataConfigLevel.Singleton().GetLevelInfoByID(enterScene.location.scene_type_idx);
@@ -642,7 +640,7 @@ public class UIOnlineRaceStartInterface : UIBase
 			}
 			// Normal and advanced modes have 4 seats, and the other modes have 2. Filler items
 			// fill the grid up to m_ColumnLimit, and only the first seats are shown as open.
-			int num3 = (raceInfo.m_RaceModel == PvpModel._ONLINE_MODEL_NORMAL_ || raceInfo.m_RaceModel == PvpModel._ONLINE_MODEL_ADVANCED_) ? 4 : 2;
+			int num3 = (raceInfo.m_RaceModel == PvpModel.ePVP_FOUR_MODEL || raceInfo.m_RaceModel == PvpModel.ePVP_DIAMOND_FOUR_MODEL) ? 4 : 2;
 			for (int j = grid.transform.childCount; j < m_ColumnLimit; j++)
 			{
 				GameObject gameObject2 = CreateNewAlphaItem();
@@ -654,7 +652,7 @@ public class UIOnlineRaceStartInterface : UIBase
 		array[0] = Localization.Get("RACE_ONLINE_TIP");
 		array[1] = playersInfo.Count.ToString();
 		array[2] = "/";
-		array[3] = ((raceInfo.m_RaceModel == PvpModel._ONLINE_MODEL_NORMAL_ || raceInfo.m_RaceModel == PvpModel._ONLINE_MODEL_ADVANCED_) ? 4 : 2).ToString();
+		array[3] = ((raceInfo.m_RaceModel == PvpModel.ePVP_FOUR_MODEL || raceInfo.m_RaceModel == PvpModel.ePVP_DIAMOND_FOUR_MODEL) ? 4 : 2).ToString();
 		array[4] = "[-]";
 		playerCount.text = string.Concat(array);
 		textLabel.text = Localization.Get("UITIP_CANCEL");
@@ -794,7 +792,7 @@ public class UIOnlineRaceStartInterface : UIBase
 	private string GetRaceDegree(PvpModel m_RaceModel, int quality)
 	{
 		string result = string.Empty;
-		if (m_RaceModel == PvpModel._ONLINE_MODEL_ADVANCED_)
+		if (m_RaceModel == PvpModel.ePVP_DIAMOND_FOUR_MODEL)
 		{
 			switch (quality)
 			{

@@ -1,11 +1,10 @@
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.scene;
 using zenvodor.protocol;
-using com.belvaza.protocol.c2ss;
-using com.belvaza.protocol.ss2c;
 using System;
+using UnityEngine;
 
 public class UIOnlineRacingStartInterface : UIRaceStartBase
 {
@@ -76,14 +75,14 @@ public class UIOnlineRacingStartInterface : UIRaceStartBase
     protected override void OnEnable()
     {
         base.OnEnable();
-        RegistFunctionWithButtonID(zenvodor.ui.ButtonID.UICareerRacingPreparation.StartButton, StartGameButtonOnClick);
+        RegistFunctionWithButtonID(ButtonID.UICareerRacingPreparation.StartButton, StartGameButtonOnClick);
         RegistListen(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, OnHandleInitLevelFinish);
     }
 
     protected override void OnDisable()
     {
         base.OnDisable();
-        UnRegistFunctionWithButtonID(zenvodor.ui.ButtonID.UICareerRacingPreparation.StartButton, StartGameButtonOnClick);
+        UnRegistFunctionWithButtonID(ButtonID.UICareerRacingPreparation.StartButton, StartGameButtonOnClick);
         UnRegistListen(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, OnHandleInitLevelFinish);
     }
 
@@ -343,7 +342,7 @@ public class UIOnlineRacingStartInterface : UIRaceStartBase
     protected override object OnHandleCompletitionResetTime(object pSender)
     {
         base.OnHandleCompletitionResetTime(pSender);
-        ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.OE_RET_CAREER, true);
+        ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.eCAREER_COMPETITION, true);
         return null;
     }
 
@@ -352,9 +351,9 @@ public class UIOnlineRacingStartInterface : UIRaceStartBase
         RepFriendCompDataList mRepFriendCompDataList = (pSender as RepFriendCompDataList);
         // Only a finished career-type list rebuilds the ranking; partial lists and other
         // competition types are ignored.
-        if (mRepFriendCompDataList.data_type == CompetitionType.OE_RET_CAREER && mRepFriendCompDataList.is_finish == 1)
+        if (mRepFriendCompDataList.data_type == CompetitionType.eCAREER_COMPETITION && mRepFriendCompDataList.is_finish == 1)
         {
-            ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.OE_RET_CAREER, false);
+            ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.eCAREER_COMPETITION, false);
             if (ks != null)
             {
                 ShowRankItem(ks.m_RankDataList);

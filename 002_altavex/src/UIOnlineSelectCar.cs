@@ -154,7 +154,7 @@ public class UIOnlineSelectCar : UIBase
 
         List<uint> quality_carIDs = null;
 
-        if (raceInfo.m_RaceModel == zenvodor.app.scene.PvpModel.PvpDiamondRaceModel)
+        if (raceInfo.m_RaceModel == zenvodor.app.scene.PvpModel.ePVP_DIAMOND_FOUR_MODEL)
         {
             if (raceInfo.carQuality == 0)
             {
@@ -593,9 +593,9 @@ public class UIOnlineSelectCar : UIBase
         ShowUIInfo tempII = new ShowUIInfo();
         
 		// For any other competition type UIName stays unset, yet the show event is still sent.
-		if(raceInfo.competitionType == zenvodor.app.scene.CompetitionType.CompetitionTypePvpRandom){
+		if(raceInfo.competitionType == zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION){
 			tempII.UIName = "UIDailyRewardLevelInterface";
-		}else if(raceInfo.competitionType == zenvodor.app.scene.CompetitionType.CompetitionTypeTeam){
+		}else if(raceInfo.competitionType == zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION){
             tempII.UIName = "UIOnlineRaceStartInterface";
         }
         tempII.pSender = raceInfo;
@@ -649,10 +649,10 @@ public class UIOnlineSelectCar : UIBase
         // preselection.
         raceInfo.selectedCarIDs.Clear();
         ShowUIInfo tempII = new ShowUIInfo();
-        if(raceInfo.competitionType == zenvodor.app.scene.CompetitionType.CompetitionTypePvpRandom){
+        if(raceInfo.competitionType == zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION){
 			tempII.UIName = "UIDailyRewardRacingInterface";
-		}else if(raceInfo.competitionType == zenvodor.app.scene.CompetitionType.CompetitionTypeTeam){
-            if (raceInfo.m_RaceModel == zenvodor.app.scene.PvpModel.PvpDiamondRaceModel)
+		}else if(raceInfo.competitionType == zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION){
+            if (raceInfo.m_RaceModel == zenvodor.app.scene.PvpModel.ePVP_DIAMOND_FOUR_MODEL)
             {
                 tempII.UIName = "UIOnlineRaceGradeSelectionDiamondFour";
             }

@@ -1,6 +1,6 @@
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using System.Collections.Generic;
 using System;
 using zenvodor.app.scene;
@@ -139,19 +139,19 @@ public class UIOnlineRaceGradeSelection : UIBase {
         // Verification and online races share one reward table. Unlisted models keep raceType 0.
         switch (raceInfo.m_RaceModel)
         {
-            case PvpModel.VERIFY:       //道馆赛；
+            case PvpModel.ePVP_DOUBLE_FRIEND_MODEL:       //道馆赛；
                 raceType = (uint)RaceType.ZAIXIANSAI;         //不得已做映射；
                 break;
-            case PvpModel.GAOJI:        //联创赛；
+            case PvpModel.ePVP_FOUR_MODEL:        //联创赛；
                 raceType = (uint)RaceType.LIANCHUANGSAI;
                 break;
-            case PvpModel.ONLINE:       //在线赛；
+            case PvpModel.ePVP_DOUBLE_MODEL:       //在线赛；
                 raceType = (uint)RaceType.ZAIXIANSAI;
                 break;
-            case PvpModel.DIAMOND1_V1:  //t3钻石赛
+            case PvpModel.ePVP_DIAMOND_DOUBLE_MODEL:  //t3钻石赛
                 raceType = (uint)RaceType.T3DIAMOND;
                 break;
-            case PvpModel.T4DIAMOND_V1: //t4钻石赛
+            case PvpModel.ePVP_DIAMOND_FOUR_MODEL: //t4钻石赛
                 raceType = (uint)RaceType.T4DIAMOND;
                 break;
             default:
@@ -266,7 +266,7 @@ public class UIOnlineRaceGradeSelection : UIBase {
 
         // Entry fee panels appear only for the two diamond models; every other model hides all of
         // them.
-        if (raceInfo.m_RaceModel == PvpModel.DIAMOND1_V1 || raceInfo.m_RaceModel == PvpModel.T4DIAMOND_V1)
+        if (raceInfo.m_RaceModel == PvpModel.ePVP_DIAMOND_DOUBLE_MODEL || raceInfo.m_RaceModel == PvpModel.ePVP_DIAMOND_FOUR_MODEL)
         {
             PVPCostConfigInfo costConfigInfo;
 
@@ -717,7 +717,7 @@ public class UIOnlineRaceGradeSelection : UIBase {
         List<uint> count = null;
         // Only T4 diamond races map the SUPER tier to a car class. Each tier accepts exactly one
         // diamond quality.
-        if (raceInfo.m_RaceModel == PvpModel.T4DIAMOND_V1)              //钻石赛；
+        if (raceInfo.m_RaceModel == PvpModel.ePVP_DIAMOND_FOUR_MODEL)              //钻石赛；
         {
             if (raceInfo.carQuality == (int)PvpMode1.QUICK)
             {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using zenvodor.app.scene;
 using zenvodor.app.shop;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 /// <summary>
@@ -88,7 +88,7 @@ public class UIOwnersRacingInterface : UIRaceBase {
     void Update() { }
 
     private void InitControl() {
-        m_CarMasterData = m_UserInstance.GetTargetCompitionList(CompetitionType.kCarMaster, 0);
+        m_CarMasterData = m_UserInstance.GetTargetCompitionList(CompetitionType.eCAR_MASTER_COMPETITION, 0);
         //根据关卡类型对关卡数据进行排列
         SortLevelItem();
         m_RaceTimeLabel.text = Localization.Get("RACE_CARMASTER_START");
@@ -120,7 +120,7 @@ public class UIOwnersRacingInterface : UIRaceBase {
         RepGlobalInstanceList data = (RepGlobalInstanceList)pSender;
         // Only a finished car-master update rebuilds; other competition types and unfinished
         // updates are ignored.
-        if (data.competition_type != CompetitionType.kCarMaster || data.is_finish != 1) {
+        if (data.competition_type != CompetitionType.eCAR_MASTER_COMPETITION || data.is_finish != 1) {
             return null;
         }
         LogManager.Log("更新车主赛关卡数据！");
@@ -138,13 +138,13 @@ public class UIOwnersRacingInterface : UIRaceBase {
     object OnHandleBuyCarResult(object pSend) {
         ShopHandleResult shopBuyCarResult = pSend as ShopHandleResult;
         // Only the result code is read, so a null event argument would fail here.
-        if (shopBuyCarResult.err_type == ShopError.S_OK) {
+        if (shopBuyCarResult.err_type == ShopError.SHOPERROR_NONE) {
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP,
                 new UITipShowInfo(Localization.Get("UITIP_NEWCAR"), Localization.Get("UITIP_HADNEWCAR"),
                     new string[] { Localization.Get("UITIP_SUBMIT") }, null, null, null, true));
             LogManager.Log("车辆购买成功！");
         }
-        else if (shopBuyCarResult.err_type == ShopError.S_ERR_CASH) {
+        else if (shopBuyCarResult.err_type == ShopError.SHOPERROR_NOT_ENOUGH_MONEY) {
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP,
                 new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("SHOP_17"),
                     new string[] { Localization.Get("UITIP_SUBMIT") }, null, null, null, true));

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
-using GameEvent;
+using static GameEvent;
 using UnityEngine;
 using zenvodor.app.scene;
 using zenvodor.app.team;
 using zenvodor.app.activity;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 
 
 
@@ -65,7 +65,7 @@ public class UIOwnersRacingStartInterface : UIRaceStartBase
 
         // The third argument differs from OnHandleRepRankList, which passes false. Here the
         // template data is read at once, before the server list arrives.
-        levelRankInfo = m_UserInstance.GetRankInfo(carIDs[0], CompetitionType.CAR_CHAMPION, true);//跑模板数据
+        levelRankInfo = m_UserInstance.GetRankInfo(carIDs[0], CompetitionType.eCAR_MASTER_COMPETITION, true);//跑模板数据
         // The button reads "enter again" only when the player already has a rank above zero on
         // this car's board, otherwise "enter first".
         m_ButtonLabel.text = levelRankInfo != null && levelRankInfo.GetRankWithID(DataUserManager.Singleton().GetUserInfo().ID) > 0 ?
@@ -132,12 +132,12 @@ public class UIOwnersRacingStartInterface : UIRaceStartBase
         RepGlobalInstanceList msg = (RepGlobalInstanceList)pSender;
         // Only the final packet of a CAR_CHAMPION instance list is handled, since partial packets
         // would give an incomplete competition list.
-        if (msg.competition_type != CompetitionType.CAR_CHAMPION || msg.is_finish != 1)
+        if (msg.competition_type != CompetitionType.eCAR_MASTER_COMPETITION || msg.is_finish != 1)
         {
             return null;
         }
         LogManager.Log("更新车主赛数据！");
-        carMasterData = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.CAR_CHAMPION, carIDs[0]);
+        carMasterData = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.eCAR_MASTER_COMPETITION, carIDs[0]);
         // With no data the previous clientData and level stay in place, so the first level remains
         // playable.
         if (carMasterData.Count != 0)//没数据车主赛默认可打第一关
@@ -152,7 +152,7 @@ public class UIOwnersRacingStartInterface : UIRaceStartBase
         // already set by ShowUI.
         InitControl();
 
-        levelRankInfo = m_UserInstance.GetRankInfo(carIDs[0], CompetitionType.CAR_CHAMPION, true);//跑模板数据
+        levelRankInfo = m_UserInstance.GetRankInfo(carIDs[0], CompetitionType.eCAR_MASTER_COMPETITION, true);//跑模板数据
 
         return null;
     }
@@ -168,7 +168,7 @@ public class UIOwnersRacingStartInterface : UIRaceStartBase
             return null;
         }
         // A wrong competition type is only logged and the race is still built.
-        if (aicarInfos.competition_type != CompetitionType.CAR_CHAMPION)
+        if (aicarInfos.competition_type != CompetitionType.eCAR_MASTER_COMPETITION)
         {
             LogManager.Log("赛事类型错误！");
         }
@@ -196,7 +196,7 @@ public class UIOwnersRacingStartInterface : UIRaceStartBase
         currentRaceLevel.mMainCharacterInfo[0].No2Level_2 = ProfileDataManager.Instance.GetSelectDriveLevel(3);
         currentRaceLevel.mMainCharacterInfo[0].No2Level_3 = ProfileDataManager.Instance.GetSelectDriveLevel(4);
 
-        currentRaceLevel.mMainCharacterInfo[0].FleetSkill = FleetMyData.Instance().GetSkillList(GroupSkillType.GRUOP_SKILL_RACE);
+        currentRaceLevel.mMainCharacterInfo[0].FleetSkill = FleetMyData.Instance().GetSkillList(GroupSkillType.GROUP_SKILL_NULL);
         currentRaceLevel.mMainCharacterInfo[0].CharacterLevel = DataUserManager.Singleton().GetUserInfo().driversLv;
         currentRaceLevel.mMainCharacterInfo[0].Pos = DataConfigGame.CarrerPlayerPos;
         currentRaceLevel.mEnemyInfo = new List<DataLevelEnemySendInfo>();
@@ -271,7 +271,7 @@ public class UIOwnersRacingStartInterface : UIRaceStartBase
         {
             LogManager.Log("没有获取到关卡" + m_RacingID + "的数据！");
         }
-        rankConfigData = DataConfigRank.Singleton().GetTargetRanks(CompetitionType.CAR_CHAMPION, carIDs[0]);
+        rankConfigData = DataConfigRank.Singleton().GetTargetRanks(CompetitionType.eCAR_MASTER_COMPETITION, carIDs[0]);
         CarConfigInfo info = DataConfigCar.Singleton().getCarConfigInfo(carIDs[0]);
 
         m_NameLabel.text = "[69b2f3]车主赛[-] [ffffff]" + info.Name;
@@ -351,7 +351,7 @@ public class UIOwnersRacingStartInterface : UIRaceStartBase
         // Waits for the final packet, then rereads with false, unlike the template read in Start.
         if (msg.is_finish == 1)
         {
-            levelRankInfo = m_UserInstance.GetRankInfo(carIDs[0], CompetitionType.CAR_CHAMPION, false);
+            levelRankInfo = m_UserInstance.GetRankInfo(carIDs[0], CompetitionType.eCAR_MASTER_COMPETITION, false);
             InitList();
             InitMyselfScoreInfo();
         }
@@ -428,7 +428,7 @@ public class UIOwnersRacingStartInterface : UIRaceStartBase
         // pSender is the car template id. carIDs is appended to, so only the first car ever passed
         // in is used.
         carIDs.Add((uint)pSender);
-        carMasterData = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.CAR_CHAMPION, carIDs[0]);
+        carMasterData = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.eCAR_MASTER_COMPETITION, carIDs[0]);
         if (carMasterData.Count != 0)
         {
             clientData = carMasterData[0];
@@ -522,7 +522,7 @@ public class UIOwnersRacingStartInterface : UIRaceStartBase
     {
         uint carID = currentLevelData.Unlock_CarsID;
         //首次可以进入第一个前置车型
-        carMasterData = m_UserInstance.GetTargetCompitionList(CompetitionType.CAR_CHAMPION);
+        carMasterData = m_UserInstance.GetTargetCompitionList(CompetitionType.eCAR_MASTER_COMPETITION);
         // Entry requires a competition record matching both the level's unlock car and this level
         // id. This rejects level data that changed on the server.
         if (carMasterData != null && carMasterData.Count != 0 &&
@@ -555,7 +555,7 @@ public class UIOwnersRacingStartInterface : UIRaceStartBase
 
         ReqInsAICarInfo reqcarinfo = new ReqInsAICarInfo();
         reqcarinfo.car_tmp_id = carIDs[0];
-        reqcarinfo.competition_type = CompetitionType.CAR_CHAMPION;
+        reqcarinfo.competition_type = CompetitionType.eCAR_MASTER_COMPETITION;
         // The request asks for one AI car per configured NPC model, which may be fewer than
         // NPC_Count. The remaining opponents are generated locally.
         reqcarinfo.amount = (byte)currentLevelData.NPC_Model.Length;
@@ -564,7 +564,7 @@ public class UIOwnersRacingStartInterface : UIRaceStartBase
         // objects present.
         if (m_UserInstance!=null && clientData!=null && clientData.times > 0)//排除单机
         {
-            m_UserInstance.UpdateCompitionTimes(CompetitionType.CAR_CHAMPION, m_RacingID);
+            m_UserInstance.UpdateCompitionTimes(CompetitionType.eCAR_MASTER_COMPETITION, m_RacingID);
         }
 
         return null;
@@ -584,7 +584,7 @@ public class UIOwnersRacingStartInterface : UIRaceStartBase
     /// <returns></returns>
     bool IsRewardRaceOpen()
     {
-        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.RankingValid);
+        return DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.ACTIVITY_TYPE_CAR_MASTER);
     }
 
     void InitList()

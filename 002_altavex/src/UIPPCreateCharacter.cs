@@ -1,10 +1,9 @@
 using System.Text.RegularExpressions;
 using zenvodor.protocol.c2ls;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor.protocol.ls2c;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
-using XDResource;
 
 /// <summary>
 /// Portrait-based character creation panel. It sends the name, portrait index and platform ID in

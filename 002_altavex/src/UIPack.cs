@@ -1,23 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.framework;
-using zenvodor.framework.data;
-using zenvodor.framework.event_systems;
-using zenvodor.framework.gameLog;
-using zenvodor.framework.localization;
-using zenvodor.data;
-using zenvodor.framework.report;
 using LitJson;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.c2web;
-using zenvodor.protocol.c2rd;
-using zenvodor.protocol.web2c;
-using zenvodor.protocol.rd2c;
-using zenvodor.protocol.c2gate;
-using zenvodor.protocol.gate2c;
-using zenvodor.protocol.s2c;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Paged inventory list. It reuses three page objects that are named "page" + page index and placed
@@ -529,14 +515,14 @@ public class UIPack : UIBase {
 
 		zenvodor.protocol.c2ss.ItemEquip info = new zenvodor.protocol.c2ss.ItemEquip();
 		info.src_unit_id = new zenvodor.app.unit.UnitID();
-		info.src_unit_id.type = zenvodor.app.unit.UnitType.kPlayer;
+		info.src_unit_id.type = zenvodor.app.unit.UnitType.UNITTYPE_PLAYER;
 		info.src_unit_id.innerUnion.player.char_idx = DataUserManager.Singleton().GetUserInfo().ID;
-		info.scr_group = zenvodor.app.item.ItemGroupID.kPackage;
+		info.scr_group = zenvodor.app.item.ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_WAREHOUSE;
 		info.scr_index = m_curInfo.elem.slot_idx;
 		info.dst_unit_id = new zenvodor.app.unit.UnitID();
-		info.dst_unit_id.type = zenvodor.app.unit.UnitType.kCar;
+		info.dst_unit_id.type = zenvodor.app.unit.UnitType.UNITTYPE_CAR;
 		info.dst_unit_id.innerUnion.car.car_idx = m_saveInfo.carInfo.m_Data.m_UniID;
-		info.dst_group = zenvodor.app.item.ItemGroupID.kCarBase;
+		info.dst_group = zenvodor.app.item.ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_PARTS;
 		// Car slots are zero-based while SubType is one-based; for example, SubType 3 goes to slot
 		// 2.
 		info.dst_index = (ushort)(m_curInfo.itemConfig.SubType - 1);

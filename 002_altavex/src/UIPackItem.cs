@@ -1,19 +1,7 @@
 using UnityEngine;
-using zenvodor.framework.data;
-using zenvodor.framework.report;
-using zenvodor.framework.gameLog;
-using zenvodor.data;
-using zenvodor.framework.localization;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.c2web;
-using zenvodor.protocol.c2rd;
-using zenvodor.protocol.web2c;
-using zenvodor.protocol.rd2c;
-using zenvodor.protocol.c2gate;
-using zenvodor.protocol.gate2c;
-using zenvodor.protocol.s2c;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// One cell in a pack page; a null info hides the cell through panel alpha instead of deactivating

@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.item;
-using Framework;
-using Log;
-using UI_Framework;
-using UI_Screen;
+using zenvodor.app.shop;
 
 public class UIPartUpGrade2 : UIBase {
 
@@ -136,31 +133,31 @@ public class UIPartUpGrade2 : UIBase {
 		string resultStr = string.Empty;
 		switch(message.result)
 		{
-		case ERaceCarOptResult.SUCCESS:
+		case ERaceCarOptResult.ERaceCar_Opt_Succed:
 			resultStr = string.Empty;
 			break;
-		case ERaceCarOptResult.INVALID_PARAM:
+		case ERaceCarOptResult.ERaceCar_Opt_Req_Param_Error:
 			resultStr = Localization.Get("PART_6");
 			break;
 		case ERaceCarOptResult.NO_USER_INFO:
 			resultStr = Localization.Get("PART_7");
 			break;
-		case ERaceCarOptResult.NO_CAR_INFO:
+		case ERaceCarOptResult.ERaceCar_Opt_Not_Exist_ID:
 			resultStr = Localization.Get("PART_8");
 			break;
 		case ERaceCarOptResult.NO_UNIT_INFO:
 			resultStr = Localization.Get("PART_9");
 			break;
-		case ERaceCarOptResult.SLOT_SAME:
+		case ERaceCarOptResult.ERaceCar_Opt_Part_Slot_Index_Error:
 			resultStr = Localization.Get("PART_10");
 			break;
-		case ERaceCarOptResult.GROUP_NOT_SAME:
+		case ERaceCarOptResult.ERaceCar_Opt_Item_Group_Id_Error:
 			resultStr = Localization.Get("PART_11");
 			break;
-		case ERaceCarOptResult.TYPE_NOT_SAME:
+		case ERaceCarOptResult.ERaceCar_Opt_Not_Is_Part_Type:
 			resultStr = Localization.Get("PART_12");
 			break;
-		case ERaceCarOptResult.NO_SUIT_PART:
+		case ERaceCarOptResult.ERaceCar_Opt_Not_Equip_This_Part:
 			resultStr = Localization.Get("PART_13");
 			break;
 		case ERaceCarOptResult.JOIN_ACTIVITY:
@@ -701,21 +698,21 @@ public class UIPartUpGrade2 : UIBase {
 	/// </summary>
 	void reqUpStar(){
 		ItemCompose itemCompose = new ItemCompose();
-		itemCompose.levelup_type = PartActionTypeLevelUpType.LEVEL_UP_TYPE_STARS_UP;
+		itemCompose.levelup_type = PartActionTypeLevelUpType.PART_ACTION_TYPE_LEVELUP_STEP;
         if (screenInfo.subItemInfo != null)
         {
             itemCompose.unit_id = new zenvodor.app.unit.UnitID();
-            itemCompose.unit_id.type = zenvodor.app.unit.UnitType.Player;
+            itemCompose.unit_id.type = zenvodor.app.unit.UnitType.UNITTYPE_PLAYER;
             itemCompose.unit_id.innerUnion.player.char_idx = DataUserManager.Singleton().GetUserInfo().ID;
-            itemCompose.group = ItemGroupID.GROUP_PID_SUBUNIT;
+            itemCompose.group = ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_WAREHOUSE;
             itemCompose.index = screenInfo.subItemInfo.slot;
         }
         else
         {
             itemCompose.unit_id = new zenvodor.app.unit.UnitID();
-            itemCompose.unit_id.type = zenvodor.app.unit.UnitType.Car;
+            itemCompose.unit_id.type = zenvodor.app.unit.UnitType.UNITTYPE_CAR;
             itemCompose.unit_id.innerUnion.car.car_idx = screenInfo.carInfo.m_Data.m_UniID;
-            itemCompose.group = ItemGroupID.GROUP_CID_SUBUNIT;
+            itemCompose.group = ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_PARTS;
             itemCompose.index = (ushort)screenInfo.partPos;
         }
 		itemCompose.list = new System.Collections.ArrayList();
@@ -731,7 +728,7 @@ public class UIPartUpGrade2 : UIBase {
 			if(dataInfo.itemConfig.ID != m_data.m_UnitInfo.StarsUp_Paper_ID)
 			{
 				partsNumber = new PartsCompostElem();
-				partsNumber.consume_part_group_idx = ItemGroupID.GROUP_PID_SUBUNIT;
+				partsNumber.consume_part_group_idx = ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_WAREHOUSE;
 				partsNumber.consume_part_slot_idx = dataInfo.elem.slot_idx;
 				// Fills the star-up unit quota across stacks in list order. Example: quota 3,
 				// stacks of 2 and 5 give counts 2 and then 1, and the loop stops at the stack that
@@ -760,7 +757,7 @@ public class UIPartUpGrade2 : UIBase {
 			if(dataInfo.itemConfig.ID == m_data.m_UnitInfo.StarsUp_Paper_ID)
 			{
 				partsNumber = new PartsCompostElem();
-				partsNumber.consume_part_group_idx = ItemGroupID.GROUP_PID_SUBUNIT;
+				partsNumber.consume_part_group_idx = ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_WAREHOUSE;
 				partsNumber.consume_part_slot_idx = dataInfo.elem.slot_idx;
 				if(s + dataInfo.elem.amount >= m_data.m_UnitInfo.StarsUp_Paper_Value)
 				{
@@ -791,27 +788,27 @@ public class UIPartUpGrade2 : UIBase {
 			return ;
 		}
 		ItemCompose itemCompose = new ItemCompose();
-		itemCompose.levelup_type = PartActionTypeLevelUpType.LEVEL_UP_TYPE_COMMON_UP;
+		itemCompose.levelup_type = PartActionTypeLevelUpType.PART_ACTION_TYPE_LEVELUP_EXP;
         if (screenInfo.subItemInfo != null)
         {
             itemCompose.unit_id = new zenvodor.app.unit.UnitID();
-            itemCompose.unit_id.type = zenvodor.app.unit.UnitType.Player;
+            itemCompose.unit_id.type = zenvodor.app.unit.UnitType.UNITTYPE_PLAYER;
             itemCompose.unit_id.innerUnion.player.char_idx = DataUserManager.Singleton().GetUserInfo().ID;
-            itemCompose.group = ItemGroupID.GROUP_PID_SUBUNIT;
+            itemCompose.group = ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_WAREHOUSE;
             itemCompose.index = screenInfo.subItemInfo.slot;
         }
         else
         {
             itemCompose.unit_id = new zenvodor.app.unit.UnitID();
-            itemCompose.unit_id.type = zenvodor.app.unit.UnitType.Car;
+            itemCompose.unit_id.type = zenvodor.app.unit.UnitType.UNITTYPE_CAR;
             itemCompose.unit_id.innerUnion.car.car_idx = screenInfo.carInfo.m_Data.m_UniID;
-            itemCompose.group = ItemGroupID.GROUP_CID_SUBUNIT;
+            itemCompose.group = ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_PARTS;
             itemCompose.index = (ushort)screenInfo.partPos;
         }
 		itemCompose.list = new System.Collections.ArrayList();
 
 		PartsCompostElem partsNumber = new PartsCompostElem();
-		partsNumber.consume_part_group_idx = ItemGroupID.GROUP_PID_SUBUNIT;
+		partsNumber.consume_part_group_idx = ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_WAREHOUSE;
 		partsNumber.consume_part_slot_idx = m_curItem.elem.slot_idx;
 		partsNumber.count = (ushort)materNum;
 		itemCompose.list.Add (partsNumber);

@@ -1,4 +1,4 @@
-using GameEvent;
+using static GameEvent;
 using UnityEngine;
 using zenvodor.app.scene;
 
@@ -84,7 +84,7 @@ public class UIPlayerInfo : Controller
 		this.gradeLabel.text = text + rankItem.score.ToString();
 		// Timed and PVP modes fall back to a config name when the server sends no name. League
 		// scores are shown in points, the rest in seconds.
-		if (levelInfo.MainType == CompetitionType.CAR_TIMMING || levelInfo.MainType == CompetitionType.STYLE_RACING || levelInfo.MainType == CompetitionType.PK_ONLINE || levelInfo.MainType == CompetitionType.CAR_CHAMPION || levelInfo.MainType == CompetitionType.LEAGUE_PVP)
+		if (levelInfo.MainType == CompetitionType.eCAREER_COMPETITION || levelInfo.MainType == CompetitionType.eBIG_AWARD_COMPETITION || levelInfo.MainType == CompetitionType.eONLINE_COMPETITION || levelInfo.MainType == CompetitionType.eCAR_MASTER_COMPETITION || levelInfo.MainType == CompetitionType.eBIG_LEAGUE)
 		{
 			if (string.IsNullOrEmpty(rankItem.name))
 			{
@@ -94,7 +94,7 @@ public class UIPlayerInfo : Controller
 			{
 				this.playerName = rankItem.name;
 			}
-			if (levelInfo.MainType == CompetitionType.LEAGUE_PVP)
+			if (levelInfo.MainType == CompetitionType.eBIG_LEAGUE)
 			{
 				this.gradeLabel.text += "分";
 			}
@@ -104,7 +104,7 @@ public class UIPlayerInfo : Controller
 			}
 			UIEventListener.Get(base.gameObject).onClick = new UIEventListener.VoidDelegate(this.ShowPlayerInfo);
 		}
-		else if (levelInfo.MainType == CompetitionType.FIVE_INCH)
+		else if (levelInfo.MainType == CompetitionType.eCLASSICAL_COMPETITION)
 		{
 			this.playerName = DataConfigPlayer.Singleton().GetPlayerName(rankItem.name, rankItem.char_idx);
 			// In FIVE_INCH mode ExType picks the unit: 13 is seconds, 10 and 11 are whole metres,
@@ -130,7 +130,7 @@ public class UIPlayerInfo : Controller
 			}
 			UIEventListener.Get(base.gameObject).onClick = new UIEventListener.VoidDelegate(this.ShowPlayerInfo);
 		}
-		else if (levelInfo.MainType == CompetitionType.POLICE_CHASE)
+		else if (levelInfo.MainType == CompetitionType.eMADMAN_COMPETITION)
 		{
 			this.gradeLabel.text += "分";
 			this.playerName = rankItem.name;

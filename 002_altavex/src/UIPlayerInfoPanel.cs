@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using System.Collections.Generic;
-using GameEvent;
+using static GameEvent;
 
 public partial class UIPlayerInfoPanel : UIBase
 {

@@ -1,11 +1,4 @@
-using zenvodor.cb.c2s;
-using zenvodor.cb;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.cs2s;
-using zenvodor.data;
-using zenvodor.protocol.s2c;
-using zenvodor.protocol.GW;
-using twc.cfg;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 using System.Collections.Generic;
 

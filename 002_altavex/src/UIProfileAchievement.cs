@@ -2,9 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using zenvodor.protocol;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.ui;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using zenvodor;
-using zenvodor.app.CopyBag;
 using zenvodor.app.unit;
 using zenvodor.protocol;
 

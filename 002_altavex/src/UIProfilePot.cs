@@ -1,11 +1,4 @@
-using twc.protocol.cs2s;
-using zenvodor.protocol.s2c;
-using zenvodor.cb.c2s;
-using zenvodor.data;
-using twc.protocol.c2s;
-using zenvodor.protocol.GW;
-using zenvodor.protocol.ss2c;
-using twc.cfg;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,48 +1,18 @@
 using UnityEngine;
 using System;
-using GameEvent;
+using static GameEvent;
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
-using zenvodor.appdata;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app;
 using zenvodor.app.team;
-using zenvodor.app.resource;
 using zenvodor.app.car;
-using zenvodor.app.style;
 using zenvodor.app.girl;
-using zenvodor.app.car_mall;
-using zenvodor.app.car_customize;
-using zenvodor.app.car_part_customize;
 using zenvodor.app.scene;
-using zenvodor.app.leadership_exp;
-using zenvodor.app.center;
-using zenvodor.app.car_dealer;
-using zenvodor.app.friend;
-using zenvodor.app.arena;
-using zenvodor.app.follower;
-using zenvodor.app.license;
-using zenvodor.app.help_leader;
 using zenvodor.app.activity;
-using zenvodor.app.pay;
-using zenvodor.app.check_in;
-using zenvodor.app.voice;
-using zenvodor.app.online_reward;
 using zenvodor.app.rank;
-using zenvodor.app.social_tutorial;
-using zenvodor.app.shopping_mall;
 using zenvodor.app.chat;
-using zenvodor.app.account;
-using zenvodor.app.hall;
-using zenvodor.app.training;
-using zenvodor.app.pvp;
-using zenvodor.app.invite;
-using zenvodor.app.cmd;
-using zenvodor.app.street_chat;
-using zenvodor.app.cs_battle;
-using zenvodor.app.wcl_new;
 
-using ScratchCardAsset;
 
 
 

@@ -62,7 +62,7 @@ public class UIRaceRewardRule : UIBase
 
         // Relay race: one row per list entry, labelled with a single score or a score range such
         // as "100-200分".
-        if (competitionType == CompetitionType.COMPETITION_TYPE_RELAYRUN)//团队追逐赛
+        if (competitionType == CompetitionType.eRELAY_COMPETITION)//团队追逐赛
         {
             for (int i = 0; i < ranksRwardInfo.Count; i++)
             {
@@ -80,7 +80,7 @@ public class UIRaceRewardRule : UIBase
                 rankRewardItem.transform.FindChild("RewardLabel").GetComponent<UILabel>().text = ranksRwardInfo[i].RewardValue[0] + "";
             }
         }
-        else if (competitionType == CompetitionType.COMPETITION_TYPE_RATING)//故事赛
+        else if (competitionType == CompetitionType.eCAREER_COMPETITION)//故事赛
         {
             // Story and cup competitions read only the first entry, one row per Rank element.
             // RankIntro, RewardValue and (for cups) Cup_Reward and Cup_Reward_Value must be at
@@ -113,7 +113,7 @@ public class UIRaceRewardRule : UIBase
                 }
             }
         }
-        else if (competitionType == CompetitionType.COMPETITION_TYPE_ITINERANT || competitionType == CompetitionType.COMPETITION_TYPE_OLYMPIAD)//中环赛或奥数大赛(有杯数)
+        else if (competitionType == CompetitionType.eCAR_MASTER_COMPETITION || competitionType == CompetitionType.eBIG_AWARD_COMPETITION)//中环赛或奥数大赛(有杯数)
         {
             for (int i = 0; i < ranksRwardInfo[0].Rank.Length; i++)
             {

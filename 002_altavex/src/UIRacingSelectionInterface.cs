@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using LoadingResouces;
 using zenvodor.app.scene;
 
 /// <summary>
@@ -164,7 +163,7 @@ public class UIRacingSelectionInterface : UIBase
         }
         else
         {
-            ActivityInfo activityInfo = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(zenvodor.app.activity.ActivityType.AT_CARTEAM);//车队活动
+            ActivityInfo activityInfo = DataUserManager.Singleton().GetUserActivity().GetActivityInfo(zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_CAR_TEAM_INSTANCE);//车队活动
             string strInfo = string.Empty;
             if(activityInfo != null)
                 strInfo += "[" + activityInfo.activityReceiveStatus.ToString() + " " + activityInfo.activityStatus.ToString() + " " + activityInfo.activityReceiveTime.ToString() + "]";
@@ -364,37 +363,37 @@ public class UIRacingSelectionInterface : UIBase
         CompetitionType ctType = (CompetitionType)(byte)Enum.Parse(typeof(CompetitionType), raceType.name);
         switch (ctType)
         {
-            case CompetitionType.CT_CAREER:
+            case CompetitionType.eCAREER_COMPETITION:
                 CareerRaceButtonOnClick();//角色赛
                 break;
-            case CompetitionType.CT_FRIEND:
+            case CompetitionType.eCAR_MASTER_COMPETITION:
                 FriendRaceButtonOnClick();//车友赛
                 break;
-            case CompetitionType.CT_WORLD:
+            case CompetitionType.eWORLD_COMPETITION:
                 WorldRaceButtonOnClick();//世界联赛
                 break;
-            case CompetitionType.CT_GOLDEN:
+            case CompetitionType.eGOLD_COMPETITION:
                 GoldecRaceButtonOnClick();//黄金赛
              	break;
-            case CompetitionType.CT_CLASSIC:
+            case CompetitionType.eCLASSICAL_COMPETITION:
                 ClassicRaceButtonOnClick();//经典赛
                 break;
-            case CompetitionType.CT_RELAY:
+            case CompetitionType.eRELAY_COMPETITION:
                 RelayButtonOnClick();//接力赛
                 break;
-            case CompetitionType.CT_REWARD:
+            case CompetitionType.eREWARD_COMPETITION:
                 RewardRaceButtonOnClick();//悬赏赛
                 break;
-            case CompetitionType.CT_CARTEAM:
+            case CompetitionType.eCARTEAM_COMPETITION:
                 TeamRaceButtonOnClick();//车队赛
                 break;
-            case CompetitionType.CT_ONLINE:
+            case CompetitionType.eONLINE_COMPETITION:
                 OnlineRaceButtonOnClick();//在线赛
                 break;
-            case CompetitionType.CT_GHOST:
+            case CompetitionType.eCAR_CHALLENGE_COMPETITION:
                 CarChallengeRaceButtongOnClick();//车主挑战赛
                 break;
-            case CompetitionType.CT_CARTEAM_CHALLENGE:
+            case CompetitionType.eCAR_TEAM_CHALL_COMPETITION:
                 CarTeamChallengeButtonOnClick();//车队精英赛
                 break;
             default:

@@ -146,7 +146,7 @@ public class UIRacingTypeControl : Controller
             starCountObj.SetActive(true);
 
             // Shown as "score/36"; the 36 is fixed here, not read from config.
-            starCountLabel.text = DataUserManager.Singleton().GetUserInstance().GetClassicSubTotalScore(CompetitionType.CT_CLASSIC, raceInfo.RaceType) + "/36";
+            starCountLabel.text = DataUserManager.Singleton().GetUserInstance().GetClassicSubTotalScore(CompetitionType.eCLASSICAL_COMPETITION, raceInfo.RaceType) + "/36";
         }
 
 

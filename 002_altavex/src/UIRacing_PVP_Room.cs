@@ -1,10 +1,10 @@
 using UnityEngine;
 
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor.protocol;
 using System.Collections.Generic;
 using zenvodor.app.scene;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Test room that joins a player group on Awake and leaves it when returning.

@@ -242,7 +242,7 @@ public class UIRelayRaceControl : UIBase
         if (raceInfo == null)
         {
             raceInfo = new RaceInfo();
-            raceInfo.competitionType = CompetitionType.COMPETITION_TYPE_GRAND_PRIX;
+            raceInfo.competitionType = CompetitionType.eRELAY_COMPETITION;
             raceInfo.carQuality = 0;
         }
         // The picker gets this same list object rather than a copy.

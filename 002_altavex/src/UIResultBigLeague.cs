@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 /// <summary>

@@ -1,12 +1,7 @@
 using ProtoBuf;
 using System.Collections.Generic;
-using com.talnero.xlrcr;
-using zenvodor.data;
-using zenvodor.error;
-using zenvodor.net;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.r2c;
+using static zenvodor.protocol.c2ss;
 using UnityEngine;
 
 /// <summary>

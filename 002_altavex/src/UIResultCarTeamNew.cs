@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using zenvodor.protocol;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 /// <summary>

@@ -1,17 +1,10 @@
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.app.data;
-using zenvodor.app.scene.RaceHandle;
-using extra;
-using skillcallback;
-using AnimationOrTween_Extern;
+using static zenvodor.protocol.c2ss;
 using zenvodor;
 using zenvodor.app.scene;
-using skillsystem;
 using Object = UnityEngine.Object;
-using EffectSystem;
 
 public class UIResultCareerNew :UIBase {
 

@@ -1,14 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Object = UnityEngine.Object;
-using zenvodor.app.data;
 using zenvodor.app.scene;
-using zenvodor.app.scene.RaceHandle;
-using extra;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor;
-using zenvodor.app.widget;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Data handed to UIResultCareerReward.ShowUI. m_RaceType holds a GameSceneManager.GameSceneType

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// End-of-race screen for classic mode; shows the mode's score, then merges bar rewards and

@@ -56,7 +56,7 @@ public class UIResultClassicRightMgr : UIResultRightMgrBase
             {
                 LogManager.Log("玩家没上榜 || 成绩变好，更新排行榜 Value：" + newScoreValue);
                 m_LevelRankInfo.UpdateRankWithValue(player_id, DataUserManager.Singleton().GetUserInfo().UserName, newScoreValue,
-                    CompetitionType.COMPETITION_TYPE_CLASSICAL, 0);
+                    CompetitionType.eCLASSICAL_COMPETITION, 0);
             }
             else
             {

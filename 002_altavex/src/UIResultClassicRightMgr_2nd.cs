@@ -90,7 +90,7 @@ public class UIResultClassicRightMgr_2nd: UIResultRightMgrBase
     {
         // The reward table comes from the classical rank config; its RankUInt and RewardValue
         // lists are read by the same index below.
-        RankDataInfo mInfo = DataConfigRank.Singleton().GetTargetRank(zenvodor.app.scene.CompetitionType.CompetitionClassical, 1);
+        RankDataInfo mInfo = DataConfigRank.Singleton().GetTargetRank(zenvodor.app.scene.CompetitionType.eCLASSICAL_COMPETITION, 1);
         LevelRankInfo mRankInfo = m_Info.m_ClassicResultInfo.resultInfo.rankInfo;
         uint id = DataUserManager.Singleton().GetUserInfo().ID;
 

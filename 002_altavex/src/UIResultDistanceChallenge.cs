@@ -1,14 +1,8 @@
-using com.talnero.xlrcr;
 using ProtoBuf;
 using System;
 using System.Collections.Generic;
-using zenvodor.data;
-using zenvodor.error;
-using zenvodor.platform.reward;
 using zenvodor.protocol;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.r2c;
-using zenvodor.net;
+using static zenvodor.protocol.c2ss;
 using UnityEngine;
 
 /// <summary>

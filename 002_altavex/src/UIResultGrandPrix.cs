@@ -1,6 +1,6 @@
 using UnityEngine;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.scene;
 
 using System.Collections.Generic;
@@ -185,7 +185,7 @@ public class UIResultGrandPrix : UIBase
         }
         rankAnimationInfo.m_RaceInfo.param = m_Info.resultInfo.m_LevelIndex;
         rankAnimationInfo.m_RaceInfo.carQuality = m_Info.resultInfo.m_Level;
-        rankAnimationInfo.m_RaceInfo.competitionType = CompetitionType.CompetitionTypeGrdandPrix;
+        rankAnimationInfo.m_RaceInfo.competitionType = CompetitionType.eBIG_AWARD_COMPETITION;
         rankAnimationInfo.m_RaceInfo.selectedCarIDs.Add(m_Info.carPlayerInfo.mParameter.m_Info.TypeId);
 
         ShowUIInfo sui = new ShowUIInfo();

@@ -1,11 +1,7 @@
-using DataInfoType;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using zenvodor.protocol.cs.room;
-using com.tencent.pandora;
-using zenvodor.protocol.cs.dailytask;
 using zenvodor.app.scene;
 
 /// <summary>

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using zenvodor.protocol;
 using System;
-using Zenvodor.Protocol;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.scene;
 
 /// <summary>
@@ -189,7 +188,7 @@ public class UIResultOwner : UIBase {
         rankInfo.m_RaceInfo.param = m_Info.resultInfo.m_LevelIndex;
         rankInfo.m_RaceInfo.carQuality = m_Info.resultInfo.m_Level;
 
-        rankInfo.m_RaceInfo.competitionType = CompetitionType.OWNER;
+        rankInfo.m_RaceInfo.competitionType = CompetitionType.eCAR_MASTER_COMPETITION;
 
         rankInfo.m_RaceInfo.selectedCarIDs.Add(m_Info.carPlayerInfo.mParameter.m_Info.TypeId);
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using zenvodor.protocol;
 using System;
-using Zenvodor.Protocol;
 using zenvodor.app.scene;
 
 /// <summary>

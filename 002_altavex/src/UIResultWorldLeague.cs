@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using zenvodor.protocol;
 using System;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.scene;
 
 /// <summary>
@@ -242,7 +242,7 @@ public class UIResultWorldLeague : UIBase {
         }
         info.m_RaceInfo.param = m_Info.resultInfo.m_LevelIndex;
         info.m_RaceInfo.carQuality = m_Info.resultInfo.m_Level;
-        info.m_RaceInfo.competitionType = CompetitionType.WORLD_LEAGUE;
+        info.m_RaceInfo.competitionType = CompetitionType.eWORLD_COMPETITION;
         info.m_RaceInfo.selectedCarIDs.Add(m_Info.carPlayerInfo.mParameter.m_Info.TypeId);
 		ShowUIInfo showUI = new ShowUIInfo();
         if (rewardinfo == null || rewardinfo.Count < 1)

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app;
 using zenvodor.app.scene;
 /// <summary>
@@ -54,7 +54,7 @@ public class UIRewardRacingStartInterface : UIRaceStartBase
         // Bounty racing has a single level, so only the first element of the list is used. If the
         // list is empty, kr and currentLevelData stay unset and RefreshRaceInfo logs an error and
         // returns.
-        m_ServerGoldInfo = m_UserInstance.GetTargetCompitionList(CompetitionType.ReawardRacing, 0);
+        m_ServerGoldInfo = m_UserInstance.GetTargetCompitionList(CompetitionType.eREWARD_COMPETITION, 0);
         if (m_ServerGoldInfo.Count != 0)
         {
             kr = m_ServerGoldInfo[0];
@@ -115,7 +115,7 @@ public class UIRewardRacingStartInterface : UIRaceStartBase
         RepGlobalInstanceList ret = (RepGlobalInstanceList)pSender;
         // Only finish notices for bounty racing refresh this screen; updates for other competition
         // types, or unfinished ones, are ignored.
-        if (ret.competition_type != zenvodor.app.scene.CompetitionType.ReawardRacing || ret.is_finish != 1)
+        if (ret.competition_type != zenvodor.app.scene.CompetitionType.eREWARD_COMPETITION || ret.is_finish != 1)
         {
             return null;
         }
@@ -123,7 +123,7 @@ public class UIRewardRacingStartInterface : UIRaceStartBase
         LogManager.Log("更新悬赏赛数据！");
 
         //服务端通知当前关卡完成
-        m_ServerGoldInfo = m_UserInstance.GetTargetCompitionList(CompetitionType.ReawardRacing, 0);
+        m_ServerGoldInfo = m_UserInstance.GetTargetCompitionList(CompetitionType.eREWARD_COMPETITION, 0);
 
         // This indexes the first element without a count check, unlike Start, so it relies on the
         // list holding at least one entry once the server reports completion.
@@ -297,7 +297,7 @@ public class UIRewardRacingStartInterface : UIRaceStartBase
     private bool CanEntryGame()
     {
         //检查次数是否已经达到
-        m_ServerGoldInfo = m_UserInstance.GetTargetCompitionList(CompetitionType.CampaignSprint, 0);
+        m_ServerGoldInfo = m_UserInstance.GetTargetCompitionList(CompetitionType.eREWARD_COMPETITION, 0);
         if (m_ServerGoldInfo != null)
         {
             kr = m_ServerGoldInfo.Find(p => p.scene_id == currentLevelData.ID);
@@ -345,7 +345,7 @@ public class UIRewardRacingStartInterface : UIRaceStartBase
         {
             // The local play count for the current bounty level is updated only after a normal
             // scene entry, not on the reconnect early exit above.
-            m_UserInstance.UpdateCompitionTimes(CompetitionType.ReawardRacing, m_RacingID);
+            m_UserInstance.UpdateCompitionTimes(CompetitionType.eREWARD_COMPETITION, m_RacingID);
         }
         return null;
     }

@@ -327,8 +327,8 @@ public class UIRune : UIBase
             ShowUIInfo vInfo = new ShowUIInfo();
             vInfo.UIName = "UIOnlineRaceGradeSelection";
             RaceInfo s = new RaceInfo();
-            s.competitionType = zenvodor.app.scene.CompetitionType.Crown;
-            s.m_RaceModel = zenvodor.app.scene.PvpModel.Crown;
+            s.competitionType = zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION;
+            s.m_RaceModel = zenvodor.app.scene.PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
             vInfo.pSender = s;
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, vInfo);
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using zenvodor.data;
 
 /// <summary>
 /// One slot of the combine screen. A null info means the slot is empty.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using zenvodor.data;
 
 /// <summary>
 /// One currency option on the purchase picker. modType 3 means diamonds and 4 means coins.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.data;
 
 /// <summary>
 /// Purchase picker that lists one option per Buy_Type entry of the shop config it is given.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.data;
 
 /// <summary>
 /// Combine screen: up to MAX_BOX rune slots, with unused slots locked according to the first rune's

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using Module.Log;
-using GameEvent;
-using Utils;
+using static GameEvent;
 
 public class UIRuneGiftItem : Controller
 {

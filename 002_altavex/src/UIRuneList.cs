@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameEvent;
+using static GameEvent;
 
 /// <summary>
 /// The rune picker has two modes. A uint sender is a slot ID for equipping; a RuneOpenArg sender

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameEvent;
+using static GameEvent;
 
 /// <summary>
 /// The rune shop lists shop category 17 in pages of four items each.

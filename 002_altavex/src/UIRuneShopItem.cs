@@ -1,4 +1,5 @@
 using UnityEngine;
+using static GameEvent;
 
 public class UIRuneShopItem : Controller
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.scene;
 using zenvodor.app.item;
 using zenvodor.app.shop;
@@ -52,7 +52,7 @@ public class UISecretShop : UIBase {
     private float getDataTime;
     private uint refreshTime = 0;
     private uint refreshCost = 0;
-    private UseEffectType refreshCostType = UseEffectType.UE_DIAMOND;
+    private UseEffectType refreshCostType = UseEffectType.USE_ITEM_EFFECT_GOLD;
 
     private ArrayList m_titleList = new ArrayList();
 
@@ -142,7 +142,7 @@ public class UISecretShop : UIBase {
     }
 
     void UpdateActivityInfo() {
-        bool isActOpen = DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.OPEN_ACT_EVENT_SHOP);
+        bool isActOpen = DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.ACTIVITY_TYPE_MYSTIC_SHOP);
         txt_act_tip.gameObject.SetActive(isActOpen);
         if(isActOpen) {
             txt_act_tip.text = Localization.Get("SHOP_54");
@@ -154,16 +154,16 @@ public class UISecretShop : UIBase {
     void ceshi() {
         refreshTime = 100;
         refreshCost = 10;
-        refreshCostType = UseEffectType.UE_DIAMOND;
+        refreshCostType = UseEffectType.USE_ITEM_EFFECT_GOLD;
         m_ItemInfoList.Clear();
         MysticShopItemInfo info;
         for (int i = 0; i < 10; i++) {
             info = new MysticShopItemInfo();
             info.rule_idx = (uint)(i + 10);
-            info.buy_type = UseEffectType.UE_DIAMOND;
+            info.buy_type = UseEffectType.USE_ITEM_EFFECT_GOLD;
             info.buy_value = 10;
             info.item_count = (uint)(i + 1);
-            info.item_type = ItemMainType.IMT_ITEM;
+            info.item_type = ItemMainType.ITEM_MAIN_TYPE_EXPENDABLE;
             info.item_id = (uint)(10001 + i);
             info.is_buy = (byte)(i % 2);
             m_ItemInfoList.Add(info);
@@ -175,13 +175,13 @@ public class UISecretShop : UIBase {
     //刷新
     public void OnRefreshBtnClicked() {
         LogManager.Log("刷新");
-        if (refreshCostType == UseEffectType.UE_GOLD) {
+        if (refreshCostType == UseEffectType.USE_ITEM_EFFECT_COPPER) {
             if (DataUserManager.Singleton().GetUserInfo().CoinCount < refreshCost) {
 			    base.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("COMMON_BUY"),
 					    Localization.Get("SHOP_21"), new string[] { Localization.Get("COMMON_BUY") }, null, OnUITipButtonClicked2, null, true, true));
                 return;
             }
-        } else if (refreshCostType == UseEffectType.UE_DIAMOND) {
+        } else if (refreshCostType == UseEffectType.USE_ITEM_EFFECT_GOLD) {
             if (DataUserManager.Singleton().GetUserInfo().DiamondCount < refreshCost) {
 						base.SendEvent (GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo (Localization.Get ("COMMON_BUY"),
 								Localization.Get ("SHOP_0"), new string[] { Localization.Get ("COMMON_BUY") }, null, OnUITipButtonClicked2, null, true, true));
@@ -213,7 +213,7 @@ public class UISecretShop : UIBase {
         if (index == 0) {
             ShowUIInfo showInfo = new ShowUIInfo();
             showInfo.UIName = "UIShop";
-            if (refreshCostType == UseEffectType.UE_DIAMOND) {
+            if (refreshCostType == UseEffectType.USE_ITEM_EFFECT_GOLD) {
 				showInfo.pSender = Convert.ToUInt32(ShopType.Shop_Diamond);
             } else {
                 showInfo.pSender = Convert.ToUInt32(ShopType.Shop_Gold);
@@ -241,8 +241,8 @@ public class UISecretShop : UIBase {
             ShowUIInfo showInfo = new ShowUIInfo();
             showInfo.UIName = "UIOnlineRaceGradeSelection";
             RaceInfo rInfo = new RaceInfo();
-            rInfo.competitionType = CompetitionType.RACE_DIAMOND_SET;
-            rInfo.m_RaceModel = PvpModel.TEST_MODEL;
+            rInfo.competitionType = CompetitionType.eONLINE_COMPETITION;
+            rInfo.m_RaceModel = PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
             showInfo.pSender = rInfo;
 
             base.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, showInfo);
@@ -299,7 +299,7 @@ public class UISecretShop : UIBase {
         if (mAct == null) {
             return null;
         }
-        if (mAct.activity_type != ActivityType.OPEN_ACT_EVENT_SHOP) {
+        if (mAct.activity_type != ActivityType.ACTIVITY_TYPE_MYSTIC_SHOP) {
             return null;
         }
         UpdateActivityInfo();

@@ -1,8 +1,8 @@
-using Protocol.Config;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using zenvodor.app.shop;
 
 /// <summary>
 /// Shop screen: tabs are picked by shop type, items are split into pages of maxCol*maxRow (3) per
@@ -197,7 +197,7 @@ public class UIShop : UIBase
         string showTipInfo = string.Empty;
         switch (backInfo.err_type)
         {
-            case zenvodor.app.shop.ShopError.ERR_SUCCESS:
+            case zenvodor.app.shop.ShopError.SHOPERROR_NONE:
                 m_successSprite.gameObject.GetComponent<TweenScale_Extern>().ResetToBeginning();
                 m_successSprite.gameObject.SetActive(true);
                 m_successSprite.gameObject.GetComponent<TweenScale_Extern>().PlayForward();
@@ -208,10 +208,10 @@ public class UIShop : UIBase
                     showShop(m_curShopType);
                 }
                 break;
-            case zenvodor.app.shop.ShopError.ERR_NOT_FINDSHOP:
+            case zenvodor.app.shop.ShopError.SHOPERROR_BAD_ARGUMENT:
                 showTipInfo = Localization.Get("SHOP_8");
                 break;
-            case zenvodor.app.shop.ShopError.ERR_LACK_OF_MONEY:
+            case zenvodor.app.shop.ShopError.SHOPERROR_NOT_ENOUGH_MONEY:
                 showTipInfo = Localization.Get("SHOP_9");
                 break;
             default:

@@ -1,6 +1,6 @@
 using System;
 using zenvodor.app.scene;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 /// <summary>
@@ -100,7 +100,7 @@ public class UIShowBigRerwardItemInfo : Controller
     object OnHandleRankFirstList(object pSender)
     {
         RepBigAwardRankFristList listInfo = pSender as RepBigAwardRankFristList;
-        if (listInfo.instance_type == CompetitionType.GOLD_DAILY_REWARD)//如果是每日竞速关卡的消息
+        if (listInfo.instance_type == CompetitionType.eBIG_AWARD_COMPETITION)//如果是每日竞速关卡的消息
         {
             // An ID of 0, or an index past the end of the list, means no one has beaten the track
             // yet.

@@ -1,8 +1,8 @@
 using System;
 using UnityEngine;
 using zenvodor.app.scene;
-using zenvodor.protocol.ss2c;
-using GameEvent;
+using static zenvodor.protocol.ss2c;
+using static GameEvent;
 
 /// <summary>
 /// Card for one challenged car: shows its name, icon, coin and diamond rewards, remaining tries and

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Reign;
 
 /// <summary>
 /// Car detail screen: enables the car port display, plays the car voice and handles screenshot

@@ -1,4 +1,5 @@
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
+using zenvodor.app.scene;
 
 public class UIShowCarTeamChallengeItemInfo : Controller
 {

@@ -1,6 +1,6 @@
 using System;
 using zenvodor.app.scene;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using UnityEngine;
 
 public class UIShowDailyRewardItemInfo : Controller

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameEvent;
+using static GameEvent;
 using System;
 using zenvodor.app.unit;
 

@@ -137,7 +137,7 @@ public class  UIShowOwnersRaceInfo :Controller
     {
         zenvodor.protocol.ss2c.RepBigAwardRankFristList info = pSender as zenvodor.protocol.ss2c.RepBigAwardRankFristList;
         // Only single-race rank lists apply to this card.
-        if (info.instance_type != zenvodor.app.scene.CompetitionType.CompetitionTypeSingle)
+        if (info.instance_type != zenvodor.app.scene.CompetitionType.eCAR_MASTER_COMPETITION)
         {
             return null;
         }

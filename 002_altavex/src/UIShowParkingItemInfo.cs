@@ -1,8 +1,8 @@
 using UnityEngine;
 using zenvodor.app.scene;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
-using GameEvent;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static GameEvent;
 
 /// <summary>
 /// Card for one parking slot, showing its occupant's portrait and name. The name is refilled when

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using zenvodor.app.shop;
 /// <summary>
 /// Sign and display-name editor. Both edits go to the server, and the local user info is updated
 /// only when the result message reports success.
@@ -162,8 +163,8 @@ public class UISignSetting : UIBase
                 ShowUIInfo vInfo = new ShowUIInfo();
                 vInfo.UIName = "UIOnlineRaceGradeSelection";
                 RaceInfo myInfo = new RaceInfo();
-                myInfo.competitionType = zenvodor.app.scene.CompetitionType.COMPETITION_TYPE_DAIMOND_PVP;
-                myInfo.m_RaceModel = zenvodor.app.scene.PvpModel.PVP_SCENE_ID_ONLINE;
+                myInfo.competitionType = zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION;
+                myInfo.m_RaceModel = zenvodor.app.scene.PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
                 vInfo.pSender = myInfo;
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, vInfo);
             }

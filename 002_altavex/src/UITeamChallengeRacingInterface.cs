@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using zenvodor.app.scene;
 using zenvodor.app.shop;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
-using zenvodor.app.user;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.protocol;
 
 /// <summary>
@@ -202,13 +201,13 @@ public class UITeamChallengeRacingInterface : UIRaceStartBase
     private void InitControl()
     {        
         //获取指定类型的关卡                
-        m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(CompetitionType.CT_CAR_TEAM_CHALLENGE, FleetMyData.Instance().lv, false);
+        m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(CompetitionType.eCAR_TEAM_CHALL_COMPETITION, FleetMyData.Instance().lv, false);
 
         LogManager.Log("m_LevelData.Count:" + m_LevelData.Count);
                 
         carPort = DataUserManager.Singleton().GetUserCarPort();
         vipConfig = DataConfigVip.Singleton().GetConfigInfo(m_UserInfo.VipLevel);
-        eles = m_UserInstance.GetTargetCompitionList(CompetitionType.CT_CAR_TEAM_CHALLENGE);
+        eles = m_UserInstance.GetTargetCompitionList(CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
 
         //更新界面左侧信息（剩余赛事次数，赛事名称，简介）
         string text = Localization.Get("RACE_CARTEAMCHALLENGE3", true);        
@@ -431,7 +430,7 @@ public class UITeamChallengeRacingInterface : UIRaceStartBase
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_NEWCAR", true), Localization.Get("UITIP_HADNEWCAR", true), new string[] { Localization.Get("UITIP_SUBMIT", true) }));
             LogManager.Log("车辆购买成功！");
         }
-        else if (protocol.err_type == ShopError.NOT_MONEY)
+        else if (protocol.err_type == ShopError.SHOPERROR_NOT_ENOUGH_MONEY)
         {
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT", true), Localization.Get("SHOP_17", true), new string[] { Localization.Get("UITIP_SUBMIT", true) }));
             LogManager.Log("金币或者钻石不足！");
@@ -757,8 +756,8 @@ public class UITeamChallengeRacingInterface : UIRaceStartBase
             LogManager.LogError("currentLevelData is null!");
         }
 
-        if (currentLevelData.MainType != CompetitionType.CT_PVE
-            && currentLevelData.MainType != CompetitionType.CT_PVE_SOLO)
+        if (currentLevelData.MainType != CompetitionType.TYPE_DEVIL
+            && currentLevelData.MainType != CompetitionType.TYPE_GUIDE)
         {
             DataLevelSendInfo levelInfo = GetLevelSendInfo();
             if (levelInfo == null)
@@ -772,7 +771,7 @@ public class UITeamChallengeRacingInterface : UIRaceStartBase
             levelInfo.Parm_B = TargetSlot;
             SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, levelInfo);
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIMainGame");
-            if (currentLevelData.MainType == CompetitionType.CT_CAR_TEAM_CHALLENGE)
+            if (currentLevelData.MainType == CompetitionType.eCAR_TEAM_CHALL_COMPETITION)
             {
                 // Team challenge races also show the two-stage pre-start screen.
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIMainGame_Pre_Start");              //非剧情的场景加载两段式界面

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using zenvodor.app.scene;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 
 /// <summary>
 /// Pre-race screen for a team challenge stage: fills rules, rewards and rank list from
@@ -346,7 +346,7 @@ public class UITeamChallengeRacingStartInterface : UIRaceStartBase
     protected override object OnHandleCompletitionResetTime(object pSender)
     {
         base.OnHandleCompletitionResetTime(pSender);
-        ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.CompTypeLevelEntry);
+        ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.eCAREER_COMPETITION);
         return null;
     }
     //RacingStartInterface_Base对应模板函数
@@ -355,9 +355,9 @@ public class UITeamChallengeRacingStartInterface : UIRaceStartBase
         RepFriendCompDataList data = pSender as RepFriendCompDataList;
         // Only a finished rank list for the level entry competition redraws the list; partial
         // pages are ignored.
-        if (data.data_type == CompetitionType.CompTypeLevelEntry && data.is_finish == 1)
+        if (data.data_type == CompetitionType.eCAREER_COMPETITION && data.is_finish == 1)
         {
-            ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.CompTypeLevelEntry, false);
+            ks = m_UserInstance.GetRankInfo(m_RacingID, CompetitionType.eCAREER_COMPETITION, false);
             if (ks != null) ShowRankItem(ks.m_RankDataList);
         }
         return null;
@@ -554,8 +554,8 @@ public class UITeamChallengeRacingStartInterface : UIRaceStartBase
         {
             LogManager.LogError("currentLevelData is null!");
         }
-        if (currentLevelData.MainType != CompetitionType.CompTypeElementary  &&
-                    currentLevelData.MainType != CompetitionType.CompTypeBlitz)
+        if (currentLevelData.MainType != CompetitionType.TYPE_DEVIL  &&
+                    currentLevelData.MainType != CompetitionType.TYPE_GUIDE)
         {
             //准备要进入的关卡值
             DataLevelSendInfo DataLevelArg = GetLevelSendInfo();
@@ -576,7 +576,7 @@ public class UITeamChallengeRacingStartInterface : UIRaceStartBase
 
             // Only the car team challenge type adds the pre-start overlay on top of the main game
             // UI.
-            if (currentLevelData.MainType == CompetitionType.CompTypeCarTeamChallenge)
+            if (currentLevelData.MainType == CompetitionType.eCAR_TEAM_CHALL_COMPETITION)
             {
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIMainGame_Pre_Start");
             }

@@ -48,7 +48,7 @@ public class UITeamRacingInterface : UIRaceBase
 
     void Start()
     {
-        RaceDataInfo race = DataConfigRace.Singleton().GetTargetRace((uint)AppRace.CompetitionType.COMPETITION_TYPE_TEAM);
+        RaceDataInfo race = DataConfigRace.Singleton().GetTargetRace((uint)AppRace.CompetitionType.eCARTEAM_COMPETITION);
         if (race != null)
         {
             SetTitle(race.Name);
@@ -59,8 +59,8 @@ public class UITeamRacingInterface : UIRaceBase
         grid.cellWidth = scale_x * grid.cellWidth;
 
         getRewardTimeLabel.text = DataConfigGame.CarTeam_gameRewardTimeTxt;
-        m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(AppRace.CompetitionType.COMPETITION_TYPE_TEAM);//获得关卡
-        m_ServerTeamInfo = m_UserInstance.GetTargetCompitionList(AppRace.CompetitionType.COMPETITION_TYPE_TEAM);//开放数据
+        m_LevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(AppRace.CompetitionType.eCARTEAM_COMPETITION);//获得关卡
+        m_ServerTeamInfo = m_UserInstance.GetTargetCompitionList(AppRace.CompetitionType.eCARTEAM_COMPETITION);//开放数据
         LogManager.Log("车队赛的关卡数:" + m_ServerTeamInfo.Count);
         InitScrollViewItem();
         showPageScript.canClick = true;
@@ -243,10 +243,10 @@ public class UITeamRacingInterface : UIRaceBase
         zenvodor.protocol.ss2c.RepGlobalInstanceList instance = (zenvodor.protocol.ss2c.RepGlobalInstanceList)pSender;
         // Only finished updates for the team competition rebuild the pages; every other message is
         // ignored.
-        if (instance.competition_type != zenvodor.app.scene.CompetitionType.COMPETITION_TYPE_TEAM || instance.is_finish != 1) return null;
+        if (instance.competition_type != zenvodor.app.scene.CompetitionType.eCARTEAM_COMPETITION || instance.is_finish != 1) return null;
         LogManager.Log("更新车队赛关卡数据！");
         m_ServerTeamInfo.Clear();
-        m_ServerTeamInfo = m_UserInstance.GetTargetCompitionList(AppRace.CompetitionType.COMPETITION_TYPE_TEAM);//开放数据
+        m_ServerTeamInfo = m_UserInstance.GetTargetCompitionList(AppRace.CompetitionType.eCARTEAM_COMPETITION);//开放数据
         // pageCount is reset because InitScrollViewItem counts up from it to name and index the
         // rebuilt pages.
         pageCount = 0;

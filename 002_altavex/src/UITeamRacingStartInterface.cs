@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using zenvodor.app.scene;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using UnityEngine;
 
 /// <summary>
@@ -223,10 +223,10 @@ public class UITeamRacingStartInterface : UIRaceStartBase
     object OnHandleUpdateInstance(object pSender)
     {
         RepGlobalInstanceList repList = (RepGlobalInstanceList)pSender;
-        if(repList.competition_type == CompetitionType.CCT_TEAM && repList.is_finish == 1)
+        if(repList.competition_type == CompetitionType.eCARTEAM_COMPETITION && repList.is_finish == 1)
         {
             LogManager.Log("更新车队赛数据！");
-            TeamData = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.CCT_TEAM, 0);
+            TeamData = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.eCARTEAM_COMPETITION, 0);
             if (TeamData.Count != 0)
             {
                 kr = TeamData[levelIndex];
@@ -287,7 +287,7 @@ public class UITeamRacingStartInterface : UIRaceStartBase
         targetLbael.text = Localization.Get("RACE_CAR_TEAM_TIPS1", true);
 
         m_FleetSkillHint.text = string.Empty;
-        RaceDataInfo race = DataConfigRace.Singleton().GetTargetRace((uint)CompetitionType.CCT_TEAM, MainType.None);
+        RaceDataInfo race = DataConfigRace.Singleton().GetTargetRace((uint)CompetitionType.eCARTEAM_COMPETITION, MainType.None);
 
         if (teamData == null)
         {
@@ -297,7 +297,7 @@ public class UITeamRacingStartInterface : UIRaceStartBase
         m_RaceNameLabel.text = DataConfigScene.Singleton().GetTargetSceneName(currentLevelData.MapPrefab);
         m_RaceLabel.text = race.Name;
 
-        rewardConfig = DataConfigTeamRace.Singleton().getRewardConfigInfo(teamData.lv, (uint)levelIndex, (uint)CompetitionType.CCT_TEAM);
+        rewardConfig = DataConfigTeamRace.Singleton().getRewardConfigInfo(teamData.lv, (uint)levelIndex, (uint)CompetitionType.eCARTEAM_COMPETITION);
         // A zero reward item id hides the first reward button.
         if (DataConfigGame.CarTeamReward[0] == 0)
         {
@@ -416,7 +416,7 @@ public class UITeamRacingStartInterface : UIRaceStartBase
         }
 
         levelIndex = (int)pSender;
-        TeamData = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.CCT_TEAM, 0);
+        TeamData = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.eCARTEAM_COMPETITION, 0);
         if (TeamData.Count != 0)
         {
             for (int i = 0; i < TeamData.Count; i++)
@@ -645,7 +645,7 @@ public class UITeamRacingStartInterface : UIRaceStartBase
 
         if (m_UserInstance != null && kr != null && branchTimes > 0)
         {
-            m_UserInstance.UpdateCompitionTimes(CompetitionType.CCT_TEAM, m_RacingID);
+            m_UserInstance.UpdateCompitionTimes(CompetitionType.eCARTEAM_COMPETITION, m_RacingID);
         }
         return null;
     }

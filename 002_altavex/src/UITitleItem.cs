@@ -1,6 +1,5 @@
 using UnityEngine;
-using zenvodor.protocol.c2ss;
-using zenvodor.app.recharge.config;
+using static zenvodor.protocol.c2ss;
 
 /// <summary>
 /// One row of the honor title list: shows the name and whether the title is owned and selected.

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 
 using zenvodor.app.unit;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 
 /// <summary>
@@ -148,7 +148,7 @@ public class UITitlePanel : Controller
             {
                 continue;
             }
-            if (honor_cfg.Type == (uint)RankHonorType.scoreRank)
+            if (honor_cfg.Type == (uint)RankHonorType.HonorType_PVP_Score)
             {
                 if ((uint)honorList[i].honor_type == honor_cfg.Type && (honor_cfg.isQualify(user_info.pvp_score)))
                 {
@@ -228,7 +228,7 @@ public class UITitlePanel : Controller
         {
             if (type != 0)
             {
-                ProfileDataManager.Instance.ReqHonorSelected(RankHonorType.null_rank);
+                ProfileDataManager.Instance.ReqHonorSelected(RankHonorType.RankHonorType_Invalid);
             }
         }
         else

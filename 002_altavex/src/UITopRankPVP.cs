@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
 
 /// <summary>
 /// Sender for UIUnitUpdateGrade: the car and the index of the main unit that was upgraded.

@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
-using zenvodor.data;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using zenvodor.app.shop;
 
 public class UIUpdateCarAttributesPanel : UIBase
 {
@@ -536,12 +536,12 @@ public class UIUpdateCarAttributesPanel : UIBase
         {
             ItemMainThingLevelUp info = new ItemMainThingLevelUp();
             info.unit_id = new zenvodor.app.unit.UnitID();
-            info.unit_id.type = zenvodor.app.unit.UnitType.UNIT_TYPE_CAR;
+            info.unit_id.type = zenvodor.app.unit.UnitType.UNITTYPE_CAR;
             // Identifies the part by car, main-thing group and slot position. The server receives
             // both the slot index and the item's own ID.
             info.unit_id.innerUnion.car.car_idx = currentCar.m_Data.m_UniID;
 
-            info.group_id = zenvodor.app.item.ItemGroupID.ITEM_GROUP_MAIN_THING;
+            info.group_id = zenvodor.app.item.ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_MASTER;
             info.index = (ushort)m_CurrentItemPos;
             info.item_idx = currentCar.m_Data.m_MainUnit[(int)m_CurrentItemPos].m_ID;
 
@@ -559,7 +559,7 @@ public class UIUpdateCarAttributesPanel : UIBase
                 {
                     dataItem = m_mater_list[i];
                     elem = new PartsCompostElem();
-                    elem.consume_part_group_idx = zenvodor.app.item.ItemGroupID.ITEM_GROUP_COMMON;
+                    elem.consume_part_group_idx = zenvodor.app.item.ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_WAREHOUSE;
                     
                     elem.consume_part_slot_idx = dataItem.elem.slot_idx;
 
@@ -616,7 +616,7 @@ public class UIUpdateCarAttributesPanel : UIBase
         }
         else if (index == 1)
         {
-            if (!DataUserManager.Singleton().GetUserInstance().IsRaceOpen((uint)zenvodor.app.scene.CompetitionType.Competition_RankingList))
+            if (!DataUserManager.Singleton().GetUserInstance().IsRaceOpen((uint)zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION))
             {
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("RACE_DIAMOND_PVP_CLOSE"), new string[] { Localization.Get("UITIP_SUBMIT") }, null, null, null, true, true));
 
@@ -640,8 +640,8 @@ public class UIUpdateCarAttributesPanel : UIBase
             ShowUIInfo si = new ShowUIInfo();
             si.UIName = "UIOnlineRaceGradeSelection";
             RaceInfo race = new RaceInfo();
-            race.competitionType = zenvodor.app.scene.CompetitionType.Competition_RankingList;
-            race.m_RaceModel = zenvodor.app.scene.PvpModel.PVP_MODEL_2;
+            race.competitionType = zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION;
+            race.m_RaceModel = zenvodor.app.scene.PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
             si.pSender = race;
 
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, si);

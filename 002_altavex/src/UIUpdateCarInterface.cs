@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.item;
 
 /// <summary>
@@ -338,17 +338,17 @@ public class UIUpdateCarInterface : UIBase {
 		// shows no tip.
 		switch (_robj.result)
 		{
-			case ERaceCarOptResult.em_race_car_opt_sucess:
+			case ERaceCarOptResult.ERaceCar_Opt_Succed:
 				SoundManager.Singleton().m_SoundEffect.Play("Button_Spray");
 			    _msg = Localization.Get("PART_79");
 				break;
-			case ERaceCarOptResult.em_race_car_opt_fail:
+			case ERaceCarOptResult.ERaceCar_Opt_Fail:
 				_msg =Localization.Get("PART_80"); 
 				break;
 			case ERaceCarOptResult.em_race_car_opt_fail_busy:
 				_msg = Localization.Get("PART_81"); 
 				break;
-			case ERaceCarOptResult.em_race_car_opt_fail_pay:
+			case ERaceCarOptResult.ERaceCar_Opt_Money_Not_Enough_Error:
 				_msg = Localization.Get("PART_82"); 
 				break;
 			case ERaceCarOptResult.em_race_car_opt_fail_resolve:

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using zenvodor.protocol.ss2c;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
+using static zenvodor.protocol.c2ss;
 using zenvodor.app.scene;
 using zenvodor.app.activity;
 
@@ -95,7 +95,7 @@ public class UIWorldLeagueRacingStartInterface : UIBase
     void startGame()
     {
         // The event may close while the lobby waits, so it is checked again before the transfer.
-        if (!DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.ROYAL_RACING_PVP))
+        if (!DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.ACTIVITY_TYPE_WORLD_LEAGUE))
         {
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(
                 Localization.Get("UITIP_HINT"),
@@ -144,7 +144,7 @@ public class UIWorldLeagueRacingStartInterface : UIBase
     private object OnUserChange(object pSender)
     {
         currentLevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(
-                    CompetitionType.WORLD_MCH_SHANGHAI_PVP, DataUserManager.Singleton().GetUserInfo().world_grade)[0];
+                    CompetitionType.eWORLD_COMPETITION, DataUserManager.Singleton().GetUserInfo().world_grade)[0];
         return null;
     }
     void Update()
@@ -425,7 +425,7 @@ public class UIWorldLeagueRacingStartInterface : UIBase
         SendJoin();
         // Takes the first race configured for the user's world grade. An empty result throws here.
         currentLevelData = DataConfigLevel.Singleton().GetTargetRaceInfo(
-                    CompetitionType.WORLD_MCH_SHANGHAI_PVP, DataUserManager.Singleton().GetUserInfo().world_grade)[0];
+                    CompetitionType.eWORLD_COMPETITION, DataUserManager.Singleton().GetUserInfo().world_grade)[0];
         // If no scene reply comes within 10 s, NoRepEnterScene tells the user and clears the mask.
         Invoke("NoRepEnterScene", 10f);
 

@@ -1,13 +1,8 @@
 using UnityEngine;
 using System;
 using System.IO;
-using zenvodor.protocol.cs2ss;
-using zenvodor.protocol.ss2c;
-using zenvodor.proto4all.common;
-using GameEvent;
-using zenvodor.tmassistant.updateselfsdk;
-using Kopio.JsonContracts;
-using DYMobileClientData;
+using static zenvodor.protocol.ss2c;
+using static GameEvent;
 using altavex;
 
 /// <summary>

@@ -1,11 +1,6 @@
 using UnityEngine;
-using zenvodor.protocol.cs2ss;
-using zenvodor.protocol.ss2c;
-using zenvodor.proto4all.common;
-using GameEvent;
-using zenvodor.tmassistant.updateselfsdk;
-using Kopio.JsonContracts;
-using DYMobileClientData;
+using static zenvodor.protocol.ss2c;
+using static GameEvent;
 
 /// <summary>
 /// Shows the recording indicator between the record begin and record completed events.

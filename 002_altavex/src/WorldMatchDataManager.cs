@@ -1,12 +1,9 @@
 using UnityEngine;
-using Protocol;
 using System.Collections.Generic;
 using zenvodor.protocol;
-using zenvodor.protocol.c2rl;
-using zenvodor.protocol.rl2c;
-using zenvodor.data;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.rl2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.rank;
 using zenvodor.app.activity;
 
@@ -154,9 +151,9 @@ public class WorldMatchDataManager: DataUserBase
 			return null;
 
 		// Only the race activity is handled here; other activity types fall through.
-		if(msg.activity_type == ActivityType.ACTIVITY_RACE)
+		if(msg.activity_type == ActivityType.ACTIVITY_TYPE_WORLD_LEAGUE)
 		{
-			if(msg.status == ActivityEvent.ACTIVITY_START)
+			if(msg.status == ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
 			{
 				DataUserInfo userInfo = DataUserManager.Singleton().GetUserInfo();
 				// When a new event starts, the locally held league progress is reset to the
@@ -174,7 +171,7 @@ public class WorldMatchDataManager: DataUserBase
 					(tmpUI as UIMainInterface).UpdateGradeTex();
                 }
             }
-			else if(msg.status == ActivityEvent.ACTIVITY_END)
+			else if(msg.status == ActivityEvent.ACTIVITY_EVENT_TYPE_CLOSE)
 			{
                 // Only the first open league screen found triggers the tip. Returning straight
                 // away keeps the player from seeing several tips for one event end.
@@ -279,7 +276,7 @@ public class WorldMatchDataManager: DataUserBase
 	{
 		string warn = string.Empty;
 
-		if(DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.ACTIVITY_RACE) == false)
+		if(DataUserManager.Singleton().GetUserActivity().IsRaceOpen(ActivityType.ACTIVITY_TYPE_WORLD_LEAGUE) == false)
 		{
             if (ShowWarn)
             {

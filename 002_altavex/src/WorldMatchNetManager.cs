@@ -1,7 +1,6 @@
-using zenvodor.protocol.c2rl;
-using zenvodor.protocol.rl2c;
-using zenvodor.protocol.c2ss;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.rl2c;
+using static zenvodor.protocol.c2ss;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.rank;
 using zenvodor.app.activity;
 

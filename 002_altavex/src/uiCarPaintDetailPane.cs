@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using zenvodor.protocol.c2ss;
+using static zenvodor.protocol.c2ss;
+using zenvodor.app.shop;
 
 /// <summary>
 /// Confirmation panel for painting car parts: lists each part's cost, totals diamond and coin
@@ -57,8 +58,8 @@ public class UICarPaintDetailPane : UIBase {
 			ShowUIInfo showUIInf = new ShowUIInfo();
 			showUIInf.UIName = "UIOnlineRaceGradeSelection";
 			RaceInfo raceInfo = new RaceInfo();
-			raceInfo.competitionType = zenvodor.app.scene.CompetitionType.COMPETITION_TYPE_DIAMOND;
-			raceInfo.m_RaceModel = zenvodor.app.scene.PvpModel.PVP_MODEL_DIAMOND;
+			raceInfo.competitionType = zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION;
+			raceInfo.m_RaceModel = zenvodor.app.scene.PvpModel.ePVP_DIAMOND_DOUBLE_MODEL;
 			showUIInf.pSender = raceInfo;
 			SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, showUIInf);
 		}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using zenvodor.app.shop;
 
 /// <summary>
 /// One unit slot on the car upgrade screen. It shows either a main unit or an equipped sub unit,
@@ -223,14 +224,14 @@ public class UIUnitInfoPane : Controller
                 }
                 zenvodor.protocol.c2ss.ItemUnladeEquip itemUnladeEquip = new zenvodor.protocol.c2ss.ItemUnladeEquip();
                 itemUnladeEquip.src_unit_id = new zenvodor.app.unit.UnitID();
-                itemUnladeEquip.src_unit_id.type = zenvodor.app.unit.UnitType.UNIT_TYPE_CAR;
+                itemUnladeEquip.src_unit_id.type = zenvodor.app.unit.UnitType.UNITTYPE_CAR;
                 itemUnladeEquip.src_unit_id.innerUnion.car.car_idx = m_Father.currentCar.m_Data.m_UniID;
-                itemUnladeEquip.scr_group = zenvodor.app.item.ItemGroupID.GROUPID_EQUIP;
+                itemUnladeEquip.scr_group = zenvodor.app.item.ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_PARTS;
                 itemUnladeEquip.scr_index = (ushort)m_Pos;
                 itemUnladeEquip.dst_unit_id = new zenvodor.app.unit.UnitID();
-                itemUnladeEquip.dst_unit_id.type = zenvodor.app.unit.UnitType.UNIT_TYPE_USER;
+                itemUnladeEquip.dst_unit_id.type = zenvodor.app.unit.UnitType.UNITTYPE_PLAYER;
                 itemUnladeEquip.dst_unit_id.innerUnion.player.char_idx = DataUserManager.Singleton().GetUserInfo().ID;
-                itemUnladeEquip.dst_group = zenvodor.app.item.ItemGroupID.GROUPID_BAG;
+                itemUnladeEquip.dst_group = zenvodor.app.item.ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_WAREHOUSE;
                 itemUnladeEquip.dst_index = (ushort)slotID;
                 itemUnladeEquip.ToBin();
                 

@@ -111,6 +111,8 @@ namespace zenvodor.app.chat
         NOTICE_SYSTEM_TYPE_GROUP_SET_MASTER,
         NOTICE_SYSTEM_TYPE_GROUPCHALL_NOFITY_BE_ATTACK,
         NOTICE_SYSTEM_TYPE_MAX,
+        //! client-only: update check finished; value (23) is a guess
+        CHECK_UPDATES_SUCCESS,
     }
 }
 namespace zenvodor.app.achievement
@@ -250,6 +252,8 @@ namespace zenvodor.app.activity
         /// MAX is 2, the count of activity events.
         /// </summary>
         MAX_ACTIVITY_EVENT_TYPE, 
+        //! client-only: the empty notice sent before a level starts; value (3) is a guess
+        EVT_NONE,
     }
     /// <summary>
     /// Values start at 1. ACTIVITY_TYPE_BIG_LOTTERY_AWARD_COUNT_MAX is 25, and MYSTIC_SHOP is

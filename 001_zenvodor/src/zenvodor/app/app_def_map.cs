@@ -1,8 +1,6 @@
 using zenvodor.app;
 using zenvodor.app.unit;
 using Net;
-using Core;
-using NGUI;
 
 namespace zenvodor.app
 {

@@ -12,8 +12,7 @@ using zenvodor.app.rank;
 using zenvodor.app.chat;
 using zenvodor.app.award;
 using zenvodor.app.rune;
-using Framework.Log;
-using GameEvent;
+using static GameEvent;
 namespace zenvodor.protocol
 {
     /// <summary>
@@ -154,7 +153,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -175,7 +174,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(content_len);
                 // Only the first content_len bytes are sent. content_len must not exceed the
@@ -212,7 +211,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(car_tmp_id);
                 bytes.Put(amount);
@@ -241,7 +240,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(dst_scene_type_idx);
                 bytes.Put(dst_scene_obj_idx);
@@ -265,7 +264,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(city_idx);
                 return bytes.GetData();
@@ -284,7 +283,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -304,7 +303,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
                 return bytes.GetData();
 			}
@@ -319,7 +318,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
                 return bytes.GetData();
 			}
@@ -338,7 +337,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(rule);
                 return bytes.GetData();
@@ -357,7 +356,7 @@ namespace zenvodor.protocol
 			}
 			public override byte[] ToBin()
 			{
-               var  bytes = new zenvodor.Net.ByteArray();
+               var  bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put((byte)type);
 				bytes.Put(value);
@@ -377,7 +376,7 @@ namespace zenvodor.protocol
 			}
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				// The code goes into a slot of codeLen + 1 bytes. For example, an 8-character code
 				// with codeLen 8 gets 9 bytes, leaving room for a terminator. codeLen must be set
@@ -396,7 +395,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
                 return bytes.GetData();
 			}
@@ -438,7 +437,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
                 bytes.Put(group);
                 bytes.Put(slot_id);
@@ -488,7 +487,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
                 bytes.Put(src_unit_id.ToBin());
                 bytes.Put((byte)scr_group);
@@ -540,7 +539,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				 bytes.Put(base.ToBin());
                 bytes.Put(src_unit_id.ToBin());
                 bytes.Put((byte)scr_group);
@@ -587,7 +586,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 		   {
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(unit_id.ToBin());
 				bytes.Put((byte)group_id);
@@ -630,7 +629,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put((byte)levelup_type);
 				bytes.Put(unit_id.ToBin());
@@ -695,7 +694,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(unit_id.ToBin());
 				bytes.Put((byte)group_id);
@@ -738,7 +737,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put((byte)group);
 				bytes.Put(index);
@@ -767,7 +766,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put((byte)group);
 				bytes.Put(index);
@@ -803,7 +802,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(rule_id);
                 bytes.Put(count);
@@ -856,7 +855,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				// id is not written; the server sees only task_type and pos.
 				bytes.Put(task_type);
@@ -885,7 +884,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(task_type);
                 bytes.Put(task_id);
@@ -910,7 +909,7 @@ namespace zenvodor.protocol
 			public ulong car_idx = 0;
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 			    bytes.Put(base.ToBin());
 				bytes.Put(car_idx);
 				return bytes.GetData();
@@ -930,7 +929,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -954,7 +953,7 @@ namespace zenvodor.protocol
             
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(girl_id);
                 return bytes.GetData();
@@ -978,7 +977,7 @@ namespace zenvodor.protocol
             
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(opt_type);
                 bytes.Put(girl_id);
@@ -1008,7 +1007,7 @@ namespace zenvodor.protocol
             
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(girl_idx);
                 bytes.Put(times);
@@ -1032,7 +1031,7 @@ namespace zenvodor.protocol
 			
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put((byte)type);
 				return bytes.GetData();
@@ -1061,7 +1060,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(rule_idx);
 				bytes.Put((byte)group);
@@ -1093,7 +1092,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put((byte)achievement_type);
 				bytes.Put(award_progress);
@@ -1118,7 +1117,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put((byte)achievement_type);
 				bytes.Put(progress_count);
@@ -1148,7 +1147,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(reward_flag);
 
@@ -1174,7 +1173,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put((byte)opt_type);
 				bytes.Put((byte)drive_type);
@@ -1239,7 +1238,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put((byte)event_type);
                 int begin = bytes.Length;
@@ -1342,7 +1341,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(begin_ranking);
 				bytes.Put(count);
@@ -1364,7 +1363,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(placard, 193);
 				return bytes.GetData();
@@ -1396,7 +1395,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(idx);
 				bytes.Put(char_idx);
@@ -1429,7 +1428,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(idx);
 				bytes.Put(char_idx);
@@ -1462,7 +1461,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(idx);
 				bytes.Put(char_idx);
@@ -1489,7 +1488,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 
 
@@ -1512,7 +1511,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 
 
@@ -1533,7 +1532,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 
 
@@ -1553,7 +1552,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put((byte)select_type);
                 return bytes.GetData();
@@ -1579,7 +1578,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(char_id);
 
@@ -1602,7 +1601,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(is_finish);
 				// All 32 slots are always sent, so unused entries go out as 0.
@@ -1632,7 +1631,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(is_finish);
                 bytes.Put(op_type);
@@ -1665,7 +1664,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(char_id);
                 bytes.Put(op_type);
@@ -1686,7 +1685,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(char_id);
                 return bytes.GetData();
@@ -1712,7 +1711,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put((byte)type);
                 bytes.Put(object_idx);
@@ -1735,7 +1734,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -1752,7 +1751,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -1774,7 +1773,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var  bytes = new zenvodor.Net.ByteArray();
+                var  bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(rule_idx);
                 return bytes.GetData();
@@ -1793,7 +1792,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(competition_type);
                 return bytes.GetData();
@@ -1812,7 +1811,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -1834,7 +1833,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -1855,7 +1854,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -1885,7 +1884,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put((byte)rank_type);
                 bytes.Put((byte)rank_time_type);
@@ -1907,7 +1906,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(char_id);
                 return bytes.GetData();
@@ -1926,7 +1925,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(char_id);
                 return bytes.GetData();
@@ -1946,7 +1945,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(char_id);
                 bytes.Put(race_id);
@@ -1966,7 +1965,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(char_id);
                 return bytes.GetData();
@@ -1986,7 +1985,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(char_id);
                 bytes.Put(race_id);
@@ -2008,7 +2007,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
 
                 // The whole 50-entry array is sent, zeros included, and the count always equals
@@ -2037,7 +2036,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -2060,7 +2059,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put((byte)online_type);
                 return bytes.GetData();
@@ -2084,7 +2083,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(message_idx);
                 return bytes.GetData();
@@ -2104,7 +2103,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -2124,7 +2123,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -2143,7 +2142,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(mail_message_idx);
                 return bytes.GetData();
@@ -2165,7 +2164,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(mail_message_idx);
                 bytes.Put(delete_mail);
@@ -2184,7 +2183,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -2204,7 +2203,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 // The count is clamped to the 50-entry elems array, and the clamp also changes the
                 // amount field itself. For example, amount 60 sends 50 ids and leaves amount at
@@ -2234,7 +2233,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -2256,7 +2255,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -2276,7 +2275,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(award_idx);
                 return bytes.GetData();
@@ -2297,7 +2296,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(award_info.ToBin());
                 return bytes.GetData();
@@ -2318,7 +2317,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(result.ToBin());
                 return bytes.GetData();
@@ -2337,7 +2336,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -2364,7 +2363,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(year);
 				bytes.Put(month);
@@ -2389,7 +2388,7 @@ namespace zenvodor.protocol
             }
             public byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(amount);
                 bytes.Put(prop_id);
                 return bytes.GetData();
@@ -2407,7 +2406,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(use_amount);
                 // use_amount drives the loop, not the list size, so it must not exceed
@@ -2434,7 +2433,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 // The name is written at its full array length. The margin pads it to 25 bytes, so
                 // an array assigned with more than 25 bytes makes the byte cast wrap.
@@ -2460,7 +2459,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(sign_name, sign_name.Length);
                 // The same padding rule applies here, with the signature held to a 91-byte slot.
@@ -2498,7 +2497,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 //计算
                 ushort dataLen = (ushort)(bytes.Length + sizeof(uint) + sizeof(uint) + chat_size + sizeof(ushort) + sizeof(byte) + sizeof(ushort));
@@ -2528,7 +2527,7 @@ namespace zenvodor.protocol
             }
             public override byte[] ToBin()
             {
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				return bytes.GetData();
 			}
@@ -2551,7 +2550,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put((byte)type);
                 return bytes.GetData();
@@ -2583,7 +2582,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 // pvp_info goes before the flag mask, which is the reverse of the field
                 // declaration order.
@@ -2608,7 +2607,7 @@ namespace zenvodor.protocol
             }
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 byte temp = (byte)operator_type;
                 bytes.Put(temp);
@@ -2630,7 +2629,7 @@ namespace zenvodor.protocol
             }
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -2651,7 +2650,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(char_idx);
                 bytes.Put(scene_obj_idx);
@@ -2677,7 +2676,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(char_idx);
                 bytes.Put(total_distance);
@@ -2703,7 +2702,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(char_idx);
                 bytes.Put(scene_obj_idx);
@@ -2722,7 +2721,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(idx);
                 bytes.Put((byte)data_type);
@@ -2743,7 +2742,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(instance_rule_type);
                 return bytes.GetData();
@@ -2775,7 +2774,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put((byte)competition_type);
 				return bytes.GetData();
@@ -2797,7 +2796,7 @@ namespace zenvodor.protocol
             }
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put((byte)rank_type);
                 return bytes.GetData();
@@ -2818,7 +2817,7 @@ namespace zenvodor.protocol
             }
             public byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(pos);
                 bytes.Put(decals_rule_idx);
                 bytes.Put(color_rule_idx);
@@ -2840,7 +2839,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(carId);
                 bytes.Put(num);
@@ -2867,7 +2866,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(gold_type);
                 return bytes.GetData();
@@ -2892,7 +2891,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-								var bytes = new zenvodor.Net.ByteArray();
+								var bytes = new Net.ByteArray();
 								bytes.Put(base.ToBin());
 								bytes.Put(bin_client_settings.ToBin());
                 return bytes.GetData();
@@ -2917,7 +2916,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-								var bytes = new zenvodor.Net.ByteArray();
+								var bytes = new Net.ByteArray();
 								bytes.Put(base.ToBin());
 								bytes.Put(modle);
 								bytes.Put(level);
@@ -2938,7 +2937,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -2958,7 +2957,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 byte temp = (byte)model_type;
                 bytes.Put(temp);
@@ -2979,7 +2978,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -3001,7 +3000,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -3019,7 +3018,7 @@ namespace zenvodor.protocol
 			}
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(rule_idx);
 				return bytes.GetData();
@@ -3043,7 +3042,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(rule_idx);
                 return bytes.GetData();
@@ -3073,7 +3072,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(idx);
 				bytes.Put(char_idx);
@@ -3106,7 +3105,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(idx);
 				bytes.Put(char_idx);
@@ -3128,7 +3127,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				return bytes.GetData();
 			}
@@ -3144,7 +3143,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				return bytes.GetData();
 			}
@@ -3170,7 +3169,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(car_tid);
 				return bytes.GetData();
@@ -3197,7 +3196,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(car_tid);
 				return bytes.GetData();
@@ -3220,7 +3219,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(rank_type);
 				bytes.Put(char_idx);
@@ -3245,7 +3244,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(char_idx);
 				return bytes.GetData();
@@ -3269,7 +3268,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(slot_id);
 				return bytes.GetData();
@@ -3290,7 +3289,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(group_lv);
 				return bytes.GetData();
@@ -3313,7 +3312,7 @@ namespace zenvodor.protocol
 			}
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(paint_idx);
 				bytes.Put(cost_type);
@@ -3336,7 +3335,7 @@ namespace zenvodor.protocol
 			}
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(car_id);
 				bytes.Put(paint_idx);
@@ -3364,7 +3363,7 @@ namespace zenvodor.protocol
 			}
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put((byte)competition_type);
 				bytes.Put((byte)calc_type);
@@ -3387,7 +3386,7 @@ namespace zenvodor.protocol
 			}
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				return bytes.GetData();
 			}
@@ -3407,7 +3406,7 @@ namespace zenvodor.protocol
 			}
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(lv);
 				return bytes.GetData();
@@ -3425,7 +3424,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				return bytes.GetData();
 			}
@@ -3445,7 +3444,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(char_idx);
 				return bytes.GetData();
@@ -3469,7 +3468,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(speed);
 				return bytes.GetData();
@@ -3508,7 +3507,7 @@ namespace zenvodor.protocol
 
 			public override byte[] ToBin()
 			{
-				var bytes = new zenvodor.Net.ByteArray();
+				var bytes = new Net.ByteArray();
 				bytes.Put(base.ToBin());
 				bytes.Put(cost_time           );
 				bytes.Put(drift_distance       );
@@ -3546,7 +3545,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -3561,7 +3560,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 return bytes.GetData();
             }
@@ -3578,7 +3577,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(cell_idx);
                 bytes.Put((byte)deblock_type);
@@ -3597,7 +3596,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(cell_idx);
                 bytes.Put(rune_idx);
@@ -3615,7 +3614,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(cell_idx);
                 return bytes.GetData();
@@ -3634,7 +3633,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(rule_idx);
                 bytes.Put(expend_type);
@@ -3661,7 +3660,7 @@ namespace zenvodor.protocol
 
             public override byte[] ToBin()
             {
-                var bytes = new zenvodor.Net.ByteArray();
+                var bytes = new Net.ByteArray();
                 bytes.Put(base.ToBin());
                 bytes.Put(num);
                 // num must be at most 10, and every element up to num must be assigned, because

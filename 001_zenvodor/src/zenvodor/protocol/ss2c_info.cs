@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using zenvodor.GameEvent;
+using static GameEvent;
 using Net;
 using zenvodor.app.car;
 using zenvodor.app.unit;

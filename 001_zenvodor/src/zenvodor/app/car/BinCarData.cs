@@ -1,5 +1,5 @@
 using Net;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 
 namespace zenvodor.app.car
 {

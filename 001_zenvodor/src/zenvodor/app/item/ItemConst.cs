@@ -150,6 +150,21 @@ namespace zenvodor.app.item
 		ERaceCar_Opt_Not_Equip_This_Part = 10,  //不是穿戴的部件
 		ERaceCar_Opt_Req_Param_Error = 11,      //请求参数不对
 		ERaceCar_Opt_Money_Not_Enough_Error = 12, //钱不足
+		//! client-only results with no server code above; values (13 to 26) are guesses
+		NO_USER_INFO = 13,
+		NO_UNIT_INFO = 14,
+		JOIN_ACTIVITY = 15,
+		RACING = 16,
+		em_race_car_opt_fail_busy = 17,
+		em_race_car_opt_fail_resolve = 18,
+		em_race_car_opt_fail_lv = 19,
+		em_race_car_opt_fail_star = 20,
+		em_race_car_opt_fail_type = 21,
+		em_race_car_opt_fail_num = 22,
+		em_race_car_opt_not_reach_power = 23,
+		em_race_car_opt_add_used_num = 24,
+		em_race_car_opt_add_action = 25,
+		em_race_car_opt_not_support = 26,
 	}
 
 	public enum InventoryError : byte

@@ -85,6 +85,18 @@ namespace zenvodor.app.mail {
 		/// </summary>
 		CharRankAwardType_BigAward = 8,//首区---机会之神
 		CharRankAwardType_BigLeague = 9,//盟战联盟积分排行
+		//! client-only award kinds with no server code above; values (10 to 20) are guesses
+		CHAR_RANK_AWARD_EXTREM = 10,
+		CHAR_RANK_AWARD_FISSION = 11,
+		CHAR_RANK_AWARD_BEAST = 12,
+		CHAR_RANK_AWARD_RUN = 13,
+		CHAR_RANK_AWARD_IMP_COIN = 14,
+		CHAR_RANK_AWARD_LIMIT = 15,
+		CHAR_RANK_AWARD_ACTIVITY = 16,
+		CHAR_RANK_AWARD_TYPE_LEVEL = 17,
+		CHAR_RANK_AWARD_TYPE_VIP = 18,
+		CHAR_RANK_AWARD_TYPE_GIRL = 19,
+		CHAR_RANK_AWARD_TYPE_PK = 20,
 	}
 
 	public enum EMRankAwardType

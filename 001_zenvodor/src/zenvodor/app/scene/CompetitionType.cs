@@ -2,7 +2,7 @@ namespace zenvodor.app.scene
 {
 
     /// <summary>
-    /// Byte-backed, so every kind must stay within 0 to 255; values 17 to 19 are unused, and
+    /// Byte-backed, so every kind must stay within 0 to 255; values 17 to 19 are client-only guesses, and
     /// eCOMPETITION_TYPE_MAX sits one above the highest kind, 20.
     /// </summary>
     public enum CompetitionType : byte
@@ -45,8 +45,17 @@ namespace zenvodor.app.scene
 	//! 唯一新手比赛
 	eGREENHAND_COMPETITION = 20,
 
+	//! client-only kinds, values are guesses: levels whose start screen skips level init, and the TIME text key
+	TYPE_DEVIL = 17,
+	TYPE_GUIDE = 18,
+	TIME = 19,
+
 	//!最大值
-	eCOMPETITION_TYPE_MAX = 21
+	eCOMPETITION_TYPE_MAX = 21,
+
+	//! scene checks of the world match screen (waiting scene, start scene); values are guesses
+	WORLD_MCH_SHANGHAI_WAIT = 22,
+	NULL = 23
     };
 
 }

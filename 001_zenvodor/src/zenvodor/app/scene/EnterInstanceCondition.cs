@@ -1,7 +1,6 @@
 using Net;
 using zenvodor.app.unit;
 using zenvodor.app;
-using zenvodor.app.net;
 
 namespace zenvodor.app.scene
 {

@@ -13,5 +13,7 @@ namespace zenvodor.app.scene
 	/// </summary>
 	eMAX_PVP_MODEL_COUNT,
 	eINVALID_PVP_MODEL			= 0xff,
+	//! client-only: the start screen's quit mode; value is a guess
+	_ONLINE_MODEL_QUIT_			= 6,
     };
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Net;
-using zenvodor.protocol.ss2c;
+using static zenvodor.protocol.ss2c;
 using zenvodor.app.girl;
 
 namespace zenvodor.app.scene

@@ -1,7 +1,6 @@
 using System;
 using Net;
 using zenvodor.app.unit;
-using zenvodor.app.net;
 
 namespace zenvodor.app.scene
 {

@@ -7,6 +7,8 @@ namespace zenvodor.app.shop{
 		SHOPERROR_NONE = 0,
 		SHOPERROR_BAD_ARGUMENT	= 1,
 		SHOPERROR_NOT_ENOUGH_MONEY = 2,
+		//! client-only: not enough energy; value is a guess
+		SHOP_ERROR_NO_ENERGY = 3,
 
 	};
 

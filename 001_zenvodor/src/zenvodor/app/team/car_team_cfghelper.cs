@@ -163,6 +163,11 @@ namespace zenvodor.app.team
 		GROUP_RESULT_TYPE_GROUP_NULL,
 		//军团列表过期
 		GROUP_RESULT_TYPE_GROUP_LIST_TIME,
+		//! client-only codes, values (12 to 15) are guesses
+		CAR_TEAM_HAS_DONATE,
+		CAR_TEAM_APPLY_WITHDRAW_FAIL,
+		CAR_TEAM_MEMBER_MANAGER,
+		CAR_TEAM_ONLY_ADD_VICE,
 	}
 
     public enum CarTeamsType : byte

@@ -1,6 +1,3 @@
-using Rpc;
-using tnl;
-using tsf.cs;
 
 namespace zenvodor.protocol.login
 {
@@ -50,6 +47,16 @@ namespace zenvodor.protocol.login
         E_FAILED_NOT_LOGIN_TENCENT = 17,
         E_FAILED_INVALID_CLIENT_VERSION = 18,             // 非法客户端版本
         E_FAILED_INVALID_TOKEN = 19,						// 非法Token
+        // Names the client's login screens and NetGameFlow use for the results above.
+        eLogin_successful = E_CONTINUE,                     // account accepted: send the password
+        eLogin_no_character = E_SUCCESS,                    // logged in, no character entered yet
+        elogin_version_error = E_FAILED_INVALIDVERSION,
+        elogin_version_frozen = E_FAILED_INVALID_CLIENT_VERSION,
+        kLoginSuccess = E_SUCCESS,
+        kLoginAccountOrPasswordError = E_FAILED_INVALIDACCOUNTORPASSWORD,
+        RESLOGIN_OK = E_SUCCESS,
+        RESLOGIN_FORBIDDEN_CLIENT = E_FAILED_NOT_ALLOWED,
+        RESLOGIN_PASSWORD_EXPIRED = E_FAILED_INVALID_TOKEN,
 	}
 
 	public enum EDef
