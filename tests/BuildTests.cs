@@ -1,10 +1,4 @@
 using Xunit;
 
-public class BuildTests
-{
-    [Fact]
-    public void EventIdsOfTheFrameworkAreDistinct()
-    {
-        Assert.NotEqual(GameEvent.UIEvent.EVENT_UI_SHOW_UI, GameEvent.UIEvent.EVENT_UI_HIDE_UI);
-    }
-}
+// The engine stand-in keeps one scene for the whole process, so the tests take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]

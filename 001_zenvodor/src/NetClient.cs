@@ -449,8 +449,8 @@ public class NetClient : Controller
     }
 
     /// <summary>
-    /// Every packet id: the kMSGIDX fields of EventWeb and the ids in c2ss. Requests are seen
-    /// by registering on all of them; only events carrying a PackBaseCTS are sent.
+    /// Every packet id: the kMSGIDX fields of EventWeb (c2ss repeats some of them). Requests are
+    /// seen by registering on all of them; only events carrying a PackBaseCTS are sent.
     /// </summary>
     private List<uint> GetPacketIds()
     {
@@ -462,13 +462,6 @@ public class NetClient : Controller
                 if (vField.FieldType == typeof(uint) && vField.Name.StartsWith("kMSGIDX", StringComparison.OrdinalIgnoreCase))
                 {
                     vIds.Add((uint)vField.GetValue(GameEvent.WebEvent));
-                }
-            }
-            foreach (FieldInfo vField in typeof(c2ss).GetFields(BindingFlags.Public | BindingFlags.Static))
-            {
-                if (vField.IsLiteral && vField.FieldType == typeof(ushort))
-                {
-                    vIds.Add((ushort)vField.GetValue(null));
                 }
             }
             m_PacketIds = new List<uint>(vIds);
@@ -583,7 +576,10 @@ public class NetClient : Controller
     {
         if (NetState == ENetState.ES_Connected)
         {
-            SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_PING, new c2ss.ReqPing());
+            // The same packet as c2ss.ReqPing: the header alone.
+            PackBaseCTS vPing = new PackBaseCTS();
+            vPing.SetHeader(GameEvent.WebEvent.kMSGIDX_REQ_PING);
+            SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_PING, vPing);
         }
         return null;
     }

@@ -178,6 +178,9 @@ public class UIManager : Controller
         }
         m_ShowList.Remove(vUI);
         m_ShowList.Add(vUI);
+        // Set here as well as in UIBase.ShowUI, because some screens override ShowUI without
+        // calling the base.
+        vUI.IsHide = false;
         vUI.gameObject.SetActive(true);
         vUI.ShowUI(vArg);
         return null;
@@ -193,6 +196,8 @@ public class UIManager : Controller
         }
         m_ShowList.Remove(vUI);
         vUI.HideUI(vName);
+        vUI.IsHide = true;
+        vUI.gameObject.SetActive(false);
         return null;
     }
 

@@ -151,9 +151,9 @@ public class ActivityDataManager : DataUserBase
         {
             // Only receive replies for the sign-in type clear the pending flag and refresh the
             // activity UI. Other online reward replies are ignored here.
-            if (webP.info.online_type == zenvodor.app.award.OnlineType.ONLINE_TYPE_REGIST)
+            if (webP.info.online_type == zenvodor.app.award.OnlineType.ONLINE_EVERYDAY_TYPE)
             {
-                if (webP.info.op_type == zenvodor.app.award.OpOnlineAwardsType.OP_ONLINE_TYPE_RECEIVE)
+                if (webP.info.op_type == zenvodor.app.award.OpOnlineAwardsType.OP_TYPE_ONLINE_ACCEPT_AWARDS)
                 {
                     DataUserManager.Singleton().GetUserInfo().online_awards = 0;
                     SendEvent(GameEvent.EventActivity.ACT_UPDATE, null);

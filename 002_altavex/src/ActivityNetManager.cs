@@ -45,7 +45,7 @@ public class ActivityNetManager : DataUserBase
         zenvodor.protocol.c2ss.ReqOnlineReceiveAwards webPacket = new zenvodor.protocol.c2ss.ReqOnlineReceiveAwards();
         // Claims always use the sign-in type, which matches the only type the data manager's reply
         // handler reacts to.
-        webPacket.online_type = zenvodor.app.award.OnlineType.ONLINE_TYPE_REGIST;
+        webPacket.online_type = zenvodor.app.award.OnlineType.ONLINE_EVERYDAY_TYPE;
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_ONLINE_RECEIVE_AWARDS, webPacket);
     }
     /// <summary>

@@ -73,7 +73,7 @@ public class ChatDataManager : DataUserBase
 		{
 			info.chat_size = 0;
 			info.chat_txt = string.Empty;
-			info.chat_type = ChatType.CHAT_WORLD;
+			info.chat_type = ChatType.CT_WORLD;
 			info.notice_info = null;
 			info.guild_idx = default(uint);
 			info.content_type = 0;
@@ -160,7 +160,7 @@ public class ChatDataManager : DataUserBase
         if (reqInfo.activity_type == ActivityType.ACTIVITY_TYPE_PVP && reqInfo.status == ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN)
         {
             ChatInfo tempinfo = getChatInfoInPool();
-            tempinfo.chat_type = ChatType.CHAT_MYSTIC;
+            tempinfo.chat_type = ChatType.CT_Tip;
             tempinfo.sender_idx = 0;
             tempinfo.content_type = 0;
             tempinfo.chat_txt = Localization.Get("CHAT_43");
@@ -194,7 +194,7 @@ public class ChatDataManager : DataUserBase
         for (int i = 0; i < mNoticeAndHornList.Count;i++)
         {
             ChatInfo info = mNoticeAndHornList[i];
-            if (!(info.chat_type == ChatType.CHAT_WORLD || info.chat_type == ChatType.CHAT_PRIVATE || info.chat_type == ChatType.CHAT_GUILD))
+            if (!(info.chat_type == ChatType.CT_WORLD || info.chat_type == ChatType.CT_PRIVATE || info.chat_type == ChatType.CT_GUILD))
             {
                 temp.Add(info);
             }
@@ -234,7 +234,7 @@ public class ChatDataManager : DataUserBase
     {
         RepNoticeSystem data = pSender as RepNoticeSystem;
         ChatInfo info = getChatInfoInPool();
-        info.chat_type = ChatType.CHAT_SYSTEM;
+        info.chat_type = ChatType.CT_SYSTEM;
         info.sender_idx = 0;
         info.sender_name = string.Empty;
         info.content_type = 0;
@@ -249,7 +249,7 @@ public class ChatDataManager : DataUserBase
         if (chatData.status == 1)
         {
             ChatInfo chatInfo = getChatInfoInPool();
-            chatInfo.chat_type = ChatType.CHAT_MYSTIC;
+            chatInfo.chat_type = ChatType.CT_Tip;
             chatInfo.sender_idx = 0;
             chatInfo.content_type = 0;
             chatInfo.chat_txt = Localization.Get("CHAT_27");
@@ -298,7 +298,7 @@ public class ChatDataManager : DataUserBase
         {
             item = guildChatList[i];
             message = getChatInfoInPool();
-            message.chat_type = ChatType.CHAT_GUILD;
+            message.chat_type = ChatType.CT_GUILD;
             message.sender_idx = item.sender_id;
             message.chat_txt = item.chat_txt;
             message.sender_name = item.sender_name;
@@ -332,7 +332,7 @@ public class ChatDataManager : DataUserBase
         int idx = UnityEngine.Random.Range(0, tipList.Count);
         TipConfigInfo info = tipList[idx];
         ChatInfo tempinfo = getChatInfoInPool();
-        tempinfo.chat_type = ChatType.CHAT_MYSTIC;
+        tempinfo.chat_type = ChatType.CT_Tip;
         tempinfo.sender_idx = 0;
         tempinfo.chat_txt = info.text;
         tempinfo.sender_name = string.Empty;
@@ -377,7 +377,7 @@ public class ChatDataManager : DataUserBase
 		// stored anywhere, yet they still become lastChatInfo and still raise the update event.
 		switch (info.chat_type)
 		{
-			case ChatType.CHAT_WORLD:
+			case ChatType.CT_WORLD:
 				mWorldChatInfoList.Add(info);
                 // content_type 1 entries stay out of the notice/horn feed and appear only in the
                 // world list.
@@ -398,7 +398,7 @@ public class ChatDataManager : DataUserBase
 				}
 				break;
 			
-			case ChatType.CHAT_HORN:
+			case ChatType.CT_HORN:
                 mWorldChatInfoList.Add(info);
 
                 ChatInfo temp = getChatInfoInPool();
@@ -412,7 +412,7 @@ public class ChatDataManager : DataUserBase
 
                 break;
 
-            case ChatType.CHAT_MYSTIC:
+            case ChatType.CT_Tip:
                 mWorldChatInfoList.Add(info);
                 ChatInfo mysticInfo = getChatInfoInPool();
                 cloneInfoToInfo(info, mysticInfo);
@@ -424,7 +424,7 @@ public class ChatDataManager : DataUserBase
                 }
                 break;
 
-            case ChatType.CHAT_SYSTEM:
+            case ChatType.CT_SYSTEM:
                 // Leader-change and challenge notices belong to the fleet channel and follow the
                 // guild rules. All other system notices go to the world list.
                 if (info.notice_info != null && (info.notice_info.type == NoticeSystemType.NOTICE_SYSTEM_TYPE_GROUP_SET_MASTER || info.notice_info.type == NoticeSystemType.NOTICE_SYSTEM_TYPE_GROUPCHALL_NOFITY_BE_ATTACK))
@@ -468,7 +468,7 @@ public class ChatDataManager : DataUserBase
                 }
 
                 break;
-			case ChatType.CHAT_PRIVATE:
+			case ChatType.CT_PRIVATE:
 				mFriendChatInfoList.Add(info);
 				if (info.content_type != 1)
 				{
@@ -484,7 +484,7 @@ public class ChatDataManager : DataUserBase
                 // Only private messages play the arrival sound.
                 SoundManager.Singleton().m_SoundEffect.Play("Message_tip", -1);
                 break;
-			case ChatType.CHAT_GUILD:
+			case ChatType.CT_GUILD:
 				if (mGuildChatInfoList.Count > msg_max_count - 1)
 				{
 					putChatInfoIntoPool(mGuildChatInfoList[0]);
@@ -553,24 +553,24 @@ public class ChatDataManager : DataUserBase
         if (!string.IsNullOrEmpty(text))
         {
             ushort hornIdx = 0;
-            HornType horntype = HornType.HT_SMALL;
+            HornType horntype = HornType.HORN_ITEM_TYPE;
 
             // The horn channel uses an owned horn item when there is one and sends its slot.
             // Without one it falls back to the big horn, but only if the shop allows buying one;
             // otherwise nothing is sent and no cooldown starts.
-            if (type == ChatType.CHAT_HORN)
+            if (type == ChatType.CT_HORN)
             {
                 List<DataItemInfo> hornList = DataUserManager.Singleton().GetItemDataManager().GetItemList(16001u);
                 if (hornList.Count > 0)
                 {
                     hornIdx = hornList[0].slot;
-                    horntype = HornType.HT_SMALL;
+                    horntype = HornType.HORN_ITEM_TYPE;
                 }
                 else
                 {
                     if (!ShopDataManager.Singleton().canBuyLaba())
                         return;
-                    horntype = HornType.HT_BIG;
+                    horntype = HornType.HORN_GOID_TYPE;
                 }
             }
 
@@ -693,17 +693,17 @@ public class ChatDataManager : DataUserBase
     {
         switch(type)
         {
-            case ChatType.CHAT_WORLD:
+            case ChatType.CT_WORLD:
                 return "[947a1b]";
-            case ChatType.CHAT_PRIVATE:
+            case ChatType.CT_PRIVATE:
                 return "[4e8736]";
-            case ChatType.CHAT_GUILD:
+            case ChatType.CT_GUILD:
                 return "[9d2c32]";
-            case ChatType.CHAT_SYSTEM:
+            case ChatType.CT_SYSTEM:
                 return "[fff681]";
-            case ChatType.CHAT_HORN:
+            case ChatType.CT_HORN:
                 return "[982f34]";
-            case ChatType.CHAT_MYSTIC:
+            case ChatType.CT_Tip:
                 return "[fff681]";
             default:
                 return "[4e8736]";
@@ -737,17 +737,17 @@ public class ChatDataManager : DataUserBase
     {
         switch(type)
         {
-            case ChatType.CHAT_WORLD:
+            case ChatType.CT_WORLD:
                 return "【" + Localization.Get("CHAT_7") + "】";
-            case ChatType.CHAT_HORN:
+            case ChatType.CT_HORN:
                 return "【" + Localization.Get("CHAT_8") + "】";
-            case ChatType.CHAT_MYSTIC:
+            case ChatType.CT_Tip:
                 return "【" + Localization.Get("CHAT_9") + "】";
-            case ChatType.CHAT_SYSTEM:
+            case ChatType.CT_SYSTEM:
                 return "【" + Localization.Get("CHAT_10") + "】";
-            case ChatType.CHAT_PRIVATE:
+            case ChatType.CT_PRIVATE:
                 return "【" + Localization.Get("CHAT_11") + "】";
-            case ChatType.CHAT_GUILD:
+            case ChatType.CT_GUILD:
                 return "【" + Localization.Get("CHAT_12") + "】";
             default:
                 return "【" + Localization.Get("CHAT_7") + "】";
@@ -781,13 +781,13 @@ public class ChatDataManager : DataUserBase
     {
         switch(type)
         {
-            case ChatType.CHAT_WORLD:
+            case ChatType.CT_WORLD:
                 return DataConfigGame.WorldInterval;
-            case ChatType.CHAT_PRIVATE:
+            case ChatType.CT_PRIVATE:
                 return DataConfigGame.FirendInterval;
-            case ChatType.CHAT_GUILD:
+            case ChatType.CT_GUILD:
                 return 5;//公会暂定
-            case ChatType.CHAT_HORN:
+            case ChatType.CT_HORN:
                 return 5;//喇叭暂定
             default:
                 return 0;
@@ -803,20 +803,20 @@ public class ChatDataManager : DataUserBase
         {
             return;
         }
-        if (info.chat_type == ChatType.CHAT_SYSTEM)
+        if (info.chat_type == ChatType.CT_SYSTEM)
         {
             cell.nameColor = ChatDataManager.getSysNameColor();
             cell.infoColor = getTextColorByType(info.chat_type);
             getNoticeMsg(info);
             cell.nameText = "【" + Localization.Get("CHAT_10") + "】";
         }
-        else if (info.chat_type == ChatType.CHAT_HORN)
+        else if (info.chat_type == ChatType.CT_HORN)
         {
             cell.nameColor = ChatDataManager.getSysNameColor();
             cell.infoColor = getTextColorByType(info.chat_type);
             cell.nameText = "【" + Localization.Get("CHAT_8") + "】" + ChatDataManager.getNameByInfo(info);
         }
-        else if (info.chat_type == ChatType.CHAT_MYSTIC)
+        else if (info.chat_type == ChatType.CT_Tip)
         {
             cell.nameColor = ChatDataManager.getSysNameColor();
             cell.infoColor = getTextColorByType(info.chat_type);

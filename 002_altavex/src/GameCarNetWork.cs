@@ -222,19 +222,19 @@ public class GameCarNetWork : GameCarProps {
             ApplyPosition();
             // Drift and recover flags are both checked; if both are present, recover wins because
             // it is applied second.
-            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.OP_DRIFT)) {
+            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.eDIRIFT)) {
                 mIsDrift = true;
             }
-            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.OP_RECOVER_DRIFT)) {
+            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.eDIRIFT_STOP)) {
                 mIsDrift = false;
             }
-            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.OP_NO_2_NULL)) {
+            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.eTRIGGER_N2_STOP)) {
                 m_No2RunningList.Clear();
                 m_No2CacheList.Clear();
             }
             // Resizes both boost lists together to exactly the sent level, padding with 9999 and
             // dropping the oldest entries, so the two lists stay the same length.
-            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.OP_NO_2_1)) {
+            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.eTRIGGER_N2_LEVEL_1)) {
                 while (m_No2RunningList.Count < 1) {
                     m_No2RunningList.Add(9999);
                     m_No2CacheList.Add(9999);
@@ -244,7 +244,7 @@ public class GameCarNetWork : GameCarProps {
                     m_No2CacheList.RemoveAt(0);
                 }
             }
-            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.OP_NO_2_2)) {
+            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.eTRIGGER_N2_LEVEL_2)) {
                 while (m_No2RunningList.Count < 2) {
                     m_No2RunningList.Add(9999);
                     m_No2CacheList.Add(9999);
@@ -254,16 +254,16 @@ public class GameCarNetWork : GameCarProps {
                     m_No2CacheList.RemoveAt(0);
                 }
             }
-            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.OP_SUPER_SPEED_UP_1)) {
+            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.eSUPER_SPEED_UP_1)) {
                 SetOwnSkill(106, 1, DataConfigGame.GetSuperSpeedValue(1)[1], DataConfigGame.GetSuperSpeedValue(1)[0]);
             }
-            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.OP_SUPER_SPEED_UP_2)) {
+            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.eSUPER_SPEED_UP_2)) {
                 SetOwnSkill(106, 2, DataConfigGame.GetSuperSpeedValue(2)[1], DataConfigGame.GetSuperSpeedValue(2)[0]);
             }
-            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.OP_SUPER_SPEED_UP_STOP)) {
+            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.eSUPER_SPEED_UP_STOP)) {
                 RemoveTargetSkill(106);
             }
-            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.OP_NO_2_3)) {
+            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.eTRIGGER_N2_LEVEL_3)) {
                 while (m_No2RunningList.Count < 3) {
                     m_No2RunningList.Add(9999);
                     m_No2CacheList.Add(9999);
@@ -273,7 +273,7 @@ public class GameCarNetWork : GameCarProps {
                     m_No2CacheList.RemoveAt(0);
                 }
             }
-            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.OP_CASE_PROPS)) {
+            if (mCommandCache[0].pvp_info.GetIsContainsOperate(CarOPType.ePICK_UP_PVP_ITEM)) {
                
             }
             // States are removed only after being applied, oldest first.
@@ -323,19 +323,19 @@ public class GameCarNetWork : GameCarProps {
             mLastNo2Level = m_No2RunningList.Count;
             switch (mLastNo2Level) {
                 case 0:
-                    tmpSend.pvp_info.AddOperate(CarOPType.OP_NO_2_NULL);
+                    tmpSend.pvp_info.AddOperate(CarOPType.eTRIGGER_N2_STOP);
                     break;
                 case 1:
-                    tmpSend.pvp_info.AddOperate(CarOPType.OP_NO_2_1);
+                    tmpSend.pvp_info.AddOperate(CarOPType.eTRIGGER_N2_LEVEL_1);
                     break;
                 case 2:
-                    tmpSend.pvp_info.AddOperate(CarOPType.OP_NO_2_2);
+                    tmpSend.pvp_info.AddOperate(CarOPType.eTRIGGER_N2_LEVEL_2);
                     break;
                 case 3:
-                    tmpSend.pvp_info.AddOperate(CarOPType.OP_NO_2_3);
+                    tmpSend.pvp_info.AddOperate(CarOPType.eTRIGGER_N2_LEVEL_3);
                     break;
                 default:
-                    tmpSend.pvp_info.AddOperate(CarOPType.OP_NO_2_NULL);
+                    tmpSend.pvp_info.AddOperate(CarOPType.eTRIGGER_N2_STOP);
                     break;
             }
         }
@@ -358,13 +358,13 @@ public class GameCarNetWork : GameCarProps {
             mLastSuperSpeedUpLevel = mCacheSuperSpeedUpLevel;
             switch (mLastSuperSpeedUpLevel) {
                 case 1:
-                    tmpSend.pvp_info.AddOperate(CarOPType.OP_SUPER_SPEED_UP_1);
+                    tmpSend.pvp_info.AddOperate(CarOPType.eSUPER_SPEED_UP_1);
                     break;
                 case 2:
-                    tmpSend.pvp_info.AddOperate(CarOPType.OP_SUPER_SPEED_UP_2);
+                    tmpSend.pvp_info.AddOperate(CarOPType.eSUPER_SPEED_UP_2);
                     break;
                 default:
-                    tmpSend.pvp_info.AddOperate(CarOPType.OP_SUPER_SPEED_UP_STOP);
+                    tmpSend.pvp_info.AddOperate(CarOPType.eSUPER_SPEED_UP_STOP);
                     break;
             }
 
@@ -372,7 +372,7 @@ public class GameCarNetWork : GameCarProps {
         if (mLastBreak != mIsDrift) {
             IsNeedSend = true;
             mLastBreak = mIsDrift;
-            tmpSend.pvp_info.AddOperate(mLastBreak ? CarOPType.OP_DRIFT : CarOPType.OP_RECOVER_DRIFT);
+            tmpSend.pvp_info.AddOperate(mLastBreak ? CarOPType.eDIRIFT : CarOPType.eDIRIFT_STOP);
         }
         
         // Sends at least once per mSendSpaceTime even if nothing changed, which keeps receivers
@@ -419,7 +419,7 @@ public class GameCarNetWork : GameCarProps {
         tmpSend.pvp_info.speed =mCarMoveDirector.normalized * (mCurrenMoveSpeed < 0.1f ? 0.1f : GetNextMoveSpeedValue(DeltaTime * 1.9f, mCurrenMoveSpeed));
         // Position is extrapolated about two frames ahead to cover transit time.
         tmpSend.pvp_info.position = m_CurrentTransform.position + tmpSend.pvp_info.speed * DeltaTime * 2.05f;
-        tmpSend.pvp_info.AddOperate(CarOPType.OP_MOVE);
+        tmpSend.pvp_info.AddOperate(CarOPType.eTURN_DIRECTION);
         tmpSend.pvp_info.wheel_angle = mWheelAngle;
         // Interval since the previous send, 0 for the first packet; the lines below add the drift
         // between real elapsed time and the summed intervals, so the totals stay equal to time

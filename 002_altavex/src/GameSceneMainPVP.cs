@@ -108,17 +108,17 @@ public class GameSceneMainPVP : GameSceneMainGame
         NotifyInstanceInfoUpdate _Mag = (NotifyInstanceInfoUpdate)pSender;
 
         // Battle-begin finishes level init and stops the load timeout.
-        if (_Mag.type == InstanceEventType.kInsEventBattleBegin) {
+        if (_Mag.type == InstanceEventType.ET_INTO_COMBAT_READY) {
             SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, m_MainType);
             mLoadedTimer = -1;
-        } else if (_Mag.type == InstanceEventType.kInsEventBattleOver) {
+        } else if (_Mag.type == InstanceEventType.ET_ING_COMBAT_CALC) {
             // The result is cached here and shown later by UpdateInstanceResult, once the local
             // race has also ended. While it is set, OnListenGameOver sends nothing.
             mCacheResult = _Mag;
             for (int i = 0; i < m_GameCarList.Count; i++) {
                 m_GameCarList[i].SetGameOver(false);
             }
-        } else if (_Mag.type == InstanceEventType.kInsEventQuit) {
+        } else if (_Mag.type == InstanceEventType.ET_ING_PLAYER_QUIT) {
             // Only the car whose user id matches the quitting player is marked as disconnected.
             // The cast assumes that car is a GameCarNetWork.
             for (int i = 0; i < m_GameCarList.Count; i++) {
@@ -128,7 +128,7 @@ public class GameSceneMainPVP : GameSceneMainGame
                     break;
                 }
             }
-        } else if (_Mag.type == InstanceEventType.kInsEventTeamBattleOver) {
+        } else if (_Mag.type == InstanceEventType.ET_ING_COMBAT_OVER) {
             // Team battle over starts the forfeit countdown.
             InitPVPLoseTimer();
         }

@@ -724,7 +724,7 @@ public class ItemDataManager : DataUserBase
                     // lead to the use prompt.
                     for (int a = 0; a < user_carinfo.m_PaintInfo.elems.Length; a++)
                     {
-                        if (user_carinfo.m_PaintInfo.elems[a].paint_time_type == ECarPaintTimeType.ECarPaintTimePermanent
+                        if (user_carinfo.m_PaintInfo.elems[a].paint_time_type == ECarPaintTimeType.eCarPaintType_Forever
                             && paint_cfginfo.ID == user_carinfo.m_PaintInfo.elems[a].paint_idx)
                         {
                             ShowUIInfo ui = new ShowUIInfo();
@@ -775,7 +775,7 @@ public class ItemDataManager : DataUserBase
                 }
                 for (int a = 0; a < user_carinfo.m_PaintInfo.elems.Length; a++)
                 {
-                    if (user_carinfo.m_PaintInfo.elems[a].paint_time_type == ECarPaintTimeType.ECarPaintTimePermanent
+                    if (user_carinfo.m_PaintInfo.elems[a].paint_time_type == ECarPaintTimeType.eCarPaintType_Forever
                         && paint_cfginfo.ID == user_carinfo.m_PaintInfo.elems[a].paint_idx)
                     {
                         return true;

@@ -142,15 +142,15 @@ public class LotteryDataManager : DataUserBase
     {
         switch (type)
         {
-            case TreasureModeType.TREASURE_MODE_FREE_1:
+            case TreasureModeType.TREASURE_MODE_TYPE_FREE:
                 if (!CanFreeLottery(showWarn))
                     return false;
                 break;
-            case TreasureModeType.TREASURE_MODE_DIAMOND_3:
+            case TreasureModeType.TREASURE_MODE_TYPE_DEDUCTION:
                 if (!CanDiamondLottery(showWarn))
                     return false;
                 break;
-            case TreasureModeType.TREASURE_MODE_MONEY_2:
+            case TreasureModeType.TREASURE_MODE_TYPE_HONOUR:
                 if (!CanHonorLottery(showWarn))
                     return false;
                 break;

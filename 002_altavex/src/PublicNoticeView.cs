@@ -137,7 +137,7 @@ public class PublicNoticeView : Controller
 
 		string chat_str = info.data.context_str;
 		
-		info2.chat_type = zenvodor.app.chat.ChatType.HORN;
+		info2.chat_type = zenvodor.app.chat.ChatType.CT_HORN;
 		info2.chat_txt = chat_str;
 		info2.sender_idx = 0;
 		info2.sender_name = string.Empty;

@@ -17,18 +17,6 @@ public class RaceInfo
 }
 
 /// <summary>
-/// One career chapter (DataConfigChapter.allChapterInfo): stars needed to open it, and whether it is
-/// locked for good.
-/// </summary>
-public class ChapterInfo
-{
-    public uint ID;
-    public string Name;
-    public int Star_Open;
-    public bool LockEver;
-}
-
-/// <summary>
 /// Where an NPC car starts (GameStartNPCPos.GetInitStartPos) and the center path it follows.
 /// </summary>
 public class StructNPCInitPos

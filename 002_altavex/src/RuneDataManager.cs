@@ -132,16 +132,16 @@ public class RuneDataManager : DataUserBase
             #region 错误处理
             switch (msg.result)
             {
-                case ResultErrorType.cell_not_exist: //镶嵌槽不存在
+                case ResultErrorType.RUNE_ERROR_CELL_IDX: //镶嵌槽不存在
                     strMsg = Localization.Get("RUNE_TIP_4");
                     break;
-                case ResultErrorType.cell_is_not_lock: //镶嵌槽未处于锁定状态
+                case ResultErrorType.RUNE_ERROR_CELL_LOCK: //镶嵌槽未处于锁定状态
                     strMsg = Localization.Get("RUNE_TIP_5");
                     break;
-                case ResultErrorType.rune_not_exist: //秘件不存在
+                case ResultErrorType.RUNE_ERROR_RUNE_IDX: //秘件不存在
                     strMsg = Localization.Get("RUNE_TIP_6");
                     break;
-                case ResultErrorType.need_equal_level_rune:// 秘件下级镶嵌槽级别不匹配
+                case ResultErrorType.RUNE_ERROR_COMPOSE_LVL:// 秘件下级镶嵌槽级别不匹配
                     strMsg = Localization.Get("RUNE_TIP_7");
                     break;
                 case ResultErrorType.cell_not_free: //镶嵌槽非自由镶嵌状态
@@ -150,7 +150,7 @@ public class RuneDataManager : DataUserBase
                 case ResultErrorType.cell_is_fixed:  //镶嵌槽已镶嵌秘件
                     strMsg = Localization.Get("RUNE_TIP_9");
                     break;
-                case ResultErrorType.level_verify_failed: //道士等级验证没通过
+                case ResultErrorType.RUNE_ERROR_WROLD_GRADE: //道士等级验证没通过
                     strMsg = Localization.Get("RUNE_TIP_10");
                     break;
                 case ResultErrorType.vip_verify_failed:  //VIP等级验证没通过
@@ -164,7 +164,7 @@ public class RuneDataManager : DataUserBase
                 TipManager.Instance.ShowTip(strMsg);
                 return null;
             }
-            if (msg.result != ResultErrorType.success)
+            if (msg.result != ResultErrorType.RUNE_ERROR_NONE)
             {
                 strMsg = Localization.Get("TXT_27");
                 TipManager.Instance.ShowTip(strMsg);
@@ -175,7 +175,7 @@ public class RuneDataManager : DataUserBase
             //操作
             switch (msg.action)
             {
-                case OperateType.unlock_cell:  //解锁镶嵌槽
+                case OperateType.RUNE_OPERATE_DEBLOCK:  //解锁镶嵌槽
                     // The unlocked slot is rebuilt from the message alone; any rune id previously
                     // held for that cell is replaced by this fresh object with no rune.
                     RuneCellInfo unlock_info = new RuneCellInfo();
@@ -184,7 +184,7 @@ public class RuneDataManager : DataUserBase
 
                     UnlockCell(unlock_info);
                     break;
-                case OperateType.fix_rune:  //镶嵌
+                case OperateType.RUNE_OPERATE_FIX:  //镶嵌
                     RuneCellInfo fix_info = GetCellInfo(msg.cell_idx);
                     if(fix_info == null)
                     {
@@ -202,7 +202,7 @@ public class RuneDataManager : DataUserBase
                     mCellList = new List<RuneCellInfo>(mCellDic.Values);
                     SendEvent((uint)GameEvent.EventRune.EVE_OPERATE_FIX, fix_info);
                     break;
-                case OperateType.unfix_rune: //卸下
+                case OperateType.RUNE_OPERATE_UNFIX: //卸下
                     RuneCellInfo unfix_info = GetCellInfo(msg.cell_idx);
                     if (unfix_info == null || unfix_info.cell_idx == 0)
                     {
@@ -216,7 +216,7 @@ public class RuneDataManager : DataUserBase
                     mCellList = new List<RuneCellInfo>(mCellDic.Values);
                     SendEvent((uint)GameEvent.EventRune.EVE_OPERATE_UNFIX, unfix_info);
                     break;
-                case OperateType.buy_rune: //购买
+                case OperateType.RUNE_OPERATE_BUY: //购买
                     LogManager.Log("秘件购买 ------ id = " + msg.rune_idx);
                     MysticUnitCfgInfo c_info = DataConfigMysticUnit.Singleton().GetCfgInfo(msg.rune_idx);
                     if(c_info == null)
@@ -229,7 +229,7 @@ public class RuneDataManager : DataUserBase
                     strMsg = string.Format(Localization.Get("RUNE_8"),c_info.Name);
                     TipManager.Instance.ShowTip(strMsg);
                     break;
-                case OperateType.rune_compose: //合成
+                case OperateType.RUNE_OPERATE_COMPOSE: //合成
                     LogManager.Log("秘件合成 ------ id = " + msg.rune_idx);
                     // Only the event is raised; bag counts change through the attach messages
                     // handled in OnRuneOperateAttach.
@@ -258,14 +258,14 @@ public class RuneDataManager : DataUserBase
             {
                 switch (msg.elems[index].attach_type)
                 {
-                    case AttachType.unlock_cell: 
+                    case AttachType.RUNE_OPERATE_ATTACH_DEBLOCK: 
                         RuneCellInfo unlock_info = new RuneCellInfo();
                         unlock_info.cell_idx = msg.elems[index].cell_idx;
                         unlock_info.state_type = msg.elems[index].state_type;
 
                         UnlockCell(unlock_info);
                         break;
-                    case AttachType.add_rune:  //添加秘件
+                    case AttachType.RUNE_OPERATE_ATTACH_ADD:  //添加秘件
                         RuneInfo add = new RuneInfo();
                         add.id = msg.elems[index].rune_idx;
                         add.count = msg.elems[index].rune_count;
@@ -277,7 +277,7 @@ public class RuneDataManager : DataUserBase
 
                         SendEvent((uint)GameEvent.EventRune.EVE_OPERATE_DEBLOCK, add);
                         break;
-                    case AttachType.update_rune_count:  //更新秘件数量
+                    case AttachType.RUNE_OPERATE_ATTACH_CHANGE:  //更新秘件数量
                         if(!mRuneDic.TryGetValue(msg.elems[index].rune_idx,out oldInfo))
                         {
                             LogManager.LogError("rune_info is null");
@@ -295,7 +295,7 @@ public class RuneDataManager : DataUserBase
 
                         SendEvent((uint)GameEvent.EventRune.EVE_OPERATE_ATTACH_CHANGE, oldInfo);
                         break;
-                    case AttachType.del_rune:  //删除
+                    case AttachType.RUNE_OPERATE_ATTACH_DEL:  //删除
                         if (!mRuneDic.TryGetValue(msg.elems[index].rune_idx, out oldInfo))
                         {
                             LogManager.LogError("rune_info is null");
@@ -665,8 +665,8 @@ public class RuneDataManager : DataUserBase
 
             int tmpState = UnityEngine.Random.Range(1, 11);
             // Values 5 to 10 give unlock with a random rune; 1 to 4 give free.
-            info.state_type = tmpState >= 5 ? CellStateType.unlock : CellStateType.free;
-            if (info.state_type == CellStateType.unlock)
+            info.state_type = tmpState >= 5 ? CellStateType.CELL_STATE_FIXRUNE : CellStateType.CELL_STATE_UNLOCK;
+            if (info.state_type == CellStateType.CELL_STATE_FIXRUNE)
             {
                 info.id = DataConfigMysticUnit.Singleton().m_InfoList[UnityEngine.Random.Range(0, typeCount)].ID;
             }

@@ -84,7 +84,7 @@ public class RuneCellInfo : RuneInfo
     {
         get
         {
-            return state_type == CellStateType.lock_state;
+            return state_type == CellStateType.CELL_STATE_LOCK;
         }
     }
 

@@ -97,7 +97,7 @@ public class SecretShopItem : Controller
 			return;
 		}
 		
-		effectObj.SetActive(m_Info.pool_type == zenvodor.app.shop.ShopPoolType.SUPER_SHOP_POOL);
+		effectObj.SetActive(m_Info.pool_type == zenvodor.app.shop.ShopPoolType.MYSTIC_SHOP_POOL_SPECIAL);
 		
 		// For any other buy type, the price label keeps its previous text.
 		if(m_Info.buy_type == zenvodor.app.item.UseEffectType.USE_ITEM_EFFECT_COPPER)

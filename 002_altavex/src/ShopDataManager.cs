@@ -324,7 +324,7 @@ public class ShopDataManager : DataUserBase
         {
             // Normal counts are merged into the existing dictionary, so items missing from this
             // reply keep their old count.
-            case ShopCountType.COUNT_TYPE_NORMAL:
+            case ShopCountType.SHOP_COUNT_ID_TYPE:
                 for (int i = 0; i < repItemList.num; i++)
                 {
                     shopBuyNumInfo = repItemList.infoList[i];

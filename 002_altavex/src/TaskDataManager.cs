@@ -61,7 +61,7 @@ public class TaskDataManager : DataUserBase
             uint id = rep_msg.list[i].id;
 
             // Closed tasks are dropped entirely and appear in neither dictionary.
-            if (rep_msg.list[i].state == TaskState.TASK_CLOSE)
+            if (rep_msg.list[i].state == TaskState.TASK_STATUS_DELETE)
             {
                 continue;
             }
@@ -70,7 +70,7 @@ public class TaskDataManager : DataUserBase
 
             // Finished tasks go only to m_finishedDic and never into taskList, so lookups by
             // GetTaskInfo do not find them.
-            if (rep_msg.list[i].state == TaskState.TASK_FINISHED)
+            if (rep_msg.list[i].state == TaskState.TASK_STATUS_END)
             {
                 if (!m_finishedDic.TryGetValue(id, out taskInfo))
                 {
@@ -124,7 +124,7 @@ public class TaskDataManager : DataUserBase
         {
             // Order matters: the award event fires while the old task is still active, then it
             // moves to the finished set before the follow-up task in rep_msg.info is added.
-            case zenvodor.app.task.TaskUpdataEvent.ED_AWARD_ID://客户端领取完成
+            case zenvodor.app.task.TaskUpdataEvent.UPDATE_TASK_EVENT_AWARD://客户端领取完成
                 {
                     SendEvent(GameEvent.EventTask.TASK_DRAW_AWARD, rep_msg.taskID);
                     
@@ -132,7 +132,7 @@ public class TaskDataManager : DataUserBase
                     AddTask(rep_msg.info);
                 }
                 break;
-            case zenvodor.app.task.TaskUpdataEvent.CF_STATE_ID://状态
+            case zenvodor.app.task.TaskUpdataEvent.UPDATA_TASK_EVENT_TASK_STATE://状态
                 if (taskInfo == null)
                 {
                     // rep_msg.info is dereferenced here, so a null info would throw inside the
@@ -216,7 +216,7 @@ public class TaskDataManager : DataUserBase
         TaskInfo taskInfo;
 
         // A finished task is recorded silently, with no TASK_ADD event.
-        if (newInfo.state == TaskState.TASK_FINISHED)
+        if (newInfo.state == TaskState.TASK_STATUS_END)
         {
             if (!m_finishedDic.TryGetValue(newInfo.id, out taskInfo))
             {
@@ -422,7 +422,7 @@ public class TaskDataManager : DataUserBase
                     return true;               //自动戳通关界面使用
                 }
 
-                if (taskInfo.MainType == (uint)TaskType.MAIN_LINE)
+                if (taskInfo.MainType == (uint)TaskType.TASK_TYPE_MAIN)
                 {
                     return true;               // 默认判断主线是否有已完成
                 }
@@ -442,7 +442,7 @@ public class TaskDataManager : DataUserBase
         // is not fixed.
         foreach (TaskInfo taskInfo in m_taskInfoDic.Values)
         {
-            if (taskInfo.MainType == (uint)TaskType.MAIN_LINE)
+            if (taskInfo.MainType == (uint)TaskType.TASK_TYPE_MAIN)
             {
                 return taskInfo;
             }

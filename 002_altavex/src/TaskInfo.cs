@@ -28,7 +28,7 @@ public class TaskInfo
         }
     }
 
-    public TaskState state = TaskState.TASK_DO;
+    public TaskState state = TaskState.TASK_STATUE_EXECUTION;
 
     public uint pos;
 
@@ -113,7 +113,7 @@ public class TaskInfo
     {
         get
         {
-            return state == TaskState.TASK_DRAW;
+            return state == TaskState.TASK_STATUS_WAIT_AWARD;
         }
     }
 
@@ -124,7 +124,7 @@ public class TaskInfo
     {
         get
         {
-            return state == TaskState.TASK_DO;
+            return state == TaskState.TASK_STATUE_EXECUTION;
         }
     }
 
@@ -135,9 +135,9 @@ public class TaskInfo
             // config is not null-checked here, unlike MainType.
             switch (config.MainType)
             {
-                case (uint)TaskType.MAIN_LINE:
+                case (uint)TaskType.TASK_TYPE_MAIN:
                     return Localization.Get("TASK_2",true);
-                case (uint)TaskType.BRANCH_LINE:
+                case (uint)TaskType.TASK_TYPE_SUB:
                     return Localization.Get("TASK_3",true);
             }
             return Localization.Get("TXT_10",true);

@@ -3,9 +3,6 @@ using System;
 using System.Xml;
 using System.Xml.Serialization;
 using CodeStage;
-using TMAssistantU3DSDK;
-using TMAssistantU3DSDKCommunicate;
-using TencentSDKAppCommunicate;
 
 /// <summary>
 /// 腾讯平台中介

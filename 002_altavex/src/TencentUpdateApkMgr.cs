@@ -3,9 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 using System.Text.RegularExpressions;
-using TencentSDKAppCommunicate;
-using TMAssistantU3DSDKCommunicate;
-using TMAssistantU3DSDK;
 
 public class TencentUpdateApkMgr : Controller
 {

@@ -2,9 +2,6 @@ using UnityEngine;
 using System;
 using System.Xml.Serialization;
 using UnityEngine.UI;
-using TencentSDKAppCommunicate;
-using TMAssistantU3DSDKCommunicate;
-using TMAssistantU3DSDK;
 using CodeStage;
 
 public class PersonInfo

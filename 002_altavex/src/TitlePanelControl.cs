@@ -240,13 +240,13 @@ public class TitlePanelControl : Controller
         string tip = string.Empty;
         switch (result.result)
         {
-            case PyhiscalOptResultType.ERROR_ALREADTY_FULL:
+            case PyhiscalOptResultType.Pyhiscal_Opt_Buy_Too_Many:
                 tip = Localization.Get("SHOP_18");
                 break;
             case PyhiscalOptResultType.ERROR_BEMAX:
                 tip = Localization.Get("SHOP_19");
                 break;
-            case PyhiscalOptResultType.ERROR_DIMAND_NOTENOUGH:
+            case PyhiscalOptResultType.Pyhiscal_Opt_Buy_Gold_Not_Enough:
                 tip = Localization.Get("SHOP_16");
                 break;
             case PyhiscalOptResultType.ERROR_GET_ALLREADY:

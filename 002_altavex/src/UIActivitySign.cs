@@ -157,7 +157,7 @@ public class UIActivitySign : UIActivityBase
 	private object OnHandleOnlineAwardsInfo(object pSender)
 	{
 		RepOnlineAwardsData result = (RepOnlineAwardsData)pSender;
-		if(result != null && result.info.online_type == OnlineType.OnlineType_Normal && result.info.op_type == OpOnlineAwardsType.OpOnlineAwardsType_Receive)
+		if(result != null && result.info.online_type == OnlineType.ONLINE_EVERYDAY_TYPE && result.info.op_type == OpOnlineAwardsType.OP_TYPE_ONLINE_ACCEPT_AWARDS)
 		{
 			LogManager.Log("签到成功");
 			//发送签到协议成功后才能置为否

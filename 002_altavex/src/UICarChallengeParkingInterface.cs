@@ -72,16 +72,16 @@ public class UICarChallengeParkingInterface : UIRaceStartBase
         string tip = string.Empty;
         switch ((CalcResultAtOnce)mMsgBase.result_type)
         {
-            case CalcResultAtOnce.CalcResultAtOnceActiveUseNotEnough:
+            case CalcResultAtOnce.eCALC_AT_ONCE_COST_FAILED:
                 tip = Localization.Get("GoldRace_UI_TIP_8");
                 break;
-            case CalcResultAtOnce.CalcResultAtOnceCommandWrong:
+            case CalcResultAtOnce.eCALC_AT_ONCE_ERROR:
                 tip = Localization.Get("GoldRace_UI_TIP_9");
                 break;
             case CalcResultAtOnce.CalcResultAtOnceAreadyCalced:
                 tip = Localization.Get("GoldRace_UI_TIP_10");
                 break;
-            case CalcResultAtOnce.CalcResultAtOnceActiveUseVipLevelTimeNotEnough:
+            case CalcResultAtOnce.eCALC_AT_ONCE_NO_TIMES:
                 tip = Localization.Get("GoldRace_UI_TIP_11");
                 // This result also closes the panel after the tip is shown.
                 OnClickReturn();
@@ -148,7 +148,7 @@ public class UICarChallengeParkingInterface : UIRaceStartBase
     object OnHandleRepTransferResult(object pSender)
     {
         RepComTransferResult mMsg = pSender as RepComTransferResult;
-        if (mMsg.is_success == ErrorType.ET_OK)
+        if (mMsg.is_success == ErrorType.eCHALL_SUCCESS)
         {
             if (mMsg.car_info.char_idx != 0)
             {
@@ -398,7 +398,7 @@ public class UICarChallengeParkingInterface : UIRaceStartBase
         UIShowParkingItemInfo mInfo1 = arg.transform.parent.GetComponent<UIShowParkingItemInfo>();
         ReqCalcResultAtOnce mMsg = new zenvodor.protocol.c2ss.ReqCalcResultAtOnce();
         mMsg.competition_type = CompetitionType.eCAR_CHALLENGE_COMPETITION;
-        mMsg.calc_type = CalcType.CalcResultActiveBuy;
+        mMsg.calc_type = CalcType.eCALC_NORMAL;
         mMsg.scene_id = currentLevelData.ID;
         mMsg.slot_idx = mInfo1.m_SlotID;
         mMsg.car_tid = carIDs[0];

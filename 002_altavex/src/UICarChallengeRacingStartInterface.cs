@@ -455,7 +455,7 @@ public class UICarChallengeRacingStartInterface : UIRaceStartBase
     private object OnHandleRepTransferResult(object pSender)
     {
         RepComTransferResult msg = pSender as RepComTransferResult;
-        if (msg.is_success == ErrorType.Success)
+        if (msg.is_success == ErrorType.eCHALL_SUCCESS)
         {
             // A char_idx of 0 keeps whatever car data was cached before.
             if (msg.car_info.char_idx != 0)

@@ -34,7 +34,7 @@ public class UICarpaintItem : Controller
 	{
 		// Only timed paint jobs count down; remaining seconds are end time (create_time +
 		// dur_time) minus now, both in seconds since 2009.
-		if(m_Info!=null && m_Info.m_info!=null && m_Info.m_info.paint_time_type == ECarPaintTimeType.timeAval){
+		if(m_Info!=null && m_Info.m_info!=null && m_Info.m_info.paint_time_type == ECarPaintTimeType.eCarPaintTimeType_Time){
 			// Computed as long so an expired job yields a negative number instead of wrapping like
 			// the uint arithmetic in setInfo.
 			long curT = (long)(m_Info.m_info.dur_time+m_Info.m_info.create_time-TimeUtils.GetTimeSince2009InSecond());
@@ -75,7 +75,7 @@ public class UICarpaintItem : Controller
 				m_statusLabel.text = Localization.Get("PART_66",true);
 			}
 		}else{
-			if(m_Info.m_info.paint_time_type == ECarPaintTimeType.always)
+			if(m_Info.m_info.paint_time_type == ECarPaintTimeType.eCarPaintType_Forever)
 			{
 				m_timeLabel.text = Localization.Get("PART_68",true);
 				m_statusLabel.text = string.Empty;

@@ -394,7 +394,10 @@ public class UIClientUpdate : UIBase
         None,
         SaveUpdate,
         NormalUpdate,
-        YYBUpdate
+        YYBUpdate,
+        //! the server's enter-list answer read by LoadProgressManager (0 = not yet received); values are guesses
+        Normal = 4,
+        Passive = 5
     }
 
     public enum DownLoadPhase

@@ -92,19 +92,19 @@ public class UIGameSettingMainUI : UIBase
 
   public void OnQualityControlChange0()
   {
-    GlobalValueManager.SetGlobalQuality ( ( int ) GlobalConst.EQuality.LOW );
+    GlobalValueManager.SetGlobalQuality ( ( int ) GlobalConst.EQuality.low );
     RefreshSwitch ();
   }
 
   public void OnQualityControlChange1()
   {
-    GlobalValueManager.SetGlobalQuality ( ( int ) GlobalConst.EQuality.MIDDLE );
+    GlobalValueManager.SetGlobalQuality ( ( int ) GlobalConst.EQuality.mid );
     RefreshSwitch ();
   }
   
   public void OnQualityControlChange2()
   {
-    GlobalValueManager.SetGlobalQuality ( ( int ) GlobalConst.EQuality.HIGH );
+    GlobalValueManager.SetGlobalQuality ( ( int ) GlobalConst.EQuality.high );
     RefreshSwitch ();
   }
 
@@ -159,17 +159,17 @@ public class UIGameSettingMainUI : UIBase
     // A stored quality outside the three known levels leaves all toggles unchanged.
     switch ( ( GlobalConst.EQuality ) quality )
     {
-      case GlobalConst.EQuality.LOW:
+      case GlobalConst.EQuality.low:
         m_QualitySwitch[0].value = true;
         m_QualitySwitch[1].value = false;
         m_QualitySwitch[2].value = false;
         break;
-      case GlobalConst.EQuality.MIDDLE:
+      case GlobalConst.EQuality.mid:
         m_QualitySwitch[0].value = false;
         m_QualitySwitch[1].value = true;
         m_QualitySwitch[2].value = false;
         break;
-      case GlobalConst.EQuality.HIGH:
+      case GlobalConst.EQuality.high:
         m_QualitySwitch[0].value = false;
         m_QualitySwitch[1].value = false;
         m_QualitySwitch[2].value = true;

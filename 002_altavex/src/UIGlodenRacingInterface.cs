@@ -27,7 +27,7 @@ public class UIGlodenRacingInterface : UIBase
         // refreshed. A result not listed here shows no tip.
         switch (reback.result_type)
         {
-            case CalcResultAtOnce.CALC_BUSY:
+            case CalcResultAtOnce.eCALC_AT_ONCE_ERROR:
                 tipString = Localization.Get("UIGlodenRace_1");
                 m_itemGold.isOverNow = false;
                 m_itemMater.isOverNow = false;
@@ -42,7 +42,7 @@ public class UIGlodenRacingInterface : UIBase
                 m_itemGold.isOverNow = false;
                 m_itemMater.isOverNow = false;
                 break;
-            case CalcResultAtOnce.CALC_OK:
+            case CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS:
                 tipString = Localization.Get("UIGlodenRace_4");
                 m_itemGold.refresh();
                 m_itemMater.refresh();

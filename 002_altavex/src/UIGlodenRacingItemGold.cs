@@ -289,7 +289,7 @@ public class UIGlodenRacingItemGold : UIGlodenRacingItemBase
         // 比赛类型，金币赛
         req.competition_type = CompetitionType.eGOLD_COMPETITION;
         // 计算类型，普通计算
-        req.calc_type = CalcType.NORMAL_CALC;
+        req.calc_type = CalcType.eCALC_NORMAL;
         // 计算所用的TID
         req.car_tid = UICarPort.Singleton().GetCurrentCar().m_CarConfig.TypeId;
         // 计算所用关卡

@@ -258,7 +258,7 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
         }
         ReqCalcResultAtOnce req = new ReqCalcResultAtOnce();
         req.competition_type = CompetitionType.eMATERIAL_COMPETITION;
-        req.calc_type = CalcType.CALC_TYPE_RESULT;
+        req.calc_type = CalcType.eCALC_NORMAL;
         req.car_tid =UICarPort.Singleton().GetCurrentCar().m_CarConfig.TypeId;
         req.scene_id = currentLevelData.ID;
         SendEvent(WebEvent.kMSGIDX_REQ_CALC_RESULT_AT_ONCE, req);
@@ -361,11 +361,11 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
         // sends the request with the default calc_type.
         if (index == 0)
         {
-            reqCalcResultAtOnce.calc_type = CalcType.CALC_TYPE_RESULT;
+            reqCalcResultAtOnce.calc_type = CalcType.eCALC_NORMAL;
         }
         else if (index == 1)
         {
-            reqCalcResultAtOnce.calc_type = CalcType.CALC_TYPE_DOUBLE;
+            reqCalcResultAtOnce.calc_type = CalcType.eCALC_MULTIPLE;
         }
 
         SendEvent(WebEvent.kMSGIDX_REQ_CALC_RESULT_AT_ONCE, reqCalcResultAtOnce);

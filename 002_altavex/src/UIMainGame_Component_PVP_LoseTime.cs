@@ -48,7 +48,7 @@ public class UIMainGame_Component_PVP_LoseTime : Controller
 	private object OnHandlePVPInfo(object pSender)
 	{
 		NotifyInstanceInfoUpdate notifyInstanceInfoUpdate = (NotifyInstanceInfoUpdate)pSender;
-		if (notifyInstanceInfoUpdate.type == InstanceEventType.IET_PVP_RESULT)
+		if (notifyInstanceInfoUpdate.type == InstanceEventType.ET_ING_COMBAT_CALC)
 		{
 			// After the result, further penalty hints are ignored.
 			mIsReceiveResult = true;

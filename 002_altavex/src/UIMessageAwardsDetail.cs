@@ -58,23 +58,23 @@ public class UiMessageAwardsDetail : UIBase
                 // texture the slot already had.
                 switch (t)
                 {
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_ITEM:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_ITEM:
                         // Assumes every item id in the mail exists in the item table; a missing id
                         // throws on the next line.
                         ItemConfigInfo item_info = DataConfigItem.Singleton().getItemConfigInfo(sprite_name);
                         tex.mainTexture = item_info.mainTexture;
                         break;
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_ATTRIBUTE:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_CURRENT:
                         uint hash = m_content_info.m_ListItem[index].mItemType;
                         tex.mainTexture = ResourcesManager.Singleton().LoadIconAttrTexture(hash.ToString(), true);
                         break;
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_GIRL:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_GRIL:
                         break;
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_CAR:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_CAR:
                         break;
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_BONUS_ASSETS_GOLD:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_FILL_MONEY_PERCENT:
                         break;
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_BONUS_ASSETS_DIAMOND:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_FILL_VIP_CARD_PERCENT:
                         break;
                     default:
                         break;

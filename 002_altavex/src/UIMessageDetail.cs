@@ -129,15 +129,15 @@ public class UiMessageDetail : UIBase
                 UITexture tex = OtherTool.GetChildWithName("ItemTexture", item_root_tran).gameObject.GetComponent<UITexture>();
                 switch (t)
                 {
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_ITEM:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_ITEM:
                         ItemConfigInfo item_info = DataConfigItem.Singleton().getItemConfigInfo(item_id);
                         tex.mainTexture = item_info.mainTexture;
                         break;
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_ATTRIBUTE:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_CURRENT:
                     // Gold and diamond rewards share the attribute icon loader, keyed by the type
                     // id.
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_BONUS_ASSETS_GOLD:
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_BONUS_ASSETS_DIAMOND:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_FILL_MONEY_PERCENT:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_FILL_VIP_CARD_PERCENT:
                         uint hash = m_content_info.m_ListItem[index].mItemType;
                         tex.mainTexture = ResourcesManager.Singleton().LoadIconAttrTexture(hash.ToString(), true);
                         break;
@@ -325,29 +325,29 @@ public class UiMessageDetail : UIBase
             // open nothing.
             switch (mail_type)
             {
-                case EMailContentType.EMT_JJ:
+                case EMailContentType.MAIL_CONTENT_TYPE_RANKING_CAREER:
                     Facade.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UICareerRacingInterface");
                     break;
-                case EMailContentType.EMT_ZD:
+                case EMailContentType.MAIL_CONTENT_TYPE_RANKING_CAR_MASTER:
                     Facade.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIOwnersRacingInterface");
                     break;
-                case EMailContentType.EMT_DSS:
+                case EMailContentType.MAIL_CONTENT_TYPE_RANKING_GOLD:
                     Facade.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIRewardRacingStartInterface");
                     break;
-                case EMailContentType.EMT_TS:
+                case EMailContentType.MAIL_CONTENT_TYPE_RANKING_CLASSICAL:
                     Facade.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIClassicRacingStartInterface");
                     break;
-                case EMailContentType.EMT_TYS:
+                case EMailContentType.MAIL_CONTENT_TYPE_RANKING_RELAY:
                     Facade.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIRelayRaceInterface");
                     break;
-                case EMailContentType.EMT_RCS:
+                case EMailContentType.MAIL_CONTENT_TYPE_RANKING_BIG_AWARD:
                     Facade.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIDailyRewardRacingInterface");
                     break;
-                case EMailContentType.EMT_FRS:
+                case EMailContentType.MAIL_CONTENT_TYPE_RANKING_BIG_MADMAN:
                     Facade.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UICrazyMenRankInterface");
                     break;
 
-                case EMailContentType.EMT_DTS:
+                case EMailContentType.MAIL_CONTENT_TYPE_ALLENGE_COMPETITION:
                     Facade.Singleton().SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UICarChallengeRacingInterface");
                     break;
                 // 邮件类--车队成员申请弹劾队长邮件(弹劾队长)

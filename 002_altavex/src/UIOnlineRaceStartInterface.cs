@@ -244,7 +244,7 @@ public class UIOnlineRaceStartInterface : UIBase
 			RepPvpGroupQuit repPvpGroupQuit = (RepPvpGroupQuit)pSender;
 			// Removing an ID that is not in the list does nothing.
 			RemovePlayer(repPvpGroupQuit.char_idx);
-			if (repPvpGroupQuit.quit_type == GroupOPType._GROUP_OP_FROM_CHAT_SERVER)
+			if (repPvpGroupQuit.quit_type == GroupOPType.GROUP_CANCEL)
 			{
 				SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("RACE_ONLINE_CANCEL"), new string[1]
 				{

@@ -107,7 +107,7 @@ public class UIRacing_PVP_Room : UIBase {
 	private void SendJoin()
 	{
 		ReqGroupOperator req = new ReqGroupOperator();
-		req.operator_type = GroupOPType.GROUP_JOIN;
+		req.operator_type = GroupOPType.GROUP_ADD;
 		SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_GROUP_OPERATOR, req);
 	}
 }

@@ -88,10 +88,10 @@ public class UIRune : UIBase
     private object OnRuneOperateResult(object pSender)
     {
         zenvodor.protocol.ss2c.RepRuneOperateResult _Result = pSender as zenvodor.protocol.ss2c.RepRuneOperateResult;
-        if (_Result.result != zenvodor.app.rune.ResultErrorType.Success)
+        if (_Result.result != zenvodor.app.rune.ResultErrorType.RUNE_ERROR_NONE)
             return null;
         // Equip
-        if (_Result.action == zenvodor.app.rune.OperateType.Fix)
+        if (_Result.action == zenvodor.app.rune.OperateType.RUNE_OPERATE_FIX)
         {
             UIRuneItemPos _TargetPos = GetPosWithID(_Result.cell_idx);
             if (_TargetPos == null)
@@ -103,7 +103,7 @@ public class UIRune : UIBase
             }
         }
         // Unequip
-        else if (_Result.action == zenvodor.app.rune.OperateType.Unfix)
+        else if (_Result.action == zenvodor.app.rune.OperateType.RUNE_OPERATE_UNFIX)
         {
             UIRuneItemPos _TargetPos = GetPosWithID(_Result.cell_idx);
             if (_TargetPos == null)
@@ -117,7 +117,7 @@ public class UIRune : UIBase
             }
         }
         // Unlock
-        else if (_Result.action == zenvodor.app.rune.OperateType.Deblock)
+        else if (_Result.action == zenvodor.app.rune.OperateType.RUNE_OPERATE_DEBLOCK)
         {
             UIRuneItemPos _TargetPos = GetPosWithID(_Result.cell_idx);
             if (_TargetPos == null)
@@ -225,7 +225,7 @@ public class UIRune : UIBase
         {
             UIRuneItemPos _TargetPos = vObj as UIRuneItemPos;
             if (IsEnoughMoney(_TargetPos))
-                RuneDataManager.Instance.ReqRuneCellDeblock(_TargetPos.GetPosID(), zenvodor.app.rune.DeblockType.Fragment);
+                RuneDataManager.Instance.ReqRuneCellDeblock(_TargetPos.GetPosID(), zenvodor.app.rune.DeblockType.DeblockType_Diamond);
         }
     }
 

@@ -64,7 +64,7 @@ public class UISetting_Image : Controller
         // A stored value outside the three quality levels leaves the toggles unchanged.
         switch ((GlobalConst.EQuality)pValue)
         {
-            case GlobalConst.EQuality.ePlayFluently:
+            case GlobalConst.EQuality.low:
                 {
                     m_QualitySwitch[0].value = true;
                     m_QualitySwitch[1].value = false;
@@ -78,7 +78,7 @@ public class UISetting_Image : Controller
 
                 }
                 break;
-            case GlobalConst.EQuality.ePlayNormally:
+            case GlobalConst.EQuality.mid:
                 {
                     m_QualitySwitch[0].value =false;
                     m_QualitySwitch[1].value = true;
@@ -89,7 +89,7 @@ public class UISetting_Image : Controller
                     m_Bg[2].SetActive(true);
                 }
                 break;
-            case GlobalConst.EQuality.ePlayVisually:
+            case GlobalConst.EQuality.high:
                 {
                     m_QualitySwitch[0].value = false;
                     m_QualitySwitch[1].value = false;
@@ -122,7 +122,7 @@ public class UISetting_Image : Controller
         // Values other than 30 or 60 still set the target frame rate but change no toggle.
         switch ((GlobalConst.FPSQuality)pValue)
         {
-            case GlobalConst.FPSQuality.FPS30:
+            case GlobalConst.FPSQuality.low:
                 {
                     m_FPSSwitch[0].value = true;
                     m_FPSSwitch[1].value = false;
@@ -131,7 +131,7 @@ public class UISetting_Image : Controller
 
                 }
                 break;
-            case GlobalConst.FPSQuality.FPS60:
+            case GlobalConst.FPSQuality.high:
                 {
                     m_FPSSwitch[0].value = false;
                     m_FPSSwitch[1].value = true;

@@ -656,7 +656,7 @@ public class UITeamChallengeRacingInterface : UIRaceStartBase
 
         // On this result, the opponent's car and look data are kept for the race when a car is
         // present, meaning char_idx is not 0.
-        if (protocol.is_success == ErrorType.Flase)
+        if (protocol.is_success == ErrorType.eCHALL_SUCCESS)
         {
             if (protocol.car_info.char_idx != 0)
             {
@@ -668,7 +668,7 @@ public class UITeamChallengeRacingInterface : UIRaceStartBase
                 PicID = protocol.avatar_idx;
             }
         }
-        else if (protocol.is_success == ErrorType.GuideBattle)
+        else if (protocol.is_success == ErrorType.eCHALL_NO_GUILD)
         {
             FleetDataManager.Instance.ReqMyFleetData(true);
             ReqTransfer reconnect = new ReqTransfer();
@@ -676,7 +676,7 @@ public class UITeamChallengeRacingInterface : UIRaceStartBase
             SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_TRANSFER, reconnect);
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT", true), Localization.Get("RACE_CARTEAMCHALLENGE5", true), new string[] { Localization.Get("COMMON_KNOW", true) }));
         }
-        else if (protocol.is_success == ErrorType.ExceedLimit)
+        else if (protocol.is_success == ErrorType.eCHALL_GUILD_LV_INVALID)
         { 
             ReqTransfer reconnect = new ReqTransfer();
             reconnect.dst_scene_type_idx = (int)SceneType.SCENE_MAIN;

@@ -466,7 +466,7 @@ public class UITeamChallengeRacingStartInterface : UIRaceStartBase
     private object OnHandleRepTransferResult(object pSender)
     {
         RepComTransferResult data = pSender as RepComTransferResult;
-        if (data.is_success == ErrorType.ERROR_SUCCESS)
+        if (data.is_success == ErrorType.eCHALL_SUCCESS)
         {
             // A char_idx of 0 means the server sent no opponent car, so the cached opponent look
             // is kept.
@@ -479,7 +479,7 @@ public class UITeamChallengeRacingStartInterface : UIRaceStartBase
                 PicID = data.avatar_idx;//头像ID信息
             }
         }
-        else if (data.is_success == ErrorType.ERROR_INVALID_TEAM_INFO)
+        else if (data.is_success == ErrorType.eCHALL_NO_GUILD)
         {
             FleetDataManager.Instance.ReqMyFleetData(true);
             ReqTransfer req = new ReqTransfer();
@@ -487,7 +487,7 @@ public class UITeamChallengeRacingStartInterface : UIRaceStartBase
             SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_TRANSFER, req);
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("RACE_CARTEAMCHALLENGE5"), new string[] { Localization.Get("COMMON_KNOW") }, null, null, null, true, true));
         }
-        else if (ErrorType.ERROR_FLEET_LEVEL_NOT_ENOUGH == data.is_success)
+        else if (ErrorType.eCHALL_GUILD_LV_INVALID == data.is_success)
         {
             ReqTransfer req = new ReqTransfer();
             req.dst_scene_type_idx = 1000;

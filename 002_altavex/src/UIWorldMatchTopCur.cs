@@ -24,7 +24,7 @@ public class UIWorldMatchTopCur : UIWorldMatchTopBase
 	{
 		RegistEvent(GameEvent.EventWorldMatch.TOP_LIST, OnHandleTopList);
 		// The reply arrives as TOP_LIST and is handled only while this view is enabled.
-		WorldMatchDataManager.Singleton().ReqWorldMatchTop(zenvodor.app.rank.ERankPeriodType.RankPeiord_Day);
+		WorldMatchDataManager.Singleton().ReqWorldMatchTop(zenvodor.app.rank.ERankPeriodType.eRank_Period_Curr);
 	}
 
 	void OnDisable()

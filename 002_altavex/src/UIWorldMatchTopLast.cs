@@ -24,7 +24,7 @@ public class UIWorldMatchTopLast : UIWorldMatchTopBase
 	{
 		RegistEvent(GameEvent.EventWorldMatch.TOP_LIST, OnHandleTopList);
 		// This view asks for the month period.
-		WorldMatchDataManager.Singleton().ReqWorldMatchTop(zenvodor.app.rank.ERankPeriodType.RankPeiord_Month);
+		WorldMatchDataManager.Singleton().ReqWorldMatchTop(zenvodor.app.rank.ERankPeriodType.eRank_Period_Last);
 	}
 
 	void OnDisable()

@@ -61,25 +61,25 @@ public class UiMessageNoticeDetail : UIBase
                 UITexture tex = OtherTool.GetChildWithName("ItemTexture", item_root_tran).gameObject.GetComponent<UITexture>();
                 switch (t)
                 {
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_ITEM:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_ITEM:
                         // Assumes the item id exists in the item table; a missing id throws on the
                         // next line.
                         ItemConfigInfo item_info = DataConfigItem.Singleton().getItemConfigInfo(sprite_name);
                         tex.mainTexture = item_info.mainTexture;
                        break;
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_ATTRIBUTE:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_CURRENT:
                         tex.mainTexture = ResourcesManager.Singleton().LoadIconAttrTexture(sprite_name.ToString(), true);
                         break;
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_GIRL:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_GRIL:
                         tex.mainTexture = ResourcesManager.Singleton().LoadIconGirlTexture(sprite_name.ToString(), true);
                         break;
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_CAR:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_CAR:
                         tex.mainTexture = ResourcesManager.Singleton().LoadIconCarTexture(sprite_name.ToString(), true);
                         break;
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_BONUS_ASSETS_GOLD:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_FILL_MONEY_PERCENT:
                         tex.mainTexture = ResourcesManager.Singleton().LoadIconAttrTexture(sprite_name.ToString(), true);
                         break;
-                    case zenvodor.app.game_notice.EAwardType.E_AWARD_TYPE_BONUS_ASSETS_DIAMOND:
+                    case zenvodor.app.game_notice.EAwardType.AWARD_TYPE_FILL_VIP_CARD_PERCENT:
                         tex.mainTexture = ResourcesManager.Singleton().LoadIconAttrTexture(sprite_name.ToString(), true);
                         break;
                     default:

@@ -68,12 +68,12 @@ public class WorldMatchDataManager: DataUserBase
         {
             // Clearing waits for the first page of a new reply, so the old list stays visible
             // until its replacement starts arriving.
-            if (msg.rankType == ERankPeriodType.CURRENT_WEEK && isClearTopList)
+            if (msg.rankType == ERankPeriodType.eRank_Period_Curr && isClearTopList)
             {
                 topList.Clear();
                 isClearTopList = false;
             }
-            else if (msg.rankType == ERankPeriodType.LAST_WEEK && isClearTopLastList)
+            else if (msg.rankType == ERankPeriodType.eRank_Period_Last && isClearTopLastList)
             {
                 topLastList.Clear();
                 isClearTopLastList = false;
@@ -84,14 +84,14 @@ public class WorldMatchDataManager: DataUserBase
 				TopWorldMatchInfo rd = new TopWorldMatchInfo();
 				rd.Init(msg.elems[i]);
 
-                if (msg.rankType == ERankPeriodType.CURRENT_WEEK)
+                if (msg.rankType == ERankPeriodType.eRank_Period_Curr)
                 {
                     // Rank comes from position, not from the message. With 10 entries already
                     // held, the next entry gets rank 11, so pages must arrive in order.
                     rd.rank = (uint)(topList.Count + 1);
                     topList.Add(rd);
                 }
-                else if (msg.rankType == ERankPeriodType.LAST_WEEK)
+                else if (msg.rankType == ERankPeriodType.eRank_Period_Last)
                 {
                     rd.rank = (uint)(topLastList.Count + 1);
                     topLastList.Add(rd);
@@ -102,7 +102,7 @@ public class WorldMatchDataManager: DataUserBase
 			// the list event sent.
 			if(msg.is_over != 0)
 			{
-                if (msg.rankType == ERankPeriodType.CURRENT_WEEK)
+                if (msg.rankType == ERankPeriodType.eRank_Period_Curr)
                 {
                     isClearTopList = true;
 
@@ -120,7 +120,7 @@ public class WorldMatchDataManager: DataUserBase
                     selfTopInfo.grade = msg.self_grade;
                     selfTopInfo.score = msg.self_score;
                 }
-                else if (msg.rankType == ERankPeriodType.LAST_WEEK)
+                else if (msg.rankType == ERankPeriodType.eRank_Period_Last)
                 {
                     isClearTopLastList = true;
 

@@ -72,10 +72,18 @@ namespace UnityEngine
             get { return Application.s_OpenedUrls.AsReadOnly(); }
         }
 
+        // When true (the default) each frame first waits for the WWW requests still running, so runs that
+        // do not sleep between frames (tests, scripted starts) see answers as a real-time run would.
+        public static bool WaitForRequests = true;
+
         // Runs one frame of deltaTime seconds: Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate,
         // end-of-frame coroutines, destroys.
         public static void Tick(float deltaTime)
         {
+            if (WaitForRequests)
+            {
+                WWW.WaitForPending();
+            }
             Time.Advance(deltaTime);
             Scene.RunFrame();
             Input.EndFrame();

@@ -90,6 +90,10 @@ namespace UnityEngine
                 }
                 return prefab.GetComponent(type);
             }
+            if (type == typeof(Texture))
+            {
+                type = typeof(Texture2D);
+            }
             if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type))
             {
                 return null;

@@ -232,8 +232,10 @@ namespace UnityEngine
             {
                 s_FixedAccumulator -= Time.fixedDeltaTime;
                 steps++;
+                Time.s_InFixedUpdate = true;
                 CallAll("FixedUpdate");
                 Coroutines.Run(0);
+                Time.s_InFixedUpdate = false;
             }
             if (steps == 10)
             {

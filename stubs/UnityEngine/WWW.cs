@@ -109,6 +109,7 @@ namespace UnityEngine
     public sealed class WWW : IDisposable
     {
         static HttpClient s_Client;
+        static List<Task> s_Pending = new List<Task>();
 
         string m_Url;
         volatile bool m_Done;
@@ -217,7 +218,7 @@ namespace UnityEngine
                 content.Headers.TryAddWithoutValidation("Content-Type", contentType ?? "application/x-www-form-urlencoded");
                 request.Content = content;
             }
-            Task.Run(async () =>
+            Task task = Task.Run(async () =>
             {
                 try
                 {
@@ -248,6 +249,26 @@ namespace UnityEngine
                 }
                 m_Done = true;
             });
+            lock (s_Pending)
+            {
+                s_Pending.Add(task);
+            }
+        }
+
+        // Waits (up to the client's timeout) for every request still running, so that a frame sees
+        // the answers as if the time the frame stands for had passed for the network too.
+        internal static void WaitForPending()
+        {
+            Task[] pending;
+            lock (s_Pending)
+            {
+                pending = s_Pending.ToArray();
+                s_Pending.Clear();
+            }
+            if (pending.Length > 0)
+            {
+                Task.WaitAll(pending, TimeSpan.FromSeconds(35));
+            }
         }
 
         void Fail(string error)

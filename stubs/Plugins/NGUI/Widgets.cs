@@ -289,9 +289,9 @@ public class UILabel : UIWidget
     public OnFinishLabelSlideDelegate OnFinishLabelSlide;
 
     bool mSliding = false;
-    long mSlideFrom;
-    long mSlideTo;
-    long mSlideValue;
+    double mSlideFrom;
+    double mSlideTo;
+    double mSlideValue;
     bool mHasSlideValue = false;
     float mSlideFactor;
     float mSlideSpeed;
@@ -345,7 +345,7 @@ public class UILabel : UIWidget
     /// Project addition: counts the shown number from its current value up or down to target.
     /// speed is the share of the way covered per second (10 takes a tenth of a second).
     /// </summary>
-    public void SlideTo(long target, float speed)
+    public void SlideTo(double target, float speed)
     {
         SlideTo(CurrentNumber(), target, speed);
     }
@@ -353,7 +353,7 @@ public class UILabel : UIWidget
     /// <summary>
     /// Project addition: counts the shown number from 'from' to 'to' at the given speed.
     /// </summary>
-    public void SlideTo(long from, long to, float speed)
+    public void SlideTo(double from, double to, float speed)
     {
         StartSlide(from, to, speed);
     }
@@ -361,12 +361,12 @@ public class UILabel : UIWidget
     /// <summary>
     /// Project addition: counts the shown number from 'from' to 'to' over 'duration' seconds.
     /// </summary>
-    public void SlideToByDuration(long from, long to, float duration)
+    public void SlideToByDuration(double from, double to, float duration)
     {
         StartSlide(from, to, duration > 0f ? 1f / duration : 0f);
     }
 
-    long CurrentNumber()
+    double CurrentNumber()
     {
         if (mHasSlideValue)
         {
@@ -377,11 +377,11 @@ public class UILabel : UIWidget
         {
             s = s.Substring(0, s.Length - m_PostfixStr.Length);
         }
-        long value;
-        return long.TryParse(s.Trim(), out value) ? value : 0;
+        double value;
+        return double.TryParse(s.Trim(), out value) ? value : 0;
     }
 
-    void StartSlide(long from, long to, float speed)
+    void StartSlide(double from, double to, float speed)
     {
         mSlideFrom = from;
         mSlideTo = to;
@@ -395,11 +395,11 @@ public class UILabel : UIWidget
         }
     }
 
-    void ShowNumber(long value)
+    void ShowNumber(double value)
     {
-        mSlideValue = value;
+        mSlideValue = Math.Round(value);
         mHasSlideValue = true;
-        text = value.ToString() + m_PostfixStr;
+        text = mSlideValue.ToString("0") + m_PostfixStr;
     }
 
     void FinishSlide()
@@ -424,7 +424,7 @@ public class UILabel : UIWidget
             FinishSlide();
             return;
         }
-        ShowNumber(mSlideFrom + (long)Math.Round((mSlideTo - mSlideFrom) * (double)mSlideFactor));
+        ShowNumber(mSlideFrom + (mSlideTo - mSlideFrom) * mSlideFactor);
     }
 }
 

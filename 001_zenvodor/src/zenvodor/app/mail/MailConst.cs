@@ -58,6 +58,9 @@ namespace zenvodor.app.mail {
 		MAIL_CONTENT_TYPE_RANKING_CARRER			= 103,//ERank_Type_Career
 		MAIL_CONTENT_TYPE_RANKING_PVP			= 104,//ERank_Type_PVP
 		MAIL_CONTENT_TYPE_RANKING_BIG_LEAGUE		= 105,
+		//! client-only: impeach-captain mail and its reply; values are guesses
+		EMT_PQ_CAR_TEAM_CAPTAIN					= 106,
+		EMT_PQ_CAR_TEAM_CAPTAIN_RES				= 107,
 	}
 
 	//邮件标签

@@ -60,6 +60,10 @@ namespace zenvodor.app.rune {
 		/// Composing takes three runes of the same level.
 		/// </summary>
 		RUNE_ERROR_COMPOSE_NUM = 8,		// (合成)没有3个相同等级的孔
+		//! client-only codes; values (9 to 11) are guesses
+		cell_not_free = 9,
+		cell_is_fixed = 10,
+		vip_verify_failed = 11,
 		RUNE_ERROR_OTHER = 255
 	}
 

@@ -38,7 +38,11 @@ namespace zenvodor.app.scene {
         eCALC_AT_ONCE_ERROR = 0,
         eCALC_AT_ONCE_SUCCESS = 1, //立即完成
         eCALC_AT_ONCE_COST_FAILED = 2, //消耗不足
-        eCALC_AT_ONCE_NO_TIMES = 3 //上限
+        eCALC_AT_ONCE_NO_TIMES = 3, //上限
+        //! client-only results; values (4 to 6) are guesses
+        CALC_EXCUTOR_NULL = 4,
+        CALC_INS_NULL = 5,
+        CalcResultAtOnceAreadyCalced = 6
     }
 
 }

@@ -64,7 +64,9 @@ namespace zenvodor.app.shop{
 	public enum ShopCountType
 	{
 	         SHOP_COUNT_ID_TYPE                  = 0,
-	         SHOP_COUNT_RESET_ID_TYPE     = 1 //!! 这个ID 是存放已经领取过的次数的ID
+	         SHOP_COUNT_RESET_ID_TYPE     = 1, //!! 这个ID 是存放已经领取过的次数的ID
+	         //! client-only: fleet shop counts; value is a guess
+	         COUNT_TYPE_FLEET             = 2
 	};
 
     public enum PyhiscalOptResultType
@@ -76,5 +78,8 @@ namespace zenvodor.app.shop{
         Pyhiscal_Opt_Succ                 = 1,
         Pyhiscal_Opt_Buy_Gold_Not_Enough  = 2,  //!! 购买体力时，金币不足
         Pyhiscal_Opt_Buy_Too_Many         = 3,  //!! 体力数量超了
+        //! client-only results; values are guesses
+        ERROR_BEMAX                       = 4,
+        ERROR_GET_ALLREADY                = 5,
     };
 }

@@ -1,0 +1,338 @@
+// The start of the client on a machine with no screen: sets the data folders and the Resources folder, makes
+// the objects of the first scene with their scripts (by type name, only those in the Game assembly), then runs
+// frames at 40 fps and reads commands on standard input (see README.md, "Start").
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public static class Program
+{
+    const float FrameTime = 1f / 40f;
+
+    // The first scene's objects and the scripts each carries; "Prefix*" takes every script of that prefix.
+    static readonly string[][] s_Scene =
+    {
+        new[] { "UserDataConfigInfo" },
+        new[] { "Framework", "UIManager", "Facade", "ResourcesManager", "HttpRequest", "NetClient", "AssetBundleManager" },
+        new[] { "UICamera_0", "Camera", "AudioListener", "UICamera" },
+        new[] { "Main", "MainUI", "LoadProgressManager", "DownLoadManager", "DownLoadSingleFileMgr", "DownLoadUtils",
+            "DataUserManager", "GameSceneManager", "NetGameFlow", "NetReLoginFlow", "GamePlatformManager", "SoundManager",
+            "GateIPRequest", "IncrementalUpdateManager", "CrashListener", "Debug_Crash", "WebViewManager", "VoiceRecord",
+            "VoiceDataManager", "DataUpload", "DetectorsListen", "MainGreenHand", "CarResourcesManager",
+            "GirlResourcesManager", "GamePushManager", "IxvoNoThirdParty", "PlatformsPortal_*", "SDK*Manager" },
+    };
+
+    static List<Assembly> s_Assemblies = new List<Assembly>();
+    static Type s_UIBase;
+
+    public static int Main(string[] args)
+    {
+        string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".altavex");
+        string resources = Path.Combine(FindRepoRoot(), "Resources");
+        List<string> sets = new List<string>();
+        bool realtime = !Console.IsInputRedirected;
+        for (int i = 0; i < args.Length; i++)
+        {
+            string next = i + 1 < args.Length ? args[i + 1] : null;
+            switch (args[i])
+            {
+                case "--data": data = next; i++; break;
+                case "--resources": resources = next; i++; break;
+                case "--set": sets.Add(next); i++; break;
+                case "--platform": EngineHost.Platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), next); i++; break;
+                case "--realtime": realtime = true; break;
+                default:
+                    Console.Error.WriteLine("usage: Run [--data DIR] [--resources DIR] [--set [Type.]field=value]... [--platform NAME] [--realtime]");
+                    return 2;
+            }
+        }
+        EngineHost.SetDataFolders(data, Path.Combine(data, "Data"), Path.Combine(data, "Data", "StreamingAssets"), Path.Combine(data, "Cache"));
+        EngineHost.ResourcesFolder = resources;
+        foreach (string name in new[] { "Game", "UnityEngine", "Plugins" })
+        {
+            s_Assemblies.Add(Assembly.Load(name));
+        }
+        s_UIBase = s_Assemblies[0].GetType("UIBase");
+        BuildScene(sets);
+        EngineHost.Tick(FrameTime);
+        if (realtime)
+        {
+            EngineHost.WaitForRequests = false;
+            RunRealtime();
+        }
+        else
+        {
+            string line;
+            while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null && Command(line.Trim(), false))
+            {
+            }
+        }
+        return 0;
+    }
+
+    static string FindRepoRoot()
+    {
+        foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+        {
+            for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+            {
+                if (File.Exists(Path.Combine(d.FullName, "Game.csproj")))
+                {
+                    return d.FullName;
+                }
+            }
+        }
+        return Directory.GetCurrentDirectory();
+    }
+
+    // Scripts of that name (or "Prefix*Suffix" pattern) in the game, the engine or the plug-ins; the first for a plain name.
+    static List<Type> ScriptsNamed(string name)
+    {
+        List<Type> found = new List<Type>();
+        int star = name.IndexOf('*');
+        foreach (Assembly assembly in s_Assemblies)
+        {
+            foreach (Type t in assembly.GetTypes())
+            {
+                bool match = star < 0 ? t.Name == name : t.Name.StartsWith(name.Substring(0, star)) && t.Name.EndsWith(name.Substring(star + 1));
+                if (match && !t.IsAbstract && !t.IsGenericTypeDefinition && typeof(Component).IsAssignableFrom(t))
+                {
+                    found.Add(t);
+                    if (star < 0)
+                    {
+                        return found;
+                    }
+                }
+            }
+        }
+        return found;
+    }
+
+    // Objects are made inactive, get their scripts, references and switches, then wake in order, as a scene loads.
+    static void BuildScene(List<string> sets)
+    {
+        List<GameObject> objects = new List<GameObject>();
+        foreach (string[] entry in s_Scene)
+        {
+            GameObject go = new GameObject(entry[0]);
+            go.SetActive(false);
+            for (int i = 1; i < entry.Length; i++)
+            {
+                foreach (Type t in ScriptsNamed(entry[i]))
+                {
+                    if (go.GetComponent(t) == null)
+                    {
+                        EngineHost.FillReferences(go.AddComponent(t));
+                    }
+                }
+            }
+            objects.Add(go);
+        }
+        GameObject camera = objects[2];
+        camera.tag = "Audio";
+        camera.layer = LayerMask.NameToLayer("UI");
+        foreach (string set in sets)
+        {
+            Set(set);
+        }
+        foreach (GameObject go in objects)
+        {
+            go.SetActive(true);
+        }
+    }
+
+    // "field=value" sets a MainUI switch; "Type.field=value" a field of another scene script.
+    static void Set(string assignment)
+    {
+        int eq = assignment.IndexOf('=');
+        string name = assignment.Substring(0, eq);
+        string value = assignment.Substring(eq + 1);
+        string typeName = name.Contains(".") ? name.Substring(0, name.IndexOf('.')) : "MainUI";
+        string fieldName = name.Substring(name.IndexOf('.') + 1);
+        foreach (GameObject root in EngineHost.RootObjects())
+        {
+            Component c = root.GetComponent(typeName);
+            FieldInfo field = c == null ? null : c.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (field != null)
+            {
+                Type ft = field.FieldType;
+                field.SetValue(c, ft.IsEnum ? Enum.Parse(ft, value) : Convert.ChangeType(value, ft, CultureInfo.InvariantCulture));
+                return;
+            }
+        }
+        Console.Error.WriteLine("--set: no field " + name);
+    }
+
+    static void RunRealtime()
+    {
+        BlockingCollection<string> lines = new BlockingCollection<string>();
+        Thread reader = new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                lines.Add(line.Trim());
+            }
+            lines.Add("quit");
+        });
+        reader.IsBackground = true;
+        reader.Start();
+        DateTime next = DateTime.UtcNow;
+        while (!EngineHost.QuitRequested)
+        {
+            string line;
+            while (lines.TryTake(out line))
+            {
+                if (!Command(line, true))
+                {
+                    return;
+                }
+            }
+            EngineHost.Tick(FrameTime);
+            next = next.AddSeconds(FrameTime);
+            TimeSpan sleep = next - DateTime.UtcNow;
+            if (sleep > TimeSpan.Zero)
+            {
+                Thread.Sleep(sleep);
+            }
+            else
+            {
+                next = DateTime.UtcNow;
+            }
+        }
+    }
+
+    // Runs one command; false to stop.
+    static bool Command(string line, bool realtime)
+    {
+        if (line.Length == 0 || line.StartsWith("#"))
+        {
+            return true;
+        }
+        string[] parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        switch (parts[0])
+        {
+            case "quit":
+                return false;
+            case "wait":
+                float seconds = float.Parse(parts[1], CultureInfo.InvariantCulture);
+                if (realtime)
+                {
+                    Thread.Sleep(TimeSpan.FromSeconds(seconds));
+                }
+                else
+                {
+                    EngineHost.Run(seconds, FrameTime);
+                }
+                return true;
+            case "click":
+                GameObject target = GameObject.Find(parts.Length > 1 ? parts[1] : "");
+                if (target == null)
+                {
+                    Console.WriteLine("no active object " + (parts.Length > 1 ? parts[1] : ""));
+                    return true;
+                }
+                target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                return true;
+            case "type":
+                GameObject field = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
+                Component input = field == null ? null : field.GetComponent("UIInput") ?? FirstInChildren(field, "UIInput");
+                if (input == null)
+                {
+                    Console.WriteLine("no input " + (parts.Length > 1 ? parts[1] : ""));
+                    return true;
+                }
+                SetMember(input, "value", parts.Length > 2 ? parts[2] : "");
+                return true;
+            case "screens":
+                Console.Write(Screens());
+                return true;
+            default:
+                Console.WriteLine("commands: click NAME | type NAME TEXT | wait SECONDS | screens | quit");
+                return true;
+        }
+    }
+
+    static Component FirstInChildren(GameObject go, string typeName)
+    {
+        foreach (Component c in go.GetComponentsInChildren<Component>())
+        {
+            if (c.GetType().Name == typeName)
+            {
+                return c;
+            }
+        }
+        return null;
+    }
+
+    static void SetMember(object target, string name, object value)
+    {
+        PropertyInfo property = target.GetType().GetProperty(name);
+        if (property != null)
+        {
+            property.SetValue(target, value);
+            return;
+        }
+        FieldInfo field = target.GetType().GetField(name);
+        if (field != null)
+        {
+            field.SetValue(target, value);
+        }
+    }
+
+    static object GetMember(object target, string name)
+    {
+        PropertyInfo property = target.GetType().GetProperty(name);
+        if (property != null)
+        {
+            return property.GetValue(target);
+        }
+        FieldInfo field = target.GetType().GetField(name);
+        return field == null ? null : field.GetValue(target);
+    }
+
+    // Open screens: active objects carrying a UIBase with no UIBase above them, and their active labels' text.
+    static string Screens()
+    {
+        StringBuilder sb = new StringBuilder();
+        if (s_UIBase == null)
+        {
+            return sb.ToString();
+        }
+        foreach (Object found in Object.FindObjectsOfType(s_UIBase))
+        {
+            Component screen = (Component)found;
+            Transform up = screen.transform.parent;
+            while (up != null && up.GetComponent(s_UIBase) == null)
+            {
+                up = up.parent;
+            }
+            if (up != null)
+            {
+                continue;
+            }
+            sb.Append(screen.gameObject.name).Append(" (").Append(screen.GetType().Name).Append(")\n");
+            foreach (Component c in screen.GetComponentsInChildren<Component>())
+            {
+                if (c.GetType().Name == "UILabel")
+                {
+                    object text = GetMember(c, "text");
+                    if (text != null && text.ToString().Length > 0)
+                    {
+                        sb.Append("  ").Append(c.gameObject.name).Append(": ").Append(text).Append('\n');
+                    }
+                }
+            }
+        }
+        return sb.ToString();
+    }
+}

@@ -1,0 +1,90 @@
+// Stands in for the game server's configuration: the settings of the game server stand-in, read
+// from a "key = value" file (gameserver.settings) and the command line.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace GameServerStandIn
+{
+    public class ServerSettings
+    {
+        public string m_IP = "127.0.0.1";
+        public int m_Port = 7000;
+        public bool m_SocketEncode = true;
+        /// <summary>
+        /// Empty: every client version is let in.
+        /// </summary>
+        public string m_ClientVersion = string.Empty;
+        /// <summary>
+        /// Account name → password of the accounts known from the start.
+        /// </summary>
+        public Dictionary<string, string> m_Accounts = new Dictionary<string, string>();
+
+        /// <summary>
+        /// Reads the settings file (--settings FILE, else gameserver.settings beside the program
+        /// when present), then --ip and --port.
+        /// </summary>
+        public static ServerSettings FromArgs(string[] args)
+        {
+            ServerSettings settings = new ServerSettings();
+            string file = Path.Combine(AppContext.BaseDirectory, "gameserver.settings");
+            int index = Array.IndexOf(args, "--settings");
+            if (index >= 0)
+            {
+                file = args[index + 1];
+            }
+            if (File.Exists(file))
+            {
+                settings.Load(file);
+            }
+            index = Array.IndexOf(args, "--ip");
+            if (index >= 0)
+            {
+                settings.m_IP = args[index + 1];
+            }
+            index = Array.IndexOf(args, "--port");
+            if (index >= 0)
+            {
+                settings.m_Port = int.Parse(args[index + 1]);
+            }
+            return settings;
+        }
+
+        public void Load(string file)
+        {
+            foreach (string raw in File.ReadAllLines(file))
+            {
+                string line = raw.Trim();
+                int eq = line.IndexOf('=');
+                if (line.Length == 0 || line.StartsWith("#") || eq < 0)
+                {
+                    continue;
+                }
+                string key = line.Substring(0, eq).Trim();
+                string value = line.Substring(eq + 1).Trim();
+                switch (key)
+                {
+                    case "ip":
+                        m_IP = value;
+                        break;
+                    case "port":
+                        m_Port = int.Parse(value);
+                        break;
+                    case "socket_encode":
+                        m_SocketEncode = bool.Parse(value);
+                        break;
+                    case "client_version":
+                        m_ClientVersion = value;
+                        break;
+                    case "account":
+                        string[] parts = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                        m_Accounts[parts[0]] = parts.Length > 1 ? parts[1] : string.Empty;
+                        break;
+                    default:
+                        Console.WriteLine("settings: unknown key " + key);
+                        break;
+                }
+            }
+        }
+    }
+}

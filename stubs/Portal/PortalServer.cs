@@ -1,0 +1,399 @@
+// Stands in for the sign-in and billing portal: answers the client's portal requests over HTTP on
+// this machine in the XML the client parses (PlatformsPortalBase, GamePlatformManager):
+//   /pp/login?req=doAfterlogin   sign-in of a guest or a held account → <belravel><state/><serverInfo/>
+//   /pp/user_binding             binds the signed-in guest to a held account
+//   /pp/getServers               server list, pointing at the game server stand-in
+//   /pp/billno?req=getBillno     a bill number; every bill stays unpaid
+//   /pp/billno (other req)       the state of a bill: unpaid
+//   /up_inc                      the update check (update_state of the settings)
+// Requests are matched on the end of the path, so a LoginServer written with or without "/pp/login"
+// reaches the same answers.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security;
+using System.Text;
+using System.Threading;
+
+namespace PortalStandIn
+{
+    public class PortalServer
+    {
+        /// <summary>
+        /// Login reply states (value of the state element).
+        /// </summary>
+        public const int STATE_OK = 0;
+        public const int STATE_NO_AUTHORIZE = -1;
+        public const int STATE_BAD_VERIFY = -2;
+        public const int STATE_BAD_ACCOUNT = -3;
+        public const int STATE_BAD_PACKAGE = -4;
+        public const int STATE_NO_BILL = -5;
+
+        /// <summary>
+        /// A signed-in portal user.
+        /// </summary>
+        public class User
+        {
+            public string m_Name;
+            public uint m_ID;
+            public bool m_Guest;
+            public string m_GameCheck = string.Empty;
+            public string m_Token = string.Empty;
+        }
+
+        /// <summary>
+        /// A bill number handed out for a purchase.
+        /// </summary>
+        public class Bill
+        {
+            public string m_BillNo;
+            public string m_UserName;
+            public string m_ProductID;
+            public bool m_Paid;
+        }
+
+        private PortalSettings m_Settings;
+        private HttpListener m_Listener;
+        private Thread m_Thread;
+        private int m_Port;
+        private uint m_NextUserID = 10001;
+        private long m_NextBill = 1;
+        private object m_Lock = new object();
+        private Dictionary<string, User> m_Users = new Dictionary<string, User>();
+        private Dictionary<string, Bill> m_Bills = new Dictionary<string, Bill>();
+
+        public PortalServer(PortalSettings settings)
+        {
+            m_Settings = settings;
+        }
+
+        public int Port
+        {
+            get { return m_Port; }
+        }
+
+        /// <summary>
+        /// Root URL of the portal, the value a LoginServer setting takes.
+        /// </summary>
+        public string URL
+        {
+            get { return string.Format("http://{0}:{1}", m_Settings.m_IP, m_Port); }
+        }
+
+        /// <summary>
+        /// Starts listening; port 0 in the settings takes a free port.
+        /// </summary>
+        public void Start()
+        {
+            m_Port = m_Settings.m_Port;
+            if (m_Port == 0)
+            {
+                TcpListener probe = new TcpListener(IPAddress.Parse(m_Settings.m_IP), 0);
+                probe.Start();
+                m_Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
+            m_Listener = new HttpListener();
+            m_Listener.Prefixes.Add(URL + "/");
+            m_Listener.Start();
+            m_Thread = new Thread(Run);
+            m_Thread.IsBackground = true;
+            m_Thread.Start();
+            Console.WriteLine("portal listening on " + URL);
+        }
+
+        public void Stop()
+        {
+            try
+            {
+                m_Listener.Stop();
+                m_Listener.Close();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// The bill with this number, or null.
+        /// </summary>
+        public Bill FindBill(string billNo)
+        {
+            lock (m_Lock)
+            {
+                Bill bill;
+                m_Bills.TryGetValue(billNo, out bill);
+                return bill;
+            }
+        }
+
+        private void Run()
+        {
+            while (m_Listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = m_Listener.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                string reply;
+                try
+                {
+                    reply = Answer(context.Request.Url.AbsolutePath, ParseQuery(context.Request.Url.Query));
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("portal: " + e.Message);
+                    reply = State(STATE_BAD_ACCOUNT, string.Empty);
+                }
+                byte[] body = Encoding.UTF8.GetBytes(reply);
+                context.Response.ContentType = "text/xml; charset=utf-8";
+                context.Response.ContentLength64 = body.Length;
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+        }
+
+        /// <summary>
+        /// The reply to one request.
+        /// </summary>
+        public string Answer(string path, NameValueCollection query)
+        {
+            Console.WriteLine("portal: " + path + " req=" + query["req"]);
+            if (path.EndsWith("/pp/getServers"))
+            {
+                return ServerList(query);
+            }
+            if (path.EndsWith("/pp/billno"))
+            {
+                return query["req"] == "getBillno" ? NewBill(query) : BillState(query);
+            }
+            if (path.EndsWith("/pp/user_binding"))
+            {
+                return Login(query, true);
+            }
+            if (path.EndsWith("/up_inc"))
+            {
+                return "<belravel><state value=\"" + Escape(m_Settings.m_UpdateState) + "\"/></belravel>";
+            }
+            if (path.EndsWith("/pp/login"))
+            {
+                return Login(query, false);
+            }
+            return State(STATE_BAD_ACCOUNT, string.Empty);
+        }
+
+        private string Login(NameValueCollection query, bool binding)
+        {
+            string auth = query["auth"] ?? string.Empty;
+            string time = query["time"] ?? string.Empty;
+            if (!Signed(query["verify"], auth + time, m_Settings.m_LoginKeys))
+            {
+                return State(STATE_BAD_VERIFY, string.Empty);
+            }
+            string md5 = query["md5"];
+            if (!string.IsNullOrEmpty(m_Settings.m_PackageMD5) && md5 != null && md5 != m_Settings.m_PackageMD5)
+            {
+                return State(STATE_BAD_PACKAGE, string.Empty);
+            }
+            NameValueCollection fields = ParseQuery(Encoding.UTF8.GetString(Convert.FromBase64String(auth)));
+            string hash = query["hash"] ?? fields["hash"] ?? string.Empty;
+
+            User user;
+            // The client marks a guest (tourist) sign-in with operator 2; its name is the device id
+            // and the device hash tells one install from another.
+            if (query["operator"] == "2" && !binding)
+            {
+                if (!m_Settings.m_Guests || hash.Length == 0)
+                {
+                    return State(STATE_NO_AUTHORIZE, string.Empty);
+                }
+                user = FindOrAdd("guest:" + hash, fields["userName"], true);
+            }
+            else
+            {
+                string name = First(fields["userName"], query["uid"], query["userId"], query["userid"], query["openid"], query["xiaomi_uid"]);
+                string token = First(query["token"], query["sid"], query["sessionid"], query["360_token"], query["accessToken"],
+                    query["access_token"], query["openkey"], query["lpsust"], query["auth_code"], query["xiaomi_session"]);
+                string held;
+                if (name.Length == 0 || !m_Settings.m_Accounts.TryGetValue(name, out held) || held != token)
+                {
+                    return State(STATE_BAD_ACCOUNT, string.Empty);
+                }
+                user = FindOrAdd("account:" + name, name, false);
+            }
+
+            lock (m_Lock)
+            {
+                user.m_GameCheck = NewKey();
+                user.m_Token = NewKey();
+            }
+            string state = string.Format("<state value=\"{0}\" gamecheck=\"{1}\" userName=\"{2}\" userId=\"{3}\"/>",
+                STATE_OK, user.m_GameCheck, Escape(user.m_Name), user.m_ID);
+            if (binding)
+            {
+                return "<belravel>" + state + "</belravel>";
+            }
+            return "<belravel>" + state + string.Format("<serverInfo preServer=\"\" userServers=\"\" token=\"{0}\" whiteListFlag=\"0\"/>", user.m_Token) + "</belravel>";
+        }
+
+        private string ServerList(NameValueCollection query)
+        {
+            string hash = query["hash"] ?? string.Empty;
+            string time = query["time"] ?? string.Empty;
+            // The server list request is signed as hash + key + time.
+            bool signed = false;
+            foreach (string key in m_Settings.m_ServerListKeys)
+            {
+                signed |= MD5(hash + key + time) == query["verify"];
+            }
+            if (!signed)
+            {
+                return State(STATE_BAD_VERIFY, string.Empty);
+            }
+            return string.Format("<belravel><state value=\"0\"/><servers><rec-server serverRealmID=\"{0}\"/><all-servers>"
+                + "<server serverRealmID=\"{0}\" serverName=\"{1}\" status=\"0\" error_msg=\"\" ip=\"{2}\" port=\"{3}\" create_user_flag=\"1\""
+                + " mergedArea=\"0\" hotType=\"0\" newType=\"1\" area_id=\"1\" area_name=\"{1}\"/></all-servers></servers></belravel>",
+                m_Settings.m_ServerRealmID, Escape(m_Settings.m_ServerName), Escape(m_Settings.m_GameServerIP), m_Settings.m_GameServerPort);
+        }
+
+        private string NewBill(NameValueCollection query)
+        {
+            string auth = query["auth"] ?? string.Empty;
+            NameValueCollection fields = ParseQuery(Encoding.UTF8.GetString(Convert.FromBase64String(auth)));
+            User user = FindUser(fields["userName"]);
+            // Signed as gamecheck + auth + time + key; the gamecheck is the one handed out at sign-in.
+            if (user == null || !Signed(query["verify"], user.m_GameCheck + auth + (query["time"] ?? string.Empty), m_Settings.m_PayKeys))
+            {
+                return State(STATE_NO_BILL, string.Empty);
+            }
+            Bill bill = new Bill();
+            lock (m_Lock)
+            {
+                bill.m_BillNo = (m_NextBill++).ToString();
+                bill.m_UserName = user.m_Name;
+                bill.m_ProductID = fields["productID"];
+                m_Bills[bill.m_BillNo] = bill;
+            }
+            return string.Format("<belravel><state value=\"0\" billno=\"{0}\" userUID=\"{1}\"/></belravel>", bill.m_BillNo, user.m_ID);
+        }
+
+        /// <summary>
+        /// Every bill is unpaid: no payment service runs here.
+        /// </summary>
+        private string BillState(NameValueCollection query)
+        {
+            Bill bill = FindBill(query["billno"] ?? string.Empty);
+            if (bill == null)
+            {
+                return State(STATE_NO_BILL, string.Empty);
+            }
+            return string.Format("<belravel><state value=\"0\" billno=\"{0}\" paid=\"{1}\"/></belravel>", bill.m_BillNo, bill.m_Paid ? 1 : 0);
+        }
+
+        private User FindOrAdd(string key, string name, bool guest)
+        {
+            lock (m_Lock)
+            {
+                User user;
+                if (!m_Users.TryGetValue(key, out user))
+                {
+                    user = new User();
+                    user.m_Name = name ?? string.Empty;
+                    user.m_ID = m_NextUserID++;
+                    user.m_Guest = guest;
+                    m_Users[key] = user;
+                }
+                return user;
+            }
+        }
+
+        private User FindUser(string name)
+        {
+            lock (m_Lock)
+            {
+                foreach (User user in m_Users.Values)
+                {
+                    if (user.m_Name == name)
+                    {
+                        return user;
+                    }
+                }
+                return null;
+            }
+        }
+
+        private static bool Signed(string verify, string text, List<string> keys)
+        {
+            foreach (string key in keys)
+            {
+                if (MD5(text + key) == verify)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Splits "a=1&b=2" (a leading '?' is skipped). Values are %-decoded only: the client puts
+        /// Base64 text (with '+', '/' and '=') into the query as it is.
+        /// </summary>
+        public static NameValueCollection ParseQuery(string query)
+        {
+            NameValueCollection result = new NameValueCollection();
+            foreach (string pair in query.TrimStart('?').Split('&'))
+            {
+                int eq = pair.IndexOf('=');
+                if (pair.Length == 0 || eq <= 0)
+                {
+                    continue;
+                }
+                result[Uri.UnescapeDataString(pair.Substring(0, eq))] = Uri.UnescapeDataString(pair.Substring(eq + 1));
+            }
+            return result;
+        }
+
+        private static string State(int value, string extra)
+        {
+            return string.Format("<belravel><state value=\"{0}\"{1}/></belravel>", value, extra);
+        }
+
+        private static string First(params string[] values)
+        {
+            foreach (string value in values)
+            {
+                if (!string.IsNullOrEmpty(value))
+                {
+                    return value;
+                }
+            }
+            return string.Empty;
+        }
+
+        private static string NewKey()
+        {
+            return Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLowerInvariant();
+        }
+
+        /// <summary>
+        /// Lower-case hex MD5 of the UTF-8 text.
+        /// </summary>
+        public static string MD5(string text)
+        {
+            return Convert.ToHexString(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(text))).ToLowerInvariant();
+        }
+
+        private static string Escape(string text)
+        {
+            return SecurityElement.Escape(text ?? string.Empty);
+        }
+    }
+}

@@ -1,0 +1,122 @@
+// Stands in for the portal's configuration: the settings of the portal stand-in, read from a
+// "key = value" file (portal.settings) and the command line.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace PortalStandIn
+{
+    public class PortalSettings
+    {
+        public string m_IP = "127.0.0.1";
+        public int m_Port = 8001;
+        public string m_GameServerIP = "127.0.0.1";
+        public int m_GameServerPort = 7000;
+        public uint m_ServerRealmID = 1;
+        public string m_ServerName = "Local";
+        public bool m_Guests = true;
+        public List<string> m_LoginKeys = new List<string>();
+        public List<string> m_ServerListKeys = new List<string>();
+        public List<string> m_PayKeys = new List<string>();
+        /// <summary>
+        /// Empty: the package md5 is not compared.
+        /// </summary>
+        public string m_PackageMD5 = string.Empty;
+        public string m_UpdateState = "1";
+        /// <summary>
+        /// Account name → channel token of the accounts the portal signs in.
+        /// </summary>
+        public Dictionary<string, string> m_Accounts = new Dictionary<string, string>();
+
+        /// <summary>
+        /// Reads the settings file (--settings FILE, else portal.settings beside the program when
+        /// present), then --ip and --port.
+        /// </summary>
+        public static PortalSettings FromArgs(string[] args)
+        {
+            PortalSettings settings = new PortalSettings();
+            string file = Path.Combine(AppContext.BaseDirectory, "portal.settings");
+            int index = Array.IndexOf(args, "--settings");
+            if (index >= 0)
+            {
+                file = args[index + 1];
+            }
+            if (File.Exists(file))
+            {
+                settings.Load(file);
+            }
+            index = Array.IndexOf(args, "--ip");
+            if (index >= 0)
+            {
+                settings.m_IP = args[index + 1];
+            }
+            index = Array.IndexOf(args, "--port");
+            if (index >= 0)
+            {
+                settings.m_Port = int.Parse(args[index + 1]);
+            }
+            return settings;
+        }
+
+        public void Load(string file)
+        {
+            foreach (string raw in File.ReadAllLines(file))
+            {
+                string line = raw.Trim();
+                int eq = line.IndexOf('=');
+                if (line.Length == 0 || line.StartsWith("#") || eq < 0)
+                {
+                    continue;
+                }
+                string key = line.Substring(0, eq).Trim();
+                string value = line.Substring(eq + 1).Trim();
+                switch (key)
+                {
+                    case "ip":
+                        m_IP = value;
+                        break;
+                    case "port":
+                        m_Port = int.Parse(value);
+                        break;
+                    case "game_server_ip":
+                        m_GameServerIP = value;
+                        break;
+                    case "game_server_port":
+                        m_GameServerPort = int.Parse(value);
+                        break;
+                    case "server_realm_id":
+                        m_ServerRealmID = uint.Parse(value);
+                        break;
+                    case "server_name":
+                        m_ServerName = value;
+                        break;
+                    case "guests":
+                        m_Guests = bool.Parse(value);
+                        break;
+                    case "login_key":
+                        m_LoginKeys.Add(value);
+                        break;
+                    case "server_list_key":
+                        m_ServerListKeys.Add(value);
+                        break;
+                    case "pay_key":
+                        m_PayKeys.Add(value);
+                        break;
+                    case "package_md5":
+                        m_PackageMD5 = value;
+                        break;
+                    case "update_state":
+                        m_UpdateState = value;
+                        break;
+                    case "account":
+                        string[] parts = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                        if (parts.Length >= 2)
+                        {
+                            m_Accounts[parts[0]] = parts[1];
+                        }
+                        break;
+                }
+            }
+        }
+    }
+}
