@@ -66,21 +66,21 @@ public class SDKVivo : PlatformSDK
     public string GetName() 
     {
         bool isError = false;
-        string result = InvokeJavaMethod<string>(false, "getName", null, out isError);
+        string result = InvokeJavaMethod<string>(false, "getName", null, ref isError);
         return result;
     }
 
     public string GetOpenId()
     {
         bool isError = false;
-        string result = InvokeJavaMethod<string>(false, "getOpenId", null, out isError);
+        string result = InvokeJavaMethod<string>(false, "getOpenId", null, ref isError);
         return result;
     }
 
     public string GetAuthToken()
     {
         bool isError = false;
-        string result = InvokeJavaMethod<string>(false, "getAuthToken", null, out isError);
+        string result = InvokeJavaMethod<string>(false, "getAuthToken", null, ref isError);
         return result;
     }
 
@@ -93,7 +93,7 @@ public class SDKVivo : PlatformSDK
     {
         bool isError = false;
         object[] args = new object[] { gameObjectName };
-        InvokeJavaMethod(false, "RegisterRevU3DMsgObjName", args, out isError);
+        InvokeJavaMethod(false, "RegisterRevU3DMsgObjName", args, ref isError);
         return !isError;
     }
 
@@ -101,7 +101,7 @@ public class SDKVivo : PlatformSDK
     public bool Login()//登陆接口
     {
         bool isError = false;
-        InvokeJavaMethod(false, "login", null, out isError);
+        InvokeJavaMethod(false, "login", null, ref isError);
 
         return isError;
     }
@@ -111,7 +111,7 @@ public class SDKVivo : PlatformSDK
     {
         bool isError = false;
         Debug.Log("SwitchAcount");
-        InvokeJavaMethod(false, "switchAccount", null, out isError);
+        InvokeJavaMethod(false, "switchAccount", null, ref isError);
         return isError;
     }
 
@@ -174,7 +174,7 @@ public class SDKVivo : PlatformSDK
     {
         bool isError = false;
         object[] args = new object[] { RoleID,RoleLevel,ServerID,RoleName };
-        InvokeJavaMethod(false, "ReportRole", args, out isError);
+        InvokeJavaMethod(false, "ReportRole", args, ref isError);
         return !isError;
     } 
     
@@ -191,7 +191,7 @@ public class SDKVivo : PlatformSDK
                                        info.price,
                                        info.appid,
                                        info.extInfo };
-        InvokeJavaMethod(false, "doPay", args, out isError);
+        InvokeJavaMethod(false, "doPay", args, ref isError);
         return !isError;
     }
 

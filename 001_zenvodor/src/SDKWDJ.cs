@@ -37,7 +37,7 @@ public class SDKWDJ : PlatformSDK
                                         _payinfo.moneyInFen,
                                         _payinfo.outTradeNo};
 
-        InvokeJavaMethod(false, "pay", args, out isError );
+        InvokeJavaMethod(false, "pay", args, ref isError );
         return !isError;
     }
 
@@ -48,7 +48,7 @@ public class SDKWDJ : PlatformSDK
         SDKWDJInitInfo _initInfo = (initInfo as SDKWDJInitInfo);
 
         bool isError = false;
-        InvokeJavaMethod(false, "initSDK", null, out isError);
+        InvokeJavaMethod(false, "initSDK", null, ref isError);
 
         return !isError;
     }
@@ -56,7 +56,7 @@ public class SDKWDJ : PlatformSDK
     public override bool Login(SDKLoginParams loginParams)
     {
         bool isError = false;
-        InvokeJavaMethod(false, "login", null, out isError);
+        InvokeJavaMethod(false, "login", null, ref isError);
         return !isError;
     }
 
@@ -65,7 +65,7 @@ public class SDKWDJ : PlatformSDK
     public override bool Logout(SDKLogoutParams logoutParams)
     {
         bool isError = false;
-        InvokeJavaMethod(false, "logout", null, out isError);
+        InvokeJavaMethod(false, "logout", null, ref isError);
         return !isError;
     }
 
@@ -73,7 +73,7 @@ public class SDKWDJ : PlatformSDK
     {
         bool isError = false;
         object[] args = new object[] { duration };
-        InvokeJavaMethod(false, "requestToken", args, out isError);
+        InvokeJavaMethod(false, "requestToken", args, ref isError);
 
         return !isError;
     }

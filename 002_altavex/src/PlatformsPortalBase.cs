@@ -243,7 +243,7 @@ public class PlatformsPortalBase : Controller
         return null;
     }
 
-    protected virtual void RequestLogin(int vIndex, object vObj)
+    protected virtual void RequestLogin(int vIndex = 0, object vObj = null)
     {
         GlobalValueManager.SetLoginType((int)GlobalValueManager.PortalBindingType.MANUAL);
         string url = GetLoginURL();

@@ -112,14 +112,14 @@ public class PlatformsPortal_360 : PlatformsPortalBase
 		if (error != null)
 		{
 			LogManager.Log("LoginGame error:" + error);
-			base.SendEvent<UITipShowInfo>(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT", true), error, new string[]
+			base.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT", true), error, new string[]
 			{
 				Localization.Get("UITIP_OK", true)
 			}, null, null, null, true, true));
 		}
 		else if (reply == string.Empty)
 		{
-			base.SendEvent<UITipShowInfo>(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT", true), Localization.Get("PPHelper_2", true), new string[]
+			base.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT", true), Localization.Get("PPHelper_2", true), new string[]
 			{
 				Localization.Get("UITIP_OK", true)
 			}, null, null, null, true, true));

@@ -148,7 +148,7 @@ public class PlatformsPortal_CalteVia : PlatformsPortalBase
 
         SDKBackInfo back = LitJson.JsonMapper.ToObject<SDKBackInfo>(reply);
         LogManager.Log("status=" + back.status + ";desc=" + back.desc);
-        if (back.status==1)
+        if (back.status.ToString() == "1")
         {
             //展现登录界面
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI,new ShowUIInfo("UILoginAccount",0));

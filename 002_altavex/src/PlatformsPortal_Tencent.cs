@@ -149,9 +149,9 @@ public class PlatformsPortal_Tencent : TencentPlatorm_Extern
 	{
 		base.OnHandleLoginSDK(pSender);
 		if(pSender != null && (int)pSender == 1)
-			SendEvent(EventTencent.Event_Tencent_REQ_WEIXIN_LOGIN);
+			SendEvent(GameEvent.EventTencent.Event_Tencent_REQ_WEIXIN_LOGIN);
 		else if(pSender != null && (int)pSender == 2)
-			SendEvent(EventTencent.Event_Tencent_REQ_QQ_LOGIN);
+			SendEvent(GameEvent.EventTencent.Event_Tencent_REQ_QQ_LOGIN);
 		return null;
 	}
     protected override object OnHandleSetScreenOffTime(object pSender)
@@ -171,12 +171,12 @@ public class PlatformsPortal_Tencent : TencentPlatorm_Extern
 		if (index == 0)
 		{
 			mIsInBinding = 2;
-			SendEvent (EventTencent.Event_Tencent_REQ_WEIXIN_LOGIN);
+			SendEvent (GameEvent.EventTencent.Event_Tencent_REQ_WEIXIN_LOGIN);
 		}
 		else if (index == 1)
 		{
 			mIsInBinding = 2;
-			SendEvent (EventTencent.Event_Tencent_REQ_QQ_LOGIN);
+			SendEvent (GameEvent.EventTencent.Event_Tencent_REQ_QQ_LOGIN);
 		}
 	}
 	

@@ -229,7 +229,7 @@ public class TencentPlatorm_Extern : PlatformsPortalBase
     {
         string pf = TencentUserDataMgr.Singleton().m_TencentLoginResult.pf;
         string pfKey = TencentUserDataMgr.Singleton().m_TencentLoginResult.pfKey;
-        string zoneid = TencentUserDataMgr.Singleton().zoneid;
+        string zoneid = TencentUserDataMgr.Singleton().zoneid.ToString();
         string platform = GetPlatformID();
 
         string url = string.Format("{0}/pp/tencent_balance?openid={1}&openkey={2}&paytoken={3}&pf={4}&pfkey={5}&zoneid={6}&channel={7}&platform={8}",
@@ -358,7 +358,7 @@ public class TencentPlatorm_Extern : PlatformsPortalBase
         string gameCheck = GlobalCacheValueManager.gameCheck;
         string pf = TencentUserDataMgr.Singleton().m_TencentLoginResult.pf;
         string pfKey = TencentUserDataMgr.Singleton().m_TencentLoginResult.pfKey;
-        string zoneid = TencentUserDataMgr.Singleton().zoneid;
+        string zoneid = TencentUserDataMgr.Singleton().zoneid.ToString();
         string payItem = string.Empty;//这条不参与md5计算
         string appRemark = string.Empty;//这条不参与md5计算
 

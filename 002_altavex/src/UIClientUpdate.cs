@@ -252,18 +252,18 @@ public class UIClientUpdate : UIBase
 
     void OnEnable()
     {
-        RegistEvent(EventTencent.Event_Tencent_DOWNLOAD_APP_PROGRESS_CHANGED, OnDownloadAppProgressChanged);
-        RegistEvent(EventTencent.Event_Tencent_DOWNLOAD_APP_STATE_CHANGED, OnDownloadAppStateChanged);
-        RegistEvent(EventTencent.Event_Tencent_DOWNLOAD_YYB_PROGRESS_CHANGED, OnDownloadYYBProgressChanged);
-        RegistEvent(EventTencent.Event_Tencent_DOWNLOAD_YYB_STATE_CHANGED, OnDownloadYYBStateChanged);
+        RegistEvent(GameEvent.EventTencent.Event_Tencent_DOWNLOAD_APP_PROGRESS_CHANGED, OnDownloadAppProgressChanged);
+        RegistEvent(GameEvent.EventTencent.Event_Tencent_DOWNLOAD_APP_STATE_CHANGED, OnDownloadAppStateChanged);
+        RegistEvent(GameEvent.EventTencent.Event_Tencent_DOWNLOAD_YYB_PROGRESS_CHANGED, OnDownloadYYBProgressChanged);
+        RegistEvent(GameEvent.EventTencent.Event_Tencent_DOWNLOAD_YYB_STATE_CHANGED, OnDownloadYYBStateChanged);
     }
 
     void OnDisable()
     {
-        UnRegistEvent(EventTencent.Event_Tencent_DOWNLOAD_APP_PROGRESS_CHANGED, OnDownloadAppProgressChanged);
-        UnRegistEvent(EventTencent.Event_Tencent_DOWNLOAD_APP_STATE_CHANGED, OnDownloadAppStateChanged);
-        UnRegistEvent(EventTencent.Event_Tencent_DOWNLOAD_YYB_PROGRESS_CHANGED, OnDownloadYYBProgressChanged);
-        UnRegistEvent(EventTencent.Event_Tencent_DOWNLOAD_YYB_STATE_CHANGED, OnDownloadYYBStateChanged);
+        UnRegistEvent(GameEvent.EventTencent.Event_Tencent_DOWNLOAD_APP_PROGRESS_CHANGED, OnDownloadAppProgressChanged);
+        UnRegistEvent(GameEvent.EventTencent.Event_Tencent_DOWNLOAD_APP_STATE_CHANGED, OnDownloadAppStateChanged);
+        UnRegistEvent(GameEvent.EventTencent.Event_Tencent_DOWNLOAD_YYB_PROGRESS_CHANGED, OnDownloadYYBProgressChanged);
+        UnRegistEvent(GameEvent.EventTencent.Event_Tencent_DOWNLOAD_YYB_STATE_CHANGED, OnDownloadYYBStateChanged);
     }
 
     /// <summary>

@@ -33,6 +33,7 @@ namespace GameServerStandIn
             }
             LoginHandlers.Register(this);
             SceneHandlers.Register(this);
+            RaceHandlers.Register(this);
         }
 
         /// <summary>

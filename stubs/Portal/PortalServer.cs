@@ -206,28 +206,36 @@ namespace PortalStandIn
             NameValueCollection fields = ParseQuery(Encoding.UTF8.GetString(Convert.FromBase64String(auth)));
             string hash = query["hash"] ?? fields["hash"] ?? string.Empty;
 
+            // A channel sign-in carries the token its SDK handed the client (token, sid, sessionid, ...),
+            // which the portal checks against the accounts it holds; a sign-in without one is a guest
+            // (tourist) named by the device id, one guest per device hash.
+            string token = First(query["token"], query["sid"], query["sessionid"], query["360_token"], query["accessToken"],
+                query["access_token"], query["openkey"], query["lpsust"], query["auth_code"], query["xiaomi_session"]);
+            string name = First(fields["userName"], query["uid"], query["userId"], query["userid"], query["openid"], query["xiaomi_uid"]);
             User user;
-            // The client marks a guest (tourist) sign-in with operator 2; its name is the device id
-            // and the device hash tells one install from another.
-            if (query["operator"] == "2" && !binding)
+            if (token.Length == 0)
             {
-                if (!m_Settings.m_Guests || hash.Length == 0)
+                if (binding || !m_Settings.m_Guests || hash.Length == 0)
                 {
                     return State(STATE_NO_AUTHORIZE, string.Empty);
                 }
-                user = FindOrAdd("guest:" + hash, fields["userName"], true);
+                user = FindOrAdd("guest:" + hash, name, true);
             }
             else
             {
-                string name = First(fields["userName"], query["uid"], query["userId"], query["userid"], query["openid"], query["xiaomi_uid"]);
-                string token = First(query["token"], query["sid"], query["sessionid"], query["360_token"], query["accessToken"],
-                    query["access_token"], query["openkey"], query["lpsust"], query["auth_code"], query["xiaomi_session"]);
-                string held;
-                if (name.Length == 0 || !m_Settings.m_Accounts.TryGetValue(name, out held) || held != token)
+                string held = null;
+                foreach (KeyValuePair<string, string> account in m_Settings.m_Accounts)
+                {
+                    if (account.Value == token && (name.Length == 0 || name == account.Key))
+                    {
+                        held = account.Key;
+                    }
+                }
+                if (held == null)
                 {
                     return State(STATE_BAD_ACCOUNT, string.Empty);
                 }
-                user = FindOrAdd("account:" + name, name, false);
+                user = FindOrAdd("account:" + held, held, false);
             }
 
             lock (m_Lock)

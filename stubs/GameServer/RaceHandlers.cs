@@ -1,0 +1,116 @@
+// Stands in for the game server's race (instance) service: moving into a race scene, the race
+// result, the speed check and buying in a race. The result is worked out from what the client
+// reports (rank, time); the stand-in keeps no level tables.
+using System;
+using Net;
+
+namespace GameServerStandIn
+{
+    public static class RaceHandlers
+    {
+        public static void Register(GameServer server)
+        {
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_TRANSFER, OnReqTransfer);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CALC_INSTANCE_RESULT, OnReqCalcInstanceResult);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_VERIFY_INSTANCE_RESULT, OnReqVerifyInstanceResult);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_SPEED_VERIFY, OnReqSpeedVerify);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_INSTANCE_BUY_ITEM, OnReqInstanceBuyItem);
+        }
+
+        /// <summary>
+        /// c2ss.ReqTransfer { dst_scene_type_idx, ulong dst_scene_obj_idx, bool is_backup,
+        /// condition[12] } → ss2c.EnterScene into that scene; a race gets a scene object of its own.
+        /// </summary>
+        private static void OnReqTransfer(Session session, ByteArray bin)
+        {
+            uint sceneType;
+            ulong sceneObj;
+            bin.Get_(out sceneType);
+            bin.Get_(out sceneObj);
+            if (sceneObj == 0)
+            {
+                sceneObj = sceneType == GlobalCacheValueManager.MainUISceneId ? sceneType : ((ulong)session.m_ID << 32) | sceneType;
+            }
+            Console.WriteLine("session " + session.m_ID + ": transfer to scene " + sceneType);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE);
+            reply.Put(0);                   // location.pos.x
+            reply.Put(0);                   // location.pos.y
+            reply.Put(sceneType);           // location.scene_type_idx
+            reply.Put(sceneObj);            // location.scene_obj_idx
+            reply.Put((byte)0);             // instance_create_rules.sub_rule_type
+            reply.Put(1u);                  // instance_create_rules.max_allow_player_count
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqCalcInstanceResult { InstanceResult: instance_type_idx, cost_time (ms),
+        /// total_distance, byte ranking, ... } → ss2c.RepInstanceResult: stars by rank (first 3,
+        /// second 2, third 1), gold 100 per star, score = the time in ms, no items.
+        /// </summary>
+        private static void OnReqCalcInstanceResult(Session session, ByteArray bin)
+        {
+            uint instance;
+            uint costTime;
+            uint distance;
+            byte ranking;
+            bin.Get_(out instance);
+            bin.Get_(out costTime);
+            bin.Get_(out distance);
+            bin.Get_(out ranking);
+            byte star = (byte)(ranking >= 1 && ranking <= 3 ? 4 - ranking : 0);
+            Console.WriteLine("session " + session.m_ID + ": result of " + instance + ": rank " + ranking + ", " + costTime + " ms, " + star + " stars");
+
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
+            reply.Put((byte)1);             // is_finish
+            reply.Put((byte)0);             // compition_type: an ordinary race
+            reply.Put(star);
+            reply.Put((byte)0);             // cup_amount
+            reply.Put(star * 100u);         // copper
+            reply.Put((byte)0);             // material_amount
+            reply.Put(0u);                  // material_id
+            reply.Put(0u);                  // drawing_id
+            reply.Put(costTime);            // score
+            reply.appendMargin(38);
+            reply.appendMargin(3);          // worldResult.rank
+            reply.appendMargin(16);         // worldResult.rank_list
+            reply.Put((ushort)0);           // amount of star conditions
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqVerifyInstnaceResult: the anti-cheat figures of the race; logged, no reply.
+        /// </summary>
+        private static void OnReqVerifyInstanceResult(Session session, ByteArray bin)
+        {
+            uint costTime;
+            bin.Get_(out costTime);
+            Console.WriteLine("session " + session.m_ID + ": verify result, " + costTime + " ms");
+        }
+
+        /// <summary>
+        /// c2ss.ReqSpeedVerify { float speed } → ss2c.RepSpeedVerifyResult { isSuccess = 1 }.
+        /// </summary>
+        private static void OnReqSpeedVerify(Session session, ByteArray bin)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_SPEED_VERIFY_RESULT);
+            reply.Put((byte)1);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqInstanceBuyItem (no body) → ss2c.ShopHandleResult { shop_type, sub_type, spread,
+        /// itemCount, err_type }: the stand-in has no shop, so it answers with no error and nothing
+        /// spent.
+        /// </summary>
+        private static void OnReqInstanceBuyItem(Session session, ByteArray bin)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT);
+            reply.Put((byte)0);             // shop_type
+            reply.Put((byte)0);             // sub_type
+            reply.Put(0u);                  // spread
+            reply.Put((byte)1);             // itemCount
+            reply.Put((byte)zenvodor.app.shop.ShopError.SHOPERROR_NONE);
+            session.Send(reply);
+        }
+    }
+}
