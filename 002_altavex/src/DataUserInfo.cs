@@ -608,8 +608,8 @@ public class DataUserInfo : DataUserBase
         byte length = 0;
         for (ushort i = 0; i < rNotifyCharModification.mod_count; i++)
         {
-            temp.Get_(ref type);
-            temp.Get_(ref length);
+            temp.Get_(out type);
+            temp.Get_(out length);
             // The value bytes are always consumed, even for unhandled types, so the read position
             // stays aligned with the next record.
             byte[] raw = temp.GetByteArray_(length);

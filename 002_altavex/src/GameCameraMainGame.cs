@@ -94,7 +94,7 @@ public class GameCameraMainGame : Controller
 
         // While boosting or in overload the distance ranges from mDistanceToCarFar up to the level
         // distance; otherwise from mDistanceToCar up to mDistanceToCarFar.
-        float cacheDis = mCar.GetIsRunNo2() || mCar.GetIsOwnSkill((uint)StructSkill.SkillSign.ePlayerOverLoad)?
+        float cacheDis = mCar.GetIsRunNo2() || mCar.GetIsOwnSkill((int)StructSkill.SkillSign.ePlayerOverLoad)?
             Mathf.Clamp(mCar.mCurrenMoveSpeed / mCar.GetNo2MaxSpeed(3) * distance+1f, mDistanceToCarFar, distance) :
             Mathf.Clamp(mCar.mCurrenMoveSpeed / mCar.GetNo2MaxSpeed(3) * mDistanceToCarFar+1f, mDistanceToCar, mDistanceToCarFar);
 
@@ -110,7 +110,7 @@ public class GameCameraMainGame : Controller
 
     float GetNo2Distance()
     {
-        if (mCar.GetIsOwnSkill((uint)StructSkill.SkillSign.ePlayerOverLoad))
+        if (mCar.GetIsOwnSkill((int)StructSkill.SkillSign.ePlayerOverLoad))
             return mNo2DistanceToCarFar_D;
 
         switch (mCar.GetNo2Level())
@@ -127,7 +127,7 @@ public class GameCameraMainGame : Controller
     }
     float GetNo2Height()
     {
-        if (mCar.GetIsOwnSkill((uint)StructSkill.SkillSign.ePlayerOverLoad))
+        if (mCar.GetIsOwnSkill((int)StructSkill.SkillSign.ePlayerOverLoad))
             return mNo2HeightToCarFar_D;
 
         switch (mCar.GetNo2Level())
@@ -148,7 +148,7 @@ public class GameCameraMainGame : Controller
     /// </summary>
     float GetNo2Factor()
     {
-        if (mCar.GetIsOwnSkill((uint)StructSkill.SkillSign.ePlayerOverLoad))
+        if (mCar.GetIsOwnSkill((int)StructSkill.SkillSign.ePlayerOverLoad))
             return mTranslateFactor_D;
 
         switch (mCar.GetNo2Level())

@@ -252,7 +252,7 @@ public class GameSceneManager : Controller
 
         // The name, ID and types are written after the component is fixed, so GetStarsNumber and
         // GameSceneTimerManager read the values of this load.
-        rootObj.AttachToFatherWithRestore(this.gameObject);
+        GameObjectTool.AttachToFatherWithRestore(rootObj, this.gameObject);
         mCurrentLevel.name = pSender.MapPrefab;
         mCurrentLevel.m_ID = pSender.ID;
         mCurrentLevel.m_MainType = pSender.MainType;
@@ -288,7 +288,7 @@ public class GameSceneManager : Controller
         {
             GameObject tempObj = Instantiate(child) as GameObject;
             tempObj.name = vHintStr + "(Create)";
-            tempObj.AttachToFatherWithRestore(vRoot);
+            GameObjectTool.AttachToFatherWithRestore(tempObj, vRoot);
             return tempObj;
         }
         return null;

@@ -170,12 +170,12 @@ public class LoadProgressManager : Controller
                     // pairing falls through and keeps loading.
                     if (mIsInEnterList == (int)UpdateType.Passive)
                     {
-                        if (updateType == (int)UpdateType.NormalUpdate)
+                        if (updateType == (int)UIClientUpdate.UpdateType.NormalUpdate)
                         {
                             GamePlatformManager.Singleton().OpenURLHint();
                             yield break;
                         }
-                        else if (updateType == (int)UpdateType.SaveUpdate)
+                        else if (updateType == (int)UIClientUpdate.UpdateType.SaveUpdate)
                         {
                             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"),
                                 DataConfigAppMaster.Singleton().m_Info.GetPlatformNormalUpdateHint(),

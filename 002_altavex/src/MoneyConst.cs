@@ -27,10 +27,24 @@ public enum TargUnitMoney
 {
     TARGUNITMONEY_GOLD = 3,
     TARGUNITMONEY_COPPER = 4,
-    //! values below are guesses
     TARGUNITMONEY_PHYSICAL = 7,
-    TARGUNITMONEY_HONOR = 20,
-    TARGUNITMONEY_GROUP_GOLD = 21,
+    TARGUNITMONEY_HONOR = 57,
+    //! value is a guess: fleet contribution is not a unit attribute
+    TARGUNITMONEY_GROUP_GOLD = 1001,
+}
+
+/// <summary>
+/// What a shop row or a paint costs (Buy_Resource_Type, Cost_Type): real money, or a unit
+/// attribute of the character (UnitModType: gold 3 = diamonds, copper 4 = gold coins, physical 7,
+/// honor 57).
+/// </summary>
+public enum ResourceType
+{
+    RMB = 1,
+    Diamond = 3,
+    Gold = 4,
+    Power = 7,
+    Honor = 57,
 }
 
 /// <summary>

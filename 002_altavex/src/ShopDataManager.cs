@@ -408,7 +408,7 @@ public class ShopDataManager : DataUserBase
         if (list != null && list.Count > 0)
         {
             ShopConfigInfo info = (ShopConfigInfo)list[0];
-            if (DataUserManager.Singleton().GetUserInfo().DiamondCount < info.Buy_Resource_Value * count)
+            if (DataUserManager.Singleton().GetUserInfo().DiamondCount < (ulong)(info.Buy_Resource_Value * count))
             {
                 this.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("COMMON_BUY", true), Localization.Get("SHOP_0", true), new string[] { Localization.Get("COMMON_BUY", true), Localization.Get("RACE_DIAMOND_ONLINE", true) },
                     null, new UITipShowInfo.TipButtonClickCallBack(OnUITipButtonClicked2), null, true, true));
@@ -429,7 +429,7 @@ public class ShopDataManager : DataUserBase
         if (list != null && list.Count > 0)
         {
             ShopConfigInfo info = (ShopConfigInfo)list[0];
-            if (DataUserManager.Singleton().GetUserInfo().DiamondCount < info.Buy_Resource_Value * count)
+            if (DataUserManager.Singleton().GetUserInfo().DiamondCount < (ulong)(info.Buy_Resource_Value * count))
             {
                 this.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("COMMON_BUY", true), Localization.Get("SHOP_0", true), new string[] { Localization.Get("COMMON_BUY", true), Localization.Get("RACE_DIAMOND_ONLINE", true) },
                     null, new UITipShowInfo.TipButtonClickCallBack(OnUITipButtonClicked2), null, true, true));
@@ -472,7 +472,7 @@ public class ShopDataManager : DataUserBase
         if (list != null && list.Count > 0)
         {
             ShopConfigInfo info = (ShopConfigInfo)list[0];
-            if (DataUserManager.Singleton().GetUserInfo().DiamondCount < info.Buy_Resource_Value * count)
+            if (DataUserManager.Singleton().GetUserInfo().DiamondCount < (ulong)(info.Buy_Resource_Value * count))
             {
                 if (BuyType == 1)
                 {

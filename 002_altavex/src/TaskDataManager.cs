@@ -120,7 +120,7 @@ public class TaskDataManager : DataUserBase
         // May be null; the award branch does not need it, the state branch checks it.
         TaskInfo taskInfo = GetTaskInfo(rep_msg.taskID);
 
-        switch (rep_msg.updata_event)
+        switch ((zenvodor.app.task.TaskUpdataEvent)rep_msg.updata_event)
         {
             // Order matters: the award event fires while the old task is still active, then it
             // moves to the finished set before the follow-up task in rep_msg.info is added.

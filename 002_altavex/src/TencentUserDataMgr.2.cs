@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
 [ExecuteInEditMode]
-public class TencentUserDataMgr : UIWidgetContainer
+public class TencentUserDataMgr : Controller
 {
     private static TencentUserDataMgr m_Instance;
     public PersonInfo m_PersonInfo;

@@ -194,7 +194,7 @@ public class UILoadingProgress : UIBase
 	{
 		TencentLoginResult tencentLoginResult = arg as TencentLoginResult;
 		// The argument is cast without a null check, so a missing or wrong payload throws here.
-		if (tencentLoginResult.m_Flag == TencentLoginResult.EFlag.kTencentSuccess)
+		if (tencentLoginResult.m_Flag == TencentFlag.eFlag_Succ)
 		{
 			LogManager.Log("加载完资源直接登录");
 			IxvoNoThirdParty.Singleton().RequestServerList(true);

@@ -52,10 +52,16 @@ public class UIRaceStartBase : UIBase
     protected ClientCompetitionEle m_CompitionEle;
     protected ClientCompetitionEle clientData;
     protected ClientCompetitionEle kr;
+    protected ClientCompetitionEle clientCompetitionEle;
     protected LevelRankInfo m_RankInfo;
     protected LevelRankInfo ks;
     protected LevelRankInfo levelRankInfo;
     protected LevelRankInfo tempRankInfo;
+    protected LevelRankInfo currentRankInfo;
+    /// <summary>
+    /// Floor of a layered challenge (DataLevelSendInfo.level).
+    /// </summary>
+    protected int currentInstanceLevel;
 
     // The opponent of a car challenge, from the server's transfer result: raced as one more AI.
     protected CarChallengeInfoDB carChallengeInfoDB;
@@ -247,6 +253,7 @@ public class UIRaceStartBase : UIBase
         LevelInfo.IsSupple = Config.PathDirector;
         LevelInfo.FixRotateCarFactor = Config.PathDirectorFix;
         LevelInfo.levelIndex = levelIndex;
+        LevelInfo.level = currentInstanceLevel;
         LevelInfo.maxDistance = param;
         LevelInfo.rankInfo = ks;
 
