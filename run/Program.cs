@@ -20,7 +20,7 @@ public static class Program
     static readonly string[][] s_Scene =
     {
         new[] { "UserDataConfigInfo" },
-        new[] { "Framework", "UIManager", "Facade", "ResourcesManager", "HttpRequest", "NetClient", "AssetBundleManager" },
+        new[] { "Framework", "UIManager", "Facade", "ResourcesManager", "HttpRequest", "NetClient", "AssetBundleManager", "UIGuideManager" },
         new[] { "UICamera_0", "Camera", "AudioListener", "UICamera" },
         new[] { "Main", "MainUI", "LoadProgressManager", "DownLoadManager", "DownLoadSingleFileMgr", "DownLoadUtils",
             "DataUserManager", "GameSceneManager", "NetGameFlow", "NetReLoginFlow", "GamePlatformManager", "SoundManager",
@@ -55,12 +55,7 @@ public static class Program
         }
         EngineHost.SetDataFolders(data, Path.Combine(data, "Data"), Path.Combine(data, "Data", "StreamingAssets"), Path.Combine(data, "Cache"));
         EngineHost.ResourcesFolder = resources;
-        foreach (string name in new[] { "Game", "UnityEngine", "Plugins" })
-        {
-            s_Assemblies.Add(Assembly.Load(name));
-        }
-        s_UIBase = s_Assemblies[0].GetType("UIBase");
-        BuildScene(sets);
+        StartScene(sets);
         EngineHost.Tick(FrameTime);
         if (realtime)
         {
@@ -113,6 +108,18 @@ public static class Program
             }
         }
         return found;
+    }
+
+    // Makes the first scene in the engine as set up (data folders, Resources); also used by the boot test.
+    public static void StartScene(List<string> sets)
+    {
+        s_Assemblies.Clear();
+        foreach (string name in new[] { "Game", "UnityEngine", "Plugins" })
+        {
+            s_Assemblies.Add(Assembly.Load(name));
+        }
+        s_UIBase = s_Assemblies[0].GetType("UIBase");
+        BuildScene(sets);
     }
 
     // Objects are made inactive, get their scripts, references and switches, then wake in order, as a scene loads.

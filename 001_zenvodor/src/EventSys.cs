@@ -12,6 +12,7 @@ public class EventSys {
 	public uint EVENT_SYS_CHECK_CLIENT_STATE = 33554944U;
 	public uint EVENT_SYS_SET_SCREEN_OFF_TIME = 33555200U;
 	public uint EVENT_SYS_RECEIVE_ENTER_LIST = 33555456U;
+	public uint GAMEAPP_PAUSE = 33555712U; // 0x02000500: the game app was paused
 
 	public uint EVENT_SYS_ERROR = 33554688U;
 	/// <summary>

@@ -146,6 +146,12 @@ public class AwardHandle: UnityEngine.MonoBehaviour
 /// </summary>
 public class RewardElemInfo
 {
+	/// <summary>
+	/// Reward kinds as the tables write them (ConfigRewardType); Item is kind 1, whose ids are
+	/// attributes (3 diamonds, 4 gold coins).
+	/// </summary>
+	public enum Kind { Item = 1 }
+
 	public RewardType type;
 
 	public uint id;

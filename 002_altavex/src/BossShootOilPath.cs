@@ -145,7 +145,7 @@ public class BossShootOilPath : MonoBehaviour
         if (m_FreeOilList.Count > 0)
             return m_FreeOilList[0];
 
-        GamePropsOilDrum createProp = ((GameObject)(MonoBehaviour.Instantiate(mPrefab) as GameObject)).GetComponent<GamePropsOilDrum>();
+        GamePropsOilDrum createProp = ((GameObject)(MonoBehaviour.Instantiate(mPrefab.gameObject) as GameObject)).GetComponent<GamePropsOilDrum>();
         m_FreeOilList.Add(createProp);
 
         return m_FreeOilList[0];

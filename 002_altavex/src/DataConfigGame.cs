@@ -276,6 +276,11 @@ public class DataConfigGame : DataConfigBase
     public static bool DefaultPlayerHighMesh = true;        // 是否默认开启玩家高模
 
     public static ObscuredInt m_MaxSpeedWithNo2Type = 0;    // 氮气期间最大速度回弹类型
+    /// <summary>
+    /// Values of m_MaxSpeedWithNo2Type (DataSet/Common/MaxSpeedWithNo2): the car's speed limit is
+    /// its max speed (None, the default), its level-3 nitro max speed (Fixed) or none (Breaking).
+    /// </summary>
+    public static class eMaxSpeedWithNo2Type { public const int None = 0, Fixed = 1, Breaking = 2; }
     // 经典赛参数
     /// <summary>
     /// 购买次数的上下限

@@ -8,6 +8,11 @@ using System.Xml;
 /// One upgrade level of a unit and the stat bonuses it grants.
 /// </summary>
 public class MysticUnitCfgInfo {
+	/// <summary>
+	/// Attribute rows of a rune's info panel, in the order UIRuneItemInfo fills them; 7 is the
+	/// rune's level and 8 the HP bonus, shown as a percentage.
+	/// </summary>
+	public enum ATTR_TYPE { AccelerationAdd, AccelerationDecayAdd, N2OAccelerationUpAdd, N2OAdd, N2O_Recover, Ex_N2O_MaxSp1, Ex_N2O_MaxSp2, RuneLevel, HPAdd }
 	public RewardElemInfo LevelUp_Resource = new RewardElemInfo();
 	public List<uint> LevelUpParamType = new List<uint>();
 	public uint ID;

@@ -10,6 +10,11 @@ using zenvodor.app.shop;
 /// </summary>
 public class DataConfigShop:DataConfigBase
 {     
+	/// <summary>
+	/// Shop list UIShop opens on (its uint ShowUI argument, ShopType): 1 gold coins, 5 diamonds.
+	/// </summary>
+	public enum MarketType { Etc = 1, Diamond = 5 }
+	public enum ShopIndex { GOLDSHOP = 1, DIAMONDSHOP = 5 }
 	private static DataConfigShop m_Instance;                                 
 
 	private Dictionary<uint, ShopConfigInfo> infoDic = new Dictionary<uint, ShopConfigInfo>();

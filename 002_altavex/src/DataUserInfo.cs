@@ -16,6 +16,11 @@ using CodeStage;
 public class DataUserInfo : DataUserBase
 {
     /// <summary>
+    /// Fields the main interface watches (EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + field, by
+    /// the Mod number this class raises it with): morale and the driver level.
+    /// </summary>
+    public enum ChangeFieldDefine { CHARINFO_MORALE = (int)Mod.UMT_morale, CHARINFO_MASTEXP = (int)Mod.UMT_driver_level }
+    /// <summary>
     /// Receives only the bytes of one change record, sliced to the length that record declares.
     /// Handlers read from offset 0.
     /// </summary>

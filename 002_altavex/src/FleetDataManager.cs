@@ -206,7 +206,7 @@ public class FleetDataManager: DataUserBase
             }
 
             TipManager.Instance.ShowTip(vMsg);
-            SendEvent(EventFleet.EVENT_FLEET_OPERATION_ERROR);
+            SendEvent(GameEvent.EventFleet.EVENT_FLEET_OPERATION_ERROR);
         }
         return null;
     }
@@ -221,12 +221,12 @@ public class FleetDataManager: DataUserBase
         switch (pResult.event_type)
         {
             case CarTeamEventType.CAR_TEAM_EVENT_TYPE_CREATE:
-                FleetMyData.Instance().Init(pResult.createTeam);
+                FleetMyData.Instance().Init(pResult.createTeam, true);
                 PopUpCreateTeamTip();
                 break;
             case CarTeamEventType.CAR_TEAM_EVENT_TYPE_DATA:
                 FleetMyData.Instance().UpdateData(pResult.teamData);
-                SendEvent(EventFleet.EVENT_FLEET_DATA_UPDATE);
+                SendEvent(GameEvent.EventFleet.EVENT_FLEET_DATA_UPDATE);
                 break;
             case CarTeamEventType.CAR_TEAM_EVENT_TYPE_NOTICE_MEMBER_JOIN:
                 OpNoticeMemberJoin(pResult.memberJoin);
@@ -249,14 +249,14 @@ public class FleetDataManager: DataUserBase
             case CarTeamEventType.CAR_TEAM_EVENT_TYPE_DELETE:
             case CarTeamEventType.CAR_TEAM_EVENT_TYPE_QUIT:
                 FleetMyData.Instance().resetData();
-                SendEvent(EventFleet.EVENT_FLEET_FREE);
+                SendEvent(GameEvent.EventFleet.EVENT_FLEET_FREE);
                 break;
             case CarTeamEventType.CAR_TEAM_EVENT_TYPE_RANK_AWARD_TEAM:
                 OpRankAwardFinished();
                 break;
             case CarTeamEventType.CAR_TEAM_EVENT_TYPE_DP_RANK:
                 FleetMyData.Instance().UpdateRankData(pResult.rankData);
-                SendEvent(EventFleet.EVENT_FLEET_RANK_DATA_UPDATE);
+                SendEvent(GameEvent.EventFleet.EVENT_FLEET_RANK_DATA_UPDATE);
                 break;
             case CarTeamEventType.GROUP_EVENT_TYPE_AIMS_FUNDS:
                 OpDonateFunds(pResult.memberDonate);
@@ -284,25 +284,25 @@ public class FleetDataManager: DataUserBase
                 break;
             case CarTeamEventType.GROUP_EVENT_TYPE_ADD_GROUP_LIST_TYPE:
                 FleetMyData.Instance().enlist_time = pResult.teamBaseData.enlist_time;
-                SendEvent(EventFleet.EVENT_FLEET_DATA_UPDATE);
+                SendEvent(GameEvent.EventFleet.EVENT_FLEET_DATA_UPDATE);
                 break;
             case CarTeamEventType.GROUP_EVENT_TYPE_SKIL_LEVEL_UP:
                 FleetMyData.Instance().UpdateSkill(pResult.skill_up);
-                SendEvent(EventFleet.EVENT_FLEET_SKILL_UPGRADE, pResult.skill_up.skill_type);
-                SendEvent(EventFleet.EVENT_FLEET_DATA_UPDATE);
+                SendEvent(GameEvent.EventFleet.EVENT_FLEET_SKILL_UPGRADE, pResult.skill_up.skill_type);
+                SendEvent(GameEvent.EventFleet.EVENT_FLEET_DATA_UPDATE);
                 break;
             case CarTeamEventType.GROUP_EVENT_TYPE_SKIL_LEVEL:
                 FleetMyData.Instance().UpdateSkill(pResult.skill_data);
-                SendEvent(EventFleet.EVENT_FLEET_DATA_UPDATE);
+                SendEvent(GameEvent.EventFleet.EVENT_FLEET_DATA_UPDATE);
                 break;
             case CarTeamEventType.GROUP_EVENT_TYPE_SET_MASTER:
                 uint old_leader = FleetMyData.Instance().leader_id;
                 FleetMyData.Instance().UpdateLeader(pResult.char_idx);
                 FleetMemberInfo old_info = FleetMyData.Instance().GetMemberData(old_leader);
                 FleetMemberInfo new_info = FleetMyData.Instance().GetMemberData(pResult.char_idx);
-                SendEvent(EventFleet.EVENT_FLEET_CHANG_EMEMBER_POWER, old_info);
-                SendEvent(EventFleet.EVENT_FLEET_CHANG_EMEMBER_POWER, new_info);
-                SendEvent(EventFleet.EVENT_FLEET_DATA_UPDATE);
+                SendEvent(GameEvent.EventFleet.EVENT_FLEET_CHANG_EMEMBER_POWER, old_info);
+                SendEvent(GameEvent.EventFleet.EVENT_FLEET_CHANG_EMEMBER_POWER, new_info);
+                SendEvent(GameEvent.EventFleet.EVENT_FLEET_DATA_UPDATE);
                 break;
         }
         return null;
@@ -370,7 +370,7 @@ public class FleetDataManager: DataUserBase
             fleet_back_num = 0;
         }
         
-        SendEvent(EventFleet.EVENT_FLEET_LIST_UPDATE);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_LIST_UPDATE);
         return null;
     }
 
@@ -443,7 +443,7 @@ public class FleetDataManager: DataUserBase
         }
         if (pResult.is_finish != 0)
         {
-            SendEvent(EventFleet.EVENT_FLEET_LEVEL_LIST_UPDATE);
+            SendEvent(GameEvent.EventFleet.EVENT_FLEET_LEVEL_LIST_UPDATE);
         }
         return null;
     }
@@ -491,7 +491,7 @@ public class FleetDataManager: DataUserBase
                 catch(Exception) { }
             }
             
-            SendEvent(EventFleet.EVENT_FLEET_POINT_LIST_UPDATE);
+            SendEvent(GameEvent.EventFleet.EVENT_FLEET_POINT_LIST_UPDATE);
         }
         return null;
     }
@@ -557,7 +557,7 @@ public class FleetDataManager: DataUserBase
         // applicant.
         applyMemberList = new List<FleetMemberInfo>(applyMemberDic.Values);
         applyMemberList.Sort(new SortFleetMemberApply());
-        SendEvent(EventFleet.EVENT_FLEET_MEMBER_APPLY_LIST, applyMemberList);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_MEMBER_APPLY_LIST, applyMemberList);
         return null;
     }
 
@@ -586,7 +586,7 @@ public class FleetDataManager: DataUserBase
             return null;
         }
         FleetMyData.Instance().fleet_placard = pResult.placard;
-        SendEvent(EventFleet.EVENT_FLEET_DATA_UPDATE);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_DATA_UPDATE);
         return null;
     }
 
@@ -599,7 +599,7 @@ public class FleetDataManager: DataUserBase
         // the server empties FleetMyData here as well.
         if (!HasCarTeam)
         {
-            SendEvent(EventFleet.EVENT_FLEET_FREE);
+            SendEvent(GameEvent.EventFleet.EVENT_FLEET_FREE);
             FleetMyData.Instance().resetData();
         }
         return null;
@@ -618,15 +618,15 @@ public class FleetDataManager: DataUserBase
             // Only applyMemberList is trimmed. applyMemberDic keeps the entry until the next full
             // clear.
             DelApplyMemberInfo(data.char_idx);
-            SendEvent(EventFleet.EVENT_FLEET_NOTICE_MEMBER_JOIN, data);
-            SendEvent(EventFleet.EVENT_FLEET_MEMBER_NUMBER_UPDATE, data);
+            SendEvent(GameEvent.EventFleet.EVENT_FLEET_NOTICE_MEMBER_JOIN, data);
+            SendEvent(GameEvent.EventFleet.EVENT_FLEET_MEMBER_NUMBER_UPDATE, data);
         }
     }
 
     private void OpRankAwardFinished()
     {
         FleetMyData.Instance().ChangeSelfDrawAwardState();
-        SendEvent(EventFleet.EVENT_FLEET_RANK_AWARD_FINISHED);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_RANK_AWARD_FINISHED);
     }
 
     private void OpChangeMemberPower(zenvodor.protocol.ss2c.MemberPower member_power)
@@ -666,7 +666,7 @@ public class FleetDataManager: DataUserBase
             }
         }
 
-        SendEvent(EventFleet.EVENT_FLEET_CHANG_EMEMBER_POWER, new_info);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_CHANG_EMEMBER_POWER, new_info);
     }
 
     private void OpDonateFunds(zenvodor.protocol.ss2c.MemberDonate member_donate)
@@ -685,15 +685,15 @@ public class FleetDataManager: DataUserBase
                 break;
             }
         }
-        SendEvent(EventFleet.EVENT_FLEET_MEMBER_DONATE, info);
-        SendEvent(EventFleet.EVENT_FLEET_DATA_UPDATE);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_MEMBER_DONATE, info);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_DATA_UPDATE);
     }
 
     private void OpChangeFleetSet(zenvodor.protocol.ss2c.JoinStyle join_style)
     {
         FleetMyData.Instance().join_type = join_style.join_type;
         FleetMyData.Instance().morale_index = join_style.morale_index;
-        SendEvent(EventFleet.EVENT_FLEET_DATA_UPDATE);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_DATA_UPDATE);
     }
 
     private void OpKickMember(zenvodor.protocol.ss2c.NoticeMemberQuit kick_member)
@@ -701,8 +701,8 @@ public class FleetDataManager: DataUserBase
         // Removal is by the seat in quit_position. FleetMyData decides what happens if the seat is
         // empty.
         FleetMyData.Instance().DelMember(kick_member.quit_position);
-        SendEvent(EventFleet.EVENT_FLEET_NOTICE_MEMBER_KICK);
-        SendEvent(EventFleet.EVENT_FLEET_MEMBER_NUMBER_UPDATE);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_NOTICE_MEMBER_KICK);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_MEMBER_NUMBER_UPDATE);
     }
 
     private void OpAddApplyList(zenvodor.protocol.ss2c.TeamBaseData team_data)
@@ -739,7 +739,7 @@ public class FleetDataManager: DataUserBase
         info.funds = fleet_info.fleet_funds;
         info.join_type = fleet_info.join_type;
         info.member_count = fleet_info.member_count;
-        SendEvent(EventFleet.EVENT_FLEET_INFO_BACK, info);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_INFO_BACK, info);
     }
 
     private void AddAppList(FleetInfo info)
@@ -753,21 +753,21 @@ public class FleetDataManager: DataUserBase
         // OpAddApplyList checks ContainsKey before calling this, but the error path in
         // OnHandleCarTeamOperationError does not.
         tmpApplyDic.Add(info.fleet_id, info);
-        SendEvent(EventFleet.EVENT_FLEET_ADD_APPLY_LIST, info);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_ADD_APPLY_LIST, info);
     }
 
     private void OpUpgradeFleet(zenvodor.protocol.ss2c.TeamBaseData team_data)
     {
         FleetMyData.Instance().lv = team_data.lv;
         FleetMyData.Instance().funds = team_data.funds;
-        SendEvent(EventFleet.EVENT_FLEET_DATA_UPDATE);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_DATA_UPDATE);
     }
 
     private void OpMaintainFleet(zenvodor.protocol.ss2c.TeamBaseData team_data)
     {
         FleetMyData.Instance().maintaining_time = team_data.maintain_time;
         FleetMyData.Instance().funds = team_data.funds;
-        SendEvent(EventFleet.EVENT_FLEET_DATA_UPDATE);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_DATA_UPDATE);
     }
 
     public void DelApplyMemberInfo(uint char_id, bool isAll = false)
@@ -1316,7 +1316,7 @@ public class FleetDataManager: DataUserBase
         // The local applicant entry is removed right after the request is sent, without waiting
         // for a server reply.
         DelApplyMemberInfo(char_idx);
-        SendEvent(EventFleet.EVENT_FLEET_MEMBER_APPLY_LIST, applyMemberList);
+        SendEvent(GameEvent.EventFleet.EVENT_FLEET_MEMBER_APPLY_LIST, applyMemberList);
     }
     #endregion
 

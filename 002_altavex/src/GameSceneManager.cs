@@ -6,6 +6,19 @@ using static GameEvent;
 //场景管理，在此管理只加载新场景前的一些事项，控制场景加载
 public class GameSceneManager : Controller
 {
+    /// <summary>
+    /// Race a result screen came from (UIResultRewardInfo.m_RaceType, the level's main type), by
+    /// the competition types (CompetitionType). The weekly distance challenge has none, so its
+    /// value lies above them.
+    /// </summary>
+    public enum GameSceneType
+    {
+        RACE_CAREER = 0, RACE_CARMASTER = 1, RACE_GOLDENCHALLENGE = 2, RACE_TEAM = 6, RACE_ONLINE = 7,
+        RACE_BIG_REWARD = 8, RACE_DISTANCE_CHALLENGE = 9, RACE_DRIFTCHALLENGE = 10, RACE_CRAZY_MEN = 11,
+        RACE_CARTEAM_CHALLENGE = 13, RACE_WEEK_GOLDENCHALLENGE = 14, RACE_WORLD_LEAGUE = 16,
+        RACE_WEEK_DISTANCECHALLENGE = 100,
+    }
+
     private static GameSceneManager m_Instance;
 
     private DataLevelSendInfo m_DataLevelSendInfo;

@@ -311,7 +311,7 @@ public class UIMainGame_B : UIBase
 		// mIsEnableArrow is loaded in Start, so it should be set before this event arrives.
 		mCar.SetIsEnableSteerArrow(mIsEnableArrow);
 
-		GameScene level = GameSceneManager.Singleton().mCurrentLevel;
+		GameSceneBase level = GameSceneManager.Singleton().mCurrentLevel;
 		// Becomes null if the current level is not a GameSceneMainGame. Later code reads it
 		// without a check.
 		m_GameSceneMainGame = level as GameSceneMainGame;

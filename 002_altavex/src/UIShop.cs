@@ -10,6 +10,11 @@ using zenvodor.app.shop;
 /// </summary>
 public class UIShop : UIBase
 {
+    /// <summary>
+    /// Shop list to open on (ShowUI argument): GOLD the diamond list 5 (diamonds are the gold
+    /// attribute), COOL the gold coin list 1.
+    /// </summary>
+    public enum TabIndex { COOL = 1, GOLD = 5 }
     public UILabel m_honor_tf;
     public UILabel m_honor_Tip;
     public GameObject m_TitlePanel;

@@ -315,13 +315,13 @@ public class UIWorldLeagueRacingStartInterface : UIBase
         CancelInvoke("NoRepEnterScene");
         EnterScene Info = pSender as EnterScene;
         //进联机匹配场景
-        if (Info.location.scene_type_idx == (uint)CompetitionType.WORLD_MCH_SHANGHAI_WAIT)
+        if (Info.location.scene_type_idx == (uint)SceneType.WORLD_MCH_SHANGHAI_WAIT)
         {
             SceneResLoaded req = new SceneResLoaded();
             SendEvent(GameEvent.WebEvent.kMSGIDX_SCENE_RES_LOADED, req);
         }
         //回到起始场景
-        else if (Info.location.scene_type_idx == (uint)CompetitionType.NULL)
+        else if (Info.location.scene_type_idx == (uint)SceneType.SCENE_MAIN)
         {
             if (NetReLoginFlow.Singleton().GetIsRelogin())
             {

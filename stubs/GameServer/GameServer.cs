@@ -34,6 +34,7 @@ namespace GameServerStandIn
             LoginHandlers.Register(this);
             SceneHandlers.Register(this);
             RaceHandlers.Register(this);
+            PvpHandlers.Register(this);
             SocialHandlers.Register(this);
         }
 

@@ -18,7 +18,7 @@ namespace zenvodor.protocol
     /// <summary>
     /// 客户端->服务器的消息
     /// </summary>
-    public class c2ss
+    public partial class c2ss
     {
         /// <summary>
         /// 场景号资源加载完成

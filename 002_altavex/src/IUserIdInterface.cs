@@ -1,0 +1,7 @@
+/// <summary>
+/// A row that belongs to one player (a ranking entry), by the player's character id.
+/// </summary>
+public interface IUserIdInterface
+{
+    uint GetUserId();
+}

@@ -1,0 +1,373 @@
+// Stands in for the game server's online PVP service: matching, the room, relaying car states in
+// the race and the race result. The stand-in matches each player with its own robot opponents
+// (driven by the client, which reports their results too), so a room holds one player; car states
+// are relayed to the other players of a room, of which there are none here.
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Net;
+using zenvodor.app.scene;
+
+namespace GameServerStandIn
+{
+    public static class PvpHandlers
+    {
+        /// <summary>
+        /// The level a PVP race runs on (the one the client's own PVP harness, MainPVP, uses).
+        /// </summary>
+        private const uint PvpLevelID = 10001;
+
+        /// <summary>
+        /// Robot ids start here, away from character ids.
+        /// </summary>
+        private const uint RobotIDBase = 0x70000000;
+
+        /// <summary>
+        /// How long after the player's own result the robots' results are waited for.
+        /// </summary>
+        private const int ResultWaitMs = 8000;
+
+        private class PvpCar
+        {
+            public uint m_ID;
+            public bool m_IsRobot;
+            public string m_Name;
+            public byte m_Avatar;
+            public uint m_CarTemplate;
+            public bool m_HasResult;
+            public uint m_CostTime;
+        }
+
+        private class PvpRoom
+        {
+            public Session m_Owner;
+            public PvpModel m_Model;
+            public List<PvpCar> m_Cars = new List<PvpCar>();
+            public bool m_InRace;
+            public bool m_Ready;
+            public bool m_Calculated;
+        }
+
+        private static Dictionary<uint, PvpRoom> s_Rooms = new Dictionary<uint, PvpRoom>();
+
+        public static void Register(GameServer server)
+        {
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PVP_ADD, OnReqPvpAdd);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PVP_QUIT, OnReqPvpQuit);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_GROUP_OPERATOR, OnReqGroupOperator);
+            server.Register(GameEvent.WebEvent.kMSGIDX_SCENE_RES_LOADED, OnSceneResLoaded);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_SYNC_CAR_INFO, OnReqSyncCarInfo);
+            server.Register(GameEvent.WebEvent.kMSGIDX_CALC_PVP_RESULT, OnReqCalcPvpResult);
+        }
+
+        private static PvpRoom RoomOf(Session session)
+        {
+            lock (s_Rooms)
+            {
+                PvpRoom room;
+                return s_Rooms.TryGetValue(session.m_ID, out room) ? room : null;
+            }
+        }
+
+        /// <summary>
+        /// c2ss.ReqPvpAdd { byte model_type, uint car_idx }: a room of 2 (double models) or 4 cars,
+        /// the player and robots in the player's car → RepPvpGroupAdd, NotifyPvpCarInfoList, then
+        /// EnterScene into the race (sub rule IRT_PVP_ARENA).
+        /// </summary>
+        private static void OnReqPvpAdd(Session session, ByteArray bin)
+        {
+            byte model;
+            uint car;
+            bin.Get_(out model);
+            bin.Get_(out car);
+            Join(session, (PvpModel)model, car);
+        }
+
+        /// <summary>
+        /// c2ss.ReqGroupOperator { byte operator_type, byte model_type, ulong car_id }: GROUP_ADD
+        /// joins as ReqPvpAdd does, GROUP_QUIT and GROUP_CANCEL leave as ReqPvpQuit does.
+        /// </summary>
+        private static void OnReqGroupOperator(Session session, ByteArray bin)
+        {
+            byte op;
+            byte model;
+            ulong car;
+            bin.Get_(out op);
+            bin.Get_(out model);
+            bin.Get_(out car);
+            if ((GroupOPType)op == GroupOPType.GROUP_ADD)
+            {
+                Join(session, (PvpModel)model, (uint)car);
+            }
+            else
+            {
+                Quit(session, (GroupOPType)op);
+            }
+        }
+
+        /// <summary>
+        /// c2ss.ReqPvpQuit (no body) → RepPvpGroupQuit { uint char_idx, byte quit_type }.
+        /// </summary>
+        private static void OnReqPvpQuit(Session session, ByteArray bin)
+        {
+            Quit(session, GroupOPType.GROUP_QUIT);
+        }
+
+        private static void Join(Session session, PvpModel model, uint car)
+        {
+            if (session.m_Character == null)
+            {
+                return;
+            }
+            PvpRoom room = new PvpRoom();
+            room.m_Owner = session;
+            room.m_Model = model;
+            PvpCar me = new PvpCar();
+            me.m_ID = session.m_Character.m_Info.char_id;
+            me.m_Name = session.m_Character.m_Info.name;
+            me.m_Avatar = session.m_Character.m_Info.pic_id;
+            me.m_CarTemplate = car;
+            room.m_Cars.Add(me);
+            int count = model == PvpModel.ePVP_FOUR_MODEL || model == PvpModel.ePVP_DIAMOND_FOUR_MODEL ? 4 : 2;
+            for (int i = 1; i < count; i++)
+            {
+                PvpCar robot = new PvpCar();
+                robot.m_ID = RobotIDBase + session.m_ID * 8 + (uint)i;
+                robot.m_IsRobot = true;
+                robot.m_Name = "AI " + i;
+                robot.m_Avatar = (byte)i;
+                robot.m_CarTemplate = car;
+                room.m_Cars.Add(robot);
+            }
+            lock (s_Rooms)
+            {
+                s_Rooms[session.m_ID] = room;
+            }
+            Console.WriteLine("session " + session.m_ID + ": pvp " + model + " with " + (count - 1) + " robots");
+
+            // RepPvpGroupAdd { byte is_finish, ushort amount, GroupInfoEle[amount] }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PVP_GROUP_ADD);
+            reply.Put((byte)1);
+            reply.Put((ushort)room.m_Cars.Count);
+            foreach (PvpCar c in room.m_Cars)
+            {
+                reply.Put((byte)(c.m_IsRobot ? 1 : 0));
+                if (c.m_IsRobot)
+                {
+                    // ClientRobotInfo, padded to the size of PlayerInfo
+                    reply.Put(c.m_ID);
+                    reply.Put(c.m_CarTemplate);     // car_tmp_idx
+                    reply.Put(0u);                  // car_score
+                    reply.Put(c.m_Avatar);
+                    reply.Put(c.m_Name, 25);
+                    reply.appendMargin(PlayerInfo.S_Len - ClientRobotInfo.S_Len);
+                }
+                else
+                {
+                    // PlayerInfo { char_id, car_info, name[25], avatar_idx }
+                    reply.Put(c.m_ID);
+                    PutCarInfo(reply, c.m_CarTemplate);
+                    reply.Put(c.m_Name, 25);
+                    reply.Put(c.m_Avatar);
+                }
+            }
+            session.Send(reply);
+
+            // NotifyPvpCarInfoList { byte is_finish, ushort amount, PVPPlayerUnion[amount] }
+            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_NOTIFY_PVP_CAR_INFO);
+            reply.Put((byte)1);
+            reply.Put((ushort)room.m_Cars.Count);
+            foreach (PvpCar c in room.m_Cars)
+            {
+                reply.Put((byte)(c.m_IsRobot ? 1 : 0));
+                if (c.m_IsRobot)
+                {
+                    // RobotPlayerInfo, padded to the size of PvpPlayerCarInfo
+                    reply.Put(c.m_ID);
+                    reply.Put(c.m_CarTemplate);
+                    reply.Put(0u);                  // car_score
+                    reply.Put(c.m_Avatar);
+                    reply.Put(c.m_Name, 25);
+                    reply.appendMargin(32);         // car_gril_data: 8 girls of 4 bytes
+                    reply.appendMargin(PvpPlayerCarInfo.S_Len - RobotPlayerInfo.S_Len);
+                }
+                else
+                {
+                    // PvpPlayerCarInfo
+                    reply.Put(c.m_ID);
+                    reply.Put((byte)1);             // reaction_level
+                    reply.Put((byte)1);             // control_level
+                    reply.Put((byte)1);             // drift_level
+                    reply.Put((byte)1);             // injection_two_level
+                    reply.Put((byte)1);             // injection_ultimate_level
+                    PutCarInfo(reply, c.m_CarTemplate);
+                    reply.Put(c.m_Name, 25);
+                    reply.Put(c.m_Avatar);
+                    reply.appendMargin(32);         // car_gril_data
+                    reply.appendMargin(10);         // bin_car_color, short form
+                    reply.Put(1u);                  // racer_lv
+                    reply.Put(0u);                  // painting_info
+                }
+            }
+            session.Send(reply);
+
+            room.m_InRace = true;
+            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE);
+            reply.Put(0);                                       // location.pos.x
+            reply.Put(0);                                       // location.pos.y
+            reply.Put(PvpLevelID);                              // location.scene_type_idx
+            reply.Put(((ulong)session.m_ID << 32) | PvpLevelID); // location.scene_obj_idx
+            reply.Put((byte)InstanceRuleType.IRT_PVP_ARENA);    // instance_create_rules.sub_rule_type
+            reply.Put((uint)room.m_Cars.Count);                 // instance_create_rules.max_allow_player_count
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// SRaceCarAIInfoClient { template_idx, modules[5], parts[5] }: a car with no units fitted.
+        /// </summary>
+        private static void PutCarInfo(ByteArray reply, uint template)
+        {
+            reply.Put(template);
+            reply.appendMargin(40);
+        }
+
+        private static void Quit(Session session, GroupOPType type)
+        {
+            lock (s_Rooms)
+            {
+                s_Rooms.Remove(session.m_ID);
+            }
+            if (session.m_Character == null)
+            {
+                return;
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PVP_QUIT);
+            reply.Put(session.m_Character.m_Info.char_id);
+            reply.Put((byte)type);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.SceneResLoaded (no body). In a PVP race the race may start: NotifyInstanceInfoUpdate
+        /// { byte type = ET_INTO_COMBAT_READY }. Elsewhere only logged, as the scene service does.
+        /// </summary>
+        private static void OnSceneResLoaded(Session session, ByteArray bin)
+        {
+            Console.WriteLine("session " + session.m_ID + ": scene loaded");
+            PvpRoom room = RoomOf(session);
+            if (room == null || !room.m_InRace || room.m_Ready)
+            {
+                return;
+            }
+            room.m_Ready = true;
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_UDPATE);
+            reply.Put((byte)InstanceEventType.ET_INTO_COMBAT_READY);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqSyncCarInfo { ClientPVPInfo pvp_info, ushort player_location_flag } → the car
+        /// state as ss2c.RepInstanceCarInfo to the other players of the room.
+        /// </summary>
+        private static void OnReqSyncCarInfo(Session session, ByteArray bin)
+        {
+            ClientPVPInfo info = new ClientPVPInfo();
+            info.FromBin(bin);
+            foreach (Session other in session.m_Server.Sessions())
+            {
+                PvpRoom room = RoomOf(other);
+                if (other == session || room == null || room.m_Cars.Find(c => c.m_ID == info.char_idx) == null)
+                {
+                    continue;
+                }
+                ByteArray reply = other.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_CAR_INFO);
+                reply.Put(info.ToBin());
+                other.Send(reply);
+            }
+        }
+
+        /// <summary>
+        /// c2ss.ReqCalcPvpResult { char_idx, total_distance, cost_time (ms), ushort[2] } from the
+        /// player and from the robots the player's client drives. Once every car has reported, or
+        /// ResultWaitMs after the player's own report, the race is ranked by time (cars without a
+        /// result last) → NotifyInstanceInfoUpdate { ET_ING_COMBAT_CALC, NotifyInstanceInfoOver
+        /// { copper, honor, isFirstWin, ushort win streak, rank_list[6] (car ids by place) } }.
+        /// </summary>
+        private static void OnReqCalcPvpResult(Session session, ByteArray bin)
+        {
+            uint charIdx;
+            uint distance;
+            uint costTime;
+            bin.Get_(out charIdx);
+            bin.Get_(out distance);
+            bin.Get_(out costTime);
+            PvpRoom room = RoomOf(session);
+            if (room == null)
+            {
+                return;
+            }
+            bool all;
+            lock (room)
+            {
+                PvpCar car = room.m_Cars.Find(c => c.m_ID == charIdx);
+                if (car == null || car.m_HasResult)
+                {
+                    return;
+                }
+                car.m_HasResult = true;
+                car.m_CostTime = costTime;
+                all = room.m_Cars.TrueForAll(c => c.m_HasResult);
+            }
+            Console.WriteLine("session " + session.m_ID + ": pvp result of " + charIdx + ", " + costTime + " ms");
+            if (all)
+            {
+                SendResult(room);
+            }
+            else if (!room.m_Cars[0].m_IsRobot && charIdx == room.m_Cars[0].m_ID)
+            {
+                Timer timer = null;
+                timer = new Timer(state => { SendResult(room); timer.Dispose(); }, null, ResultWaitMs, Timeout.Infinite);
+            }
+        }
+
+        private static void SendResult(PvpRoom room)
+        {
+            List<PvpCar> ranked;
+            lock (room)
+            {
+                if (room.m_Calculated)
+                {
+                    return;
+                }
+                room.m_Calculated = true;
+                ranked = new List<PvpCar>(room.m_Cars);
+            }
+            ranked.Sort((a, b) =>
+            {
+                if (a.m_HasResult != b.m_HasResult)
+                {
+                    return a.m_HasResult ? -1 : 1;
+                }
+                return a.m_CostTime.CompareTo(b.m_CostTime);
+            });
+            int place = ranked.FindIndex(c => !c.m_IsRobot) + 1;
+            Console.WriteLine("session " + room.m_Owner.m_ID + ": pvp place " + place + " of " + ranked.Count);
+
+            ByteArray reply = room.m_Owner.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_UDPATE);
+            reply.Put((byte)InstanceEventType.ET_ING_COMBAT_CALC);
+            reply.Put((uint)(ranked.Count - place + 1) * 100u);    // copper: 100 for each car beaten, and 100
+            reply.Put(0u);                                          // honor
+            reply.Put((byte)(place == 1 ? 1 : 0));                  // isFirstWin
+            reply.Put((ushort)0);                                   // pvp_win_streak_times
+            for (int i = 0; i < 6; i++)
+            {
+                reply.Put(i < ranked.Count ? ranked[i].m_ID : 0u);
+            }
+            room.m_Owner.Send(reply);
+            lock (s_Rooms)
+            {
+                s_Rooms.Remove(room.m_Owner.m_ID);
+            }
+        }
+    }
+}
