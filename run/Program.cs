@@ -16,7 +16,8 @@ public static class Program
 {
     const float FrameTime = 1f / 40f;
 
-    // The first scene's objects and the scripts each carries; "Prefix*" takes every script of that prefix.
+    // The first scene's objects and the scripts each carries; "Prefix*" takes every script of that prefix, "-Name" a
+    // script that is there but disabled (its Start does not run; the login screens call it after login).
     static readonly string[][] s_Scene =
     {
         new[] { "UserDataConfigInfo" },
@@ -24,9 +25,9 @@ public static class Program
         new[] { "UICamera_0", "Camera", "AudioListener", "UICamera" },
         new[] { "Main", "MainUI", "LoadProgressManager", "DownLoadManager", "DownLoadSingleFileMgr", "DownLoadUtils",
             "DataUserManager", "GameSceneManager", "NetGameFlow", "NetReLoginFlow", "GamePlatformManager", "SoundManager",
-            "GateIPRequest", "IncrementalUpdateManager", "CrashListener", "Debug_Crash", "WebViewManager", "VoiceRecord",
-            "VoiceDataManager", "DataUpload", "DetectorsListen", "MainGreenHand", "CarResourcesManager",
-            "GirlResourcesManager", "GamePushManager", "IxvoNoThirdParty", "PlatformsPortal_*", "SDK*Manager" },
+            "GateIPRequest", "IncrementalUpdateManager", "CrashListener", "Debug_Crash", "WebViewManager", "VoiceController", "VoiceChatManager", "VoiceRecord",
+            "VoiceDataManager", "DataUpload", "DetectorsListen", "-MainGreenHand", "CarResourcesManager",
+            "GirlResourcesManager", "GamePushManager", "IxvoNoThirdParty", "PlatformsPortal_*", "SDK*Manager", "SDK*JavaMsgReceiver" },
     };
 
     static List<Assembly> s_Assemblies = new List<Assembly>();
@@ -132,11 +133,17 @@ public static class Program
             go.SetActive(false);
             for (int i = 1; i < entry.Length; i++)
             {
-                foreach (Type t in ScriptsNamed(entry[i]))
+                bool disabled = entry[i].StartsWith("-");
+                foreach (Type t in ScriptsNamed(entry[i].TrimStart('-')))
                 {
                     if (go.GetComponent(t) == null)
                     {
-                        EngineHost.FillReferences(go.AddComponent(t));
+                        Component added = go.AddComponent(t);
+                        EngineHost.FillReferences(added);
+                        if (disabled)
+                        {
+                            ((Behaviour)added).enabled = false;
+                        }
                     }
                 }
             }

@@ -4,20 +4,21 @@ using zenvodor.app.unit;
 /// Character fields the screens watch through EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER + field,
 /// under the names each screen gives them. DataUserInfo raises that event with the field's
 /// UnitModType number, so every name keeps that number.
+/// uint constants, as the top bar adds them to the event id uncast.
 /// </summary>
-public enum CharInfoField
+public static class CharInfoField
 {
-    vip_level = (int)UnitModType.UMT_vip_level,
-    vip_forever_reward_flag = (int)UnitModType.UMT_vip_forever_reward_flag,
+    public const uint vip_level = (uint)UnitModType.UMT_vip_level;
+    public const uint vip_forever_reward_flag = (uint)UnitModType.UMT_vip_forever_reward_flag;
     // VIP progress is counted in bought diamonds.
-    resource_money = (int)UnitModType.UMT_total_buy_diamond,
+    public const uint resource_money = (uint)UnitModType.UMT_total_buy_diamond;
     // The top bar names these through ss2c.CharInfoField and also unqualified, which finds this
-    // enum first; both carry the same numbers.
-    FIELD_DIAMOND = (int)UnitModType.UMT_gold,
-    FIELD_COIN = (int)UnitModType.UMT_copper,
-    FIELD_ENERGY = (int)UnitModType.UMT_physical,
-    FIELD_ENERGYNEXT = (int)UnitModType.UMT_physical_auto_recover_count,
-    FIELD_VIP = (int)UnitModType.UMT_vip_level,
+    // class first; both carry the same numbers.
+    public const uint FIELD_DIAMOND = (uint)UnitModType.UMT_gold;
+    public const uint FIELD_COIN = (uint)UnitModType.UMT_copper;
+    public const uint FIELD_ENERGY = (uint)UnitModType.UMT_physical;
+    public const uint FIELD_ENERGYNEXT = (uint)UnitModType.UMT_physical_auto_recover_count;
+    public const uint FIELD_VIP = (uint)UnitModType.UMT_vip_level;
 }
 
 /// <summary>

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class CarPaintConfigInfo
 {
-    public int ID;
+    public uint ID;
     public uint Car_ID;
     public int Path_Type;
     public int Path_Type2;          //贴花挂点 Tattoo_N, 负数不显示
@@ -31,7 +31,7 @@ public class CarPaintConfigInfo
     {
         if (xe == null)
             return;
-        ID = int.Parse(xe.GetAttribute("ID"));
+        ID = uint.Parse(xe.GetAttribute("ID"));
         Car_ID = uint.Parse(xe.GetAttribute("Car_ID"));
         Path_Type = int.Parse(xe.GetAttribute("Path_Type"));
         Path_Type2 = int.Parse(xe.GetAttribute("Path_Type2"));
@@ -74,7 +74,7 @@ public class DataConfigCarPaint : DataConfigBase
         foreach (XmlElement xe in nodelist)
         {
             CarPaintConfigInfo info = new CarPaintConfigInfo(xe);
-            infoDic[info.ID] = info;
+            infoDic[(int)info.ID] = info;
             m_InfoList.Add(info);
         }
     }

@@ -156,7 +156,7 @@ public class DataConfigRace : DataConfigBase
 	/// <param name="competitionType"></param>
 	/// <param name="mainType"></param>
 	/// <returns></returns>
-	public RaceDataInfo GetTargetRace(uint competitionType, MainType mainType = MainType.None)
+	public RaceDataInfo GetTargetRace(uint competitionType = 0, MainType mainType = MainType.None)
 	{
 		foreach (RaceDataInfo race in allRaceInfo)
 		{

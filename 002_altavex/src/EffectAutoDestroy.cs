@@ -8,6 +8,11 @@ public class EffectAutoDestroy : MonoBehaviour
 {
     public float m_LifeTime = 2f;
 
+    /// <summary>
+    /// The life time as the screens set it right after adding the component, before Start reads it.
+    /// </summary>
+    public float TimeOut { get { return m_LifeTime; } set { m_LifeTime = value; } }
+
     void Start()
     {
         float LifeTime = m_LifeTime;

@@ -243,7 +243,7 @@ public class UIClassicRacingStartControl : UIRaceStartBase
             return;
         m_RacingID = (uint)pSender;
         currentLevelData = DataConfigLevel.Singleton().GetLevelInfoByID(m_RacingID);
-        m_CompitionEle = m_UserInstance.GetSingleCompetitionEle((MainType)currentLevelData.MainType, m_RacingID);
+        m_CompitionEle = m_UserInstance.GetSingleCompetitionEle(currentLevelData.MainType, m_RacingID);
         LogManager.Log("当前关卡ID：" + m_RacingID);
     }
 

@@ -36,6 +36,8 @@ namespace GameServerStandIn
             RaceHandlers.Register(this);
             PvpHandlers.Register(this);
             SocialHandlers.Register(this);
+            SocialHandlers2.Register(this);
+            GarageHandlers.Register(this);
         }
 
         /// <summary>

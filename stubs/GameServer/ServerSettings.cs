@@ -19,6 +19,14 @@ namespace GameServerStandIn
         /// Account name → password of the accounts known from the start.
         /// </summary>
         public Dictionary<string, string> m_Accounts = new Dictionary<string, string>();
+        /// <summary>
+        /// Folder of the config tables (Resources/Config); empty: found from the program's folder.
+        /// </summary>
+        public string m_ConfigFolder = string.Empty;
+        /// <summary>
+        /// Gift code → its ActiveCode row (the key type the reply carries).
+        /// </summary>
+        public Dictionary<string, uint> m_GiftCodes = new Dictionary<string, uint>();
 
         /// <summary>
         /// Reads the settings file (--settings FILE, else gameserver.settings beside the program
@@ -75,6 +83,13 @@ namespace GameServerStandIn
                         break;
                     case "client_version":
                         m_ClientVersion = value;
+                        break;
+                    case "config_folder":
+                        m_ConfigFolder = value;
+                        break;
+                    case "gift_code":
+                        string[] code = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                        m_GiftCodes[code[0]] = uint.Parse(code[1]);
                         break;
                     case "account":
                         string[] parts = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);

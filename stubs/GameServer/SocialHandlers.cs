@@ -37,6 +37,29 @@ namespace GameServerStandIn
             public string m_Name;
             public uint m_Leader;
             public byte m_MoraleIndex;
+            public string m_LeaderName = string.Empty;
+            public byte m_Level = 1;
+            public uint m_Funds;
+            public GroupJoinType m_JoinType = GroupJoinType.GROUP_JOIN_TYPE_NULL;
+            public string m_Placard = string.Empty;
+            public List<FleetMember> m_Members = new List<FleetMember>();
+            public List<FleetMember> m_Applicants = new List<FleetMember>();
+        }
+
+        /// <summary>
+        /// A member (with a seat and a role) or an applicant (apply time only).
+        /// </summary>
+        public class FleetMember
+        {
+            public uint m_CharID;
+            public string m_Name = string.Empty;
+            public byte m_Avatar;
+            public uint m_PvpScore;
+            public uint m_Morale;
+            public byte m_Pos;
+            public PurviewType m_Purview = PurviewType.GROUP_PURVIEW_TYPE_MEMBER;
+            public uint m_Alms;
+            public uint m_Time;
         }
 
         /// <summary>
@@ -53,9 +76,11 @@ namespace GameServerStandIn
         private static Dictionary<uint, Fleet> s_Fleets = new Dictionary<uint, Fleet>();
         private static ulong s_NextMailID = 1;
         private static uint s_NextFleetID = 1;
+        private static GameServer s_Server;
 
         public static void Register(GameServer server)
         {
+            s_Server = server;
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MAIL_LIST, OnReqMailList);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_READ_MAIL, OnReqReadMail);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_TAKE_MAIL, OnReqTakeMail);
@@ -355,7 +380,7 @@ namespace GameServerStandIn
             bin.Get_(out eventType);
             if ((CarTeamEventType)eventType != CarTeamEventType.CAR_TEAM_EVENT_TYPE_CREATE)
             {
-                Console.WriteLine("session " + session.m_ID + ": car team operation " + (CarTeamEventType)eventType + " not handled");
+                OnCarTeamEvent(session, (CarTeamEventType)eventType, bin);
                 return;
             }
             string name = bin.GetStringData(19);
@@ -379,6 +404,10 @@ namespace GameServerStandIn
                 fleet.m_Name = name;
                 fleet.m_Leader = session.m_Character.m_Info.char_id;
                 fleet.m_MoraleIndex = moraleIndex;
+                fleet.m_LeaderName = session.m_Character.m_Info.name;
+                FleetMember leader = MemberOf(session);
+                leader.m_Purview = PurviewType.GROUP_PURVIEW_TYPE_MASTER;
+                fleet.m_Members.Add(leader);
                 s_Fleets[fleet.m_ID] = fleet;
                 state.m_FleetID = fleet.m_ID;
             }
@@ -390,6 +419,483 @@ namespace GameServerStandIn
             reply.Put(fleet.m_MoraleIndex);
             reply.Put((uint)0);
             session.Send(reply);
+            SendGroup(session, fleet.m_ID);
+        }
+
+        private static uint Now()
+        {
+            return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        }
+
+        /// <summary>
+        /// The character of the session as a team member or applicant.
+        /// </summary>
+        private static FleetMember MemberOf(Session session)
+        {
+            FleetMember member = new FleetMember();
+            member.m_CharID = session.m_Character.m_Info.char_id;
+            member.m_Name = session.m_Character.m_Info.name;
+            member.m_Avatar = session.m_Character.m_Info.pic_id;
+            member.m_PvpScore = session.m_Character.m_Info.pvp_score;
+            member.m_Morale = session.m_Character.m_Info.morale;
+            member.m_Time = Now();
+            return member;
+        }
+
+        private static Session SessionOf(uint charID)
+        {
+            foreach (Session other in s_Server.Sessions())
+            {
+                if (other.m_Character != null && other.m_Character.m_Info.char_id == charID)
+                {
+                    return other;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Sets the character's team and tells its client with NotifyCharModification { length,
+        /// mod_count, (ushort type, byte len, value) } for UMT_group_idx.
+        /// </summary>
+        private static void SendGroup(Session session, uint fleetID)
+        {
+            session.m_Character.m_Info.group = fleetID;
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
+            reply.Put((ushort)(10 + 2 + 2 + 2 + 1 + 4));
+            reply.Put((ushort)1);
+            reply.Put((ushort)zenvodor.app.unit.UnitModType.UMT_group_idx);
+            reply.Put((byte)4);
+            reply.Put(fleetID);
+            session.Send(reply);
+        }
+
+        private static void SendError(Session session, CarTeamEventType eventType, CarTeamResultType result, uint teamID)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_ERROR);
+            reply.Put((byte)eventType);
+            reply.Put((byte)result);
+            if (eventType == CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN)
+            {
+                reply.Put(teamID);
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// Sends one packet to every member online but the one given; build writes the body.
+        /// </summary>
+        private static void Broadcast(Fleet fleet, uint except, uint header, Action<ByteArray> build)
+        {
+            foreach (FleetMember member in fleet.m_Members)
+            {
+                Session other = member.m_CharID == except ? null : SessionOf(member.m_CharID);
+                if (other == null)
+                {
+                    continue;
+                }
+                ByteArray reply = other.Reply(header);
+                build(reply);
+                other.Send(reply);
+            }
+        }
+
+        private static Fleet FleetOf(Session session)
+        {
+            Fleet fleet;
+            s_Fleets.TryGetValue(StateOf(session).m_FleetID, out fleet);
+            return fleet;
+        }
+
+        /// <summary>
+        /// The team operations after create: data and members of the own team, the team list, a
+        /// team's view, joining (at once, or by applying when the team asks for it, then approved
+        /// by a leader), the applicant list, donating and quitting.
+        /// </summary>
+        private static void OnCarTeamEvent(Session session, CarTeamEventType eventType, ByteArray bin)
+        {
+            lock (s_Fleets)
+            {
+                switch (eventType)
+                {
+                    case CarTeamEventType.CAR_TEAM_EVENT_TYPE_DATA:
+                        {
+                            Fleet fleet = FleetOf(session);
+                            if (fleet != null)
+                            {
+                                SendTeamData(session, fleet);
+                                SendMemberList(session, fleet);
+                            }
+                        }
+                        break;
+                    case CarTeamEventType.CAR_TEAM_EVENT_TYPE_GLOBAL_CAR_TEAM_LIST:
+                        {
+                            uint after;
+                            byte num;
+                            bin.Get_(out after);
+                            bin.Get_(out num);
+                            SendTeamList(session, after, num);
+                        }
+                        break;
+                    case CarTeamEventType.GROUP_EVENT_TYPE_GROUP_DATA:
+                        {
+                            uint id;
+                            bin.Get_(out id);
+                            Fleet fleet;
+                            if (!s_Fleets.TryGetValue(id, out fleet))
+                            {
+                                SendError(session, eventType, CarTeamResultType.CAR_TEMP_RESULT_TYPE_TEAM_NOT_EXIST, id);
+                                break;
+                            }
+                            SendLookFleetInfo(session, fleet);
+                        }
+                        break;
+                    case CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN:
+                        OnJoin(session, bin);
+                        break;
+                    case CarTeamEventType.GROUP_EVENT_TYPE_APPLY_LIST_TYPE:
+                        {
+                            Fleet fleet = FleetOf(session);
+                            if (fleet != null)
+                            {
+                                SendApplyList(session, fleet);
+                            }
+                        }
+                        break;
+                    case CarTeamEventType.GROUP_EVENT_TYPE_AIMS_FUNDS:
+                        {
+                            uint funds;
+                            bin.Get_(out funds);
+                            OnDonate(session, funds);
+                        }
+                        break;
+                    case CarTeamEventType.CAR_TEAM_EVENT_TYPE_QUIT:
+                        OnQuit(session);
+                        break;
+                    default:
+                        Console.WriteLine("session " + session.m_ID + ": car team operation " + eventType + " not handled");
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// RepCarTeamOperationResult DATA: TeamData { team_idx, team_name[19], join_type,
+        /// morale_index, master_char_idx, fleet_funds, fleet_level, maintaining_time,
+        /// fleet_placard[193], show_integer, rank, integer, enlist_time, instance_num,
+        /// member_count, rank_time_refresh, shop_lv }.
+        /// </summary>
+        private static void SendTeamData(Session session, Fleet fleet)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT);
+            reply.Put((byte)CarTeamEventType.CAR_TEAM_EVENT_TYPE_DATA);
+            reply.Put(fleet.m_ID);
+            reply.Put(fleet.m_Name, 19);
+            reply.Put((byte)fleet.m_JoinType);
+            reply.Put(fleet.m_MoraleIndex);
+            reply.Put(fleet.m_Leader);
+            reply.Put(fleet.m_Funds);
+            reply.Put(fleet.m_Level);
+            reply.Put((uint)0);
+            reply.Put(fleet.m_Placard, 193);
+            reply.Put((uint)0);
+            reply.Put((uint)0);
+            reply.Put((uint)0);
+            FleetMember self = fleet.m_Members.Find(m => m.m_CharID == session.m_Character.m_Info.char_id);
+            reply.Put(self != null ? self.m_Time : 0);
+            reply.Put((uint)0);
+            reply.Put((byte)fleet.m_Members.Count);
+            reply.Put((uint)0);
+            reply.Put((uint)0);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// TeamMemberList { is_over, ushort num, CarTeamMemberData: pos, purview_type, char_idx,
+        /// alms_funds, char_count, award_state, branch_integer[10], name[25], op_time, avatar_idx,
+        /// pvp_score, honor_type, honor_count }.
+        /// </summary>
+        private static void SendMemberList(Session session, Fleet fleet)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GROUP_MEMBER_LIST);
+            reply.Put((byte)1);
+            reply.Put((ushort)fleet.m_Members.Count);
+            foreach (FleetMember member in fleet.m_Members)
+            {
+                reply.Put(member.m_Pos);
+                reply.Put((byte)member.m_Purview);
+                reply.Put(member.m_CharID);
+                reply.Put(member.m_Alms);
+                reply.Put((byte)0);
+                reply.Put((byte)CarTeamAwardState.CAR_TEAM_AWARD_STATE_NULL);
+                reply.appendMargin(10 * 4);
+                reply.Put(member.m_Name, 25);
+                reply.Put(member.m_Time);
+                reply.Put(member.m_Avatar);
+                reply.Put(member.m_PvpScore);
+                reply.Put((byte)0);
+                reply.Put((uint)0);
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// RepCarTeamList { is_over, ushort num, elems: team_idx, team_name[19], master_char_idx,
+        /// master_name[25], morale_index, join_type, team_lv, member_count }: the teams after the
+        /// cursor, at most num of them, in one batch.
+        /// </summary>
+        private static void SendTeamList(Session session, uint after, byte num)
+        {
+            List<Fleet> page = new List<Fleet>();
+            foreach (Fleet fleet in s_Fleets.Values)
+            {
+                if (fleet.m_ID > after && page.Count < num)
+                {
+                    page.Add(fleet);
+                }
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GROUP_LIST);
+            reply.Put((byte)1);
+            reply.Put((ushort)page.Count);
+            foreach (Fleet fleet in page)
+            {
+                reply.Put(fleet.m_ID);
+                reply.Put(fleet.m_Name, 19);
+                reply.Put(fleet.m_Leader);
+                reply.Put(fleet.m_LeaderName, 25);
+                reply.Put(fleet.m_MoraleIndex);
+                reply.Put((byte)fleet.m_JoinType);
+                reply.Put(fleet.m_Level);
+                reply.Put((byte)fleet.m_Members.Count);
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// RepCarTeamOperationResult GROUP_DATA: LookFleetInfo { team_idx, team_name[19],
+        /// join_type, morale_index, master_name[25], master_char_idx, fleet_funds, fleet_level,
+        /// maintaining_time, fleet_placard[193], show_integer, rank, integer, instance_num,
+        /// member_count }.
+        /// </summary>
+        private static void SendLookFleetInfo(Session session, Fleet fleet)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT);
+            reply.Put((byte)CarTeamEventType.GROUP_EVENT_TYPE_GROUP_DATA);
+            reply.Put(fleet.m_ID);
+            reply.Put(fleet.m_Name, 19);
+            reply.Put((byte)fleet.m_JoinType);
+            reply.Put(fleet.m_MoraleIndex);
+            reply.Put(fleet.m_LeaderName, 25);
+            reply.Put(fleet.m_Leader);
+            reply.Put(fleet.m_Funds);
+            reply.Put(fleet.m_Level);
+            reply.Put((uint)0);
+            reply.Put(fleet.m_Placard, 193);
+            reply.Put((uint)0);
+            reply.Put((uint)0);
+            reply.Put((uint)0);
+            reply.Put((uint)0);
+            reply.Put((byte)fleet.m_Members.Count);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// ReqCarTeamOperation JOIN { car_team_idx, join_member_type, char_idx }. The player's own
+        /// join goes in at once for an open team, onto the applicant list (ADD_APPLY_LIST_TYPE {
+        /// fleet_idx, team_name[19] }) for a team that asks for applications, and is refused for
+        /// a closed one. A leader, vice leader or manager approving (APPLY_TYPE) takes char_idx
+        /// off the list into the team.
+        /// </summary>
+        private static void OnJoin(Session session, ByteArray bin)
+        {
+            uint teamID;
+            byte joinType;
+            uint charID;
+            bin.Get_(out teamID);
+            bin.Get_(out joinType);
+            bin.Get_(out charID);
+            Fleet fleet;
+            if (!s_Fleets.TryGetValue(teamID, out fleet))
+            {
+                SendError(session, CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN, CarTeamResultType.CAR_TEMP_RESULT_TYPE_TEAM_NOT_EXIST, teamID);
+                return;
+            }
+            if ((JoinMemberType)joinType == JoinMemberType.JOIN_MEMBER_APPLY_TYPE)
+            {
+                FleetMember approver = fleet.m_Members.Find(m => m.m_CharID == session.m_Character.m_Info.char_id);
+                if (approver == null || approver.m_Purview == PurviewType.GROUP_PURVIEW_TYPE_MEMBER)
+                {
+                    SendError(session, CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN, CarTeamResultType.GROUP_RESULT_TYPE_CHAR_POSITION_NULL, teamID);
+                    return;
+                }
+                FleetMember applicant = fleet.m_Applicants.Find(m => m.m_CharID == charID);
+                if (applicant == null)
+                {
+                    return;
+                }
+                fleet.m_Applicants.Remove(applicant);
+                Session joiner = SessionOf(charID);
+                if (joiner != null && StateOf(joiner).m_FleetID != 0)
+                {
+                    return;
+                }
+                AddMember(fleet, applicant, joiner);
+                return;
+            }
+            if (StateOf(session).m_FleetID != 0)
+            {
+                return;
+            }
+            if (fleet.m_JoinType == GroupJoinType.GROUP_JOIN_TYPE_PROHIBIT)
+            {
+                SendError(session, CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN, CarTeamResultType.GROUP_RESULT_TYPE_CHAR_POSITION_NULL, teamID);
+                return;
+            }
+            if (fleet.m_JoinType == GroupJoinType.GROUP_JOIN_TYPE_APPLY)
+            {
+                uint self = session.m_Character.m_Info.char_id;
+                if (fleet.m_Applicants.Exists(m => m.m_CharID == self))
+                {
+                    SendError(session, CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN, CarTeamResultType.GROUP_RESULT_TYPE_IN_APPLY_LIST, teamID);
+                    return;
+                }
+                fleet.m_Applicants.Add(MemberOf(session));
+                ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT);
+                reply.Put((byte)CarTeamEventType.GROUP_EVENT_TYPE_ADD_APPLY_LIST_TYPE);
+                reply.Put(fleet.m_ID);
+                reply.Put(fleet.m_Name, 19);
+                session.Send(reply);
+                return;
+            }
+            AddMember(fleet, MemberOf(session), session);
+        }
+
+        /// <summary>
+        /// Seats the member at the first free place; the joiner (when online) gets its team, the
+        /// team data and the members, the others NOTICE_MEMBER_JOIN { member_count,
+        /// join_char_idx, name[25], avatar_idx, join_position, pvp_score, op_time, honor_type,
+        /// honor_count }.
+        /// </summary>
+        private static void AddMember(Fleet fleet, FleetMember member, Session joiner)
+        {
+            byte pos = 0;
+            while (fleet.m_Members.Exists(m => m.m_Pos == pos))
+            {
+                pos++;
+            }
+            member.m_Pos = pos;
+            member.m_Purview = PurviewType.GROUP_PURVIEW_TYPE_MEMBER;
+            member.m_Time = Now();
+            fleet.m_Members.Add(member);
+            if (joiner != null)
+            {
+                StateOf(joiner).m_FleetID = fleet.m_ID;
+                SendGroup(joiner, fleet.m_ID);
+                SendTeamData(joiner, fleet);
+                SendMemberList(joiner, fleet);
+            }
+            Broadcast(fleet, member.m_CharID, GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT, reply =>
+            {
+                reply.Put((byte)CarTeamEventType.CAR_TEAM_EVENT_TYPE_NOTICE_MEMBER_JOIN);
+                reply.Put((byte)fleet.m_Members.Count);
+                reply.Put(member.m_CharID);
+                reply.Put(member.m_Name, 25);
+                reply.Put(member.m_Avatar);
+                reply.Put(member.m_Pos);
+                reply.Put(member.m_PvpScore);
+                reply.Put(member.m_Time);
+                reply.Put((byte)0);
+                reply.Put((uint)0);
+            });
+        }
+
+        /// <summary>
+        /// RepGroupApplyDataList { list_count, is_over, max_count, ushort num, elems:
+        /// time_char_idx (apply time high, char low), name[25], avatar_idx, pvp_score, morale,
+        /// honor_type, honor_count }.
+        /// </summary>
+        private static void SendApplyList(Session session, Fleet fleet)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GROUP_APPLY_LIST);
+            reply.Put((byte)fleet.m_Applicants.Count);
+            reply.Put((byte)1);
+            reply.Put((byte)fleet.m_Applicants.Count);
+            reply.Put((ushort)fleet.m_Applicants.Count);
+            foreach (FleetMember applicant in fleet.m_Applicants)
+            {
+                reply.Put(((ulong)applicant.m_Time << 32) | applicant.m_CharID);
+                reply.Put(applicant.m_Name, 25);
+                reply.Put(applicant.m_Avatar);
+                reply.Put(applicant.m_PvpScore);
+                reply.Put(applicant.m_Morale);
+                reply.Put((byte)0);
+                reply.Put((uint)0);
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// AIMS_FUNDS { alms_funds }: the team funds and the donor's total grow; every member
+        /// online gets AIMS_FUNDS { group_funds, position, alms_funds_count }.
+        /// </summary>
+        private static void OnDonate(Session session, uint funds)
+        {
+            Fleet fleet = FleetOf(session);
+            FleetMember donor = fleet == null ? null : fleet.m_Members.Find(m => m.m_CharID == session.m_Character.m_Info.char_id);
+            if (donor == null)
+            {
+                return;
+            }
+            donor.m_Alms += funds;
+            fleet.m_Funds += funds;
+            Broadcast(fleet, 0, GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT, reply =>
+            {
+                reply.Put((byte)CarTeamEventType.GROUP_EVENT_TYPE_AIMS_FUNDS);
+                reply.Put(fleet.m_Funds);
+                reply.Put(donor.m_Pos);
+                reply.Put(donor.m_Alms);
+            });
+        }
+
+        /// <summary>
+        /// QUIT: the member leaves (QUIT, and its team set to 0); the others get NOTICE_MEMBER_QUIT
+        /// { master_char_idx, integer, member_count, quit_position }. A leader leaving hands the
+        /// team to the next member; the last one out ends the team.
+        /// </summary>
+        private static void OnQuit(Session session)
+        {
+            Fleet fleet = FleetOf(session);
+            FleetMember quitter = fleet == null ? null : fleet.m_Members.Find(m => m.m_CharID == session.m_Character.m_Info.char_id);
+            if (quitter == null)
+            {
+                return;
+            }
+            fleet.m_Members.Remove(quitter);
+            StateOf(session).m_FleetID = 0;
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT);
+            reply.Put((byte)CarTeamEventType.CAR_TEAM_EVENT_TYPE_QUIT);
+            session.Send(reply);
+            SendGroup(session, 0);
+            if (fleet.m_Members.Count == 0)
+            {
+                s_Fleets.Remove(fleet.m_ID);
+                return;
+            }
+            if (quitter.m_CharID == fleet.m_Leader)
+            {
+                FleetMember next = fleet.m_Members[0];
+                next.m_Purview = PurviewType.GROUP_PURVIEW_TYPE_MASTER;
+                fleet.m_Leader = next.m_CharID;
+                fleet.m_LeaderName = next.m_Name;
+            }
+            Broadcast(fleet, 0, GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT, notice =>
+            {
+                notice.Put((byte)CarTeamEventType.CAR_TEAM_EVENT_TYPE_NOTICE_MEMBER_QUIT);
+                notice.Put(fleet.m_Leader);
+                notice.Put((uint)0);
+                notice.Put((byte)fleet.m_Members.Count);
+                notice.Put(quitter.m_Pos);
+            });
         }
         #endregion
     }

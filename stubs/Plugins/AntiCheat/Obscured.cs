@@ -645,7 +645,7 @@ namespace CodeStage
 
         public static implicit operator string(ObscuredString value)
         {
-            return value == null ? null : value.Value;
+            return ReferenceEquals(value, null) ? null : value.Value;
         }
 
         public static bool operator ==(ObscuredString a, ObscuredString b)

@@ -1325,7 +1325,7 @@ namespace zenvodor.protocol
             {
                 this.header = (ushort)GameEvent.WebEvent.kMSGIDX_TREASURE_RESULT;
             }
-            public new void FromBin(Net.ByteArray bin)
+            public override void FromBin(Net.ByteArray bin)
             {
                 base.FromBin(bin);
                 byte tempB;
@@ -1364,7 +1364,7 @@ namespace zenvodor.protocol
             {
                 this.header = (ushort)GameEvent.WebEvent.kMSGIDX_REP_ITEM_CLIENT_RESULT;
             }
-            public new void FromBin(Net.ByteArray bin)
+            public override void FromBin(Net.ByteArray bin)
             {
                 base.FromBin(bin);
                 byte tempB;
@@ -1954,7 +1954,7 @@ namespace zenvodor.protocol
                 }
                 return this.elems[index];
             }
-            public new void FromBin(Net.ByteArray bin)
+            public override void FromBin(Net.ByteArray bin)
             {
                 base.FromBin(bin);
                 bin.Get_(out this.is_over);
@@ -3074,7 +3074,7 @@ namespace zenvodor.protocol
             {
                 SetHeader(GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CODE_RESULT);
             }
-            public new void FromBin(Net.ByteArray bin)
+            public override void FromBin(Net.ByteArray bin)
             {
                 base.FromBin(bin);
                 bin.Get_(out this.result);

@@ -7,15 +7,16 @@ namespace zenvodor.protocol
         /// <summary>
         /// Character fields the top bar watches through EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER
         /// + field, by the UnitModType number DataUserInfo raises the event with. ENERGYNEXT is the
-        /// stamina recovery count, whose change restarts the recovery countdown.
+        /// stamina recovery count, whose change restarts the recovery countdown. uint constants, as
+        /// the top bar adds them to the event id uncast.
         /// </summary>
-        public enum CharInfoField
+        public static class CharInfoField
         {
-            FIELD_DIAMOND = (int)UnitModType.UMT_gold,
-            FIELD_COIN = (int)UnitModType.UMT_copper,
-            FIELD_ENERGY = (int)UnitModType.UMT_physical,
-            FIELD_ENERGYNEXT = (int)UnitModType.UMT_physical_auto_recover_count,
-            FIELD_VIP = (int)UnitModType.UMT_vip_level,
+            public const uint FIELD_DIAMOND = (uint)UnitModType.UMT_gold;
+            public const uint FIELD_COIN = (uint)UnitModType.UMT_copper;
+            public const uint FIELD_ENERGY = (uint)UnitModType.UMT_physical;
+            public const uint FIELD_ENERGYNEXT = (uint)UnitModType.UMT_physical_auto_recover_count;
+            public const uint FIELD_VIP = (uint)UnitModType.UMT_vip_level;
         }
 
         /// <summary>

@@ -1,0 +1,1693 @@
+// Stands in for the game server's garage and economy services: cars, units and paint, the
+// backpack, car girls, the shop, stamina, the mystic shop, the lottery and gift codes. Money is the
+// character record (gold = diamonds, copper = gold coins); cars, items and girls of each character
+// are kept in memory for as long as the stand-in runs. Prices and goods come from the config
+// tables the client ships (Resources/Config/*.xml). Register adds the handlers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+using Net;
+using zenvodor.app.girl;
+using zenvodor.app.item;
+using zenvodor.app.shop;
+using zenvodor.app.treasure;
+using zenvodor.app.unit;
+
+namespace GameServerStandIn
+{
+    public static class GarageHandlers
+    {
+        public class Unit
+        {
+            public uint m_Type;
+            public uint m_Exp;
+        }
+
+        public class Car
+        {
+            public ulong m_ID;
+            public uint m_Template;
+            public Unit[] m_Modules = new Unit[5];
+            public Unit[] m_Parts = new Unit[5];
+            public byte[] m_Colors = new byte[10];
+            public uint m_SuitPaint;
+            public List<uint> m_SuitPaints = new List<uint>();
+        }
+
+        public class Item
+        {
+            public ushort m_Slot;
+            public uint m_Type;
+            public ushort m_Count;
+        }
+
+        public class Girl
+        {
+            public uint m_ID;
+            public byte m_Level = 1;
+            public uint m_Exp;
+        }
+
+        public class MysticGoods
+        {
+            public ShopConfigInfo m_Row;
+            public bool m_Bought;
+        }
+
+        /// <summary>
+        /// What the stand-in keeps of one character besides its record.
+        /// </summary>
+        public class GarageState
+        {
+            public List<Car> m_Cars = new List<Car>();
+            public ulong m_CurCar;
+            public List<Item> m_Items = new List<Item>();
+            public List<Girl> m_Girls = new List<Girl>();
+            public uint m_CurGirl;
+            public List<MysticGoods> m_Mystic;
+            public DateTime m_MysticRefreshAt;
+            public List<string> m_UsedCodes = new List<string>();
+        }
+
+        /// <summary>
+        /// Seconds between two free refreshes of the mystic shop.
+        /// </summary>
+        public const uint MysticRefreshSeconds = 3600;
+        /// <summary>
+        /// Size of the mystic shop's offer.
+        /// </summary>
+        public const int MysticGoodsCount = 6;
+
+        private static Dictionary<uint, GarageState> s_States = new Dictionary<uint, GarageState>();
+        private static Dictionary<string, List<XmlElement>> s_Tables = new Dictionary<string, List<XmlElement>>();
+        private static ulong s_NextCarID = 1;
+        private static string s_ConfigFolder;
+
+        public static void Register(GameServer server)
+        {
+            s_ConfigFolder = server.m_Settings.m_ConfigFolder;
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_SELECT_RACE_CAR, OnReqSelectRaceCar);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MALL_BUY_TYPE, OnShopBuyObject);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_BUY_PHYSICAL, OnPhysicalBuyObject);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MAIN_THING_LEVELUP, OnItemMainThingLevelUp);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_ITEM_COMPOSE, OnItemCompose);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_ITEM_UNEQUIP, OnItemUnladeEquip);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_ITEM_EQUIP, OnItemEquip);
+            server.Register(GameEvent.WebEvent.KMSGIDX_REQ_PAINT_RACE_CAR, OnReqPaintRaceCar);
+            server.Register(GameEvent.WebEvent.KMSGIDX_REQ_BUY_SUIT_PAINT, OnReqBuySuitPaint);
+            server.Register(GameEvent.WebEvent.KMSGIDX_REQ_SWITCH_SUIT_PAINT, OnReqSwitchSuitPaint);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_ITEM_QUERYBAG, OnReqQueryItemBag);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_ITEM_USE, OnItemUse);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_ITEM_SELL, OnReqItemSell);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_OPEN_INDIANA, OnReqSeparate);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_ITEM_COMPOSE_MATER, OnReqItemCompose);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_BUY_CAR_GIRL, OnReqBuyCarGirl);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_SELECT_CAR_GIRL, OnReqSelectCarGirl);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_OPERATOR_CAR_GIRL, OnReqOperatorCarGirl);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MYSTIC_SHOP, OnReqMysticShop);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MYSTIC_SHOP_REFRESH, OnReqMysticShopRefresh);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MYSTIC_SHOP_BUY, OnReqMysticShopBuy);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_GET_TREASURE, OnReqOpenIndiana);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_LOTTERY_AWARD, OnReqLotteryAward);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_GET_ACTIVE_CODE_PRIZE, OnReqActiveCodePrize);
+        }
+
+        public static GarageState StateOf(Session session)
+        {
+            uint charID = session.m_Character.m_Info.char_id;
+            lock (s_States)
+            {
+                GarageState state;
+                if (!s_States.TryGetValue(charID, out state))
+                {
+                    state = new GarageState();
+                    s_States[charID] = state;
+                }
+                return state;
+            }
+        }
+
+        #region 配置表
+        /// <summary>
+        /// The "line" rows of Resources/Config/NAME.xml (the settings' config_folder, else the first
+        /// Resources/Config found from the program's folder upwards); none when the file is missing.
+        /// </summary>
+        public static List<XmlElement> Table(string name)
+        {
+            lock (s_Tables)
+            {
+                List<XmlElement> rows;
+                if (s_Tables.TryGetValue(name, out rows))
+                {
+                    return rows;
+                }
+                rows = new List<XmlElement>();
+                string file = Path.Combine(ConfigFolder(), name + ".xml");
+                if (File.Exists(file))
+                {
+                    XmlDocument doc = new XmlDocument();
+                    doc.XmlResolver = null;
+                    doc.Load(file);
+                    foreach (XmlNode node in doc.DocumentElement.ChildNodes)
+                    {
+                        if (node is XmlElement && node.Name == "line")
+                        {
+                            rows.Add((XmlElement)node);
+                        }
+                    }
+                }
+                else
+                {
+                    Console.WriteLine("config table missing: " + file);
+                }
+                s_Tables[name] = rows;
+                return rows;
+            }
+        }
+
+        private static string ConfigFolder()
+        {
+            if (!string.IsNullOrEmpty(s_ConfigFolder))
+            {
+                return s_ConfigFolder;
+            }
+            DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (dir != null && !Directory.Exists(Path.Combine(dir.FullName, "Resources", "Config")))
+            {
+                dir = dir.Parent;
+            }
+            s_ConfigFolder = dir == null ? "Resources/Config" : Path.Combine(dir.FullName, "Resources", "Config");
+            return s_ConfigFolder;
+        }
+
+        public static XmlElement Row(string table, string key, uint id)
+        {
+            foreach (XmlElement row in Table(table))
+            {
+                if (UInt(row, key) == id)
+                {
+                    return row;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// First number of a "a,b,c" or "a|b|c" attribute; 0 when absent.
+        /// </summary>
+        public static uint UInt(XmlElement row, string attr, int index = 0)
+        {
+            string[] parts = row.GetAttribute(attr).Split(new char[] { ',', '|' });
+            uint value;
+            return index < parts.Length && uint.TryParse(parts[index].Trim(), out value) ? value : 0;
+        }
+
+        private static XmlDocument s_DataSet;
+
+        /// <summary>
+        /// A number of DataSet.xml by its path (as DataConfigGame reads it); def when absent.
+        /// </summary>
+        public static uint DataSet(string path, uint def)
+        {
+            lock (s_Tables)
+            {
+                if (s_DataSet == null)
+                {
+                    s_DataSet = new XmlDocument();
+                    s_DataSet.XmlResolver = null;
+                    string file = Path.Combine(ConfigFolder(), "DataSet.xml");
+                    if (File.Exists(file))
+                    {
+                        s_DataSet.Load(file);
+                    }
+                }
+            }
+            XmlNode node = s_DataSet.DocumentElement == null ? null : s_DataSet.SelectSingleNode(path);
+            uint value;
+            return node != null && uint.TryParse(node.InnerText.Trim(), out value) ? value : def;
+        }
+
+        /// <summary>
+        /// The shop row as the client reads it (ShopExchangeRule, DataConfigShop).
+        /// </summary>
+        public static ShopConfigInfo ShopRow(uint id)
+        {
+            XmlElement row = Row("ShopExchangeRule", "ID", id);
+            return row == null ? null : new ShopConfigInfo(row);
+        }
+        #endregion
+
+        #region 金钱
+        /// <summary>
+        /// Takes the price in the currency of the shop's resource types (3 diamonds, 4 gold coins,
+        /// 5 honour) and tells the client with NotifyCharModification; false when short or when the
+        /// currency is not one the server takes (1 is real money, paid through the portal).
+        /// </summary>
+        public static bool Spend(Session session, uint currency, ulong amount)
+        {
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            lock (c)
+            {
+                switch (currency)
+                {
+                    case (uint)UnitModType.UMT_gold:
+                        if (c.gold < amount)
+                        {
+                            return false;
+                        }
+                        c.gold -= (uint)amount;
+                        break;
+                    case (uint)UnitModType.UMT_copper:
+                        if (c.copper < amount)
+                        {
+                            return false;
+                        }
+                        c.copper -= amount;
+                        break;
+                    case 5:
+                        if (c.honor < amount)
+                        {
+                            return false;
+                        }
+                        c.honor -= (uint)amount;
+                        break;
+                    default:
+                        return false;
+                }
+            }
+            SendModification(session, currency == 5 ? (uint)UnitModType.UMT_honor : currency);
+            return true;
+        }
+
+        /// <summary>
+        /// Adds an attribute reward (3 diamonds, 4 gold coins, 7 stamina, 57 honour); false for any
+        /// other attribute.
+        /// </summary>
+        public static bool Earn(Session session, uint attr, uint amount)
+        {
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            lock (c)
+            {
+                switch (attr)
+                {
+                    case (uint)UnitModType.UMT_gold:
+                        c.gold += amount;
+                        break;
+                    case (uint)UnitModType.UMT_copper:
+                        c.copper += amount;
+                        break;
+                    case (uint)UnitModType.UMT_physical:
+                        c.physical = (byte)Math.Min(255u, c.physical + amount);
+                        break;
+                    case (uint)UnitModType.UMT_honor:
+                        c.honor += amount;
+                        break;
+                    default:
+                        return false;
+                }
+            }
+            SendModification(session, attr);
+            return true;
+        }
+
+        /// <summary>
+        /// ss2c.NotifyCharModification { ushort length, ushort mod_count, records: ushort type, byte
+        /// len, value } with the attribute's new value, in the size DataUserInfo reads it.
+        /// </summary>
+        public static void SendModification(Session session, uint attr)
+        {
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            byte[] value;
+            switch (attr)
+            {
+                case (uint)UnitModType.UMT_copper:
+                    value = BitConverter.GetBytes(c.copper);
+                    break;
+                case (uint)UnitModType.UMT_physical:
+                    value = new byte[] { c.physical };
+                    break;
+                case (uint)UnitModType.UMT_buy_physical_count:
+                    value = BitConverter.GetBytes(c.buy_physical_count);
+                    break;
+                case (uint)UnitModType.UMT_honor:
+                    value = BitConverter.GetBytes(c.honor);
+                    break;
+                case (uint)UnitModType.UMT_code_key_flag:
+                    value = BitConverter.GetBytes(c.code_key_flag);
+                    break;
+                default:
+                    value = BitConverter.GetBytes(c.gold);
+                    break;
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
+            reply.Put((ushort)(10 + 2 + 2 + 3 + value.Length));
+            reply.Put((ushort)1);
+            reply.Put((ushort)attr);
+            reply.Put((byte)value.Length);
+            reply.Put(value);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// Gives a reward row entry (RewardType: 1 attribute, 2 item, 3 car, 4 girl).
+        /// </summary>
+        public static void Grant(Session session, GarageState state, uint type, uint id, uint value)
+        {
+            switch (type)
+            {
+                case 1:
+                    Earn(session, id, value);
+                    break;
+                case 2:
+                    AddItem(session, state, id, (ushort)value, ItemAction.ITEM_ACTION_CREATE);
+                    break;
+                case 3:
+                    AddCar(session, state, id);
+                    break;
+                case 4:
+                    AddGirl(session, state, id);
+                    break;
+            }
+        }
+        #endregion
+
+        #region 车辆
+        private static Car FindCar(GarageState state, ulong id)
+        {
+            return state.m_Cars.Find(c => c.m_ID == id);
+        }
+
+        /// <summary>
+        /// A new car of the template with the units of its Car table row; RACE_CAR_ADD tells the
+        /// client (which builds the same units from its own table). Null when it is owned already.
+        /// </summary>
+        public static Car AddCar(Session session, GarageState state, uint template)
+        {
+            Car car;
+            lock (state)
+            {
+                if (state.m_Cars.Exists(c => c.m_Template == template))
+                {
+                    return null;
+                }
+                car = new Car();
+                lock (s_States)
+                {
+                    car.m_ID = s_NextCarID++;
+                }
+                car.m_Template = template;
+                XmlElement row = Row("Car", "Id", template);
+                for (int i = 0; i < 5; i++)
+                {
+                    car.m_Modules[i] = new Unit();
+                    car.m_Parts[i] = new Unit();
+                    if (row != null)
+                    {
+                        car.m_Modules[i].m_Type = UInt(row, "MainUnit", i);
+                        car.m_Parts[i].m_Type = UInt(row, "SubUnit", i);
+                    }
+                }
+                state.m_Cars.Add(car);
+                state.m_CurCar = car.m_ID;
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_RACE_CAR_ADD);
+            reply.Put(car.m_ID);
+            reply.Put(template);
+            session.Send(reply);
+            return car;
+        }
+
+        /// <summary>
+        /// ss2c.NotifyRaceCarList { is_over, curr_race_car_idx, amount, SRaceCarObjInfoClient[] }.
+        /// </summary>
+        public static void SendCarList(Session session, GarageState state)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_RACE_CAR_LIST);
+            lock (state)
+            {
+                reply.Put((byte)1);
+                reply.Put(state.m_CurCar);
+                reply.Put((ushort)state.m_Cars.Count);
+                foreach (Car car in state.m_Cars)
+                {
+                    reply.Put(car.m_ID);
+                    reply.Put(car.m_Template);
+                    foreach (Unit unit in car.m_Modules)
+                    {
+                        reply.Put(unit.m_Type);
+                        reply.Put(unit.m_Exp);
+                    }
+                    foreach (Unit unit in car.m_Parts)
+                    {
+                        reply.Put(unit.m_Type);
+                        reply.Put(unit.m_Exp);
+                    }
+                    for (int i = 0; i < 5; i++)
+                    {
+                        reply.Put(car.m_Colors[i * 2]);
+                        reply.Put(car.m_Colors[i * 2 + 1]);
+                        reply.Put(0u);
+                    }
+                }
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqSelectRaceCar { ulong car_idx } → the car list with that car current.
+        /// </summary>
+        private static void OnReqSelectRaceCar(Session session, ByteArray bin)
+        {
+            ulong carID;
+            bin.Get_(out carID);
+            GarageState state = StateOf(session);
+            lock (state)
+            {
+                if (FindCar(state, carID) != null)
+                {
+                    state.m_CurCar = carID;
+                }
+            }
+            SendCarList(session, state);
+        }
+
+        private static void SendCarOptResult(Session session, ERaceCarOptResult result)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_RACE_CAR_OPT_RESULT);
+            reply.Put((int)result);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ItemMainThingLevelUp { UnitID, group, index, item_idx, levelup_type }: the main unit
+        /// in that slot of the car becomes its MainUnit row's NextLevelID for the row's
+        /// LevelUp_Resource price → RepItemOperationResult (data change of the slot) and
+        /// NotifyRaceCarOptResult.
+        /// </summary>
+        private static void OnItemMainThingLevelUp(Session session, ByteArray bin)
+        {
+            UnitID unit = new UnitID();
+            unit.FromBin(bin);
+            byte group;
+            ushort index;
+            bin.Get_(out group);
+            bin.Get_(out index);
+            UnitLevelUp(session, unit, (ItemGroupID)group, index, ItemAction.ITEM_MAIN_THING_LEVELUP);
+        }
+
+        /// <summary>
+        /// c2ss.ItemCompose { levelup_type, UnitID, group, index, materials }: the part in that slot
+        /// becomes its SubUnit row's NextID for the row's LevelUp_Resource price.
+        /// </summary>
+        private static void OnItemCompose(Session session, ByteArray bin)
+        {
+            byte levelupType;
+            bin.Get_(out levelupType);
+            UnitID unit = new UnitID();
+            unit.FromBin(bin);
+            byte group;
+            ushort index;
+            bin.Get_(out group);
+            bin.Get_(out index);
+            UnitLevelUp(session, unit, (ItemGroupID)group, index, ItemAction.ITEM_PART_LEVELUP);
+        }
+
+        private static void UnitLevelUp(Session session, UnitID unitID, ItemGroupID group, ushort index, ItemAction action)
+        {
+            GarageState state = StateOf(session);
+            Car car;
+            Unit unit = null;
+            lock (state)
+            {
+                car = FindCar(state, unitID.innerUnion.car.car_idx);
+                if (car != null && index < 5)
+                {
+                    unit = group == ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_MASTER ? car.m_Modules[index] : car.m_Parts[index];
+                }
+            }
+            if (unit == null || unit.m_Type == 0)
+            {
+                SendCarOptResult(session, car == null ? ERaceCarOptResult.ERaceCar_Opt_Not_Exist_ID : ERaceCarOptResult.ERaceCar_Opt_Module_Part_ID_Error);
+                return;
+            }
+            bool main = group == ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_MASTER;
+            XmlElement row = main ? Row("MainUnit", "ID", unit.m_Type) : Row("SubUnit", "ItemID", unit.m_Type);
+            uint next = row == null ? 0 : UInt(row, main ? "NextLevelID" : "NextID");
+            if (next == 0 || next == unit.m_Type)
+            {
+                SendCarOptResult(session, ERaceCarOptResult.em_race_car_opt_fail_lv);
+                return;
+            }
+            if (!Spend(session, UInt(row, "LevelUp_Resource_Type"), UInt(row, "LevelUp_Resource_Value")))
+            {
+                SendCarOptResult(session, ERaceCarOptResult.ERaceCar_Opt_Money_Not_Enough_Error);
+                return;
+            }
+            lock (state)
+            {
+                unit.m_Type = next;
+                unit.m_Exp = 0;
+            }
+            ByteArray reply = ItemResult(session, action, 1);
+            PutCarSlot(reply, ItemOperationType.ITEM_OPERATION_TYPE_DATA_CHANGE, car, group, index, unit);
+            session.Send(reply);
+            SendCarOptResult(session, ERaceCarOptResult.ERaceCar_Opt_Succed);
+        }
+
+        /// <summary>
+        /// c2ss.ItemUnladeEquip { src UnitID, group, index, dst UnitID, group, index }: the car's
+        /// part goes to the backpack; the slot is emptied (an add of amount 0) and the item added.
+        /// </summary>
+        private static void OnItemUnladeEquip(Session session, ByteArray bin)
+        {
+            UnitID src = new UnitID();
+            src.FromBin(bin);
+            byte group;
+            ushort index;
+            bin.Get_(out group);
+            bin.Get_(out index);
+            GarageState state = StateOf(session);
+            Car car;
+            uint type = 0;
+            lock (state)
+            {
+                car = FindCar(state, src.innerUnion.car.car_idx);
+                if (car != null && index < 5 && group == (byte)ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_PARTS)
+                {
+                    type = car.m_Parts[index].m_Type;
+                    car.m_Parts[index] = new Unit();
+                }
+            }
+            if (type == 0)
+            {
+                SendCarOptResult(session, ERaceCarOptResult.ERaceCar_Opt_Not_Equip_This_Part);
+                return;
+            }
+            ByteArray reply = ItemResult(session, ItemAction.ITEM_ACTION_UNEQUIP, 1);
+            PutCarSlot(reply, ItemOperationType.ITEM_OPERATION_TYPE_ADD_ITEM, car, ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_PARTS, index, new Unit());
+            session.Send(reply);
+            AddItem(session, state, type, 1, ItemAction.ITEM_ACTION_UNEQUIP);
+        }
+
+        /// <summary>
+        /// c2ss.ItemEquip { src UnitID, group, index, dst UnitID, group, index }: the backpack item
+        /// in the source slot goes into the car's part slot.
+        /// </summary>
+        private static void OnItemEquip(Session session, ByteArray bin)
+        {
+            UnitID src = new UnitID();
+            src.FromBin(bin);
+            byte srcGroup;
+            ushort srcIndex;
+            bin.Get_(out srcGroup);
+            bin.Get_(out srcIndex);
+            UnitID dst = new UnitID();
+            dst.FromBin(bin);
+            byte dstGroup;
+            ushort dstIndex;
+            bin.Get_(out dstGroup);
+            bin.Get_(out dstIndex);
+            GarageState state = StateOf(session);
+            Car car;
+            Item item;
+            lock (state)
+            {
+                car = FindCar(state, dst.innerUnion.car.car_idx);
+                item = state.m_Items.Find(i => i.m_Slot == srcIndex);
+                if (car == null || item == null || dstIndex >= 5 || dstGroup != (byte)ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_PARTS)
+                {
+                    car = null;
+                }
+            }
+            if (car == null)
+            {
+                SendCarOptResult(session, ERaceCarOptResult.ERaceCar_Opt_Req_Param_Error);
+                return;
+            }
+            TakeItem(session, state, item, 1, ItemAction.ITEM_ACTION_EQUIP);
+            Unit unit = new Unit();
+            unit.m_Type = item.m_Type;
+            lock (state)
+            {
+                car.m_Parts[dstIndex] = unit;
+            }
+            ByteArray reply = ItemResult(session, ItemAction.ITEM_ACTION_EQUIP, 1);
+            PutCarSlot(reply, ItemOperationType.ITEM_OPERATION_TYPE_DATA_CHANGE, car, ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_PARTS, dstIndex, unit);
+            session.Send(reply);
+        }
+        #endregion
+
+        #region 涂装
+        /// <summary>
+        /// c2ss.ReqPaintRaceCar { ulong carId, ushort num, elems: pos, decals_rule_idx, color_rule_idx }
+        /// → ss2c.NotifyRaceCarPaintingUpdate with the new colours of each position, each paid by
+        /// its CarPaintColour row (Cost_Type, Cost_Value).
+        /// </summary>
+        private static void OnReqPaintRaceCar(Session session, ByteArray bin)
+        {
+            ulong carID;
+            ushort num;
+            bin.Get_(out carID);
+            bin.Get_(out num);
+            GarageState state = StateOf(session);
+            Car car;
+            lock (state)
+            {
+                car = FindCar(state, carID);
+            }
+            if (car == null)
+            {
+                return;
+            }
+            List<byte[]> done = new List<byte[]>();
+            for (int i = 0; i < num; i++)
+            {
+                byte pos;
+                uint decals;
+                uint color;
+                bin.Get_(out pos);
+                bin.Get_(out decals);
+                bin.Get_(out color);
+                XmlElement row = Row("CarPaintColour", "ID", color);
+                if (pos >= 5 || row == null || !Spend(session, UInt(row, "Cost_Type"), UInt(row, "Cost_Value")))
+                {
+                    continue;
+                }
+                lock (state)
+                {
+                    car.m_Colors[pos * 2] = (byte)color;
+                    car.m_Colors[pos * 2 + 1] = (byte)decals;
+                }
+                done.Add(new byte[] { pos, (byte)color, (byte)decals });
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_RACE_CAR_PAINTING_UPDATE);
+            reply.Put((byte)1);
+            reply.Put(carID);
+            reply.Put((ushort)done.Count);
+            foreach (byte[] elem in done)
+            {
+                reply.Put(elem[0]);
+                reply.Put(elem[1]);
+                reply.Put(elem[2]);
+                reply.Put(0u);
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqBuySuitPaint { paint_idx, cost_type }: the CarPaint row's car must be owned and
+        /// its price (Cost_Type, Cost_Value) paid → RepRaceCarSuitPaintResult { result, op_type 1 },
+        /// then the car's NotifyRaceCarSuitPaintList.
+        /// </summary>
+        private static void OnReqBuySuitPaint(Session session, ByteArray bin)
+        {
+            uint paintID;
+            byte costType;
+            bin.Get_(out paintID);
+            bin.Get_(out costType);
+            GarageState state = StateOf(session);
+            XmlElement row = Row("CarPaint", "ID", paintID);
+            Car car = null;
+            lock (state)
+            {
+                if (row != null)
+                {
+                    car = state.m_Cars.Find(c => c.m_Template == UInt(row, "Car_ID"));
+                }
+                if (car != null && car.m_SuitPaints.Contains(paintID))
+                {
+                    car = null;
+                }
+            }
+            bool ok = car != null && Spend(session, UInt(row, "Cost_Type"), UInt(row, "Cost_Value"));
+            if (ok)
+            {
+                lock (state)
+                {
+                    car.m_SuitPaints.Add(paintID);
+                }
+            }
+            SendSuitPaintResult(session, ok, 1);
+            if (ok)
+            {
+                SendSuitPaintList(session, state, car);
+            }
+        }
+
+        /// <summary>
+        /// c2ss.ReqSwitchSuitPaint { ulong car_id, paint_idx }: an owned paint of the car becomes
+        /// its current one → RepRaceCarSuitPaintResult { result, op_type 2 } and the paint list.
+        /// </summary>
+        private static void OnReqSwitchSuitPaint(Session session, ByteArray bin)
+        {
+            ulong carID;
+            uint paintID;
+            bin.Get_(out carID);
+            bin.Get_(out paintID);
+            GarageState state = StateOf(session);
+            Car car;
+            lock (state)
+            {
+                car = FindCar(state, carID);
+                if (car != null && (paintID == 0 || car.m_SuitPaints.Contains(paintID)))
+                {
+                    car.m_SuitPaint = paintID;
+                }
+                else
+                {
+                    car = null;
+                }
+            }
+            SendSuitPaintResult(session, car != null, 2);
+            if (car != null)
+            {
+                SendSuitPaintList(session, state, car);
+            }
+        }
+
+        private static void SendSuitPaintResult(Session session, bool ok, byte opType)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_RACE_CAR_SUIT_PAINT_RESULT);
+            reply.Put((byte)(ok ? 1 : 0));
+            reply.Put(opType);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// ss2c.NotifyRaceCarSuitPaintList { ulong car_idx, curr_idx, amount, CarPaintInfoObj[] }.
+        /// </summary>
+        private static void SendSuitPaintList(Session session, GarageState state, Car car)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_RACE_CAR_SUIT_PAINT_LIST);
+            lock (state)
+            {
+                reply.Put(car.m_ID);
+                reply.Put(car.m_SuitPaint);
+                reply.Put((ushort)car.m_SuitPaints.Count);
+                foreach (uint paint in car.m_SuitPaints)
+                {
+                    reply.Put(paint);
+                    reply.Put((byte)zenvodor.protocol.ss2c.ECarPaintTimeType.eCarPaintType_Forever);
+                    reply.Put((uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+                    reply.Put(0u);
+                }
+            }
+            session.Send(reply);
+        }
+        #endregion
+
+        #region 背包
+        /// <summary>
+        /// Starts ss2c.RepItemOperationResult { action, ushort amount, elems of 27 bytes }.
+        /// </summary>
+        private static ByteArray ItemResult(Session session, ItemAction action, int amount)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ITEM_OPERATION_RESULT);
+            reply.Put((byte)action);
+            reply.Put((ushort)amount);
+            return reply;
+        }
+
+        /// <summary>
+        /// One 27-byte element for a car slot: op type, UnitID (car), group, NotifyItemListElem
+        /// { slot, type, ushort amount, flag, exp }, padding.
+        /// </summary>
+        private static void PutCarSlot(ByteArray reply, ItemOperationType op, Car car, ItemGroupID group, ushort slot, Unit unit)
+        {
+            reply.Put((byte)op);
+            reply.Put((byte)UnitType.UNITTYPE_CAR);
+            reply.Put((uint)car.m_ID);
+            reply.Put((byte)group);
+            reply.Put(slot);
+            reply.Put(unit.m_Type);
+            reply.Put((ushort)(unit.m_Type == 0 ? 0 : 1));
+            reply.Put(0u);
+            reply.Put(unit.m_Exp);
+            reply.appendMargin(27 - 23);
+        }
+
+        /// <summary>
+        /// One 27-byte element for a backpack slot of the player: an add (the whole item) or an
+        /// amount update.
+        /// </summary>
+        private static void PutBagSlot(ByteArray reply, Session session, ItemOperationType op, Item item)
+        {
+            reply.Put((byte)op);
+            reply.Put((byte)UnitType.UNITTYPE_PLAYER);
+            reply.Put(session.m_Character.m_Info.char_id);
+            reply.Put((byte)ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_WAREHOUSE);
+            if (op == ItemOperationType.ITEM_OPERATION_TYPE_ADD_ITEM)
+            {
+                reply.Put(item.m_Slot);
+                reply.Put(item.m_Type);
+                reply.Put(item.m_Count);
+                reply.Put(0u);
+                reply.Put(0u);
+                reply.appendMargin(27 - 23);
+            }
+            else
+            {
+                reply.Put(item.m_Slot);
+                reply.Put(item.m_Type);
+                reply.Put(item.m_Count);
+                reply.appendMargin(27 - 15);
+            }
+        }
+
+        /// <summary>
+        /// Adds count of the item type to the backpack (onto its stack when there is one).
+        /// </summary>
+        public static void AddItem(Session session, GarageState state, uint type, ushort count, ItemAction action)
+        {
+            Item item;
+            bool isNew = false;
+            lock (state)
+            {
+                item = state.m_Items.Find(i => i.m_Type == type);
+                if (item == null)
+                {
+                    item = new Item();
+                    item.m_Type = type;
+                    ushort slot = 0;
+                    while (state.m_Items.Exists(i => i.m_Slot == slot))
+                    {
+                        slot++;
+                    }
+                    item.m_Slot = slot;
+                    state.m_Items.Add(item);
+                    isNew = true;
+                }
+                item.m_Count += count;
+            }
+            ByteArray reply = ItemResult(session, action, 1);
+            PutBagSlot(reply, session, isNew ? ItemOperationType.ITEM_OPERATION_TYPE_ADD_ITEM : ItemOperationType.ITEM_OPERATION_TYPE_AMOUNT_UPDATE, item);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// Takes count of the item out of the backpack (the slot is freed at 0) and sends the
+        /// amount update.
+        /// </summary>
+        private static void TakeItem(Session session, GarageState state, Item item, ushort count, ItemAction action)
+        {
+            lock (state)
+            {
+                item.m_Count -= count;
+                if (item.m_Count == 0)
+                {
+                    state.m_Items.Remove(item);
+                }
+            }
+            ByteArray reply = ItemResult(session, action, 1);
+            PutBagSlot(reply, session, ItemOperationType.ITEM_OPERATION_TYPE_AMOUNT_UPDATE, item);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqQueryItemBag → ss2c.NotifyItemList { group, warehouse_bag_slot_count, amount,
+        /// NotifyItemListElem[] } of the backpack.
+        /// </summary>
+        private static void OnReqQueryItemBag(Session session, ByteArray bin)
+        {
+            GarageState state = StateOf(session);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_NOTIFY_ITEM_LIST);
+            lock (state)
+            {
+                reply.Put((byte)ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_WAREHOUSE);
+                reply.Put((byte)100);
+                reply.Put((ushort)state.m_Items.Count);
+                foreach (Item item in state.m_Items)
+                {
+                    reply.Put(item.m_Slot);
+                    reply.Put(item.m_Type);
+                    reply.Put(item.m_Count);
+                    reply.Put(0u);
+                    reply.Put(0u);
+                }
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// The effects of using one item: its Item row's Function_Type / Function_Value pairs
+        /// (UseEffectType: 1 an item, 2 a car, 4 gold coins, 5 diamonds, 6 a girl, 10 honour).
+        /// </summary>
+        private static List<uint[]> UseEffects(uint itemType)
+        {
+            List<uint[]> effects = new List<uint[]>();
+            XmlElement row = Row("Item", "ID", itemType);
+            if (row == null)
+            {
+                return effects;
+            }
+            string[] types = row.GetAttribute("Function_Type").Split('|');
+            for (int i = 0; i < types.Length; i++)
+            {
+                uint type;
+                if (uint.TryParse(types[i], out type))
+                {
+                    effects.Add(new uint[] { type, UInt(row, "Function_Value", i) });
+                }
+            }
+            return effects;
+        }
+
+        private static void ApplyEffect(Session session, GarageState state, uint type, uint value)
+        {
+            switch ((UseEffectType)type)
+            {
+                case UseEffectType.USE_ITEM_EFFECT_SPECIFY_ITEM:
+                    AddItem(session, state, value, 1, ItemAction.ITEM_ACTION_USE);
+                    break;
+                case UseEffectType.USE_ITEM_EFFECT_SPECIFY_CAR:
+                    AddCar(session, state, value);
+                    break;
+                case UseEffectType.USE_ITEM_EFFECT_COPPER:
+                    Earn(session, (uint)UnitModType.UMT_copper, value);
+                    break;
+                case UseEffectType.USE_ITEM_EFFECT_GOLD:
+                    Earn(session, (uint)UnitModType.UMT_gold, value);
+                    break;
+                case UseEffectType.USE_ITEM_EFFECT_GIRL:
+                    AddGirl(session, state, value);
+                    break;
+                case UseEffectType.USE_ITEM_EFFECT_HONOUR:
+                    Earn(session, (uint)UnitModType.UMT_honor, value);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// ss2c.RepChestEffectList (or RepIndianaResultList, the same layout) { amount, elems:
+        /// effect_type, effect_value, effect_expend for an item or rune }.
+        /// </summary>
+        private static void SendEffects(Session session, uint header, List<uint[]> effects)
+        {
+            ByteArray reply = session.Reply(header);
+            reply.Put((ushort)effects.Count);
+            foreach (uint[] effect in effects)
+            {
+                reply.Put((byte)effect[0]);
+                reply.Put(effect[1]);
+                if (effect[0] == (uint)UseEffectType.USE_ITEM_EFFECT_SPECIFY_ITEM || effect[0] == (uint)UseEffectType.USE_ITEM_EFFECT_RUNE)
+                {
+                    reply.Put((ushort)1);
+                }
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ItemUse { group, slot_id, count, UseDstObject }: count of the item are used up, each
+        /// giving its effects → the amount update, the rewards and RepChestEffectList.
+        /// </summary>
+        private static void OnItemUse(Session session, ByteArray bin)
+        {
+            byte group;
+            ushort slot;
+            ushort count;
+            bin.Get_(out group);
+            bin.Get_(out slot);
+            bin.Get_(out count);
+            GarageState state = StateOf(session);
+            Item item;
+            lock (state)
+            {
+                item = state.m_Items.Find(i => i.m_Slot == slot);
+            }
+            if (item == null || count == 0 || item.m_Count < count)
+            {
+                ByteArray fail = ItemResult(session, ItemAction.ITEM_ACTION_USE, 0);
+                session.Send(fail);
+                return;
+            }
+            TakeItem(session, state, item, count, ItemAction.ITEM_ACTION_USE);
+            List<uint[]> effects = new List<uint[]>();
+            for (int n = 0; n < count; n++)
+            {
+                foreach (uint[] effect in UseEffects(item.m_Type))
+                {
+                    ApplyEffect(session, state, effect[0], effect[1]);
+                    effects.Add(effect);
+                }
+            }
+            SendEffects(session, GameEvent.WebEvent.kMSGIDX_REP_CHEST_EFFECT_LIST, effects);
+        }
+
+        /// <summary>
+        /// c2ss.ReqItemSell { group, index, item_idx, item_count }: the items go for their Item
+        /// row's Sell_Value in gold coins each.
+        /// </summary>
+        private static void OnReqItemSell(Session session, ByteArray bin)
+        {
+            byte group;
+            ushort index;
+            uint itemType;
+            ushort count;
+            bin.Get_(out group);
+            bin.Get_(out index);
+            bin.Get_(out itemType);
+            bin.Get_(out count);
+            GarageState state = StateOf(session);
+            Item item;
+            lock (state)
+            {
+                item = state.m_Items.Find(i => i.m_Slot == index && i.m_Type == itemType);
+            }
+            if (item == null || count == 0 || item.m_Count < count)
+            {
+                session.Send(ItemResult(session, ItemAction.ITEM_ACTION_SELL, 0));
+                return;
+            }
+            XmlElement row = Row("Item", "ID", itemType);
+            TakeItem(session, state, item, count, ItemAction.ITEM_ACTION_SELL);
+            Earn(session, (uint)UnitModType.UMT_copper, (row == null ? 0 : UInt(row, "Sell_Value")) * count);
+        }
+
+        /// <summary>
+        /// c2ss.ReqSeparate { rule_idx, group, index } (sent on REQ_OPEN_INDIANA): one item of the
+        /// slot is opened → its effects given and RepIndianaResultList.
+        /// </summary>
+        private static void OnReqSeparate(Session session, ByteArray bin)
+        {
+            uint rule;
+            byte group;
+            ushort index;
+            bin.Get_(out rule);
+            bin.Get_(out group);
+            bin.Get_(out index);
+            GarageState state = StateOf(session);
+            Item item;
+            lock (state)
+            {
+                item = state.m_Items.Find(i => i.m_Slot == index);
+            }
+            List<uint[]> effects = new List<uint[]>();
+            if (item != null)
+            {
+                TakeItem(session, state, item, 1, ItemAction.ITEM_ACTION_USE);
+                effects = UseEffects(item.m_Type);
+                foreach (uint[] effect in effects)
+                {
+                    ApplyEffect(session, state, effect[0], effect[1]);
+                }
+            }
+            SendEffects(session, GameEvent.WebEvent.kMSGIDX_REP_INDIANA_RESULT, effects);
+        }
+
+        /// <summary>
+        /// c2ss.ReqItemCompose { rule_id, count, [ushort n, elems] }: the Compose row takes
+        /// Com_Num of Com_Item_ID (and its Cost) per item and makes count of Item_ID →
+        /// RepItemShowResult { action compose, error, item, count }.
+        /// </summary>
+        private static void OnReqItemCompose(Session session, ByteArray bin)
+        {
+            uint ruleID;
+            ushort count;
+            bin.Get_(out ruleID);
+            bin.Get_(out count);
+            GarageState state = StateOf(session);
+            XmlElement row = Row("Compose", "ID", ruleID);
+            InventoryError error = InventoryError.INVENTORY_ERROR_BAD_ARGUMENT;
+            uint product = 0;
+            if (row != null && count > 0)
+            {
+                product = UInt(row, "Item_ID");
+                ushort need = (ushort)(UInt(row, "Com_Num") * count);
+                Item material;
+                lock (state)
+                {
+                    material = state.m_Items.Find(i => i.m_Type == UInt(row, "Com_Item_ID"));
+                }
+                if (material == null || material.m_Count < need)
+                {
+                    error = InventoryError.INVENTORY_ERROR_GROUP;
+                }
+                else if (!Spend(session, UInt(row, "Cost_Type"), (ulong)UInt(row, "Cost_Value") * count) && UInt(row, "Cost_Value") > 0)
+                {
+                    error = InventoryError.INVENTORY_ERROR_NOT_ENOUGH_MONEY;
+                }
+                else
+                {
+                    TakeItem(session, state, material, need, ItemAction.ITEM_ACTION_COMPOSE);
+                    AddItem(session, state, product, count, ItemAction.ITEM_ACTION_COMPOSE);
+                    error = InventoryError.INVENTORY_ERROR_NULL;
+                }
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ITEM_CLIENT_RESULT);
+            reply.Put((byte)ItemAction.ITEM_ACTION_COMPOSE);
+            reply.Put((byte)error);
+            if (error == InventoryError.INVENTORY_ERROR_NULL)
+            {
+                reply.Put(product);
+                reply.Put((uint)count);
+            }
+            session.Send(reply);
+        }
+        #endregion
+
+        #region 车妹
+        /// <summary>
+        /// ss2c.NotifyCarGirlList { curr_girl_id, status, amount, SCarGirlInfoClient[] }.
+        /// </summary>
+        private static void SendGirlList(Session session, GarageState state, OptResultType status)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_CAR_GIRL_LIST);
+            lock (state)
+            {
+                reply.Put(state.m_CurGirl);
+                reply.Put((byte)status);
+                reply.Put((ushort)state.m_Girls.Count);
+                foreach (Girl girl in state.m_Girls)
+                {
+                    reply.Put(girl.m_ID);
+                    reply.Put((byte)1);         // lockState: unlocked
+                    reply.Put(girl.m_Level);
+                    reply.Put(girl.m_Exp);
+                    reply.Put(0u);              // timeliness: no time limit
+                    reply.Put((ushort)0);
+                    reply.Put((byte)0);
+                    reply.Put((byte)1);
+                }
+            }
+            session.Send(reply);
+        }
+
+        private static bool AddGirl(Session session, GarageState state, uint id)
+        {
+            lock (state)
+            {
+                if (state.m_Girls.Exists(g => g.m_ID == id))
+                {
+                    return false;
+                }
+                Girl girl = new Girl();
+                girl.m_ID = id;
+                state.m_Girls.Add(girl);
+            }
+            SendGirlList(session, state, OptResultType.CarGirl_Add);
+            return true;
+        }
+
+        private static void SendGirlOptResult(Session session, ECarGirlOptResult result, uint girlID)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_CAR_GIRL_OPT_RESULT);
+            reply.Put((byte)result);
+            reply.Put(girlID);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqBuyCarGirl { girl_idx, times }: the Model row's price (Cost_Type, Cost_Value) →
+        /// the girl list and CarGirlBuyResult { result 1 bought, 0 not }.
+        /// </summary>
+        private static void OnReqBuyCarGirl(Session session, ByteArray bin)
+        {
+            uint girlID;
+            ushort times;
+            bin.Get_(out girlID);
+            bin.Get_(out times);
+            GarageState state = StateOf(session);
+            XmlElement row = Row("Model", "Id", girlID);
+            bool owned;
+            lock (state)
+            {
+                owned = state.m_Girls.Exists(g => g.m_ID == girlID);
+            }
+            bool ok = row != null && !owned && Spend(session, UInt(row, "Cost_Type"), UInt(row, "Cost_Value"));
+            if (ok)
+            {
+                AddGirl(session, state, girlID);
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_CAR_GIRL_BUY_RESULT);
+            reply.Put((byte)(ok ? 1 : 0));
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqSelectCarGirl { girl_id }: an owned girl goes with the player →
+        /// NotifyCarGirlOptResult and the list with her current.
+        /// </summary>
+        private static void OnReqSelectCarGirl(Session session, ByteArray bin)
+        {
+            uint girlID;
+            bin.Get_(out girlID);
+            GarageState state = StateOf(session);
+            bool owned;
+            lock (state)
+            {
+                owned = girlID == 0 || state.m_Girls.Exists(g => g.m_ID == girlID);
+                if (owned)
+                {
+                    state.m_CurGirl = girlID;
+                }
+            }
+            SendGirlOptResult(session, owned ? ECarGirlOptResult.ECarGirl_Opt_Succed : ECarGirlOptResult.ECarGirl_Opt_Not_Exist_ID, girlID);
+            if (owned)
+            {
+                SendGirlList(session, state, OptResultType.CarGirl_Update);
+            }
+        }
+
+        /// <summary>
+        /// c2ss.ReqOperatorCarGirl { opt_type, girl_id, group, index, rose_count }: roses from the
+        /// backpack slot are given to an owned girl, each worth one exp; her Model row's
+        /// LevelupValue exp takes her a level up (level-up result), else an update.
+        /// </summary>
+        private static void OnReqOperatorCarGirl(Session session, ByteArray bin)
+        {
+            byte optType;
+            uint girlID;
+            byte group;
+            ushort index;
+            ushort roses;
+            bin.Get_(out optType);
+            bin.Get_(out girlID);
+            bin.Get_(out group);
+            bin.Get_(out index);
+            bin.Get_(out roses);
+            GarageState state = StateOf(session);
+            Girl girl;
+            Item rose;
+            lock (state)
+            {
+                girl = state.m_Girls.Find(g => g.m_ID == girlID);
+                rose = state.m_Items.Find(i => i.m_Slot == index);
+            }
+            if (girl == null)
+            {
+                SendGirlOptResult(session, ECarGirlOptResult.ECarGirl_Opt_Not_Exist_ID, girlID);
+                return;
+            }
+            if (roses == 0 || rose == null || rose.m_Count < roses)
+            {
+                SendGirlOptResult(session, ECarGirlOptResult.ECarGirl_Opt_Req_Param_Error, girlID);
+                return;
+            }
+            TakeItem(session, state, rose, roses, ItemAction.ITEM_ACTION_USE);
+            XmlElement row = Row("Model", "Id", girlID);
+            uint levelExp = row == null ? 0 : UInt(row, "LevelupValue");
+            bool levelUp = false;
+            lock (state)
+            {
+                girl.m_Exp += roses;
+                if (levelExp > 0 && girl.m_Exp >= levelExp)
+                {
+                    girl.m_Exp -= levelExp;
+                    girl.m_Level++;
+                    levelUp = true;
+                }
+            }
+            SendGirlOptResult(session, levelUp ? ECarGirlOptResult.ECarGirl_Opt_Req_UpLevel_Suceed : ECarGirlOptResult.ECarGirl_Opt_Succed, girlID);
+            SendGirlList(session, state, levelUp ? OptResultType.CarGirl_UpLevel : OptResultType.CarGirl_Update);
+        }
+        #endregion
+
+        #region 商店
+        /// <summary>
+        /// c2ss.ShopBuyObject { type, object_idx, num }: the ShopExchangeRule row type * 1000 +
+        /// object_idx, priced num times its Buy_Resource_Type / Buy_Resource_Value (real-money rows
+        /// are refused: they are paid through the portal), gives num times its Gain_Resource
+        /// (3 diamonds, 4 gold coins, 7 stamina, a car of the Car table, else an item) →
+        /// ss2c.ShopHandleResult { shop_type, sub_type, spread (the row), itemCount, err_type }.
+        /// </summary>
+        private static void OnShopBuyObject(Session session, ByteArray bin)
+        {
+            byte type;
+            uint index;
+            byte num;
+            bin.Get_(out type);
+            bin.Get_(out index);
+            bin.Get_(out num);
+            uint rowID = (uint)type * 1000 + index;
+            ShopConfigInfo row = ShopRow(rowID);
+            GarageState state = StateOf(session);
+            ShopError error = ShopError.SHOPERROR_NONE;
+            bool isCar = row != null && Row("Car", "Id", row.Gain_Resource_Type) != null;
+            lock (state)
+            {
+                if (row == null || num == 0 || (isCar && (num != 1 || state.m_Cars.Exists(c => c.m_Template == row.Gain_Resource_Type))))
+                {
+                    error = ShopError.SHOPERROR_BAD_ARGUMENT;
+                }
+            }
+            if (error == ShopError.SHOPERROR_NONE && row.Buy_Resource_Type != (uint)UnitModType.UMT_gold
+                && row.Buy_Resource_Type != (uint)UnitModType.UMT_copper && row.Buy_Resource_Type != 5)
+            {
+                error = ShopError.SHOPERROR_BAD_ARGUMENT;
+            }
+            if (error == ShopError.SHOPERROR_NONE && !Spend(session, row.Buy_Resource_Type, (ulong)row.Buy_Resource_Value * num))
+            {
+                error = ShopError.SHOPERROR_NOT_ENOUGH_MONEY;
+            }
+            if (error == ShopError.SHOPERROR_NONE)
+            {
+                if (isCar)
+                {
+                    AddCar(session, state, row.Gain_Resource_Type);
+                }
+                else if (!Earn(session, row.Gain_Resource_Type, row.Gain_Resource_Value * num))
+                {
+                    AddItem(session, state, row.Gain_Resource_Type, (ushort)(row.Gain_Resource_Value * num), ItemAction.ITEM_ACTION_CREATE);
+                }
+            }
+            Console.WriteLine("session " + session.m_ID + ": shop buy " + rowID + " x" + num + ": " + error);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT);
+            reply.Put(type);
+            reply.Put((byte)index);
+            reply.Put(rowID);
+            reply.Put(num);
+            reply.Put((byte)error);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.PhysicalBuyObject: stamina (DataSet Energy/EnergyBuying) for diamonds, the price of
+        /// shop list 2's first row doubled for every buy made already (at most Energy/UpTimes
+        /// doublings), as ShopDataManager.reqBuyPower shows it → PyhiscalOptResult.
+        /// </summary>
+        private static void OnPhysicalBuyObject(Session session, ByteArray bin)
+        {
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            ShopConfigInfo row = null;
+            foreach (XmlElement line in Table("ShopExchangeRule"))
+            {
+                if (UInt(line, "Exchange_Type") == 2)
+                {
+                    row = new ShopConfigInfo(line);
+                    break;
+                }
+            }
+            PyhiscalOptResultType result;
+            int doublings = (int)Math.Min(c.buy_physical_count, DataSet("DataSet/Energy/UpTimes", 0));
+            if (row == null)
+            {
+                result = PyhiscalOptResultType.Pyhiscal_Opt_Fail;
+            }
+            else if (c.physical + DataSet("DataSet/Energy/EnergyBuying", 0) > 255)
+            {
+                result = PyhiscalOptResultType.Pyhiscal_Opt_Buy_Too_Many;
+            }
+            else if (!Spend(session, (uint)UnitModType.UMT_gold, (ulong)row.Buy_Resource_Value << doublings))
+            {
+                result = PyhiscalOptResultType.Pyhiscal_Opt_Buy_Gold_Not_Enough;
+            }
+            else
+            {
+                lock (c)
+                {
+                    c.buy_physical_count++;
+                }
+                SendModification(session, (uint)UnitModType.UMT_buy_physical_count);
+                Earn(session, (uint)UnitModType.UMT_physical, DataSet("DataSet/Energy/EnergyBuying", 0));
+                result = PyhiscalOptResultType.Pyhiscal_Opt_Succ;
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_PYHSICAL_OPT_RESULT);
+            reply.Put((byte)result);
+            session.Send(reply);
+        }
+        #endregion
+
+        #region 神秘商店
+        /// <summary>
+        /// Draws the mystic shop's goods from shop list 7 (ShopType.Shop_Mystic).
+        /// </summary>
+        private static void RefillMystic(GarageState state)
+        {
+            List<ShopConfigInfo> pool = new List<ShopConfigInfo>();
+            foreach (XmlElement line in Table("ShopExchangeRule"))
+            {
+                if (UInt(line, "Exchange_Type") == 7)
+                {
+                    pool.Add(new ShopConfigInfo(line));
+                }
+            }
+            state.m_Mystic = new List<MysticGoods>();
+            while (pool.Count > 0 && state.m_Mystic.Count < MysticGoodsCount)
+            {
+                int pick = Random.Shared.Next(pool.Count);
+                MysticGoods goods = new MysticGoods();
+                goods.m_Row = pool[pick];
+                pool.RemoveAt(pick);
+                state.m_Mystic.Add(goods);
+            }
+            state.m_MysticRefreshAt = DateTime.UtcNow.AddSeconds(MysticRefreshSeconds);
+        }
+
+        private static uint MysticRefreshLeft(GarageState state)
+        {
+            return (uint)Math.Max(0, (state.m_MysticRefreshAt - DateTime.UtcNow).TotalSeconds);
+        }
+
+        /// <summary>
+        /// Diamonds a refresh costs now: nothing once the refresh time has come, else DataSet's
+        /// Indiana/IndianaDiamond.
+        /// </summary>
+        private static uint MysticRefreshCost(GarageState state)
+        {
+            return MysticRefreshLeft(state) == 0 ? 0 : DataSet("DataSet/Indiana/IndianaDiamond", 0);
+        }
+
+        /// <summary>
+        /// refresh_time, buy_type, buy_value (refresh price), num, MysticShopItemInfo[] { rule_idx,
+        /// item_type, item_id, item_count, buy_type, buy_value, is_buy, pool_type }.
+        /// </summary>
+        private static void PutMystic(ByteArray reply, GarageState state)
+        {
+            reply.Put(MysticRefreshLeft(state));
+            reply.Put((byte)UseEffectType.USE_ITEM_EFFECT_GOLD);
+            reply.Put(MysticRefreshCost(state));
+            reply.Put((ushort)state.m_Mystic.Count);
+            foreach (MysticGoods goods in state.m_Mystic)
+            {
+                reply.Put(goods.m_Row.ID);
+                reply.Put((byte)(goods.m_Row.Gain_Resource_Type >= 10000 ? ItemMainType.ITEM_MAIN_TYPE_PARTS : ItemMainType.ITEM_MAIN_TYPE_EXPENDABLE));
+                reply.Put(goods.m_Row.Gain_Resource_Type);
+                reply.Put(goods.m_Row.Gain_Resource_Value);
+                reply.Put((byte)(goods.m_Row.Buy_Resource_Type == (uint)UnitModType.UMT_copper ? UseEffectType.USE_ITEM_EFFECT_COPPER : UseEffectType.USE_ITEM_EFFECT_GOLD));
+                reply.Put(goods.m_Row.Buy_Resource_Value);
+                reply.Put((byte)(goods.m_Bought ? 1 : 0));
+                reply.Put((byte)ShopPoolType.MYSTIC_SHOP_POOL_COMMON);
+            }
+        }
+
+        /// <summary>
+        /// c2ss.ReqMysticShop → ss2c.RepMysticShop; the goods are drawn anew once the refresh time
+        /// has passed.
+        /// </summary>
+        private static void OnReqMysticShop(Session session, ByteArray bin)
+        {
+            GarageState state = StateOf(session);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_MYSTIC_SHOP);
+            lock (state)
+            {
+                if (state.m_Mystic == null || MysticRefreshLeft(state) == 0)
+                {
+                    RefillMystic(state);
+                }
+                PutMystic(reply, state);
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqMysticShopRefresh: new goods for the refresh price → ss2c.RepRefreshMysticShop
+        /// { result 0 done, 2 diamonds short, then as RepMysticShop }.
+        /// </summary>
+        private static void OnReqMysticShopRefresh(Session session, ByteArray bin)
+        {
+            GarageState state = StateOf(session);
+            uint cost;
+            lock (state)
+            {
+                if (state.m_Mystic == null)
+                {
+                    RefillMystic(state);
+                }
+                cost = MysticRefreshCost(state);
+            }
+            byte result = 0;
+            if (cost > 0 && !Spend(session, (uint)UnitModType.UMT_gold, cost))
+            {
+                result = 2;
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_MYSTIC_SHOP_REFRESH);
+            reply.Put(result);
+            lock (state)
+            {
+                if (result == 0)
+                {
+                    RefillMystic(state);
+                }
+                PutMystic(reply, state);
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqMysticShopBuy { rule_idx } → ss2c.RepMysticShopBuy { result 0 bought, 1 bought
+        /// already, 2 money short, 3 not on offer; rule_idx }.
+        /// </summary>
+        private static void OnReqMysticShopBuy(Session session, ByteArray bin)
+        {
+            uint rule;
+            bin.Get_(out rule);
+            GarageState state = StateOf(session);
+            MysticGoods goods;
+            lock (state)
+            {
+                goods = state.m_Mystic == null ? null : state.m_Mystic.Find(g => g.m_Row.ID == rule);
+            }
+            byte result;
+            if (goods == null)
+            {
+                result = 3;
+            }
+            else if (goods.m_Bought)
+            {
+                result = 1;
+            }
+            else if (!Spend(session, goods.m_Row.Buy_Resource_Type, goods.m_Row.Buy_Resource_Value))
+            {
+                result = 2;
+            }
+            else
+            {
+                goods.m_Bought = true;
+                if (!Earn(session, goods.m_Row.Gain_Resource_Type, goods.m_Row.Gain_Resource_Value))
+                {
+                    AddItem(session, state, goods.m_Row.Gain_Resource_Type, (ushort)goods.m_Row.Gain_Resource_Value, ItemAction.ITEM_ACTION_CREATE);
+                }
+                result = 0;
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_MYSTIC_SHOP_BUY);
+            reply.Put(result);
+            reply.Put(rule);
+            session.Send(reply);
+        }
+        #endregion
+
+        #region 幸运转盘
+        /// <summary>
+        /// c2ss.ReqOpenIndiana { type } (REQ_GET_TREASURE): the TigerCost row of that Type gives
+        /// the price (nothing in the free mode, which takes one of lottery_free_count instead) and
+        /// Indiana_Count draws among the Tiger rows → ss2c.RepLotteryAwardList { is_over, rule_idx
+        /// (the cost row), amount, elems: lattice_idx (Tiger row), count, expend }.
+        /// </summary>
+        private static void OnReqOpenIndiana(Session session, ByteArray bin)
+        {
+            byte mode;
+            bin.Get_(out mode);
+            XmlElement cost = null;
+            foreach (XmlElement line in Table("TigerCost"))
+            {
+                if (UInt(line, "Type") == mode || (cost == null && mode == (byte)TreasureModeType.TREASURE_MODE_TYPE_FREE))
+                {
+                    cost = line;
+                }
+            }
+            List<XmlElement> prizes = Table("Tiger");
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            bool paid;
+            if (cost == null || prizes.Count == 0)
+            {
+                paid = false;
+            }
+            else if (mode == (byte)TreasureModeType.TREASURE_MODE_TYPE_FREE)
+            {
+                lock (c)
+                {
+                    paid = c.lottery_free_count > 0;
+                    if (paid)
+                    {
+                        c.lottery_free_count--;
+                    }
+                }
+            }
+            else
+            {
+                paid = Spend(session, UInt(cost, "Cost_Type"), UInt(cost, "Cost_Value"));
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_LOTTTERY_AWARD_LIST);
+            reply.Put((byte)1);
+            reply.Put(cost == null ? 0u : UInt(cost, "ID"));
+            int draws = paid ? (int)Math.Max(1u, UInt(cost, "Indiana_Count")) : 0;
+            reply.Put((ushort)draws);
+            for (int i = 0; i < draws; i++)
+            {
+                reply.Put((ushort)UInt(prizes[Random.Shared.Next(prizes.Count)], "ID"));
+                reply.Put(1u);
+                reply.Put(mode == (byte)TreasureModeType.TREASURE_MODE_TYPE_FREE ? 0u : UInt(cost, "Cost_Value"));
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqLotteryAward { rule_idx }: the prize of the Tiger row (Item_Type / Item_ID /
+        /// Item_Value, as reward types) is given → an empty RepLotteryAwardList of that rule.
+        /// </summary>
+        private static void OnReqLotteryAward(Session session, ByteArray bin)
+        {
+            uint rule;
+            bin.Get_(out rule);
+            XmlElement row = Row("Tiger", "ID", rule);
+            if (row != null)
+            {
+                Grant(session, StateOf(session), UInt(row, "Item_Type"), UInt(row, "Item_ID"), UInt(row, "Item_Value"));
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_LOTTTERY_AWARD_LIST);
+            reply.Put((byte)1);
+            reply.Put(rule);
+            reply.Put((ushort)0);
+            session.Send(reply);
+        }
+        #endregion
+
+        #region 激活码
+        /// <summary>
+        /// c2ss.ReqActiveCodePrize { code[codeLen + 1] }: a code of the settings (gift_code) not yet
+        /// used by the character gives its ActiveCode row's rewards → ss2c.RepActiveCodeResult
+        /// { result 1, key_type (the row), platform_id }; an unknown code gets result 0 and a used
+        /// one result 2.
+        /// </summary>
+        private static void OnReqActiveCodePrize(Session session, ByteArray bin)
+        {
+            string code = bin.GetStringData(bin.Length - bin.mRP).Trim();
+            GarageState state = StateOf(session);
+            uint keyType;
+            byte result;
+            if (!session.m_Server.m_Settings.m_GiftCodes.TryGetValue(code, out keyType))
+            {
+                result = 0;
+            }
+            else
+            {
+                lock (state)
+                {
+                    result = (byte)(state.m_UsedCodes.Contains(code) ? 2 : 1);
+                    if (result == 1)
+                    {
+                        state.m_UsedCodes.Add(code);
+                    }
+                }
+            }
+            Console.WriteLine("session " + session.m_ID + ": gift code " + code + ": " + result);
+            if (result == 1)
+            {
+                XmlElement row = Row("ActiveCode", "ID", keyType);
+                string[] types = row == null ? new string[0] : row.GetAttribute("RewardType").Split('|');
+                for (int i = 0; i < types.Length; i++)
+                {
+                    Grant(session, state, UInt(row, "RewardType", i), UInt(row, "RewardID", i), UInt(row, "RewardValue", i));
+                }
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CODE_RESULT);
+            reply.Put(result);
+            reply.Put((byte)keyType);
+            reply.Put((byte)0);
+            session.Send(reply);
+        }
+        #endregion
+    }
+}

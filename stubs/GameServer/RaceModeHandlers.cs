@@ -1,0 +1,1236 @@
+// Stands in for the game server's race-mode services: rank lists, instant sweeps, double rewards,
+// entry counts, owners' race AI cars, car and fleet challenge slots, the world league and the big
+// league. Everything is worked out from the race results RaceHandlers hands over (Record) and the
+// stand-in's own three robot entrants, kept in memory for as long as the stand-in runs. A level's
+// mode and rule are its MainType and ExType in the client's Instance table. Register adds the
+// handlers.
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using Net;
+using zenvodor.app.rank;
+using zenvodor.app.scene;
+using zenvodor.app.unit;
+
+namespace GameServerStandIn
+{
+    public static class RaceModeHandlers
+    {
+        /// <summary>
+        /// Times go out as this minus the time in ms, so that a larger score is a better one; the
+        /// client takes them back the same way (DataUserInstance.GetScore).
+        /// </summary>
+        private const uint TimeScoreBase = 268435455;
+
+        /// <summary>
+        /// A challenge slot pays out after it has been held this long.
+        /// </summary>
+        private const uint SlotRewardSeconds = 3600;
+        private const uint SlotRewardCopper = 1000;
+
+        /// <summary>
+        /// Copper of a world-league grade award, for each grade.
+        /// </summary>
+        private const uint GradeAwardCopper = 500;
+
+        /// <summary>
+        /// One recorded race: the best one of a character on a level (and one per robot).
+        /// </summary>
+        public class RaceResult
+        {
+            public uint m_CharID;
+            public string m_Name;
+            public byte m_Avatar;
+            public uint m_Scene;
+            public CompetitionType m_Mode;
+            public InstanceRuleType m_Rule;
+            public uint m_CostTime;
+            public uint m_Distance;
+            public uint m_Drift;
+            public uint m_Jet;
+            public byte m_Ranking;
+            public uint m_Copper;
+            /// <summary>
+            /// The three words of the ReqTransfer condition the race was entered with.
+            /// </summary>
+            public uint[] m_Condition = new uint[3];
+        }
+
+        private class Slot
+        {
+            public uint m_SlotID;
+            public uint m_CharID;
+            public uint m_TeamID;
+            public uint m_CarTid;
+            public uint m_Score;
+            public DateTime m_Since;
+        }
+
+        /// <summary>
+        /// What the stand-in keeps of one session or character besides its results.
+        /// </summary>
+        private class ModeState
+        {
+            public uint[] m_Condition = new uint[3];
+            public RaceResult m_Last;
+            public bool m_Doubled;
+            public Dictionary<byte, uint> m_DoubleCount = new Dictionary<byte, uint>();
+            public uint m_ChallengeCar;
+            public int m_TeamLevel = -1;
+            public uint m_WorldScore;
+        }
+
+        private static readonly string[] s_RobotNames = { "AI 1", "AI 2", "AI 3" };
+
+        private static List<RaceResult> s_Results = new List<RaceResult>();
+        private static Dictionary<uint, ModeState> s_States = new Dictionary<uint, ModeState>();
+        private static Dictionary<uint, Character> s_Players = new Dictionary<uint, Character>();
+        private static Dictionary<CompetitionType, uint> s_JoinCounts = new Dictionary<CompetitionType, uint>();
+        private static Dictionary<uint, Dictionary<uint, Slot>> s_CarSlots = new Dictionary<uint, Dictionary<uint, Slot>>();
+        private static Dictionary<byte, Dictionary<uint, Slot>> s_TeamSlots = new Dictionary<byte, Dictionary<uint, Slot>>();
+
+        public static void Register(GameServer server)
+        {
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_RANK_CAR_MASTER_FRIST, OnReqCarMasterRankFirst);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_MASTER_RANK, OnReqCarMasterRank);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_MASTER_SELF_RANK, OnReqCarMasterRanking);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_BIG_AWARD_SELF_RANK, OnReqBigAwardRanking);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CALC_RESULT_AT_ONCE, OnReqCalcResultAtOnce);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CALC_RESULT_MULTIPLE, OnReqCalcResultMultiple);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_TOTAL_OFFER_REWARD_TIMES, OnReqTotalOfferRewardTimes);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_INS_CAR_AI_INFO, OnReqInsAICarInfo);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_CHALLENGE_INFO_LIST, OnReqCarChallengeInfoList);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_CHALLENGE_ACCEPT_AWARD, OnReqCarChallengeAcceptAward);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_CHALL_GLOBAL_INFO_LIST, OnReqCarTeamChallGlobalInfoList);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_CHALL_ACCEPT_AWARD, OnReqCarTeamChallAcceptAward);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_WORLD_MACHING, OnReqWorldMaching);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_WORLD_LEAGUE_RANK, OnReqWorldLeagueRank);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_WORLD_LEAGUE_SELF_RANKING, OnReqWorldLeagueSelfRanking);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_WORLD_ACCEPT_AWARD, OnReqWorldAcceptAward);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_LEAGUE_JOIN_TIMES, OnReqLeagueJoinTimes);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_BIG_LEAGUE_RANK, OnReqBigLeagueRank);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_BIG_LEAGUE_RANK_LAST, OnReqBigLeagueRankLast);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_BIG_LEAGUE_SELF_RANK, OnReqBigLeagueRanking);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MADMAN_RANK_LIST, OnReqMadManRankList);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CHALLENGE_RANG_LIST, OnReqChallengeRangList);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CARRER_TOP_RANK, OnReqCarrerTopRank);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MORALE_TOP_RANK, OnReqMoraleTopRank);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PVP_TOP_RANK, OnReqPvpTopRank);
+        }
+
+        #region 战绩
+        private static ModeState StateOf(uint id)
+        {
+            lock (s_States)
+            {
+                ModeState state;
+                if (!s_States.TryGetValue(id, out state))
+                {
+                    state = new ModeState();
+                    s_States[id] = state;
+                }
+                return state;
+            }
+        }
+
+        private static ModeState StateOf(Session session)
+        {
+            lock (s_Players)
+            {
+                s_Players[session.m_Character.m_Info.char_id] = session.m_Character;
+            }
+            return StateOf(session.m_Character.m_Info.char_id);
+        }
+
+        /// <summary>
+        /// Called by RaceHandlers for each ReqTransfer, after dst_scene_obj_idx: keeps the entry
+        /// condition (is_backup, then three words) the race is run under.
+        /// </summary>
+        public static void NoteTransfer(Session session, uint sceneType, ByteArray bin)
+        {
+            bool isBackup;
+            bin.Get_(out isBackup);
+            if (session.m_Character == null || sceneType == GlobalCacheValueManager.MainUISceneId)
+            {
+                return;
+            }
+            ModeState state = StateOf(session);
+            for (int i = 0; i < 3; i++)
+            {
+                bin.Get_(out state.m_Condition[i]);
+            }
+        }
+
+        /// <summary>
+        /// Called by RaceHandlers for each ReqCalcInstanceResult once it has read instance_type_idx,
+        /// cost_time, total_distance and ranking (bin stands at drift_distance): keeps the race as
+        /// the character's best on the level, counts the entry, takes a challenge slot won with
+        /// rank 1, and answers a classic race with RepClassicalInstnaceResultList.
+        /// </summary>
+        public static void Record(Session session, uint instance, uint costTime, uint distance, byte ranking, uint copper, ByteArray bin)
+        {
+            if (session.m_Character == null)
+            {
+                return;
+            }
+            ModeState state = StateOf(session);
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            RaceResult result = new RaceResult();
+            result.m_CharID = c.char_id;
+            result.m_Name = c.name;
+            result.m_Avatar = c.pic_id;
+            result.m_Scene = instance;
+            XmlElement level = GarageHandlers.Row("Instance", "ID", instance);
+            result.m_Mode = level == null ? CompetitionType.eCAREER_COMPETITION : (CompetitionType)GarageHandlers.UInt(level, "MainType");
+            result.m_Rule = level == null ? InstanceRuleType.IRT_CARRER : (InstanceRuleType)GarageHandlers.UInt(level, "ExType");
+            result.m_CostTime = costTime;
+            result.m_Distance = distance;
+            result.m_Ranking = ranking;
+            result.m_Copper = copper;
+            ushort crash, jetOne, jetTwo;
+            bin.Get_(out result.m_Drift);
+            bin.Get_(out crash);
+            bin.Get_(out jetOne);
+            bin.Get_(out jetTwo);
+            result.m_Jet = (uint)(jetOne + jetTwo);
+            Array.Copy(state.m_Condition, result.m_Condition, 3);
+
+            lock (s_Results)
+            {
+                RaceResult best = s_Results.Find(r => r.m_CharID == result.m_CharID && r.m_Scene == instance);
+                if (best == null)
+                {
+                    s_Results.Add(result);
+                }
+                else if (Score(result) > Score(best))
+                {
+                    s_Results[s_Results.IndexOf(best)] = result;
+                }
+                uint joins;
+                s_JoinCounts.TryGetValue(result.m_Mode, out joins);
+                s_JoinCounts[result.m_Mode] = joins + 1;
+                state.m_Last = result;
+                state.m_Doubled = false;
+                if (result.m_Mode == CompetitionType.eWORLD_COMPETITION && ranking >= 1 && ranking <= 3)
+                {
+                    state.m_WorldScore += (uint)(4 - ranking) * 10;
+                }
+            }
+            if (ranking == 1)
+            {
+                TakeSlot(session, state, result);
+            }
+            Console.WriteLine("session " + session.m_ID + ": recorded " + result.m_Mode + " race on " + instance);
+
+            if (result.m_Rule >= InstanceRuleType.IRT_CLASSICAL_DIST && result.m_Rule <= InstanceRuleType.IRT_CLASSICAL_CHASE)
+            {
+                SendClassicalResult(session, result);
+            }
+        }
+
+        /// <summary>
+        /// A larger score is a better race: the distance, drift (both in hundredths) or jet count
+        /// of the rules that measure those, otherwise the inverted time.
+        /// </summary>
+        private static uint Score(RaceResult r)
+        {
+            switch (r.m_Rule)
+            {
+                case InstanceRuleType.IRT_CLASSICAL_DIST:
+                case InstanceRuleType.IRT_DISTANCE:
+                case InstanceRuleType.IRT_MAD_RACE:
+                    return r.m_Distance * 100;
+                case InstanceRuleType.IRT_CLASSICAL_DRIFT:
+                case InstanceRuleType.IRT_DRIFT:
+                case InstanceRuleType.IRT_MAD_DRIFT:
+                    return r.m_Drift * 100;
+                case InstanceRuleType.IRT_CLASSICAL_JET:
+                case InstanceRuleType.IRT_MAD_JET:
+                    return r.m_Jet;
+            }
+            if (r.m_Mode == CompetitionType.eBIG_LEAGUE)
+            {
+                return r.m_Distance;
+            }
+            return TimeScoreBase - Math.Min(r.m_CostTime, TimeScoreBase);
+        }
+
+        /// <summary>
+        /// The recorded races the filter takes, best first, with the three robots of the stand-in
+        /// added once any player is on the list (robot n runs 45 + 15n s, 5000 - 1000n m).
+        /// </summary>
+        private static List<RaceResult> Ranked(Predicate<RaceResult> filter)
+        {
+            List<RaceResult> list;
+            lock (s_Results)
+            {
+                list = s_Results.FindAll(filter);
+            }
+            if (list.Count > 0)
+            {
+                RaceResult sample = list[0];
+                for (uint n = 1; n <= s_RobotNames.Length; n++)
+                {
+                    RaceResult robot = new RaceResult();
+                    robot.m_CharID = n;
+                    robot.m_Name = s_RobotNames[n - 1];
+                    robot.m_Avatar = (byte)n;
+                    robot.m_Scene = sample.m_Scene;
+                    robot.m_Mode = sample.m_Mode;
+                    robot.m_Rule = sample.m_Rule;
+                    robot.m_CostTime = 45000 + 15000 * n;
+                    robot.m_Distance = 5000 - 1000 * n;
+                    robot.m_Drift = 2000 - 400 * n;
+                    robot.m_Jet = 12 - 3 * n;
+                    robot.m_Condition = sample.m_Condition;
+                    list.Add(robot);
+                }
+            }
+            list.Sort((a, b) => Score(b).CompareTo(Score(a)));
+            return list;
+        }
+
+        /// <summary>
+        /// 1-based place of the character on the list; 0 when not on it.
+        /// </summary>
+        private static uint PlaceOf(List<RaceResult> list, uint charID)
+        {
+            return (uint)(list.FindIndex(r => r.m_CharID == charID) + 1);
+        }
+
+        /// <summary>
+        /// The owners' race of a car is entered with CarMaster { car_idx, 8 zero bytes }.
+        /// </summary>
+        private static Predicate<RaceResult> CarMasterOf(uint car)
+        {
+            return r => r.m_Mode == CompetitionType.eCAR_MASTER_COMPETITION && r.m_Condition[0] == car && r.m_Condition[1] == 0 && r.m_Condition[2] == 0;
+        }
+
+        private static Predicate<RaceResult> SameLevel(RaceResult last)
+        {
+            uint scene = last == null ? 0 : last.m_Scene;
+            return r => last != null && r.m_Scene == scene;
+        }
+
+        private static uint JoinCount(CompetitionType mode)
+        {
+            lock (s_Results)
+            {
+                uint joins;
+                s_JoinCounts.TryGetValue(mode, out joins);
+                return joins;
+            }
+        }
+
+        /// <summary>
+        /// ss2c.RepClassicalInstnaceResultList { is_finish, idx (level - 400001), integral (3 for a
+        /// first place down to 1 for a third), ushort amount, CompDataEle { char_idx, score,
+        /// is_global, avatar_idx, name[25] } }: the level's list.
+        /// </summary>
+        private static void SendClassicalResult(Session session, RaceResult result)
+        {
+            List<RaceResult> list = Ranked(SameLevel(result));
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CLASSICAL_INSTANCE_RESULT);
+            reply.Put((byte)1);
+            reply.Put((byte)(result.m_Scene - 400001));
+            reply.Put((uint)(result.m_Ranking >= 1 && result.m_Ranking <= 3 ? 4 - result.m_Ranking : 0));
+            reply.Put((ushort)list.Count);
+            foreach (RaceResult r in list)
+            {
+                reply.Put(r.m_CharID);
+                reply.Put(Score(r));
+                reply.Put((byte)1);
+                reply.Put(r.m_Avatar);
+                reply.Put(r.m_Name, 25);
+            }
+            session.Send(reply);
+        }
+        #endregion
+
+        #region 车主赛 / 大奖赛排名
+        /// <summary>
+        /// c2ss.ReqCarMasterRankFirst (no body) → ss2c.RepBigAwardRankFristList { is_finish,
+        /// instance_type = car master, ushort amount, uint first[amount] }: the first of each car's
+        /// list, by car id - 1001; 0 where nobody has raced the car.
+        /// </summary>
+        private static void OnReqCarMasterRankFirst(Session session, ByteArray bin)
+        {
+            List<uint> firsts = new List<uint>();
+            lock (s_Results)
+            {
+                foreach (RaceResult r in s_Results)
+                {
+                    if (CarMasterOf(r.m_Condition[0])(r) && r.m_Condition[0] >= 1001 && r.m_Condition[0] - 1001 < 256)
+                    {
+                        while (firsts.Count <= r.m_Condition[0] - 1001)
+                        {
+                            firsts.Add(0);
+                        }
+                    }
+                }
+            }
+            for (int i = 0; i < firsts.Count; i++)
+            {
+                List<RaceResult> list = Ranked(CarMasterOf((uint)(1001 + i)));
+                firsts[i] = list.Count > 0 ? list[0].m_CharID : 0;
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_BIG_AWARD_RANK_FRIST);
+            reply.Put((byte)1);
+            reply.Put((byte)CompetitionType.eCAR_MASTER_COMPETITION);
+            reply.Put((ushort)firsts.Count);
+            foreach (uint id in firsts)
+            {
+                reply.Put(id);
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqCarMasterRank { byte idx (car id - 1001), char_idx } → ss2c.RepCarMasterRankList
+        /// { is_finish, idx, begin_ranking = 1, ushort amount, CarMasterRankItem { char_idx, score
+        /// (time in hundredths of a second) } }.
+        /// </summary>
+        private static void OnReqCarMasterRank(Session session, ByteArray bin)
+        {
+            byte idx;
+            bin.Get_(out idx);
+            List<RaceResult> list = Ranked(CarMasterOf(1001u + idx));
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CAR_MASTER_RANK);
+            reply.Put((byte)1);
+            reply.Put(idx);
+            reply.Put(1u);
+            reply.Put((ushort)list.Count);
+            foreach (RaceResult r in list)
+            {
+                reply.Put(r.m_CharID);
+                reply.Put(r.m_CostTime / 10);
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqCarMasterRanking { char_id, byte race_id (car id - 1001) } → ss2c.RepSelfRank
+        /// { race_type = car master, race_id, rank } on that car's list (0: not on it).
+        /// </summary>
+        private static void OnReqCarMasterRanking(Session session, ByteArray bin)
+        {
+            uint charID;
+            byte raceID;
+            bin.Get_(out charID);
+            bin.Get_(out raceID);
+            SendSelfRank(session, CompetitionType.eCAR_MASTER_COMPETITION, raceID, PlaceOf(Ranked(CarMasterOf(1001u + raceID)), charID));
+        }
+
+        /// <summary>
+        /// c2ss.ReqBigAwardRanking { char_id, byte race_id } → ss2c.RepSelfRank { race_type = big
+        /// award, race_id, rank }: the place on the level of the character's last race.
+        /// </summary>
+        private static void OnReqBigAwardRanking(Session session, ByteArray bin)
+        {
+            uint charID;
+            byte raceID;
+            bin.Get_(out charID);
+            bin.Get_(out raceID);
+            ModeState state = StateOf(charID);
+            SendSelfRank(session, CompetitionType.eBIG_AWARD_COMPETITION, raceID, PlaceOf(Ranked(SameLevel(state.m_Last)), charID));
+        }
+
+        private static void SendSelfRank(Session session, CompetitionType type, byte raceID, uint rank)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_SELF_RANKING);
+            reply.Put((byte)type);
+            reply.Put(raceID);
+            reply.Put(rank);
+            session.Send(reply);
+        }
+        #endregion
+
+        #region 立即完成 / 双倍奖励
+        /// <summary>
+        /// c2ss.ReqCalcResultAtOnce { byte competition_type, byte calc_type, slot_idx, scene_id,
+        /// car_tid } → ss2c.RepCalcInsResultAtOnceResult { competition_type, result_type }. A gold
+        /// or material level the character has finished pays its copper again (twice for
+        /// eCALC_MULTIPLE); a car challenge slot is taken at once. Anything else is
+        /// eCALC_AT_ONCE_ERROR.
+        /// </summary>
+        private static void OnReqCalcResultAtOnce(Session session, ByteArray bin)
+        {
+            byte type;
+            byte calc;
+            uint slot;
+            uint scene;
+            uint car;
+            bin.Get_(out type);
+            bin.Get_(out calc);
+            bin.Get_(out slot);
+            bin.Get_(out scene);
+            bin.Get_(out car);
+            if (session.m_Character == null)
+            {
+                return;
+            }
+            ModeState state = StateOf(session);
+            CalcResultAtOnce result = CalcResultAtOnce.eCALC_AT_ONCE_ERROR;
+            if ((CompetitionType)type == CompetitionType.eCAR_CHALLENGE_COMPETITION)
+            {
+                RaceResult won = new RaceResult();
+                won.m_CharID = session.m_Character.m_Info.char_id;
+                won.m_Condition = new uint[] { 0, slot, car };
+                state.m_ChallengeCar = car;
+                TakeSlot(session, state, won);
+                result = CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS;
+            }
+            else
+            {
+                RaceResult best;
+                lock (s_Results)
+                {
+                    best = s_Results.Find(r => r.m_CharID == session.m_Character.m_Info.char_id && r.m_Scene == scene);
+                }
+                if (best != null)
+                {
+                    GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, best.m_Copper * ((CalcType)calc == CalcType.eCALC_MULTIPLE ? 2u : 1u));
+                    result = CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS;
+                }
+            }
+            Console.WriteLine("session " + session.m_ID + ": " + (CompetitionType)type + " at once on " + scene + ": " + result);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CALC_RESULT_AT_ONCE_RESULT);
+            reply.Put(type);
+            reply.Put((byte)result);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqCalcResultMultiple { byte competition_type } → ss2c.RaceMultipleResult {
+        /// competition_type, result_type }: the last race's copper is paid once more (1), after the
+        /// DoubleCost row for the mode and this double's number is paid in diamonds (type 3) or gold
+        /// coins (type 4); 2 when that cannot be paid, 0 when there is no race to double.
+        /// </summary>
+        private static void OnReqCalcResultMultiple(Session session, ByteArray bin)
+        {
+            byte type;
+            bin.Get_(out type);
+            if (session.m_Character == null)
+            {
+                return;
+            }
+            ModeState state = StateOf(session);
+            byte result = 0;
+            if (state.m_Last != null && !state.m_Doubled)
+            {
+                uint count;
+                state.m_DoubleCount.TryGetValue(type, out count);
+                XmlElement cost = null;
+                foreach (XmlElement row in GarageHandlers.Table("DoubleCost"))
+                {
+                    if (GarageHandlers.UInt(row, "competition_type") == type && GarageHandlers.UInt(row, "Times") == count + 1)
+                    {
+                        cost = row;
+                    }
+                }
+                uint costType = cost == null ? 0 : GarageHandlers.UInt(cost, "Cost_umt_type");
+                bool paid = costType != (uint)UnitModType.UMT_gold && costType != (uint)UnitModType.UMT_copper
+                    || GarageHandlers.Spend(session, costType, GarageHandlers.UInt(cost, "Cost_value"));
+                if (paid)
+                {
+                    state.m_Doubled = true;
+                    state.m_DoubleCount[type] = count + 1;
+                    GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, state.m_Last.m_Copper);
+                    result = 1;
+                }
+                else
+                {
+                    result = 2;
+                }
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CALC_RESULT_MULTIPLE_RESULT);
+            reply.Put(type);
+            reply.Put(result);
+            session.Send(reply);
+        }
+        #endregion
+
+        #region 悬赏赛 / 车主赛AI
+        /// <summary>
+        /// c2ss.ReqTotalOfferRewardTimes (no body) → ss2c.RepTotalOfferRewardTimes { times }: the
+        /// bounty races run on the server.
+        /// </summary>
+        private static void OnReqTotalOfferRewardTimes(Session session, ByteArray bin)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_TOTAL_OFFER_REWARD_TIMES);
+            reply.Put(JoinCount(CompetitionType.eREWARD_COMPETITION));
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqInsAICarInfo { car_tmp_id, byte amount, byte competition_type } →
+        /// ss2c.NotifyAICarInfoList { is_finish, car_tmp_id, competition_type, ushort amount,
+        /// SRaceCarAIInfoClient { template_idx, modules[5], parts[5] } }: amount cars of the asked
+        /// template with no units fitted.
+        /// </summary>
+        private static void OnReqInsAICarInfo(Session session, ByteArray bin)
+        {
+            uint car;
+            byte amount;
+            byte type;
+            bin.Get_(out car);
+            bin.Get_(out amount);
+            bin.Get_(out type);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_AI_CAR_LIST);
+            reply.Put((byte)1);
+            reply.Put(car);
+            reply.Put(type);
+            reply.Put((ushort)amount);
+            for (int i = 0; i < amount; i++)
+            {
+                reply.Put(car);
+                reply.appendMargin(40);
+            }
+            session.Send(reply);
+        }
+        #endregion
+
+        #region 车辆挑战 / 车队挑战
+        /// <summary>
+        /// A rank-1 race entered with the condition of a slot of the challenge list the character
+        /// looked at last (car: { target_id, slot_id, car_tid }; fleet: { target_id, slot_id,
+        /// group_lv }) takes that slot; a fleet slot goes to the character's fleet.
+        /// </summary>
+        private static void TakeSlot(Session session, ModeState state, RaceResult won)
+        {
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            Slot slot = new Slot();
+            slot.m_SlotID = won.m_Condition[1];
+            slot.m_CharID = c.char_id;
+            slot.m_Since = DateTime.UtcNow;
+            slot.m_Score = Score(won);
+            lock (s_CarSlots)
+            {
+                if (state.m_ChallengeCar != 0 && won.m_Condition[2] == state.m_ChallengeCar)
+                {
+                    slot.m_CarTid = state.m_ChallengeCar;
+                    SlotsOf(state.m_ChallengeCar)[slot.m_SlotID] = slot;
+                    Console.WriteLine("session " + session.m_ID + ": took car challenge slot " + slot.m_SlotID);
+                }
+                else if (state.m_TeamLevel >= 0 && (won.m_Condition[2] & 0xFF) == state.m_TeamLevel && c.group != 0)
+                {
+                    slot.m_TeamID = c.group;
+                    TeamSlotsOf((byte)state.m_TeamLevel)[slot.m_SlotID] = slot;
+                    Console.WriteLine("session " + session.m_ID + ": fleet took challenge slot " + slot.m_SlotID);
+                }
+            }
+        }
+
+        private static Dictionary<uint, Slot> SlotsOf(uint car)
+        {
+            Dictionary<uint, Slot> slots;
+            if (!s_CarSlots.TryGetValue(car, out slots))
+            {
+                slots = new Dictionary<uint, Slot>();
+                s_CarSlots[car] = slots;
+            }
+            return slots;
+        }
+
+        private static Dictionary<uint, Slot> TeamSlotsOf(byte level)
+        {
+            Dictionary<uint, Slot> slots;
+            if (!s_TeamSlots.TryGetValue(level, out slots))
+            {
+                slots = new Dictionary<uint, Slot>();
+                s_TeamSlots[level] = slots;
+            }
+            return slots;
+        }
+
+        private static uint RewardLeft(Slot slot)
+        {
+            double held = (DateTime.UtcNow - slot.m_Since).TotalSeconds;
+            return held >= SlotRewardSeconds ? 0 : SlotRewardSeconds - (uint)held;
+        }
+
+        /// <summary>
+        /// c2ss.ReqCarChallengeInfoList { car_tid } → ss2c.RepCarChallengeInfoList { is_finish,
+        /// car_tid, ushort amount, CarChallengeInfoEle { char_id, slot_id, score, reward_left_time }
+        /// }: the car's taken slots.
+        /// </summary>
+        private static void OnReqCarChallengeInfoList(Session session, ByteArray bin)
+        {
+            uint car;
+            bin.Get_(out car);
+            if (session.m_Character != null)
+            {
+                ModeState state = StateOf(session);
+                state.m_ChallengeCar = car;
+                state.m_TeamLevel = -1;
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_INFO_LIST);
+            reply.Put((byte)1);
+            reply.Put(car);
+            lock (s_CarSlots)
+            {
+                Dictionary<uint, Slot> slots = SlotsOf(car);
+                reply.Put((ushort)slots.Count);
+                foreach (Slot slot in slots.Values)
+                {
+                    reply.Put(slot.m_CharID);
+                    reply.Put(slot.m_SlotID);
+                    reply.Put(slot.m_Score);
+                    reply.Put(RewardLeft(slot));
+                }
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqCarChallengeAcceptAward { car_tid } → ss2c.RepCarChallengeAwardResult {
+        /// result_type (1 paid, 0 not), car_tid }: a slot of the car the character has held for
+        /// SlotRewardSeconds pays SlotRewardCopper and is given up.
+        /// </summary>
+        private static void OnReqCarChallengeAcceptAward(Session session, ByteArray bin)
+        {
+            uint car;
+            bin.Get_(out car);
+            if (session.m_Character == null)
+            {
+                return;
+            }
+            uint charID = session.m_Character.m_Info.char_id;
+            Slot held = null;
+            lock (s_CarSlots)
+            {
+                foreach (Slot slot in SlotsOf(car).Values)
+                {
+                    if (slot.m_CharID == charID && RewardLeft(slot) == 0)
+                    {
+                        held = slot;
+                    }
+                }
+                if (held != null)
+                {
+                    SlotsOf(car).Remove(held.m_SlotID);
+                }
+            }
+            if (held != null)
+            {
+                GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, SlotRewardCopper);
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_AWARD_RESULT);
+            reply.Put((byte)(held != null ? 1 : 0));
+            reply.Put(car);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqCarTeamChallGlobalInfoList { byte group_lv } → ss2c.RepCarTeamChallInfoList {
+        /// is_finish, group_lv, ushort amount, CarTeamChallInfoEle { char_id, slot_id, score,
+        /// reward_left_time, capture_left_time, car_team_fund_time, car_team_id, car_tid,
+        /// car_team_capture_time } }: the slots fleets hold at that fleet level.
+        /// </summary>
+        private static void OnReqCarTeamChallGlobalInfoList(Session session, ByteArray bin)
+        {
+            byte level;
+            bin.Get_(out level);
+            if (session.m_Character != null)
+            {
+                ModeState state = StateOf(session);
+                state.m_TeamLevel = level;
+                state.m_ChallengeCar = 0;
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CAR_TEAM_CHALLENGE_GLOBAL_INFO_LIST);
+            reply.Put((byte)1);
+            reply.Put(level);
+            lock (s_CarSlots)
+            {
+                Dictionary<uint, Slot> slots = TeamSlotsOf(level);
+                reply.Put((ushort)slots.Count);
+                foreach (Slot slot in slots.Values)
+                {
+                    reply.Put(slot.m_CharID);
+                    reply.Put(slot.m_SlotID);
+                    reply.Put(slot.m_Score);
+                    reply.Put(RewardLeft(slot));
+                    reply.Put(0u);                  // capture_left_time
+                    reply.Put(0u);                  // car_team_fund_time
+                    reply.Put(slot.m_TeamID);
+                    reply.Put(slot.m_CarTid);
+                    reply.Put((uint)(DateTime.UtcNow - slot.m_Since).TotalSeconds);
+                }
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqCarTeamChallAcceptAward { slot_id } → ss2c.RepCarTeamChallAwardResult {
+        /// result_type (0 paid, 1 not), slot_id }: a slot the character's fleet has held for
+        /// SlotRewardSeconds pays SlotRewardCopper and is given up.
+        /// </summary>
+        private static void OnReqCarTeamChallAcceptAward(Session session, ByteArray bin)
+        {
+            uint slotID;
+            bin.Get_(out slotID);
+            if (session.m_Character == null)
+            {
+                return;
+            }
+            uint team = session.m_Character.m_Info.group;
+            bool paid = false;
+            lock (s_CarSlots)
+            {
+                foreach (Dictionary<uint, Slot> slots in s_TeamSlots.Values)
+                {
+                    Slot slot;
+                    if (!paid && team != 0 && slots.TryGetValue(slotID, out slot) && slot.m_TeamID == team && RewardLeft(slot) == 0)
+                    {
+                        slots.Remove(slotID);
+                        paid = true;
+                    }
+                }
+            }
+            if (paid)
+            {
+                GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, SlotRewardCopper);
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CAR_TEAM_CHALLENGE_AWARD_RESULT);
+            reply.Put((byte)(paid ? 0 : 1));
+            reply.Put(slotID);
+            session.Send(reply);
+        }
+        #endregion
+
+        #region 世界赛
+        /// <summary>
+        /// c2ss.ReqWorldMaching (no body) → ss2c.RepCompWorldMachingList { is_finish, ushort num,
+        /// ClientWorldMachingInfo { char_idx, is_robot, avatar_idx, name[25], host[64] } }: the
+        /// player and the three robots (LeagueAI ids 1-3, whose recorded paths the client has).
+        /// </summary>
+        private static void OnReqWorldMaching(Session session, ByteArray bin)
+        {
+            if (session.m_Character == null)
+            {
+                return;
+            }
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_COMP_WORLD_MACHING_LIST);
+            reply.Put((byte)1);
+            reply.Put((ushort)(1 + s_RobotNames.Length));
+            reply.Put(c.char_id);
+            reply.Put((byte)0);
+            reply.Put(c.pic_id);
+            reply.Put(c.name, 25);
+            reply.Put(string.Empty, 64);
+            for (uint n = 1; n <= s_RobotNames.Length; n++)
+            {
+                reply.Put(n);
+                reply.Put((byte)1);
+                reply.Put((byte)n);
+                reply.Put(s_RobotNames[n - 1], 25);
+                reply.Put(string.Empty, 64);
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// The world-league table: characters by the points of their world races (30, 20, 10 for
+        /// the first three places) and the robots with 300, 200 and 100.
+        /// </summary>
+        private static List<KeyValuePair<uint, uint>> WorldTable()
+        {
+            List<KeyValuePair<uint, uint>> table = new List<KeyValuePair<uint, uint>>();
+            lock (s_States)
+            {
+                foreach (KeyValuePair<uint, ModeState> pair in s_States)
+                {
+                    if (pair.Value.m_WorldScore > 0)
+                    {
+                        table.Add(new KeyValuePair<uint, uint>(pair.Key, pair.Value.m_WorldScore));
+                    }
+                }
+            }
+            for (uint n = 1; n <= s_RobotNames.Length; n++)
+            {
+                table.Add(new KeyValuePair<uint, uint>(n, (uint)(s_RobotNames.Length + 1 - n) * 100));
+            }
+            table.Sort((a, b) => b.Value.CompareTo(a.Value));
+            return table;
+        }
+
+        private static uint WorldPlaceOf(uint charID)
+        {
+            return (uint)(WorldTable().FindIndex(e => e.Key == charID) + 1);
+        }
+
+        /// <summary>
+        /// c2ss.ReqWorldLeagueRank { char_idx, byte rank_type } → rl2c.RepWorldLeagueRankList {
+        /// is_over, rank_type, self_grade, self_ranking, self_score, ushort amount (at most 50),
+        /// RepWorldLeagueRankItem { char_idx, score, grade, avatar_idx, char_name[25] } }. The
+        /// stand-in keeps no earlier period, so the last period's list is empty.
+        /// </summary>
+        private static void OnReqWorldLeagueRank(Session session, ByteArray bin)
+        {
+            uint charID;
+            byte type;
+            bin.Get_(out charID);
+            bin.Get_(out type);
+            List<KeyValuePair<uint, uint>> table = (ERankPeriodType)type == ERankPeriodType.eRank_Period_Curr ? WorldTable() : new List<KeyValuePair<uint, uint>>();
+            int place = table.FindIndex(e => e.Key == charID);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.KMSGIDX_REP_WORLD_LEAGUE_RANK);
+            reply.Put((byte)1);
+            reply.Put(type);
+            reply.Put(session.m_Character == null ? (byte)0 : session.m_Character.m_Info.world_grade);
+            reply.Put((uint)(place + 1));
+            reply.Put(place < 0 ? 0u : table[place].Value);
+            int amount = Math.Min(table.Count, 50);
+            reply.Put((ushort)amount);
+            for (int i = 0; i < amount; i++)
+            {
+                uint id = table[i].Key;
+                Character player;
+                lock (s_Players)
+                {
+                    s_Players.TryGetValue(id, out player);
+                }
+                reply.Put(id);
+                reply.Put(table[i].Value);
+                reply.Put(player == null ? (byte)1 : player.m_Info.world_grade);
+                reply.Put(player == null ? (byte)id : player.m_Info.pic_id);
+                reply.Put(player == null ? s_RobotNames[id - 1] : player.m_Info.name, 25);
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqWorldLeagueSelfRanking { char_idx } → ss2c.RepWorldLeagueSelfRank { rank } (0:
+        /// not ranked).
+        /// </summary>
+        private static void OnReqWorldLeagueSelfRanking(Session session, ByteArray bin)
+        {
+            uint charID;
+            bin.Get_(out charID);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.KMSGIDX_REP_WORLD_LEAGUE_SELF_RANK);
+            reply.Put(WorldPlaceOf(charID));
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqWorldAcceptAward { byte lv } → ss2c.RepCompWorldAcceptAwardResult { result }:
+        /// a grade the character has reached (world_max_grade) and not yet claimed
+        /// (grade_award_flag bit lv) pays GradeAwardCopper for each grade (1); else 0.
+        /// </summary>
+        private static void OnReqWorldAcceptAward(Session session, ByteArray bin)
+        {
+            byte lv;
+            bin.Get_(out lv);
+            if (session.m_Character == null)
+            {
+                return;
+            }
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            bool paid = false;
+            lock (c)
+            {
+                ulong bit = lv < 64 ? 1ul << lv : 0;
+                if (bit != 0 && lv <= c.world_max_grade && (c.grade_award_flag & bit) == 0)
+                {
+                    c.grade_award_flag |= bit;
+                    paid = true;
+                }
+            }
+            if (paid)
+            {
+                GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, GradeAwardCopper * lv);
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_COMP_WORLD_ACCEPT_AWARD_RESULT);
+            reply.Put((byte)(paid ? 1 : 0));
+            session.Send(reply);
+        }
+        #endregion
+
+        #region 联赛
+        /// <summary>
+        /// Big-league races: the best distance of each character over its league levels.
+        /// </summary>
+        private static List<RaceResult> LeagueTable()
+        {
+            List<RaceResult> list = Ranked(r => r.m_Mode == CompetitionType.eBIG_LEAGUE);
+            List<RaceResult> table = new List<RaceResult>();
+            foreach (RaceResult r in list)
+            {
+                if (table.Find(t => t.m_CharID == r.m_CharID) == null)
+                {
+                    table.Add(r);
+                }
+            }
+            return table;
+        }
+
+        /// <summary>
+        /// c2ss.ReqLeagueJoinTimes (no body) → ss2c.RepLeagueJoinTimes { times }: the league races
+        /// run on the server.
+        /// </summary>
+        private static void OnReqLeagueJoinTimes(Session session, ByteArray bin)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_LEAGUE_JOIN_TIMES);
+            reply.Put(JoinCount(CompetitionType.eBIG_LEAGUE));
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqBigLeagueRank { char_id } → ss2c.RepBigLeagueRankList { is_finish,
+        /// self_ranking (0xFFFFFFFF: none), RaceMaxDistance[7] { byte idx 1-7, distance } (the
+        /// character's best on its first seven league levels), ushort amount, BigLeagueRankItem {
+        /// char_idx, distance, avatar_idx, char_name[25] } }.
+        /// </summary>
+        private static void OnReqBigLeagueRank(Session session, ByteArray bin)
+        {
+            uint charID;
+            bin.Get_(out charID);
+            List<RaceResult> table = LeagueTable();
+            List<RaceResult> own;
+            lock (s_Results)
+            {
+                own = s_Results.FindAll(r => r.m_Mode == CompetitionType.eBIG_LEAGUE && r.m_CharID == charID);
+            }
+            own.Sort((a, b) => a.m_Scene.CompareTo(b.m_Scene));
+            uint place = PlaceOf(table, charID);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.KMSGIDX_REP_BIG_LEAGUE_RANK);
+            reply.Put((byte)1);
+            reply.Put(place == 0 ? 0xFFFFFFFFu : place);
+            for (int i = 0; i < 7; i++)
+            {
+                reply.Put((byte)(i + 1));
+                reply.Put(i < own.Count ? own[i].m_Distance : 0u);
+            }
+            reply.Put((ushort)table.Count);
+            foreach (RaceResult r in table)
+            {
+                reply.Put(r.m_CharID);
+                reply.Put(r.m_Distance);
+                reply.Put(r.m_Avatar);
+                reply.Put(r.m_Name, 25);
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqBigLeagueRankLast { char_id } → ss2c.RepBigLeagueRankListLast { is_finish,
+        /// self_ranking, ushort amount, items }: the stand-in keeps no earlier period, so nobody is
+        /// on it.
+        /// </summary>
+        private static void OnReqBigLeagueRankLast(Session session, ByteArray bin)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.KMSGIDX_REP_BIG_LEAGUE_RANK_LAST);
+            reply.Put((byte)1);
+            reply.Put(0xFFFFFFFFu);
+            reply.Put((ushort)0);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqBigLeagueRanking { char_id } → ss2c.RepBigLeagueSelfRank { rank } on the league
+        /// table (0: not on it).
+        /// </summary>
+        private static void OnReqBigLeagueRanking(Session session, ByteArray bin)
+        {
+            uint charID;
+            bin.Get_(out charID);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.KMSGIDX_REP_BIG_LEAGUE_SELF_RANK);
+            reply.Put(PlaceOf(LeagueTable(), charID));
+            session.Send(reply);
+        }
+        #endregion
+
+        #region 疯狂赛 / 挑战赛
+        /// <summary>
+        /// c2ss.ReqMadManRankList { byte rank_type } → ss2c.RepMadManRankList { is_finish,
+        /// rank_type, ushort amount, MadManRankEle { char_idx, avatar_idx, name[25], pvp_score,
+        /// car_tmp_id, score } }: the races of the madman rule IRT_MAD_RACE + rank_type.
+        /// </summary>
+        private static void OnReqMadManRankList(Session session, ByteArray bin)
+        {
+            byte type;
+            bin.Get_(out type);
+            InstanceRuleType rule = (InstanceRuleType)(InstanceRuleType.IRT_MAD_RACE + type);
+            List<RaceResult> list = Ranked(r => r.m_Rule == rule);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_MADMAN_RACE_LIST);
+            reply.Put((byte)1);
+            reply.Put(type);
+            reply.Put((ushort)list.Count);
+            foreach (RaceResult r in list)
+            {
+                Character player;
+                lock (s_Players)
+                {
+                    s_Players.TryGetValue(r.m_CharID, out player);
+                }
+                reply.Put(r.m_CharID);
+                reply.Put(r.m_Avatar);
+                reply.Put(r.m_Name, 25);
+                reply.Put(player == null ? 0u : player.m_Info.pvp_score);
+                reply.Put(0u);              // car_tmp_id
+                reply.Put(Score(r));
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqChallengeRangList { byte competition_type } → ss2c.RepChallengeRangeList {
+        /// is_finish, competition_type, totoal_join_count, ushort amount, RangeEle { idx (level),
+        /// range (the character's best distance or drift there, in hundredths) } }.
+        /// </summary>
+        private static void OnReqChallengeRangList(Session session, ByteArray bin)
+        {
+            byte type;
+            bin.Get_(out type);
+            List<RaceResult> own = new List<RaceResult>();
+            if (session.m_Character != null)
+            {
+                uint charID = session.m_Character.m_Info.char_id;
+                lock (s_Results)
+                {
+                    own = s_Results.FindAll(r => r.m_CharID == charID && r.m_Mode == (CompetitionType)type);
+                }
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CHALLENGE_RANGE_LIST);
+            reply.Put((byte)1);
+            reply.Put(type);
+            reply.Put(JoinCount((CompetitionType)type));
+            reply.Put((ushort)own.Count);
+            foreach (RaceResult r in own)
+            {
+                reply.Put(r.m_Scene);
+                reply.Put((CompetitionType)type == CompetitionType.eDRIFT_COMPETITION ? r.m_Drift * 100 : r.m_Distance * 100);
+            }
+            session.Send(reply);
+        }
+        #endregion
+
+        #region 排行榜
+        private class TopEntry
+        {
+            public uint m_CharID;
+            public uint[] m_Values;
+        }
+
+        /// <summary>
+        /// Every character the stand-in has seen, with the values taken from it, and the robots
+        /// with robot(n) values; best (by the first value) first.
+        /// </summary>
+        private static List<TopEntry> TopTable(Func<Character, uint[]> values, Func<uint, uint[]> robot)
+        {
+            List<TopEntry> table = new List<TopEntry>();
+            lock (s_Players)
+            {
+                foreach (Character player in s_Players.Values)
+                {
+                    TopEntry e = new TopEntry();
+                    e.m_CharID = player.m_Info.char_id;
+                    e.m_Values = values(player);
+                    table.Add(e);
+                }
+            }
+            for (uint n = 1; n <= s_RobotNames.Length; n++)
+            {
+                TopEntry e = new TopEntry();
+                e.m_CharID = n;
+                e.m_Values = robot(n);
+                table.Add(e);
+            }
+            table.Sort((a, b) => b.m_Values[0].CompareTo(a.m_Values[0]));
+            return table;
+        }
+
+        /// <summary>
+        /// Top lists: { is_finish, self_ranking, ushort num, items (char_idx, values) }.
+        /// </summary>
+        private static void SendTop(Session session, uint replyID, List<TopEntry> table, uint charID)
+        {
+            ByteArray reply = session.Reply(replyID);
+            reply.Put((byte)1);
+            reply.Put((uint)(table.FindIndex(e => e.m_CharID == charID) + 1));
+            reply.Put((ushort)table.Count);
+            foreach (TopEntry e in table)
+            {
+                reply.Put(e.m_CharID);
+                for (int i = 0; i < e.m_Values.Length; i++)
+                {
+                    if (replyID == GameEvent.WebEvent.kMSGIDX_REP_CARRER_TOP_RANK && i == 1)
+                    {
+                        reply.Put((ushort)e.m_Values[i]);
+                    }
+                    else
+                    {
+                        reply.Put(e.m_Values[i]);
+                    }
+                }
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// The character's stars over its career races (3 for a first place, 2, 1) and the
+        /// number of career levels it has raced.
+        /// </summary>
+        private static uint[] CareerOf(uint charID)
+        {
+            uint stars = 0;
+            uint levels = 0;
+            lock (s_Results)
+            {
+                foreach (RaceResult r in s_Results)
+                {
+                    if (r.m_CharID == charID && r.m_Mode == CompetitionType.eCAREER_COMPETITION)
+                    {
+                        stars += (uint)(r.m_Ranking >= 1 && r.m_Ranking <= 3 ? 4 - r.m_Ranking : 0);
+                        levels++;
+                    }
+                }
+            }
+            return new uint[] { stars, levels };
+        }
+
+        /// <summary>
+        /// c2ss.ReqCarrerTopRank { byte idx, char_idx } → ss2c.RepCarrerTopRank { is_finish,
+        /// self_ranking, ushort num, RepCarrerTopRankItem { char_idx, star, ushort carrer_index } }.
+        /// </summary>
+        private static void OnReqCarrerTopRank(Session session, ByteArray bin)
+        {
+            byte idx;
+            uint charID;
+            bin.Get_(out idx);
+            bin.Get_(out charID);
+            List<TopEntry> table = TopTable(p => CareerOf(p.m_Info.char_id), n => new uint[] { 40 - 10 * n, 20 - 5 * n });
+            SendTop(session, GameEvent.WebEvent.kMSGIDX_REP_CARRER_TOP_RANK, table, charID);
+        }
+
+        /// <summary>
+        /// c2ss.ReqMoraleTopRank { byte idx, char_idx } → ss2c.RepMoraleTopRank { is_finish,
+        /// self_ranking, ushort num, RepMoraleTopRankItem { char_idx, morale, car_tid } }.
+        /// </summary>
+        private static void OnReqMoraleTopRank(Session session, ByteArray bin)
+        {
+            byte idx;
+            uint charID;
+            bin.Get_(out idx);
+            bin.Get_(out charID);
+            List<TopEntry> table = TopTable(p => new uint[] { p.m_Info.morale, 0 }, n => new uint[] { 400 - 100 * n, 0 });
+            SendTop(session, GameEvent.WebEvent.kMSGIDX_REP_MORALE_TOP_RANK, table, charID);
+        }
+
+        /// <summary>
+        /// c2ss.ReqPvpTopRank { byte idx, char_idx } → ss2c.RepPvpTopRank { is_finish,
+        /// self_ranking, ushort num, RepPvpTopRankItem { char_idx, pvp_score, win_times,
+        /// total_times } }.
+        /// </summary>
+        private static void OnReqPvpTopRank(Session session, ByteArray bin)
+        {
+            byte idx;
+            uint charID;
+            bin.Get_(out idx);
+            bin.Get_(out charID);
+            List<TopEntry> table = TopTable(p => new uint[] { p.m_Info.pvp_score, p.m_Info.pvp_win_times, p.m_Info.pvp_total_times }, n => new uint[] { 1500 - 300 * n, 10 - 2 * n, 20 });
+            SendTop(session, GameEvent.WebEvent.kMSGIDX_REP_PVP_TOP_RANK, table, charID);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,276 @@
+// Stands in for the game server's friend services: following players, the friend list, player
+// search and detail, and the daily stamina gift, over the characters online, kept in memory for
+// as long as the stand-in runs. Register adds the handlers.
+using System;
+using System.Collections.Generic;
+using Net;
+using zenvodor.app.unit;
+
+namespace GameServerStandIn
+{
+    public static class SocialHandlers2
+    {
+        private static GameServer s_Server;
+        /// <summary>
+        /// Who each character follows, and whom it has given stamina to today.
+        /// </summary>
+        private static Dictionary<uint, List<uint>> s_Friends = new Dictionary<uint, List<uint>>();
+        private static Dictionary<uint, List<uint>> s_Presented = new Dictionary<uint, List<uint>>();
+
+        public static void Register(GameServer server)
+        {
+            s_Server = server;
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_FRIEND_OPERATOR, OnReqFriendOP);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_SEARCH_PLAYER, OnReqSearchPlayer);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PLAYER_DETAIL_INFO, OnReqPlayerDetailInfo);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PRESENT_ENERGY, OnReqPresentEnergy);
+        }
+
+        private static CharacterInfoForClient Online(uint charID)
+        {
+            foreach (Session other in s_Server.Sessions())
+            {
+                if (other.m_Character != null && other.m_Character.m_Info.char_id == charID)
+                {
+                    return other.m_Character.m_Info;
+                }
+            }
+            return null;
+        }
+
+        private static List<uint> ListOf(Dictionary<uint, List<uint>> lists, uint charID)
+        {
+            List<uint> list;
+            if (!lists.TryGetValue(charID, out list))
+            {
+                list = new List<uint>();
+                lists[charID] = list;
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// FriendlistForClient { char_idx, worth, cup, be_present_energy_count,
+        /// be_present_energy_resettime, be_present, pvp_score, vipLv, carrer_open_idx,
+        /// classical_total, pic_id, name[25] }; be_present tells whether the asker has given
+        /// stamina to this friend today.
+        /// </summary>
+        private static void PutFriend(ByteArray reply, uint asker, CharacterInfoForClient info)
+        {
+            reply.Put(info.char_id);
+            reply.Put(info.morale);
+            reply.Put(info.cup);
+            reply.Put((byte)0);
+            reply.Put((uint)0);
+            reply.Put((byte)(ListOf(s_Presented, asker).Contains(info.char_id) ? 1 : 0));
+            reply.Put(info.pvp_score);
+            reply.Put(info.vip_level);
+            reply.Put((byte)0);
+            reply.Put((uint)0);
+            reply.Put(info.pic_id);
+            reply.Put(info.name, 25);
+        }
+
+        /// <summary>
+        /// c2ss.ReqFriendOP { is_finish, op_type, ushort count, char ids }. Follow and unfollow
+        /// answer RepFriendOPResult { opt_type, friend } for each player online; the friend list
+        /// request answers RepFriendListDetailList { is_finished, ushort num, friends }; the
+        /// player list request answers RepGlobalNameInitList { is_finish, ushort amount, elems:
+        /// char_idx, pic_id, group_idx, morale, pvp_score, name[25], group_name[19] }.
+        /// </summary>
+        private static void OnReqFriendOP(Session session, ByteArray bin)
+        {
+            byte isFinish;
+            byte opType;
+            ushort count;
+            bin.Get_(out isFinish);
+            bin.Get_(out opType);
+            bin.Get_(out count);
+            List<uint> ids = new List<uint>();
+            for (int i = 0; i < count; i++)
+            {
+                uint id;
+                bin.Get_(out id);
+                ids.Add(id);
+            }
+            uint self = session.m_Character.m_Info.char_id;
+            lock (s_Friends)
+            {
+                List<uint> friends = ListOf(s_Friends, self);
+                switch ((FriendOperatorType)opType)
+                {
+                    case FriendOperatorType.eADD_FRIEND:
+                    case FriendOperatorType.eREMOVE_FRIEND:
+                        foreach (uint id in ids)
+                        {
+                            CharacterInfoForClient info = Online(id);
+                            bool add = (FriendOperatorType)opType == FriendOperatorType.eADD_FRIEND;
+                            if (info == null || id == self || friends.Contains(id) == add)
+                            {
+                                continue;
+                            }
+                            if (add)
+                            {
+                                friends.Add(id);
+                            }
+                            else
+                            {
+                                friends.Remove(id);
+                            }
+                            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_FRIEND_OP_RESULT);
+                            reply.Put(opType);
+                            PutFriend(reply, self, info);
+                            session.Send(reply);
+                        }
+                        break;
+                    case FriendOperatorType.eREQ_SRV_FRIEND:
+                        {
+                            List<CharacterInfoForClient> online = new List<CharacterInfoForClient>();
+                            foreach (uint id in friends)
+                            {
+                                CharacterInfoForClient info = Online(id);
+                                if (info != null)
+                                {
+                                    online.Add(info);
+                                }
+                            }
+                            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_FRIEND_DETAIL_INFO);
+                            reply.Put((byte)1);
+                            reply.Put((ushort)online.Count);
+                            foreach (CharacterInfoForClient info in online)
+                            {
+                                PutFriend(reply, self, info);
+                            }
+                            session.Send(reply);
+                        }
+                        break;
+                    case FriendOperatorType.eREQ_ALL_PLAYER_LIST:
+                        {
+                            List<CharacterInfoForClient> online = new List<CharacterInfoForClient>();
+                            foreach (uint id in ids)
+                            {
+                                CharacterInfoForClient info = Online(id);
+                                if (info != null)
+                                {
+                                    online.Add(info);
+                                }
+                            }
+                            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GLOBAL_NAME_INIT_LIST);
+                            reply.Put((byte)1);
+                            reply.Put((ushort)online.Count);
+                            foreach (CharacterInfoForClient info in online)
+                            {
+                                reply.Put(info.char_id);
+                                reply.Put(info.pic_id);
+                                reply.Put(info.group);
+                                reply.Put(info.morale);
+                                reply.Put(info.pvp_score);
+                                reply.Put(info.name, 25);
+                                reply.Put(string.Empty, 19);
+                            }
+                            session.Send(reply);
+                        }
+                        break;
+                    default:
+                        Console.WriteLine("session " + session.m_ID + ": friend operation " + (FriendOperatorType)opType + " not handled");
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// c2ss.ReqSearchPlayer { char_id } → the player's detail with op_type 1; nothing when the
+        /// player is not online.
+        /// </summary>
+        private static void OnReqSearchPlayer(Session session, ByteArray bin)
+        {
+            uint charID;
+            bin.Get_(out charID);
+            SendDetail(session, charID, 1);
+        }
+
+        /// <summary>
+        /// c2ss.ReqPlayerDetailInfo { char_id, op_type } → the player's detail with that op_type.
+        /// </summary>
+        private static void OnReqPlayerDetailInfo(Session session, ByteArray bin)
+        {
+            uint charID;
+            byte opType;
+            bin.Get_(out charID);
+            bin.Get_(out opType);
+            SendDetail(session, charID, opType);
+        }
+
+        /// <summary>
+        /// ss2c.RepPlayerDetailInfo { op_type, char_id, cup, morale, pvp_times, pvp_win_time,
+        /// pvp_score, pic_id, vip_level, gold/silver/copper crown (ushort), reaction, control,
+        /// drift, injection two/ultimate levels, world_grade, classify_times,
+        /// selected_honor_type, honor_rank, name[25], sign_name[91], group_idx, group_name[19],
+        /// achievement stage, 24 car scores, 8 girls (level, lock, ushort exp), 24 car colours
+        /// (10 bytes), 24 suit paints }.
+        /// </summary>
+        private static void SendDetail(Session session, uint charID, byte opType)
+        {
+            CharacterInfoForClient info = Online(charID);
+            if (info == null)
+            {
+                Console.WriteLine("session " + session.m_ID + ": player " + charID + " not online");
+                return;
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_ROBOT_REP_PLAYER_DETAIL_INFO);
+            reply.Put(opType);
+            reply.Put(info.char_id);
+            reply.Put(info.cup);
+            reply.Put(info.morale);
+            reply.Put((uint)0);
+            reply.Put((uint)0);
+            reply.Put(info.pvp_score);
+            reply.Put(info.pic_id);
+            reply.Put(info.vip_level);
+            reply.appendMargin(3 * 2 + 9);
+            reply.Put(info.name, 25);
+            reply.Put(info.sign_name ?? string.Empty, 91);
+            reply.Put(info.group);
+            reply.Put(string.Empty, 19);
+            reply.Put((uint)0);
+            reply.appendMargin(24 * 4);
+            reply.appendMargin(8 * 4);
+            reply.appendMargin(24 * 10);
+            reply.appendMargin(24 * 4);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqPresentEnergy { char_id } → ss2c.RepPresentResult { result, char_idx }: only
+        /// to a followed player, once a day each.
+        /// </summary>
+        private static void OnReqPresentEnergy(Session session, ByteArray bin)
+        {
+            uint charID;
+            bin.Get_(out charID);
+            uint self = session.m_Character.m_Info.char_id;
+            PresentResult result;
+            lock (s_Friends)
+            {
+                List<uint> given = ListOf(s_Presented, self);
+                if (!ListOf(s_Friends, self).Contains(charID))
+                {
+                    result = PresentResult.eNOT_FRIEND;
+                }
+                else if (given.Contains(charID))
+                {
+                    result = PresentResult.eALREADY_PRESENT;
+                }
+                else
+                {
+                    given.Add(charID);
+                    result = PresentResult.ePRESENT_SUCCESS;
+                }
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PRESENT_RESULT);
+            reply.Put((byte)result);
+            reply.Put(charID);
+            session.Send(reply);
+        }
+    }
+}
