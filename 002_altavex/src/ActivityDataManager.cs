@@ -1326,7 +1326,7 @@ public class ActivityDataManager : DataUserBase
         // Level 0 uses bit 0, so levels stay within 0..30 for the mask to remain positive in an
         // int.
         int maskFlag = 1 << lv;     //采用位标记购买了某个等级档次的专享礼包
-        return ((DataUserManager.Singleton().GetUserInfo().vipActivityForeverFlag & maskFlag) != 0);
+        return ((DataUserManager.Singleton().GetUserInfo().vipActivityForeverFlag & (ulong)maskFlag) != 0);
     }
     /// <summary>
     /// 是否购买过某等级每日礼包
@@ -1337,7 +1337,7 @@ public class ActivityDataManager : DataUserBase
         // Same bit layout as the exclusive-gift check, but read from the daily flag word. Level 2
         // tests mask 4.
         int maskFlag = 1 << lv;     //采用位标记购买了某个等级档次购买了每日礼包
-        return ((DataUserManager.Singleton().GetUserInfo().vipActivityDailyFlag & maskFlag) != 0);
+        return ((DataUserManager.Singleton().GetUserInfo().vipActivityDailyFlag & (ulong)maskFlag) != 0);
     }
     /// <summary>
     /// 投资返利当前是否可购买：1.活动未激活时按(现在服务器时间-注册时间)判断; 2.活动激活时按剩余时间和已购档位判断

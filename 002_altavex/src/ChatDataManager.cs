@@ -306,7 +306,7 @@ public class ChatDataManager : DataUserBase
         }
 
         mGuildChatInfoList.InsertRange(0, tempChatInfo);
-        SendEvent(EventChat.EVENT_GUIDE_CHAT_INFO_UPDATE, null);
+        SendEvent(GameEvent.EventChat.EVENT_GUIDE_CHAT_INFO_UPDATE, null);
     }
 
     private bool isShowTip = false;

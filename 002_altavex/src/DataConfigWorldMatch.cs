@@ -9,7 +9,7 @@ using UnityEngine;
 public class WorldMatchCfg
 {
     public uint ID;
-    public int SubType;
+    public uint SubType;
     public string Name;
     public string Icon;
     public uint CarID;
@@ -33,7 +33,7 @@ public class WorldMatchCfg
     public WorldMatchCfg(XmlElement xe)
     {
         ID = uint.Parse(xe.GetAttribute("ID"));
-        SubType = int.Parse(xe.GetAttribute("SubType"));
+        SubType = uint.Parse(xe.GetAttribute("SubType"));
         Name = xe.GetAttribute("Name");
         Icon = xe.GetAttribute("Icon");
         CarID = uint.Parse(xe.GetAttribute("CarID"));

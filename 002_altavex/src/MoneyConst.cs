@@ -4,10 +4,10 @@
 /// </summary>
 public enum MoneyType
 {
-    //! values are guesses: the server's field ids are not in the repo
-    MT_ACC_TOTAL_BUY_DIAMOND = 60,  //累计购买钻石
-    MT_COST_GIFT_COUNT = 61,        //消费礼包次数
-    MT_NOBLE_GIFT = 62,             //贵族礼包
+    // the character fields DataUserInfo raises their changes with (zenvodor.app.unit.UnitModType)
+    MT_ACC_TOTAL_BUY_DIAMOND = (int)zenvodor.app.unit.UnitModType.UMT_total_buy_diamond,  //累计购买钻石
+    MT_COST_GIFT_COUNT = (int)zenvodor.app.unit.UnitModType.UMT_cost_gift_count,          //消费礼包次数
+    MT_NOBLE_GIFT = (int)zenvodor.app.unit.UnitModType.UMT_noble_gift_level,              //贵族礼包
 }
 
 /// <summary>

@@ -138,16 +138,16 @@ public class TitlePanelControl : Controller
 
     void OnEnable()
     {
-        RegistEvent(zenvodor.protocol.ss2c.CharInfoField.FIELD_ENERGY + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandlePhysicalChange);
-        RegistEvent(zenvodor.protocol.ss2c.CharInfoField.FIELD_ENERGYNEXT + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandlePhysicalChange);
-        RegistEvent(zenvodor.protocol.ss2c.CharInfoField.FIELD_COIN + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandleProperty);
-        RegistEvent(zenvodor.protocol.ss2c.CharInfoField.FIELD_DIAMOND + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandleDiamondChange);
+        RegistEvent((uint)zenvodor.protocol.ss2c.CharInfoField.FIELD_ENERGY + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandlePhysicalChange);
+        RegistEvent((uint)zenvodor.protocol.ss2c.CharInfoField.FIELD_ENERGYNEXT + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandlePhysicalChange);
+        RegistEvent((uint)zenvodor.protocol.ss2c.CharInfoField.FIELD_COIN + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandleProperty);
+        RegistEvent((uint)zenvodor.protocol.ss2c.CharInfoField.FIELD_DIAMOND + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandleDiamondChange);
         RegistEvent(GameEvent.WebEvent.kMSGIDX_PYHSICAL_OPT_RESULT, OnShopResultInfo);
 
         RegistEvent(GameEvent.EventTencent.Event_Tencent_REP_QUERY_USERINFO, OnHandleRepTencentUserInfo);
         RegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, OnHandleLoadedPortrait);
 
-        RegistListen(zenvodor.protocol.ss2c.CharInfoField.FIELD_VIP + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandleVipChange);
+        RegistListen((uint)zenvodor.protocol.ss2c.CharInfoField.FIELD_VIP + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandleVipChange);
 
         ShowPhysicalSprites();
 
@@ -170,17 +170,17 @@ public class TitlePanelControl : Controller
 
     void OnDisable()
     {
-        UnRegistEvent(CharInfoField.FIELD_ENERGY + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandlePhysicalChange);
-        UnRegistEvent(CharInfoField.FIELD_ENERGYNEXT + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandlePhysicalChange);
-        UnRegistEvent(CharInfoField.FIELD_COIN + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandleProperty);
-        UnRegistEvent(CharInfoField.FIELD_DIAMOND + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandleDiamondChange);
+        UnRegistEvent((uint)CharInfoField.FIELD_ENERGY + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandlePhysicalChange);
+        UnRegistEvent((uint)CharInfoField.FIELD_ENERGYNEXT + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandlePhysicalChange);
+        UnRegistEvent((uint)CharInfoField.FIELD_COIN + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandleProperty);
+        UnRegistEvent((uint)CharInfoField.FIELD_DIAMOND + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandleDiamondChange);
         UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT, OnShopResultInfo);
         UnRegistEvent(GameEvent.WebEvent.kMSGIDX_PYHSICAL_OPT_RESULT, OnShopResultInfo);
 
         UnRegistEvent(GameEvent.EventTencent.Event_Tencent_REP_QUERY_USERINFO, OnHandleRepTencentUserInfo);
         UnRegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, OnHandleLoadedPortrait);
 
-        UnRegistListen(CharInfoField.FIELD_VIP + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandleVipChange);
+        UnRegistListen((uint)CharInfoField.FIELD_VIP + GameEvent.WebEvent.EVENT_WEB_CHANGE_CHARINFOFIELD_FROM_SERVER, OnHandleVipChange);
 
         CancelInvoke("RefreshUserData");
     }

@@ -36,7 +36,7 @@ public class UIPlayerInfo : Controller
 	private void OnEnable()
 	{
 		base.RegistListen(FightingEvent.EVENT_FIGHT_RECEIVED_NAME_FROM_PORTAL, new RegistFunction(this.OnHandleNameInfo));
-		base.RegistEvent(EventTencent.Event_Tencent_REP_LoadedPortrait, new RegistFunction(this.OnHandleLoadedPortrait));
+		base.RegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, new RegistFunction(this.OnHandleLoadedPortrait));
 	}
 
 	private void OnDisable()
@@ -44,7 +44,7 @@ public class UIPlayerInfo : Controller
 		// Unregistering uses new delegate instances. This relies on delegate equality by target
 		// and method.
 		base.UnRegistListen(FightingEvent.EVENT_FIGHT_RECEIVED_NAME_FROM_PORTAL, new RegistFunction(this.OnHandleNameInfo));
-		base.UnRegistEvent(EventTencent.Event_Tencent_REP_LoadedPortrait, new RegistFunction(this.OnHandleLoadedPortrait));
+		base.UnRegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, new RegistFunction(this.OnHandleLoadedPortrait));
 	}
 
 	public void ShowRankInfo(RankItemInfo rankItem, LevelDataInfo levelInfo)

@@ -36,6 +36,7 @@ namespace GameServerStandIn
             RaceHandlers.Register(this);
             PvpHandlers.Register(this);
             SocialHandlers.Register(this);
+            RaceModeHandlers.Register(this);
             SocialHandlers2.Register(this);
             GarageHandlers.Register(this);
         }

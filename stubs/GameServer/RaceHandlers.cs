@@ -27,6 +27,7 @@ namespace GameServerStandIn
             ulong sceneObj;
             bin.Get_(out sceneType);
             bin.Get_(out sceneObj);
+            RaceModeHandlers.NoteTransfer(session, sceneType, bin);
             if (sceneObj == 0)
             {
                 sceneObj = sceneType == GlobalCacheValueManager.MainUISceneId ? sceneType : ((ulong)session.m_ID << 32) | sceneType;
@@ -75,6 +76,7 @@ namespace GameServerStandIn
             reply.appendMargin(16);         // worldResult.rank_list
             reply.Put((ushort)0);           // amount of star conditions
             session.Send(reply);
+            RaceModeHandlers.Record(session, instance, costTime, distance, ranking, star * 100u, bin);
         }
 
         /// <summary>

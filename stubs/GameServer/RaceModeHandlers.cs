@@ -187,9 +187,9 @@ namespace GameServerStandIn
             result.m_Distance = distance;
             result.m_Ranking = ranking;
             result.m_Copper = copper;
-            ushort crash, jetOne, jetTwo;
+            ushort crashes, jetOne, jetTwo;
             bin.Get_(out result.m_Drift);
-            bin.Get_(out crash);
+            bin.Get_(out crashes);
             bin.Get_(out jetOne);
             bin.Get_(out jetTwo);
             result.m_Jet = (uint)(jetOne + jetTwo);
@@ -1113,11 +1113,15 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// Every character the stand-in has seen, with the values taken from it, and the robots
+        /// Every character the stand-in has seen (the asking one too), with the values taken from it, and the robots
         /// with robot(n) values; best (by the first value) first.
         /// </summary>
-        private static List<TopEntry> TopTable(Func<Character, uint[]> values, Func<uint, uint[]> robot)
+        private static List<TopEntry> TopTable(Session session, Func<Character, uint[]> values, Func<uint, uint[]> robot)
         {
+            if (session.m_Character != null)
+            {
+                StateOf(session);
+            }
             List<TopEntry> table = new List<TopEntry>();
             lock (s_Players)
             {
@@ -1199,7 +1203,7 @@ namespace GameServerStandIn
             uint charID;
             bin.Get_(out idx);
             bin.Get_(out charID);
-            List<TopEntry> table = TopTable(p => CareerOf(p.m_Info.char_id), n => new uint[] { 40 - 10 * n, 20 - 5 * n });
+            List<TopEntry> table = TopTable(session, p => CareerOf(p.m_Info.char_id), n => new uint[] { 40 - 10 * n, 20 - 5 * n });
             SendTop(session, GameEvent.WebEvent.kMSGIDX_REP_CARRER_TOP_RANK, table, charID);
         }
 
@@ -1213,7 +1217,7 @@ namespace GameServerStandIn
             uint charID;
             bin.Get_(out idx);
             bin.Get_(out charID);
-            List<TopEntry> table = TopTable(p => new uint[] { p.m_Info.morale, 0 }, n => new uint[] { 400 - 100 * n, 0 });
+            List<TopEntry> table = TopTable(session, p => new uint[] { p.m_Info.morale, 0 }, n => new uint[] { 400 - 100 * n, 0 });
             SendTop(session, GameEvent.WebEvent.kMSGIDX_REP_MORALE_TOP_RANK, table, charID);
         }
 
@@ -1228,7 +1232,7 @@ namespace GameServerStandIn
             uint charID;
             bin.Get_(out idx);
             bin.Get_(out charID);
-            List<TopEntry> table = TopTable(p => new uint[] { p.m_Info.pvp_score, p.m_Info.pvp_win_times, p.m_Info.pvp_total_times }, n => new uint[] { 1500 - 300 * n, 10 - 2 * n, 20 });
+            List<TopEntry> table = TopTable(session, p => new uint[] { p.m_Info.pvp_score, p.m_Info.pvp_win_times, p.m_Info.pvp_total_times }, n => new uint[] { 1500 - 300 * n, 10 - 2 * n, 20 });
             SendTop(session, GameEvent.WebEvent.kMSGIDX_REP_PVP_TOP_RANK, table, charID);
         }
         #endregion
