@@ -40,4 +40,9 @@ public class Controller : MonoBehaviour
     {
         Facade.Dispatch(vEventID, pSender);
     }
+
+    public void SendEvent<T>(uint vEventID, T pSender)
+    {
+        Facade.Dispatch(vEventID, pSender);
+    }
 }

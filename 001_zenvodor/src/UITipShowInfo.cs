@@ -68,7 +68,11 @@ public class UITipShowInfo
     {
     }
 
-    public UITipShowInfo(string vTitle, string vMessage, string[] vHintArray, object vDelegate, TipButtonClickCallBack vCallBack, object vUserInfo, bool vIsHideOnClick, bool vIsPlaySound = true)
+    /// <summary>
+    /// boostCloseBtnTween: a button click closes the tip (m_IsHideOnClick); clickTween: a button
+    /// click plays its feedback sound (m_IsPlaySound).
+    /// </summary>
+    public UITipShowInfo(string vTitle, string vMessage, string[] vHintArray, object vDelegate, TipButtonClickCallBack vCallBack, object vUserInfo, bool boostCloseBtnTween, bool clickTween = true)
     {
         m_Title = vTitle;
         m_Message = vMessage;
@@ -76,8 +80,8 @@ public class UITipShowInfo
         m_Delegate = vDelegate;
         m_CallBack = vCallBack;
         m_UserInfo = vUserInfo;
-        m_IsHideOnClick = vIsHideOnClick;
-        m_IsPlaySound = vIsPlaySound;
+        m_IsHideOnClick = boostCloseBtnTween;
+        m_IsPlaySound = clickTween;
     }
 }
 

@@ -275,7 +275,7 @@ public class CarGirlDataManager : DataUserBase
     /// Levels a girl up. RoseCount &gt; 0 pays with that many of the level-up item (the model's
     /// LevelupType) from the bag; 0 pays with the level-up attribute.
     /// </summary>
-    public void ReqUpLvGirl(uint ModelID, uint RoseCount, bool IsShowTip)
+    public void ReqUpLvGirl(uint ModelID, int RoseCount, bool IsShowTip)
     {
         ItemGroupID group = ItemGroupID.ITEM_STORAGE_TYPE_ANY;
         ushort index = 0;

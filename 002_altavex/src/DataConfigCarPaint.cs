@@ -15,7 +15,7 @@ public class CarPaintConfigInfo
     public string Icon;
     public int Cost_Type;
     public ulong Cost_Value;
-    public int duringTime;          //有效秒数, 0 永久
+    public uint duringTime;         //有效秒数, 0 永久
     public string[] Body_RGB_list;
     public string[] Graph_ID_list;
     public string[] Graph_RGB_list;
@@ -39,7 +39,7 @@ public class CarPaintConfigInfo
         Icon = xe.GetAttribute("Icon");
         Cost_Type = int.Parse(xe.GetAttribute("Cost_Type"));
         Cost_Value = ulong.Parse(xe.GetAttribute("Cost_Value"));
-        duringTime = int.Parse(xe.GetAttribute("Time"));
+        duringTime = uint.Parse(xe.GetAttribute("Time"));
         Body_RGB_list = ConfigValueReader.SplitList<string>(xe.GetAttribute("Body_RGB")).ToArray();
         Graph_ID_list = ConfigValueReader.SplitList<string>(xe.GetAttribute("Graph_ID")).ToArray();
         Graph_RGB_list = ConfigValueReader.SplitList<string>(xe.GetAttribute("Graph_RGB")).ToArray();
@@ -89,7 +89,7 @@ public class DataConfigCarPaint : DataConfigBase
     /// <summary>
     /// The first paint of the car for that part, or null.
     /// </summary>
-    public CarPaintConfigInfo getInfoByCarIdAndPathType(uint carID, int pathType)
+    public CarPaintConfigInfo getInfoByCarIdAndPathType(uint carID, uint pathType)
     {
         for (int i = 0; i < m_InfoList.Count; i++)
         {

@@ -9,14 +9,14 @@ using UnityEngine;
 public class UnitOrderConfigInfo
 {
     public uint Type;
-    public int MainType;
-    public int Order;
+    public uint MainType;
+    public uint Order;
 
     public UnitOrderConfigInfo(XmlElement xe)
     {
         Type = uint.Parse(xe.GetAttribute("Type"));
-        MainType = int.Parse(xe.GetAttribute("MainType"));
-        Order = int.Parse(xe.GetAttribute("Order"));
+        MainType = uint.Parse(xe.GetAttribute("MainType"));
+        Order = uint.Parse(xe.GetAttribute("Order"));
     }
 }
 

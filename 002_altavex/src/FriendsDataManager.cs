@@ -1026,7 +1026,7 @@ public class FriendInfo
     pvp_score = data.pvp_score;                 //pvp总得分
     classicScore = data.classical_total;            //Simple模式积分
     carrer_open_idx = data.carrer_open_idx;            //当前开启的卡池
-    sceneID = DataUserManager.Singleton().GetUserInstance().GetSceneID(carrer_open_idx);
+    sceneID = DataUserManager.Singleton().GetUserInstance().GetSceneID(carrer_open_idx, zenvodor.app.scene.CompetitionType.eCAREER_COMPETITION);
     be_present_energy_count = data.be_present_energy_count; //已经赠送的体力次数         
     // Five seconds are added to the server's reset time, so the local reset fires only after the
     // server's.
@@ -1047,7 +1047,7 @@ public class FriendInfo
     char_idx = data.char_idx;                       //角色索引
     name = data.name;
     carrer_open_idx = data.carrer_idx;            //当前开启的卡池
-    sceneID = DataUserManager.Singleton().GetUserInstance().GetSceneID(carrer_open_idx);
+    sceneID = DataUserManager.Singleton().GetUserInstance().GetSceneID(carrer_open_idx, zenvodor.app.scene.CompetitionType.eCAREER_COMPETITION);
   }
   public bool isSelf
   { 

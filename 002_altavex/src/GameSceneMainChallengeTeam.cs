@@ -234,7 +234,7 @@ public class GameSceneMainChallengeTeam : GameSceneMainGame
             OtherTool.FixTransformParent(StartNPCPosList[Pos], Node.transform);
             Node.transform.parent = StartNPCPosList[Pos].parent;
             Node.transform.position = InitPosList[Index].InitPos;
-            Node.InitCar(m_GameCarPlayer, InitPosList[Index].CenterPath, NPCNode.IsRevertPath, m_GameCarPlayer.transform, 0, CarID);
+            Node.InitCar(m_GameCarPlayer, InitPosList[Index].CenterPath, NPCNode.IsRevertPath, m_GameCarPlayer.transform, 0, CarID, null, 9999, 9999f, true);
             Node.SetControlLevel(8);
             Node.SetControlLevel(8);
             Node.SetControlLevel(8);

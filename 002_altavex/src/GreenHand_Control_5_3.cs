@@ -133,7 +133,7 @@ public class GreenHand_Control_5_3 : GreenHand_Control_Base
     {
         // Fills boost to its max so pressing the button is sure to have an effect during the
         // tutorial.
-        this.m_Car.SetNo2(m_Car.mParameter.GetNo2MaxValue());
+        this.m_Car.SetNo2(m_Car.mParameter.GetNo2MaxValue(), ERecoverNo2.None);
         this.m_GreenHandUI.SetClickNo2CallBack(ClickNo2CallBack);
     }
 

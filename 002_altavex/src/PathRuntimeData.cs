@@ -20,7 +20,7 @@ public class PathRuntimeData
     /// </summary>
     public void FromBin( ByteArray bin )
     {
-        bin.Get_(ref DataCount);
+        bin.Get_(out DataCount);
         for (int i = 0; i < DataCount; i++)
         {
             PathRuntimeNode Node = new PathRuntimeNode();

@@ -49,9 +49,9 @@ public class PathRuntimeNode
     /// </summary>
     public void FromBin(ByteArray bin)
     {
-        bin.Get_(ref CarState);
-        bin.Get_(ref CarWheelRotate);
-        bin.Get_(ref CarSpeed);
+        bin.Get_(out CarState);
+        bin.Get_(out CarWheelRotate);
+        bin.Get_(out CarSpeed);
         bin.Get_(out RealTime);
         float y;
         bin.Get_(out y);

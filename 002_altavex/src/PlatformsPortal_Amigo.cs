@@ -84,7 +84,7 @@ public class PlatformsPortal_Amigo: PlatformsPortalBase
 		LogManager.Log("RequestPayInfo url=" + url);
 		HttpRequest vHttpReq = HttpRequest.Singleton();
 		SDKVivoGetPortalPayInfo vShopInfo  = new SDKVivoGetPortalPayInfo();
-        ShopConfigInfo vShopButtonInfo = DataConfigShop.Singleton().getShopConfigInfo(((uint)arg).ToString());
+        ShopConfigInfo vShopButtonInfo = DataConfigShop.Singleton().getShopConfigInfo((uint)arg);
 		vShopInfo.extInfo = vShopButtonInfo.ID.ToString();
 		vShopInfo.productName = vShopButtonInfo.ShopName;
 		vShopInfo.productDes = vShopButtonInfo.ShopName;

@@ -136,7 +136,7 @@ public class PlatformsPortal_Ralvilor:PlatformsPortalBase
                 string strShowContent = Localization.Get("CAR_SALE_7");
                 Action func = null;
                 Action funcCircle = null;
-                TipManager.Instance.ShowTip(strShowContent, func, funcCircle, null);
+                TipManager.Instance.ShowTip(strShowContent, null, null, null);
             }
             else
             {

@@ -31,8 +31,8 @@ public class UIActivityRuneGift : UIActivityBase
 		{
 			// Both items are filled straight from Goods, so this config needs at least two goods
 			// or these indexes throw.
-			mItemA.InitWithConfig((RewardElemInfo)actInfo.Goods[0],false);
-			mItemB.InitWithConfig((RewardElemInfo)actInfo.Goods[1],false);
+			mItemA.InitWithConfig(actInfo.Goods[0],false);
+			mItemB.InitWithConfig(actInfo.Goods[1],false);
 		}
 	}
 }

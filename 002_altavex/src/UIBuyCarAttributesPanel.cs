@@ -303,7 +303,7 @@ public class UIBuyCarAttributesPanel : Controller {
         if (costType ==  4)
         {
             // 货币不足以购买该车辆
-            if (costTypeVaule > DataUserManager.Singleton().GetUserInfo().CoinCount)
+            if (costTypeVaule > (long)DataUserManager.Singleton().GetUserInfo().CoinCount)
             {
                 // 刚开始玩游戏时，没有金币购买，最后会调用购买回调，官方指示直接提示黄色底纹的提示框
                 if (DataUserManager.Singleton().GetUserCarPort().GetCarCount() <= 0)
@@ -322,7 +322,7 @@ public class UIBuyCarAttributesPanel : Controller {
         else if (costType == 3)
         {
             // 如果车辆有半价优惠的话
-            if (halfPrice && (currentCar.m_CarParmmeter.m_Info.DiscountValue > DataUserManager.Singleton().GetUserInfo().DiamondCount) || (!halfPrice && costTypeVaule > DataUserManager.Singleton().GetUserInfo().DiamondCount))
+            if (halfPrice && (currentCar.m_CarParmmeter.m_Info.DiscountValue > DataUserManager.Singleton().GetUserInfo().DiamondCount) || (!halfPrice && costTypeVaule > (long)DataUserManager.Singleton().GetUserInfo().DiamondCount))
             {
                 // 刚开始玩游戏时，没有钻石购买，最后会调用购买回调，官方指示直接提示黄色底纹的提示框
                 if (DataUserManager.Singleton().GetUserCarPort().GetCarCount() <= 0)

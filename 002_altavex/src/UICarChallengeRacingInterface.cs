@@ -38,6 +38,8 @@ public class UICarChallengeRacingInterface : UIRaceBase
 
 	private DataUserCarPort carPort;
 
+	private ClientCompetitionEle kr;
+
 	private int m_ColumnLimit = 4;
 
 	/// <summary>

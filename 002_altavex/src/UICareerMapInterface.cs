@@ -506,23 +506,23 @@ public partial class UICareerMapInterface : UIRaceBase
         {
             case "CarrerMap_Activity_0"://视频奖励
                 _showUIInfo.pSender = 2;
-                SendEvent(EVENT_UI_SHOW_UI, _showUIInfo);
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, _showUIInfo);
                 break;
             case "CarrerMap_Activity_1"://世界涂鸦
                 _showUIInfo.pSender = 5;
-                SendEvent(EVENT_UI_SHOW_UI, _showUIInfo);
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, _showUIInfo);
                 break;
             case "CarrerMap_Activity_2"://QQ群
                 _showUIInfo.pSender = 7;
-                SendEvent(EVENT_UI_SHOW_UI, _showUIInfo);
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, _showUIInfo);
                 break;
             case "CarrerMap_Activity_3"://绑定有礼
                 _showUIInfo.pSender = 4;
-                SendEvent(EVENT_UI_SHOW_UI, _showUIInfo);
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, _showUIInfo);
                 break;
             case "CarrerMap_Activity_4":
                 _showUIInfo.pSender = 21;
-                SendEvent(EVENT_UI_SHOW_UI, _showUIInfo);
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, _showUIInfo);
                 break;
             default:
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIActivity");
@@ -687,7 +687,7 @@ public partial class UICareerMapInterface : UIRaceBase
             ShowUIInfo _showUIInfo = new ShowUIInfo();
             _showUIInfo.UIName = "UIUpdateCarInterface";
             _showUIInfo.pSender = _paramInfo;
-            SendEvent(EVENT_UI_SHOW_UI, _showUIInfo);
+            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, _showUIInfo);
         }
         else if (requeireType >= 6 && requeireType <= 8)//3项能力
         {
@@ -696,13 +696,13 @@ public partial class UICareerMapInterface : UIRaceBase
             ShowUIInfo _showUIInfo = new ShowUIInfo();
             _showUIInfo.UIName = "Main_UIProfile";
             _showUIInfo.pSender = UIProfile.TAG_ABILITY;
-            SendEvent(EVENT_UI_SHOW_UI, _showUIInfo);
+            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, _showUIInfo);
         }
         else if (requeireType == 9)//车女开通
         {
 
             targetInterfaceName = "UIGirl";
-            SendEvent(EVENT_UI_SHOW_UI, targetInterfaceName);
+            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, targetInterfaceName);
         }
         else if (requeireType == 11)//引擎维修
         {
@@ -713,12 +713,12 @@ public partial class UICareerMapInterface : UIRaceBase
             ShowUIInfo _showUIInfo = new ShowUIInfo();
             _showUIInfo.UIName = "UIUpdateCarInterface";
             _showUIInfo.pSender = _paramInfo;
-            SendEvent(EVENT_UI_SHOW_UI, _showUIInfo);
+            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, _showUIInfo);
         }
         else
         {
             targetInterfaceName = "UIMainInterface";
-            SendEvent(EVENT_UI_SHOW_UI, targetInterfaceName);
+            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, targetInterfaceName);
 
         }
     }

@@ -105,7 +105,7 @@ public class UICareerMapPageManager : Controller
             {
                 CarrerClientEle thisCarrerInfo = DataUserManager.Singleton().GetUserInstance().GetCarrerInfoWithID(listLevel[i].ID);
                 StarCount += (thisCarrerInfo == null) ? 0 : thisCarrerInfo.pass_info.star;
-                m_NodeList[m_NodeList.Count - 1].ShowStar(this, listLevel[i], ECareerMapNodeType.Refresh, (thisCarrerInfo == null)? 0 : thisCarrerInfo.pass_info.star, (thisCarrerInfo == null) ? 0 : thisCarrerInfo.times);
+                m_NodeList[m_NodeList.Count - 1].ShowStar(this, listLevel[i], ECareerMapNodeType.Refresh, (thisCarrerInfo == null)? 0 : thisCarrerInfo.pass_info.star, (thisCarrerInfo == null) ? 0 : (int)thisCarrerInfo.times);
                 if (CurrentUnLockLevel <= 0)
                 {
                     // Masks input for 0.2 s per earned star while the star animation plays; only
@@ -130,7 +130,7 @@ public class UICareerMapPageManager : Controller
                 }
                 CarrerClientEle thisCarrerInfo = DataUserManager.Singleton().GetUserInstance().GetCarrerInfoWithID(listLevel[i].ID);
                 StarCount += (thisCarrerInfo == null) ? 0 : thisCarrerInfo.pass_info.star;
-                m_NodeList[m_NodeList.Count - 1].ShowStar(this, listLevel[i], ECareerMapNodeType.Normal, (thisCarrerInfo == null) ? 0 : thisCarrerInfo.pass_info.star, (thisCarrerInfo == null) ? 0 : thisCarrerInfo.times);
+                m_NodeList[m_NodeList.Count - 1].ShowStar(this, listLevel[i], ECareerMapNodeType.Normal, (thisCarrerInfo == null) ? 0 : thisCarrerInfo.pass_info.star, (thisCarrerInfo == null) ? 0 : (int)thisCarrerInfo.times);
             }
             else if (CurrentLastLevel < listLevel[i].ID)
             {

@@ -154,7 +154,7 @@ public class UIDailyRewradLevelInterface : UIRaceBase
                 uiPageCS.name = ((i + 1) % m_ColumnLimit).ToString();
                 // The page number is (i + 1) / 6, plus 6 when level is above 2. For example, i =
                 // 11 at level 3 gives 2 + 6 = 8.
-                uiPageCS.InitLevelWithInfoList((i + 1) / 6 + (GetSubStationID() > 2 ? 6 : 0), pageLevelList, this, GetSubStationID(), mPath);
+                uiPageCS.InitLevelWithInfoList((i + 1) / 6 + (GetSubStationID() > 2 ? 6 : 0), pageLevelList, this, GetSubStationID(), mPath, 0);
                 // The list is cleared, not replaced, so the next page reuses the same list
                 // instance.
                 pageLevelList.Clear();

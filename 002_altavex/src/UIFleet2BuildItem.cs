@@ -67,7 +67,7 @@ public class UIFleet2BuildItem : Controller
         {
             m_StarBar.StartSpriteName = m_config.Icon + "-1";
             m_StarBar.EmptySpriteName = m_config.Icon + "-2";
-            m_StarBar.SetLevel(m_level);
+            m_StarBar.SetLevel(m_level, 0);
         }
     }
 

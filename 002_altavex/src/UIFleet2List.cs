@@ -266,7 +266,7 @@ public class UIFleet2List : Controller
             fleet_id = m_selectInfo.fleet_id;
         }
 		
-		FleetDataManager.Instance.ReqJoinFleet( fleet_id );
+		FleetDataManager.Instance.ReqJoinFleet( fleet_id, null );
     }
 
     object OnHandleCarTeamList(object pSender)

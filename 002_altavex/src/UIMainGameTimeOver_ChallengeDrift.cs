@@ -111,7 +111,7 @@ public class UIMainGameTimeOver_ChallengeDrift : UIMainGameTimeOver_Base
         mShowTime = Time.realtimeSinceStartup;
         mTimer = mLoseTime;
 
-        int mPlayerDistance = m_Player.mCurrentDriftDistance;
+        int mPlayerDistance = (int)m_Player.mCurrentDriftDistance;
         int mMaxDis = (GameSceneManager.Singleton().mCurrentLevel as GameSceneMainGame).m_maxDistance;
 
         // Once the player has passed m_maxDistance, the remaining-distance text would go negative,

@@ -116,7 +116,7 @@ public class UIMainGameTimeOver_ChallengeNo2 : UIMainGameTimeOver_Base
         mTimer = mLoseTime;
 
         // This mode measures move distance, where the drift challenge measures drift distance.
-        int mPlayerDistance = m_Player.mCurrentMoveDistance;
+        int mPlayerDistance = (int)m_Player.mCurrentMoveDistance;
         int mMaxDis = (GameSceneManager.Singleton().mCurrentLevel as GameSceneMainGame).m_maxDistance;
 
         // Past the maximum, a fixed message replaces the negative remaining distance.

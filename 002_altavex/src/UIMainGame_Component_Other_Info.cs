@@ -109,7 +109,7 @@ public class UIMainGame_Component_Other_Info : MonoBehaviour
 		if (!(mTarget == null) && !(mPlayer == null) && Time.frameCount % 2 != 0)
 		{
 			Vector3 vector = mTarget.transform.position - mPlayer.transform.position;
-			vector = OtherTool.RotateVector3(Vector3.back, OtherTool.GetAngle(0f - mPlayer.GetCenterDirtector(), vector)).normalized;
+			vector = OtherTool.RotateVector3(Vector3.back, OtherTool.GetAngle(-mPlayer.GetCenterDirtector(), vector)).normalized;
 			Vector2 vector2 = new Vector2(vector.x, vector.z);
 			// Projects the normalized bearing onto the bottom edge line and scales by the aspect
 			// ratio to get a horizontal offset.

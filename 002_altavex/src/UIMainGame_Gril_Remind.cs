@@ -41,7 +41,7 @@ public class UIMainGame_Gril_Remind : UIBase
     {
         // Hint texts are one '|'-separated localized string; the hint type's integer value indexes
         // this list and mRemindAudio, so both must follow enum order.
-        mRemindString = CommonFunction.Split(Localization.Get("UIMainGame_Gril_Remind_1"),'|');
+        mRemindString = CommonFunction.Split<string>(Localization.Get("UIMainGame_Gril_Remind_1"),'|');
         mAudio = this.audio;
         mAudio.volume = SoundManager.Singleton().m_SoundEffect.GetVolume();
         m_LabelEffect = m_RemindLabel.GetComponent<TypewriterEffect>();

@@ -89,13 +89,13 @@ public class UIOnlineRaceModelSlection : UIBase
         }
         // Events are registered on enable and removed on disable, so a hidden screen never handles
         // detail replies or level-init events.
-        RegistEvent(EventFriend.EVENT_PLAYER_DETAIL_INFO, OnPlayerDetailInfo);
+        RegistEvent(GameEvent.EventFriend.EVENT_PLAYER_DETAIL_INFO, OnPlayerDetailInfo);
 
         RegistListen(FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, OnHandleListenInitLevelFinish);
     }
     void OnDisable()
     {
-        UnRegistEvent(EventFriend.EVENT_PLAYER_DETAIL_INFO, OnPlayerDetailInfo);
+        UnRegistEvent(GameEvent.EventFriend.EVENT_PLAYER_DETAIL_INFO, OnPlayerDetailInfo);
         UnRegistListen(FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, OnHandleListenInitLevelFinish);
     }
     /// <summary>

@@ -519,7 +519,7 @@ public class UIOnlineRacingStartInterface : UIRaceStartBase
         OtherTool.SetLayer(modelobj, m_CarPanel.layer);
         // The loaded model must contain an EffectCarPlant somewhere in its children; otherwise
         // this call throws.
-        modelobj.GetComponentInChildren<EffectCarPlant>().InitWithConfig(m_CurrentCar.m_CarConfig.TypeId, m_CurrentCar.m_CarParmmeter.m_Data);
+        modelobj.GetComponentInChildren<EffectCarPlant>().InitWithConfig(m_CurrentCar.m_CarConfig.TypeId, m_CurrentCar.m_CarParmmeter.m_Data, false);
 
 
         m_TweenPos.ResetToBeginning();

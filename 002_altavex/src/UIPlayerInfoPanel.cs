@@ -172,8 +172,8 @@ public partial class UIPlayerInfoPanel : UIBase
         // Handlers are added in OnEnable and removed in OnDisable. This keeps a hidden panel from
         // reacting to friend, detail or scene events meant for a later showing.
         RegistEvent(WebEvent.kMSGIDX_REP_FRIEND_OP_RESULT, new RegistFunction(OnFriendOPResult));
-        RegistEvent(EventFriend.EVENT_PLAYER_DETAIL_INFO, new RegistFunction(OnPlayerDetailInfo));
-        RegistEvent(EventTencent.Event_Tencent_REP_LoadedPortrait, new RegistFunction(OnHandleLoadedPortrait));
+        RegistEvent(GameEvent.EventFriend.EVENT_PLAYER_DETAIL_INFO, new RegistFunction(OnPlayerDetailInfo));
+        RegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, new RegistFunction(OnHandleLoadedPortrait));
         RegistListen(FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, new RegistFunction(OnHandleListenInitLevelFinish));
         RegistListen(WebEvent.EVENT_WEB_RELOGIN_FINISH, new RegistFunction(OnHandleReloginFinish));
     }
@@ -181,8 +181,8 @@ public partial class UIPlayerInfoPanel : UIBase
     private void OnDisable()
     {
         UnRegistEvent(WebEvent.kMSGIDX_REP_FRIEND_OP_RESULT, new RegistFunction(OnFriendOPResult));
-        UnRegistEvent(EventFriend.EVENT_PLAYER_DETAIL_INFO, new RegistFunction(OnPlayerDetailInfo));
-        UnRegistEvent(EventTencent.Event_Tencent_REP_LoadedPortrait, new RegistFunction(OnHandleLoadedPortrait));
+        UnRegistEvent(GameEvent.EventFriend.EVENT_PLAYER_DETAIL_INFO, new RegistFunction(OnPlayerDetailInfo));
+        UnRegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, new RegistFunction(OnHandleLoadedPortrait));
         UnRegistListen(FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, new RegistFunction(OnHandleListenInitLevelFinish));
         UnRegistListen(WebEvent.EVENT_WEB_RELOGIN_FINISH, new RegistFunction(OnHandleReloginFinish));
     }
@@ -760,5 +760,28 @@ public partial class UIPlayerInfoPanel : UIBase
         {
             titleEffect.transform.GetChild(i).gameObject.SetActive(false);
         }
+    }
+
+    //显示称号特效
+    void ShowTitleEffect(uint type, uint rank)
+    {
+        // DestroyEffect only hides the effects, so one already built under this name is shown
+        // again instead of being loaded a second time.
+        DestroyEffect();
+        if (type == 0 || rank == 0)
+        {
+            return;
+        }
+        string eff_name = UIDriverFile.TITLE_NAME_1 + type + "_0" + rank;
+        Transform eff = titleEffect.transform.Find(eff_name);
+        if (eff != null)
+        {
+            eff.gameObject.SetActive(true);
+            return;
+        }
+        GameObject effobj = Instantiate(ResourcesManager.Singleton().LoadGameEffectObj(eff_name)) as GameObject;
+        effobj.name = eff_name;
+        GameObjectTool.AttachToFatherWithRestore(effobj, titleEffect);
+        NGUITools.SetLayer(effobj, titleEffect.layer);
     }
 }

@@ -311,6 +311,6 @@ public class UIProfileNoble : Controller
         // Tests bit m_VipLv of the server flag field. A set bit means that tier's reward was
         // claimed.
         int flag = 1 << m_VipLv;
-        return ((DataUserManager.Singleton().GetUserInfo().vip_forever_reward_flag & flag) == 0) ? false : true;
+        return ((DataUserManager.Singleton().GetUserInfo().vip_forever_reward_flag & (uint)flag) == 0) ? false : true;
     }
 }

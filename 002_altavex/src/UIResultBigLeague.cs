@@ -252,7 +252,7 @@ public class UIResultBigLeague : UIBase
             //大奖赛
             elemReard.m_isGrandPrix = true;
 
-            elemReard.m_lvIndex = (uint)m_Info.resultInfo.m_LevelIndex;
+            elemReard.m_lvIndex = (int)m_Info.resultInfo.m_LevelIndex;
 
             elemReard.m_CarId = m_Info.carPlayerInfo.mParameter.m_Data.m_CarID;
            

@@ -49,7 +49,7 @@ public class UIResultCount : UIBase {
 		itemTemp = m_itemList[2]; //N2总次数
 		itemTemp.m_title_tf.text = Localization.Get("RACE_RESULT_39");
 		// The total counts every boost once, unlike the weighted sum on the classic screen.
-		uint n2Times = m_Info.carPlayerInfo.mCurrentNo2Times_3 + m_Info.carPlayerInfo.mCurrentNo2Times_2 + m_Info.carPlayerInfo.mCurrentNo2Times_1;
+		int n2Times = m_Info.carPlayerInfo.mCurrentNo2Times_3 + m_Info.carPlayerInfo.mCurrentNo2Times_2 + m_Info.carPlayerInfo.mCurrentNo2Times_1;
 		itemTemp.m_value_tf.text = "[685df9]" + n2Times + " " + Localization.Get("RACE_RESULT_34") + "[-]";
 
 		itemTemp = m_itemList[3]; //Super N2次数

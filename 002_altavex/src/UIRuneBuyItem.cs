@@ -44,10 +44,10 @@ public class UIRuneBuyItem : Controller
         switch(modType)
         {
             case 4:
-                cur = user_info.CoinCount;
+                cur = (long)user_info.CoinCount;
                 break;
             case 3:
-                cur = user_info.DiamondCount;
+                cur = (long)user_info.DiamondCount;
                 break;
         }
         txt_cur.text = cur.ToString();

@@ -141,7 +141,7 @@ public class UIRuneList : UIBase
         }
         else
         {
-            SendEvent(EventRune.EVE_SELECT_RUNE_FORM_PACK, curSelect.info);
+            SendEvent(GameEvent.EventRune.EVE_SELECT_RUNE_FORM_PACK, curSelect.info);
         }
 
         OnClickExit();

@@ -105,7 +105,7 @@ public class UIUpdateCarAttributesPanel : UIBase
         }
         // The buff block shows only for main parts paid in diamonds, resource type 3. Sub parts
         // and other cost types hide both buff panels.
-        if (currentCar != null && currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
+        if (currentCar != null && currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
         {
             DataUserInfo userInfo = DataUserManager.Singleton().GetUserInfo();
             // Seconds left on the repair buff. The buff counts as active only while this is above
@@ -277,7 +277,7 @@ public class UIUpdateCarAttributesPanel : UIBase
         bool inActiveTime = true;
 
         uint year = 0, mon = 0, day = 0, hour = 0, min = 0;
-        TimeUtils.GetNowTime(ref year, ref mon, ref day, ref hour, ref min);
+        TimeUtils.GetNowTime(out year, out mon, out day, out hour, out min);
 
         // 检测是否在维修减半期间
         uint[] halfTimeStart = DataConfigGame.m_HalfPriceRepairStart;
@@ -402,7 +402,7 @@ public class UIUpdateCarAttributesPanel : UIBase
 
         if (isSubUnitSelect)
         {
-            if (currentCar.mSubUnitList[(int)m_CurrentItemPos].m_UnitInfo == null)
+            if (currentCar.mSubUnitList[(uint)m_CurrentItemPos].m_UnitInfo == null)
             {
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("PART_30"), null, null, null, null, true, true));
 
@@ -411,7 +411,7 @@ public class UIUpdateCarAttributesPanel : UIBase
 
             // A sub part with no next level has nothing to upgrade, so the click is silently
             // ignored.
-            if (currentCar.mSubUnitList[(int)m_CurrentItemPos].m_UnitInfo.NextID == 0)
+            if (currentCar.mSubUnitList[(uint)m_CurrentItemPos].m_UnitInfo.NextID == 0)
             {
                 return null;
             }
@@ -430,7 +430,7 @@ public class UIUpdateCarAttributesPanel : UIBase
         {
             // A maxed main part gets a hint, and the scale tween replays from the start on each
             // click.
-            if (!currentCar.mMainUnitList[(int)m_CurrentItemPos].GetIsUPLevel())
+            if (!currentCar.mMainUnitList[(uint)m_CurrentItemPos].GetIsUPLevel())
             {
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), Localization.Get("PART_31"), new string[] { Localization.Get("COMMON_KNOW") }, null, null, null, true, true));
 
@@ -440,9 +440,9 @@ public class UIUpdateCarAttributesPanel : UIBase
 
                 return null;
             }
-            int consume = currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value;
+            int consume = currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value;
 
-			if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 4)
+			if (currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 4)
             {
                 if (consume > (int)DataUserManager.Singleton().GetUserInfo().CoinCount)
                 {
@@ -470,7 +470,7 @@ public class UIUpdateCarAttributesPanel : UIBase
                     OnUITipButtonClicked1(0);
                 }
             }
-            else if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
+            else if (currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
             {
                 if (m_isInActive)
                 {
@@ -498,13 +498,13 @@ public class UIUpdateCarAttributesPanel : UIBase
                 }
                 
             }
-            else if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 8)
+            else if (currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 8)
             {
                 // The same item ID feeds both the count check and m_mater_list.
                 // OnUITipButtonClicked1 later reads m_mater_list when level_up_type is 1.
-                int itemCount = DataUserManager.Singleton().GetItemDataManager().GetHasItemCount((uint)currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Param_ID);
+                int itemCount = DataUserManager.Singleton().GetItemDataManager().GetHasItemCount((uint)currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Param_ID);
 
-                m_mater_list = DataUserManager.Singleton().GetItemDataManager().GetItemList((uint)currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Param_ID);
+                m_mater_list = DataUserManager.Singleton().GetItemDataManager().GetItemList((uint)currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Param_ID);
 
                 // Blocks the upgrade when the player holds no item or the total experience falls
                 // short. m_mater_list[0] is read only after itemCount >= 1 has passed, because the
@@ -551,7 +551,7 @@ public class UIUpdateCarAttributesPanel : UIBase
 
             if (level_up_type == 1)
             {
-                int consume = currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value;
+                int consume = currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value;
 
                 PartsCompostElem elem;
                 DataItemInfo dataItem;
@@ -604,7 +604,7 @@ public class UIUpdateCarAttributesPanel : UIBase
 
             // Sends the player to the diamond shop for diamond-cost parts and to the gold shop
             // otherwise.
-            if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
+            if (currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
             {
                 si.pSender = System.Convert.ToUInt32(ShopType.Shop_Diamond);
             }
@@ -736,7 +736,7 @@ public class UIUpdateCarAttributesPanel : UIBase
 
         // The main unit list is used even when a sub part is selected, so this index must be valid
         // in both lists.
-        if (currentCar.mMainUnitList[(int)m_CurrentItemPos].GetIsUPLevel())
+        if (currentCar.mMainUnitList[(uint)m_CurrentItemPos].GetIsUPLevel())
         {
             SetIsShowUPLevel(true);
 
@@ -744,21 +744,21 @@ public class UIUpdateCarAttributesPanel : UIBase
 
             if (isSubUnitSelect)
             {
-                itemID = currentCar.mSubUnitList[(int)m_CurrentItemPos].m_ItemID;
+                itemID = currentCar.mSubUnitList[(uint)m_CurrentItemPos].m_ItemID;
 
-                if (itemID > 0 && currentCar.mSubUnitList[(int)m_CurrentItemPos].m_UnitInfo.NextID > 0)
+                if (itemID > 0 && currentCar.mSubUnitList[(uint)m_CurrentItemPos].m_UnitInfo.NextID > 0)
                 {
-                    currentCar.UpdateSubUnitItem(m_CurrentItemPos, currentCar.mSubUnitList[(int)m_CurrentItemPos].m_UnitInfo.NextID);
+                    currentCar.UpdateSubUnitItem(m_CurrentItemPos, currentCar.mSubUnitList[(uint)m_CurrentItemPos].m_UnitInfo.NextID);
                 }
             }
             else
             {
-                itemID = currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.ID;
+                itemID = currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.ID;
                 // Swaps the part for its next level only long enough to read the upgraded stats.
                 // Stats read after this line are the next-level values; the original item is put
                 // back below. Any early return between here and the restore would leave the car
                 // showing the next level.
-                currentCar.UpdateMainUnitItem(m_CurrentItemPos, currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.NextLevelID);
+                currentCar.UpdateMainUnitItem(m_CurrentItemPos, currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.NextLevelID);
             }
 
             m_AccelerationBar_NextLevel.gameObject.SetActive(false);
@@ -954,7 +954,7 @@ public class UIUpdateCarAttributesPanel : UIBase
 			m_itemIcon.gameObject.SetActive(false);
             costLabel.text = string.Empty;
 
-            if (currentCar.mSubUnitList[(int)m_CurrentItemPos].m_UnitInfo == null)
+            if (currentCar.mSubUnitList[(uint)m_CurrentItemPos].m_UnitInfo == null)
             {       
                 m_btn.SetActive(false);
                 setBg(3);
@@ -964,13 +964,13 @@ public class UIUpdateCarAttributesPanel : UIBase
                 m_btn.SetActive(true);
                 setBg(2);
 
-                if (currentCar.mSubUnitList[(int)m_CurrentItemPos].m_UnitInfo.StarsUp_Paper_ID > 0)
+                if (currentCar.mSubUnitList[(uint)m_CurrentItemPos].m_UnitInfo.StarsUp_Paper_ID > 0)
                 {
                     buttonLabel.text = Localization.Get("PART_17");
                 }
                 else
                 {
-                    if (currentCar.mSubUnitList[(int)m_CurrentItemPos].m_UnitInfo.NextID == 0)
+                    if (currentCar.mSubUnitList[(uint)m_CurrentItemPos].m_UnitInfo.NextID == 0)
                     {
                         buttonLabel.text = Localization.Get("PART_32");
                     }
@@ -988,7 +988,7 @@ public class UIUpdateCarAttributesPanel : UIBase
             costLabel.transform.localPosition = new Vector3(75, 275, 0);
 
 			//当前最高等级
-			if (!currentCar.mMainUnitList[(int)m_CurrentItemPos].GetIsUPLevel())
+			if (!currentCar.mMainUnitList[(uint)m_CurrentItemPos].GetIsUPLevel())
             {
 				buttonLabel.text = Localization.Get("PART_32");
                 costLabel.gameObject.SetActive(false);
@@ -1004,10 +1004,10 @@ public class UIUpdateCarAttributesPanel : UIBase
 
                     // Item-cost parts (type 8) skip the numeric cost here. Their label is built
                     // below as required/owned plus the item name.
-                    if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type != 8)
+                    if (currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type != 8)
                     {
                         int cost;
-                        if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
+                        if (currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
                         {
                             if (m_isInActive)
                             {
@@ -1015,21 +1015,21 @@ public class UIUpdateCarAttributesPanel : UIBase
                                 // wins over the repair buff and the two never stack here. The
                                 // click handler does stack them, so the shown price and the
                                 // checked price can differ when both apply.
-                                cost = (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value + 1)/2;
+                                cost = (currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value + 1)/2;
                             }
                             else if (isHaveUpBuff)//维修增效优惠
                             {
-                                cost = (int)System.Math.Ceiling((decimal)(currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value *DataConfigGame.m_RepairActiveParam));
+                                cost = (int)System.Math.Ceiling((decimal)(currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value *DataConfigGame.m_RepairActiveParam));
                                 
                             }
                             else
                             {
-                                cost = currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value;
+                                cost = currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value;
                             }
                         }
                         else
                         {
-                            cost = currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value;
+                            cost = currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value;
                         }
 
                         if (isInit)
@@ -1043,14 +1043,14 @@ public class UIUpdateCarAttributesPanel : UIBase
                     }
 
 				buttonLabel.text = Localization.Get("PART_33");
-				if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 4)
+				if (currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 4)
 				{
 					m_itemIcon.gameObject.SetActive(false);
 					coinSprite.SetActive(true);
 					diamondSprite.SetActive(false);
                     refitBuffIcon.SetActive(false);
 				}
-				else if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
+				else if (currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 3)
 				{
 					m_itemIcon.gameObject.SetActive(false);
 					coinSprite.SetActive(false);
@@ -1058,7 +1058,7 @@ public class UIUpdateCarAttributesPanel : UIBase
 
                     // agentInfo is only refreshed on the diamond path. On other paths it keeps the
                     // value from the last diamond part, and FastUpButtonOnClick reads it.
-                    agentInfo = DataConfigMainUintAgent.Singleton().GetConfigInfo(currentCar.mMainUnitList[(int)m_CurrentItemPos].m_ID);
+                    agentInfo = DataConfigMainUintAgent.Singleton().GetConfigInfo(currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_ID);
 
                     if (isHaveUpBuff)//维修增效优惠
                     {
@@ -1080,13 +1080,13 @@ public class UIUpdateCarAttributesPanel : UIBase
                         m_fastUpBtnLabel.text = agentInfo.Button;
                     }
 				}
-				else if (currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 8)
+				else if (currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Type == 8)
 				{
 					m_itemIcon.gameObject.SetActive(true);
 					coinSprite.SetActive(false);
 					diamondSprite.SetActive(false);
 
-					ItemConfigInfo itemInfo = DataConfigItem.Singleton().getItemConfigInfo((uint)currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Param_ID);//消耗物品的配置信息
+					ItemConfigInfo itemInfo = DataConfigItem.Singleton().getItemConfigInfo((uint)currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Param_ID);//消耗物品的配置信息
 
 					if (itemInfo != null)
 					{
@@ -1095,7 +1095,7 @@ public class UIUpdateCarAttributesPanel : UIBase
 						// Label shows required amount over owned count, then the item name on a
 						// second line. The owned count is not checked against the requirement
 						// here.
-						costLabel.text = "[83ff37]" + Localization.Get("PART_63") + " " + currentCar.mMainUnitList[(int)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value + "[-]/[f6ff00]" + DataUserManager.Singleton().GetItemDataManager().GetHasItemCount(itemInfo.ID) + "[-]\n" + itemInfo.Name;
+						costLabel.text = "[83ff37]" + Localization.Get("PART_63") + " " + currentCar.mMainUnitList[(uint)m_CurrentItemPos].m_UnitInfo.LevelUp_Resource_Value + "[-]/[f6ff00]" + DataUserManager.Singleton().GetItemDataManager().GetHasItemCount(itemInfo.ID) + "[-]\n" + itemInfo.Name;
 					}
 
                     // The cost label moves left for item costs and is put back on each refresh.

@@ -264,7 +264,7 @@ public class UIUpdateCarInterface : UIBase {
     {
         // The main part that just gained a star is the one at the current slot's Order. Order is
         // 1-based, hence the -1.
-        uint starNum = currentCar.mMainUnitList[(int)m_posConfig.Order - 1].m_UnitInfo.Level;
+        uint starNum = currentCar.mMainUnitList[(uint)m_posConfig.Order - 1].m_UnitInfo.Level;
         unitInfoPane.showLvEff();
         // The 0.5s delay lets the level effect start before the unlock check and its tip.
         Invoke("showTips", 0.5f);

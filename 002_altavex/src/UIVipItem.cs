@@ -108,7 +108,7 @@ public class UIVipItem : Controller
     private bool isDrawVipRewardFinished()
     {
         int flag = 1 << m_vipLv;
-        return ((DataUserManager.Singleton().GetUserInfo().vip_forever_reward_flag & flag) == 0) ? false : true;
+        return ((DataUserManager.Singleton().GetUserInfo().vip_forever_reward_flag & (uint)flag) == 0) ? false : true;
     }
 
     object OnVipDrawFlagChange(object pSender)

@@ -1,6 +1,7 @@
 // Stand-in for the CodeStage anti-cheat toolkit's obscured value types: each keeps its value XOR-ed with a
 // key in memory (so a memory scanner does not find the plain number) and converts implicitly to and from
-// its plain type. SetNewCryptoKey changes the key used by values created afterwards.
+// its plain type (ObscuredInt also explicitly to uint, ushort and byte). SetNewCryptoKey changes the key
+// used by values created afterwards.
 using System;
 
 namespace CodeStage
@@ -49,6 +50,21 @@ namespace CodeStage
         public static implicit operator int(ObscuredInt value)
         {
             return value.Value;
+        }
+
+        public static explicit operator uint(ObscuredInt value)
+        {
+            return (uint)value.Value;
+        }
+
+        public static explicit operator ushort(ObscuredInt value)
+        {
+            return (ushort)value.Value;
+        }
+
+        public static explicit operator byte(ObscuredInt value)
+        {
+            return (byte)value.Value;
         }
 
         public static ObscuredInt operator ++(ObscuredInt input)

@@ -334,9 +334,9 @@ public class UIButton : UIButtonColor
     /// <summary>
     /// Project addition: enables or disables the button.
     /// </summary>
-    public void SetEnable(bool enable)
+    public void SetEnable(bool isEnable)
     {
-        isEnabled = enable;
+        isEnabled = isEnable;
     }
 
     protected virtual void OnClick()

@@ -136,10 +136,39 @@ public class iTween : MonoBehaviour
     }
 
     /// <summary>
+    /// The point at 'percent' (0..1) along a smooth curve through the transforms' positions.
+    /// </summary>
+    public static Vector3 PointOnPath(Transform[] path, float percent)
+    {
+        return PointOnPath(Positions(path), percent);
+    }
+
+    /// <summary>
     /// Draws the path as an editor gizmo; there is no editor view here.
     /// </summary>
     public static void DrawPath(Vector3[] path)
     {
+    }
+
+    /// <summary>
+    /// Draws the path through the transforms as an editor gizmo; there is no editor view here.
+    /// </summary>
+    public static void DrawPath(Transform[] path)
+    {
+    }
+
+    static Vector3[] Positions(Transform[] path)
+    {
+        if (path == null)
+        {
+            return null;
+        }
+        Vector3[] positions = new Vector3[path.Length];
+        for (int i = 0; i < path.Length; ++i)
+        {
+            positions[i] = path[i].position;
+        }
+        return positions;
     }
 
     void ReadCommonArgs()

@@ -15,7 +15,7 @@ namespace zenvodor.app.unit
 
         public class CarID
         {
-            public uint car_idx;
+            public ulong car_idx;
         }
 
         public class InnerUnion
@@ -42,7 +42,7 @@ namespace zenvodor.app.unit
         {
             ByteArray bin = new ByteArray();
             bin.Put((byte)type);
-            bin.Put(type == UnitType.UNITTYPE_CAR ? innerUnion.car.car_idx : innerUnion.player.char_idx);
+            bin.Put(type == UnitType.UNITTYPE_CAR ? (uint)innerUnion.car.car_idx : innerUnion.player.char_idx);
             return bin.GetData();
         }
     }
