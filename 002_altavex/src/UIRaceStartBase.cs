@@ -11,64 +11,29 @@ using static zenvodor.protocol.c2ss;
 /// back to OnHandleRepEnterSceneBase, which builds the level (GetLevelSendInfo), sends
 /// EVENT_FIGHT_INIT_LEVEL to GameSceneManager and opens the race HUD. A screen that needs more than
 /// the level table (its own cars, server AI, records) overrides GetLevelSendInfo or the reply.
-/// The screen's fields (m_RacingID, currentLevelData, carIDs, levelIndex, ...) are set by its ShowUI.
+/// The level fields of UIRaceBase (m_RacingID, currentLevelData, carIDs, levelIndex, ...) are set by
+/// the screen's ShowUI.
 /// </summary>
-public class UIRaceStartBase : UIBase
+public class UIRaceStartBase : UIRaceBase
 {
-    protected DataUserManager userManager;
-    protected DataUserInfo m_UserInfo;
-    protected DataUserInstance m_UserInstance;
-    /// <summary>
-    /// The 3-D garage the screen shows its car in; null when the main scene has none.
-    /// </summary>
-    protected UICarPort m_CarPort;
-
-    protected uint m_RacingID;
-    protected LevelDataInfo currentLevelData;
-    protected List<LevelDataInfo> m_LevelData;
-    /// <summary>
-    /// Index of the level within its mode (stage, car grade, branch).
-    /// </summary>
-    protected int levelIndex;
-    /// <summary>
-    /// The cars chosen for the race; empty means the current car of the garage.
-    /// </summary>
-    protected List<uint> carIDs = new List<uint>();
     protected int carQuality;
     /// <summary>
     /// The car girls riding along (ModelID of the player's car).
     /// </summary>
     protected List<uint> girls = new List<uint>();
-    /// <summary>
-    /// Extra value of the level, e.g. the distance to beat in a challenge (maxDistance).
-    /// </summary>
-    protected float param;
-    /// <summary>
-    /// Screen width against the 4:3 layout the screens were made for.
-    /// </summary>
-    protected float scale_x = 1f;
 
     // Records of the mode the screen shows, kept for the enter-scene reply.
     protected ClientCompetitionEle m_CompitionEle;
-    protected ClientCompetitionEle clientData;
     protected ClientCompetitionEle kr;
     protected ClientCompetitionEle clientCompetitionEle;
     protected LevelRankInfo m_RankInfo;
     protected LevelRankInfo ks;
-    protected LevelRankInfo levelRankInfo;
     protected LevelRankInfo tempRankInfo;
     protected LevelRankInfo currentRankInfo;
     /// <summary>
     /// Floor of a layered challenge (DataLevelSendInfo.level).
     /// </summary>
     protected int currentInstanceLevel;
-
-    // The opponent of a car challenge, from the server's transfer result: raced as one more AI.
-    protected CarChallengeInfoDB carChallengeInfoDB;
-    protected BinLookCarGirlData binLookCarGirlData;
-    protected SRaceCarColorInfo mCacheCarPaintInfo;
-    protected uint WholePaint;
-    protected byte PicID;
 
     /// <summary>
     /// Set by ReqTransferScene until the server's EnterScene arrives, so only the screen that asked
@@ -88,24 +53,8 @@ public class UIRaceStartBase : UIBase
         }
     }
 
-    protected virtual void Awake()
-    {
-        userManager = DataUserManager.Singleton();
-        m_UserInfo = userManager.GetUserInfo();
-        m_UserInstance = userManager.GetUserInstance();
-        Camera vCamera = NGUITools.FindCameraForLayer(gameObject.layer);
-        if (vCamera != null && vCamera.pixelHeight > 0)
-        {
-            scale_x = (float)vCamera.pixelWidth / vCamera.pixelHeight / (4.0f / 3.0f);
-        }
-    }
-
     protected virtual void Start()
     {
-        if (m_CarPort == null)
-        {
-            m_CarPort = UICarPort.Singleton();
-        }
     }
 
     protected virtual void OnEnable()
@@ -122,16 +71,6 @@ public class UIRaceStartBase : UIBase
         UnRegistListen(GameEvent.WebEvent.kMSGIDX_REP_COMPETITION_RESET_TIME, OnHandleCompletitionResetTime);
         UnRegistListen(GameEvent.WebEvent.kMSGIDX_REP_FRIEND_COMP_DATA, OnHandleRankListInstance);
         UnRegistListen(GameEvent.WebEvent.kMSGIDX_REP_RANK_OBJ_RESULT, OnHandleRankResultInstance);
-    }
-
-    public override void ShowUI(object pSender)
-    {
-        base.ShowUI(pSender);
-        if (userManager == null)
-        {
-            Awake();
-        }
-        m_CarPort = UICarPort.Singleton();
     }
 
     /// <summary>
@@ -416,54 +355,6 @@ public class UIRaceStartBase : UIBase
         Info.UIName = "UIShop";
         Info.pSender = System.Convert.ToUInt32(vObj != null && (int)vObj == 3 ? 5 : 1);
         SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, Info);
-    }
-
-    /// <summary>
-    /// A copy of vPrefab under vParent, on its layer, named by vIndex (rows find their data by name).
-    /// </summary>
-    protected GameObject CreateNewItem(Object vPrefab, uint vIndex, Transform vParent, Vector3 vPos = default(Vector3), Vector3 vAngle = default(Vector3))
-    {
-        if (vPrefab == null)
-        {
-            LogManager.LogError("CreateNewItem: no item prefab!");
-            return null;
-        }
-        GameObject Item = Instantiate(vPrefab) as GameObject;
-        Item.transform.parent = vParent;
-        NGUITools.SetLayer(Item, vParent.gameObject.layer);
-        Item.transform.localPosition = vPos;
-        Item.transform.localEulerAngles = vAngle;
-        Item.transform.localScale = Vector3.one;
-        Item.name = vIndex.ToString();
-        return Item;
-    }
-
-    /// <summary>
-    /// A page grid under vParent named by its page index.
-    /// </summary>
-    protected UIGrid CreateNewGrid(Object vPrefab, int vIndex, Transform vParent)
-    {
-        GameObject Grid = CreateNewItem(vPrefab, (uint)vIndex, vParent);
-        return Grid == null ? null : Grid.GetComponent<UIGrid>();
-    }
-
-    /// <summary>
-    /// An empty place-holder slot; named to sort after the real items.
-    /// </summary>
-    protected GameObject CreateNewAlphaItem(Object vPrefab, Transform vParent)
-    {
-        if (vPrefab == null)
-        {
-            LogManager.Log("CreateNewAlphaItem: no item prefab!");
-            return null;
-        }
-        GameObject Item = Instantiate(vPrefab) as GameObject;
-        Item.transform.parent = vParent;
-        NGUITools.SetLayer(Item, vParent.gameObject.layer);
-        Item.transform.localPosition = Vector3.zero;
-        Item.transform.localScale = Vector3.one;
-        Item.name = "ZAlphaItem";
-        return Item;
     }
 
     /// <summary>

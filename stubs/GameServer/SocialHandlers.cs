@@ -81,6 +81,9 @@ namespace GameServerStandIn
         public static void Register(GameServer server)
         {
             s_Server = server;
+            // Character ids start over with each server, so the state kept for them does too.
+            s_States = new Dictionary<uint, SocialState>();
+            s_Fleets = new Dictionary<uint, Fleet>();
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MAIL_LIST, OnReqMailList);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_READ_MAIL, OnReqReadMail);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_TAKE_MAIL, OnReqTakeMail);

@@ -20,6 +20,8 @@ namespace GameServerStandIn
         public static void Register(GameServer server)
         {
             s_Server = server;
+            s_Friends = new Dictionary<uint, List<uint>>();
+            s_Presented = new Dictionary<uint, List<uint>>();
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_FRIEND_OPERATOR, OnReqFriendOP);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_SEARCH_PLAYER, OnReqSearchPlayer);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PLAYER_DETAIL_INFO, OnReqPlayerDetailInfo);

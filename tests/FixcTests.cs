@@ -1,0 +1,41 @@
+using System;
+using UnityEngine;
+using Xunit;
+using static zenvodor.protocol.ss2c;
+
+/// <summary>
+/// Social jobs fixed in the fixc round, through the first commit's own classes. Pending until
+/// FriendsDataManager and DataUserInstance leave build-excluded.txt.
+/// </summary>
+[Collection("Engine")]
+public class FixcTests : IDisposable
+{
+    public FixcTests()
+    {
+        EngineHost.Reset();
+        new GameObject("UserDataConfigInfo");
+        new GameObject("DataUserManager").AddComponent<DataUserManager>();
+    }
+
+    public void Dispose()
+    {
+        EngineHost.Reset();
+    }
+
+    /// <summary>
+    /// A player from the global career list stands on the career map node of the pool he has
+    /// opened: career scene ids are the pool index + 100001.
+    /// </summary>
+    [Fact]
+    public void GlobalCareerPlayerStandsOnCareerNode()
+    {
+        GlobalCarrerElem elem = new GlobalCarrerElem();
+        elem.char_idx = 7;
+        elem.carrer_idx = 3;
+        elem.name = "p7";
+
+        FriendInfo info = new FriendInfo(elem);
+
+        Assert.Equal(100004u, info.sceneID);
+    }
+}

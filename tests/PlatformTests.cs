@@ -1,0 +1,110 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using PortalStandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Portal sign-in and server list (jobs A3, A4) through the first commit's PlatformsPortalBase
+/// against the portal stand-in, run in this process on a free loopback port.
+/// </summary>
+[Collection("Engine")]
+public class PlatformTests : IDisposable
+{
+    /// <summary>
+    /// The base portal; only the platform id, which comes from the AppMaster/AppPlat tables, is
+    /// given here.
+    /// </summary>
+    public class LocalPortal : PlatformsPortalBase
+    {
+        protected override string GetPlatformID()
+        {
+            return "100";
+        }
+    }
+
+    public class Probe : Controller
+    {
+        public int m_ServerLists;
+        public int m_Tips;
+
+        void OnEnable()
+        {
+            RegistEvent(GameEvent.WebEvent.EVENT_WEB_RECEIVE_SERVER_LIST, arg => { m_ServerLists++; return null; });
+            RegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, arg => { m_Tips++; return null; });
+        }
+    }
+
+    private PortalServer m_Portal;
+    private Probe m_Probe;
+
+    private void Start(bool guests)
+    {
+        EngineHost.Reset();
+        PortalSettings settings = new PortalSettings();
+        settings.m_Port = 0;
+        settings.m_Guests = guests;
+        settings.m_GameServerPort = 7123;
+        settings.m_LoginKeys.Add("<TOURIST_LOGIN_SECRET>");
+        settings.m_ServerListKeys.Add("<SERVER_LIST_SECRET>");
+        m_Portal = new PortalServer(settings);
+        m_Portal.Start();
+
+        GlobalCacheValueManager.token = null;
+        GlobalCacheValueManager.isUsePortal = false;
+        new GameObject("UserDataConfigInfo");
+        GameObject root = new GameObject("Framework");
+        root.AddComponent<HttpRequest>();
+        root.AddComponent<DataUserServerInfo>();
+        LocalPortal portal = root.AddComponent<LocalPortal>();
+        portal.mURL = m_Portal.URL;
+        m_Probe = new GameObject("Probe").AddComponent<Probe>();
+    }
+
+    public void Dispose()
+    {
+        m_Portal.Stop();
+        EngineHost.Reset();
+    }
+
+    private void RunUntil(Func<bool> done)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done() && watch.Elapsed.TotalSeconds < 10)
+        {
+            EngineHost.Tick(0.02f);
+            Thread.Sleep(2);
+        }
+        Assert.True(done(), "timed out");
+    }
+
+    [Fact]
+    public void GuestSignsInAndGetsTheServerListOfTheGameServer()
+    {
+        Start(true);
+        // As the guest button does (UILogin_Tourist_Button).
+        m_Probe.SendEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_TOURSIT_LOGIN);
+        RunUntil(() => m_Probe.m_ServerLists > 0);
+
+        Assert.True(GlobalCacheValueManager.isUsePortal);
+        Assert.False(string.IsNullOrEmpty(GlobalCacheValueManager.token));
+        Assert.Equal(SystemInfo.deviceUniqueIdentifier, GlobalCacheValueManager.userName);
+        DataServerNodeInfo server = DataUserServerInfo.Singleton().GetRecommendServer();
+        Assert.Equal("127.0.0.1", server.ServerIP);
+        Assert.Equal("7123", server.ServerPort);
+        Assert.True(DataUserServerInfo.Singleton().IsCanEnter(false, server.IsFull, server.AlreadyLogin, server.ServerState, server.Msg));
+    }
+
+    [Fact]
+    public void PortalWithoutGuestsRefusesTheGuest()
+    {
+        Start(false);
+        m_Probe.SendEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_TOURSIT_LOGIN);
+        RunUntil(() => m_Probe.m_Tips > 0);
+        EngineHost.Run(0.2f, 0.02f);
+
+        Assert.Equal(0, m_Probe.m_ServerLists);
+        Assert.Null(GlobalCacheValueManager.token);
+    }
+}
