@@ -15,6 +15,8 @@ using Object = UnityEngine.Object;
 public static class Program
 {
     const float FrameTime = 1f / 40f;
+    const int ScriptedFrameSleepMs = 5;
+    static DateTime s_ResumeAt = DateTime.MinValue;
 
     // The first scene's objects and the scripts each carries; "Prefix*" takes every script of that prefix, "-Name" a
     // script that is there but disabled (its Start does not run; the login screens call it after login).
@@ -202,7 +204,8 @@ public static class Program
         while (!EngineHost.QuitRequested)
         {
             string line;
-            while (lines.TryTake(out line))
+            // After "wait" no command is taken until its time has passed; frames go on meanwhile.
+            while (DateTime.UtcNow >= s_ResumeAt && lines.TryTake(out line))
             {
                 if (!Command(line, true))
                 {
@@ -224,7 +227,7 @@ public static class Program
     }
 
     // Runs one command; false to stop.
-    static bool Command(string line, bool realtime)
+    public static bool Command(string line, bool realtime)
     {
         if (line.Length == 0 || line.StartsWith("#"))
         {
@@ -239,11 +242,15 @@ public static class Program
                 float seconds = float.Parse(parts[1], CultureInfo.InvariantCulture);
                 if (realtime)
                 {
-                    Thread.Sleep(TimeSpan.FromSeconds(seconds));
+                    s_ResumeAt = DateTime.UtcNow.AddSeconds(seconds);
+                    return true;
                 }
-                else
+                // Sockets and downloads work on threads in real time: each frame leaves them a moment.
+                float end = Time.realtimeSinceStartup + seconds;
+                while (Time.realtimeSinceStartup < end - 1e-4f && !EngineHost.QuitRequested)
                 {
-                    EngineHost.Run(seconds, FrameTime);
+                    EngineHost.Tick(FrameTime);
+                    Thread.Sleep(ScriptedFrameSleepMs);
                 }
                 return true;
             case "click":
@@ -262,7 +269,15 @@ public static class Program
                 Component input = field == null ? null : field.GetComponent("UIInput") ?? FirstInChildren(field, "UIInput");
                 if (input == null)
                 {
-                    Console.WriteLine("no input " + (parts.Length > 1 ? parts[1] : ""));
+                    // A screen field that is the label of an input (the prefab stand-in makes it a bare UILabel)
+                    // shows what is typed, as the input would set it.
+                    Component label = field == null ? null : field.GetComponent("UILabel");
+                    if (label == null)
+                    {
+                        Console.WriteLine("no input " + (parts.Length > 1 ? parts[1] : ""));
+                        return true;
+                    }
+                    SetMember(label, "text", parts.Length > 2 ? parts[2] : "");
                     return true;
                 }
                 SetMember(input, "value", parts.Length > 2 ? parts[2] : "");
@@ -315,7 +330,7 @@ public static class Program
     }
 
     // Open screens: active objects carrying a UIBase with no UIBase above them, and their active labels' text.
-    static string Screens()
+    public static string Screens()
     {
         StringBuilder sb = new StringBuilder();
         if (s_UIBase == null)

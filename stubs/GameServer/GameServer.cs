@@ -39,6 +39,7 @@ namespace GameServerStandIn
             RaceModeHandlers.Register(this);
             SocialHandlers2.Register(this);
             GarageHandlers.Register(this);
+            SocialHandlers3.Register(this);
         }
 
         /// <summary>

@@ -51,8 +51,8 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2fep.ReqLogin { client_version[32], data_len, data[300] }. First with the account
-        /// name → eLogin_successful; then with MD5(password) → eLogin_no_character, or
-        /// kLoginAccountOrPasswordError. Any other session of the account is kicked out.
+        /// name → eLogin_successful (an empty name → E_FAILED_INVALIDACCOUNT); then with
+        /// MD5(password) → eLogin_no_character, or kLoginAccountOrPasswordError. Any other session of the account is kicked out.
         /// </summary>
         private static void OnReqLogin(Session session, ByteArray bin)
         {
@@ -67,6 +67,10 @@ namespace GameServerStandIn
             if (expected.Length > 0 && version != expected)
             {
                 result = LoginResult.elogin_version_error;
+            }
+            else if (session.m_LoginName == null && text.Length == 0)
+            {
+                result = LoginResult.E_FAILED_INVALIDACCOUNT;
             }
             else if (session.m_LoginName == null)
             {
@@ -150,6 +154,7 @@ namespace GameServerStandIn
                 return;
             }
             session.m_Character = session.m_Server.m_Accounts.CreateCharacter(session.m_Account, param);
+            session.m_Character.m_Info.bin_client_settings.client_settings.guide_race_flag = session.m_Server.m_Settings.m_GuideRaceFlag;
             reply.Put((byte)RepCreateCharacter.e_result_.e_result_ok);
             session.Send(reply);
             SendRepEnterGame(session, RepEnterGame.Result.Success);

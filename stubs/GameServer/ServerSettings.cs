@@ -27,6 +27,11 @@ namespace GameServerStandIn
         /// Gift code → its ActiveCode row (the key type the reply carries).
         /// </summary>
         public Dictionary<string, uint> m_GiftCodes = new Dictionary<string, uint>();
+        /// <summary>
+        /// Client setting guide_race_flag of a new character: 0 (a new player) makes the client
+        /// start the tutorial race after login, other values open the main interface.
+        /// </summary>
+        public byte m_GuideRaceFlag = 0;
 
         /// <summary>
         /// Reads the settings file (--settings FILE, else gameserver.settings beside the program
@@ -86,6 +91,9 @@ namespace GameServerStandIn
                         break;
                     case "config_folder":
                         m_ConfigFolder = value;
+                        break;
+                    case "guide_race_flag":
+                        m_GuideRaceFlag = byte.Parse(value);
                         break;
                     case "gift_code":
                         string[] code = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);

@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using GameServerStandIn;
+using PortalStandIn;
+using UnityEngine;
+using Xunit;
+using zenvodor.protocol.c2ls;
+using static zenvodor.protocol.ss2c;
+
+/// <summary>
+/// Economy jobs (shop buy D38, recharge D39, gift code D43) through the first commit's managers and
+/// NetClient against the game server stand-in, and the portal stand-in for billing, on free
+/// loopback ports.
+/// </summary>
+[Collection("Engine")]
+public class GarageTests : IDisposable
+{
+    /// <summary>
+    /// The base portal; the platform id and, as a channel portal builds it from its SDK's token,
+    /// the sign-in URL of a held account are given here.
+    /// </summary>
+    public class LocalPortal : PlatformsPortalBase
+    {
+        public string m_Account;
+        public string m_Token;
+
+        protected override string GetPlatformID()
+        {
+            return "100";
+        }
+
+        protected override string GetLoginURL()
+        {
+            string auth = GetLoginAuth();
+            string time = IxvoNo_Base.GetTimeStamp();
+            string verify = TextEncode.Convert.MD5ByString(auth + time + "<LOGIN_SECRET>");
+            return string.Format("{0}/pp/login?req=doAfterlogin&auth={1}&verify={2}&gameName={3}&time={4}&hash={5}&platform={6}&sessionid={7}&uid={8}",
+                mURL, auth, verify, GlobalConst.gameName, time, IxvoNo_Base.GetDeviceHash(), GetPlatformID(), m_Token, m_Account);
+        }
+
+        public void SignIn()
+        {
+            RequestLogin();
+        }
+
+        /// <summary>
+        /// The channel SDK's payment step: only what it is asked to charge is kept; nothing pays.
+        /// </summary>
+        public string m_AskedBill;
+        public uint m_AskedProduct;
+
+        protected override void DoPay(int Price, uint ProductID, string BillNo, string ItemName, string UID, int Count)
+        {
+            m_AskedBill = BillNo;
+            m_AskedProduct = ProductID;
+        }
+    }
+
+    private GameServer m_Server;
+    private PortalServer m_Portal;
+    private NetTests.NetProbe m_Probe;
+    private string m_Config;
+
+    public GarageTests()
+    {
+        EngineHost.Reset();
+        GlobalCacheValueManager.token = null;
+        GlobalCacheValueManager.isUsePortal = false;
+        // One shop row of the stand-in's own: 10 diamonds for 300 gold coins.
+        m_Config = Path.Combine(Path.GetTempPath(), "garage-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(m_Config);
+        File.WriteAllText(Path.Combine(m_Config, "ShopExchangeRule.xml"),
+            "<ShopExchangeRule><line ID=\"1005\" Exchange_Type=\"1\" Icon=\"1\" Buy_Resource_Type=\"4\" Buy_Resource_Value=\"300\""
+            + " Gain_Resource_Type=\"3\" Gain_Resource_Value=\"10\" Name=\"Diamonds\" /></ShopExchangeRule>");
+        ServerSettings settings = new ServerSettings();
+        settings.m_Port = 0;
+        settings.m_ConfigFolder = m_Config;
+        settings.m_GiftCodes["GOODCODE"] = 1;
+        m_Server = new GameServer(settings);
+        m_Server.Start();
+
+        GlobalConst.IsSocketEncode = true;
+        new GameObject("UserDataConfigInfo");
+        GameObject net = new GameObject("NetClient");
+        net.AddComponent<NetClient>();
+        net.AddComponent<NetReLoginFlow>();
+        net.AddComponent<NetGameFlow>();
+        m_Probe = new GameObject("NetProbe").AddComponent<NetTests.NetProbe>();
+        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE,
+            GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT, GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CODE_RESULT,
+            GameEvent.SysEvent.kMSGIDX_REQ_PAY_SUCCESS, GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, GameEvent.WebEvent.EVENT_WEB_RECEIVE_SERVER_LIST);
+        new GameObject("DataUserManager").AddComponent<DataUserManager>();
+    }
+
+    public void Dispose()
+    {
+        m_Server.Stop();
+        if (m_Portal != null)
+        {
+            m_Portal.Stop();
+        }
+        EngineHost.Reset();
+        GlobalCacheValueManager.token = null;
+        GlobalCacheValueManager.isUsePortal = false;
+        Directory.Delete(m_Config, true);
+    }
+
+    private static string RepoFolder([System.Runtime.CompilerServices.CallerFilePath] string thisFile = "")
+    {
+        return Path.GetDirectoryName(Path.GetDirectoryName(thisFile));
+    }
+
+    private void RunUntil(Func<bool> done)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done() && watch.Elapsed.TotalSeconds < 10)
+        {
+            EngineHost.Tick(0.02f);
+            Thread.Sleep(2);
+        }
+        Assert.True(done(), "timed out");
+    }
+
+    private Character EnterGame(string account, string name)
+    {
+        GlobalValueManager.SetAccount(account);
+        GlobalValueManager.SetPSW("secret");
+        m_Probe.SendEvent(GameEvent.WebEvent.EVENT_WEB_REQUEST_CONNECT, new string[] { "127.0.0.1", m_Server.Port.ToString() });
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST].Count > 0);
+        ReqCreateCharacter req = new ReqCreateCharacter();
+        req.char_data.name = name;
+        m_Probe.SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CREATE_CHARACTER, req);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > 0);
+        return m_Server.m_Accounts.Find(account).m_Characters[0];
+    }
+
+    [Fact]
+    public void ShopBuyIsPaidFromTheCharactersMoney()
+    {
+        Character character = EnterGame("g1", "Buyer1");
+        character.m_Info.copper = 1000;
+        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
+
+        // As ShopItemView does for a row priced in gold coins: two packs of diamonds.
+        DataUserManager.Singleton().GetShopManager().reqBuy(1005, 2);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT].Count > 0);
+        ShopHandleResult result = m_Probe.Last<ShopHandleResult>(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT);
+        Assert.Equal(zenvodor.app.shop.ShopError.SHOPERROR_NONE, result.err_type);
+        Assert.Equal(2, result.itemCount);
+        RunUntil(() => user.CoinCount == 400 && user.DiamondCount == 20);
+
+        // A third time the 400 coins left do not cover two packs.
+        DataUserManager.Singleton().GetShopManager().reqBuy(1005, 2);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT].Count > 1);
+        result = m_Probe.Last<ShopHandleResult>(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT);
+        Assert.Equal(zenvodor.app.shop.ShopError.SHOPERROR_NOT_ENOUGH_MONEY, result.err_type);
+        Assert.Equal(400ul, character.m_Info.copper);
+    }
+
+    [Fact]
+    public void RechargeGetsABillButIsNeverPaid()
+    {
+        // The client's copy of the shipped shop table, where DownLoadManager puts it.
+        EngineHost.SetDataRoot(Path.Combine(m_Config, "client"));
+        string tables = Path.Combine(Application.persistentDataPath, "Resources", "Config");
+        Directory.CreateDirectory(tables);
+        File.Copy(Path.Combine(RepoFolder(), "Resources", "Config", "ShopExchangeRule.xml"), Path.Combine(tables, "ShopExchangeRule.xml"));
+        System.Collections.IEnumerator load = DataConfigShop.Singleton().InitWithName("ShopExchangeRule", false, false);
+        while (load.MoveNext())
+        {
+        }
+        EnterGame("g2", "Payer2");
+        PortalSettings portalSettings = new PortalSettings();
+        portalSettings.m_Port = 0;
+        portalSettings.m_LoginKeys.Add("<LOGIN_SECRET>");
+        portalSettings.m_ServerListKeys.Add("<SERVER_LIST_SECRET>");
+        portalSettings.m_PayKeys.Add("<PAY_SECRET>");
+        portalSettings.m_Accounts["payer2"] = "token2";
+        m_Portal = new PortalServer(portalSettings);
+        m_Portal.Start();
+        GameObject root = new GameObject("Framework");
+        root.AddComponent<HttpRequest>();
+        root.AddComponent<DataUserServerInfo>();
+        LocalPortal portal = root.AddComponent<LocalPortal>();
+        portal.mURL = m_Portal.URL;
+        portal.m_Account = "payer2";
+        portal.m_Token = "token2";
+        PayDataManager pay = root.AddComponent<PayDataManager>();
+
+        // The bill needs a portal sign-in (user name and game check). A guest's (PlatformTests)
+        // purchase waits for the guest to bind an account, so a held account signs in.
+        portal.SignIn();
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.EVENT_WEB_RECEIVE_SERVER_LIST].Count > 0);
+        // A real-money row of the shipped shop table, as ShopItemView pays it.
+        pay.Pay(2004);
+        RunUntil(() => m_Portal.FindBill("1") != null);
+        for (int i = 0; i < 50; i++)
+        {
+            EngineHost.Tick(0.02f);
+            Thread.Sleep(2);
+        }
+        Assert.Equal("1", portal.m_AskedBill);
+        Assert.Equal(2004u, portal.m_AskedProduct);
+        Assert.False(m_Portal.FindBill("1").m_Paid);
+        Assert.Empty(m_Probe.m_Got[GameEvent.SysEvent.kMSGIDX_REQ_PAY_SUCCESS]);
+        Assert.Equal(2004u, pay.m_CurPayShopID);
+    }
+
+    [Fact]
+    public void WrongGiftCodeIsRefused()
+    {
+        Character character = EnterGame("g3", "Coder3");
+        uint diamonds = character.m_Info.gold;
+
+        List<object> tips = m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP];
+        int shown = tips.Count;
+
+        // As UISetting_Account does with the code typed in: a code not of the 16-character form is
+        // refused by ActivityCodeCheck with a tip, and nothing goes to the server.
+        ActivityDataManager.Instance.ReqDrawCodeAward("BADCODE1", true);
+        Assert.Equal(shown + 1, tips.Count);
+
+        // A well-formed code the server does not know, as ActivityNetManager sends it once the
+        // check has passed (on the online-awards event id, under the packet's own header).
+        ActivityNetManager.Instance.ReqDrawCodeAward("0123456789ABCDEF");
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CODE_RESULT].Count > 0);
+        Assert.Equal(0, m_Probe.Last<RepActiveCodeResult>(GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CODE_RESULT).result);
+        // ActivityDataManager shows the refusal.
+        Assert.Equal(shown + 2, tips.Count);
+        Assert.Equal(diamonds, character.m_Info.gold);
+    }
+}
