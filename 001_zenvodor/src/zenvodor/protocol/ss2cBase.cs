@@ -2955,8 +2955,7 @@ namespace zenvodor.protocol
             }
             public override void FromBin(Net.ByteArray bin)
             {
-                // The base FromBin is never called, so this reads its result byte at whatever the
-                // current stream position is.
+                base.FromBin(bin);
                 bin.Get_(out this.result);
             }
         }

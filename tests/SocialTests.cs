@@ -1,0 +1,235 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+using zenvodor.protocol.c2ls;
+using static zenvodor.protocol.ss2c;
+
+/// <summary>
+/// Social jobs (mail, task award, fleet create) through the first commit's managers and
+/// NetClient against the game server stand-in on a free loopback port.
+/// </summary>
+[Collection("Engine")]
+public class SocialTests : IDisposable
+{
+    private GameServer m_Server;
+    private NetTests.NetProbe m_Probe;
+    private GameObject m_Data;
+
+    public SocialTests()
+    {
+        EngineHost.Reset();
+        ServerSettings settings = new ServerSettings();
+        settings.m_Port = 0;
+        settings.m_ConfigFolder = ConfigFolder();
+        m_Server = new GameServer(settings);
+        m_Server.Start();
+
+        GlobalConst.IsSocketEncode = true;
+        new GameObject("UserDataConfigInfo");
+        GameObject net = new GameObject("NetClient");
+        net.AddComponent<NetClient>();
+        net.AddComponent<NetReLoginFlow>();
+        net.AddComponent<NetGameFlow>();
+        m_Probe = new GameObject("NetProbe").AddComponent<NetTests.NetProbe>();
+        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE,
+            GameEvent.WebEvent.kMSGIDX_CHARACTER_INFO, GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE,
+            GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT);
+        m_Data = new GameObject("DataUserManager");
+    }
+
+    /// <summary>
+    /// The shipped tables the stand-in answers from (Resources/Config beside tests/).
+    /// </summary>
+    private static string ConfigFolder([System.Runtime.CompilerServices.CallerFilePath] string thisFile = "")
+    {
+        return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.IO.Path.GetDirectoryName(thisFile)), "Resources", "Config");
+    }
+
+    public void Dispose()
+    {
+        m_Server.Stop();
+        EngineHost.Reset();
+    }
+
+    private void RunUntil(Func<bool> done)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done() && watch.Elapsed.TotalSeconds < 10)
+        {
+            EngineHost.Tick(0.02f);
+            Thread.Sleep(2);
+        }
+        Assert.True(done(), "timed out");
+    }
+
+    /// <summary>
+    /// Developer login with a new account; the character is created and enters the main scene.
+    /// </summary>
+    private uint EnterGame(string account, string name)
+    {
+        GlobalValueManager.SetAccount(account);
+        GlobalValueManager.SetPSW("secret");
+        m_Probe.SendEvent(GameEvent.WebEvent.EVENT_WEB_REQUEST_CONNECT, new string[] { "127.0.0.1", m_Server.Port.ToString() });
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST].Count > 0);
+        ReqCreateCharacter req = new ReqCreateCharacter();
+        req.char_data.name = name;
+        m_Probe.SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CREATE_CHARACTER, req);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > 0);
+        return m_Probe.Last<CharacterInfo>(GameEvent.WebEvent.kMSGIDX_CHARACTER_INFO).char_info.char_id;
+    }
+
+    [Fact]
+    public void MailListIsReadAndItsAttachmentClaimed()
+    {
+        EnterGame("s1", "Mailer1");
+        EmailDataManager mails = m_Data.AddComponent<EmailDataManager>();
+
+        // As the debug console does, then as the mail centre does on opening.
+        mails.SendTestMailMsg();
+        RunUntil(() => mails.m_DicAllMail.Count == 2);
+        Assert.Equal(1, mails.GetUnreadMailCount());
+        Assert.Equal(1, mails.GetUnreadFriendMailCount());
+        mails.SendMailListMsg();
+        RunUntil(() => mails.m_DicAllMail.Count == 2);
+
+        RepMailListElem withItem = mails.m_ListAllMail.Find(m => m.item_type_count > 0);
+        mails.SendReadMailMsg(withItem.message_idx);
+        RunUntil(() => withItem.Main_content != null);
+        Assert.Equal((ushort)5, withItem.Main_content.normal.carry_item_count);
+        Assert.Equal(0, mails.GetUnreadMailCount());
+
+        // As UiMessageDetail.OnRecvClick does for a mail with attachments.
+        mails.SendTakeMailMsg(withItem.message_idx, 1);
+        RunUntil(() => !mails.m_DicAllMail.ContainsKey(withItem.message_idx));
+        Assert.Single(mails.m_ListAllMail);
+
+        // The friend request mail is declined (UiMessageDetail.OnCancelClick).
+        mails.SendDeleteMailMsg(new ulong[] { mails.m_ListAllMail[0].message_idx });
+        RunUntil(() => mails.m_DicAllMail.Count == 0);
+    }
+
+    [Fact]
+    public void FinishedTaskAwardIsClaimed()
+    {
+        EnterGame("s2", "Tasker2");
+        TaskNetManager tasks = m_Data.AddComponent<TaskNetManager>();
+
+        tasks.ReqGetTaskAward(7, 0, 0);
+        tasks.ReqTaskTest(7, 0, 1);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE].Count > 0);
+        // The first claim came before the task was done and got no answer.
+        Assert.Single(m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE]);
+
+        tasks.ReqGetTaskAward(7, 0, 0);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE].Count > 1);
+        RepTaskChange change = m_Probe.Last<RepTaskChange>(GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE);
+        Assert.Equal((byte)zenvodor.app.task.TaskUpdataEvent.UPDATE_TASK_EVENT_AWARD, change.updata_event);
+        Assert.Equal(7u, change.taskID);
+        Assert.Equal(zenvodor.app.task.TaskState.TASK_STATUS_END, change.info.state);
+    }
+
+    [Fact]
+    public void FleetIsCreatedWithThePlayerAsLeader()
+    {
+        uint charID = EnterGame("s3", "Leader3");
+        FleetNetManager fleets = m_Data.AddComponent<FleetNetManager>();
+
+        fleets.ReqCreateWorldCarTeam("Comets", 2);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT].Count > 0);
+        RepCarTeamOperationResult result = m_Probe.Last<RepCarTeamOperationResult>(GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT);
+        Assert.Equal(zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_CREATE, result.event_type);
+        Assert.Equal("Comets", result.createTeam.team_name);
+        Assert.Equal(charID, result.createTeam.master_char_idx);
+        Assert.Equal(2, result.createTeam.morale_index);
+    }
+
+    [Fact]
+    public void FleetIsFoundInTheListAndDonatedTo()
+    {
+        uint charID = EnterGame("s4", "Leader4");
+        FleetNetManager fleets = m_Data.AddComponent<FleetNetManager>();
+        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_GROUP_LIST);
+        fleets.ReqCreateWorldCarTeam("Meteors", 0);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT].Count > 0);
+        uint teamID = m_Probe.Last<RepCarTeamOperationResult>(GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT).createTeam.team_idx;
+
+        // As FleetDataManager.ReqGlobalFleetList pages the team list from the start.
+        fleets.ReqCarTeamList(0);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_GROUP_LIST].Count > 0);
+        RepCarTeamList list = m_Probe.Last<RepCarTeamList>(GameEvent.WebEvent.kMSGIDX_REP_GROUP_LIST);
+        RepCarTeamListElem mine = Array.Find(list.elems, e => e != null && e.team_idx == teamID);
+        Assert.Equal("Meteors", mine.team_name);
+        Assert.Equal("Leader4", mine.master_name);
+        Assert.Equal((byte)1, mine.member_count);
+
+        fleets.ReqMoneyDonateFleet(50);
+        fleets.ReqMoneyDonateFleet(30);
+        RunUntil(() => m_Probe.Last<RepCarTeamOperationResult>(GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT).memberDonate.group_funds == 80);
+        Assert.Equal(80u, m_Probe.Last<RepCarTeamOperationResult>(GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT).memberDonate.alms_funds_count);
+    }
+
+    [Fact]
+    public void PlayerIsSearchedButGetsNoStaminaUnlessFollowed()
+    {
+        uint charID = EnterGame("s5", "Seeker5");
+        FriendsNetManager friends = m_Data.AddComponent<FriendsNetManager>();
+        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_ROBOT_REP_PLAYER_DETAIL_INFO, GameEvent.WebEvent.kMSGIDX_REP_PRESENT_RESULT);
+
+        friends.ReqSearchPlayer(charID);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_ROBOT_REP_PLAYER_DETAIL_INFO].Count > 0);
+        RepPlayerDetailInfo found = m_Probe.Last<RepPlayerDetailInfo>(GameEvent.WebEvent.kMSGIDX_ROBOT_REP_PLAYER_DETAIL_INFO);
+        Assert.Equal((byte)1, found.op_type);
+        Assert.Equal(charID, found.info.char_id);
+        Assert.Equal("Seeker5", found.info.name);
+
+        friends.ReqGivePowerToPlayer(charID);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_PRESENT_RESULT].Count > 0);
+        Assert.Equal(zenvodor.app.unit.PresentResult.eNOT_FRIEND, m_Probe.Last<RepPresentResult>(GameEvent.WebEvent.kMSGIDX_REP_PRESENT_RESULT).result);
+    }
+    [Fact]
+    public void SignatureIsSetAndShownInThePlayerDetail()
+    {
+        uint charID = EnterGame("s6", "Signer6");
+        FriendsNetManager friends = m_Data.AddComponent<FriendsNetManager>();
+        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_SIGN_NAME_OP_RESULT, GameEvent.WebEvent.kMSGIDX_ROBOT_REP_PLAYER_DETAIL_INFO);
+
+        // As UISignSetting.OnClickBtnSetSign sends it.
+        zenvodor.protocol.c2ss.reqSignName req = new zenvodor.protocol.c2ss.reqSignName();
+        req.sign_name = System.Text.Encoding.UTF8.GetBytes("Drift_or_die");
+        req.ToBin();
+        m_Probe.SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_SIGN_NAME_SETTINGS, req);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_SIGN_NAME_OP_RESULT].Count > 0);
+        Assert.Equal((byte)1, m_Probe.Last<repSignNameOpt>(GameEvent.WebEvent.kMSGIDX_REP_SIGN_NAME_OP_RESULT).op_type);
+
+        friends.ReqSearchPlayer(charID);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_ROBOT_REP_PLAYER_DETAIL_INFO].Count > 0);
+        Assert.Equal("Drift_or_die", m_Probe.Last<RepPlayerDetailInfo>(GameEvent.WebEvent.kMSGIDX_ROBOT_REP_PLAYER_DETAIL_INFO).info.sign_name);
+    }
+
+    [Fact]
+    public void ActivenessChestIsClaimedOnceItsPointsAreReached()
+    {
+        EnterGame("s7", "Active7");
+        ActivityActiveDataManager active = m_Data.AddComponent<ActivityActiveDataManager>();
+        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO, GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CHANGE);
+
+        // Three races won reach the second step of Active row 1: 20 points.
+        active.SendTestActiveInfo(1, 3);
+        RunUntil(() => active.GetValueWithType(1) == 3);
+
+        // The 60-point chest is refused, the 20-point chest is given once.
+        active.SendGetActiveItem(3);
+        active.SendGetActiveItem(1);
+        active.SendGetActiveItem(1);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO].Count > 0);
+        // Answered after the second claim, which got nothing.
+        active.SendTestActiveInfo(1, 3);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CHANGE].Count > 1);
+        Assert.Single(m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO]);
+        RepShowActiveList list = m_Probe.Last<RepShowActiveList>(GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO);
+        Assert.Equal(3u, Array.Find(list.elems, e => (uint)e.type == 1).value);
+    }
+}
