@@ -1,11 +1,9 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
+using static GameSession;
 
 /// <summary>
 /// The boot: the start's first scene (run/Program.cs), then frames: MainUI opens UILoadingProgress,
@@ -15,66 +13,6 @@ using Xunit;
 [Collection("Engine")]
 public class BootTests
 {
-    static string RepoFolder([System.Runtime.CompilerServices.CallerFilePath] string vThisFile = "")
-    {
-        return Path.GetDirectoryName(Path.GetDirectoryName(vThisFile));
-    }
-
-    /// <summary>
-    /// Serves a folder on a free loopback port, as `python3 -m http.server` does for the start.
-    /// </summary>
-    sealed class ResourceServer : IDisposable
-    {
-        readonly HttpListener m_Listener = new HttpListener();
-        readonly string m_Folder;
-        public readonly string Url;
-
-        public ResourceServer(string vFolder)
-        {
-            m_Folder = vFolder;
-            TcpListener vProbe = new TcpListener(IPAddress.Loopback, 0);
-            vProbe.Start();
-            int vPort = ((IPEndPoint)vProbe.LocalEndpoint).Port;
-            vProbe.Stop();
-            Url = "http://127.0.0.1:" + vPort + "/";
-            m_Listener.Prefixes.Add(Url);
-            m_Listener.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
-        }
-
-        void Serve()
-        {
-            while (m_Listener.IsListening)
-            {
-                HttpListenerContext vContext;
-                try
-                {
-                    vContext = m_Listener.GetContext();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                string vFile = Path.Combine(m_Folder, vContext.Request.Url.AbsolutePath.TrimStart('/'));
-                if (File.Exists(vFile))
-                {
-                    byte[] vBytes = File.ReadAllBytes(vFile);
-                    vContext.Response.OutputStream.Write(vBytes, 0, vBytes.Length);
-                }
-                else
-                {
-                    vContext.Response.StatusCode = 404;
-                }
-                vContext.Response.Close();
-            }
-        }
-
-        public void Dispose()
-        {
-            m_Listener.Close();
-        }
-    }
-
     [Fact]
     public void StartLoadsEveryTableAndOpensTheLoginScreen()
     {

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameSession;
 
 /// <summary>
 /// The shipped config tables (Resources/Config) read through the first commit's loaders:
@@ -60,12 +61,6 @@ public class ConfigTests
         new object[] { "DataConfigMysticTree", "MysticTree", false },
     };
 
-    static string RepoConfigFolder([System.Runtime.CompilerServices.CallerFilePath] string vThisFile = "")
-    {
-        // The tests build outside the repo (BUILDTAG), so the folder is found from this file.
-        return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(vThisFile)), "Resources", "Config");
-    }
-
     /// <summary>
     /// A fresh engine with the object every DataConfig Singleton() looks for, and the tables copied
     /// where DownLoadManager copies them on first run.
@@ -81,7 +76,7 @@ public class ConfigTests
         EngineHost.SetDataRoot(vRoot);
         string vTarget = Path.Combine(Application.persistentDataPath, "Resources", "Config");
         Directory.CreateDirectory(vTarget);
-        foreach (string vFile in Directory.GetFiles(RepoConfigFolder(), "*.xml"))
+        foreach (string vFile in Directory.GetFiles(ConfigFolder(), "*.xml"))
         {
             File.Copy(vFile, Path.Combine(vTarget, Path.GetFileName(vFile)));
         }
@@ -122,7 +117,7 @@ public class ConfigTests
         System.Collections.Generic.List<string> vErrors = new System.Collections.Generic.List<string>();
         foreach (object[] vEntry in Tables)
         {
-            if (!File.Exists(Path.Combine(RepoConfigFolder(), vEntry[1] + ".xml")))
+            if (!File.Exists(Path.Combine(ConfigFolder(), vEntry[1] + ".xml")))
             {
                 vErrors.Add(vEntry[1] + ".xml is not shipped");
                 continue;
@@ -138,7 +133,7 @@ public class ConfigTests
             }
         }
         Assert.True(vErrors.Count == 0, string.Join("\n", vErrors));
-        Assert.True(File.Exists(Path.Combine(RepoConfigFolder(), "Language.txt")));
+        Assert.True(File.Exists(Path.Combine(ConfigFolder(), "Language.txt")));
     }
 
     [Fact]

@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using GameServerStandIn;
 using PortalStandIn;
 using UnityEngine;
 using Xunit;
-using zenvodor.protocol.c2ls;
 using static zenvodor.protocol.ss2c;
+using static GameSession;
 
 /// <summary>
 /// Economy jobs (shop buy D38, recharge D39, gift code D43) through the first commit's managers and
@@ -59,14 +58,13 @@ public class GarageTests : IDisposable
         }
     }
 
-    private GameServer m_Server;
+    private GameSession m_Session;
     private PortalServer m_Portal;
     private NetTests.NetProbe m_Probe;
     private string m_Config;
 
     public GarageTests()
     {
-        EngineHost.Reset();
         GlobalCacheValueManager.token = null;
         GlobalCacheValueManager.isUsePortal = false;
         // One shop row of the stand-in's own: 10 diamonds for 300 gold coins.
@@ -76,65 +74,31 @@ public class GarageTests : IDisposable
             "<ShopExchangeRule><line ID=\"1005\" Exchange_Type=\"1\" Icon=\"1\" Buy_Resource_Type=\"4\" Buy_Resource_Value=\"300\""
             + " Gain_Resource_Type=\"3\" Gain_Resource_Value=\"10\" Name=\"Diamonds\" /></ShopExchangeRule>");
         ServerSettings settings = new ServerSettings();
-        settings.m_Port = 0;
         settings.m_ConfigFolder = m_Config;
         settings.m_GiftCodes["GOODCODE"] = 1;
-        m_Server = new GameServer(settings);
-        m_Server.Start();
-
-        GlobalConst.IsSocketEncode = true;
-        new GameObject("UserDataConfigInfo");
-        GameObject net = new GameObject("NetClient");
-        net.AddComponent<NetClient>();
-        net.AddComponent<NetReLoginFlow>();
-        net.AddComponent<NetGameFlow>();
-        m_Probe = new GameObject("NetProbe").AddComponent<NetTests.NetProbe>();
-        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE,
-            GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT, GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CODE_RESULT,
+        m_Session = new GameSession(settings);
+        m_Probe = m_Session.m_Probe;
+        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT, GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CODE_RESULT,
             GameEvent.SysEvent.kMSGIDX_REQ_PAY_SUCCESS, GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, GameEvent.WebEvent.EVENT_WEB_RECEIVE_SERVER_LIST);
         new GameObject("DataUserManager").AddComponent<DataUserManager>();
     }
 
     public void Dispose()
     {
-        m_Server.Stop();
         if (m_Portal != null)
         {
             m_Portal.Stop();
         }
-        EngineHost.Reset();
+        m_Session.Dispose();
         GlobalCacheValueManager.token = null;
         GlobalCacheValueManager.isUsePortal = false;
         Directory.Delete(m_Config, true);
     }
 
-    private static string RepoFolder([System.Runtime.CompilerServices.CallerFilePath] string thisFile = "")
-    {
-        return Path.GetDirectoryName(Path.GetDirectoryName(thisFile));
-    }
-
-    private void RunUntil(Func<bool> done)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed.TotalSeconds < 10)
-        {
-            EngineHost.Tick(0.02f);
-            Thread.Sleep(2);
-        }
-        Assert.True(done(), "timed out");
-    }
-
     private Character EnterGame(string account, string name)
     {
-        GlobalValueManager.SetAccount(account);
-        GlobalValueManager.SetPSW("secret");
-        m_Probe.SendEvent(GameEvent.WebEvent.EVENT_WEB_REQUEST_CONNECT, new string[] { "127.0.0.1", m_Server.Port.ToString() });
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST].Count > 0);
-        ReqCreateCharacter req = new ReqCreateCharacter();
-        req.char_data.name = name;
-        m_Probe.SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CREATE_CHARACTER, req);
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > 0);
-        return m_Server.m_Accounts.Find(account).m_Characters[0];
+        m_Session.EnterGame(account, name);
+        return m_Session.CharacterOf(account);
     }
 
     [Fact]
@@ -167,7 +131,7 @@ public class GarageTests : IDisposable
         EngineHost.SetDataRoot(Path.Combine(m_Config, "client"));
         string tables = Path.Combine(Application.persistentDataPath, "Resources", "Config");
         Directory.CreateDirectory(tables);
-        File.Copy(Path.Combine(RepoFolder(), "Resources", "Config", "ShopExchangeRule.xml"), Path.Combine(tables, "ShopExchangeRule.xml"));
+        File.Copy(Path.Combine(ConfigFolder(), "ShopExchangeRule.xml"), Path.Combine(tables, "ShopExchangeRule.xml"));
         System.Collections.IEnumerator load = DataConfigShop.Singleton().InitWithName("ShopExchangeRule", false, false);
         while (load.MoveNext())
         {

@@ -1,12 +1,9 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
+using static GameSession;
 
 /// <summary>
 /// Login driven as a person drives the start (run/Program.cs) on standard input: UILogin's fields
@@ -16,53 +13,6 @@ using Xunit;
 [Collection("Engine")]
 public class LoginTests
 {
-    static string RepoFolder([System.Runtime.CompilerServices.CallerFilePath] string vThisFile = "")
-    {
-        return Path.GetDirectoryName(Path.GetDirectoryName(vThisFile));
-    }
-
-    static int FreePort()
-    {
-        TcpListener vProbe = new TcpListener(IPAddress.Loopback, 0);
-        vProbe.Start();
-        int vPort = ((IPEndPoint)vProbe.LocalEndpoint).Port;
-        vProbe.Stop();
-        return vPort;
-    }
-
-    /// <summary>
-    /// Serves Resources/Server as `python3 -m http.server` does for the start.
-    /// </summary>
-    static HttpListener ServeResources(string vUrl)
-    {
-        string vFolder = Path.Combine(RepoFolder(), "Resources", "Server");
-        HttpListener vListener = new HttpListener();
-        vListener.Prefixes.Add(vUrl);
-        vListener.Start();
-        new Thread(() =>
-        {
-            try
-            {
-                while (true)
-                {
-                    HttpListenerContext vContext = vListener.GetContext();
-                    string vFile = Path.Combine(vFolder, vContext.Request.Url.AbsolutePath.TrimStart('/'));
-                    byte[] vBytes = File.Exists(vFile) ? File.ReadAllBytes(vFile) : null;
-                    vContext.Response.StatusCode = vBytes == null ? 404 : 200;
-                    if (vBytes != null)
-                    {
-                        vContext.Response.OutputStream.Write(vBytes, 0, vBytes.Length);
-                    }
-                    vContext.Response.Close();
-                }
-            }
-            catch (Exception)
-            {
-            }
-        }) { IsBackground = true }.Start();
-        return vListener;
-    }
-
     static bool WaitFor(string vScreen)
     {
         for (int i = 0; i < 60 && !Program.Screens().Contains(vScreen); i++)
@@ -88,11 +38,10 @@ public class LoginTests
         vSettings.m_GuideRaceFlag = 1;
         GameServer vServer = new GameServer(vSettings);
         vServer.Start();
-        string vUrl = "http://127.0.0.1:" + FreePort() + "/";
-        HttpListener vResources = ServeResources(vUrl);
+        ResourceServer vResources = new ResourceServer(Path.Combine(RepoFolder(), "Resources", "Server"));
         try
         {
-            PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, vUrl);
+            PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, vResources.Url);
             Program.StartScene(new List<string>());
             Assert.True(WaitFor("UILogin (UILogin)"), Program.Screens());
 
@@ -111,7 +60,7 @@ public class LoginTests
         }
         finally
         {
-            vResources.Close();
+            vResources.Dispose();
             vServer.Stop();
             EngineHost.Reset();
         }

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -10,6 +8,7 @@ using zenvodor.protocol.fep2c;
 using zenvodor.protocol.login;
 using zenvodor.protocol.ls2c;
 using zenvodor.protocol.ws2c;
+using static GameSession;
 
 /// <summary>
 /// The login flow of the first commit (NetGameFlow, NetReLoginFlow) through NetClient against the
@@ -29,6 +28,10 @@ public class NetTests : IDisposable
         {
             foreach (uint id in ids)
             {
+                if (m_Got.ContainsKey(id))
+                {
+                    continue;
+                }
                 m_Got[id] = new List<object>();
                 uint key = id;
                 RegistEvent(id, arg => { m_Got[key].Add(arg); return null; });
@@ -42,70 +45,28 @@ public class NetTests : IDisposable
         }
     }
 
-    private GameServer m_Server;
+    private GameSession m_Session;
     private NetProbe m_Probe;
 
     public NetTests()
     {
-        // By name, so that this project still compiles while the login flow is out of the build.
-        List<Type> flows = new List<Type>();
-        foreach (string name in new string[] { "NetReLoginFlow", "NetGameFlow" })
-        {
-            Type type = typeof(NetClient).Assembly.GetType(name);
-            Assert.True(type != null, name + " is not in the build");
-            flows.Add(type);
-        }
-
-        EngineHost.Reset();
         ServerSettings settings = new ServerSettings();
-        settings.m_Port = 0;
         settings.m_Accounts["test"] = "123456";
-        m_Server = new GameServer(settings);
-        m_Server.Start();
-
-        GlobalConst.IsSocketEncode = true;
-        new GameObject("UserDataConfigInfo");
-        GameObject net = new GameObject("NetClient");
-        net.AddComponent<NetClient>();
-        foreach (Type flow in flows)
-        {
-            net.AddComponent(flow);
-        }
-        m_Probe = new GameObject("NetProbe").AddComponent<NetProbe>();
-        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_LOGIN, GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST,
-            GameEvent.WebEvent.kMSGIDX_REP_ENTERGAME, GameEvent.WebEvent.kMSGIDX_CHARACTER_INFO,
-            GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE, GameEvent.WebEvent.EVENT_WEB_DISCONNECT);
+        m_Session = new GameSession(settings);
+        m_Probe = m_Session.m_Probe;
+        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_LOGIN, GameEvent.WebEvent.kMSGIDX_REP_ENTERGAME,
+            GameEvent.WebEvent.EVENT_WEB_DISCONNECT);
     }
 
     public void Dispose()
     {
-        m_Server.Stop();
-        EngineHost.Reset();
-    }
-
-    private void Login(string account, string password)
-    {
-        GlobalValueManager.SetAccount(account);
-        GlobalValueManager.SetPSW(password);
-        // As UILogin does on its login button.
-        m_Probe.SendEvent(GameEvent.WebEvent.EVENT_WEB_REQUEST_CONNECT, new string[] { "127.0.0.1", m_Server.Port.ToString() });
-    }
-
-    private void RunUntil(Func<bool> done)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed.TotalSeconds < 10)
-        {
-            EngineHost.Tick(0.02f);
-            Thread.Sleep(2);
-        }
-        Assert.True(done(), "timed out");
+        m_Session.Dispose();
     }
 
     [Fact]
     public void DeveloperLoginCreatesACharacterAndEntersTheMainScene()
     {
-        Login("a5", "secret");
+        m_Session.Login("a5", "secret");
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST].Count > 0);
         Assert.Equal(0, m_Probe.Last<RepCharacterList>(GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST).char_count);
 
@@ -124,7 +85,7 @@ public class NetTests : IDisposable
     [Fact]
     public void WrongPasswordIsRefused()
     {
-        Login("test", "wrong");
+        m_Session.Login("test", "wrong");
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_LOGIN].Count > 1);
         Assert.Equal(LoginResult.kLoginAccountOrPasswordError, m_Probe.Last<RepLogin>(GameEvent.WebEvent.kMSGIDX_REP_LOGIN).login_result);
         Assert.Empty(m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST]);
@@ -133,21 +94,16 @@ public class NetTests : IDisposable
     [Fact]
     public void LostConnectionIsReportedAndReconnectEntersTheSameCharacter()
     {
-        Login("a7", "secret");
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST].Count > 0);
-        ReqCreateCharacter req = new ReqCreateCharacter();
-        req.char_data.name = "Racer7";
-        m_Probe.SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CREATE_CHARACTER, req);
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > 0);
+        m_Session.EnterGame("a7", "Racer7");
 
-        foreach (Session session in m_Server.SessionsOf("a7"))
+        foreach (Session session in m_Session.m_Server.SessionsOf("a7"))
         {
             session.Close();
         }
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.EVENT_WEB_DISCONNECT].Count > 0);
 
         // As NetReLoginFlow does to reconnect: the one character is entered again at once.
-        Login("a7", "secret");
+        m_Session.Login("a7", "secret");
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > 1);
         Assert.Equal(RepEnterGame.Result.Success, m_Probe.Last<RepEnterGame>(GameEvent.WebEvent.kMSGIDX_REP_ENTERGAME).result);
         Assert.Equal("Racer7", m_Probe.Last<zenvodor.protocol.ss2c.CharacterInfo>(GameEvent.WebEvent.kMSGIDX_CHARACTER_INFO).char_info.name);

@@ -1,9 +1,8 @@
 using System;
-using System.Diagnostics;
-using System.Threading;
 using PortalStandIn;
 using UnityEngine;
 using Xunit;
+using static GameSession;
 
 /// <summary>
 /// Portal sign-in and server list (jobs A3, A4) through the first commit's PlatformsPortalBase
@@ -66,17 +65,6 @@ public class PlatformTests : IDisposable
     {
         m_Portal.Stop();
         EngineHost.Reset();
-    }
-
-    private void RunUntil(Func<bool> done)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed.TotalSeconds < 10)
-        {
-            EngineHost.Tick(0.02f);
-            Thread.Sleep(2);
-        }
-        Assert.True(done(), "timed out");
     }
 
     [Fact]

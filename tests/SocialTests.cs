@@ -1,11 +1,8 @@
 using System;
-using System.Diagnostics;
-using System.Threading;
-using GameServerStandIn;
 using UnityEngine;
 using Xunit;
-using zenvodor.protocol.c2ls;
 using static zenvodor.protocol.ss2c;
+using static GameSession;
 
 /// <summary>
 /// Social jobs (mail, task award, fleet create) through the first commit's managers and
@@ -14,77 +11,27 @@ using static zenvodor.protocol.ss2c;
 [Collection("Engine")]
 public class SocialTests : IDisposable
 {
-    private GameServer m_Server;
+    private GameSession m_Session;
     private NetTests.NetProbe m_Probe;
     private GameObject m_Data;
 
     public SocialTests()
     {
-        EngineHost.Reset();
-        ServerSettings settings = new ServerSettings();
-        settings.m_Port = 0;
-        settings.m_ConfigFolder = ConfigFolder();
-        m_Server = new GameServer(settings);
-        m_Server.Start();
-
-        GlobalConst.IsSocketEncode = true;
-        new GameObject("UserDataConfigInfo");
-        GameObject net = new GameObject("NetClient");
-        net.AddComponent<NetClient>();
-        net.AddComponent<NetReLoginFlow>();
-        net.AddComponent<NetGameFlow>();
-        m_Probe = new GameObject("NetProbe").AddComponent<NetTests.NetProbe>();
-        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE,
-            GameEvent.WebEvent.kMSGIDX_CHARACTER_INFO, GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE,
-            GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT);
+        m_Session = new GameSession();
+        m_Probe = m_Session.m_Probe;
+        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE, GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT);
         m_Data = new GameObject("DataUserManager");
-    }
-
-    /// <summary>
-    /// The shipped tables the stand-in answers from (Resources/Config beside tests/).
-    /// </summary>
-    private static string ConfigFolder([System.Runtime.CompilerServices.CallerFilePath] string thisFile = "")
-    {
-        return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.IO.Path.GetDirectoryName(thisFile)), "Resources", "Config");
     }
 
     public void Dispose()
     {
-        m_Server.Stop();
-        EngineHost.Reset();
-    }
-
-    private void RunUntil(Func<bool> done)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done() && watch.Elapsed.TotalSeconds < 10)
-        {
-            EngineHost.Tick(0.02f);
-            Thread.Sleep(2);
-        }
-        Assert.True(done(), "timed out");
-    }
-
-    /// <summary>
-    /// Developer login with a new account; the character is created and enters the main scene.
-    /// </summary>
-    private uint EnterGame(string account, string name)
-    {
-        GlobalValueManager.SetAccount(account);
-        GlobalValueManager.SetPSW("secret");
-        m_Probe.SendEvent(GameEvent.WebEvent.EVENT_WEB_REQUEST_CONNECT, new string[] { "127.0.0.1", m_Server.Port.ToString() });
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST].Count > 0);
-        ReqCreateCharacter req = new ReqCreateCharacter();
-        req.char_data.name = name;
-        m_Probe.SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CREATE_CHARACTER, req);
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > 0);
-        return m_Probe.Last<CharacterInfo>(GameEvent.WebEvent.kMSGIDX_CHARACTER_INFO).char_info.char_id;
+        m_Session.Dispose();
     }
 
     [Fact]
     public void MailListIsReadAndItsAttachmentClaimed()
     {
-        EnterGame("s1", "Mailer1");
+        m_Session.EnterGame("s1", "Mailer1");
         EmailDataManager mails = m_Data.AddComponent<EmailDataManager>();
 
         // As the debug console does, then as the mail centre does on opening.
@@ -114,7 +61,7 @@ public class SocialTests : IDisposable
     [Fact]
     public void FinishedTaskAwardIsClaimed()
     {
-        EnterGame("s2", "Tasker2");
+        m_Session.EnterGame("s2", "Tasker2");
         TaskNetManager tasks = m_Data.AddComponent<TaskNetManager>();
 
         tasks.ReqGetTaskAward(7, 0, 0);
@@ -134,7 +81,7 @@ public class SocialTests : IDisposable
     [Fact]
     public void FleetIsCreatedWithThePlayerAsLeader()
     {
-        uint charID = EnterGame("s3", "Leader3");
+        uint charID = m_Session.EnterGame("s3", "Leader3");
         FleetNetManager fleets = m_Data.AddComponent<FleetNetManager>();
 
         fleets.ReqCreateWorldCarTeam("Comets", 2);
@@ -149,7 +96,7 @@ public class SocialTests : IDisposable
     [Fact]
     public void FleetIsFoundInTheListAndDonatedTo()
     {
-        uint charID = EnterGame("s4", "Leader4");
+        uint charID = m_Session.EnterGame("s4", "Leader4");
         FleetNetManager fleets = m_Data.AddComponent<FleetNetManager>();
         m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_GROUP_LIST);
         fleets.ReqCreateWorldCarTeam("Meteors", 0);
@@ -174,7 +121,7 @@ public class SocialTests : IDisposable
     [Fact]
     public void PlayerIsSearchedButGetsNoStaminaUnlessFollowed()
     {
-        uint charID = EnterGame("s5", "Seeker5");
+        uint charID = m_Session.EnterGame("s5", "Seeker5");
         FriendsNetManager friends = m_Data.AddComponent<FriendsNetManager>();
         m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_ROBOT_REP_PLAYER_DETAIL_INFO, GameEvent.WebEvent.kMSGIDX_REP_PRESENT_RESULT);
 
@@ -192,7 +139,7 @@ public class SocialTests : IDisposable
     [Fact]
     public void SignatureIsSetAndShownInThePlayerDetail()
     {
-        uint charID = EnterGame("s6", "Signer6");
+        uint charID = m_Session.EnterGame("s6", "Signer6");
         FriendsNetManager friends = m_Data.AddComponent<FriendsNetManager>();
         m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_SIGN_NAME_OP_RESULT, GameEvent.WebEvent.kMSGIDX_ROBOT_REP_PLAYER_DETAIL_INFO);
 
@@ -212,7 +159,7 @@ public class SocialTests : IDisposable
     [Fact]
     public void ActivenessChestIsClaimedOnceItsPointsAreReached()
     {
-        EnterGame("s7", "Active7");
+        m_Session.EnterGame("s7", "Active7");
         ActivityActiveDataManager active = m_Data.AddComponent<ActivityActiveDataManager>();
         m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO, GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CHANGE);
 

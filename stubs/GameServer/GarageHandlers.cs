@@ -87,6 +87,12 @@ namespace GameServerStandIn
         public static void Register(GameServer server)
         {
             s_ConfigFolder = server.m_Settings.m_ConfigFolder;
+            // Character ids start over with each server, so the state kept for them does too.
+            s_States = new Dictionary<uint, GarageState>();
+            s_NextCarID = 1;
+            // Each server may read its tables from another folder.
+            s_Tables = new Dictionary<string, List<XmlElement>>();
+            s_DataSet = null;
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_SELECT_RACE_CAR, OnReqSelectRaceCar);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MALL_BUY_TYPE, OnShopBuyObject);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_BUY_PHYSICAL, OnPhysicalBuyObject);
@@ -210,6 +216,15 @@ namespace GameServerStandIn
         /// </summary>
         public static uint DataSet(string path, uint def)
         {
+            uint value;
+            return uint.TryParse(DataSetText(path), out value) ? value : def;
+        }
+
+        /// <summary>
+        /// The text of a DataSet.xml node by its path; empty when absent.
+        /// </summary>
+        public static string DataSetText(string path)
+        {
             lock (s_Tables)
             {
                 if (s_DataSet == null)
@@ -224,8 +239,7 @@ namespace GameServerStandIn
                 }
             }
             XmlNode node = s_DataSet.DocumentElement == null ? null : s_DataSet.SelectSingleNode(path);
-            uint value;
-            return node != null && uint.TryParse(node.InnerText.Trim(), out value) ? value : def;
+            return node == null ? string.Empty : node.InnerText.Trim();
         }
 
         /// <summary>
@@ -340,6 +354,14 @@ namespace GameServerStandIn
                     value = BitConverter.GetBytes(c.gold);
                     break;
             }
+            SendModification(session, (UnitModType)attr, value);
+        }
+
+        /// <summary>
+        /// ss2c.NotifyCharModification for one attribute with the value given.
+        /// </summary>
+        public static void SendModification(Session session, UnitModType attr, byte[] value)
+        {
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
             reply.Put((ushort)(10 + 2 + 2 + 3 + value.Length));
             reply.Put((ushort)1);

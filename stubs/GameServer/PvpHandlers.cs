@@ -52,6 +52,8 @@ namespace GameServerStandIn
 
         public static void Register(GameServer server)
         {
+            // Character ids start over with each server, so the state kept for them does too.
+            s_Rooms = new Dictionary<uint, PvpRoom>();
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PVP_ADD, OnReqPvpAdd);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PVP_QUIT, OnReqPvpQuit);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_GROUP_OPERATOR, OnReqGroupOperator);

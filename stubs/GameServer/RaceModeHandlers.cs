@@ -91,6 +91,13 @@ namespace GameServerStandIn
 
         public static void Register(GameServer server)
         {
+            // Character ids start over with each server, so the state kept for them does too.
+            s_Results = new List<RaceResult>();
+            s_States = new Dictionary<uint, ModeState>();
+            s_Players = new Dictionary<uint, Character>();
+            s_JoinCounts = new Dictionary<CompetitionType, uint>();
+            s_CarSlots = new Dictionary<uint, Dictionary<uint, Slot>>();
+            s_TeamSlots = new Dictionary<byte, Dictionary<uint, Slot>>();
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_RANK_CAR_MASTER_FRIST, OnReqCarMasterRankFirst);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_MASTER_RANK, OnReqCarMasterRank);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_MASTER_SELF_RANK, OnReqCarMasterRanking);

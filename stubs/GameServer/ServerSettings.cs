@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using StandIns;
 
 namespace GameServerStandIn
 {
@@ -40,73 +41,48 @@ namespace GameServerStandIn
         public static ServerSettings FromArgs(string[] args)
         {
             ServerSettings settings = new ServerSettings();
-            string file = Path.Combine(AppContext.BaseDirectory, "gameserver.settings");
-            int index = Array.IndexOf(args, "--settings");
-            if (index >= 0)
-            {
-                file = args[index + 1];
-            }
-            if (File.Exists(file))
-            {
-                settings.Load(file);
-            }
-            index = Array.IndexOf(args, "--ip");
-            if (index >= 0)
-            {
-                settings.m_IP = args[index + 1];
-            }
-            index = Array.IndexOf(args, "--port");
-            if (index >= 0)
-            {
-                settings.m_Port = int.Parse(args[index + 1]);
-            }
+            SettingsFile.FromArgs(args, "gameserver.settings", settings.Set);
             return settings;
         }
 
         public void Load(string file)
         {
-            foreach (string raw in File.ReadAllLines(file))
+            SettingsFile.Load(file, Set);
+        }
+
+        private void Set(string key, string value)
+        {
+            switch (key)
             {
-                string line = raw.Trim();
-                int eq = line.IndexOf('=');
-                if (line.Length == 0 || line.StartsWith("#") || eq < 0)
-                {
-                    continue;
-                }
-                string key = line.Substring(0, eq).Trim();
-                string value = line.Substring(eq + 1).Trim();
-                switch (key)
-                {
-                    case "ip":
-                        m_IP = value;
-                        break;
-                    case "port":
-                        m_Port = int.Parse(value);
-                        break;
-                    case "socket_encode":
-                        m_SocketEncode = bool.Parse(value);
-                        break;
-                    case "client_version":
-                        m_ClientVersion = value;
-                        break;
-                    case "config_folder":
-                        m_ConfigFolder = value;
-                        break;
-                    case "guide_race_flag":
-                        m_GuideRaceFlag = byte.Parse(value);
-                        break;
-                    case "gift_code":
-                        string[] code = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                        m_GiftCodes[code[0]] = uint.Parse(code[1]);
-                        break;
-                    case "account":
-                        string[] parts = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                        m_Accounts[parts[0]] = parts.Length > 1 ? parts[1] : string.Empty;
-                        break;
-                    default:
-                        Console.WriteLine("settings: unknown key " + key);
-                        break;
-                }
+                case "ip":
+                    m_IP = value;
+                    break;
+                case "port":
+                    m_Port = int.Parse(value);
+                    break;
+                case "socket_encode":
+                    m_SocketEncode = bool.Parse(value);
+                    break;
+                case "client_version":
+                    m_ClientVersion = value;
+                    break;
+                case "config_folder":
+                    m_ConfigFolder = value;
+                    break;
+                case "guide_race_flag":
+                    m_GuideRaceFlag = byte.Parse(value);
+                    break;
+                case "gift_code":
+                    string[] code = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                    m_GiftCodes[code[0]] = uint.Parse(code[1]);
+                    break;
+                case "account":
+                    string[] parts = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                    m_Accounts[parts[0]] = parts.Length > 1 ? parts[1] : string.Empty;
+                    break;
+                default:
+                    Console.WriteLine("settings: unknown key " + key);
+                    break;
             }
         }
     }

@@ -84,6 +84,8 @@ namespace GameServerStandIn
             // Character ids start over with each server, so the state kept for them does too.
             s_States = new Dictionary<uint, SocialState>();
             s_Fleets = new Dictionary<uint, Fleet>();
+            s_NextMailID = 1;
+            s_NextFleetID = 1;
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MAIL_LIST, OnReqMailList);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_READ_MAIL, OnReqReadMail);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_TAKE_MAIL, OnReqTakeMail);
@@ -464,13 +466,7 @@ namespace GameServerStandIn
         private static void SendGroup(Session session, uint fleetID)
         {
             session.m_Character.m_Info.group = fleetID;
-            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-            reply.Put((ushort)(10 + 2 + 2 + 2 + 1 + 4));
-            reply.Put((ushort)1);
-            reply.Put((ushort)zenvodor.app.unit.UnitModType.UMT_group_idx);
-            reply.Put((byte)4);
-            reply.Put(fleetID);
-            session.Send(reply);
+            GarageHandlers.SendModification(session, zenvodor.app.unit.UnitModType.UMT_group_idx, BitConverter.GetBytes(fleetID));
         }
 
         private static void SendError(Session session, CarTeamEventType eventType, CarTeamResultType result, uint teamID)

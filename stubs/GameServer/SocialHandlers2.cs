@@ -40,6 +40,23 @@ namespace GameServerStandIn
             return null;
         }
 
+        /// <summary>
+        /// The characters of those ids that are online, in the order given.
+        /// </summary>
+        private static List<CharacterInfoForClient> OnlineOf(List<uint> charIDs)
+        {
+            List<CharacterInfoForClient> online = new List<CharacterInfoForClient>();
+            foreach (uint id in charIDs)
+            {
+                CharacterInfoForClient info = Online(id);
+                if (info != null)
+                {
+                    online.Add(info);
+                }
+            }
+            return online;
+        }
+
         private static List<uint> ListOf(Dictionary<uint, List<uint>> lists, uint charID)
         {
             List<uint> list;
@@ -127,15 +144,7 @@ namespace GameServerStandIn
                         break;
                     case FriendOperatorType.eREQ_SRV_FRIEND:
                         {
-                            List<CharacterInfoForClient> online = new List<CharacterInfoForClient>();
-                            foreach (uint id in friends)
-                            {
-                                CharacterInfoForClient info = Online(id);
-                                if (info != null)
-                                {
-                                    online.Add(info);
-                                }
-                            }
+                            List<CharacterInfoForClient> online = OnlineOf(friends);
                             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_FRIEND_DETAIL_INFO);
                             reply.Put((byte)1);
                             reply.Put((ushort)online.Count);
@@ -148,15 +157,7 @@ namespace GameServerStandIn
                         break;
                     case FriendOperatorType.eREQ_ALL_PLAYER_LIST:
                         {
-                            List<CharacterInfoForClient> online = new List<CharacterInfoForClient>();
-                            foreach (uint id in ids)
-                            {
-                                CharacterInfoForClient info = Online(id);
-                                if (info != null)
-                                {
-                                    online.Add(info);
-                                }
-                            }
+                            List<CharacterInfoForClient> online = OnlineOf(ids);
                             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GLOBAL_NAME_INIT_LIST);
                             reply.Put((byte)1);
                             reply.Put((ushort)online.Count);

@@ -79,6 +79,7 @@ namespace GameServerStandIn
             s_Server = server;
             s_States = new Dictionary<uint, State>();
             s_GuildChat = new Dictionary<uint, List<GuildLine>>();
+            s_NextAwardID = 1;
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CHAT, OnReqChat);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_BAND_CHAT_LIST, OnReqCarBandChatList);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CHANE_NAME, OnReqChangeName);
@@ -125,21 +126,6 @@ namespace GameServerStandIn
         private static uint Now()
         {
             return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        }
-
-        /// <summary>
-        /// NotifyCharModification { ushort length, ushort mod_count, records: ushort type, byte
-        /// len, value } for one attribute, in the size DataUserInfo reads it.
-        /// </summary>
-        private static void Modify(Session session, UnitModType attr, byte[] value)
-        {
-            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_NOTIFY_CHAR_MODIFICATION);
-            reply.Put((ushort)(10 + 2 + 2 + 3 + value.Length));
-            reply.Put((ushort)1);
-            reply.Put((ushort)attr);
-            reply.Put((byte)value.Length);
-            reply.Put(value);
-            session.Send(reply);
         }
 
         /// <summary>
@@ -345,7 +331,7 @@ namespace GameServerStandIn
             }
             else
             {
-                string[] cost = DataSetText("DataSet/PlayerName/Change").Split('_');
+                string[] cost = GarageHandlers.DataSetText("DataSet/PlayerName/Change").Split('_');
                 uint currency = 0;
                 uint amount = 0;
                 if (cost.Length >= 2 && uint.TryParse(cost[0], out currency))
@@ -365,48 +351,6 @@ namespace GameServerStandIn
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CHANGE_NAME_OP_RESULT);
             reply.Put(op);
             session.Send(reply);
-        }
-
-        private static XmlDocument s_DataSet;
-
-        /// <summary>
-        /// The settings' config_folder, else the first Resources/Config found from the program's
-        /// folder upwards (as GarageHandlers finds its tables).
-        /// </summary>
-        private static string ConfigFolder()
-        {
-            if (!string.IsNullOrEmpty(s_Server.m_Settings.m_ConfigFolder))
-            {
-                return s_Server.m_Settings.m_ConfigFolder;
-            }
-            System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(AppContext.BaseDirectory);
-            while (dir != null && !System.IO.Directory.Exists(System.IO.Path.Combine(dir.FullName, "Resources", "Config")))
-            {
-                dir = dir.Parent;
-            }
-            return dir == null ? "Resources/Config" : System.IO.Path.Combine(dir.FullName, "Resources", "Config");
-        }
-
-        /// <summary>
-        /// The text of a DataSet.xml node (as DataConfigGame reads it); empty when absent.
-        /// </summary>
-        private static string DataSetText(string path)
-        {
-            lock (s_States)
-            {
-                if (s_DataSet == null)
-                {
-                    s_DataSet = new XmlDocument();
-                    s_DataSet.XmlResolver = null;
-                    string file = System.IO.Path.Combine(ConfigFolder(), "DataSet.xml");
-                    if (System.IO.File.Exists(file))
-                    {
-                        s_DataSet.Load(file);
-                    }
-                }
-            }
-            XmlNode node = s_DataSet.DocumentElement == null ? null : s_DataSet.SelectSingleNode(path);
-            return node == null ? string.Empty : node.InnerText.Trim();
         }
 
         /// <summary>
@@ -449,7 +393,7 @@ namespace GameServerStandIn
             {
                 GarageHandlers.Grant(session, GarageHandlers.StateOf(session), GarageHandlers.UInt(row, "MainType"), GarageHandlers.UInt(row, "RewardType"), GarageHandlers.UInt(row, "RewardValue"));
             }
-            Modify(session, UnitModType.UMT_last_enter_day_count, new byte[] { c.last_enter_day_count });
+            GarageHandlers.SendModification(session, UnitModType.UMT_last_enter_day_count, new byte[] { c.last_enter_day_count });
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ONLINE_AWARDS_INFO);
             reply.Put(onlineType);
             reply.Put((byte)OpOnlineAwardsType.OP_TYPE_ONLINE_ACCEPT_AWARDS);
@@ -470,7 +414,7 @@ namespace GameServerStandIn
                 c.has_rec_vip_card_reward = true;
                 XmlElement row = GarageHandlers.Row("Campaign", "ID", ActivityDataManager.Act_Card);
                 GrantList(session, row == null ? null : row.GetAttribute("Reward"));
-                Modify(session, UnitModType.UMT_vip_card_has_reward, new byte[] { 1 });
+                GarageHandlers.SendModification(session, UnitModType.UMT_vip_card_has_reward, new byte[] { 1 });
                 result = 1;
             }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_VIP_CARD_REWARD);
@@ -493,7 +437,7 @@ namespace GameServerStandIn
             c.cost_gift_count = 1;
             XmlElement row = GarageHandlers.Row("Campaign", "ID", ActivityDataManager.Act_Recharge);
             GrantList(session, row == null ? null : row.GetAttribute("Reward"));
-            Modify(session, UnitModType.UMT_cost_gift_count, new byte[] { c.cost_gift_count });
+            GarageHandlers.SendModification(session, UnitModType.UMT_cost_gift_count, new byte[] { c.cost_gift_count });
         }
         #endregion
 
@@ -537,7 +481,7 @@ namespace GameServerStandIn
             reply.Put(value);
             session.Send(reply);
             session.m_Character.m_Info.active_sum = sum;
-            Modify(session, UnitModType.UMT_active_sum, BitConverter.GetBytes(sum));
+            GarageHandlers.SendModification(session, UnitModType.UMT_active_sum, BitConverter.GetBytes(sum));
         }
 
         /// <summary>
@@ -558,7 +502,7 @@ namespace GameServerStandIn
             }
             c.active_award_flag |= (ushort)(1 << rule);
             GarageHandlers.Grant(session, GarageHandlers.StateOf(session), GarageHandlers.UInt(row, "Reward_Type"), GarageHandlers.UInt(row, "Reward_ID"), GarageHandlers.UInt(row, "Reward_Value"));
-            Modify(session, UnitModType.UMT_active_award_flag, BitConverter.GetBytes(c.active_award_flag));
+            GarageHandlers.SendModification(session, UnitModType.UMT_active_award_flag, BitConverter.GetBytes(c.active_award_flag));
             State state = StateOf(session);
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO);
             lock (state)
@@ -729,7 +673,7 @@ namespace GameServerStandIn
             }
             if (c.driver_lv != oldLevel)
             {
-                Modify(session, UnitModType.UMT_driver_level, new byte[] { c.driver_lv });
+                GarageHandlers.SendModification(session, UnitModType.UMT_driver_level, new byte[] { c.driver_lv });
             }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_DRIVER_TRAIN);
             reply.Put((byte)1);
@@ -845,7 +789,7 @@ namespace GameServerStandIn
                     {
                         now = (byte)GarageHandlers.UInt(next, "Level");
                         SetLevel(c, attr, (byte)now, false);
-                        Modify(session, attr, new byte[] { (byte)now });
+                        GarageHandlers.SendModification(session, attr, new byte[] { (byte)now });
                         result = DriveResultType.DRIVE_RESULT_TYPE_SUCCED;
                     }
                 }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using StandIns;
 
 namespace PortalStandIn
 {
@@ -35,87 +36,62 @@ namespace PortalStandIn
         public static PortalSettings FromArgs(string[] args)
         {
             PortalSettings settings = new PortalSettings();
-            string file = Path.Combine(AppContext.BaseDirectory, "portal.settings");
-            int index = Array.IndexOf(args, "--settings");
-            if (index >= 0)
-            {
-                file = args[index + 1];
-            }
-            if (File.Exists(file))
-            {
-                settings.Load(file);
-            }
-            index = Array.IndexOf(args, "--ip");
-            if (index >= 0)
-            {
-                settings.m_IP = args[index + 1];
-            }
-            index = Array.IndexOf(args, "--port");
-            if (index >= 0)
-            {
-                settings.m_Port = int.Parse(args[index + 1]);
-            }
+            SettingsFile.FromArgs(args, "portal.settings", settings.Set);
             return settings;
         }
 
         public void Load(string file)
         {
-            foreach (string raw in File.ReadAllLines(file))
+            SettingsFile.Load(file, Set);
+        }
+
+        private void Set(string key, string value)
+        {
+            switch (key)
             {
-                string line = raw.Trim();
-                int eq = line.IndexOf('=');
-                if (line.Length == 0 || line.StartsWith("#") || eq < 0)
-                {
-                    continue;
-                }
-                string key = line.Substring(0, eq).Trim();
-                string value = line.Substring(eq + 1).Trim();
-                switch (key)
-                {
-                    case "ip":
-                        m_IP = value;
-                        break;
-                    case "port":
-                        m_Port = int.Parse(value);
-                        break;
-                    case "game_server_ip":
-                        m_GameServerIP = value;
-                        break;
-                    case "game_server_port":
-                        m_GameServerPort = int.Parse(value);
-                        break;
-                    case "server_realm_id":
-                        m_ServerRealmID = uint.Parse(value);
-                        break;
-                    case "server_name":
-                        m_ServerName = value;
-                        break;
-                    case "guests":
-                        m_Guests = bool.Parse(value);
-                        break;
-                    case "login_key":
-                        m_LoginKeys.Add(value);
-                        break;
-                    case "server_list_key":
-                        m_ServerListKeys.Add(value);
-                        break;
-                    case "pay_key":
-                        m_PayKeys.Add(value);
-                        break;
-                    case "package_md5":
-                        m_PackageMD5 = value;
-                        break;
-                    case "update_state":
-                        m_UpdateState = value;
-                        break;
-                    case "account":
-                        string[] parts = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                        if (parts.Length >= 2)
-                        {
-                            m_Accounts[parts[0]] = parts[1];
-                        }
-                        break;
-                }
+                case "ip":
+                    m_IP = value;
+                    break;
+                case "port":
+                    m_Port = int.Parse(value);
+                    break;
+                case "game_server_ip":
+                    m_GameServerIP = value;
+                    break;
+                case "game_server_port":
+                    m_GameServerPort = int.Parse(value);
+                    break;
+                case "server_realm_id":
+                    m_ServerRealmID = uint.Parse(value);
+                    break;
+                case "server_name":
+                    m_ServerName = value;
+                    break;
+                case "guests":
+                    m_Guests = bool.Parse(value);
+                    break;
+                case "login_key":
+                    m_LoginKeys.Add(value);
+                    break;
+                case "server_list_key":
+                    m_ServerListKeys.Add(value);
+                    break;
+                case "pay_key":
+                    m_PayKeys.Add(value);
+                    break;
+                case "package_md5":
+                    m_PackageMD5 = value;
+                    break;
+                case "update_state":
+                    m_UpdateState = value;
+                    break;
+                case "account":
+                    string[] parts = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (parts.Length >= 2)
+                    {
+                        m_Accounts[parts[0]] = parts[1];
+                    }
+                    break;
             }
         }
     }

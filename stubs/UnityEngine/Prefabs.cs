@@ -1,7 +1,10 @@
 // Stand-in for the Unity engine's prefab assets, which are not in the repo: a prefab loaded by path is a
 // GameObject named after the path's last part carrying the script of that name (or the script(s) that
 // Resources/prefabs.txt names for it), with each serialized Component/GameObject field filled by a blank
-// child named after the field, and the button children the table lists.
+// child named after the field, and the button children the table lists; a field child the table lists
+// under "parents:" sits under a blank parent of its own (<field>Parent), as in a prefab where the script
+// reaches a widget's parent. A "child:" line names a child object (path below the prefab) and the script(s) it
+// carries, as a prefab holds sub-panels that its script finds with GetComponentInChildren or Find.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,16 +17,21 @@ namespace UnityEngine
     {
         static Dictionary<string, List<string>> s_Scripts;
         static Dictionary<string, List<string>> s_Buttons;
+        static Dictionary<string, List<string>> s_Parents;
+        static Dictionary<string, List<string[]>> s_Children;
         static string s_TableLoadedFrom;
 
         internal static void Reset()
         {
             s_Scripts = null;
             s_Buttons = null;
+            s_Parents = null;
+            s_Children = null;
             s_TableLoadedFrom = null;
         }
 
-        // Table lines: "PrefabName Script [Script...]" and "PrefabName buttons: Name Name ...". '#' starts a comment.
+        // Table lines: "PrefabName Script [Script...]", "PrefabName buttons: Name Name ..." and
+        // "PrefabName parents: field field ...", "PrefabName child: Path Script [Script...]". '#' starts a comment.
         static void LoadTable()
         {
             string path = Path.Combine(Resources.s_Root ?? "", "prefabs.txt");
@@ -34,6 +42,8 @@ namespace UnityEngine
             s_TableLoadedFrom = path;
             s_Scripts = new Dictionary<string, List<string>>();
             s_Buttons = new Dictionary<string, List<string>>();
+            s_Parents = new Dictionary<string, List<string>>();
+            s_Children = new Dictionary<string, List<string[]>>();
             if (string.IsNullOrEmpty(Resources.s_Root) || !File.Exists(path))
             {
                 return;
@@ -51,15 +61,27 @@ namespace UnityEngine
                 {
                     continue;
                 }
+                if (words[1] == "child:" && words.Length > 2)
+                {
+                    List<string[]> children;
+                    if (!s_Children.TryGetValue(words[0], out children))
+                    {
+                        children = new List<string[]>();
+                        s_Children[words[0]] = children;
+                    }
+                    children.Add(words);
+                    continue;
+                }
                 bool buttons = words[1] == "buttons:";
-                Dictionary<string, List<string>> table = buttons ? s_Buttons : s_Scripts;
+                bool parents = words[1] == "parents:";
+                Dictionary<string, List<string>> table = buttons ? s_Buttons : parents ? s_Parents : s_Scripts;
                 List<string> list;
                 if (!table.TryGetValue(words[0], out list))
                 {
                     list = new List<string>();
                     table[words[0]] = list;
                 }
-                for (int i = buttons ? 2 : 1; i < words.Length; i++)
+                for (int i = buttons || parents ? 2 : 1; i < words.Length; i++)
                 {
                     list.Add(words[i]);
                 }
@@ -98,11 +120,46 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (Component c in go.m_Components.ToArray())
+            List<Component> filled = new List<Component>(go.m_Components);
+            List<string[]> childLines;
+            if (s_Children.TryGetValue(name, out childLines))
+            {
+                foreach (string[] words in childLines)
+                {
+                    Transform at = go.transform;
+                    foreach (string part in words[2].Split('/'))
+                    {
+                        at = Child(at, part);
+                    }
+                    for (int i = 3; i < words.Length; i++)
+                    {
+                        Type type = TypeFinder.Find(words[i]);
+                        if (type != null && !type.IsAbstract && at.gameObject.GetComponent(type) == null)
+                        {
+                            filled.Add(at.gameObject.AddComponent(type));
+                        }
+                    }
+                }
+            }
+            foreach (Component c in filled)
             {
                 if (!(c is Transform))
                 {
                     FillReferences(c, 0);
+                }
+            }
+            List<string> parented;
+            if (s_Parents.TryGetValue(name, out parented))
+            {
+                foreach (string field in parented)
+                {
+                    Transform child = go.transform.Find(field);
+                    if ((object)child != null)
+                    {
+                        GameObject parent = new GameObject(field + "Parent");
+                        parent.transform.SetParent(go.transform, false);
+                        child.SetParent(parent.transform, false);
+                    }
                 }
             }
             return go;
