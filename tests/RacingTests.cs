@@ -31,6 +31,7 @@ public class RacingTests : IDisposable
     public RacingTests()
     {
         EngineHost.Reset();
+        Console.SetError(new StreamWriter("/tmp/racing5-log.txt", true) { AutoFlush = true }); // DEBUG
         string root = Path.Combine(Path.GetTempPath(), "racing-tests");
         if (Directory.Exists(root))
         {

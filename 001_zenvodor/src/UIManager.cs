@@ -306,15 +306,7 @@ public class UIManager : Controller
     /// </summary>
     private object OnHandleHideLoadingBlock(object pSender)
     {
-        float vDelay = pSender is float ? (float)pSender : -1f;
-        if (vDelay > 0f)
-        {
-            Invoke("HideLoadingBlock", vDelay);
-        }
-        else
-        {
-            HideLoadingBlock();
-        }
+        HideAfter(pSender, HideLoadingBlock);
         return null;
     }
 
@@ -342,21 +334,30 @@ public class UIManager : Controller
 
     private object OnHandleHideLoadingTransparent(object pSender)
     {
-        float vDelay = pSender is float ? (float)pSender : -1f;
-        if (vDelay > 0f)
-        {
-            Invoke("HideLoadingTransparent", vDelay);
-        }
-        else
-        {
-            HideLoadingTransparent();
-        }
+        HideAfter(pSender, HideLoadingTransparent);
         return null;
     }
 
     private void HideLoadingTransparent()
     {
         m_LoadingTransparent.SetActive(false);
+    }
+
+    /// <summary>
+    /// Runs vHide after the seconds pSender gives, through Invoke so that the next show cancels
+    /// it; none or -1 runs it at once.
+    /// </summary>
+    private void HideAfter(object pSender, System.Action vHide)
+    {
+        float vDelay = pSender is float ? (float)pSender : -1f;
+        if (vDelay > 0f)
+        {
+            Invoke(vHide.Method.Name, vDelay);
+        }
+        else
+        {
+            vHide();
+        }
     }
     #endregion
 }

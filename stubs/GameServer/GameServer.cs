@@ -50,6 +50,28 @@ namespace GameServerStandIn
             get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; }
         }
 
+        /// <summary>
+        /// Seconds since 1970 (UTC), as the replies carry times.
+        /// </summary>
+        public static uint Now()
+        {
+            return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        }
+
+        /// <summary>
+        /// The table's entry for the key, made on first use; callers lock as they need.
+        /// </summary>
+        public static T EntryOf<K, T>(Dictionary<K, T> table, K key) where T : new()
+        {
+            T entry;
+            if (!table.TryGetValue(key, out entry))
+            {
+                entry = new T();
+                table[key] = entry;
+            }
+            return entry;
+        }
+
         public void Register(uint requestId, RequestHandler handler)
         {
             m_Handlers[(ushort)requestId] = handler;

@@ -124,13 +124,7 @@ namespace GameServerStandIn
             uint charID = session.m_Character.m_Info.char_id;
             lock (s_States)
             {
-                GarageState state;
-                if (!s_States.TryGetValue(charID, out state))
-                {
-                    state = new GarageState();
-                    s_States[charID] = state;
-                }
-                return state;
+                return GameServer.EntryOf(s_States, charID);
             }
         }
 

@@ -130,13 +130,7 @@ namespace GameServerStandIn
         {
             lock (s_States)
             {
-                ModeState state;
-                if (!s_States.TryGetValue(id, out state))
-                {
-                    state = new ModeState();
-                    s_States[id] = state;
-                }
-                return state;
+                return GameServer.EntryOf(s_States, id);
             }
         }
 
@@ -630,24 +624,12 @@ namespace GameServerStandIn
 
         private static Dictionary<uint, Slot> SlotsOf(uint car)
         {
-            Dictionary<uint, Slot> slots;
-            if (!s_CarSlots.TryGetValue(car, out slots))
-            {
-                slots = new Dictionary<uint, Slot>();
-                s_CarSlots[car] = slots;
-            }
-            return slots;
+            return GameServer.EntryOf(s_CarSlots, car);
         }
 
         private static Dictionary<uint, Slot> TeamSlotsOf(byte level)
         {
-            Dictionary<uint, Slot> slots;
-            if (!s_TeamSlots.TryGetValue(level, out slots))
-            {
-                slots = new Dictionary<uint, Slot>();
-                s_TeamSlots[level] = slots;
-            }
-            return slots;
+            return GameServer.EntryOf(s_TeamSlots, level);
         }
 
         private static uint RewardLeft(Slot slot)

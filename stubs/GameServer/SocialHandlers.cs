@@ -101,13 +101,7 @@ namespace GameServerStandIn
             uint charID = session.m_Character.m_Info.char_id;
             lock (s_States)
             {
-                SocialState state;
-                if (!s_States.TryGetValue(charID, out state))
-                {
-                    state = new SocialState();
-                    s_States[charID] = state;
-                }
-                return state;
+                return GameServer.EntryOf(s_States, charID);
             }
         }
 
@@ -427,11 +421,6 @@ namespace GameServerStandIn
             SendGroup(session, fleet.m_ID);
         }
 
-        private static uint Now()
-        {
-            return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        }
-
         /// <summary>
         /// The character of the session as a team member or applicant.
         /// </summary>
@@ -443,7 +432,7 @@ namespace GameServerStandIn
             member.m_Avatar = session.m_Character.m_Info.pic_id;
             member.m_PvpScore = session.m_Character.m_Info.pvp_score;
             member.m_Morale = session.m_Character.m_Info.morale;
-            member.m_Time = Now();
+            member.m_Time = GameServer.Now();
             return member;
         }
 
@@ -784,7 +773,7 @@ namespace GameServerStandIn
             }
             member.m_Pos = pos;
             member.m_Purview = PurviewType.GROUP_PURVIEW_TYPE_MEMBER;
-            member.m_Time = Now();
+            member.m_Time = GameServer.Now();
             fleet.m_Members.Add(member);
             if (joiner != null)
             {

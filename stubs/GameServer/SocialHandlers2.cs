@@ -57,17 +57,6 @@ namespace GameServerStandIn
             return online;
         }
 
-        private static List<uint> ListOf(Dictionary<uint, List<uint>> lists, uint charID)
-        {
-            List<uint> list;
-            if (!lists.TryGetValue(charID, out list))
-            {
-                list = new List<uint>();
-                lists[charID] = list;
-            }
-            return list;
-        }
-
         /// <summary>
         /// FriendlistForClient { char_idx, worth, cup, be_present_energy_count,
         /// be_present_energy_resettime, be_present, pvp_score, vipLv, carrer_open_idx,
@@ -81,7 +70,7 @@ namespace GameServerStandIn
             reply.Put(info.cup);
             reply.Put((byte)0);
             reply.Put((uint)0);
-            reply.Put((byte)(ListOf(s_Presented, asker).Contains(info.char_id) ? 1 : 0));
+            reply.Put((byte)(GameServer.EntryOf(s_Presented, asker).Contains(info.char_id) ? 1 : 0));
             reply.Put(info.pvp_score);
             reply.Put(info.vip_level);
             reply.Put((byte)0);
@@ -115,7 +104,7 @@ namespace GameServerStandIn
             uint self = session.m_Character.m_Info.char_id;
             lock (s_Friends)
             {
-                List<uint> friends = ListOf(s_Friends, self);
+                List<uint> friends = GameServer.EntryOf(s_Friends, self);
                 switch ((FriendOperatorType)opType)
                 {
                     case FriendOperatorType.eADD_FRIEND:
@@ -255,8 +244,8 @@ namespace GameServerStandIn
             PresentResult result;
             lock (s_Friends)
             {
-                List<uint> given = ListOf(s_Presented, self);
-                if (!ListOf(s_Friends, self).Contains(charID))
+                List<uint> given = GameServer.EntryOf(s_Presented, self);
+                if (!GameServer.EntryOf(s_Friends, self).Contains(charID))
                 {
                     result = PresentResult.eNOT_FRIEND;
                 }

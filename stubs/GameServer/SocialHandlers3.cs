@@ -113,19 +113,8 @@ namespace GameServerStandIn
             uint charID = session.m_Character.m_Info.char_id;
             lock (s_States)
             {
-                State state;
-                if (!s_States.TryGetValue(charID, out state))
-                {
-                    state = new State();
-                    s_States[charID] = state;
-                }
-                return state;
+                return GameServer.EntryOf(s_States, charID);
             }
-        }
-
-        private static uint Now()
-        {
-            return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         }
 
         /// <summary>
@@ -264,7 +253,7 @@ namespace GameServerStandIn
             GuildLine kept = new GuildLine();
             kept.m_Text = line.Length > 0 ? line.Substring(1) : line;
             kept.m_Sender = sender.char_id;
-            kept.m_Time = Now();
+            kept.m_Time = GameServer.Now();
             kept.m_Name = sender.name;
             lock (s_GuildChat)
             {
@@ -378,7 +367,7 @@ namespace GameServerStandIn
             byte onlineType;
             bin.Get_(out onlineType);
             State state = StateOf(session);
-            int today = (int)(Now() / 86400);
+            int today = (int)(GameServer.Now() / 86400);
             CharacterInfoForClient c = session.m_Character.m_Info;
             if ((OnlineType)onlineType != OnlineType.ONLINE_EVERYDAY_TYPE || state.m_SignDay == today)
             {
@@ -1227,7 +1216,7 @@ namespace GameServerStandIn
             State state = StateOf(session);
             lock (state)
             {
-                award.m_ID = ((ulong)Now() << 32) | s_NextAwardID++;
+                award.m_ID = ((ulong)GameServer.Now() << 32) | s_NextAwardID++;
                 state.m_RankAwards.Add(award);
             }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_RANK_AWARD_OPERATOR);
