@@ -51,7 +51,7 @@ public class RacingTests : IDisposable
         m_Probe = new GameObject("NetProbe").AddComponent<NetTests.NetProbe>();
         m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE,
             GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT, GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL,
-            GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER, GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, GameEvent.UIEvent.EVENT_UI_SHOW_UI);
+            GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER, GameEvent.FightingEvent.EVENT_FIGHT_GAME_START, GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, GameEvent.UIEvent.EVENT_UI_SHOW_UI);
         RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UILogin") != null);
     }
 
@@ -162,6 +162,22 @@ public class RacingTests : IDisposable
         return DataConfigLevel.Singleton().infoDic.Find(l => l.MainType == zenvodor.app.scene.CompetitionType.eCAREER_COMPETITION).ID;
     }
 
+    static void DumpAll() // DEBUG
+    {
+        using (StreamWriter w = new StreamWriter("/tmp/racing5-tree.txt"))
+        {
+            foreach (GameObject g in EngineHost.RootObjects()) Dump(w, g.transform, 0);
+            w.WriteLine("Camera.main=" + (Camera.main == null ? "null" : Camera.main.name));
+        }
+    }
+    static void Dump(StreamWriter w, Transform t, int d)
+    {
+        List<string> names = new List<string>();
+        foreach (Component c in t.GetComponents<Component>()) names.Add(c.GetType().Name);
+        w.WriteLine(new string(' ', d * 2) + t.name + (t.gameObject.activeSelf ? "" : " (off)") + " [" + string.Join(",", names) + "] " + t.position);
+        if (d < 6) for (int i = 0; i < t.childCount; i++) Dump(w, t.GetChild(i), d + 1);
+    }
+
     [Fact]
     public void CareerRaceRunsFromItsStartScreenToTheResult()
     {
@@ -175,6 +191,7 @@ public class RacingTests : IDisposable
         GameSceneMainGame race = (GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel;
         RunUntil(() => race.m_GameCarPlayer != null);
         Assert.Equal((int)DataLevel(level).NPC_Count, race.GetComponentsInChildren<GameCarAI>().Length);
+        EngineHost.Run(1, 1f / 40f); DumpAll(); // DEBUG
 
         // No input: the race ends by its own rule (time over, or the laps), then the result goes
         // to the server and its reply to the result screen.

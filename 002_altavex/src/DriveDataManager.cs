@@ -15,7 +15,7 @@ public class DriveDataManager : DataUserBase
     }
 
     /// <summary>
-    /// Raises the ability of the given type from level lv by one, when it is unlocked and not at
+    /// Raises the ability of the given MainType from level lv by one, when it is unlocked and not at
     /// its top level.
     /// </summary>
     public void ReqDriveLevel(uint type, uint lv, bool showWarn = true)
@@ -30,6 +30,8 @@ public class DriveDataManager : DataUserBase
         {
             return;
         }
-        DriveNetManager.Instance.ReqDriveLevel(DriveLevelOptType.EDriveLevelOptType_UpLevel, type, lv);
+        // The request names the DriveType, one below the MainType (UIAbilityItem sends and matches
+        // drive_type as m_type - 1).
+        DriveNetManager.Instance.ReqDriveLevel(DriveLevelOptType.EDriveLevelOptType_UpLevel, type - 1, lv);
     }
 }

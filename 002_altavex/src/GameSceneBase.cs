@@ -68,8 +68,9 @@ public class GameSceneBase : Controller
     }
 
     /// <summary>
-    /// The race camera: the map's GameCameraMainGame, else the main camera made one, else a new
-    /// camera object.
+    /// The race camera: the map's GameCameraMainGame, else the main camera's follow rig, else the
+    /// camera prefab (Car/MainCamera: the follow rig, its leaning child and the camera below with
+    /// the opening fly-through) put in the scene.
     /// </summary>
     protected virtual void InitMainCamera()
     {
@@ -81,12 +82,13 @@ public class GameSceneBase : Controller
         Camera TargetCamera = Camera.main;
         if (TargetCamera == null)
         {
-            GameObject CameraObj = new GameObject("MainCamera");
-            CameraObj.tag = "MainCamera";
+            GameObject CameraObj = Instantiate(ResourcesManager.Singleton().LoadGameCarObj("MainCamera", true)) as GameObject;
+            CameraObj.name = "MainCamera";
             CameraObj.transform.parent = transform;
-            TargetCamera = CameraObj.AddComponent<Camera>();
+            TargetCamera = CameraObj.GetComponentInChildren<Camera>();
+            TargetCamera.gameObject.tag = "MainCamera";
         }
-        mMainCamera = TargetCamera.GetComponent<GameCameraMainGame>();
+        mMainCamera = TargetCamera.GetComponentInParent<GameCameraMainGame>();
         if (mMainCamera == null)
         {
             mMainCamera = TargetCamera.gameObject.AddComponent<GameCameraMainGame>();

@@ -83,6 +83,8 @@ namespace GameServerStandIn
                 character.m_Info.name = param.name;
                 character.m_Info.char_type = param.char_type;
                 character.m_Info.pic_id = param.avatar_idx;
+                // A new driver starts at the first DriverLv level.
+                character.m_Info.driver_lv = 1;
                 character.m_AvatarIdx = param.avatar_idx;
                 character.m_QudaoID = param.qudao_id;
                 account.m_Characters.Add(character);

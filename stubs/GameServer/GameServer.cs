@@ -40,6 +40,7 @@ namespace GameServerStandIn
             SocialHandlers2.Register(this);
             GarageHandlers.Register(this);
             SocialHandlers3.Register(this);
+            ProfileHandlers.Register(this);
         }
 
         /// <summary>

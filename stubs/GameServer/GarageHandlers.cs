@@ -1163,6 +1163,22 @@ namespace GameServerStandIn
         }
         #endregion
 
+        /// <summary>
+        /// Called by LoginHandlers once the character is in the main scene: its car list, girl
+        /// list and ss2c.NotifyPlayerCompetitionList { is_finish, ushort amount, elems } (no race
+        /// records are kept for it here), which the main scene waits for before it is ready.
+        /// </summary>
+        public static void SendLoginLists(Session session)
+        {
+            GarageState state = StateOf(session);
+            SendCarList(session, state);
+            SendGirlList(session, state, OptResultType.CarGirl_List);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
+            reply.Put((byte)1);
+            reply.Put((ushort)0);
+            session.Send(reply);
+        }
+
         #region 车妹
         /// <summary>
         /// ss2c.NotifyCarGirlList { curr_girl_id, status, amount, SCarGirlInfoClient[] }.

@@ -205,6 +205,9 @@ namespace GameServerStandIn
             reply.Put(session.RemoteIP);
             PutCharacterInfo(reply, c);
             session.Send(reply);
+            RaceModeHandlers.SendLoginLists(session);
+            GarageHandlers.SendLoginLists(session);
+            SocialHandlers2.SendFriendList(session);
 
             reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE);
             reply.Put(0);                                               // location.pos.x

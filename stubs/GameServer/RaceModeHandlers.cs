@@ -125,6 +125,69 @@ namespace GameServerStandIn
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PVP_TOP_RANK, OnReqPvpTopRank);
         }
 
+        #region 登录时的赛事列表
+        /// <summary>
+        /// The race activities of the stand-in's race modes, open all the time.
+        /// </summary>
+        private static readonly zenvodor.app.activity.ActivityType[] s_OpenActivities =
+        {
+            zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_CAR_MASTER,
+            zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_DISTANCE,
+            zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_DRIFT,
+            zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_MADMAN,
+            zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_LEAGUE,
+            zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_WORLD_LEAGUE,
+        };
+
+        /// <summary>
+        /// Called by LoginHandlers once the character is in the main scene: ss2c.RepActivityOpenInitList
+        /// { ushort amount, ActivityOpenInitElem { uint activity_Type, byte status, countdown_time,
+        /// car_team_period } } with the open race activities, then for each race mode but the career
+        /// an ss2c.RepGlobalInstanceList { is_finish, competition_type, level, ushort amount,
+        /// GlobalSceneEle { id, scene_id, car_id } } of its levels in the Instance table; an owners'
+        /// race level's id is its car (Unlock_CarsID) - 1001.
+        /// </summary>
+        public static void SendLoginLists(Session session)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ACTIVITY_OPEN_INIT_LIST);
+            reply.Put((ushort)s_OpenActivities.Length);
+            foreach (zenvodor.app.activity.ActivityType type in s_OpenActivities)
+            {
+                reply.Put((uint)type);
+                reply.Put((byte)zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN);
+                reply.Put(0u);
+                reply.Put(0u);
+            }
+            session.Send(reply);
+
+            Dictionary<uint, List<XmlElement>> modes = new Dictionary<uint, List<XmlElement>>();
+            foreach (XmlElement row in GarageHandlers.Table("Instance"))
+            {
+                uint mode = GarageHandlers.UInt(row, "MainType");
+                if (mode != (uint)CompetitionType.eCAREER_COMPETITION)
+                {
+                    GameServer.EntryOf(modes, mode).Add(row);
+                }
+            }
+            foreach (KeyValuePair<uint, List<XmlElement>> mode in modes)
+            {
+                reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GLOBAL_INSTANCE);
+                reply.Put((byte)1);
+                reply.Put((byte)mode.Key);
+                reply.Put((byte)0);
+                reply.Put((ushort)mode.Value.Count);
+                foreach (XmlElement row in mode.Value)
+                {
+                    uint car = GarageHandlers.UInt(row, "Unlock_CarsID");
+                    reply.Put(mode.Key == (uint)CompetitionType.eCAR_MASTER_COMPETITION && car >= 1001 ? car - 1001 : 0u);
+                    reply.Put(GarageHandlers.UInt(row, "ID"));
+                    reply.Put(car);
+                }
+                session.Send(reply);
+            }
+        }
+        #endregion
+
         #region 战绩
         private static ModeState StateOf(uint id)
         {
@@ -1095,7 +1158,7 @@ namespace GameServerStandIn
         #endregion
 
         #region 排行榜
-        private class TopEntry
+        internal class TopEntry
         {
             public uint m_CharID;
             public uint[] m_Values;
@@ -1105,7 +1168,7 @@ namespace GameServerStandIn
         /// Every character the stand-in has seen (the asking one too), with the values taken from it, and the robots
         /// with robot(n) values; best (by the first value) first.
         /// </summary>
-        private static List<TopEntry> TopTable(Session session, Func<Character, uint[]> values, Func<uint, uint[]> robot)
+        internal static List<TopEntry> TopTable(Session session, Func<Character, uint[]> values, Func<uint, uint[]> robot)
         {
             if (session.m_Character != null)
             {
@@ -1164,7 +1227,7 @@ namespace GameServerStandIn
         /// The character's stars over its career races (3 for a first place, 2, 1) and the
         /// number of career levels it has raced.
         /// </summary>
-        private static uint[] CareerOf(uint charID)
+        internal static uint[] CareerOf(uint charID)
         {
             uint stars = 0;
             uint levels = 0;

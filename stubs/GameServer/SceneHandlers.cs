@@ -14,6 +14,7 @@ namespace GameServerStandIn
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PING, OnReqPing);
             server.Register(GameEvent.WebEvent.kMSGIDX_SCENE_RES_LOADED, OnSceneResLoaded);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_ITEM_QUERYBAG, OnReqQueryItemBag);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CLIENT_SETTINGS, OnReqClientSettings);
         }
 
         /// <summary>
@@ -30,6 +31,19 @@ namespace GameServerStandIn
         private static void OnSceneResLoaded(Session session, ByteArray bin)
         {
             Console.WriteLine("session " + session.m_ID + ": scene loaded");
+        }
+
+        /// <summary>
+        /// c2ss.ReqClientSettings { CharacterClientSettings }: the guide flags and control choice
+        /// are kept with the character and come back in its CharacterInfo; no reply.
+        /// </summary>
+        private static void OnReqClientSettings(Session session, ByteArray bin)
+        {
+            if (session.m_Character == null)
+            {
+                return;
+            }
+            session.m_Character.m_Info.bin_client_settings.FromBin(bin);
         }
 
         /// <summary>

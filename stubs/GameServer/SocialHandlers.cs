@@ -94,6 +94,7 @@ namespace GameServerStandIn
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_TASK_TEST, OnReqTaskTest);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_GET_TASK_AWARD, OnReqGetTaskAward);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_OPERATION, OnReqCarTeamOperation);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_LEVEL_RANK, OnReqCarTeamLevelRank);
         }
 
         private static SocialState StateOf(Session session)
@@ -625,6 +626,51 @@ namespace GameServerStandIn
                 reply.Put((uint)0);
             }
             session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqCarTeamLevelRank { begin_ranking, count } → rl2c.RepCarTeamLevelList {
+        /// is_finish, begin_ranking, ushort amount, elems: car_team_idx, level, funds, leader_id,
+        /// leader_name[25], name[19] }: the teams by level, then funds, from place begin_ranking
+        /// (1 the first), at most count of them, 20 a list (what one list holds); every list
+        /// carries the asked begin_ranking, the client counts on from the rows it has.
+        /// </summary>
+        private static void OnReqCarTeamLevelRank(Session session, ByteArray bin)
+        {
+            uint begin;
+            uint count;
+            bin.Get_(out begin);
+            bin.Get_(out count);
+            List<Fleet> ranked;
+            lock (s_Fleets)
+            {
+                ranked = new List<Fleet>(s_Fleets.Values);
+            }
+            ranked.Sort((a, b) => a.m_Level != b.m_Level ? b.m_Level.CompareTo(a.m_Level) : b.m_Funds.CompareTo(a.m_Funds));
+            int first = (int)System.Math.Max(1u, begin) - 1;
+            int end = (int)System.Math.Min((long)ranked.Count, (long)first + count);
+            int at = first;
+            do
+            {
+                int amount = System.Math.Max(0, System.Math.Min(20, end - at));
+                ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CAR_TEAM_RANK);
+                reply.Put((byte)(at + amount >= end ? 1 : 0));
+                reply.Put(begin);
+                reply.Put((ushort)amount);
+                for (int i = at; i < at + amount; i++)
+                {
+                    Fleet fleet = ranked[i];
+                    reply.Put(fleet.m_ID);
+                    reply.Put(fleet.m_Level);
+                    reply.Put(fleet.m_Funds);
+                    reply.Put(fleet.m_Leader);
+                    reply.Put(fleet.m_LeaderName, 25);
+                    reply.Put(fleet.m_Name, 19);
+                }
+                session.Send(reply);
+                at += amount;
+            }
+            while (at < end);
         }
 
         /// <summary>

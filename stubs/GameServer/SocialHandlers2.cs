@@ -80,6 +80,27 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// ss2c.RepFriendListDetailList { is_finished, ushort num, friends } of the friends online;
+        /// also sent on entering the main scene, as the client's friend data waits for it.
+        /// </summary>
+        public static void SendFriendList(Session session)
+        {
+            uint self = session.m_Character.m_Info.char_id;
+            lock (s_Friends)
+            {
+                List<CharacterInfoForClient> online = OnlineOf(GameServer.EntryOf(s_Friends, self));
+                ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_FRIEND_DETAIL_INFO);
+                reply.Put((byte)1);
+                reply.Put((ushort)online.Count);
+                foreach (CharacterInfoForClient info in online)
+                {
+                    PutFriend(reply, self, info);
+                }
+                session.Send(reply);
+            }
+        }
+
+        /// <summary>
         /// c2ss.ReqFriendOP { is_finish, op_type, ushort count, char ids }. Follow and unfollow
         /// answer RepFriendOPResult { opt_type, friend } for each player online; the friend list
         /// request answers RepFriendListDetailList { is_finished, ushort num, friends }; the
@@ -132,17 +153,7 @@ namespace GameServerStandIn
                         }
                         break;
                     case FriendOperatorType.eREQ_SRV_FRIEND:
-                        {
-                            List<CharacterInfoForClient> online = OnlineOf(friends);
-                            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_FRIEND_DETAIL_INFO);
-                            reply.Put((byte)1);
-                            reply.Put((ushort)online.Count);
-                            foreach (CharacterInfoForClient info in online)
-                            {
-                                PutFriend(reply, self, info);
-                            }
-                            session.Send(reply);
-                        }
+                        SendFriendList(session);
                         break;
                     case FriendOperatorType.eREQ_ALL_PLAYER_LIST:
                         {

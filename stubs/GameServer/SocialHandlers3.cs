@@ -620,10 +620,11 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// c2ss.ReqDriverTrain: within the VIP row's DriverUp trainings, with the morale of the
-        /// DriverLv row and the DriverLvCost price (Level, Count = this training), adds its
-        /// Once_LevelUp_Exp; the exp of each DriverLv row reached moves to NextLevelID (driver
-        /// level as NotifyCharModification). → ss2c.RepDriverTrain { multi, add_exp, curr_level,
+        /// c2ss.ReqDriverTrain: within the VIP row's DriverUp trainings, for the DriverLvCost price
+        /// (Level, Count = this training), adds its Once_LevelUp_Exp; the exp of each DriverLv row
+        /// reached moves to NextLevelID once the morale reaches the row's Morale (driver level as
+        /// NotifyCharModification). Full exp short of that morale refuses training, as the client
+        /// checks. → ss2c.RepDriverTrain { multi, add_exp, curr_level,
         /// curr_exp, ushort train_count }; nothing when refused.
         /// </summary>
         private static void OnReqDriverTrain(Session session, ByteArray bin)
@@ -632,7 +633,8 @@ namespace GameServerStandIn
             CharacterInfoForClient c = session.m_Character.m_Info;
             XmlElement vip = GarageHandlers.Row("VIP", "ID", c.vip_level);
             XmlElement level = GarageHandlers.Row("DriverLv", "Level", c.driver_lv);
-            if (vip == null || level == null || state.m_TrainCount >= GarageHandlers.UInt(vip, "DriverUp") || c.morale < GarageHandlers.UInt(level, "Morale"))
+            if (vip == null || level == null || state.m_TrainCount >= GarageHandlers.UInt(vip, "DriverUp")
+                || (c.morale < GarageHandlers.UInt(level, "Morale") && state.m_DriverExp >= GarageHandlers.UInt(level, "Exp")))
             {
                 return;
             }
@@ -653,7 +655,7 @@ namespace GameServerStandIn
             state.m_TrainCount++;
             state.m_DriverExp += add;
             XmlElement next = GarageHandlers.Row("DriverLv", "ID", GarageHandlers.UInt(level, "NextLevelID"));
-            while (next != null && state.m_DriverExp >= GarageHandlers.UInt(level, "Exp"))
+            while (next != null && state.m_DriverExp >= GarageHandlers.UInt(level, "Exp") && c.morale >= GarageHandlers.UInt(level, "Morale"))
             {
                 state.m_DriverExp -= GarageHandlers.UInt(level, "Exp");
                 c.driver_lv = (byte)GarageHandlers.UInt(next, "Level");
@@ -674,26 +676,26 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// The level field of a driving ability as the client numbers it (MainType 1..5, or the
-        /// DriveType 0..4), with its selected level and modification type.
+        /// The level field of a driving ability by its DriveType (0..4, as the requests carry it;
+        /// the Driver rows' MainType is one above), with its modification type.
         /// </summary>
         private static bool Ability(CharacterInfoForClient c, byte type, out UnitModType attr)
         {
-            switch (type)
+            switch ((DriveType)type)
             {
-                case 1:
+                case DriveType.DRIVE_TYPE_REACTION:
                     attr = UnitModType.UMT_reaction_level;
                     return true;
-                case 2:
+                case DriveType.DRIVE_TYPE_CONTROL:
                     attr = UnitModType.UMT_control_level;
                     return true;
-                case 3:
+                case DriveType.DRIVE_TYPE_DRIFT:
                     attr = UnitModType.UMT_drift_level;
                     return true;
-                case 4:
+                case DriveType.DRIVE_TYPE_INJECTION_TWO:
                     attr = UnitModType.UMT_injection_two_level;
                     return true;
-                case 5:
+                case DriveType.DRIVE_TYPE_INJECTION_ULTIMATE:
                     attr = UnitModType.UMT_injection_ultimate_level;
                     return true;
             }
@@ -742,7 +744,7 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqDriveLevel { opt_type, drive_type, level }. Up: the Driver row of the type
-        /// (MainType) at the current level names its NextID and price (UpgradeCost_Type/Value);
+        /// (MainType drive_type + 1) at the current level names its NextID and price (UpgradeCost_Type/Value);
         /// paid, the ability takes the next row's level (NotifyCharModification). Select: a level
         /// up to the one owned is chosen for races. → ss2c.RepDriveResult { opt_type, drive_type,
         /// result, ushort level }.
@@ -768,7 +770,7 @@ namespace GameServerStandIn
                     XmlElement row = null;
                     foreach (XmlElement line in GarageHandlers.Table("Driver"))
                     {
-                        if (GarageHandlers.UInt(line, "MainType") == type && GarageHandlers.UInt(line, "Level") == owned)
+                        if (GarageHandlers.UInt(line, "MainType") == type + 1u && GarageHandlers.UInt(line, "Level") == owned)
                         {
                             row = line;
                         }

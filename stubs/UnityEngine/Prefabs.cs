@@ -4,7 +4,11 @@
 // child named after the field, and the button children the table lists; a field child the table lists
 // under "parents:" sits under a blank parent of its own (<field>Parent), as in a prefab where the script
 // reaches a widget's parent. A "child:" line names a child object (path below the prefab) and the script(s) it
-// carries, as a prefab holds sub-panels that its script finds with GetComponentInChildren or Find.
+// carries, as a prefab holds sub-panels that its script finds with GetComponentInChildren or Find; the line's
+// first word is the prefab or a script it carries (then every prefab with that script gets the child). A list or
+// array field holds the children of the child named after it. A "set:" line gives a serialized value the
+// prefab holds (a class entry of an array, a material, a transform's local position): "Prefab set: Path member
+// value", Path "." for the prefab itself.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,6 +23,7 @@ namespace UnityEngine
         static Dictionary<string, List<string>> s_Buttons;
         static Dictionary<string, List<string>> s_Parents;
         static Dictionary<string, List<string[]>> s_Children;
+        static Dictionary<string, List<string[]>> s_Sets;
         static string s_TableLoadedFrom;
 
         internal static void Reset()
@@ -27,6 +32,7 @@ namespace UnityEngine
             s_Buttons = null;
             s_Parents = null;
             s_Children = null;
+            s_Sets = null;
             s_TableLoadedFrom = null;
         }
 
@@ -44,6 +50,7 @@ namespace UnityEngine
             s_Buttons = new Dictionary<string, List<string>>();
             s_Parents = new Dictionary<string, List<string>>();
             s_Children = new Dictionary<string, List<string[]>>();
+            s_Sets = new Dictionary<string, List<string[]>>();
             if (string.IsNullOrEmpty(Resources.s_Root) || !File.Exists(path))
             {
                 return;
@@ -61,13 +68,14 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (words[1] == "child:" && words.Length > 2)
+                if ((words[1] == "child:" && words.Length > 2) || (words[1] == "set:" && words.Length > 4))
                 {
+                    Dictionary<string, List<string[]>> lines = words[1] == "set:" ? s_Sets : s_Children;
                     List<string[]> children;
-                    if (!s_Children.TryGetValue(words[0], out children))
+                    if (!lines.TryGetValue(words[0], out children))
                     {
                         children = new List<string[]>();
-                        s_Children[words[0]] = children;
+                        lines[words[0]] = children;
                     }
                     children.Add(words);
                     continue;
@@ -121,23 +129,29 @@ namespace UnityEngine
                 }
             }
             List<Component> filled = new List<Component>(go.m_Components);
-            List<string[]> childLines;
-            if (s_Children.TryGetValue(name, out childLines))
+            // Child lines are kept under the prefab's name or under a script it carries.
+            List<string[]> childLines = new List<string[]>();
+            List<string[]> found;
+            foreach (string owner in scripts.Contains(name) ? scripts : new List<string>(scripts) { name })
             {
-                foreach (string[] words in childLines)
+                if (s_Children.TryGetValue(owner, out found))
                 {
-                    Transform at = go.transform;
-                    foreach (string part in words[2].Split('/'))
+                    childLines.AddRange(found);
+                }
+            }
+            foreach (string[] words in childLines)
+            {
+                Transform at = go.transform;
+                foreach (string part in words[2].Split('/'))
+                {
+                    at = Child(at, part);
+                }
+                for (int i = 3; i < words.Length; i++)
+                {
+                    Type type = TypeFinder.Find(words[i]);
+                    if (type != null && !type.IsAbstract && at.gameObject.GetComponent(type) == null)
                     {
-                        at = Child(at, part);
-                    }
-                    for (int i = 3; i < words.Length; i++)
-                    {
-                        Type type = TypeFinder.Find(words[i]);
-                        if (type != null && !type.IsAbstract && at.gameObject.GetComponent(type) == null)
-                        {
-                            filled.Add(at.gameObject.AddComponent(type));
-                        }
+                        filled.Add(at.gameObject.AddComponent(type));
                     }
                 }
             }
@@ -146,6 +160,14 @@ namespace UnityEngine
                 if (!(c is Transform))
                 {
                     FillReferences(c, 0);
+                }
+            }
+            List<string[]> setLines;
+            if (s_Sets.TryGetValue(name, out setLines))
+            {
+                foreach (string[] words in setLines)
+                {
+                    Set(go.transform, words[2], words[3], words[4]);
                 }
             }
             List<string> parented;
@@ -181,11 +203,35 @@ namespace UnityEngine
                     {
                         continue;
                     }
+                    Type ft = field.FieldType;
+                    bool isList = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
+                    if (ft.IsArray || isList)
+                    {
+                        // A list or array field whose child (made by a "child:" line) has children holds them, in order.
+                        IList current = (IList)field.GetValue(component);
+                        List<object> listed = current == null || current.Count == 0 ? ListedChildren(component, field.Name, ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0]) : null;
+                        if (listed != null)
+                        {
+                            IList items = ft.IsArray ? (IList)Array.CreateInstance(ft.GetElementType(), listed.Count) : (IList)Activator.CreateInstance(ft);
+                            for (int i = 0; i < listed.Count; i++)
+                            {
+                                if (ft.IsArray)
+                                {
+                                    items[i] = listed[i];
+                                }
+                                else
+                                {
+                                    items.Add(listed[i]);
+                                }
+                            }
+                            field.SetValue(component, items);
+                            continue;
+                        }
+                    }
                     if (field.GetValue(component) != null)
                     {
                         continue;
                     }
-                    Type ft = field.FieldType;
                     if (ft == typeof(string))
                     {
                         field.SetValue(component, "");
@@ -197,6 +243,11 @@ namespace UnityEngine
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
                     {
                         field.SetValue(component, Activator.CreateInstance(ft));
+                    }
+                    else if (ft == typeof(Object) && (object)component.transform.Find(field.Name) != null)
+                    {
+                        // A prefab reference typed Object: the child a "child:" line made for it.
+                        field.SetValue(component, component.transform.Find(field.Name).gameObject);
                     }
                     else if (ft == typeof(GameObject))
                     {
@@ -218,6 +269,186 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        // The children of the owner's child of that name as list elements (the GameObject, Transform or
+        // component of the element type), or null when there is no such child or it has none.
+        static List<object> ListedChildren(Component owner, string name, Type element)
+        {
+            Transform holder = owner.transform.Find(name);
+            if ((object)holder == null || holder.childCount == 0)
+            {
+                return null;
+            }
+            List<object> listed = new List<object>();
+            for (int i = 0; i < holder.childCount; i++)
+            {
+                Transform child = holder.GetChild(i);
+                object item = element == typeof(GameObject) ? child.gameObject : element == typeof(Transform) ? child : (object)child.GetComponent(element);
+                if (item != null)
+                {
+                    listed.Add(item);
+                }
+            }
+            return listed;
+        }
+
+        // One "set:" line: the member path (fields or properties, "name[index]" for an array or list
+        // entry, which grows it) on the first script of the object at path that has the first member.
+        static void Set(Transform root, string path, string members, string value)
+        {
+            Transform at = Walk(root, path);
+            string[] names = members.Split('.');
+            object owner = at.gameObject.m_Components.Find(c => Member(c.GetType(), Name(names[0])) != null);
+            if (owner == null)
+            {
+                throw new ArgumentException("prefab " + root.name + ": no script at " + path + " has " + names[0]);
+            }
+            for (int i = 0; i < names.Length; i++)
+            {
+                MemberInfo member = Member(owner.GetType(), Name(names[i]));
+                Type type = member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType;
+                object current = member is FieldInfo ? ((FieldInfo)member).GetValue(owner) : ((PropertyInfo)member).GetValue(owner);
+                int bracket = names[i].IndexOf('[');
+                if (bracket >= 0)
+                {
+                    int index = int.Parse(names[i].Substring(bracket + 1, names[i].Length - bracket - 2));
+                    Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                    IList list = (IList)current;
+                    if (type.IsArray && (list == null || list.Count <= index))
+                    {
+                        Array grown = Array.CreateInstance(element, index + 1);
+                        if (list != null)
+                        {
+                            ((Array)list).CopyTo(grown, 0);
+                        }
+                        list = grown;
+                    }
+                    else if (list == null)
+                    {
+                        list = (IList)Activator.CreateInstance(type);
+                    }
+                    for (int n = 0; n <= index; n++)
+                    {
+                        if (n == list.Count)
+                        {
+                            list.Add(null);
+                        }
+                        if (list[n] == null)
+                        {
+                            list[n] = NewEntry(element);
+                        }
+                    }
+                    SetMember(member, owner, list);
+                    if (i == names.Length - 1)
+                    {
+                        list[index] = Value(root, element, value);
+                    }
+                    owner = list[index];
+                }
+                else if (i == names.Length - 1)
+                {
+                    SetMember(member, owner, Value(root, type, value));
+                }
+                else
+                {
+                    if (current == null)
+                    {
+                        current = NewEntry(type);
+                        SetMember(member, owner, current);
+                    }
+                    owner = current;
+                }
+            }
+        }
+
+        static Transform Walk(Transform root, string path)
+        {
+            Transform at = root;
+            if (path != ".")
+            {
+                foreach (string part in path.Split('/'))
+                {
+                    at = Child(at, part);
+                }
+            }
+            return at;
+        }
+
+        static string Name(string member)
+        {
+            int bracket = member.IndexOf('[');
+            return bracket < 0 ? member : member.Substring(0, bracket);
+        }
+
+        static MemberInfo Member(Type type, string name)
+        {
+            for (; type != null; type = type.BaseType)
+            {
+                BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                MemberInfo member = (MemberInfo)type.GetField(name, flags) ?? type.GetProperty(name, flags);
+                if (member != null)
+                {
+                    return member;
+                }
+            }
+            return null;
+        }
+
+        static void SetMember(MemberInfo member, object owner, object value)
+        {
+            if (member is FieldInfo)
+            {
+                ((FieldInfo)member).SetValue(owner, value);
+            }
+            else
+            {
+                ((PropertyInfo)member).SetValue(owner, value);
+            }
+        }
+
+        // A class entry of a serialized array or list is made as the engine reads it (never null).
+        static object NewEntry(Type type)
+        {
+            if (typeof(Object).IsAssignableFrom(type) || type == typeof(string) || type.IsValueType)
+            {
+                return null;
+            }
+            return Activator.CreateInstance(type, true);
+        }
+
+        // Values: a child path for a Transform, GameObject or script (made if missing), a shader name for
+        // a material, "x,y,z" for a vector, else the text converted to the member's type.
+        static object Value(Transform root, Type type, string text)
+        {
+            System.Globalization.CultureInfo invariant = System.Globalization.CultureInfo.InvariantCulture;
+            if (type == typeof(Transform) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                Transform at = Walk(root, text);
+                if (type == typeof(Transform))
+                {
+                    return at;
+                }
+                if (type == typeof(GameObject))
+                {
+                    return at.gameObject;
+                }
+                return at.gameObject.GetComponent(type) ?? at.gameObject.AddComponent(type);
+            }
+            if (type == typeof(Material))
+            {
+                return new Material(Shader.Find(text));
+            }
+            if (type == typeof(Vector3))
+            {
+                string[] parts = text.Split(',');
+                return new Vector3(float.Parse(parts[0], invariant), float.Parse(parts[1], invariant), float.Parse(parts[2], invariant));
+            }
+            if (type.IsEnum)
+            {
+                return Enum.Parse(type, text);
+            }
+            return Convert.ChangeType(text, type, invariant);
         }
 
         static Transform Child(Component owner, string name)
