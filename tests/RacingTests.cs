@@ -162,6 +162,19 @@ public class RacingTests : IDisposable
         return DataConfigLevel.Singleton().infoDic.Find(l => l.MainType == zenvodor.app.scene.CompetitionType.eCAREER_COMPETITION).ID;
     }
 
+    static string F(object o, params string[] names) // DEBUG
+    {
+        string r = "";
+        foreach (string n in names)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                System.Reflection.FieldInfo f = t.GetField(n, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                if (f != null) { r += " " + n + "=" + f.GetValue(o); break; }
+            }
+        }
+        return r;
+    }
     static void DumpAll() // DEBUG
     {
         using (StreamWriter w = new StreamWriter("/tmp/racing5-tree.txt"))
@@ -191,11 +204,12 @@ public class RacingTests : IDisposable
         GameSceneMainGame race = (GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel;
         RunUntil(() => race.m_GameCarPlayer != null);
         Assert.Equal((int)DataLevel(level).NPC_Count, race.GetComponentsInChildren<GameCarAI>().Length);
-        EngineHost.Run(1, 1f / 40f); DumpAll(); // DEBUG
+        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > 0); EngineHost.Run(3, 1f / 40f); DumpAll(); Console.Error.WriteLine("DEBUG speed=" + race.m_GameCarPlayer.mCurrenMoveSpeed + " rot=" + race.m_GameCarPlayer.transform.rotation + " stop=" + race.m_GameCarPlayer.m_IsStop + " vel=" + race.m_GameCarPlayer.GetComponent<Rigidbody>().velocity + " kin=" + race.m_GameCarPlayer.GetComponent<Rigidbody>().isKinematic + " over=" + race.m_GameCarPlayer.m_IsOver + F(race.m_GameCarPlayer, "mIsAutoThrottle", "mIsEnableThrottle", "mLimitSpeed", "mRealMaxSpeed", "mCarMoveDirector", "mMaxSpeed", "mIsSpace") + F(race.m_GameCarPlayer.mParameter, "mCarAcceleration", "mCarAccelerationFactor", "mCarMaxSpeed")); // DEBUG
 
         // No input: the race ends by its own rule (time over, or the laps), then the result goes
         // to the server and its reply to the result screen.
         RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER].Count > 0, DataLevel(level).MatchParam_Value[0] + 30);
+        Console.Error.WriteLine("DEBUG over at " + Time.time + " start=" + m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count + " pos=" + race.m_GameCarPlayer.transform.position + " dist=" + race.m_GameCarPlayer.mCurrentMoveDistance + " over=" + m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER][0]); // DEBUG
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT].Count > 0);
         RepInstanceResult reply = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
         RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIResultCount") != null);

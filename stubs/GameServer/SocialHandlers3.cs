@@ -161,7 +161,7 @@ namespace GameServerStandIn
         #region 聊天
         /// <summary>
         /// c2ss.ReqChat { uint chat_type, receiver_idx, ushort data_len, horn_type, ushort slot,
-        /// chat_txt[61] }; data_len is the packet length with the real text (header 2 + 15 bytes of
+        /// chat_txt[61] }; data_len is the packet length with the real text (header 2 + 13 bytes of
         /// fields), the text starts with its kind digit and ends with a NUL. World and horn lines go
         /// to every player online, fleet lines to the fleet's members online (and are kept for
         /// RepCarBandChatList), private lines to the receiver and the sender, as ss2c.ChatInfo {
@@ -181,7 +181,7 @@ namespace GameServerStandIn
             bin.Get_(out hornType);
             bin.Get_(out slot);
             byte[] slotText = bin.GetByteArray_(61);
-            int textLen = Math.Max(0, Math.Min(61, dataLen - 2 - 15));
+            int textLen = Math.Max(0, Math.Min(61, dataLen - 2 - 13));
             if (textLen == 0)
             {
                 return;
