@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's physics: rigidbodies and colliders hold their values; with no physics world
-// nothing collides and every ray cast misses.
+// nothing collides and every ray cast misses. After each FixedUpdate step a non-kinematic body of an active
+// object moves by its velocity (no ground to stand on, so no gravity pulls it).
 using System;
 
 namespace UnityEngine
@@ -283,6 +284,23 @@ namespace UnityEngine
         public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = -5;
         public const int AllLayers = -1;
+
+        // The physics step after FixedUpdate: bodies move by their velocity over the step.
+        internal static void Simulate(float step)
+        {
+            foreach (GameObject go in Scene.LiveObjects())
+            {
+                if (!go.activeInHierarchy)
+                {
+                    continue;
+                }
+                Rigidbody body = go.GetComponent<Rigidbody>();
+                if ((object)body != null && !body.isKinematic && body.velocity != Vector3.zero)
+                {
+                    go.transform.position += body.velocity * step;
+                }
+            }
+        }
 
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
         public static float bounceThreshold { get; set; } = 2f;

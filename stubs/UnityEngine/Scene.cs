@@ -234,6 +234,7 @@ namespace UnityEngine
                 steps++;
                 Time.s_InFixedUpdate = true;
                 CallAll("FixedUpdate");
+                Physics.Simulate(Time.fixedDeltaTime);
                 Coroutines.Run(0);
                 Time.s_InFixedUpdate = false;
             }

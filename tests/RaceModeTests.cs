@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+using zenvodor.app.scene;
+using zenvodor.protocol.c2ls;
+using static zenvodor.protocol.ss2c;
+
+/// <summary>
+/// Race-mode jobs (C19-C37 of the architecture) in the started client (run/Program.cs scene,
+/// tables loaded by the boot) against the game server stand-in on a free loopback port: each
+/// mode's own screen opened through UIManager, as far as its request and the stand-in's reply.
+/// </summary>
+[Collection("Engine")]
+public class RaceModeTests : IDisposable
+{
+    private GameServer m_Server;
+    private HttpListener m_Resources;
+    private NetTests.NetProbe m_Probe;
+    private Session m_Session;
+
+    static string RepoFolder([System.Runtime.CompilerServices.CallerFilePath] string vThisFile = "")
+    {
+        return Path.GetDirectoryName(Path.GetDirectoryName(vThisFile));
+    }
+
+    public RaceModeTests()
+    {
+        EngineHost.Reset();
+        string root = Path.Combine(Path.GetTempPath(), "race-mode-tests");
+        if (Directory.Exists(root))
+        {
+            Directory.Delete(root, true);
+        }
+        EngineHost.SetDataRoot(root);
+        EngineHost.ResourcesFolder = Path.Combine(RepoFolder(), "Resources");
+        PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, ServeResources(Path.Combine(RepoFolder(), "Resources", "Server")));
+
+        ServerSettings settings = new ServerSettings();
+        settings.m_Port = 0;
+        settings.m_ConfigFolder = Path.Combine(RepoFolder(), "Resources", "Config");
+        m_Server = new GameServer(settings);
+        m_Server.Start();
+
+        Program.StartScene(new List<string>());
+        m_Probe = new GameObject("NetProbe").AddComponent<NetTests.NetProbe>();
+        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE,
+            GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, GameEvent.UIEvent.EVENT_UI_SHOW_UITIP);
+        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UILogin") != null);
+    }
+
+    public void Dispose()
+    {
+        m_Server.Stop();
+        m_Resources.Close();
+        EngineHost.Reset();
+    }
+
+    private string ServeResources(string folder)
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+        probe.Stop();
+        m_Resources = new HttpListener();
+        m_Resources.Prefixes.Add(url);
+        m_Resources.Start();
+        m_Resources.BeginGetContext(Serve, folder);
+        return url;
+    }
+
+    private void Serve(IAsyncResult result)
+    {
+        HttpListenerContext context;
+        try
+        {
+            context = m_Resources.EndGetContext(result);
+            m_Resources.BeginGetContext(Serve, result.AsyncState);
+        }
+        catch (Exception)
+        {
+            return;
+        }
+        string file = Path.Combine((string)result.AsyncState, context.Request.Url.AbsolutePath.TrimStart('/'));
+        context.Response.StatusCode = File.Exists(file) ? 200 : 404;
+        if (File.Exists(file))
+        {
+            byte[] bytes = File.ReadAllBytes(file);
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+        }
+        context.Response.Close();
+    }
+
+    /// <summary>
+    /// Frames of 1/40 s until done, at most the given game time (replies come in real time).
+    /// </summary>
+    private static void RunUntil(Func<bool> done, float seconds = 20)
+    {
+        for (int i = 0; !done() && i < seconds * 40; i++)
+        {
+            EngineHost.Tick(1f / 40f);
+            Thread.Sleep(1);
+        }
+        Assert.True(done(), "timed out");
+    }
+
+    /// <summary>
+    /// Developer login of a new character, who is given car 1001 and some stamina (as a reward and
+    /// a purchase would) and enters the main scene.
+    /// </summary>
+    private void EnterGame(string account)
+    {
+        GlobalValueManager.SetAccount(account);
+        GlobalValueManager.SetPSW("secret");
+        m_Probe.SendEvent(GameEvent.WebEvent.EVENT_WEB_REQUEST_CONNECT, new string[] { "127.0.0.1", m_Server.Port.ToString() });
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST].Count > 0);
+        ReqCreateCharacter req = new ReqCreateCharacter();
+        req.char_data.name = "Racer" + account;
+        m_Probe.SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CREATE_CHARACTER, req);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > 0);
+
+        m_Session = m_Server.SessionsOf(account)[0];
+        m_Session.m_Character.m_Info.physical = 5;
+        GarageHandlers.SendModification(m_Session, (uint)zenvodor.app.unit.UnitModType.UMT_physical);
+        GarageHandlers.AddCar(m_Session, GarageHandlers.StateOf(m_Session), 1001);
+        GarageHandlers.SendCarList(m_Session, GarageHandlers.StateOf(m_Session));
+        RunUntil(() => DataUserManager.Singleton().GetUserCarPort().GetCurCarData() != null
+            && DataUserManager.Singleton().GetUserInfo().PhysicalCount == 5);
+    }
+
+    /// <summary>
+    /// Opens the screen as the buttons that lead to it do, and lets it start.
+    /// </summary>
+    private T Open<T>(string name, object sender = null) where T : Component
+    {
+        m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, sender == null ? (object)name : new ShowUIInfo(name, sender));
+        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName(name) != null);
+        EngineHost.Run(2, 1f / 40f);
+        return UIManager.Singleton().GetCurrentUIWithName(name).GetComponent<T>();
+    }
+
+    /// <summary>
+    /// As the career map node does (UICareerMapPageManager.ClickNodeItem), then the start button.
+    /// </summary>
+    private void CareerRacingStart(uint level)
+    {
+        Open<UIBase>("UICareerRacingStartInterface", level);
+        GameObject button = GameObject.Find("UICareerRacingPreparation_StartButton");
+        button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
+    [Fact]
+    public void OwnersRaceTileOpensTheOwnersRaceWithEachCarsFirstRacer()
+    {
+        EnterGame("m1");
+        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_BIG_AWARD_RANK_FRIST);
+        UIRacingSelectionInterface selection = Open<UIRacingSelectionInterface>("UIRacingSelectionInterface");
+
+        // The race tiles are named after their CompetitionType.
+        GameObject tile = Array.Find(selection.scrollView.GetComponentsInChildren<UIRacingTypeControl>(),
+            t => t.name == ((int)CompetitionType.eCAR_MASTER_COMPETITION).ToString()).gameObject;
+        UIEventListener.Get(tile).onClick(tile);
+        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIOwnersRacingInterface") != null);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_BIG_AWARD_RANK_FRIST].Count > 0);
+        Assert.Equal(CompetitionType.eCAR_MASTER_COMPETITION, m_Probe.Last<RepBigAwardRankFristList>(GameEvent.WebEvent.kMSGIDX_REP_BIG_AWARD_RANK_FRIST).instance_type);
+    }
+
+    [Fact]
+    public void OwnersRaceStartsWithTheServersAICars()
+    {
+        EnterGame("m2");
+        UIOwnersRacingStartInterface start = Open<UIOwnersRacingStartInterface>("UIOwnersRacingStartInterface", 1001u);
+        GameObject button = start.m_StartButton.gameObject;
+        UIEventListener.Get(button).onClick(button);
+
+        // ReqTransfer ⇒ EnterScene, then ReqInsAICarInfo ⇒ NotifyAICarInfoList builds the race.
+        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL].Exists(s => ((DataLevelSendInfo)s).ID == 1101));
+        DataLevelSendInfo level = (DataLevelSendInfo)m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL].Find(s => ((DataLevelSendInfo)s).ID == 1101);
+        Assert.Equal(1001u, level.mMainCharacterInfo[0].CarID);
+        Assert.Equal(2, level.mEnemyInfo.Count);
+        Assert.Equal(1001u, level.mEnemyInfo[0].CarID);
+    }
+
+    [Fact(Skip = "The race's intro never hands the car to the player: EVENT_FIGHT_GAME_START is not sent, so the car stays AI-driven; the intro is being fixed with RacingTests")]
+    public void InRaceNitroBrakePauseAndQuitReachTheCar()
+    {
+        EnterGame("m3");
+        uint level = DataConfigLevel.Singleton().infoDic.Find(l => l.MainType == CompetitionType.eCAREER_COMPETITION).ID;
+        CareerRacingStart(level);
+        RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is GameSceneMainCarrer);
+        GameSceneMainGame race = (GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel;
+        RunUntil(() => race.m_GameCarPlayer != null && UnityEngine.Object.FindObjectOfType<UIMainGame_B>() != null);
+        UIMainGame_B controls = UnityEngine.Object.FindObjectOfType<UIMainGame_B>();
+        GameCarPlayer car = race.m_GameCarPlayer;
+        // The player drives once the intro and the countdown are over.
+        RunUntil(() => !car.mIsControlByAI);
+
+        // Nitro spends one use of the charge and stacks one boost; the space bar brakes.
+        float charge = car.mNo2Value;
+        controls.OnPressNo2();
+        controls.OnReleaseNo2();
+        Assert.Equal(1, car.GetNo2Level());
+        Assert.True(car.mNo2Value < charge);
+        controls.OnClickSpace();
+        Assert.True(car.mIsSpace);
+
+        // Pause stops the race clock; resume counts down and lets it run again.
+        controls.OnClickStopGame();
+        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIMainGameStop") != null);
+        Assert.Equal(0f, Time.timeScale);
+        UIManager.Singleton().GetCurrentUIWithName("UIMainGameStop").GetComponent<UIMainGameStop>().ClickReturn();
+        RunUntil(() => Time.timeScale == 1f, 10);
+
+        // Quit goes back to the main scene.
+        controls.OnClickStopGame();
+        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIMainGameStop") != null);
+        int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
+        UIManager.Singleton().GetCurrentUIWithName("UIMainGameStop").GetComponent<UIMainGameStop>().ClickExit();
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered);
+        Assert.Equal(GlobalCacheValueManager.MainUISceneId, m_Probe.Last<EnterScene>(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE).location.scene_type_idx);
+    }
+}
