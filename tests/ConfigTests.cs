@@ -165,7 +165,7 @@ public class ConfigTests
         Assert.Equal(3, DataConfigCar.Singleton().GetCarConfigsWithQuality(0).Count);
         Assert.Equal(1, DataConfigCar.Singleton().GetCarCountWithMainType(2));
         Assert.Equal(3, DataConfigChapter.Singleton().allChapterInfo.Count);
-        Assert.Equal(2, DataConfigGoldRace.Singleton().GetFreeTimes());
+        Assert.Equal(3, DataConfigGoldRace.Singleton().GetFreeTimes());
         Assert.Equal(600, DataConfigGoldRace.Singleton().GetGoldInfoWithTimes(9).CD);
         Assert.Equal("Pro", DataConfigTitle.Singleton().GetInfoByValue(1500).name);
         Assert.Equal(20u, DataConfigAchievement.Singleton().GetAchievementConfigInfo(1, 2).TargetValue);

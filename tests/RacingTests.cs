@@ -1,103 +1,59 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
+using zenvodor.app.scene;
 using zenvodor.protocol.c2ls;
 using static zenvodor.protocol.ss2c;
 
 /// <summary>
 /// Races entered from their start screens in the started client (run/Program.cs scene, tables
-/// loaded by the boot) against the game server stand-in on a free loopback port: ReqTransfer ⇒
-/// EnterScene → EVENT_FIGHT_INIT_LEVEL → GameSceneManager's race → the race's own end →
-/// ReqCalcInstanceResult ⇒ RepInstanceResult → result screen.
+/// loaded by the boot) against the game server stand-in on a free loopback port: ReqTransfer (or
+/// PVP matching) ⇒ EnterScene → EVENT_FIGHT_INIT_LEVEL → GameSceneManager's race on the blank map
+/// → the camera's intro → GAME_START → the car drives with no input → the race's own end → the
+/// result to the server and its reply → the mode's result screen.
 /// </summary>
 [Collection("Engine")]
 public class RacingTests : IDisposable
 {
     private GameServer m_Server;
-    private HttpListener m_Resources;
+    private ResourceServer m_Resources;
     private NetTests.NetProbe m_Probe;
-
-    static string RepoFolder([System.Runtime.CompilerServices.CallerFilePath] string vThisFile = "")
-    {
-        return Path.GetDirectoryName(Path.GetDirectoryName(vThisFile));
-    }
 
     public RacingTests()
     {
         EngineHost.Reset();
-        Console.SetError(new StreamWriter("/tmp/racing5-log.txt", true) { AutoFlush = true }); // DEBUG
         string root = Path.Combine(Path.GetTempPath(), "racing-tests");
         if (Directory.Exists(root))
         {
             Directory.Delete(root, true);
         }
         EngineHost.SetDataRoot(root);
-        EngineHost.ResourcesFolder = Path.Combine(RepoFolder(), "Resources");
-        PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, ServeResources(Path.Combine(RepoFolder(), "Resources", "Server")));
+        EngineHost.ResourcesFolder = Path.Combine(GameSession.RepoFolder(), "Resources");
+        m_Resources = new ResourceServer(Path.Combine(GameSession.RepoFolder(), "Resources", "Server"));
+        PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, m_Resources.Url);
 
-        ServerSettings settings = new ServerSettings();
-        settings.m_Port = 0;
-        settings.m_ConfigFolder = Path.Combine(RepoFolder(), "Resources", "Config");
-        m_Server = new GameServer(settings);
+        m_Server = new GameServer(new ServerSettings { m_Port = 0, m_ConfigFolder = GameSession.ConfigFolder() });
         m_Server.Start();
 
         Program.StartScene(new List<string>());
         m_Probe = new GameObject("NetProbe").AddComponent<NetTests.NetProbe>();
         m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE,
-            GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT, GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL,
-            GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER, GameEvent.FightingEvent.EVENT_FIGHT_GAME_START, GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, GameEvent.UIEvent.EVENT_UI_SHOW_UI);
+            GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT, GameEvent.WebEvent.kMSGIDX_REP_CLASSICAL_INSTANCE_RESULT,
+            GameEvent.WebEvent.kMSGIDX_NOTIFY_PVP_CAR_INFO, GameEvent.WebEvent.kMSGIDX_CALC_PVP_RESULT,
+            GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, GameEvent.FightingEvent.EVENT_FIGHT_GAME_START,
+            GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER, GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, GameEvent.UIEvent.EVENT_UI_SHOW_UI);
         RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UILogin") != null);
     }
 
     public void Dispose()
     {
         m_Server.Stop();
-        m_Resources.Close();
+        m_Resources.Dispose();
         EngineHost.Reset();
-    }
-
-    /// <summary>
-    /// The resource server of the boot (README "Resource server") on a free loopback port.
-    /// </summary>
-    private string ServeResources(string folder)
-    {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-        probe.Stop();
-        m_Resources = new HttpListener();
-        m_Resources.Prefixes.Add(url);
-        m_Resources.Start();
-        m_Resources.BeginGetContext(Serve, folder);
-        return url;
-    }
-
-    private void Serve(IAsyncResult result)
-    {
-        HttpListenerContext context;
-        try
-        {
-            context = m_Resources.EndGetContext(result);
-            m_Resources.BeginGetContext(Serve, result.AsyncState);
-        }
-        catch (Exception)
-        {
-            return;
-        }
-        string file = Path.Combine((string)result.AsyncState, context.Request.Url.AbsolutePath.TrimStart('/'));
-        context.Response.StatusCode = File.Exists(file) ? 200 : 404;
-        if (File.Exists(file))
-        {
-            byte[] bytes = File.ReadAllBytes(file);
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-        }
-        context.Response.Close();
     }
 
     /// <summary>
@@ -135,6 +91,9 @@ public class RacingTests : IDisposable
         GarageHandlers.SendCarList(session, GarageHandlers.StateOf(session));
         RunUntil(() => DataUserManager.Singleton().GetUserCarPort().GetCurCarData() != null
             && DataUserManager.Singleton().GetUserInfo().PhysicalCount == stamina);
+        // The main interface's own scene (MainUISceneId) is built before a race can replace it.
+        RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is GameSceneMainUI);
+        EngineHost.Run(1, 1f / 40f);
     }
 
     /// <summary>
@@ -149,72 +108,65 @@ public class RacingTests : IDisposable
         button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
     }
 
+    /// <summary>
+    /// The open screen's child of that name gets the UI camera's click.
+    /// </summary>
+    private void Click(string screen, string name)
+    {
+        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName(screen) != null);
+        EngineHost.Run(1, 1f / 40f);
+        GameObject target = UIManager.Singleton().GetCurrentUIWithName(screen).transform.Find(name).gameObject;
+        target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+    }
+
     private static LevelDataInfo DataLevel(uint level)
     {
         return DataConfigLevel.Singleton().GetLevelInfoByID(level);
     }
 
     /// <summary>
-    /// The first career level of the Instance table.
+    /// The race on the map of the level, from its intro to its own end with no input: the start
+    /// comes before the end, and the player's car has driven in between.
     /// </summary>
-    private uint CareerLevel()
+    private T RunRace<T>(uint level) where T : GameSceneMainGame
     {
-        return DataConfigLevel.Singleton().infoDic.Find(l => l.MainType == zenvodor.app.scene.CompetitionType.eCAREER_COMPETITION).ID;
+        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL].Exists(s => ((DataLevelSendInfo)s).ID == level));
+        RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is T && ((T)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer != null);
+        T race = (T)GameSceneManager.Singleton().mCurrentLevel;
+        Vector3 start = race.m_GameCarPlayer.transform.position;
+        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > 0);
+        Assert.Empty(m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER]);
+        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER].Count > 0, DataLevel(level).MatchParam_Value[0] + 30);
+        Assert.True((race.m_GameCarPlayer.transform.position - start).magnitude > 50f);
+        return race;
     }
 
-    static string F(object o, params string[] names) // DEBUG
+    /// <summary>
+    /// The result count screen, then its click on to the mode's result screen with its info.
+    /// </summary>
+    private object ResultScreenAfterCount(string screen)
     {
-        string r = "";
-        foreach (string n in names)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                System.Reflection.FieldInfo f = t.GetField(n, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-                if (f != null) { r += " " + n + "=" + f.GetValue(o); break; }
-            }
-        }
-        return r;
-    }
-    static void DumpAll() // DEBUG
-    {
-        using (StreamWriter w = new StreamWriter("/tmp/racing5-tree.txt"))
-        {
-            foreach (GameObject g in EngineHost.RootObjects()) Dump(w, g.transform, 0);
-            w.WriteLine("Camera.main=" + (Camera.main == null ? "null" : Camera.main.name));
-        }
-    }
-    static void Dump(StreamWriter w, Transform t, int d)
-    {
-        List<string> names = new List<string>();
-        foreach (Component c in t.GetComponents<Component>()) names.Add(c.GetType().Name);
-        w.WriteLine(new string(' ', d * 2) + t.name + (t.gameObject.activeSelf ? "" : " (off)") + " [" + string.Join(",", names) + "] " + t.position);
-        if (d < 6) for (int i = 0; i < t.childCount; i++) Dump(w, t.GetChild(i), d + 1);
+        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIResultCount") != null);
+        EngineHost.Run(2, 1f / 40f);
+        UIManager.Singleton().GetCurrentUIWithName("UIResultCount").SendMessage("OnClickMaskBg");
+        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName(screen) != null);
+        EngineHost.Run(1, 1f / 40f);
+        return ((ShowUIInfo)m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UI].FindLast(s => s is ShowUIInfo && ((ShowUIInfo)s).UIName == screen)).pSender;
     }
 
     [Fact]
     public void CareerRaceRunsFromItsStartScreenToTheResult()
     {
         EnterGame("r1", 5);
-        uint level = CareerLevel();
+        uint level = DataConfigLevel.Singleton().infoDic.Find(l => l.MainType == CompetitionType.eCAREER_COMPETITION).ID;
         StartCareerRace(level);
 
-        // The main interface's own scene (MainUISceneId) is built the same way before the race.
-        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL].Exists(s => ((DataLevelSendInfo)s).ID == level));
-        RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is GameSceneMainCarrer);
-        GameSceneMainGame race = (GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel;
-        RunUntil(() => race.m_GameCarPlayer != null);
+        GameSceneMainCarrer race = RunRace<GameSceneMainCarrer>(level);
         Assert.Equal((int)DataLevel(level).NPC_Count, race.GetComponentsInChildren<GameCarAI>().Length);
-        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > 0); EngineHost.Run(3, 1f / 40f); DumpAll(); Console.Error.WriteLine("DEBUG speed=" + race.m_GameCarPlayer.mCurrenMoveSpeed + " rot=" + race.m_GameCarPlayer.transform.rotation + " stop=" + race.m_GameCarPlayer.m_IsStop + " vel=" + race.m_GameCarPlayer.GetComponent<Rigidbody>().velocity + " kin=" + race.m_GameCarPlayer.GetComponent<Rigidbody>().isKinematic + " over=" + race.m_GameCarPlayer.m_IsOver + F(race.m_GameCarPlayer, "mIsAutoThrottle", "mIsEnableThrottle", "mLimitSpeed", "mRealMaxSpeed", "mCarMoveDirector", "mMaxSpeed", "mIsSpace") + F(race.m_GameCarPlayer.mParameter, "mCarAcceleration", "mCarAccelerationFactor", "mCarMaxSpeed")); // DEBUG
-
-        // No input: the race ends by its own rule (time over, or the laps), then the result goes
-        // to the server and its reply to the result screen.
-        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER].Count > 0, DataLevel(level).MatchParam_Value[0] + 30);
-        Console.Error.WriteLine("DEBUG over at " + Time.time + " start=" + m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count + " pos=" + race.m_GameCarPlayer.transform.position + " dist=" + race.m_GameCarPlayer.mCurrentMoveDistance + " over=" + m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER][0]); // DEBUG
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT].Count > 0);
         RepInstanceResult reply = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIResultCount") != null);
-        ShowUIInfo shown = (ShowUIInfo)m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UI].FindLast(s => s is ShowUIInfo && ((ShowUIInfo)s).UIName == "UIResultCount");
-        UIResultCareerInfo career = ((ResultCountInfo)shown.pSender).m_CareerInfo;
+
+        UIResultCareerInfo career = (UIResultCareerInfo)ResultScreenAfterCount("UIResultCareerNew");
         Assert.Same(reply, career.m_RepResult);
         Assert.Equal(level, career.resultInfo.m_ID);
         Assert.Equal(race.m_GameCarPlayer, career.m_CarPlayer);
@@ -224,7 +176,7 @@ public class RacingTests : IDisposable
     public void CareerRaceWithoutStaminaIsRefused()
     {
         EnterGame("r2", 0);
-        uint level = CareerLevel();
+        uint level = DataConfigLevel.Singleton().infoDic.Find(l => l.MainType == CompetitionType.eCAREER_COMPETITION).ID;
         StartCareerRace(level);
 
         // The start screen goes to buy stamina (ReqBuyPower): the shop's purchase question.
@@ -232,5 +184,44 @@ public class RacingTests : IDisposable
         Assert.Equal(Localization.Get("COMMON_BUY", true), m_Probe.Last<UITipShowInfo>(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP).m_Title);
         EngineHost.Run(1, 1f / 40f);
         Assert.Empty(m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].FindAll(s => ((EnterScene)s).location.scene_type_idx == level));
+    }
+
+    [Fact(Skip = "Runs to the time-over; GameCarPlayer.SetGameOver's trailing '|| mMainType != League' ends a classic race as failed, so no ReqCalcInstanceResult is sent (see the racing5 report)")]
+    public void ClassicRaceRunsFromTheClassicMapToItsResult()
+    {
+        EnterGame("r3", 5);
+        // As the classic map node does (UIClassicalMapPageManager.ClickNodeItem).
+        m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIClassicRacingStartInterface", 301u));
+        Click("UIClassicRacingStartInterface", "startButton");
+
+        RunRace<GameSceneMainClassics>(301);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CLASSICAL_INSTANCE_RESULT].Count > 0);
+        RepClassicalInstnaceResultList reply = m_Probe.Last<RepClassicalInstnaceResultList>(GameEvent.WebEvent.kMSGIDX_REP_CLASSICAL_INSTANCE_RESULT);
+        Assert.Equal(1, reply.is_finish);
+
+        ClassicResult_info classic = (ClassicResult_info)ResultScreenAfterCount("UIResultClassicNew");
+        Assert.Same(reply, classic.m_repResult);
+    }
+
+    [Fact(Skip = "Matched with three robots and the PVP scene is built; the pre-start countdown (UIMainGame_Pre_Start) never sends GAME_START yet (see the racing5 report)")]
+    public void OnlineRaceIsMatchedWithRobotsAndRunsToItsResult()
+    {
+        EnterGame("r4", 5);
+        // As the car choice of the online race does (UIOnlineSelectCar).
+        RaceInfo info = new RaceInfo();
+        info.competitionType = CompetitionType.eONLINE_COMPETITION;
+        info.m_RaceModel = PvpModel.ePVP_FOUR_MODEL;
+        info.carQuality = 1;
+        info.selectedCarIDs.Add(DataUserManager.Singleton().GetUserCarPort().GetCurCarData().m_CarID);
+        m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIOnlineRaceStartInterface", info));
+
+        // The stand-in fills the room with its robots, then the race's own scene is entered.
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_NOTIFY_PVP_CAR_INFO].Count > 0);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Exists(s => ((EnterScene)s).location.scene_type_idx == 10001));
+        GameSceneMainPVP race = RunRace<GameSceneMainPVP>(10001);
+        Assert.NotEmpty(race.GetComponentsInChildren<GameCarAI>());
+
+        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIResultCount") != null || UIManager.Singleton().GetCurrentUIWithName("UIResultOnline") != null, 30);
+        Assert.NotNull(ResultScreenAfterCount("UIResultOnline"));
     }
 }

@@ -495,9 +495,7 @@ public class GameCarPlayer : GameCarHint
 		{
 			((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).SetCurrentFinishScoreIndex(mCurrentMoveDistance, mCurrentDriftDistance, GetNo2Score());
 		}
-		// The final "!= League" clause makes every non-League mode finish immediately. Only League
-		// can reach the buy-time branches below.
-		if (IsFinish || (mMainType != JalvoLiaMainType.Classics && mMainType != JalvoLiaMainType.ChallengeDirft && mMainType != JalvoLiaMainType.ChallengeDistance && mMainType != JalvoLiaMainType.MadMan) || (mMainType == JalvoLiaMainType.Classics && mSubType == JalvoLiaRuleType.Pursue) || (mMainType == JalvoLiaMainType.MadMan && mSubType == JalvoLiaRuleType.Mad_Pursue) || (mSubType == JalvoLiaRuleType.Carrer_Pursue || mMainType == JalvoLiaMainType.GoldenMaterial) || mMainType != JalvoLiaMainType.League)
+		if (IsFinish || (mMainType != JalvoLiaMainType.Classics && mMainType != JalvoLiaMainType.ChallengeDirft && mMainType != JalvoLiaMainType.ChallengeDistance && mMainType != JalvoLiaMainType.MadMan && mMainType != JalvoLiaMainType.League) || (mMainType == JalvoLiaMainType.Classics && mSubType == JalvoLiaRuleType.Pursue) || (mMainType == JalvoLiaMainType.MadMan && mSubType == JalvoLiaRuleType.Mad_Pursue) || (mSubType == JalvoLiaRuleType.Carrer_Pursue || mMainType == JalvoLiaMainType.GoldenMaterial))
 		{
 			MakeGameOver(IsFinish);
 			return;

@@ -7,7 +7,7 @@ using zenvodor.app.scene;
 /// InitSceneStart with the DataLevelSendInfo; the scene calls InitSceneOver when it is built, which
 /// tells everyone the level is ready (EVENT_FIGHT_INIT_LEVEL_FINISH).
 /// A race scene (GameSceneMainGame) gets its race line (PathCrossManager, GameSceneCenterPathManager)
-/// in Awake, from the map's path nodes or a default course on a blank map.
+/// in Awake (or OnEnable), from the map's path nodes or a default course on a blank map.
 /// </summary>
 public class GameSceneBase : Controller
 {
@@ -42,6 +42,14 @@ public class GameSceneBase : Controller
 
     protected virtual void Awake()
     {
+        InitRaceLine();
+    }
+
+    /// <summary>
+    /// Also at OnEnable, for a race scene whose Awake does not call this one (GameSceneMainPVP).
+    /// </summary>
+    private void InitRaceLine()
+    {
         if (this is GameSceneMainGame)
         {
             if (GetComponentInChildren<PathCrossManager>() == null)
@@ -57,6 +65,7 @@ public class GameSceneBase : Controller
 
     protected virtual void OnEnable()
     {
+        InitRaceLine();
     }
 
     protected virtual void OnDisable()

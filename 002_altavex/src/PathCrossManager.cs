@@ -12,7 +12,7 @@ using UnityEngine;
 /// no PathNode (the engine stand-in loads every map as a blank placeholder) gets a default course
 /// instead: m_DefaultNodeCount nodes on a flat ring of radius m_DefaultRadius that starts at the
 /// map origin heading along the map's forward axis and turns right back to it, with the start
-/// points StartPos_0… (GameSceneMainGame.InitLevel) laid out in pairs behind the head node. A race
+/// points StartPos_0… (GameSceneMainGame.InitLevel) and PVP_0… (GameSceneMainPVP) laid out in pairs behind the head node. A race
 /// scene gets this manager from GameSceneBase.Awake, before the scene reads its start points.
 /// </summary>
 public class PathCrossManager : MonoBehaviour
@@ -136,6 +136,16 @@ public class PathCrossManager : MonoBehaviour
                 GameObject StartPos = new GameObject("StartPos_" + i);
                 StartPos.transform.parent = transform;
                 StartPos.transform.localPosition = new Vector3((i % 2 == 0) ? -4f : 4f, 0f, -10f * (i / 2 + 1));
+            }
+        }
+        // An online race (GameSceneMainPVP.InitLevel) starts its cars on PVP_0… at the same places.
+        if (OtherTool.GetChildWithName("PVP_0", transform) == null)
+        {
+            for (int i = 0; i < m_DefaultStartPosCount; i++)
+            {
+                GameObject PvpPos = new GameObject("PVP_" + i);
+                PvpPos.transform.parent = transform;
+                PvpPos.transform.localPosition = new Vector3((i % 2 == 0) ? -4f : 4f, 0f, -10f * (i / 2 + 1));
             }
         }
     }

@@ -5,9 +5,10 @@ using UnityEngine;
 /// The 3-D garage of the main scene (GameSceneMainUI.m_CarPort): one UICarPortCar per owned car,
 /// in DataUserCarPort's order (GetCarDataWithPos), of which only the car at the current position
 /// stands shown. The main interface moves left and right through it and switches the player's
-/// car to the one shown.
+/// car to the one shown. A car added while the scene is open is put in at once (RACE_CAR_ADD),
+/// before the main interface's listener moves to it.
 /// </summary>
-public class UICarPort : MonoBehaviour
+public class UICarPort : Controller
 {
     private static UICarPort m_Instance;
 
@@ -23,6 +24,17 @@ public class UICarPort : MonoBehaviour
     protected virtual void Awake()
     {
         m_Instance = this;
+        RegistEvent(GameEvent.WebEvent.kMSGIDX_RACE_CAR_ADD, OnHandleAddCar);
+    }
+
+    /// <summary>
+    /// DataUserCarPort has added the car and made it the selected one: the garage is rebuilt
+    /// showing it. The shop, preview and friend garages have their own Awake and do not listen.
+    /// </summary>
+    object OnHandleAddCar(object pSender)
+    {
+        InitCarPortWithPos(-1);
+        return null;
     }
 
     /// <summary>

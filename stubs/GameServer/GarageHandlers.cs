@@ -42,6 +42,10 @@ namespace GameServerStandIn
             public ushort m_Count;
         }
 
+        /// <summary>
+        /// A girl by her main id (the Model row's MainID); her model id is the main id followed by
+        /// the level in two digits, as the client builds it (SCarGirlInfoClient.ID).
+        /// </summary>
         public class Girl
         {
             public uint m_ID;
@@ -64,6 +68,9 @@ namespace GameServerStandIn
             public ulong m_CurCar;
             public List<Item> m_Items = new List<Item>();
             public List<Girl> m_Girls = new List<Girl>();
+            /// <summary>
+            /// Main id of the girl who goes with the player; 0 = none.
+            /// </summary>
             public uint m_CurGirl;
             public List<MysticGoods> m_Mystic;
             public DateTime m_MysticRefreshAt;
@@ -396,7 +403,8 @@ namespace GameServerStandIn
 
         /// <summary>
         /// A new car of the template with the units of its Car table row; RACE_CAR_ADD tells the
-        /// client (which builds the same units from its own table). Null when it is owned already.
+        /// client (which builds the same units from its own table), then its suit paint list.
+        /// Null when it is owned already.
         /// </summary>
         public static Car AddCar(Session session, GarageState state, uint template)
         {
@@ -431,6 +439,7 @@ namespace GameServerStandIn
             reply.Put(car.m_ID);
             reply.Put(template);
             session.Send(reply);
+            SendSuitPaintList(session, state, car);
             return car;
         }
 
@@ -657,8 +666,11 @@ namespace GameServerStandIn
         #region 涂装
         /// <summary>
         /// c2ss.ReqPaintRaceCar { ulong carId, ushort num, elems: pos, decals_rule_idx, color_rule_idx }
-        /// → ss2c.NotifyRaceCarPaintingUpdate with the new colours of each position, each paid by
-        /// its CarPaintColour row (Cost_Type, Cost_Value).
+        /// (rule ids are car * 100000 + pos * 1000 + value) → ss2c.NotifyRaceCarPaintingUpdate with
+        /// the new colours of each position, each paid by the car's CarPaint row of that
+        /// Path_Type (Cost_Type, Cost_Value). Positions 1 and 2 are the body and rim colours
+        /// (body_rim color_1, color_2), 3 to 6 the decal (color_1) and its colour (color_2) of
+        /// both sides, front cover, top and back cover, as the client's DataCarInfo keeps them.
         /// </summary>
         private static void OnReqPaintRaceCar(Session session, ByteArray bin)
         {
@@ -685,17 +697,26 @@ namespace GameServerStandIn
                 bin.Get_(out pos);
                 bin.Get_(out decals);
                 bin.Get_(out color);
-                XmlElement row = Row("CarPaintColour", "ID", color);
-                if (pos >= 5 || row == null || !Spend(session, UInt(row, "Cost_Type"), UInt(row, "Cost_Value")))
+                XmlElement row = Table("CarPaint").Find(r => UInt(r, "Car_ID") == car.m_Template && UInt(r, "Path_Type") == pos);
+                if (pos < 1 || pos > 6 || row == null || !Spend(session, UInt(row, "Cost_Type"), UInt(row, "Cost_Value")))
                 {
                     continue;
                 }
+                // The car list sends the groups as body_rim, both_sides, top, front_cover, back_cover.
+                int group = new int[] { 0, 0, 0, 1, 3, 2, 4 }[pos];
                 lock (state)
                 {
-                    car.m_Colors[pos * 2] = (byte)color;
-                    car.m_Colors[pos * 2 + 1] = (byte)decals;
+                    if (pos <= 2)
+                    {
+                        car.m_Colors[pos - 1] = (byte)(color % 1000);
+                    }
+                    else
+                    {
+                        car.m_Colors[group * 2] = (byte)(decals % 1000);
+                        car.m_Colors[group * 2 + 1] = (byte)(color % 1000);
+                    }
+                    done.Add(new byte[] { pos, car.m_Colors[group * 2], car.m_Colors[group * 2 + 1] });
                 }
-                done.Add(new byte[] { pos, (byte)color, (byte)decals });
             }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_RACE_CAR_PAINTING_UPDATE);
             reply.Put((byte)1);
@@ -1172,6 +1193,11 @@ namespace GameServerStandIn
         {
             GarageState state = StateOf(session);
             SendCarList(session, state);
+            // Each car's suit paints follow the list (DataCarInfo.m_PaintInfo).
+            foreach (Car car in state.m_Cars.ToArray())
+            {
+                SendSuitPaintList(session, state, car);
+            }
             SendGirlList(session, state, OptResultType.CarGirl_List);
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
             reply.Put((byte)1);
@@ -1181,14 +1207,31 @@ namespace GameServerStandIn
 
         #region 车妹
         /// <summary>
-        /// ss2c.NotifyCarGirlList { curr_girl_id, status, amount, SCarGirlInfoClient[] }.
+        /// Main id of the girl of a model id the client sends: a six-digit id is the main id and
+        /// the level (DataConfigModel's rule), any other id is the main id itself.
+        /// </summary>
+        public static uint GirlMainID(uint modelID)
+        {
+            return modelID.ToString().Length == 6 ? modelID / 100 : modelID;
+        }
+
+        private static Girl FindGirl(GarageState state, uint modelID)
+        {
+            uint mainID = GirlMainID(modelID);
+            return state.m_Girls.Find(g => g.m_ID == mainID);
+        }
+
+        /// <summary>
+        /// ss2c.NotifyCarGirlList { curr_girl_id (model id), status, amount, SCarGirlInfoClient[]
+        /// with the main id and level }.
         /// </summary>
         private static void SendGirlList(Session session, GarageState state, OptResultType status)
         {
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_CAR_GIRL_LIST);
             lock (state)
             {
-                reply.Put(state.m_CurGirl);
+                Girl cur = state.m_Girls.Find(g => g.m_ID == state.m_CurGirl);
+                reply.Put(cur == null ? 0u : cur.m_ID * 100 + cur.m_Level);
                 reply.Put((byte)status);
                 reply.Put((ushort)state.m_Girls.Count);
                 foreach (Girl girl in state.m_Girls)
@@ -1210,12 +1253,16 @@ namespace GameServerStandIn
         {
             lock (state)
             {
-                if (state.m_Girls.Exists(g => g.m_ID == id))
+                if (FindGirl(state, id) != null)
                 {
                     return false;
                 }
                 Girl girl = new Girl();
-                girl.m_ID = id;
+                girl.m_ID = GirlMainID(id);
+                if (girl.m_ID != id)
+                {
+                    girl.m_Level = (byte)(id % 100);
+                }
                 state.m_Girls.Add(girl);
             }
             SendGirlList(session, state, OptResultType.CarGirl_Add);
@@ -1245,7 +1292,7 @@ namespace GameServerStandIn
             bool owned;
             lock (state)
             {
-                owned = state.m_Girls.Exists(g => g.m_ID == girlID);
+                owned = FindGirl(state, girlID) != null;
             }
             bool ok = row != null && !owned && Spend(session, UInt(row, "Cost_Type"), UInt(row, "Cost_Value"));
             if (ok)
@@ -1269,10 +1316,10 @@ namespace GameServerStandIn
             bool owned;
             lock (state)
             {
-                owned = girlID == 0 || state.m_Girls.Exists(g => g.m_ID == girlID);
+                owned = girlID == 0 || FindGirl(state, girlID) != null;
                 if (owned)
                 {
-                    state.m_CurGirl = girlID;
+                    state.m_CurGirl = GirlMainID(girlID);
                 }
             }
             SendGirlOptResult(session, owned ? ECarGirlOptResult.ECarGirl_Opt_Succed : ECarGirlOptResult.ECarGirl_Opt_Not_Exist_ID, girlID);
@@ -1304,7 +1351,7 @@ namespace GameServerStandIn
             Item rose;
             lock (state)
             {
-                girl = state.m_Girls.Find(g => g.m_ID == girlID);
+                girl = FindGirl(state, girlID);
                 rose = state.m_Items.Find(i => i.m_Slot == index);
             }
             if (girl == null)
@@ -1656,22 +1703,37 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// c2ss.ReqLotteryAward { rule_idx }: the prize of the Tiger row (Item_Type / Item_ID /
-        /// Item_Value, as reward types) is given → an empty RepLotteryAwardList of that rule.
+        /// c2ss.ReqLotteryAward { rule_idx }: a draw of the TigerCost row rule_idx (the lottery
+        /// screen's gold and coin draws), paid Cost_Value of the attribute Cost_ID as the client
+        /// checks it; Indiana_Count prizes of the Tiger table are given → RepLotteryAwardList of
+        /// that rule { lattice_idx = the prize's LotID, count, expend }, empty when not paid.
         /// </summary>
         private static void OnReqLotteryAward(Session session, ByteArray bin)
         {
             uint rule;
             bin.Get_(out rule);
-            XmlElement row = Row("Tiger", "ID", rule);
-            if (row != null)
+            XmlElement cost = Row("TigerCost", "ID", rule);
+            List<XmlElement> prizes = Table("Tiger");
+            bool paid = cost != null && prizes.Count > 0 && Spend(session, UInt(cost, "Cost_ID"), UInt(cost, "Cost_Value"));
+            int draws = paid ? (int)Math.Max(1u, UInt(cost, "Indiana_Count")) : 0;
+            GarageState state = StateOf(session);
+            List<XmlElement> won = new List<XmlElement>();
+            for (int i = 0; i < draws; i++)
             {
-                Grant(session, StateOf(session), UInt(row, "Item_Type"), UInt(row, "Item_ID"), UInt(row, "Item_Value"));
+                XmlElement prize = prizes[Random.Shared.Next(prizes.Count)];
+                Grant(session, state, UInt(prize, "Item_Type"), UInt(prize, "Item_ID"), UInt(prize, "Item_Value"));
+                won.Add(prize);
             }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_LOTTTERY_AWARD_LIST);
             reply.Put((byte)1);
             reply.Put(rule);
-            reply.Put((ushort)0);
+            reply.Put((ushort)won.Count);
+            foreach (XmlElement prize in won)
+            {
+                reply.Put((ushort)UInt(prize, "LotID"));
+                reply.Put(1u);
+                reply.Put(UInt(cost, "Cost_Value"));
+            }
             session.Send(reply);
         }
         #endregion

@@ -78,6 +78,10 @@ namespace GameServerStandIn
             public uint m_ChallengeCar;
             public int m_TeamLevel = -1;
             public uint m_WorldScore;
+            /// <summary>
+            /// Races run in each mode (the count the gold and material tables are priced by).
+            /// </summary>
+            public Dictionary<CompetitionType, uint> m_Times = new Dictionary<CompetitionType, uint>();
         }
 
         private static readonly string[] s_RobotNames = { "AI 1", "AI 2", "AI 3" };
@@ -140,7 +144,19 @@ namespace GameServerStandIn
         };
 
         /// <summary>
-        /// Called by LoginHandlers once the character is in the main scene: ss2c.RepActivityOpenInitList
+        /// The modes whose races can be finished at once, counted in RepCalcAtOnceTimesList.
+        /// </summary>
+        private static readonly CompetitionType[] s_AtOnceModes =
+        {
+            CompetitionType.eGOLD_COMPETITION,
+            CompetitionType.eMATERIAL_COMPETITION,
+            CompetitionType.eCAR_CHALLENGE_COMPETITION,
+        };
+
+        /// <summary>
+        /// Called by LoginHandlers once the character is in the main scene: ss2c.RepCalcAtOnceTimesList
+        /// { isOver, ushort num, AtOnceEle { byte competition_type, ushort times } } with the races the
+        /// character has run in each mode of s_AtOnceModes, then ss2c.RepActivityOpenInitList
         /// { ushort amount, ActivityOpenInitElem { uint activity_Type, byte status, countdown_time,
         /// car_team_period } } with the open race activities, then for each race mode but the career
         /// an ss2c.RepGlobalInstanceList { is_finish, competition_type, level, ushort amount,
@@ -149,7 +165,20 @@ namespace GameServerStandIn
         /// </summary>
         public static void SendLoginLists(Session session)
         {
-            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ACTIVITY_OPEN_INIT_LIST);
+            ModeState state = StateOf(session);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CALC_AT_ONCE_TIMES);
+            reply.Put((byte)1);
+            reply.Put((ushort)s_AtOnceModes.Length);
+            foreach (CompetitionType mode in s_AtOnceModes)
+            {
+                uint times;
+                state.m_Times.TryGetValue(mode, out times);
+                reply.Put((byte)mode);
+                reply.Put((ushort)times);
+            }
+            session.Send(reply);
+
+            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ACTIVITY_OPEN_INIT_LIST);
             reply.Put((ushort)s_OpenActivities.Length);
             foreach (zenvodor.app.activity.ActivityType type in s_OpenActivities)
             {
@@ -275,6 +304,9 @@ namespace GameServerStandIn
                 s_JoinCounts[result.m_Mode] = joins + 1;
                 state.m_Last = result;
                 state.m_Doubled = false;
+                uint times;
+                state.m_Times.TryGetValue(result.m_Mode, out times);
+                state.m_Times[result.m_Mode] = times + 1;
                 if (result.m_Mode == CompetitionType.eWORLD_COMPETITION && ranking >= 1 && ranking <= 3)
                 {
                     state.m_WorldScore += (uint)(4 - ranking) * 10;

@@ -187,6 +187,19 @@ namespace GameServerStandIn
         /// </summary>
         private static void OnReqSearchPlayer(Session session, ByteArray bin)
         {
+            // c2ss.ReqFriendSpecialData { idx, data_type } has the same id (5300 + 19): the friends'
+            // records of a race, of which the stand-in keeps none (an empty finished list).
+            if (bin.Length == 4)
+            {
+                byte idx;
+                bin.Get_(out idx);
+                ByteArray list = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_FRIEND_COMP_DATA);
+                list.Put((byte)1);
+                list.Put(idx);
+                list.Put((ushort)0);
+                session.Send(list);
+                return;
+            }
             uint charID;
             bin.Get_(out charID);
             SendDetail(session, charID, 1);

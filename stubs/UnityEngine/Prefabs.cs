@@ -178,9 +178,14 @@ namespace UnityEngine
                     Transform child = go.transform.Find(field);
                     if ((object)child != null)
                     {
-                        GameObject parent = new GameObject(field + "Parent");
-                        parent.transform.SetParent(go.transform, false);
-                        child.SetParent(parent.transform, false);
+                        // A "child:" line may have made the parent already, with its scripts.
+                        Transform parent = go.transform.Find(field + "Parent");
+                        if ((object)parent == null)
+                        {
+                            parent = new GameObject(field + "Parent").transform;
+                            parent.SetParent(go.transform, false);
+                        }
+                        child.SetParent(parent, false);
                     }
                 }
             }
@@ -417,19 +422,19 @@ namespace UnityEngine
             return Activator.CreateInstance(type, true);
         }
 
-        // Values: a child path for a Transform, GameObject or script (made if missing), a shader name for
+        // Values: a child path for a Transform, GameObject (also as an Object) or script (made if missing), a shader name for
         // a material, "x,y,z" for a vector, else the text converted to the member's type.
         static object Value(Transform root, Type type, string text)
         {
             System.Globalization.CultureInfo invariant = System.Globalization.CultureInfo.InvariantCulture;
-            if (type == typeof(Transform) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            if (type == typeof(Transform) || type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
             {
                 Transform at = Walk(root, text);
                 if (type == typeof(Transform))
                 {
                     return at;
                 }
-                if (type == typeof(GameObject))
+                if (type == typeof(GameObject) || type == typeof(Object))
                 {
                     return at.gameObject;
                 }
