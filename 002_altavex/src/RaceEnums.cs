@@ -90,14 +90,14 @@ public enum JalvoLiaMainType
 /// </summary>
 public enum JalvoLiaRuleType
 {
-    None = 0,
-    No2 = 1,
-    Drift = 2,
     BET_FIGHT = 3,
+    None = 10,
+    Drift = 11,
+    No2 = 12,
     Pursue = 13,
-    Mad_Race = 15,
-    Mad_Shoot = 16,
+    Mad_Race = 16,
     Mad_Drift = 17,
+    Mad_Shoot = 18,
     Mad_Pursue = 19,
     Carrer_Pursue = 40,
 }
