@@ -199,6 +199,12 @@ public class AccountJobsTests : IDisposable
         UIGameSetSound race = Panel<UIGameSetSound>("UIGameSetting");
         Assert.Equal(0.8f, race.m_TotalSoundSlider.value, 3);
         Assert.Equal(0.5f, race.m_SoundSlider.value, 3);
+
+        // After a restart on the same data folder they are read back from the saved settings.
+        EngineHost.Reset();
+        EngineHost.SetDataRoot(Path.Combine(Path.GetTempPath(), "account-jobs-tests"));
+        Assert.Equal(0.8f, GlobalValueManager.GetTotalVolume(), 3);
+        Assert.Equal(0.5f, GlobalValueManager.GetBackgroundVolume(), 3);
     }
 
     [Fact]

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using GameServerStandIn;
 using PortalStandIn;
 using UnityEngine;
 using Xunit;
@@ -82,6 +85,62 @@ public class PlatformTests : IDisposable
         Assert.Equal("127.0.0.1", server.ServerIP);
         Assert.Equal("7123", server.ServerPort);
         Assert.True(DataUserServerInfo.Singleton().IsCanEnter(false, server.IsFull, server.AlreadyLogin, server.ServerState, server.Msg));
+    }
+
+    static bool WaitFor(string vScreen)
+    {
+        for (int i = 0; i < 60 && !Program.Screens().Contains(vScreen); i++)
+        {
+            Program.Command("wait 0.5", false);
+        }
+        return Program.Screens().Contains(vScreen);
+    }
+
+    /// <summary>
+    /// Release start (MainUI.mIsRelease): the channel's login screen, guest sign-in at the JSON
+    /// portal of GoogleHK, the server list, the portal's server select, then the game server.
+    /// </summary>
+    [Fact]
+    public void ReleaseGuestLoginPicksTheServerAndEntersTheMainInterface()
+    {
+        EngineHost.Reset();
+        EngineHost.SetDataRoot(Path.Combine(Path.GetTempPath(), "release-login-tests", Guid.NewGuid().ToString("N")));
+        EngineHost.ResourcesFolder = Path.Combine(RepoFolder(), "Resources");
+        ServerSettings vSettings = new ServerSettings();
+        vSettings.m_Port = 0;
+        vSettings.m_GuideRaceFlag = 1;
+        GameServer vServer = new GameServer(vSettings);
+        vServer.Start();
+        PortalSettings vPortal = new PortalSettings();
+        vPortal.m_Port = 0;
+        vPortal.m_GameServerPort = vServer.Port;
+        vPortal.m_JsonPlatforms.Add("100");
+        vPortal.m_LoginKeys.Add("<TOURIST_LOGIN_SECRET>");
+        vPortal.m_JsonKeys.Add("YOUR_PLATFORM_PRIVATE_KEY");
+        m_Portal = new PortalServer(vPortal);
+        m_Portal.Start();
+        ResourceServer vResources = new ResourceServer(Path.Combine(RepoFolder(), "Resources", "Server"));
+        try
+        {
+            PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, vResources.Url);
+            Program.StartScene(new List<string> { "mIsRelease=true" });
+            Assert.True(WaitFor("UILoginGoogleHK (UILoginGoogleHK)"), Program.Screens());
+            PlatformsPortal_GoogleMyCard.Singleton().mURL = m_Portal.URL;
+
+            Program.Command("click UILogin_Tourist_Button", false);
+            Assert.True(WaitFor("m_ServerName: Local"), Program.Screens());
+            Program.Command("click UIServerList_Enter", false);
+            Assert.True(WaitFor("UIPPCreateCharacter (UIPPCreateCharacter)"), Program.Screens());
+            Program.Command("type m_CharInput Guest7", false);
+            Program.Command("click startButton", false);
+            Assert.True(WaitFor("UIMainInterface (UIMainInterface)"), Program.Screens());
+            Assert.Contains("txt_roleName: Guest7", Program.Screens());
+        }
+        finally
+        {
+            vResources.Dispose();
+            vServer.Stop();
+        }
     }
 
     [Fact]

@@ -126,9 +126,10 @@ public class RacingTests : IDisposable
 
     /// <summary>
     /// The race on the map of the level, from its intro to its own end with no input: the start
-    /// comes before the end, and the player's car has driven in between.
+    /// comes before the end, and the player's car has driven in between. A time-over panel that
+    /// offers more time is closed (its close button) when it shows.
     /// </summary>
-    private T RunRace<T>(uint level) where T : GameSceneMainGame
+    private T RunRace<T>(uint level, string timeOver = null) where T : GameSceneMainGame
     {
         RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL].Exists(s => ((DataLevelSendInfo)s).ID == level));
         RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is T && ((T)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer != null);
@@ -136,7 +137,15 @@ public class RacingTests : IDisposable
         Vector3 start = race.m_GameCarPlayer.transform.position;
         RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > 0);
         Assert.Empty(m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER]);
-        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER].Count > 0, DataLevel(level).MatchParam_Value[0] + 30);
+        RunUntil(() =>
+        {
+            UIBase panel = timeOver == null ? null : UIManager.Singleton().GetCurrentUIWithName(timeOver);
+            if (panel != null && panel.gameObject.activeInHierarchy)
+            {
+                panel.SendMessage("ClickClose");
+            }
+            return m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER].Count > 0;
+        }, DataLevel(level).MatchParam_Value[0] + 30);
         Assert.True((race.m_GameCarPlayer.transform.position - start).magnitude > 50f);
         return race;
     }
@@ -186,7 +195,7 @@ public class RacingTests : IDisposable
         Assert.Empty(m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].FindAll(s => ((EnterScene)s).location.scene_type_idx == level));
     }
 
-    [Fact(Skip = "Runs to the time-over; GameCarPlayer.SetGameOver's trailing '|| mMainType != League' ends a classic race as failed, so no ReqCalcInstanceResult is sent (see the racing5 report)")]
+    [Fact]
     public void ClassicRaceRunsFromTheClassicMapToItsResult()
     {
         EnterGame("r3", 5);
@@ -194,7 +203,7 @@ public class RacingTests : IDisposable
         m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIClassicRacingStartInterface", 301u));
         Click("UIClassicRacingStartInterface", "startButton");
 
-        RunRace<GameSceneMainClassics>(301);
+        RunRace<GameSceneMainClassics>(301, "UIMainGameCommonTimeOver_Distance");
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CLASSICAL_INSTANCE_RESULT].Count > 0);
         RepClassicalInstnaceResultList reply = m_Probe.Last<RepClassicalInstnaceResultList>(GameEvent.WebEvent.kMSGIDX_REP_CLASSICAL_INSTANCE_RESULT);
         Assert.Equal(1, reply.is_finish);
@@ -203,7 +212,7 @@ public class RacingTests : IDisposable
         Assert.Same(reply, classic.m_repResult);
     }
 
-    [Fact(Skip = "Matched with three robots and the PVP scene is built; the pre-start countdown (UIMainGame_Pre_Start) never sends GAME_START yet (see the racing5 report)")]
+    [Fact(Skip = "Starts, ends and ReqCalcPvpResult reaches the stand-in; no result screen yet: the room screen's countdown re-arms its 15 s enter-scene timeout after EnterScene came (UIOnlineRaceStartInterface.CountDown), so it quits the room mid-race (see the racing6 report)")]
     public void OnlineRaceIsMatchedWithRobotsAndRunsToItsResult()
     {
         EnterGame("r4", 5);

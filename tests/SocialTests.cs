@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static zenvodor.protocol.ss2c;
@@ -178,5 +179,65 @@ public class SocialTests : IDisposable
         Assert.Single(m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO]);
         RepShowActiveList list = m_Probe.Last<RepShowActiveList>(GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO);
         Assert.Equal(3u, Array.Find(list.elems, e => (uint)e.type == 1).value);
+    }
+
+    [Fact]
+    public void FleetApplicantIsApprovedByTheLeader()
+    {
+        m_Data.AddComponent<DataUserManager>();
+        m_Session.EnterGame("s8", "Leader8");
+        FleetDataManager fleets = FleetDataManager.Instance;
+        FleetNetManager.Instance.ReqCreateWorldCarTeam("Comets8", 0);
+        RunUntil(() => fleets.HasCarTeam);
+        fleets.ReqMyFleetData();
+        RunUntil(() => FleetMyData.Instance().GetMyMemberData != null);
+        Assert.Equal("Comets8", FleetMyData.Instance().name);
+        Assert.Equal(1u, FleetMyData.Instance().lv);
+        // As the fleet settings' join style: by application only.
+        fleets.ReqChangeJoinStyle(zenvodor.app.team.GroupJoinType.GROUP_JOIN_TYPE_APPLY);
+        RunUntil(() => FleetMyData.Instance().join_type == zenvodor.app.team.GroupJoinType.GROUP_JOIN_TYPE_APPLY);
+
+        using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Session, "s8b", "Rookie8"))
+        {
+            uint rookie = m_Session.CharacterOf("s8b").m_Info.char_id;
+            // The second player applies, as FleetNetManager.ReqJoinCarTeam builds it.
+            zenvodor.protocol.c2ss.ReqCarTeamOperation apply = new zenvodor.protocol.c2ss.ReqCarTeamOperation();
+            apply.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN;
+            apply.join_member_type = zenvodor.app.team.JoinMemberType.JOIN_MEMBER_JOIN_TYPE;
+            apply.car_team_idx = FleetMyData.Instance().fleet_id;
+            typeof(ProgressJobsTests.Peer).GetMethod("Send", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(peer, new object[] { apply });
+            RunUntil(() => peer.Last<RepCarTeamOperationResult>() != null);
+            Assert.Equal(0u, m_Session.CharacterOf("s8b").m_Info.group);
+
+            // The applicant page on opening, then its pass button (UIFleet2MemberVerifyItem).
+            fleets.ReqFleetApplyList(true, false);
+            RunUntil(() => fleets.applyMemberList.Exists(m => m.char_idx == rookie));
+            fleets.ReqCheckPassJoinFleet(rookie);
+            RunUntil(() => FleetMyData.Instance().GetMemberData(rookie) != null);
+            Assert.Equal("Rookie8", FleetMyData.Instance().GetMemberData(rookie).name);
+            RunUntil(() => m_Session.CharacterOf("s8b").m_Info.group == FleetMyData.Instance().fleet_id);
+        }
+    }
+
+    [Fact]
+    public void EmptyChatLineAndEmptyNameAreNotSent()
+    {
+        m_Data.AddComponent<DataUserManager>();
+        uint id = m_Session.EnterGame("s9", "Talker9");
+        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REQ_CHAT, GameEvent.WebEvent.kMSGIDX_REQ_CREATE_CHARACTER, GameEvent.UIEvent.EVENT_UI_SHOW_UITIP);
+
+        // The chat screen's send button with nothing typed, then with a line.
+        ChatDataManager.Singleton().SendMsg("", zenvodor.app.chat.ChatType.CT_WORLD);
+        ChatDataManager.Singleton().SendMsg("gg", zenvodor.app.chat.ChatType.CT_WORLD);
+        RunUntil(() => ChatDataManager.Singleton().mWorldChatInfoList.Exists(i => i.sender_idx == id));
+        Assert.Single(m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REQ_CHAT]);
+
+        // The creation screen's start button with a blank name: a tip, no request.
+        UIPPCreateCharacter create = new GameObject("UIPPCreateCharacter").AddComponent<UIPPCreateCharacter>();
+        create.m_CharInput = new GameObject("Input").AddComponent<UIInput>();
+        create.m_CharInput.value = "   ";
+        create.SendMessage("OnCreateClicked", create.gameObject);
+        Assert.Single(m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP]);
+        Assert.Empty(m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REQ_CREATE_CHARACTER]);
     }
 }

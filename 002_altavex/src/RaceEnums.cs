@@ -85,7 +85,10 @@ public enum JalvoLiaMainType
 }
 
 /// <summary>
-/// Sub type (rule) of a level. The pursue rules carry the scenario numbers GameSceneManager tests
+/// Sub type (rule) of a level: the Instance table's ExType as the start screens send it
+/// (UIRaceStartBase; the career start screen sends 10, or 40 for a boss). Classic rules are
+/// 10-13 (distance and drift in metres, boosts counted, pursuit in seconds: UIPlayerInfo), the
+/// mad ones 16-19. The pursue rules carry the scenario numbers GameSceneManager tests
 /// (ClassicsScenarioEnum 13, MadManScenarioEnum 19, CarrerScenarioEnum 40).
 /// </summary>
 public enum JalvoLiaRuleType

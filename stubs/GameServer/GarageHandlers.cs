@@ -408,6 +408,25 @@ namespace GameServerStandIn
         /// </summary>
         public static Car AddCar(Session session, GarageState state, uint template)
         {
+            Car car = NewCar(state, template);
+            if (car == null)
+            {
+                return null;
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_RACE_CAR_ADD);
+            reply.Put(car.m_ID);
+            reply.Put(template);
+            session.Send(reply);
+            SendSuitPaintList(session, state, car);
+            return car;
+        }
+
+        /// <summary>
+        /// The car of AddCar, owned and selected without telling the client (the next car list
+        /// carries it); null when it is owned already.
+        /// </summary>
+        public static Car NewCar(GarageState state, uint template)
+        {
             Car car;
             lock (state)
             {
@@ -435,11 +454,6 @@ namespace GameServerStandIn
                 state.m_Cars.Add(car);
                 state.m_CurCar = car.m_ID;
             }
-            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_RACE_CAR_ADD);
-            reply.Put(car.m_ID);
-            reply.Put(template);
-            session.Send(reply);
-            SendSuitPaintList(session, state, car);
             return car;
         }
 

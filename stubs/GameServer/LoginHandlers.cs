@@ -155,6 +155,12 @@ namespace GameServerStandIn
             }
             session.m_Character = session.m_Server.m_Accounts.CreateCharacter(session.m_Account, param);
             session.m_Character.m_Info.bin_client_settings.client_settings.guide_race_flag = session.m_Server.m_Settings.m_GuideRaceFlag;
+            // A new character owns the first car of the Car table; the car list on entering the scene carries it.
+            foreach (System.Xml.XmlElement row in GarageHandlers.Table("Car"))
+            {
+                GarageHandlers.NewCar(GarageHandlers.StateOf(session), GarageHandlers.UInt(row, "Id"));
+                break;
+            }
             reply.Put((byte)RepCreateCharacter.e_result_.e_result_ok);
             session.Send(reply);
             SendRepEnterGame(session, RepEnterGame.Result.Success);

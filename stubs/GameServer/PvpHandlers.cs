@@ -44,7 +44,7 @@ namespace GameServerStandIn
             public PvpModel m_Model;
             public List<PvpCar> m_Cars = new List<PvpCar>();
             public bool m_InRace;
-            public bool m_Ready;
+            public int m_Loads;
             public bool m_Calculated;
         }
 
@@ -250,18 +250,20 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// c2ss.SceneResLoaded (no body). In a PVP race the race may start: NotifyInstanceInfoUpdate
-        /// { byte type = ET_INTO_COMBAT_READY }. Elsewhere only logged, as the scene service does.
+        /// c2ss.SceneResLoaded (no body). In a PVP race the room screen reports the entered scene
+        /// first (UIOnlineRaceStartInterface), then the race scene once it is built
+        /// (GameSceneMainPVP.InitSceneOver, which waits for the battle begin): that second report
+        /// starts the race, NotifyInstanceInfoUpdate { byte type = ET_INTO_COMBAT_READY }.
+        /// Elsewhere only logged, as the scene service does.
         /// </summary>
         private static void OnSceneResLoaded(Session session, ByteArray bin)
         {
             Console.WriteLine("session " + session.m_ID + ": scene loaded");
             PvpRoom room = RoomOf(session);
-            if (room == null || !room.m_InRace || room.m_Ready)
+            if (room == null || !room.m_InRace || ++room.m_Loads != 2)
             {
                 return;
             }
-            room.m_Ready = true;
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_UDPATE);
             reply.Put((byte)InstanceEventType.ET_INTO_COMBAT_READY);
             session.Send(reply);

@@ -499,7 +499,7 @@ namespace GameServerStandIn
         /// <summary>
         /// The team operations after create: data and members of the own team, the team list, a
         /// team's view, joining (at once, or by applying when the team asks for it, then approved
-        /// by a leader), the applicant list, donating and quitting.
+        /// by a leader), the join setting, the applicant list, donating and quitting.
         /// </summary>
         private static void OnCarTeamEvent(Session session, CarTeamEventType eventType, ByteArray bin)
         {
@@ -557,6 +557,9 @@ namespace GameServerStandIn
                             bin.Get_(out funds);
                             OnDonate(session, funds);
                         }
+                        break;
+                    case CarTeamEventType.GROUP_EVENT_TYPE_SET_JOIN_TYPE:
+                        OnSetJoinType(session, bin);
                         break;
                     case CarTeamEventType.CAR_TEAM_EVENT_TYPE_QUIT:
                         OnQuit(session);
@@ -866,6 +869,33 @@ namespace GameServerStandIn
                 reply.Put((uint)0);
             }
             session.Send(reply);
+        }
+
+        /// <summary>
+        /// SET_JOIN_TYPE { join_type, morale_index }: a leader, vice leader or manager sets how
+        /// players join; every member online gets SET_JOIN_TYPE { join_type, morale_index }.
+        /// </summary>
+        private static void OnSetJoinType(Session session, ByteArray bin)
+        {
+            byte joinType;
+            byte moraleIndex;
+            bin.Get_(out joinType);
+            bin.Get_(out moraleIndex);
+            Fleet fleet = FleetOf(session);
+            FleetMember setter = fleet == null ? null : fleet.m_Members.Find(m => m.m_CharID == session.m_Character.m_Info.char_id);
+            if (setter == null || setter.m_Purview == PurviewType.GROUP_PURVIEW_TYPE_MEMBER)
+            {
+                SendError(session, CarTeamEventType.GROUP_EVENT_TYPE_SET_JOIN_TYPE, CarTeamResultType.GROUP_RESULT_TYPE_CHAR_POSITION_NULL, fleet == null ? 0 : fleet.m_ID);
+                return;
+            }
+            fleet.m_JoinType = (GroupJoinType)joinType;
+            fleet.m_MoraleIndex = moraleIndex;
+            Broadcast(fleet, 0, GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT, reply =>
+            {
+                reply.Put((byte)CarTeamEventType.GROUP_EVENT_TYPE_SET_JOIN_TYPE);
+                reply.Put(joinType);
+                reply.Put(moraleIndex);
+            });
         }
 
         /// <summary>

@@ -6,6 +6,11 @@
 //   /pp/billno?req=getBillno     a bill number; every bill stays unpaid
 //   /pp/billno (other req)       the state of a bill: unpaid
 //   /up_inc                      the update check (update_state of the settings)
+// Platforms listed as json_platform in the settings talk to a JSON portal (PlatformsJsonPortalBase): their
+// sign-in gets {"error", "open_id"} and their "?action=" requests are answered in JSON:
+//   ?action=user.login           sign-in of a held account by its channel token
+//   ?action=server.serverList    the server list (ids and names only)
+//   ?action=server.select        the address of a server and the game token
 // Requests are matched on the end of the path, so a LoginServer written with or without "/pp/login"
 // reaches the same answers.
 using System;
@@ -167,6 +172,10 @@ namespace PortalStandIn
         public string Answer(string path, NameValueCollection query)
         {
             Console.WriteLine("portal: " + path + " req=" + query["req"]);
+            if (query["action"] != null)
+            {
+                return JsonAnswer(query);
+            }
             if (path.EndsWith("/pp/getServers"))
             {
                 return ServerList(query);
@@ -185,7 +194,8 @@ namespace PortalStandIn
             }
             if (path.EndsWith("/pp/login"))
             {
-                return Login(query, false);
+                string reply = Login(query, false);
+                return m_Settings.m_JsonPlatforms.Contains(query["platform"] ?? string.Empty) ? JsonLogin(reply) : reply;
             }
             return State(STATE_BAD_ACCOUNT, string.Empty);
         }
@@ -250,6 +260,97 @@ namespace PortalStandIn
                 return "<belravel>" + state + "</belravel>";
             }
             return "<belravel>" + state + string.Format("<serverInfo preServer=\"\" userServers=\"\" token=\"{0}\" whiteListFlag=\"0\"/>", user.m_Token) + "</belravel>";
+        }
+
+        /// <summary>
+        /// The XML sign-in reply as a JSON portal gives it: error 0 and the user id, else the state.
+        /// </summary>
+        private static string JsonLogin(string reply)
+        {
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.LoadXml(reply);
+            System.Xml.XmlElement state = (System.Xml.XmlElement)doc.SelectSingleNode("/belravel/state");
+            if (state.GetAttribute("value") != STATE_OK.ToString())
+            {
+                return Json("error", state.GetAttribute("value"), "msg", "refused");
+            }
+            return Json("error", "0", "open_id", state.GetAttribute("userId"));
+        }
+
+        /// <summary>
+        /// An "?action=" request of a JSON portal, signed as the MD5 of the signed fields' values
+        /// (in key order) and a key.
+        /// </summary>
+        private string JsonAnswer(NameValueCollection query)
+        {
+            string action = query["action"];
+            SortedDictionary<string, string> signed = new SortedDictionary<string, string>(StringComparer.CurrentCulture);
+            signed["action"] = action;
+            signed["time"] = query["time"] ?? string.Empty;
+            if (action == "user.login")
+            {
+                signed["sdkid"] = query["sdk_id"] ?? string.Empty;
+                signed["token"] = query["token"] ?? string.Empty;
+                signed["userid"] = query["user_id"] ?? string.Empty;
+                signed["platform"] = query["platform"] ?? string.Empty;
+                signed["channel"] = query["channel"] ?? string.Empty;
+            }
+            else
+            {
+                signed["open_id"] = query["open_id"] ?? string.Empty;
+                if (action == "server.select")
+                {
+                    signed["server_id"] = query["server_id"] ?? string.Empty;
+                    signed["ret_list"] = query["ret_list"] ?? string.Empty;
+                }
+            }
+            if (!Signed(query["sign"], string.Concat(signed.Values), m_Settings.m_JsonKeys))
+            {
+                return Json("error", STATE_BAD_VERIFY.ToString(), "msg", "bad sign");
+            }
+            if (action == "user.login")
+            {
+                foreach (KeyValuePair<string, string> account in m_Settings.m_Accounts)
+                {
+                    if (account.Value == signed["token"])
+                    {
+                        User held = FindOrAdd("account:" + account.Key, account.Key, false);
+                        lock (m_Lock)
+                        {
+                            held.m_Token = NewKey();
+                        }
+                        return Json("error", "0", "open_id", held.m_ID.ToString());
+                    }
+                }
+                return Json("error", STATE_BAD_ACCOUNT.ToString(), "msg", "refused");
+            }
+            User user = FindUserByID(signed["open_id"]);
+            if (user == null)
+            {
+                return Json("error", STATE_NO_AUTHORIZE.ToString(), "msg", "not signed in");
+            }
+            if (action == "server.serverList")
+            {
+                // Status 1: an open (hot) server.
+                return "{\"error\":\"0\",\"list\":[" + Json("id", m_Settings.m_ServerRealmID.ToString(), "name", m_Settings.m_ServerName,
+                    "status", "1", "area", "1") + "]}";
+            }
+            if (action == "server.select")
+            {
+                return Json("error", "0", "server_host", m_Settings.m_GameServerIP, "server_post", m_Settings.m_GameServerPort.ToString(),
+                    "server_id", m_Settings.m_ServerRealmID.ToString(), "token", user.m_Token);
+            }
+            return Json("error", STATE_BAD_ACCOUNT.ToString(), "msg", "unknown action");
+        }
+
+        private static string Json(params string[] pairs)
+        {
+            Dictionary<string, string> fields = new Dictionary<string, string>();
+            for (int i = 0; i + 1 < pairs.Length; i += 2)
+            {
+                fields[pairs[i]] = pairs[i + 1];
+            }
+            return System.Text.Json.JsonSerializer.Serialize(fields);
         }
 
         private string ServerList(NameValueCollection query)
@@ -320,6 +421,21 @@ namespace PortalStandIn
                     m_Users[key] = user;
                 }
                 return user;
+            }
+        }
+
+        private User FindUserByID(string id)
+        {
+            lock (m_Lock)
+            {
+                foreach (User user in m_Users.Values)
+                {
+                    if (user.m_ID.ToString() == id)
+                    {
+                        return user;
+                    }
+                }
+                return null;
             }
         }
 

@@ -28,6 +28,12 @@ namespace PortalStandIn
         /// Account name → channel token of the accounts the portal signs in.
         /// </summary>
         public Dictionary<string, string> m_Accounts = new Dictionary<string, string>();
+        /// <summary>
+        /// Platform ids whose portal speaks the JSON "action" dialect (PlatformsJsonPortalBase), and
+        /// the keys its requests are signed with.
+        /// </summary>
+        public List<string> m_JsonPlatforms = new List<string>();
+        public List<string> m_JsonKeys = new List<string>();
 
         /// <summary>
         /// Reads the settings file (--settings FILE, else portal.settings beside the program when
@@ -84,6 +90,12 @@ namespace PortalStandIn
                     break;
                 case "update_state":
                     m_UpdateState = value;
+                    break;
+                case "json_platform":
+                    m_JsonPlatforms.Add(value);
+                    break;
+                case "json_key":
+                    m_JsonKeys.Add(value);
                     break;
                 case "account":
                     string[] parts = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
