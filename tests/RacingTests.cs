@@ -70,6 +70,22 @@ public class RacingTests : IDisposable
     }
 
     /// <summary>
+    /// Frames that follow the clock, for a wait the stand-in times in real time.
+    /// </summary>
+    private void RunOnClock(Func<bool> done, float seconds)
+    {
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        for (double last = 0; !done() && last < seconds; )
+        {
+            Thread.Sleep(10);
+            double now = clock.Elapsed.TotalSeconds;
+            EngineHost.Tick((float)(now - last));
+            last = now;
+        }
+        Assert.True(done(), "timed out");
+    }
+
+    /// <summary>
     /// Developer login of a new character, who is given a car of the table and the stamina
     /// (as a reward and a purchase would) and enters the main scene.
     /// </summary>
@@ -212,7 +228,7 @@ public class RacingTests : IDisposable
         Assert.Same(reply, classic.m_repResult);
     }
 
-    [Fact(Skip = "Starts, ends and ReqCalcPvpResult reaches the stand-in; no result screen yet: the room screen's countdown re-arms its 15 s enter-scene timeout after EnterScene came (UIOnlineRaceStartInterface.CountDown), so it quits the room mid-race (see the racing6 report)")]
+    [Fact]
     public void OnlineRaceIsMatchedWithRobotsAndRunsToItsResult()
     {
         EnterGame("r4", 5);
@@ -224,13 +240,15 @@ public class RacingTests : IDisposable
         info.selectedCarIDs.Add(DataUserManager.Singleton().GetUserCarPort().GetCurCarData().m_CarID);
         m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIOnlineRaceStartInterface", info));
 
-        // The stand-in fills the room with its robots, then the race's own scene is entered.
+        // The stand-in fills the room with its robots, then the race's own scene is entered once
+        // the room's countdown is over (on the clock).
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_NOTIFY_PVP_CAR_INFO].Count > 0);
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Exists(s => ((EnterScene)s).location.scene_type_idx == 10001));
+        RunOnClock(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Exists(s => ((EnterScene)s).location.scene_type_idx == 10001), 15);
         GameSceneMainPVP race = RunRace<GameSceneMainPVP>(10001);
         Assert.NotEmpty(race.GetComponentsInChildren<GameCarAI>());
 
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIResultCount") != null || UIManager.Singleton().GetCurrentUIWithName("UIResultOnline") != null, 30);
+        // Robots that have not finished are waited for on the clock before the race is ranked.
+        RunOnClock(() => UIManager.Singleton().GetCurrentUIWithName("UIResultCount") != null, 15);
         Assert.NotNull(ResultScreenAfterCount("UIResultOnline"));
     }
 }

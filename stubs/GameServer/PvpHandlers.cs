@@ -27,6 +27,11 @@ namespace GameServerStandIn
         /// </summary>
         private const int ResultWaitMs = 8000;
 
+        /// <summary>
+        /// How long after the car list the race is entered: the room screen counts down 5 s first.
+        /// </summary>
+        private const int RoomCountdownMs = 6000;
+
         private class PvpCar
         {
             public uint m_ID;
@@ -74,7 +79,7 @@ namespace GameServerStandIn
         /// <summary>
         /// c2ss.ReqPvpAdd { byte model_type, uint car_idx }: a room of 2 (double models) or 4 cars,
         /// the player and robots in the player's car → RepPvpGroupAdd, NotifyPvpCarInfoList, then
-        /// EnterScene into the race (sub rule IRT_PVP_ARENA).
+        /// after the room's countdown EnterScene into the race (sub rule IRT_PVP_ARENA).
         /// </summary>
         private static void OnReqPvpAdd(Session session, ByteArray bin)
         {
@@ -213,8 +218,23 @@ namespace GameServerStandIn
             }
             session.Send(reply);
 
+            // The car list starts the room screen's countdown (UIOnlineRaceStartInterface.CountDown);
+            // the race is entered once it is over, and the screen then waits up to 15 s for it.
+            Timer timer = null;
+            timer = new Timer(state => { EnterRace(session, room); timer.Dispose(); }, null, RoomCountdownMs, Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// EnterScene into the race (sub rule IRT_PVP_ARENA), unless the player has left the room.
+        /// </summary>
+        private static void EnterRace(Session session, PvpRoom room)
+        {
+            if (RoomOf(session) != room)
+            {
+                return;
+            }
             room.m_InRace = true;
-            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE);
             reply.Put(0);                                       // location.pos.x
             reply.Put(0);                                       // location.pos.y
             reply.Put(PvpLevelID);                              // location.scene_type_idx
