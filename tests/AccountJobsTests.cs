@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using GameServerStandIn;
 using UnityEngine;
@@ -14,61 +13,28 @@ using static GameSession;
 [Collection("Engine")]
 public class AccountJobsTests : IDisposable
 {
+    private ClientSession m_Client;
     private GameServer m_Server;
-    private ResourceServer m_Resources;
     private NetTests.NetProbe m_Probe;
 
     private void Start(byte guideRaceFlag)
     {
-        EngineHost.Reset();
-        string root = Path.Combine(Path.GetTempPath(), "account-jobs-tests");
-        if (Directory.Exists(root))
-        {
-            Directory.Delete(root, true);
-        }
-        EngineHost.SetDataRoot(root);
-        EngineHost.ResourcesFolder = Path.Combine(RepoFolder(), "Resources");
         ServerSettings settings = new ServerSettings();
-        settings.m_Port = 0;
         settings.m_ConfigFolder = ConfigFolder();
         settings.m_GuideRaceFlag = guideRaceFlag;
-        m_Server = new GameServer(settings);
-        m_Server.Start();
-        m_Resources = new ResourceServer(Path.Combine(RepoFolder(), "Resources", "Server"));
-        PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, m_Resources.Url);
-        Program.StartScene(new List<string>());
-        m_Probe = new GameObject("NetProbe").AddComponent<NetTests.NetProbe>();
-        m_Probe.Watch(GameEvent.UIEvent.EVENT_UI_SHOW_UI, GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL);
-        RunUntil(() => UIManager.Singleton() != null && UIManager.Singleton().GetCurrentUIWithName("UILogin") != null);
+        m_Client = new ClientSession("account-jobs-tests", settings);
+        m_Server = m_Client.m_Server;
+        m_Probe = m_Client.Watch(GameEvent.UIEvent.EVENT_UI_SHOW_UI, GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL);
+        RunUntil(() => ClientSession.Shows("UILogin"));
     }
 
     public void Dispose()
     {
-        if (m_Server != null)
+        if (m_Client != null)
         {
-            m_Server.Stop();
-            m_Resources.Dispose();
+            m_Client.Dispose();
         }
         EngineHost.Reset();
-    }
-
-    /// <summary>
-    /// Developer login of a new character, as UILogin and the creation screen do.
-    /// </summary>
-    private void Login(string account, bool create = true)
-    {
-        Program.Command("type m_Account " + account, false);
-        Program.Command("type m_Password secret", false);
-        Program.Command("type m_IP 127.0.0.1", false);
-        Program.Command("type m_Port " + m_Server.Port, false);
-        Program.Command("click UILogin_Login", false);
-        if (!create)
-        {
-            return;
-        }
-        RunUntil(() => GameObject.Find("startButton") != null);
-        Program.Command("type m_CharInput " + account + "x", false);
-        Program.Command("click startButton", false);
     }
 
     /// <summary>
@@ -80,12 +46,6 @@ public class AccountJobsTests : IDisposable
         zenvodor.app.unit.CharacterCreationParam param = new zenvodor.app.unit.CharacterCreationParam();
         param.name = name;
         m_Server.m_Accounts.CreateCharacter(held, param);
-    }
-
-    private void EnterMain(string account)
-    {
-        Login(account);
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIMainInterface") != null);
     }
 
     private static T Panel<T>(string screen) where T : Component
@@ -127,14 +87,14 @@ public class AccountJobsTests : IDisposable
     public void LogoutOnTheAccountPageReturnsToLoginAndAnotherUserEnters()
     {
         Start(1);
-        EnterMain("a8one");
+        m_Client.EnterMain("a8one");
         // The title bar's setting button opens the settings screen; its account page logs out.
         m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIGameSettingMainUI", UISetting.TAG_Sound));
         Panel<UISetting_Account>("UIGameSettingMainUI").SendMessage("Logout");
         RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UILogin") != null);
         Assert.Null(UIManager.Singleton().GetCurrentUIWithName("UIMainInterface"));
 
-        EnterMain("a8two");
+        m_Client.EnterMain("a8two");
         Assert.Equal("a8twox", DataUserManager.Singleton().GetUserInfo().UserName);
         Assert.Contains("txt_roleName: a8twox", Program.Screens());
     }
@@ -144,7 +104,7 @@ public class AccountJobsTests : IDisposable
     {
         Start(0);
         AddCharacter("a9", "Rookie9");
-        Login("a9", false);
+        m_Client.Login("a9");
         RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIChooseControl") != null);
         Assert.Null(UIManager.Singleton().GetCurrentUIWithName("UIMainInterface"));
 
@@ -165,7 +125,7 @@ public class AccountJobsTests : IDisposable
     public void DailySignInGivesTheDaysLoginReward()
     {
         Start(1);
-        EnterMain("a10");
+        m_Client.EnterMain("a10");
         DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
         ulong coins = user.CoinCount;
         m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_ONLINE_AWARDS_INFO);
@@ -183,7 +143,7 @@ public class AccountJobsTests : IDisposable
     public void VolumesSetInSettingsAreReadBackByTheRaceSettings()
     {
         Start(1);
-        EnterMain("h59");
+        m_Client.EnterMain("h59");
         m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIGameSettingMainUI", UISetting.TAG_Sound));
         Program.Command("wait 0.1", false);
         UISetting_Sound sound = Panel<UISetting_Sound>("UIGameSettingMainUI");
@@ -211,7 +171,7 @@ public class AccountJobsTests : IDisposable
     public void AnnouncementPageOpensItsUrlOnceADay()
     {
         Start(1);
-        EnterMain("g58");
+        m_Client.EnterMain("g58");
         Assert.True(WebViewManager.Singleton().GetIsShowUI());
         m_Probe.Watch(GameEvent.EventWebView.CLOSE_WEBVIEW);
 
@@ -232,7 +192,7 @@ public class AccountJobsTests : IDisposable
     public void ScreenshotIsSharedAndItsFileClearedOnClose()
     {
         Start(1);
-        EnterMain("f56");
+        m_Client.EnterMain("f56");
         new GameObject("Share").AddComponent<WeChatShare>();
 
         // As the car detail screen's share button does.

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -15,41 +14,26 @@ using static GameSession;
 [Collection("Engine")]
 public class GarageJobsTests : IDisposable
 {
+    private ClientSession m_Client;
     private GameServer m_Server;
-    private ResourceServer m_Resources;
     private NetTests.NetProbe m_Probe;
     private Session m_Session;
     private GarageHandlers.GarageState m_State;
 
     public GarageJobsTests()
     {
-        EngineHost.Reset();
-        string root = Path.Combine(Path.GetTempPath(), "garage-jobs-tests");
-        if (Directory.Exists(root))
-        {
-            Directory.Delete(root, true);
-        }
-        EngineHost.SetDataRoot(root);
-        EngineHost.ResourcesFolder = Path.Combine(RepoFolder(), "Resources");
         ServerSettings settings = new ServerSettings();
-        settings.m_Port = 0;
         settings.m_ConfigFolder = ConfigFolder();
         settings.m_GuideRaceFlag = 1;
-        m_Server = new GameServer(settings);
-        m_Server.Start();
-        m_Resources = new ResourceServer(Path.Combine(RepoFolder(), "Resources", "Server"));
-        PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, m_Resources.Url);
-        Program.StartScene(new List<string>());
-        m_Probe = new GameObject("NetProbe").AddComponent<NetTests.NetProbe>();
-        m_Probe.Watch(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, GameEvent.UIEvent.EVENT_UI_SHOW_UI);
-        RunUntil(() => UIManager.Singleton() != null && UIManager.Singleton().GetCurrentUIWithName("UILogin") != null);
+        m_Client = new ClientSession("garage-jobs-tests", settings);
+        m_Server = m_Client.m_Server;
+        m_Probe = m_Client.Watch(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, GameEvent.UIEvent.EVENT_UI_SHOW_UI);
+        RunUntil(() => ClientSession.Shows("UILogin"));
     }
 
     public void Dispose()
     {
-        m_Server.Stop();
-        m_Resources.Dispose();
-        EngineHost.Reset();
+        m_Client.Dispose();
     }
 
     /// <summary>
@@ -59,16 +43,8 @@ public class GarageJobsTests : IDisposable
     /// </summary>
     private void EnterMain(string account, params uint[] cars)
     {
-        Program.Command("type m_Account " + account, false);
-        Program.Command("type m_Password secret", false);
-        Program.Command("type m_IP 127.0.0.1", false);
-        Program.Command("type m_Port " + m_Server.Port, false);
-        Program.Command("click UILogin_Login", false);
-        RunUntil(() => GameObject.Find("startButton") != null);
-        Program.Command("type m_CharInput " + account + "x", false);
-        Program.Command("click startButton", false);
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIMainInterface") != null && m_Server.SessionsOf(account).Count > 0
-            && m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH].Count > 0);
+        m_Client.EnterMain(account);
+        RunUntil(() => m_Server.SessionsOf(account).Count > 0 && m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH].Count > 0);
         m_Session = m_Server.SessionsOf(account)[0];
         m_State = GarageHandlers.StateOf(m_Session);
         foreach (uint car in cars)
@@ -76,6 +52,27 @@ public class GarageJobsTests : IDisposable
             GarageHandlers.AddCar(m_Session, m_State, car);
         }
         RunUntil(() => UICarPort.Singleton().GetCarCount() == cars.Length);
+    }
+
+    /// <summary>
+    /// Gives the character copper and gold (the client's gold coins and diamonds), as a reward
+    /// would, and waits until the client has them.
+    /// </summary>
+    private DataUserInfo GiveMoney(ulong copper, uint gold)
+    {
+        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
+        if (copper > 0)
+        {
+            m_Session.m_Character.m_Info.copper = copper;
+            GarageHandlers.SendModification(m_Session, (uint)zenvodor.app.unit.UnitModType.UMT_copper);
+        }
+        if (gold > 0)
+        {
+            m_Session.m_Character.m_Info.gold = gold;
+            GarageHandlers.SendModification(m_Session, (uint)zenvodor.app.unit.UnitModType.UMT_gold);
+        }
+        RunUntil(() => (copper == 0 || user.CoinCount == copper) && (gold == 0 || user.DiamondCount == gold));
+        return user;
     }
 
     private static void Click(string button)
@@ -104,10 +101,7 @@ public class GarageJobsTests : IDisposable
     public void CarBoughtInTheCarShopIsOwnedAndPaidFor()
     {
         EnterMain("gj14", 1001);
-        m_Session.m_Character.m_Info.copper = 60000;
-        GarageHandlers.SendModification(m_Session, (uint)zenvodor.app.unit.UnitModType.UMT_copper);
-        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
-        RunUntil(() => user.CoinCount == 60000);
+        DataUserInfo user = GiveMoney(60000, 0);
 
         // The buy-car button opens the car shop on its scene; the first car there is owned, the
         // next one is bought with gold coins.
@@ -127,10 +121,7 @@ public class GarageJobsTests : IDisposable
     public void CarGirlIsBoughtWithGoldAndGoesWithThePlayer()
     {
         EnterMain("gj18", 1001);
-        m_Session.m_Character.m_Info.copper = 5000;
-        GarageHandlers.SendModification(m_Session, (uint)zenvodor.app.unit.UnitModType.UMT_copper);
-        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
-        RunUntil(() => user.CoinCount == 5000);
+        DataUserInfo user = GiveMoney(5000, 0);
         CarGirlDataManager girls = CarGirlDataManager.Singleton();
         ModelConfigInfo girl = DataConfigModel.Singleton().GetModelConfigInfo(100201);
 
@@ -164,10 +155,7 @@ public class GarageJobsTests : IDisposable
     public void MainUnitUpgradeOnTheRefitScreenTakesTheUnitToItsNextLevel()
     {
         EnterMain("gj15", 1001);
-        m_Session.m_Character.m_Info.gold = 500;
-        GarageHandlers.SendModification(m_Session, (uint)zenvodor.app.unit.UnitModType.UMT_gold);
-        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
-        RunUntil(() => user.DiamondCount == 500);
+        DataUserInfo user = GiveMoney(0, 500);
 
         // The main panel's refit button opens the refit screen on the car shown; its upgrade
         // button levels up the unit picked there (the first of the list).
@@ -189,10 +177,7 @@ public class GarageJobsTests : IDisposable
     public void BodyColourPaintedOnTheRefitScreenIsPaidAndShownOnTheCar()
     {
         EnterMain("gj16", 1001);
-        m_Session.m_Character.m_Info.copper = 5000;
-        GarageHandlers.SendModification(m_Session, (uint)zenvodor.app.unit.UnitModType.UMT_copper);
-        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
-        RunUntil(() => user.CoinCount == 5000);
+        DataUserInfo user = GiveMoney(5000, 0);
         GameCarParameter car = UICarPort.Singleton().GetCurrentCar().m_CarParmmeter;
         CarPaintConfigInfo body = DataConfigCarPaint.Singleton().getInfoByCarIdAndPathType(car.m_Info.TypeId, 1);
 
@@ -238,12 +223,7 @@ public class GarageJobsTests : IDisposable
     public void GoodsBoughtInTheSecretShopArePaidAndMarkedBought()
     {
         EnterMain("gj40", 1001);
-        m_Session.m_Character.m_Info.gold = 1000;
-        m_Session.m_Character.m_Info.copper = 100000;
-        GarageHandlers.SendModification(m_Session, (uint)zenvodor.app.unit.UnitModType.UMT_gold);
-        GarageHandlers.SendModification(m_Session, (uint)zenvodor.app.unit.UnitModType.UMT_copper);
-        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
-        RunUntil(() => user.DiamondCount == 1000 && user.CoinCount == 100000);
+        DataUserInfo user = GiveMoney(100000, 1000);
 
         // The secret shop button opens the shop with its goods; a good's buy button buys it.
         Click("UIMainInterface_OpenSecretShopButton");
@@ -260,10 +240,7 @@ public class GarageJobsTests : IDisposable
     public void DiamondDrawOfTheLotteryIsPaidAndGivesItsPrize()
     {
         EnterMain("gj41", 1001);
-        m_Session.m_Character.m_Info.gold = 1000;
-        GarageHandlers.SendModification(m_Session, (uint)zenvodor.app.unit.UnitModType.UMT_gold);
-        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
-        RunUntil(() => user.DiamondCount == 1000);
+        DataUserInfo user = GiveMoney(0, 1000);
         LotteryConfigInfoStyle draw = DataConfigLotteryStyle.Singleton().GetConfigInfo(UILotteryMain.LOTTERY_TYPE_GOLD);
         m_Probe.Watch(GameEvent.EventLottery.EVENT_LOTTERY_COMEBACK);
 

@@ -1,11 +1,11 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using GameServerStandIn;
 using PortalStandIn;
 using UnityEngine;
 using Xunit;
 using static GameSession;
+using static ClientSession;
 
 /// <summary>
 /// Portal sign-in and server list (jobs A3, A4) through the first commit's PlatformsPortalBase
@@ -87,15 +87,6 @@ public class PlatformTests : IDisposable
         Assert.True(DataUserServerInfo.Singleton().IsCanEnter(false, server.IsFull, server.AlreadyLogin, server.ServerState, server.Msg));
     }
 
-    static bool WaitFor(string vScreen)
-    {
-        for (int i = 0; i < 60 && !Program.Screens().Contains(vScreen); i++)
-        {
-            Program.Command("wait 0.5", false);
-        }
-        return Program.Screens().Contains(vScreen);
-    }
-
     /// <summary>
     /// Release start (MainUI.mIsRelease): the channel's login screen, guest sign-in at the JSON
     /// portal of GoogleHK, the server list, the portal's server select, then the game server.
@@ -103,27 +94,18 @@ public class PlatformTests : IDisposable
     [Fact]
     public void ReleaseGuestLoginPicksTheServerAndEntersTheMainInterface()
     {
-        EngineHost.Reset();
-        EngineHost.SetDataRoot(Path.Combine(Path.GetTempPath(), "release-login-tests", Guid.NewGuid().ToString("N")));
-        EngineHost.ResourcesFolder = Path.Combine(RepoFolder(), "Resources");
         ServerSettings vSettings = new ServerSettings();
-        vSettings.m_Port = 0;
         vSettings.m_GuideRaceFlag = 1;
-        GameServer vServer = new GameServer(vSettings);
-        vServer.Start();
-        PortalSettings vPortal = new PortalSettings();
-        vPortal.m_Port = 0;
-        vPortal.m_GameServerPort = vServer.Port;
-        vPortal.m_JsonPlatforms.Add("100");
-        vPortal.m_LoginKeys.Add("<TOURIST_LOGIN_SECRET>");
-        vPortal.m_JsonKeys.Add("YOUR_PLATFORM_PRIVATE_KEY");
-        m_Portal = new PortalServer(vPortal);
-        m_Portal.Start();
-        ResourceServer vResources = new ResourceServer(Path.Combine(RepoFolder(), "Resources", "Server"));
-        try
+        using (ClientSession vClient = new ClientSession(Path.Combine("release-login-tests", Guid.NewGuid().ToString("N")), vSettings, "mIsRelease=true"))
         {
-            PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, vResources.Url);
-            Program.StartScene(new List<string> { "mIsRelease=true" });
+            PortalSettings vPortal = new PortalSettings();
+            vPortal.m_Port = 0;
+            vPortal.m_GameServerPort = vClient.m_Server.Port;
+            vPortal.m_JsonPlatforms.Add("100");
+            vPortal.m_LoginKeys.Add("<TOURIST_LOGIN_SECRET>");
+            vPortal.m_JsonKeys.Add("YOUR_PLATFORM_PRIVATE_KEY");
+            m_Portal = new PortalServer(vPortal);
+            m_Portal.Start();
             Assert.True(WaitFor("UILoginGoogleHK (UILoginGoogleHK)"), Program.Screens());
             PlatformsPortal_GoogleMyCard.Singleton().mURL = m_Portal.URL;
 
@@ -131,15 +113,9 @@ public class PlatformTests : IDisposable
             Assert.True(WaitFor("m_ServerName: Local"), Program.Screens());
             Program.Command("click UIServerList_Enter", false);
             Assert.True(WaitFor("UIPPCreateCharacter (UIPPCreateCharacter)"), Program.Screens());
-            Program.Command("type m_CharInput Guest7", false);
-            Program.Command("click startButton", false);
+            CreateCharacter("Guest7");
             Assert.True(WaitFor("UIMainInterface (UIMainInterface)"), Program.Screens());
             Assert.Contains("txt_roleName: Guest7", Program.Screens());
-        }
-        finally
-        {
-            vResources.Dispose();
-            vServer.Stop();
         }
     }
 

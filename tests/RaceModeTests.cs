@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
@@ -19,81 +16,25 @@ using static zenvodor.protocol.ss2c;
 [Collection("Engine")]
 public class RaceModeTests : IDisposable
 {
+    private ClientSession m_Client;
     private GameServer m_Server;
-    private HttpListener m_Resources;
     private NetTests.NetProbe m_Probe;
     private Session m_Session;
 
-    static string RepoFolder([System.Runtime.CompilerServices.CallerFilePath] string vThisFile = "")
-    {
-        return Path.GetDirectoryName(Path.GetDirectoryName(vThisFile));
-    }
-
     public RaceModeTests()
     {
-        EngineHost.Reset();
-        string root = Path.Combine(Path.GetTempPath(), "race-mode-tests");
-        if (Directory.Exists(root))
-        {
-            Directory.Delete(root, true);
-        }
-        EngineHost.SetDataRoot(root);
-        EngineHost.ResourcesFolder = Path.Combine(RepoFolder(), "Resources");
-        PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, ServeResources(Path.Combine(RepoFolder(), "Resources", "Server")));
-
         ServerSettings settings = new ServerSettings();
-        settings.m_Port = 0;
-        settings.m_ConfigFolder = Path.Combine(RepoFolder(), "Resources", "Config");
-        m_Server = new GameServer(settings);
-        m_Server.Start();
-
-        Program.StartScene(new List<string>());
-        m_Probe = new GameObject("NetProbe").AddComponent<NetTests.NetProbe>();
-        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE,
+        settings.m_ConfigFolder = GameSession.ConfigFolder();
+        m_Client = new ClientSession("race-mode-tests", settings);
+        m_Server = m_Client.m_Server;
+        m_Probe = m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE,
             GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UILogin") != null);
+        RunUntil(() => ClientSession.Shows("UILogin"));
     }
 
     public void Dispose()
     {
-        m_Server.Stop();
-        m_Resources.Close();
-        EngineHost.Reset();
-    }
-
-    private string ServeResources(string folder)
-    {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-        probe.Stop();
-        m_Resources = new HttpListener();
-        m_Resources.Prefixes.Add(url);
-        m_Resources.Start();
-        m_Resources.BeginGetContext(Serve, folder);
-        return url;
-    }
-
-    private void Serve(IAsyncResult result)
-    {
-        HttpListenerContext context;
-        try
-        {
-            context = m_Resources.EndGetContext(result);
-            m_Resources.BeginGetContext(Serve, result.AsyncState);
-        }
-        catch (Exception)
-        {
-            return;
-        }
-        string file = Path.Combine((string)result.AsyncState, context.Request.Url.AbsolutePath.TrimStart('/'));
-        context.Response.StatusCode = File.Exists(file) ? 200 : 404;
-        if (File.Exists(file))
-        {
-            byte[] bytes = File.ReadAllBytes(file);
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-        }
-        context.Response.Close();
+        m_Client.Dispose();
     }
 
     /// <summary>
