@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
@@ -19,29 +17,17 @@ using static zenvodor.protocol.ss2c;
 [Collection("Engine")]
 public class RacingTests : IDisposable
 {
+    private ClientSession m_Client;
     private GameServer m_Server;
-    private ResourceServer m_Resources;
     private NetTests.NetProbe m_Probe;
 
     public RacingTests()
     {
-        EngineHost.Reset();
-        string root = Path.Combine(Path.GetTempPath(), "racing-tests");
-        if (Directory.Exists(root))
-        {
-            Directory.Delete(root, true);
-        }
-        EngineHost.SetDataRoot(root);
-        EngineHost.ResourcesFolder = Path.Combine(GameSession.RepoFolder(), "Resources");
-        m_Resources = new ResourceServer(Path.Combine(GameSession.RepoFolder(), "Resources", "Server"));
-        PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, m_Resources.Url);
-
-        m_Server = new GameServer(new ServerSettings { m_Port = 0, m_ConfigFolder = GameSession.ConfigFolder() });
-        m_Server.Start();
-
-        Program.StartScene(new List<string>());
-        m_Probe = new GameObject("NetProbe").AddComponent<NetTests.NetProbe>();
-        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE,
+        ServerSettings settings = new ServerSettings();
+        settings.m_ConfigFolder = GameSession.ConfigFolder();
+        m_Client = new ClientSession("racing-tests", settings);
+        m_Server = m_Client.m_Server;
+        m_Probe = m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE,
             GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT, GameEvent.WebEvent.kMSGIDX_REP_CLASSICAL_INSTANCE_RESULT,
             GameEvent.WebEvent.kMSGIDX_NOTIFY_PVP_CAR_INFO, GameEvent.WebEvent.kMSGIDX_CALC_PVP_RESULT,
             GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, GameEvent.FightingEvent.EVENT_FIGHT_GAME_START,
@@ -51,9 +37,7 @@ public class RacingTests : IDisposable
 
     public void Dispose()
     {
-        m_Server.Stop();
-        m_Resources.Dispose();
-        EngineHost.Reset();
+        m_Client.Dispose();
     }
 
     /// <summary>
