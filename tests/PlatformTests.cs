@@ -67,6 +67,10 @@ public class PlatformTests : IDisposable
     public void Dispose()
     {
         m_Portal.Stop();
+        MycardUtil.AndroidHongKongLoginType = 0;
+        MycardUtil.Mycard_Token = null;
+        MycardUtil.Mycard_UserId = null;
+        GlobalCacheValueManager.isUsePortal = false;
         EngineHost.Reset();
     }
 
@@ -116,6 +120,36 @@ public class PlatformTests : IDisposable
             CreateCharacter("Guest7");
             Assert.True(WaitFor("UIMainInterface (UIMainInterface)"), Program.Screens());
             Assert.Contains("txt_roleName: Guest7", Program.Screens());
+        }
+    }
+
+    /// <summary>
+    /// Release start: the channel SDK hands over a token the portal holds no account for (as the
+    /// partner's login reply does, then EVENT_SYS_PLATFORM_HONGKONG_UILOGIN); the JSON portal's
+    /// user.login refuses it and PlatformsJsonPortalBase shows its tip with the refusal's code.
+    /// </summary>
+    [Fact]
+    public void ReleaseAccountLoginWithAnUnheldTokenShowsTheRefusalTip()
+    {
+        using (ClientSession vClient = new ClientSession(Path.Combine("release-login-tests", Guid.NewGuid().ToString("N")), new ServerSettings(), "mIsRelease=true"))
+        {
+            PortalSettings vPortal = new PortalSettings();
+            vPortal.m_Port = 0;
+            vPortal.m_JsonPlatforms.Add("100");
+            vPortal.m_JsonKeys.Add("<pay-sign-key>");
+            vPortal.m_Accounts["player1"] = "token1";
+            m_Portal = new PortalServer(vPortal);
+            m_Portal.Start();
+            Assert.True(WaitFor("UILoginGoogleHK (UILoginGoogleHK)"), Program.Screens());
+            PlatformsPortal_GoogleMyCard.Singleton().mURL = m_Portal.URL;
+
+            MycardUtil.AndroidHongKongLoginType = 2;
+            MycardUtil.Mycard_Token = "not-held";
+            MycardUtil.Mycard_UserId = "stranger";
+            PlatformsPortal_GoogleMyCard.Singleton().SendEvent(GameEvent.SysEvent.EVENT_SYS_PLATFORM_HONGKONG_UILOGIN);
+            Assert.True(WaitFor("(" + PortalServer.STATE_BAD_ACCOUNT + ")"), Program.Screens());
+            Assert.Null(GlobalCacheValueManager.token);
+            Assert.DoesNotContain("UIServerList", Program.Screens());
         }
     }
 
