@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Security.Cryptography;
+using System.Xml;
 using GameServerStandIn;
 using PortalStandIn;
 using UnityEngine;
@@ -150,6 +152,90 @@ public class PlatformTests : IDisposable
             Assert.True(WaitFor("(" + PortalServer.STATE_BAD_ACCOUNT + ")"), Program.Screens());
             Assert.Null(GlobalCacheValueManager.token);
             Assert.DoesNotContain("UIServerList", Program.Screens());
+        }
+    }
+
+    /// <summary>
+    /// Release start of a client the copied AppPlat no longer lets in (only a newer version passes
+    /// its check) and whose update type leaves it to the portal (6), on a copy of Resources that
+    /// reaches the portal; the portal answers the update check with update_state 0 and serves
+    /// /pkg/ from a folder holding the package the test makes, which the copied IncrementalConfig
+    /// names as the newest version. Returns the client once the update prompt was sent.
+    /// </summary>
+    private ClientSession StartOutdatedClient(byte[] package, out NetTests.NetProbe probe)
+    {
+        string root = Path.Combine(Path.GetTempPath(), "release-update-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(root, "pkg"));
+        File.WriteAllBytes(Path.Combine(root, "pkg", "client.apk"), package);
+        PortalSettings vPortal = new PortalSettings();
+        vPortal.m_Port = 0;
+        vPortal.m_UpdateState = "0";
+        vPortal.m_PackageFolder = Path.Combine(root, "pkg");
+        m_Portal = new PortalServer(vPortal);
+        m_Portal.Start();
+
+        string config = Path.Combine(root, "Resources", "Config");
+        foreach (string file in Directory.GetFiles(Path.Combine(RepoFolder(), "Resources"), "*", SearchOption.AllDirectories))
+        {
+            string copy = Path.Combine(root, "Resources", Path.GetRelativePath(Path.Combine(RepoFolder(), "Resources"), file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        XmlDocument vPlat = new XmlDocument();
+        vPlat.Load(Path.Combine(config, "AppPlat.xml"));
+        XmlElement vLine = (XmlElement)vPlat.SelectSingleNode("//line[@Name='GoogleHK']");
+        vLine.SetAttribute("LoginServer", m_Portal.URL);
+        vLine.SetAttribute("UpdateType", "6");
+        vLine.SetAttribute("ClientVersionBefore", "1.0.1");
+        vPlat.Save(Path.Combine(config, "AppPlat.xml"));
+        string md5 = Convert.ToHexString(MD5.HashData(package)).ToLowerInvariant();
+        File.WriteAllText(Path.Combine(config, "IncrementalConfig.xml"), string.Format("<root><platform name=\"GoogleHK\" id=\"100\""
+            + " pkg_name=\"client\" newest_target_version=\"1.0.1\" full_pkg_url=\"{0}/pkg/\" newest_pkg_name=\"client.apk\" newest_pkg_md5=\"{1}\">"
+            + "<line old_pkg_version=\"{2}\" diff_file_name=\"client.apk\" old_pkg_file_md5=\"\" diff_file_md5=\"{1}\" new_pkg_file_md5=\"{1}\"/>"
+            + "</platform></root>", m_Portal.URL, md5, GlobalValueManager.GetClientVersion(false)));
+
+        ClientSession vClient = new ClientSession(Path.Combine("release-update-tests", Guid.NewGuid().ToString("N")), new ServerSettings(), "mIsRelease=true");
+        EngineHost.ResourcesFolder = Path.Combine(root, "Resources");
+        probe = vClient.Watch(GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_STEP_DOWNLOADSTART, GameEvent.UIEvent.EVENT_UI_SHOW_UI);
+        NetTests.NetProbe vProbe = probe;
+        RunUntil(() => vProbe.m_Got[GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_STEP_DOWNLOADSTART].Count > 0);
+        return vClient;
+    }
+
+    /// <summary>
+    /// Issue 11 (2): the portal names an update for an outdated client; the load stops before the
+    /// login, and the code's own incremental update asks for its screen (UIIncrementalUpdate, whose
+    /// script the first commit lacks) and prompts the download of the newest version.
+    /// </summary>
+    [Fact]
+    public void PortalNamedUpdateOpensTheIncrementalUpdatePrompt()
+    {
+        NetTests.NetProbe vProbe;
+        using (ClientSession vClient = StartOutdatedClient(new byte[] { 1, 2, 3 }, out vProbe))
+        {
+            object[] vStart = vProbe.Last<object[]>(GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_STEP_DOWNLOADSTART);
+            Assert.Equal("1.0.1", vStart[1]);
+            Assert.Equal((int)ECurrentIncrementalStep.e_Step_ConFirm, IncrementalUpdateManager.Singleton().Step);
+            Assert.Contains("UIIncrementalUpdate", vProbe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UI]);
+            Assert.DoesNotContain("UILoginGoogleHK", Program.Screens());
+        }
+    }
+
+    /// <summary>
+    /// Issue 11 (3): the download the update screen starts fetches the package from the portal,
+    /// checks its MD5 against IncrementalConfig and saves it where the install takes it from.
+    /// </summary>
+    [Fact]
+    public void IncrementalUpdateFetchesTheNewPackage()
+    {
+        byte[] vPackage = System.Text.Encoding.UTF8.GetBytes("package 1.0.1 " + Guid.NewGuid());
+        NetTests.NetProbe vProbe;
+        using (ClientSession vClient = StartOutdatedClient(vPackage, out vProbe))
+        {
+            // As the update screen's download button does.
+            vProbe.SendEvent(GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_START_DOWNLOAD);
+            RunUntil(() => IncrementalUpdateManager.Singleton().Step == (int)ECurrentIncrementalStep.e_Step_InstallFinish);
+            Assert.Equal(vPackage, File.ReadAllBytes(IncrementalTools.GetCombineAPKSavePath()));
         }
     }
 

@@ -6,6 +6,7 @@
 //   /pp/billno?req=getBillno     a bill number; every bill stays unpaid
 //   /pp/billno (other req)       the state of a bill: unpaid
 //   /up_inc                      the update check (update_state of the settings)
+//   /pkg/<file>                  a client package of the update, from pkg_folder of the settings
 // Platforms listed as json_platform in the settings talk to a JSON portal (PlatformsJsonPortalBase): their
 // sign-in gets {"error", "open_id"} and their "?action=" requests are answered in JSON:
 //   ?action=user.login           sign-in of a held account by its channel token
@@ -148,6 +149,11 @@ namespace PortalStandIn
                 {
                     return;
                 }
+                if (context.Request.Url.AbsolutePath.StartsWith("/pkg/"))
+                {
+                    SendPackage(context);
+                    continue;
+                }
                 string reply;
                 try
                 {
@@ -164,6 +170,28 @@ namespace PortalStandIn
                 context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();
             }
+        }
+
+        /// <summary>
+        /// The file of pkg_folder named by the path's last part (404 when it is not there), as the
+        /// incremental update downloads it.
+        /// </summary>
+        private void SendPackage(HttpListenerContext context)
+        {
+            string name = System.IO.Path.GetFileName(Uri.UnescapeDataString(context.Request.Url.AbsolutePath));
+            string file = string.IsNullOrEmpty(m_Settings.m_PackageFolder) ? string.Empty : System.IO.Path.Combine(m_Settings.m_PackageFolder, name);
+            Console.WriteLine("portal: package " + name);
+            if (name.Length == 0 || !System.IO.File.Exists(file))
+            {
+                context.Response.StatusCode = 404;
+                context.Response.Close();
+                return;
+            }
+            byte[] body = System.IO.File.ReadAllBytes(file);
+            context.Response.ContentType = "application/octet-stream";
+            context.Response.ContentLength64 = body.Length;
+            context.Response.OutputStream.Write(body, 0, body.Length);
+            context.Response.Close();
         }
 
         /// <summary>

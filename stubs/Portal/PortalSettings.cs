@@ -25,6 +25,11 @@ namespace PortalStandIn
         public string m_PackageMD5 = string.Empty;
         public string m_UpdateState = "1";
         /// <summary>
+        /// Folder whose files are served as /pkg/NAME (the packages of the incremental update);
+        /// empty: none.
+        /// </summary>
+        public string m_PackageFolder = string.Empty;
+        /// <summary>
         /// Account name → channel token of the accounts the portal signs in.
         /// </summary>
         public Dictionary<string, string> m_Accounts = new Dictionary<string, string>();
@@ -90,6 +95,9 @@ namespace PortalStandIn
                     break;
                 case "update_state":
                     m_UpdateState = value;
+                    break;
+                case "pkg_folder":
+                    m_PackageFolder = value;
                     break;
                 case "json_platform":
                     m_JsonPlatforms.Add(value);
