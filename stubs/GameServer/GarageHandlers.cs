@@ -526,13 +526,7 @@ namespace GameServerStandIn
         /// </summary>
         private static void OnItemMainThingLevelUp(Session session, ByteArray bin)
         {
-            UnitID unit = new UnitID();
-            unit.FromBin(bin);
-            byte group;
-            ushort index;
-            bin.Get_(out group);
-            bin.Get_(out index);
-            UnitLevelUp(session, unit, (ItemGroupID)group, index, ItemAction.ITEM_MAIN_THING_LEVELUP);
+            ReadUnitLevelUp(session, bin, ItemAction.ITEM_MAIN_THING_LEVELUP);
         }
 
         /// <summary>
@@ -543,13 +537,21 @@ namespace GameServerStandIn
         {
             byte levelupType;
             bin.Get_(out levelupType);
+            ReadUnitLevelUp(session, bin, ItemAction.ITEM_PART_LEVELUP);
+        }
+
+        /// <summary>
+        /// The rest of both level-up requests: { UnitID, group, index }.
+        /// </summary>
+        private static void ReadUnitLevelUp(Session session, ByteArray bin, ItemAction action)
+        {
             UnitID unit = new UnitID();
             unit.FromBin(bin);
             byte group;
             ushort index;
             bin.Get_(out group);
             bin.Get_(out index);
-            UnitLevelUp(session, unit, (ItemGroupID)group, index, ItemAction.ITEM_PART_LEVELUP);
+            UnitLevelUp(session, unit, (ItemGroupID)group, index, action);
         }
 
         private static void UnitLevelUp(Session session, UnitID unitID, ItemGroupID group, ushort index, ItemAction action)

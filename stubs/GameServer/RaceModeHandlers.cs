@@ -795,14 +795,7 @@ namespace GameServerStandIn
                     SlotsOf(car).Remove(held.m_SlotID);
                 }
             }
-            if (held != null)
-            {
-                GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, SlotRewardCopper);
-            }
-            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_AWARD_RESULT);
-            reply.Put((byte)(held != null ? 1 : 0));
-            reply.Put(car);
-            session.Send(reply);
+            SendSlotAward(session, held != null, GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_AWARD_RESULT, (byte)(held != null ? 1 : 0), car);
         }
 
         /// <summary>
@@ -871,13 +864,22 @@ namespace GameServerStandIn
                     }
                 }
             }
+            SendSlotAward(session, paid, GameEvent.WebEvent.kMSGIDX_REP_CAR_TEAM_CHALLENGE_AWARD_RESULT, (byte)(paid ? 0 : 1), slotID);
+        }
+
+        /// <summary>
+        /// Both slot awards: a given-up slot pays SlotRewardCopper → the award result { result_type,
+        /// car_tid or slot_id }.
+        /// </summary>
+        private static void SendSlotAward(Session session, bool paid, uint header, byte result, uint id)
+        {
             if (paid)
             {
                 GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, SlotRewardCopper);
             }
-            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CAR_TEAM_CHALLENGE_AWARD_RESULT);
-            reply.Put((byte)(paid ? 0 : 1));
-            reply.Put(slotID);
+            ByteArray reply = session.Reply(header);
+            reply.Put(result);
+            reply.Put(id);
             session.Send(reply);
         }
         #endregion
