@@ -10,24 +10,28 @@ using UnityEngine;
 public class GlobalValueManager
 {
     /// <summary>
-    /// Compared with GetLoginType(), which returns the stored int.
+    /// Compared with GetLoginType(), which returns the stored int: the portal kinds of
+    /// PortalBindingType (UILoadingProgress turns them into the login screen's auto login of an
+    /// account, 1, or of a guest, 3) and Tencent.
     /// </summary>
     public class E_LOGIN_TYPE
     {
         public const int kNone = 0;
-        public const int kPingTai = 1;
-        public const int kAccount = 2;
-        public const int kGuest = 3;
+        public const int kPingTai = (int)PortalBindingType.MANUAL;
+        public const int kGuest = (int)PortalBindingType.AUTO;
         public const int kTencent = 4;
     }
 
     /// <summary>
-    /// How a portal account is bound: stored through SetLoginType((int)...).
+    /// How a portal account is bound: stored through SetLoginType((int)...). A guest (AUTO) is 2,
+    /// the kind the settings' account page offers binding to; an account or platform login
+    /// (MANUAL) is 1, the kind the SDK receivers log out and the guest button hides for
+    /// (LoginType.account).
     /// </summary>
     public enum PortalBindingType
     {
-        AUTO = 1,
-        MANUAL = 2,
+        AUTO = 2,
+        MANUAL = 1,
     }
 
     /// <summary>

@@ -5,7 +5,8 @@
 public class LoginType
 {
     // Portal logins (GlobalValueManager): the same values as GlobalValueManager.PortalBindingType,
-    // which PlatformsPortalBase stores for a guest (AUTO) and an account (MANUAL) login.
+    // which PlatformsPortalBase stores for a guest (AUTO, 2) and an account (MANUAL, 1) login;
+    // an account login is also "account" below, for which UILogin_Tourist_Button hides the guest.
     public const int LT_TouristLogin = (int)GlobalValueManager.PortalBindingType.AUTO;
     public const int LT_AccountLogin = (int)GlobalValueManager.PortalBindingType.MANUAL;
 
@@ -18,7 +19,7 @@ public class LoginType
 
 /// <summary>
 /// Operator card-pay login kinds of the Mobile and Telecom portals, stored through
-/// GlobalValueManager.SetLoginType; they follow the portal kinds 1 (AUTO) and 2 (MANUAL).
+/// GlobalValueManager.SetLoginType; they follow the portal kinds 1 (MANUAL) and 2 (AUTO).
 /// </summary>
 public enum LOGINTYPE
 {

@@ -41,6 +41,14 @@ namespace GameServerStandIn
             GarageHandlers.Register(this);
             SocialHandlers3.Register(this);
             ProfileHandlers.Register(this);
+            foreach (string[] held in settings.m_Characters)
+            {
+                zenvodor.app.unit.CharacterCreationParam param = new zenvodor.app.unit.CharacterCreationParam();
+                param.name = held[1];
+                Character character = m_Accounts.CreateCharacter(m_Accounts.Find(held[0]), param);
+                character.m_Info.bin_client_settings.client_settings.guide_race_flag = settings.m_GuideRaceFlag;
+                LoginHandlers.GiveFirstCar(character);
+            }
         }
 
         /// <summary>

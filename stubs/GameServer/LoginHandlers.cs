@@ -155,15 +155,22 @@ namespace GameServerStandIn
             }
             session.m_Character = session.m_Server.m_Accounts.CreateCharacter(session.m_Account, param);
             session.m_Character.m_Info.bin_client_settings.client_settings.guide_race_flag = session.m_Server.m_Settings.m_GuideRaceFlag;
-            // A new character owns the first car of the Car table; the car list on entering the scene carries it.
-            foreach (System.Xml.XmlElement row in GarageHandlers.Table("Car"))
-            {
-                GarageHandlers.NewCar(GarageHandlers.StateOf(session), GarageHandlers.UInt(row, "Id"));
-                break;
-            }
+            GiveFirstCar(session.m_Character);
             reply.Put((byte)RepCreateCharacter.e_result_.e_result_ok);
             session.Send(reply);
             SendRepEnterGame(session, RepEnterGame.Result.Success);
+        }
+
+        /// <summary>
+        /// A new character owns the first car of the Car table; the car list on entering the scene carries it.
+        /// </summary>
+        public static void GiveFirstCar(Character character)
+        {
+            foreach (System.Xml.XmlElement row in GarageHandlers.Table("Car"))
+            {
+                GarageHandlers.NewCar(GarageHandlers.StateOf(character.m_Info.char_id), GarageHandlers.UInt(row, "Id"));
+                break;
+            }
         }
 
         /// <summary>
@@ -206,6 +213,10 @@ namespace GameServerStandIn
             }
             CharacterInfoForClient c = session.m_Character.m_Info;
             c.cur_server_time_sec = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            if (session.m_Server.m_Settings.m_LoginReward)
+            {
+                c.online_awards = (byte)(SocialHandlers3.IsSignedToday(session) ? 0 : 1);
+            }
 
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_CHARACTER_INFO);
             reply.Put(session.RemoteIP);

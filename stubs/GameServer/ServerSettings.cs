@@ -21,6 +21,10 @@ namespace GameServerStandIn
         /// </summary>
         public Dictionary<string, string> m_Accounts = new Dictionary<string, string>();
         /// <summary>
+        /// Characters held from the start: { account, character name }, the account one of m_Accounts.
+        /// </summary>
+        public List<string[]> m_Characters = new List<string[]>();
+        /// <summary>
         /// Folder of the config tables (Resources/Config); empty: found from the program's folder.
         /// </summary>
         public string m_ConfigFolder = string.Empty;
@@ -33,6 +37,11 @@ namespace GameServerStandIn
         /// start the tutorial race after login, other values open the main interface.
         /// </summary>
         public byte m_GuideRaceFlag = 0;
+        /// <summary>
+        /// Whether a character's first login of the day has the daily sign-in reward waiting
+        /// (online_awards 1 until it is claimed).
+        /// </summary>
+        public bool m_LoginReward = false;
 
         /// <summary>
         /// Reads the settings file (--settings FILE, else gameserver.settings beside the program
@@ -69,12 +78,18 @@ namespace GameServerStandIn
                 case "config_folder":
                     m_ConfigFolder = value;
                     break;
+                case "login_reward":
+                    m_LoginReward = bool.Parse(value);
+                    break;
                 case "guide_race_flag":
                     m_GuideRaceFlag = byte.Parse(value);
                     break;
                 case "gift_code":
                     string[] code = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                     m_GiftCodes[code[0]] = uint.Parse(code[1]);
+                    break;
+                case "character":
+                    m_Characters.Add(value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
                     break;
                 case "account":
                     string[] parts = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);

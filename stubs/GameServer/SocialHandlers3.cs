@@ -108,6 +108,14 @@ namespace GameServerStandIn
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_TEST_CREATE_GLOBAL_TIEM_RANK_AWARD, OnReqTestCreateGlobalTimeRankAward);
         }
 
+        /// <summary>
+        /// Whether the character took today's daily sign-in reward.
+        /// </summary>
+        public static bool IsSignedToday(Session session)
+        {
+            return StateOf(session).m_SignDay == (int)(GameServer.Now() / 86400);
+        }
+
         private static State StateOf(Session session)
         {
             uint charID = session.m_Character.m_Info.char_id;
