@@ -154,6 +154,16 @@ namespace PortalStandIn
                     SendPackage(context);
                     continue;
                 }
+                if (context.Request.Url.AbsolutePath.EndsWith("/api/game_login.php"))
+                {
+                    string body;
+                    using (System.IO.StreamReader reader = new System.IO.StreamReader(context.Request.InputStream, Encoding.UTF8))
+                    {
+                        body = reader.ReadToEnd();
+                    }
+                    Send(context, PartnerLogin(ParseQuery(body)), "application/json");
+                    continue;
+                }
                 string reply;
                 try
                 {
@@ -164,12 +174,34 @@ namespace PortalStandIn
                     Console.WriteLine("portal: " + e.Message);
                     reply = State(STATE_BAD_ACCOUNT, string.Empty);
                 }
-                byte[] body = Encoding.UTF8.GetBytes(reply);
-                context.Response.ContentType = "text/xml; charset=utf-8";
-                context.Response.ContentLength64 = body.Length;
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
+                Send(context, reply, "text/xml");
             }
+        }
+
+        private static void Send(HttpListenerContext context, string reply, string type)
+        {
+            byte[] body = Encoding.UTF8.GetBytes(reply);
+            context.Response.ContentType = type + "; charset=utf-8";
+            context.Response.ContentLength64 = body.Length;
+            context.Response.OutputStream.Write(body, 0, body.Length);
+            context.Response.Close();
+        }
+
+        /// <summary>
+        /// The partner's account sign-in (PlatformsPortal_Mycard's game_login: form fields email and
+        /// pwd): a held account with its password gets its channel token, {"userid","token",
+        /// "newbie","errorCode":0}; a wrong account or password errorCode 2.
+        /// </summary>
+        public string PartnerLogin(NameValueCollection form)
+        {
+            string name = form["email"] ?? string.Empty;
+            string password;
+            Console.WriteLine("portal: partner login " + name);
+            if (!m_Settings.m_Passwords.TryGetValue(name, out password) || password != form["pwd"] || !m_Settings.m_Accounts.ContainsKey(name))
+            {
+                return "{\"errorCode\":2}";
+            }
+            return "{\"userid\":\"" + name + "\",\"token\":\"" + m_Settings.m_Accounts[name] + "\",\"newbie\":0,\"errorCode\":0}";
         }
 
         /// <summary>

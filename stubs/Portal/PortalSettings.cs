@@ -34,6 +34,10 @@ namespace PortalStandIn
         /// </summary>
         public Dictionary<string, string> m_Accounts = new Dictionary<string, string>();
         /// <summary>
+        /// Account name → password of the partner sign-in (game_login), which hands out the token.
+        /// </summary>
+        public Dictionary<string, string> m_Passwords = new Dictionary<string, string>();
+        /// <summary>
         /// Platform ids whose portal speaks the JSON "action" dialect (PlatformsJsonPortalBase), and
         /// the keys its requests are signed with.
         /// </summary>
@@ -110,6 +114,10 @@ namespace PortalStandIn
                     if (parts.Length >= 2)
                     {
                         m_Accounts[parts[0]] = parts[1];
+                    }
+                    if (parts.Length >= 3)
+                    {
+                        m_Passwords[parts[0]] = parts[2];
                     }
                     break;
             }
