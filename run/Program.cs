@@ -266,6 +266,13 @@ public static class Program
                 return true;
             case "type":
                 GameObject field = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
+                Component slider = field == null ? null : field.GetComponent("UISlider");
+                if (slider != null)
+                {
+                    // A slider takes a value from 0 to 1, which fires its onChange.
+                    SetMember(slider, "value", float.Parse(parts.Length > 2 ? parts[2] : "0", CultureInfo.InvariantCulture));
+                    return true;
+                }
                 Component input = field == null ? null : field.GetComponent("UIInput") ?? FirstInChildren(field, "UIInput");
                 if (input == null)
                 {

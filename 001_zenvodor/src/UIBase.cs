@@ -43,7 +43,8 @@ public class UIBase : Controller
     /// <summary>
     /// Every object under vRoot with a collider or a UIButton (and every one that already carries a
     /// UIButtonMessage) sends its clicks to this screen. A UIButtonMessage without a ButtonID takes
-    /// the object's name. Calling it again on the same root changes nothing.
+    /// the object's name; one the prefab wired to another method keeps it. Calling it again on the
+    /// same root changes nothing.
     /// </summary>
     public void InitButtonMessage(Transform vRoot)
     {
@@ -58,6 +59,10 @@ public class UIBase : Controller
                     continue;
                 }
                 vMessage = vObj.AddComponent<UIButtonMessage>();
+            }
+            else if (!string.IsNullOrEmpty(vMessage.functionName) && vMessage.functionName != GlobalConst.UIBUTTONEVENT_FUNCTIONNAME)
+            {
+                continue;
             }
             vMessage.target = gameObject;
             vMessage.functionName = GlobalConst.UIBUTTONEVENT_FUNCTIONNAME;

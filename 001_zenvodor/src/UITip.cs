@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The dialog of EVENT_UI_SHOW_UITIP: title, message and one button per label of m_HintArray,
 /// named "UITip_Button0", "UITip_Button1"... Clicking button i closes the tip (unless the info
-/// says otherwise) and then calls m_CallBack(i, m_UserInfo). Widgets missing from the prefab are
+/// says otherwise) and then calls m_CallBack(i, m_UserInfo) and the delegate object's
+/// OnUITipButtonClicked(i). Widgets missing from the prefab are
 /// created here.
 /// </summary>
 public class UITip : UIBase
@@ -156,6 +157,11 @@ public class UITip : UIBase
         if (vInfo.m_CallBack != null)
         {
             vInfo.m_CallBack(vIndex, vInfo.m_UserInfo);
+        }
+        MonoBehaviour vDelegate = vInfo.m_Delegate as MonoBehaviour;
+        if (vDelegate != null)
+        {
+            vDelegate.SendMessage("OnUITipButtonClicked", vIndex, SendMessageOptions.DontRequireReceiver);
         }
         return null;
     }

@@ -16,7 +16,8 @@ public class UITipShowInfo
     /// </summary>
     public string[] m_HintArray;
     /// <summary>
-    /// Object the caller passes along with the tip; every caller gives null.
+    /// Script whose OnUITipButtonClicked(int index) a button click calls (ShopDataManager's stamina
+    /// purchase); most callers give null.
     /// </summary>
     public object m_Delegate;
     public TipButtonClickCallBack m_CallBack;

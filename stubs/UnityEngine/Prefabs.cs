@@ -1,14 +1,20 @@
 // Stand-in for the Unity engine's prefab assets, which are not in the repo: a prefab loaded by path is a
 // GameObject named after the path's last part carrying the script of that name (or the script(s) that
 // Resources/prefabs.txt names for it), with each serialized Component/GameObject field filled by a blank
-// child named after the field, and the button children the table lists; a field child the table lists
+// child named after the field, and the button children the table lists (under a script's name: under each object
+// carrying that script, as a list cell holds its buttons); a field child the table lists
 // under "parents:" sits under a blank parent of its own (<field>Parent), as in a prefab where the script
 // reaches a widget's parent. A "child:" line names a child object (path below the prefab) and the script(s) it
 // carries, as a prefab holds sub-panels that its script finds with GetComponentInChildren or Find; the line's
 // first word is the prefab or a script it carries (then every prefab with that script gets the child). A list or
 // array field holds the children of the child named after it. A "set:" line gives a serialized value the
 // prefab holds (a class entry of an array, a material, a transform's local position): "Prefab set: Path member
-// value", Path "." for the prefab itself.
+// value", Path "." for the prefab itself; a list entry of NGUI's EventDelegate takes "Path:Method" (the script at
+// Path with that method, as an inspector-wired onChange holds it).
+// Click handlers: a prefab's button sent its click to a method of a script by UIButtonMessage (target +
+// functionName). Each method of the game's scripts in the prefab whose name holds "Click", returning nothing and
+// taking nothing or the clicked GameObject, gets a clickable child named after it (under the object carrying the
+// script) wired that way; "Prefab clicks: Method ..." names handlers the name can't tell ("Prefab" may be a script).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,6 +28,7 @@ namespace UnityEngine
         static Dictionary<string, List<string>> s_Scripts;
         static Dictionary<string, List<string>> s_Buttons;
         static Dictionary<string, List<string>> s_Parents;
+        static Dictionary<string, List<string>> s_Clicks;
         static Dictionary<string, List<string[]>> s_Children;
         static Dictionary<string, List<string[]>> s_Sets;
         static string s_TableLoadedFrom;
@@ -31,13 +38,15 @@ namespace UnityEngine
             s_Scripts = null;
             s_Buttons = null;
             s_Parents = null;
+            s_Clicks = null;
             s_Children = null;
             s_Sets = null;
             s_TableLoadedFrom = null;
         }
 
-        // Table lines: "PrefabName Script [Script...]", "PrefabName buttons: Name Name ..." and
-        // "PrefabName parents: field field ...", "PrefabName child: Path Script [Script...]". '#' starts a comment.
+        // Table lines: "PrefabName Script [Script...]", "PrefabName buttons: Name Name ...",
+        // "PrefabName parents: field field ...", "PrefabName clicks: Method ..." and "PrefabName child: Path Script
+        // [Script...]". '#' starts a comment.
         static void LoadTable()
         {
             string path = Path.Combine(Resources.s_Root ?? "", "prefabs.txt");
@@ -49,6 +58,7 @@ namespace UnityEngine
             s_Scripts = new Dictionary<string, List<string>>();
             s_Buttons = new Dictionary<string, List<string>>();
             s_Parents = new Dictionary<string, List<string>>();
+            s_Clicks = new Dictionary<string, List<string>>();
             s_Children = new Dictionary<string, List<string[]>>();
             s_Sets = new Dictionary<string, List<string[]>>();
             if (string.IsNullOrEmpty(Resources.s_Root) || !File.Exists(path))
@@ -81,8 +91,8 @@ namespace UnityEngine
                     continue;
                 }
                 bool buttons = words[1] == "buttons:";
-                bool parents = words[1] == "parents:";
-                Dictionary<string, List<string>> table = buttons ? s_Buttons : parents ? s_Parents : s_Scripts;
+                bool parents = words[1] == "parents:" || words[1] == "clicks:";
+                Dictionary<string, List<string>> table = buttons ? s_Buttons : words[1] == "clicks:" ? s_Clicks : parents ? s_Parents : s_Scripts;
                 List<string> list;
                 if (!table.TryGetValue(words[0], out list))
                 {
@@ -189,11 +199,68 @@ namespace UnityEngine
                     }
                 }
             }
+            foreach (MonoBehaviour script in go.GetComponentsInChildren<MonoBehaviour>(true))
+            {
+                // Buttons listed under a script's name sit under each object carrying it (a list cell's buttons).
+                if (s_Buttons.TryGetValue(script.GetType().Name, out buttons) && script.GetType().Name != name)
+                {
+                    foreach (string button in buttons)
+                    {
+                        if ((object)script.transform.Find(button) == null)
+                        {
+                            GameObject child = new GameObject(button);
+                            child.transform.SetParent(script.transform, false);
+                            child.AddComponent<BoxCollider>();
+                        }
+                    }
+                }
+                AddClickHandlers(script, name);
+            }
             return go;
         }
 
+        // The handler buttons of one script (see the top of the file).
+        static void AddClickHandlers(MonoBehaviour script, string prefab)
+        {
+            string assembly = script.GetType().Assembly.GetName().Name;
+            if (assembly == "UnityEngine" || assembly == "Plugins")
+            {
+                return;
+            }
+            List<string> listed = new List<string>();
+            List<string> found;
+            foreach (string owner in new[] { prefab, script.GetType().Name })
+            {
+                if (s_Clicks.TryGetValue(owner, out found))
+                {
+                    listed.AddRange(found);
+                }
+            }
+            for (Type type = script.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+            {
+                foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    ParameterInfo[] parameters = method.GetParameters();
+                    bool named = method.Name.IndexOf("Click", StringComparison.OrdinalIgnoreCase) >= 0 && method.Name != "OnClick" && method.Name != "OnDoubleClick" && method.Name != "ClickButton";
+                    if ((!named && !listed.Contains(method.Name)) || method.ReturnType != typeof(void) || method.IsSpecialName || method.IsGenericMethodDefinition
+                        || parameters.Length > 1 || (parameters.Length == 1 && parameters[0].ParameterType != typeof(GameObject))
+                        || (object)script.transform.Find(method.Name) != null)
+                    {
+                        continue;
+                    }
+                    GameObject button = new GameObject(method.Name);
+                    button.transform.SetParent(script.transform, false);
+                    button.AddComponent<BoxCollider>();
+                    Component message = button.AddComponent(TypeFinder.Find("UIButtonMessage"));
+                    message.GetType().GetField("target").SetValue(message, script.gameObject);
+                    message.GetType().GetField("functionName").SetValue(message, method.Name);
+                }
+            }
+        }
+
         // Fills the serialized fields as the engine does when it reads an object: Component/GameObject
-        // references get a blank child named after the field, strings "", arrays and lists empty.
+        // references get a blank child named after the field (a script there gets its own fields filled the same
+        // way, six levels down), strings "", arrays and lists empty.
         internal static void FillReferences(Component component, int depth)
         {
             for (Type type = component.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
@@ -262,7 +329,7 @@ namespace UnityEngine
                     {
                         field.SetValue(component, Child(component, field.Name));
                     }
-                    else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && depth < 2)
+                    else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && depth < 6)
                     {
                         Transform child = Child(component, field.Name);
                         Component added = child.gameObject.GetComponent(ft) ?? child.gameObject.AddComponent(ft);
@@ -439,6 +506,14 @@ namespace UnityEngine
                     return at.gameObject;
                 }
                 return at.gameObject.GetComponent(type) ?? at.gameObject.AddComponent(type);
+            }
+            if (text.IndexOf(':') > 0 && type.GetConstructor(new Type[] { typeof(MonoBehaviour), typeof(string) }) != null)
+            {
+                // An EventDelegate: "Path:Method".
+                string method = text.Substring(text.IndexOf(':') + 1);
+                Transform at = Walk(root, text.Substring(0, text.IndexOf(':')));
+                MonoBehaviour target = (MonoBehaviour)at.gameObject.m_Components.Find(c => c is MonoBehaviour && Messages.Has(c.GetType(), method));
+                return Activator.CreateInstance(type, target, method);
             }
             if (type == typeof(Material))
             {

@@ -8,13 +8,20 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A callback kept in NGUI's event lists (onClick, onChange, onFinished...).
+/// A callback kept in NGUI's event lists (onClick, onChange, onFinished...): a code callback, or a
+/// target script and the name of its method, as a prefab holds it (that form is carried into clones).
 /// </summary>
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
+    [NonSerialized]
     Callback mCallback;
+    [SerializeField]
+    MonoBehaviour mTarget;
+    [SerializeField]
+    string mMethodName;
     public bool oneShot = false;
 
     public EventDelegate()
@@ -26,13 +33,43 @@ public class EventDelegate
         mCallback = call;
     }
 
+    public EventDelegate(MonoBehaviour target, string methodName)
+    {
+        mTarget = target;
+        mMethodName = methodName;
+    }
+
+    public MonoBehaviour target
+    {
+        get { return mTarget; }
+    }
+
+    public string methodName
+    {
+        get { return mMethodName; }
+    }
+
     public bool isValid
     {
-        get { return mCallback != null; }
+        get { return mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); }
     }
 
     public bool Execute()
     {
+        if (mCallback == null && mTarget != null && !string.IsNullOrEmpty(mMethodName))
+        {
+            System.Reflection.MethodInfo method = null;
+            for (Type type = mTarget.GetType(); method == null && type != null; type = type.BaseType)
+            {
+                method = type.GetMethod(mMethodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+            }
+            if (method == null)
+            {
+                return false;
+            }
+            method.Invoke(mTarget, null);
+            return true;
+        }
         if (mCallback == null)
         {
             return false;

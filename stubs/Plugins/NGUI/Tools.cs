@@ -294,12 +294,37 @@ public class UICamera : MonoBehaviour
 
 /// <summary>
 /// The current language table. UILanguage loads it from the Config folder and hands it over with Set;
-/// Get returns the text for a key, or the key itself when the table lacks it.
+/// until then the first lookup loads the "Language" text asset ("KEY = text" lines) itself, as NGUI
+/// loads its table on first use. Get returns the text for a key, or the key itself when the table lacks it.
 /// </summary>
 public static class Localization
 {
     static string mLanguage = "";
     static Dictionary<string, string> mDictionary = new Dictionary<string, string>();
+
+    static void LoadOnFirstUse()
+    {
+        if (mDictionary.Count > 0)
+        {
+            return;
+        }
+        TextAsset asset = Resources.Load("Config/Language", typeof(TextAsset)) as TextAsset;
+        if (asset == null)
+        {
+            return;
+        }
+        foreach (string raw in asset.text.Replace("\r\n", "\n").Split('\n'))
+        {
+            string line = raw.Trim();
+            int eq = line.IndexOf('=');
+            if (line.StartsWith("//") || eq <= 0)
+            {
+                continue;
+            }
+            mDictionary[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim().Replace("\\n", "\n");
+        }
+        mLanguage = "Language";
+    }
 
     public static string language
     {
@@ -314,6 +339,7 @@ public static class Localization
 
     public static bool Exists(string key)
     {
+        LoadOnFirstUse();
         return key != null && mDictionary.ContainsKey(key);
     }
 
@@ -332,6 +358,7 @@ public static class Localization
         {
             return key;
         }
+        LoadOnFirstUse();
         string val;
         if (mDictionary.TryGetValue(key, out val))
         {
