@@ -56,31 +56,23 @@ public class AccountJobsTests : IDisposable
     [Fact]
     public void OneOfSeveralCharactersIsChosenAndEntered()
     {
-        using (GameSession s = new GameSession())
-        {
-            m_Server = s.m_Server;
-            AddCharacter("a6", "First6");
-            AddCharacter("a6", "Second6");
-            m_Server = null;
-            s.m_Probe.Watch(GameEvent.UIEvent.EVENT_UI_SHOW_UI);
-            s.Login("a6", "secret");
-            RunUntil(() => s.m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UI].Count > 0);
+        ServerSettings settings = new ServerSettings();
+        settings.m_ConfigFolder = ConfigFolder();
+        settings.m_GuideRaceFlag = 1;
+        settings.m_Accounts["a6"] = "secret";
+        settings.m_Characters.Add(new string[] { "a6", "First6" });
+        settings.m_Characters.Add(new string[] { "a6", "Second6" });
+        m_Client = new ClientSession("account-jobs-tests", settings);
+        m_Server = m_Client.m_Server;
+        RunUntil(() => ClientSession.Shows("UILogin"));
+        m_Client.Login("a6");
 
-            // NetGameFlow opens the chooser with the list instead of entering a character.
-            ShowUIInfo chooser = s.m_Probe.Last<ShowUIInfo>(GameEvent.UIEvent.EVENT_UI_SHOW_UI);
-            Assert.Equal("UIChooseList", chooser.UIName);
-            zenvodor.protocol.ls2c.RepCharacterList list = (zenvodor.protocol.ls2c.RepCharacterList)chooser.pSender;
-            Assert.Equal(2, list.char_data.Length);
-            Assert.Empty(s.m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_CHARACTER_INFO]);
-
-            // The chooser (no script in the first commit) enters the one picked, as NetGameFlow does.
-            zenvodor.protocol.c2ws.ReqEnterGame req = new zenvodor.protocol.c2ws.ReqEnterGame();
-            req.char_idx = list.char_data[0].char_data.char_id;
-            s.m_Probe.SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_ENTERGAME, req);
-            RunUntil(() => s.m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > 0);
-            Assert.Equal("First6", s.m_Probe.Last<zenvodor.protocol.ss2c.CharacterInfo>(GameEvent.WebEvent.kMSGIDX_CHARACTER_INFO).char_info.name);
-            Assert.Equal(0, s.m_Server.m_Accounts.Find("a6").m_LastSelIdx);
-        }
+        // The chooser lists both, the last selected marked; the first is picked.
+        Assert.True(ClientSession.WaitFor("Name: Second6 *"), Program.Screens());
+        Assert.Contains("Name: First6", Program.Screens());
+        Program.Command("click UIChooseList_Role1", false);
+        Assert.True(ClientSession.WaitFor("txt_roleName: First6"), Program.Screens());
+        Assert.Equal(0, m_Server.m_Accounts.Find("a6").m_LastSelIdx);
     }
 
     [Fact]
@@ -89,13 +81,13 @@ public class AccountJobsTests : IDisposable
         Start(1);
         m_Client.EnterMain("a8one");
         // The title bar's setting button opens the settings screen; its account page logs out.
-        m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIGameSettingMainUI", UISetting.TAG_Sound));
-        Panel<UISetting_Account>("UIGameSettingMainUI").SendMessage("Logout");
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UILogin") != null);
-        Assert.Null(UIManager.Singleton().GetCurrentUIWithName("UIMainInterface"));
+        Program.Command("click settingButton", false);
+        Assert.True(ClientSession.WaitFor("UIGameSettingMainUI (UIGameSettingMainUI)"), Program.Screens());
+        Program.Command("click Logout", false);
+        RunUntil(() => ClientSession.Shows("UILogin"));
+        Assert.False(ClientSession.Shows("UIMainInterface"));
 
         m_Client.EnterMain("a8two");
-        Assert.Equal("a8twox", DataUserManager.Singleton().GetUserInfo().UserName);
         Assert.Contains("txt_roleName: a8twox", Program.Screens());
     }
 
@@ -124,19 +116,26 @@ public class AccountJobsTests : IDisposable
     [Fact]
     public void DailySignInGivesTheDaysLoginReward()
     {
-        Start(1);
-        m_Client.EnterMain("a10");
-        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
-        ulong coins = user.CoinCount;
-        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_ONLINE_AWARDS_INFO);
+        ServerSettings settings = new ServerSettings();
+        settings.m_ConfigFolder = ConfigFolder();
+        settings.m_GuideRaceFlag = 1;
+        settings.m_LoginReward = true;
+        m_Client = new ClientSession("account-jobs-tests", settings);
+        RunUntil(() => ClientSession.Shows("UILogin"));
+        m_Client.Login("a10");
+        RunUntil(() => GameObject.Find("startButton") != null);
+        ClientSession.CreateCharacter("a10x");
 
-        // As the sign-in page claims it.
-        ActivityDataManager.Instance.ReqOnlineReceiveAwards();
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ONLINE_AWARDS_INFO].Count > 0);
-        RunUntil(() => user.last_enter_day_count == 1);
+        // The first login of the day shows day 1's row; its button claims it.
         LoginRewardConfigInfo day = DataConfigLoginReward.Singleton().GetInfo(1);
-        Assert.Equal(RewardType.ATTR, day.reward.type);
-        RunUntil(() => user.CoinCount == coins + day.reward.value);
+        Assert.True(ClientSession.WaitFor("m_txtCount: " + day.reward.value_str), Program.Screens());
+        Assert.Contains("m_DayLabel: " + day.Date, Program.Screens());
+        Program.Command("click UILoginReward_RewardButton", false);
+        Assert.True(ClientSession.WaitFor("UIGetReward (UIGetReward)"), Program.Screens());
+        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
+        RunUntil(() => user.last_enter_day_count == 1 && user.CoinCount == day.reward.value);
+        Assert.False(ClientSession.Shows("UILoginReward"));
+        Assert.True(ClientSession.Shows("UIMainInterface"));
     }
 
     [Fact]

@@ -232,10 +232,48 @@ public class PlatformTests : IDisposable
         NetTests.NetProbe vProbe;
         using (ClientSession vClient = StartOutdatedClient(vPackage, out vProbe))
         {
-            // As the update screen's download button does.
-            vProbe.SendEvent(GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_START_DOWNLOAD);
+            // The update screen shows the versions; its download button starts the download.
+            Assert.True(WaitFor(" -> 1.0.1"), Program.Screens());
+            Program.Command("click OnClickDownload", false);
             RunUntil(() => IncrementalUpdateManager.Singleton().Step == (int)ECurrentIncrementalStep.e_Step_InstallFinish);
             Assert.Equal(vPackage, File.ReadAllBytes(IncrementalTools.GetCombineAPKSavePath()));
+        }
+    }
+
+    /// <summary>
+    /// Release start: the login screen's account button opens the partner sign-in
+    /// (UIAccountHongKong); a wrong password gets the partner's refusal, the right one hands the
+    /// token to the JSON portal, which names the server.
+    /// </summary>
+    [Fact]
+    public void ReleaseAccountSignInRefusesAWrongPasswordAndSignsInWithTheRightOne()
+    {
+        PortalSettings vPortal = new PortalSettings();
+        vPortal.m_Port = 0;
+        vPortal.m_JsonPlatforms.Add("100");
+        vPortal.m_JsonKeys.Add("YOUR_PLATFORM_PRIVATE_KEY");
+        vPortal.m_JsonKeys.Add("<pay-sign-key>");
+        vPortal.m_Accounts["player1"] = "token1";
+        vPortal.m_Passwords["player1"] = "secret1";
+        m_Portal = new PortalServer(vPortal);
+        m_Portal.Start();
+        using (ClientSession vClient = new ClientSession(Path.Combine("release-login-tests", Guid.NewGuid().ToString("N")), new ServerSettings(),
+            "mIsRelease=true", "PlatformsPortal_Mycard.url_AccountLogin=" + m_Portal.URL + "/api/game_login.php"))
+        {
+            Assert.True(WaitFor("UILoginGoogleHK (UILoginGoogleHK)"), Program.Screens());
+            PlatformsPortal_GoogleMyCard.Singleton().mURL = m_Portal.URL;
+            Program.Command("click AccountLogin", false);
+            Program.Command("type m_Input_Account player1", false);
+            Program.Command("type m_Input_Password wrong", false);
+            Program.Command("click OnButtonClicked_Login", false);
+            Assert.True(WaitFor("UITip (UITip)"), Program.Screens());
+            Assert.DoesNotContain("UIServerList", Program.Screens());
+
+            Program.Command("click UITip_Button0", false);
+            Program.Command("type m_Input_Password secret1", false);
+            Program.Command("click OnButtonClicked_Login", false);
+            Assert.True(WaitFor("m_ServerName: Local"), Program.Screens());
+            Assert.Equal("player1", MycardUtil.GetAccount());
         }
     }
 
