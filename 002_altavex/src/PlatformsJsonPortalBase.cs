@@ -84,6 +84,10 @@ public class PlatformsJsonPortalBase : PlatformsPortalBase
 				else
 				{
 					GlobalCacheValueManager.userId = jd["open_id"].ToString();
+					// The bill request (GetPayURL, GetPayAuth) is signed with these, as the XML
+					// portal's state hands them out.
+					GlobalCacheValueManager.gameCheck = jd["gamecheck"].ToString();
+					GlobalCacheValueManager.userName = jd["user_name"].ToString();
 					// open_id must parse as an int here; a non-numeric id throws after userId has
 					// already been overwritten, leaving the two cached ids out of step.
 					GlobalCacheValueManager.openid = int.Parse(jd["open_id"].ToString());

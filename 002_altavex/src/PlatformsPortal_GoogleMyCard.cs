@@ -101,6 +101,14 @@ public class PlatformsPortal_GoogleMyCard : PlatformsJsonPortalBase
         return null;
     }
 
+    /// <summary>
+    /// The portal's bill number is there: the channel's billing takes the product.
+    /// </summary>
+    protected override void DoPay(int Price, uint ProductID, string BillNo, string ItemName, string UID, int Count)
+    {
+        SendEvent(SysEvent.EVENT_SYS_PLATFORM_GOOGLEHK_Pay, ProductID);
+    }
+
     private object OnHandleGoogleBillingStart(object arg)
     {
 		currProductID = (uint)arg;

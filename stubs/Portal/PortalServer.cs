@@ -334,7 +334,7 @@ namespace PortalStandIn
             {
                 return Json("error", state.GetAttribute("value"), "msg", "refused");
             }
-            return Json("error", "0", "open_id", state.GetAttribute("userId"));
+            return Json("error", "0", "open_id", state.GetAttribute("userId"), "gamecheck", state.GetAttribute("gamecheck"), "user_name", state.GetAttribute("userName"));
         }
 
         /// <summary>
@@ -377,9 +377,10 @@ namespace PortalStandIn
                         User held = FindOrAdd("account:" + account.Key, account.Key, false);
                         lock (m_Lock)
                         {
+                            held.m_GameCheck = NewKey();
                             held.m_Token = NewKey();
                         }
-                        return Json("error", "0", "open_id", held.m_ID.ToString());
+                        return Json("error", "0", "open_id", held.m_ID.ToString(), "gamecheck", held.m_GameCheck, "user_name", held.m_Name);
                     }
                 }
                 return Json("error", STATE_BAD_ACCOUNT.ToString(), "msg", "refused");
