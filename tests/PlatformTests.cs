@@ -241,31 +241,45 @@ public class PlatformTests : IDisposable
     }
 
     /// <summary>
-    /// Release start: the login screen's account button opens the partner sign-in
-    /// (UIAccountHongKong); a wrong password gets the partner's refusal, the right one hands the
-    /// token to the JSON portal, which names the server.
+    /// Release start with the JSON portal holding player1 (token1, password secret1) and its
+    /// partner sign-in; the login screen's account button opens the partner sign-in
+    /// (UIAccountHongKong), where the account and the password are typed and sent.
     /// </summary>
-    [Fact]
-    public void ReleaseAccountSignInRefusesAWrongPasswordAndSignsInWithTheRightOne()
+    private ClientSession StartAccountSignIn(string password)
     {
         PortalSettings vPortal = new PortalSettings();
         vPortal.m_Port = 0;
         vPortal.m_JsonPlatforms.Add("100");
         vPortal.m_JsonKeys.Add("YOUR_PLATFORM_PRIVATE_KEY");
         vPortal.m_JsonKeys.Add("<pay-sign-key>");
+        vPortal.m_PayKeys.Add("<PAY_SECRET>");
         vPortal.m_Accounts["player1"] = "token1";
         vPortal.m_Passwords["player1"] = "secret1";
         m_Portal = new PortalServer(vPortal);
         m_Portal.Start();
-        using (ClientSession vClient = new ClientSession(Path.Combine("release-login-tests", Guid.NewGuid().ToString("N")), new ServerSettings(),
-            "mIsRelease=true", "PlatformsPortal_Mycard.url_AccountLogin=" + m_Portal.URL + "/api/game_login.php"))
+        ServerSettings vSettings = new ServerSettings();
+        vSettings.m_GuideRaceFlag = 1;
+        ClientSession vClient = new ClientSession(Path.Combine("release-login-tests", Guid.NewGuid().ToString("N")), vSettings,
+            "mIsRelease=true", "PlatformsPortal_Mycard.url_AccountLogin=" + m_Portal.URL + "/api/game_login.php");
+        vPortal.m_GameServerPort = vClient.m_Server.Port;
+        Assert.True(WaitFor("UILoginGoogleHK (UILoginGoogleHK)"), Program.Screens());
+        PlatformsPortal_GoogleMyCard.Singleton().mURL = m_Portal.URL;
+        Program.Command("click AccountLogin", false);
+        Program.Command("type m_Input_Account player1", false);
+        Program.Command("type m_Input_Password " + password, false);
+        Program.Command("click OnButtonClicked_Login", false);
+        return vClient;
+    }
+
+    /// <summary>
+    /// A wrong password gets the partner's refusal; the right one hands the token to the JSON
+    /// portal, which names the server.
+    /// </summary>
+    [Fact]
+    public void ReleaseAccountSignInRefusesAWrongPasswordAndSignsInWithTheRightOne()
+    {
+        using (ClientSession vClient = StartAccountSignIn("wrong"))
         {
-            Assert.True(WaitFor("UILoginGoogleHK (UILoginGoogleHK)"), Program.Screens());
-            PlatformsPortal_GoogleMyCard.Singleton().mURL = m_Portal.URL;
-            Program.Command("click AccountLogin", false);
-            Program.Command("type m_Input_Account player1", false);
-            Program.Command("type m_Input_Password wrong", false);
-            Program.Command("click OnButtonClicked_Login", false);
             Assert.True(WaitFor("UITip (UITip)"), Program.Screens());
             Assert.DoesNotContain("UIServerList", Program.Screens());
 
@@ -274,6 +288,35 @@ public class PlatformTests : IDisposable
             Program.Command("click OnButtonClicked_Login", false);
             Assert.True(WaitFor("m_ServerName: Local"), Program.Screens());
             Assert.Equal("player1", MycardUtil.GetAccount());
+        }
+    }
+
+    /// <summary>
+    /// A signed-in account buys a diamond pack in the shop: the portal makes its bill, the
+    /// channel's billing never finishes the purchase (no billing service here), so the shop's
+    /// buttons come back and no diamonds arrive; the bill stays unpaid.
+    /// </summary>
+    [Fact]
+    public void DiamondPackRechargeGetsABillThatStaysUnpaid()
+    {
+        using (ClientSession vClient = StartAccountSignIn("secret1"))
+        {
+            Assert.True(WaitFor("m_ServerName: Local"), Program.Screens());
+            Program.Command("click UIServerList_Enter", false);
+            Assert.True(WaitFor("UIPPCreateCharacter (UIPPCreateCharacter)"), Program.Screens());
+            CreateCharacter("Payer1");
+            Assert.True(WaitFor("txt_roleName: Payer1"), Program.Screens());
+            Program.Command("wait 1", false);
+            Program.Command("click titlePanel/addDiamondButton", false);
+            Assert.True(WaitFor("m_labelPrice: 60"), Program.Screens());
+            NetTests.NetProbe vProbe = vClient.Watch(GameEvent.SysEvent.ACT_CARD_PAY_NOT_FINISHED);
+
+            Program.Command("click Item_0/UIShop_BuyButton", false);
+            RunUntil(() => m_Portal.FindBill("1") != null);
+            Assert.Equal("2004", m_Portal.FindBill("1").m_ProductID);
+            RunUntil(() => vProbe.m_Got[GameEvent.SysEvent.ACT_CARD_PAY_NOT_FINISHED].Count > 0);
+            Assert.False(m_Portal.FindBill("1").m_Paid);
+            Assert.Equal(0UL, DataUserManager.Singleton().GetUserInfo().DiamondCount);
         }
     }
 
