@@ -154,6 +154,7 @@ public static class Program
         GameObject camera = objects[2];
         camera.tag = "Audio";
         camera.layer = LayerMask.NameToLayer("UI");
+        SetGreenHandValues(objects[3]);
         foreach (string set in sets)
         {
             Set(set);
@@ -162,6 +163,66 @@ public static class Program
         {
             go.SetActive(true);
         }
+    }
+
+    // MainGreenHand's inspector values, which the boot scene held: the tutorial level of the config tables (the
+    // Instance row of MainType GreenHand: its id, map, rule, time and lap limits of MatchParam (1 time, 2 laps)
+    // and AI count), raced in the first car of the Car table with its units and the first driver model.
+    static void SetGreenHandValues(GameObject main)
+    {
+        MainGreenHand greenHand = main.GetComponent<MainGreenHand>();
+        string config = Path.Combine(EngineHost.ResourcesFolder ?? "", "Config");
+        if (greenHand == null || !File.Exists(Path.Combine(config, "Instance.xml")))
+        {
+            return;
+        }
+        System.Xml.XmlElement level = FirstRow(config, "Instance", "MainType", ((int)JalvoLiaMainType.GreenHand).ToString());
+        System.Xml.XmlElement car = FirstRow(config, "Car", null, null);
+        System.Xml.XmlElement model = FirstRow(config, "Model", null, null);
+        if (level == null || car == null)
+        {
+            return;
+        }
+        greenHand.LevelID = int.Parse(level.GetAttribute("ID"));
+        greenHand.MapID = level.GetAttribute("MapPrefab");
+        greenHand.MainType = JalvoLiaMainType.GreenHand;
+        greenHand.SubType = (JalvoLiaRuleType)int.Parse(level.GetAttribute("SubType"));
+        string[] types = level.GetAttribute("MatchParam_Type").Split(',');
+        string[] values = level.GetAttribute("MatchParam_Value").Split(',');
+        for (int i = 0; i < types.Length && i < values.Length; i++)
+        {
+            if (types[i] == "1")
+            {
+                greenHand.LimitTime = float.Parse(values[i], CultureInfo.InvariantCulture);
+            }
+            else if (types[i] == "2")
+            {
+                greenHand.LimitLap = int.Parse(values[i]);
+            }
+        }
+        greenHand.AICount = int.Parse(level.GetAttribute("NPC_Count"));
+        greenHand.ActiveAI = greenHand.AICount > 0;
+        TmpMainGameCarInfo carInfo = new TmpMainGameCarInfo();
+        carInfo.CarID = int.Parse(car.GetAttribute("Id"));
+        carInfo.CarMainUnit = Array.ConvertAll(car.GetAttribute("MainUnit").Split(','), int.Parse);
+        carInfo.CarSubUnit = Array.ConvertAll(car.GetAttribute("SubUnit").Split(','), int.Parse);
+        greenHand.mCarInfo = new[] { carInfo };
+        greenHand.ModelID = model == null ? new int[0] : new[] { int.Parse(model.GetAttribute("Id")) };
+    }
+
+    static System.Xml.XmlElement FirstRow(string config, string table, string attribute, string value)
+    {
+        System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+        doc.Load(Path.Combine(config, table + ".xml"));
+        foreach (System.Xml.XmlNode node in doc.DocumentElement.ChildNodes)
+        {
+            System.Xml.XmlElement row = node as System.Xml.XmlElement;
+            if (row != null && (attribute == null || row.GetAttribute(attribute) == value))
+            {
+                return row;
+            }
+        }
+        return null;
     }
 
     // "field=value" sets a MainUI switch; "Type.field=value" a field of another scene script.

@@ -92,25 +92,38 @@ public class AccountJobsTests : IDisposable
     }
 
     [Fact]
-    public void NewPlayerChoosesAControlSchemeAndTheTutorialRaceStarts()
+    public void NewPlayerChoosesAControlSchemeAndRacesTheTutorialToItsResult()
     {
         Start(0);
         AddCharacter("a9", "Rookie9");
         m_Client.Login("a9");
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIChooseControl") != null);
-        Assert.Null(UIManager.Singleton().GetCurrentUIWithName("UIMainInterface"));
+        Assert.True(ClientSession.WaitFor("UIChooseControl (UIChooseControl)"), Program.Screens());
 
-        // The third scheme is picked, then the enter button starts the tutorial.
-        UIBase chooser = UIManager.Singleton().GetCurrentUIWithName("UIChooseControl");
-        chooser.transform.Find("2").SendMessage("ClickIcon");
-        chooser.SendMessage("ClickReturn");
+        // The third scheme is picked, then the enter button starts the tutorial race on the
+        // tutorial level of the tables.
+        Program.Command("click 2/ClickIcon", false);
+        Program.Command("click ClickReturn", false);
         Assert.Equal(2, GlobalValueManager.GetIsEnableOtherControl());
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIMainGame_GreenHand") != null);
-        DataLevelSendInfo level = (DataLevelSendInfo)m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL][0];
-        // Not the main scene the skip button (ClickExit) loads.
-        Assert.NotEqual("Scene_0_1", level.MapPrefab);
-        // The choice is kept with the character on the server (guide flag one above the scheme).
-        RunUntil(() => m_Server.m_Accounts.Find("a9").m_Characters[0].m_Info.bin_client_settings.client_settings.guide_greenhand_user_control_flag == 3);
+        Assert.True(ClientSession.WaitFor("UIMainGame_GreenHand (UIMainGame_GreenHand_B)"), Program.Screens());
+        DataLevelSendInfo level = (DataLevelSendInfo)m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL][m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL].Count - 1];
+        Assert.Equal(2000001u, level.ID);
+        Assert.Equal(DataConfigLevel.Singleton().GetLevelInfoByID(2000001).MapPrefab, level.MapPrefab);
+
+        // The race runs to its time-over and its result; the new car and the closing hints lead
+        // to the main interface, and the server keeps the tutorial as done.
+        Program.Command("wait 60", false);
+        Assert.True(ClientSession.WaitFor("UIResultGreenHand (UIGameResult_GreenHand)"), Program.Screens());
+        Program.Command("wait 3", false);
+        Program.Command("click OnClickMaskBg", false);
+        Assert.True(ClientSession.WaitFor("UIGetNewCarInterface_GreenHand (UIGetNewCar_GreenHand)"), Program.Screens());
+        Program.Command("wait 1", false);
+        Program.Command("click OKButton", false);
+        Program.Command("wait 8", false);
+        Assert.IsType<GameSceneMainUI>(GameSceneManager.Singleton().mCurrentLevel);
+        Assert.True(ClientSession.WaitFor("txt_roleName: Rookie9"), Program.Screens());
+        var kept = m_Server.m_Accounts.Find("a9").m_Characters[0].m_Info.bin_client_settings.client_settings;
+        Assert.Equal(1, (int)kept.guide_race_flag);
+        Assert.Equal(3, (int)kept.guide_greenhand_user_control_flag);
     }
 
     [Fact]
