@@ -27,7 +27,7 @@ public static class Program
         new[] { "UICamera_0", "Camera", "AudioListener", "UICamera" },
         new[] { "Main", "MainUI", "LoadProgressManager", "DownLoadManager", "DownLoadSingleFileMgr", "DownLoadUtils",
             "DataUserManager", "GameSceneManager", "NetGameFlow", "NetReLoginFlow", "GamePlatformManager", "SoundManager",
-            "GateIPRequest", "IncrementalUpdateManager", "CrashListener", "Debug_Crash", "WebViewManager", "VoiceController", "VoiceChatManager", "VoiceRecord",
+            "GateIPRequest", "IncrementalUpdateManager", "CrashListener", "Debug_Crash", "WebViewManager", "VoiceController", "VoiceChatManager", "VoiceRecord", "WeChatShare",
             "VoiceDataManager", "DataUpload", "DetectorsListen", "-MainGreenHand", "CarResourcesManager",
             "GirlResourcesManager", "GamePushManager", "IxvoNoThirdParty", "PlatformsPortal_*", "SDK*Manager", "SDK*JavaMsgReceiver" },
     };

@@ -19,6 +19,11 @@ namespace GameServerStandIn
             public string m_SenderName = string.Empty;
             public ushort m_ItemID;
             public ushort m_ItemCount;
+            /// <summary>
+            /// The attribute a friend's gift carries (NOTICE_TYPE_RELATION_PHYSICAL) and its amount.
+            /// </summary>
+            public byte m_ModType;
+            public uint m_ModValue;
             public bool m_Read;
         }
 
@@ -134,6 +139,35 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// A mail from another player (a follow's friend request, a stamina gift) kept for the
+        /// receiver and, when it is online, sent to it with the mail list.
+        /// </summary>
+        public static void SendRelationMail(Session from, uint receiver, EMailContentType type, byte modType, uint modValue)
+        {
+            Session to = s_Server.Sessions().Find(s => s.m_Character != null && s.m_Character.m_Info.char_id == receiver);
+            SocialState state;
+            lock (s_States)
+            {
+                state = GameServer.EntryOf(s_States, receiver);
+            }
+            lock (state)
+            {
+                Mail mail = new Mail();
+                mail.m_ID = s_NextMailID++;
+                mail.m_Type = (byte)type;
+                mail.m_Sender = from.m_Character.m_Info.char_id;
+                mail.m_SenderName = from.m_Character.m_Info.name;
+                mail.m_ModType = modType;
+                mail.m_ModValue = modValue;
+                state.m_Mails.Add(mail);
+            }
+            if (to != null)
+            {
+                OnReqMailList(to, null);
+            }
+        }
+
+        /// <summary>
         /// c2ss.ReqMailList → ss2c.RepMailList { ushort amount, elems: message_idx, message_type,
         /// sender, sender_name[25], avatar_idx, item_type_count, uint[3], count_char_mod, byte[3],
         /// send_time, expire_time, flags }.
@@ -156,8 +190,9 @@ namespace GameServerStandIn
                     reply.Put((uint)mail.m_ItemID);
                     reply.Put((uint)0);
                     reply.Put((uint)0);
-                    reply.Put((byte)0);
-                    reply.appendMargin(3);
+                    reply.Put((byte)(mail.m_ModValue > 0 ? 1 : 0));
+                    reply.Put(mail.m_ModType);
+                    reply.appendMargin(2);
                     DateTime now = DateTime.Now;
                     reply.Put((ushort)now.Year);
                     reply.Put((byte)now.Month);
@@ -210,6 +245,15 @@ namespace GameServerStandIn
                     reply.Put(mail.m_ItemID);
                     reply.Put(mail.m_ItemCount);
                 }
+                else if (mail.m_Type == (byte)EMailContentType.NOTICE_TYPE_RELATION_PHYSICAL)
+                {
+                    // RelationGive { count_char_mod, byte[3] types, uint[3] values }.
+                    reply.Put((byte)(mail.m_ModValue > 0 ? 1 : 0));
+                    reply.Put(mail.m_ModType);
+                    reply.appendMargin(2);
+                    reply.Put(mail.m_ModValue);
+                    reply.appendMargin(8);
+                }
             }
             session.Send(reply);
         }
@@ -227,15 +271,20 @@ namespace GameServerStandIn
             SocialState state = StateOf(session);
             EMailCommandError error = EMailCommandError.MAIL_COMMAND_ERROR_NULL;
             bool deleted = false;
+            uint gift = 0;
+            byte giftType = 0;
             lock (state)
             {
                 Mail mail = FindMail(state, id);
-                if (mail == null || mail.m_ItemCount == 0)
+                if (mail == null || (mail.m_ItemCount == 0 && mail.m_ModValue == 0))
                 {
                     error = EMailCommandError.MAIL_COMMAND_ERROR_INTERNAL_ERROR;
                 }
                 else
                 {
+                    gift = mail.m_ModValue;
+                    giftType = mail.m_ModType;
+                    mail.m_ModValue = 0;
                     mail.m_ItemCount = 0;
                     mail.m_Read = true;
                     if (delete != 0)
@@ -250,6 +299,10 @@ namespace GameServerStandIn
             reply.Put((byte)error);
             reply.Put(id);
             session.Send(reply);
+            if (gift > 0)
+            {
+                GarageHandlers.Earn(session, giftType, gift);
+            }
             if (deleted)
             {
                 SendDeleted(session, new List<ulong> { id });

@@ -150,6 +150,11 @@ namespace GameServerStandIn
                             reply.Put(opType);
                             PutFriend(reply, self, info);
                             session.Send(reply);
+                            if (add && !GameServer.EntryOf(s_Friends, id).Contains(self))
+                            {
+                                // A new follower is told by a friend request mail (accepting it follows back).
+                                SocialHandlers.SendRelationMail(session, id, zenvodor.app.mail.EMailContentType.NOTICE_TYPE_ADD_RELATION, 0, 0);
+                            }
                         }
                         break;
                     case FriendOperatorType.eREQ_SRV_FRIEND:
@@ -258,7 +263,7 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqPresentEnergy { char_id } → ss2c.RepPresentResult { result, char_idx }: only
-        /// to a followed player, once a day each.
+        /// to a followed player, once a day each; the stamina goes to the friend by mail.
         /// </summary>
         private static void OnReqPresentEnergy(Session session, ByteArray bin)
         {
@@ -287,6 +292,11 @@ namespace GameServerStandIn
             reply.Put((byte)result);
             reply.Put(charID);
             session.Send(reply);
+            if (result == PresentResult.ePRESENT_SUCCESS)
+            {
+                // The gift reaches the friend as a mail carrying one stamina point, taken from the mail.
+                SocialHandlers.SendRelationMail(session, charID, zenvodor.app.mail.EMailContentType.NOTICE_TYPE_RELATION_PHYSICAL, (byte)UnitModType.UMT_physical, 1);
+            }
         }
     }
 }
