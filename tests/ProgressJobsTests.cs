@@ -32,18 +32,28 @@ public class ProgressJobsTests : IDisposable
         private NetworkStream m_Stream;
         public List<PackBaseSTC> m_Got = new List<PackBaseSTC>();
 
-        public Peer(GameSession session, string account, string name)
+        public Peer(GameSession session, string account, string name) : this(session.m_Server, account, name)
         {
-            m_Tcp = new TcpClient("127.0.0.1", session.m_Server.Port);
+        }
+
+        public Peer(ClientSession client, string account, string name) : this(client.m_Server, account, name)
+        {
+        }
+
+        private Peer(GameServer server, string account, string name)
+        {
+            m_Tcp = new TcpClient("127.0.0.1", server.Port);
             m_Stream = m_Tcp.GetStream();
             Send(Login(account));
             Send(Login(TextEncode.Convert.MD5ByString("secret")));
             zenvodor.protocol.c2ls.ReqCreateCharacter create = new zenvodor.protocol.c2ls.ReqCreateCharacter();
             create.char_data.name = name;
             Send(create);
+            // As the client enters the game once its character is made (NetGameFlow).
+            Send(new zenvodor.protocol.c2ws.EnterScene());
             new Thread(Read) { IsBackground = true }.Start();
-            RunUntil(() => session.m_Server.m_Accounts.Find(account) != null && session.m_Server.m_Accounts.Find(account).m_Characters.Count > 0);
-            RunUntil(() => session.m_Server.SessionsOf(account).Exists(s => s.m_Character != null));
+            RunUntil(() => server.m_Accounts.Find(account) != null && server.m_Accounts.Find(account).m_Characters.Count > 0);
+            RunUntil(() => server.SessionsOf(account).Exists(s => s.m_Character != null));
         }
 
         private static zenvodor.protocol.c2fep.ReqLogin Login(string data)

@@ -75,6 +75,7 @@ public class UIActivityTagList : MonoBehaviour {
 	private UIActivityTagItem CreateTag(int index)
 	{
 		UIActivityTagItem obj = (UIActivityTagItem)Object.Instantiate(ItemPrefab);
+		obj.name = "tag_" + index;
 		obj.transform.parent = m_grid.transform;		
 		NGUITools.SetLayer(obj.gameObject, m_grid.gameObject.layer);
 		GameObjectTool.AttachToFatherWithRestore(obj.gameObject, m_grid.gameObject);
