@@ -254,7 +254,7 @@ public static class Program
                 }
                 return true;
             case "click":
-                GameObject target = GameObject.Find(parts.Length > 1 ? parts[1] : "");
+                GameObject target = FindNamed(parts.Length > 1 ? parts[1] : "");
                 if (target == null)
                 {
                     Console.WriteLine("no active object " + (parts.Length > 1 ? parts[1] : ""));
@@ -265,7 +265,7 @@ public static class Program
                 target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 return true;
             case "type":
-                GameObject field = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
+                GameObject field = parts.Length > 1 ? FindNamed(parts[1]) : null;
                 Component slider = field == null ? null : field.GetComponent("UISlider");
                 if (slider != null)
                 {
@@ -296,6 +296,33 @@ public static class Program
                 Console.WriteLine("commands: click NAME | type NAME TEXT | wait SECONDS | screens | quit");
                 return true;
         }
+    }
+
+    // The active object of that name or path ("Parent/Child"); "NAME#N" is the N-th of them (from 1) where a name
+    // repeats, such as the tabs of a list.
+    static GameObject FindNamed(string name)
+    {
+        int hash = name.LastIndexOf('#');
+        int nth;
+        if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out nth))
+        {
+            return GameObject.Find(name);
+        }
+        string[] path = name.Substring(0, hash).Split('/');
+        foreach (Object found in Object.FindObjectsOfType(typeof(Transform)))
+        {
+            Transform at = (Transform)found;
+            int i = path.Length - 1;
+            for (Transform up = at; i >= 0 && up != null && up.name == path[i]; up = up.parent)
+            {
+                i--;
+            }
+            if (i < 0 && at.gameObject.activeInHierarchy && --nth == 0)
+            {
+                return at.gameObject;
+            }
+        }
+        return null;
     }
 
     static Component FirstInChildren(GameObject go, string typeName)

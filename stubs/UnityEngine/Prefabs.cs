@@ -6,15 +6,18 @@
 // under "parents:" sits under a blank parent of its own (<field>Parent), as in a prefab where the script
 // reaches a widget's parent. A "child:" line names a child object (path below the prefab) and the script(s) it
 // carries, as a prefab holds sub-panels that its script finds with GetComponentInChildren or Find; the line's
-// first word is the prefab or a script it carries (then every prefab with that script gets the child). A list or
+// first word is the prefab or a script it carries, or a base class of one (then every prefab with that script gets
+// the child; "set:" lines likewise). A list or
 // array field holds the children of the child named after it. A "set:" line gives a serialized value the
 // prefab holds (a class entry of an array, a material, a transform's local position): "Prefab set: Path member
 // value", Path "." for the prefab itself; a list entry of NGUI's EventDelegate takes "Path:Method" (the script at
 // Path with that method, as an inspector-wired onChange holds it).
 // Click handlers: a prefab's button sent its click to a method of a script by UIButtonMessage (target +
-// functionName). Each method of the game's scripts in the prefab whose name holds "Click", returning nothing and
-// taking nothing or the clicked GameObject, gets a clickable child named after it (under the object carrying the
-// script) wired that way; "Prefab clicks: Method ..." names handlers the name can't tell ("Prefab" may be a script).
+// functionName). Each method of the game's scripts in the prefab whose name holds "Click" (but is not the engine's
+// OnClick message), that the code neither
+// calls, registers (as a delegate) nor names in a string, returning nothing and taking nothing or the clicked
+// GameObject, gets a clickable child named after it (under the object carrying the script) wired that way;
+// "Prefab clicks: Method ..." names handlers the rule can't tell ("Prefab" may be a script).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -139,14 +142,30 @@ namespace UnityEngine
                 }
             }
             List<Component> filled = new List<Component>(go.m_Components);
-            // Child lines are kept under the prefab's name or under a script it carries.
+            // Child and set lines are kept under the prefab's name or under a script it carries (or a base class of one).
+            List<string> owners = new List<string> { name };
+            foreach (Component c in go.m_Components)
+            {
+                for (Type type = c.GetType(); type != null && type != typeof(MonoBehaviour) && !(c is Transform); type = type.BaseType)
+                {
+                    if (!owners.Contains(type.Name))
+                    {
+                        owners.Add(type.Name);
+                    }
+                }
+            }
             List<string[]> childLines = new List<string[]>();
+            List<string[]> setLines = new List<string[]>();
             List<string[]> found;
-            foreach (string owner in scripts.Contains(name) ? scripts : new List<string>(scripts) { name })
+            foreach (string owner in owners)
             {
                 if (s_Children.TryGetValue(owner, out found))
                 {
                     childLines.AddRange(found);
+                }
+                if (s_Sets.TryGetValue(owner, out found))
+                {
+                    setLines.AddRange(found);
                 }
             }
             foreach (string[] words in childLines)
@@ -172,13 +191,9 @@ namespace UnityEngine
                     FillReferences(c, 0);
                 }
             }
-            List<string[]> setLines;
-            if (s_Sets.TryGetValue(name, out setLines))
+            foreach (string[] words in setLines)
             {
-                foreach (string[] words in setLines)
-                {
-                    Set(go.transform, words[2], words[3], words[4]);
-                }
+                Set(go.transform, words[2], words[3], words[4]);
             }
             List<string> parented;
             if (s_Parents.TryGetValue(name, out parented))
@@ -219,6 +234,124 @@ namespace UnityEngine
             return go;
         }
 
+        static Dictionary<Module, HashSet<int>> s_Called = new Dictionary<Module, HashSet<int>>();
+        static Dictionary<Module, HashSet<string>> s_Strings = new Dictionary<Module, HashSet<string>>();
+
+        // Whether the code of the method's assembly calls it, makes a delegate of it (a registered handler) or names
+        // it in a string (SendMessage, Invoke): then no prefab button was its only caller.
+        static bool Called(MethodInfo method)
+        {
+            Module module = method.Module;
+            if (!s_Called.ContainsKey(module))
+            {
+                ScanCalls(module);
+            }
+            return s_Called[module].Contains(method.MetadataToken) || s_Strings[module].Contains(method.Name);
+        }
+
+        // Reads the IL of every method of the module for the methods it calls or takes (call, callvirt, newobj,
+        // ldftn, ldvirtftn) and the strings it loads.
+        static void ScanCalls(Module module)
+        {
+            Dictionary<short, System.Reflection.Emit.OpCode> codes = new Dictionary<short, System.Reflection.Emit.OpCode>();
+            foreach (FieldInfo field in typeof(System.Reflection.Emit.OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static))
+            {
+                System.Reflection.Emit.OpCode code = (System.Reflection.Emit.OpCode)field.GetValue(null);
+                codes[code.Value] = code;
+            }
+            HashSet<int> called = new HashSet<int>();
+            HashSet<string> strings = new HashSet<string>();
+            Type[] types;
+            try
+            {
+                types = module.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                types = Array.FindAll(e.Types, t => t != null);
+            }
+            foreach (Type type in types)
+            {
+                BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                List<MethodBase> bodies = new List<MethodBase>(type.GetMethods(flags));
+                bodies.AddRange(type.GetConstructors(flags));
+                foreach (MethodBase body in bodies)
+                {
+                    MethodBody code = body.GetMethodBody();
+                    byte[] il = code == null ? null : code.GetILAsByteArray();
+                    string loaded = null;
+                    for (int at = 0; il != null && at < il.Length; )
+                    {
+                        short value = il[at] == 0xFE && at + 1 < il.Length ? (short)(0xFE00 | il[at + 1]) : il[at];
+                        at += value > 0xFF || value < 0 ? 2 : 1;
+                        System.Reflection.Emit.OpCode op;
+                        if (!codes.TryGetValue(value, out op))
+                        {
+                            break;
+                        }
+                        int token = at + 4 <= il.Length ? BitConverter.ToInt32(il, at) : 0;
+                        if (op.OperandType == System.Reflection.Emit.OperandType.InlineMethod)
+                        {
+                            try
+                            {
+                                MethodBase target = module.ResolveMethod(token);
+                                if (target.Module == module)
+                                {
+                                    called.Add(target.MetadataToken);
+                                }
+                                // A string handed to a log line names no method.
+                                if (loaded != null && !target.Name.StartsWith("Log"))
+                                {
+                                    strings.Add(loaded);
+                                }
+                            }
+                            catch (ArgumentException)
+                            {
+                            }
+                            loaded = null;
+                        }
+                        else if (op.OperandType == System.Reflection.Emit.OperandType.InlineString)
+                        {
+                            if (loaded != null)
+                            {
+                                strings.Add(loaded);
+                            }
+                            loaded = module.ResolveString(token);
+                        }
+                        at += OperandSize(op.OperandType, token);
+                    }
+                    if (loaded != null)
+                    {
+                        strings.Add(loaded);
+                    }
+                }
+            }
+            s_Called[module] = called;
+            s_Strings[module] = strings;
+        }
+
+        static int OperandSize(System.Reflection.Emit.OperandType type, int next)
+        {
+            switch (type)
+            {
+                case System.Reflection.Emit.OperandType.InlineNone:
+                    return 0;
+                case System.Reflection.Emit.OperandType.ShortInlineBrTarget:
+                case System.Reflection.Emit.OperandType.ShortInlineI:
+                case System.Reflection.Emit.OperandType.ShortInlineVar:
+                    return 1;
+                case System.Reflection.Emit.OperandType.InlineVar:
+                    return 2;
+                case System.Reflection.Emit.OperandType.InlineI8:
+                case System.Reflection.Emit.OperandType.InlineR:
+                    return 8;
+                case System.Reflection.Emit.OperandType.InlineSwitch:
+                    return 4 + 4 * next;
+                default:
+                    return 4;
+            }
+        }
+
         // The handler buttons of one script (see the top of the file).
         static void AddClickHandlers(MonoBehaviour script, string prefab)
         {
@@ -241,7 +374,7 @@ namespace UnityEngine
                 foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     ParameterInfo[] parameters = method.GetParameters();
-                    bool named = method.Name.IndexOf("Click", StringComparison.OrdinalIgnoreCase) >= 0 && method.Name != "OnClick" && method.Name != "OnDoubleClick" && method.Name != "ClickButton";
+                    bool named = method.Name.IndexOf("Click", StringComparison.OrdinalIgnoreCase) >= 0 && method.Name != "OnClick" && method.Name != "OnDoubleClick" && !Called(method);
                     if ((!named && !listed.Contains(method.Name)) || method.ReturnType != typeof(void) || method.IsSpecialName || method.IsGenericMethodDefinition
                         || parameters.Length > 1 || (parameters.Length == 1 && parameters[0].ParameterType != typeof(GameObject))
                         || (object)script.transform.Find(method.Name) != null)
@@ -279,9 +412,11 @@ namespace UnityEngine
                     bool isList = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
                     if (ft.IsArray || isList)
                     {
-                        // A list or array field whose child (made by a "child:" line) has children holds them, in order.
+                        // A list or array field (empty, or an array of empty places) whose child (made by a "child:"
+                        // line) has children holds them, in order.
                         IList current = (IList)field.GetValue(component);
-                        List<object> listed = current == null || current.Count == 0 ? ListedChildren(component, field.Name, ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0]) : null;
+                        bool empty = current == null || current.Count == 0 || (ft.IsArray && !ft.GetElementType().IsValueType && Array.TrueForAll((object[])current, e => e == null));
+                        List<object> listed = empty ? ListedChildren(component, field.Name, ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0]) : null;
                         if (listed != null)
                         {
                             IList items = ft.IsArray ? (IList)Array.CreateInstance(ft.GetElementType(), listed.Count) : (IList)Activator.CreateInstance(ft);
