@@ -27,6 +27,10 @@ namespace GameServerStandIn
         public CharacterInfoForClient m_Info = new CharacterInfoForClient();
         public byte m_AvatarIdx;
         public ushort m_QudaoID;
+        /// <summary>
+        /// Day (UTC days since 1970) of the character's last login; -1 before the first.
+        /// </summary>
+        public int m_LoginDay = -1;
     }
 
     public class AccountStore

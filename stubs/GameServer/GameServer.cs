@@ -41,6 +41,7 @@ namespace GameServerStandIn
             GarageHandlers.Register(this);
             SocialHandlers3.Register(this);
             ProfileHandlers.Register(this);
+            CharacterHandlers.Register(this);
         }
 
         /// <summary>
@@ -71,6 +72,34 @@ namespace GameServerStandIn
                 table[key] = entry;
             }
             return entry;
+        }
+
+        private static Dictionary<uint, string> s_Names;
+
+        /// <summary>
+        /// The kMSGIDX_ names the client's GameEvent.WebEvent gives the message id, joined by "/"
+        /// where several share it.
+        /// </summary>
+        public static string NameOf(uint id)
+        {
+            lock (typeof(GameServer))
+            {
+                if (s_Names == null)
+                {
+                    s_Names = new Dictionary<uint, string>();
+                    foreach (System.Reflection.FieldInfo field in typeof(EventWeb).GetFields())
+                    {
+                        if (field.Name.ToUpper().StartsWith("KMSGIDX_") && field.FieldType == typeof(uint))
+                        {
+                            uint value = (uint)field.GetValue(GameEvent.WebEvent);
+                            string name;
+                            s_Names[value] = s_Names.TryGetValue(value, out name) ? name + "/" + field.Name : field.Name;
+                        }
+                    }
+                }
+                string result;
+                return s_Names.TryGetValue(id, out result) ? result : "(unnamed)";
+            }
         }
 
         public void Register(uint requestId, RequestHandler handler)
@@ -148,6 +177,7 @@ namespace GameServerStandIn
                 Console.WriteLine("session " + session.m_ID + ": no handler for request " + header + " (" + (EventWebEnum)header + ")");
                 return;
             }
+            Console.WriteLine("session " + session.m_ID + ": request " + header + " " + NameOf(header));
             handler(session, bin);
         }
 

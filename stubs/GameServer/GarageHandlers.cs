@@ -128,7 +128,11 @@ namespace GameServerStandIn
 
         public static GarageState StateOf(Session session)
         {
-            uint charID = session.m_Character.m_Info.char_id;
+            return StateOf(session.m_Character.m_Info.char_id);
+        }
+
+        public static GarageState StateOf(uint charID)
+        {
             lock (s_States)
             {
                 return GameServer.EntryOf(s_States, charID);

@@ -153,17 +153,27 @@ namespace GameServerStandIn
                 session.Send(reply);
                 return;
             }
-            session.m_Character = session.m_Server.m_Accounts.CreateCharacter(session.m_Account, param);
-            session.m_Character.m_Info.bin_client_settings.client_settings.guide_race_flag = session.m_Server.m_Settings.m_GuideRaceFlag;
-            // A new character owns the first car of the Car table; the car list on entering the scene carries it.
-            foreach (System.Xml.XmlElement row in GarageHandlers.Table("Car"))
-            {
-                GarageHandlers.NewCar(GarageHandlers.StateOf(session), GarageHandlers.UInt(row, "Id"));
-                break;
-            }
+            session.m_Character = CreateCharacter(session.m_Server, session.m_Account, param);
             reply.Put((byte)RepCreateCharacter.e_result_.e_result_ok);
             session.Send(reply);
             SendRepEnterGame(session, RepEnterGame.Result.Success);
+        }
+
+        /// <summary>
+        /// A new character of the account, with the settings' guide flag and starting values; it
+        /// owns the first car of the Car table, which the car list on entering the scene carries.
+        /// </summary>
+        public static Character CreateCharacter(GameServer server, Account account, CharacterCreationParam param)
+        {
+            Character character = server.m_Accounts.CreateCharacter(account, param);
+            character.m_Info.bin_client_settings.client_settings.guide_race_flag = server.m_Settings.m_GuideRaceFlag;
+            CharacterHandlers.SetStartingValues(server.m_Settings, character);
+            foreach (System.Xml.XmlElement row in GarageHandlers.Table("Car"))
+            {
+                GarageHandlers.NewCar(GarageHandlers.StateOf(character.m_Info.char_id), GarageHandlers.UInt(row, "Id"));
+                break;
+            }
+            return character;
         }
 
         /// <summary>
@@ -205,6 +215,7 @@ namespace GameServerStandIn
                 return;
             }
             CharacterInfoForClient c = session.m_Character.m_Info;
+            CharacterHandlers.OnEnter(session);
             c.cur_server_time_sec = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_CHARACTER_INFO);

@@ -46,7 +46,8 @@ namespace GameServerStandIn
         /// <summary>
         /// c2ss.ReqCalcInstanceResult { InstanceResult: instance_type_idx, cost_time (ms),
         /// total_distance, byte ranking, ... } → ss2c.RepInstanceResult: stars by rank (first 3,
-        /// second 2, third 1), gold 100 per star, score = the time in ms, no items.
+        /// second 2, third 1), the level's gold coins (CharacterHandlers.RaceCopper), score = the
+        /// time in ms, no items; then the entry fee is taken and the gold coins paid.
         /// </summary>
         private static void OnReqCalcInstanceResult(Session session, ByteArray bin)
         {
@@ -66,7 +67,8 @@ namespace GameServerStandIn
             reply.Put((byte)0);             // compition_type: an ordinary race
             reply.Put(star);
             reply.Put((byte)0);             // cup_amount
-            reply.Put(star * 100u);         // copper
+            uint copper = CharacterHandlers.RaceCopper(instance, star);
+            reply.Put(copper);              // copper
             reply.Put((byte)0);             // material_amount
             reply.Put(0u);                  // material_id
             reply.Put(0u);                  // drawing_id
@@ -76,7 +78,8 @@ namespace GameServerStandIn
             reply.appendMargin(16);         // worldResult.rank_list
             reply.Put((ushort)0);           // amount of star conditions
             session.Send(reply);
-            RaceModeHandlers.Record(session, instance, costTime, distance, ranking, star * 100u, bin);
+            CharacterHandlers.PayRace(session, instance, copper);
+            RaceModeHandlers.Record(session, instance, costTime, distance, ranking, copper, bin);
         }
 
         /// <summary>

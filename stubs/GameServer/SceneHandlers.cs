@@ -35,7 +35,8 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqClientSettings { CharacterClientSettings }: the guide flags and control choice
-        /// are kept with the character and come back in its CharacterInfo; no reply.
+        /// are kept with the character and come back in its CharacterInfo; → ss2c.RepClientSettings
+        /// { CharacterClientSettings } with what is kept.
         /// </summary>
         private static void OnReqClientSettings(Session session, ByteArray bin)
         {
@@ -44,6 +45,9 @@ namespace GameServerStandIn
                 return;
             }
             session.m_Character.m_Info.bin_client_settings.FromBin(bin);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CLIENT_SETTINGS);
+            reply.Put(session.m_Character.m_Info.bin_client_settings.ToBin());
+            session.Send(reply);
         }
 
         /// <summary>

@@ -21,6 +21,10 @@ namespace GameServerStandIn
         /// </summary>
         public Dictionary<string, string> m_Accounts = new Dictionary<string, string>();
         /// <summary>
+        /// Characters of those accounts made at the start: account name and character name.
+        /// </summary>
+        public List<KeyValuePair<string, string>> m_Characters = new List<KeyValuePair<string, string>>();
+        /// <summary>
         /// Folder of the config tables (Resources/Config); empty: found from the program's folder.
         /// </summary>
         public string m_ConfigFolder = string.Empty;
@@ -33,6 +37,18 @@ namespace GameServerStandIn
         /// start the tutorial race after login, other values open the main interface.
         /// </summary>
         public byte m_GuideRaceFlag = 0;
+        /// <summary>
+        /// A new character's stamina, gold coins (copper), diamonds (gold) and VIP level.
+        /// </summary>
+        public byte m_StartStamina = 0;
+        public ulong m_StartGoldCoins = 0;
+        public uint m_StartDiamonds = 0;
+        public byte m_StartVipLevel = 0;
+        /// <summary>
+        /// Whether a character's first login of a day carries online_awards = 1 (the client then
+        /// opens the day's login reward instead of the main interface).
+        /// </summary>
+        public bool m_DailyLoginAwards = false;
 
         /// <summary>
         /// Reads the settings file (--settings FILE, else gameserver.settings beside the program
@@ -72,9 +88,28 @@ namespace GameServerStandIn
                 case "guide_race_flag":
                     m_GuideRaceFlag = byte.Parse(value);
                     break;
+                case "start_stamina":
+                    m_StartStamina = byte.Parse(value);
+                    break;
+                case "start_gold_coins":
+                    m_StartGoldCoins = ulong.Parse(value);
+                    break;
+                case "start_diamonds":
+                    m_StartDiamonds = uint.Parse(value);
+                    break;
+                case "start_vip_level":
+                    m_StartVipLevel = byte.Parse(value);
+                    break;
+                case "daily_login_awards":
+                    m_DailyLoginAwards = bool.Parse(value);
+                    break;
                 case "gift_code":
                     string[] code = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                     m_GiftCodes[code[0]] = uint.Parse(code[1]);
+                    break;
+                case "character":
+                    string[] names = value.Split(new char[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
+                    m_Characters.Add(new KeyValuePair<string, string>(names[0], names[1].Trim()));
                     break;
                 case "account":
                     string[] parts = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);

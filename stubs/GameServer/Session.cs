@@ -91,6 +91,8 @@ namespace GameServerStandIn
         public void Send(ByteArray reply)
         {
             byte[] packet = reply.GetData();
+            ushort header = BitConverter.ToUInt16(packet, 0);
+            Console.WriteLine("session " + m_ID + ": reply " + header + " " + GameServer.NameOf(header));
             m_Crypt.Transform(packet);
             lock (m_SendLock)
             {
