@@ -52,7 +52,9 @@ namespace GameServerStandIn
         /// <summary>
         /// c2fep.ReqLogin { client_version[32], data_len, data[300] }. First with the account
         /// name → eLogin_successful (an empty name → E_FAILED_INVALIDACCOUNT); then with
-        /// MD5(password) → eLogin_no_character, or kLoginAccountOrPasswordError. Any other session of the account is kicked out.
+        /// MD5(password) → eLogin_no_character, or kLoginAccountOrPasswordError. A portal login
+        /// (openid in 70 bytes, then the token) is checked with the portal of the settings, which
+        /// knows the token it handed out at that sign-in. Any other session of the account is kicked out.
         /// </summary>
         private static void OnReqLogin(Session session, ByteArray bin)
         {
@@ -80,11 +82,21 @@ namespace GameServerStandIn
             else
             {
                 Account account = session.m_Server.m_Accounts.Find(session.m_LoginName);
-                if (account == null)
+                string portal = session.m_Server.m_Settings.m_PortalURL;
+                bool portalLogin = portal.Length > 0 && dataLen > PortalOpenIDLength;
+                if (portalLogin && PortalHolds(portal, session.m_LoginName, Encoding.UTF8.GetString(data, PortalOpenIDLength, Math.Min(dataLen, data.Length) - PortalOpenIDLength).TrimEnd('\0')))
+                {
+                    text = account == null ? text : account.m_PasswordMD5;
+                }
+                else if (portalLogin)
+                {
+                    text = null;
+                }
+                if (account == null && text != null)
                 {
                     account = session.m_Server.m_Accounts.Add(session.m_LoginName, text);
                 }
-                if (account.m_PasswordMD5 != text)
+                if (account == null || account.m_PasswordMD5 != text)
                 {
                     result = LoginResult.kLoginAccountOrPasswordError;
                 }
@@ -105,6 +117,34 @@ namespace GameServerStandIn
             reply.Put((byte)result);
             reply.Put(session.RemoteIP);
             session.Send(reply);
+        }
+
+        /// <summary>
+        /// Bytes of the openid in a portal login's data, before the token (NetGameFlow).
+        /// </summary>
+        private const int PortalOpenIDLength = 70;
+
+        /// <summary>
+        /// Asks the portal (/pp/check_token) whether the token is the one it handed to the user at
+        /// its last sign-in; false when it says no or can't be reached.
+        /// </summary>
+        private static bool PortalHolds(string portal, string openID, string token)
+        {
+            try
+            {
+                using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient())
+                {
+                    http.Timeout = TimeSpan.FromSeconds(5);
+                    string url = portal.TrimEnd('/') + "/pp/check_token?open_id=" + Uri.EscapeDataString(openID) + "&token=" + Uri.EscapeDataString(token);
+                    string reply = http.GetStringAsync(url).Result;
+                    return reply.Contains("<state value=\"0\"");
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("portal check failed: " + e.Message);
+                return false;
+            }
         }
 
         /// <summary>

@@ -49,6 +49,11 @@ namespace GameServerStandIn
         /// opens the day's login reward instead of the main interface).
         /// </summary>
         public bool m_DailyLoginAwards = false;
+        /// <summary>
+        /// Root URL of the portal stand-in that checks the token of a portal login (openid and
+        /// token); empty: such a login's first token becomes the account's password.
+        /// </summary>
+        public string m_PortalURL = string.Empty;
 
         /// <summary>
         /// Reads the settings file (--settings FILE, else gameserver.settings beside the program
@@ -99,6 +104,9 @@ namespace GameServerStandIn
                     break;
                 case "start_vip_level":
                     m_StartVipLevel = byte.Parse(value);
+                    break;
+                case "portal":
+                    m_PortalURL = value;
                     break;
                 case "daily_login_awards":
                     m_DailyLoginAwards = bool.Parse(value);

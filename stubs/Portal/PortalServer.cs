@@ -6,6 +6,9 @@
 //   /pp/billno?req=getBillno     a bill number; every bill stays unpaid
 //   /pp/billno (other req)       the state of a bill: unpaid
 //   /up_inc                      the update check (update_state of the settings)
+//   /pp/activity_rest_num        the limited car sale: its products and how many are left (car_sale)
+//   /pp/check_token              asked by the game server stand-in: whether the token is the one
+//                                handed to the user (open_id) at its last sign-in
 //   /pkg/<file>                  a client package of the update, from pkg_folder of the settings
 // Platforms listed as json_platform in the settings talk to a JSON portal (PlatformsJsonPortalBase): their
 // sign-in gets {"error", "open_id"} and their "?action=" requests are answered in JSON:
@@ -74,6 +77,7 @@ namespace PortalStandIn
         public PortalServer(PortalSettings settings)
         {
             m_Settings = settings;
+            LoadUsers();
         }
 
         public int Port
@@ -215,6 +219,20 @@ namespace PortalStandIn
             if (path.EndsWith("/pp/user_binding"))
             {
                 return Login(query, true);
+            }
+            if (path.EndsWith("/pp/activity_rest_num"))
+            {
+                return CarSale(query);
+            }
+            if (path.EndsWith("/pp/check_token"))
+            {
+                User user = FindUserByID(query["open_id"] ?? string.Empty);
+                bool valid;
+                lock (m_Lock)
+                {
+                    valid = user != null && user.m_Token.Length > 0 && user.m_Token == query["token"];
+                }
+                return State(valid ? STATE_OK : STATE_NO_AUTHORIZE, string.Empty);
             }
             if (path.EndsWith("/up_inc"))
             {
@@ -401,6 +419,24 @@ namespace PortalStandIn
                 m_Settings.m_ServerRealmID, Escape(m_Settings.m_ServerName), Escape(m_Settings.m_GameServerIP), m_Settings.m_GameServerPort);
         }
 
+        /// <summary>
+        /// The limited car sale of this portal's server: each product of car_sale and how many are
+        /// left; another server's is refused.
+        /// </summary>
+        private string CarSale(NameValueCollection query)
+        {
+            if (query["serverRealmID"] != m_Settings.m_ServerRealmID.ToString())
+            {
+                return State(STATE_BAD_ACCOUNT, string.Empty);
+            }
+            StringBuilder products = new StringBuilder();
+            foreach (KeyValuePair<uint, uint> product in m_Settings.m_CarSale)
+            {
+                products.AppendFormat("<product productId=\"{0}\" restNum=\"{1}\"/>", product.Key, product.Value);
+            }
+            return "<belravel><state value=\"0\"/><products>" + products + "</products></belravel>";
+        }
+
         private string NewBill(NameValueCollection query)
         {
             string auth = query["auth"] ?? string.Empty;
@@ -447,9 +483,54 @@ namespace PortalStandIn
                     user.m_ID = m_NextUserID++;
                     user.m_Guest = guest;
                     m_Users[key] = user;
+                    SaveUsers();
                 }
                 return user;
             }
+        }
+
+        /// <summary>
+        /// Reads the users kept in users_file: a line "KEY<TAB>ID<TAB>guest<TAB>NAME" each.
+        /// </summary>
+        private void LoadUsers()
+        {
+            if (m_Settings.m_UsersFile.Length == 0 || !System.IO.File.Exists(m_Settings.m_UsersFile))
+            {
+                return;
+            }
+            foreach (string line in System.IO.File.ReadAllLines(m_Settings.m_UsersFile))
+            {
+                string[] fields = line.Split('\t');
+                if (fields.Length < 4)
+                {
+                    continue;
+                }
+                User user = new User();
+                user.m_ID = uint.Parse(fields[1]);
+                user.m_Guest = fields[2] == "1";
+                user.m_Name = fields[3];
+                m_Users[fields[0]] = user;
+                m_NextUserID = Math.Max(m_NextUserID, user.m_ID + 1);
+            }
+        }
+
+        /// <summary>
+        /// Writes the users to users_file; the caller holds m_Lock.
+        /// </summary>
+        private void SaveUsers()
+        {
+            if (m_Settings.m_UsersFile.Length == 0)
+            {
+                return;
+            }
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, User> pair in m_Users)
+            {
+                lines.Add(pair.Key + "\t" + pair.Value.m_ID + "\t" + (pair.Value.m_Guest ? 1 : 0) + "\t" + pair.Value.m_Name);
+            }
+            string folder = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(m_Settings.m_UsersFile));
+            System.IO.Directory.CreateDirectory(folder);
+            System.IO.File.WriteAllLines(m_Settings.m_UsersFile, lines);
         }
 
         private User FindUserByID(string id)

@@ -39,6 +39,16 @@ namespace PortalStandIn
         /// </summary>
         public List<string> m_JsonPlatforms = new List<string>();
         public List<string> m_JsonKeys = new List<string>();
+        /// <summary>
+        /// The limited car sale (/pp/activity_rest_num): shop product id (ShopExchangeRule ID) →
+        /// how many are left.
+        /// </summary>
+        public Dictionary<uint, uint> m_CarSale = new Dictionary<uint, uint>();
+        /// <summary>
+        /// File the signed-in users (and their ids) are kept in across restarts; empty: memory only.
+        /// A leading "~/" is the home folder.
+        /// </summary>
+        public string m_UsersFile = string.Empty;
 
         /// <summary>
         /// Reads the settings file (--settings FILE, else portal.settings beside the program when
@@ -104,6 +114,13 @@ namespace PortalStandIn
                     break;
                 case "json_key":
                     m_JsonKeys.Add(value);
+                    break;
+                case "car_sale":
+                    string[] sale = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                    m_CarSale[uint.Parse(sale[0])] = uint.Parse(sale[1]);
+                    break;
+                case "users_file":
+                    m_UsersFile = value.StartsWith("~/") ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), value.Substring(2)) : value;
                     break;
                 case "account":
                     string[] parts = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
