@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Android bridges (AndroidJavaObject, AndroidJavaClass, AndroidJavaProxy,
-// AndroidJNI, AndroidJNIHelper) on a machine with no Android device: calls do nothing and return defaults.
+// AndroidJNI, AndroidJNIHelper) on a machine with no Android device: calls do nothing and return defaults,
+// except the static methods of the game's own Java classes that the device answers (StaticReply).
 using System;
 
 namespace UnityEngine
@@ -45,7 +46,25 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args) { }
         public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
         public void CallStatic(string methodName, params object[] args) { }
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
+        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
+        {
+            object reply = StaticReply(m_ClassName + "." + methodName);
+            return reply is ReturnType ? (ReturnType)reply : default(ReturnType);
+        }
+
+        /// <summary>
+        /// What a device answers to a static method of the game's Java classes: the diff-update
+        /// installer's GetIsExistsAPK is "flag|path|md5", flag 0 when no downloaded package is kept.
+        /// </summary>
+        private static object StaticReply(string method)
+        {
+            switch (method)
+            {
+                case "com.belravel.diffupdate.U3DInstaller.GetIsExistsAPK":
+                    return "0||";
+            }
+            return null;
+        }
         public FieldType Get<FieldType>(string fieldName) { return default(FieldType); }
         public void Set<FieldType>(string fieldName, FieldType val) { }
         public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
