@@ -148,6 +148,16 @@ public class PathCrossManager : MonoBehaviour
                 PvpPos.transform.localPosition = new Vector3((i % 2 == 0) ? -4f : 4f, 0f, -10f * (i / 2 + 1));
             }
         }
+        // A bounty race (GameSceneMainRob.InitLevel) starts the player and the robbers on Rob_0… at the same places.
+        if (OtherTool.GetChildWithName("Rob_0", transform) == null)
+        {
+            for (int i = 0; i < m_DefaultStartPosCount; i++)
+            {
+                GameObject RobPos = new GameObject("Rob_" + i);
+                RobPos.transform.parent = transform;
+                RobPos.transform.localPosition = new Vector3((i % 2 == 0) ? -4f : 4f, 0f, -10f * (i / 2 + 1));
+            }
+        }
     }
 
     /// <summary>

@@ -25,28 +25,29 @@ public enum GameMainType
 }
 
 /// <summary>
-/// Race type numbers that GameSceneMainGame uses when it stores a result: the same numbering as
-/// GameMainType / CompetitionType (13 is also the type the main interface scene is entered with).
+/// Race type numbers that GameSceneMainGame uses when it stores a result: each is the number of
+/// the UIResultCount case that forwards the ResultCountInfo field GameSceneMainGame fills for it
+/// (GameMainType / CompetitionType numbering; 13 is also the type the main interface scene is
+/// entered with).
 /// </summary>
 public enum gameRaceType
 {
     kRaceTypeCareer = 0,
-    kRaceTypeCarMaster = 1,
+    kRaceTypeMasterRace = 1,        //m_OwnerInfo: UIResultOwner
     kRaceTypeCarGold = 2,
-    kRaceTypeBattleTech = 3,
     kRaceTypeRelay = 4,
-    kRaceTypeCoupleAgent = 5,
-    kRaceTypeLeagueBattle = 6,
+    kRaceTypeGrandPrix = 6,         //m_CarTeamInfo: UIResultCarTeamNew
     kRaceTypeOnline = 7,
-    kRaceTypeGrandPrix = 8,
+    kRaceTypeCarMaster = 8,         //m_GrandPrixInfo: UIResultGrandPrix
     kRaceTypeDistanceChallenge = 9,
     kRaceTypeDriftChallenge = 10,
     kRaceTypeMaddingMan = 11,
     kRaceTypeCarMasterCompetition = 12,
     kRaceTypeCarTeamCompetition = 13,
-    kRaceTypeMasterRace = 14,
-    kRaceTypeBigLeague = 15,
+    kRaceTypeBattleTech = 14,       //m_MaterInfo: the material reward
+    kRaceTypeLeagueBattle = 15,     //m_BigLeaguePInfo: UIResultBigLeague
     kRaceTypeWorldLeague = 16,
+    kRaceTypeCoupleAgent = 20,      //m_CareerInfo: UIResultCareerNew
 }
 
 /// <summary>

@@ -12,6 +12,7 @@ namespace zenvodor.app.scene
         MainRace = 1,       //赛事界面的主赛事
         Gold = 2,           //黄金赛的分组
         Material = 3,       //收集赛的分组
+        Classic = 4,        //经典赛的子赛事 (RaceType = the levels' ExType)
         ONLINE_RACE = (int)CompetitionType.eONLINE_COMPETITION,
     }
 }
