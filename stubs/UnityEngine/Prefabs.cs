@@ -456,9 +456,25 @@ namespace UnityEngine
             return Convert.ChangeType(text, type, invariant);
         }
 
+        // A field's object that a "child:" line put deeper (under a panel of the prefab), as a prefab's
+        // field may reach any object below it.
+        static Transform Descendant(Transform at, string name)
+        {
+            for (int i = 0; i < at.childCount; i++)
+            {
+                Transform child = at.GetChild(i);
+                Transform found = child.name == name ? child : Descendant(child, name);
+                if ((object)found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
         static Transform Child(Component owner, string name)
         {
-            Transform found = owner.transform.Find(name);
+            Transform found = owner.transform.Find(name) ?? Descendant(owner.transform, name);
             if ((object)found != null)
             {
                 return found;
