@@ -60,8 +60,8 @@ public class AccountJobsTests : IDisposable
         settings.m_ConfigFolder = ConfigFolder();
         settings.m_GuideRaceFlag = 1;
         settings.m_Accounts["a6"] = "secret";
-        settings.m_Characters.Add(new string[] { "a6", "First6" });
-        settings.m_Characters.Add(new string[] { "a6", "Second6" });
+        settings.m_Characters.Add(new System.Collections.Generic.KeyValuePair<string, string>("a6", "First6"));
+        settings.m_Characters.Add(new System.Collections.Generic.KeyValuePair<string, string>("a6", "Second6"));
         m_Client = new ClientSession("account-jobs-tests", settings);
         m_Server = m_Client.m_Server;
         RunUntil(() => ClientSession.Shows("UILogin"));
@@ -132,7 +132,7 @@ public class AccountJobsTests : IDisposable
         ServerSettings settings = new ServerSettings();
         settings.m_ConfigFolder = ConfigFolder();
         settings.m_GuideRaceFlag = 1;
-        settings.m_LoginReward = true;
+        settings.m_DailyLoginAwards = true;
         m_Client = new ClientSession("account-jobs-tests", settings);
         RunUntil(() => ClientSession.Shows("UILogin"));
         m_Client.Login("a10");

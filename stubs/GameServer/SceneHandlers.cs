@@ -35,8 +35,8 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqClientSettings { CharacterClientSettings }: the guide flags and control choice
-        /// are kept with the character and come back in its CharacterInfo; ss2c.RepClientSettings
-        /// answers with the settings kept.
+        /// are kept with the character and come back in its CharacterInfo; → ss2c.RepClientSettings
+        /// { CharacterClientSettings } with what is kept.
         /// </summary>
         private static void OnReqClientSettings(Session session, ByteArray bin)
         {
