@@ -67,12 +67,12 @@ public class AccountJobsTests : IDisposable
         RunUntil(() => ClientSession.Shows("UILogin"));
         m_Client.Login("a6");
 
-        // The chooser lists both, the last selected marked; the first is picked.
-        Assert.True(ClientSession.WaitFor("Name: Second6 *"), Program.Screens());
-        Assert.Contains("Name: First6", Program.Screens());
-        Program.Command("click UIChooseList_Role1", false);
-        Assert.True(ClientSession.WaitFor("txt_roleName: First6"), Program.Screens());
-        Assert.Equal(0, m_Server.m_Accounts.Find("a6").m_LastSelIdx);
+        // The chooser lists both, the last selected marked; the second is picked.
+        Assert.True(ClientSession.WaitFor("Name: Second6"), Program.Screens());
+        Assert.Contains("Name: First6 *", Program.Screens());
+        Program.Command("click UIChooseList_Role2", false);
+        Assert.True(ClientSession.WaitFor("txt_roleName: Second6"), Program.Screens());
+        Assert.Equal(1, m_Server.m_Accounts.Find("a6").m_LastSelIdx);
     }
 
     [Fact]
