@@ -152,6 +152,32 @@ public class AccountJobsTests : IDisposable
     }
 
     [Fact]
+    public void VipCharacterClaimsTheVipLoginRewardAfterTheDailyOne()
+    {
+        ServerSettings settings = new ServerSettings();
+        settings.m_ConfigFolder = ConfigFolder();
+        settings.m_GuideRaceFlag = 1;
+        settings.m_DailyLoginAwards = true;
+        settings.m_StartVipLevel = 1;
+        m_Client = new ClientSession("account-jobs-tests", settings);
+        RunUntil(() => ClientSession.Shows("UILogin"));
+        m_Client.Login("a10v");
+        RunUntil(() => GameObject.Find("startButton") != null);
+        ClientSession.CreateCharacter("a10vx");
+        Assert.True(ClientSession.WaitFor("UILoginReward (UILoginReward)"), Program.Screens());
+        Program.Command("click UILoginReward_RewardButton", false);
+
+        // The VIP screen follows with the VIPLoginReward row of the day just signed.
+        Assert.True(ClientSession.WaitFor("UILoginRewardVip (UILoginRewardVip)"), Program.Screens());
+        LoginRewardVipConfigInfo day = DataConfigLoginRewardVip.Singleton().GetInfo(1);
+        Assert.Contains("m_txtCount: " + day.ValueArray[0], Program.Screens());
+        Program.Command("click UILoginReward_VipRewardButton", false);
+        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
+        RunUntil(() => user.DiamondCount == day.ValueArray[0]);
+        Assert.False(ClientSession.Shows("UILoginRewardVip"));
+    }
+
+    [Fact]
     public void VolumesSetInSettingsAreReadBackByTheRaceSettings()
     {
         Start(1);

@@ -2,9 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// VIP login reward the loading screen opens when only the VIP reward waits
-/// (vip_online_awards 1), or UILoginReward opens after the daily one: today's VIPLoginReward row
-/// (the same day as the daily reward), its rewards side by side in the lists RewardType and
-/// RewardValue; its button claims it as the daily screen does, then the main interface follows.
+/// (vip_online_awards 1), or UILoginReward opens after the daily one: the VIPLoginReward row of
+/// the day signed today (last_enter_day_count), its rewards side by side in the lists RewardType
+/// and RewardValue; its button claims it as the daily screen does, then the main interface follows.
 /// </summary>
 public class UILoginRewardVip : UILoginReward
 {
@@ -15,7 +15,7 @@ public class UILoginRewardVip : UILoginReward
 
     protected override void FillRewardList()
     {
-        LoginRewardVipConfigInfo vConfig = DataConfigLoginRewardVip.Singleton().GetInfo(GetRewardDay());
+        LoginRewardVipConfigInfo vConfig = DataConfigLoginRewardVip.Singleton().GetInfo(DataUserManager.Singleton().GetUserInfo().last_enter_day_count);
         if (vConfig != null)
         {
             m_DayLabel.text = vConfig.Date;

@@ -360,7 +360,9 @@ namespace GameServerStandIn
         /// c2ss.ReqOnlineReceiveAwards { online_type }: the daily sign-in, once a day. The day count
         /// moves on, the LoginReward row of that day (MainType, RewardType, RewardValue) is given,
         /// and ss2c.RepOnlineAwardsData { online_type, op_type accept } answers, after the last
-        /// enter day count as NotifyCharModification.
+        /// enter day count as NotifyCharModification. Once the day is signed, a waiting VIP login
+        /// reward (vip_online_awards) is what the claim takes: the VIPLoginReward row of the day
+        /// (RewardType and RewardValue lists) is given and the reply names ONLINE_VIP_TYPE.
         /// </summary>
         private static void OnReqOnlineReceiveAwards(Session session, ByteArray bin)
         {
@@ -369,8 +371,27 @@ namespace GameServerStandIn
             State state = StateOf(session);
             int today = (int)(GameServer.Now() / 86400);
             CharacterInfoForClient c = session.m_Character.m_Info;
-            if ((OnlineType)onlineType != OnlineType.ONLINE_EVERYDAY_TYPE || state.m_SignDay == today)
+            if ((OnlineType)onlineType != OnlineType.ONLINE_EVERYDAY_TYPE)
             {
+                return;
+            }
+            if (state.m_SignDay == today)
+            {
+                if (c.vip_online_awards == 1)
+                {
+                    c.vip_online_awards = 0;
+                    XmlElement vipRow = GarageHandlers.Row("VIPLoginReward", "MainTyoe", c.last_enter_day_count);
+                    string[] types = vipRow == null ? new string[0] : vipRow.GetAttribute("RewardType").Split(',');
+                    string[] values = vipRow == null ? new string[0] : vipRow.GetAttribute("RewardValue").Split(',');
+                    for (int i = 0; i < types.Length && i < values.Length; i++)
+                    {
+                        GarageHandlers.Grant(session, GarageHandlers.StateOf(session), (uint)RewardElemInfo.Kind.Item, uint.Parse(types[i]), uint.Parse(values[i]));
+                    }
+                    ByteArray vipReply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ONLINE_AWARDS_INFO);
+                    vipReply.Put((byte)OnlineType.ONLINE_VIP_TYPE);
+                    vipReply.Put((byte)OpOnlineAwardsType.OP_TYPE_ONLINE_ACCEPT_AWARDS);
+                    session.Send(vipReply);
+                }
                 return;
             }
             state.m_SignDay = today;
