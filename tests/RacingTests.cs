@@ -127,7 +127,7 @@ public class RacingTests : IDisposable
     /// <summary>
     /// The race on the map of the level, from its intro to its own end with no input: the start
     /// comes before the end, and the player's car has driven in between. A time-over panel that
-    /// offers more time is closed (its close button) when it shows.
+    /// offers more time is closed (a click on its close button) when it shows.
     /// </summary>
     private T RunRace<T>(uint level, string timeOver = null) where T : GameSceneMainGame
     {
@@ -142,7 +142,7 @@ public class RacingTests : IDisposable
             UIBase panel = timeOver == null ? null : UIManager.Singleton().GetCurrentUIWithName(timeOver);
             if (panel != null && panel.gameObject.activeInHierarchy)
             {
-                panel.SendMessage("ClickClose");
+                Program.Command("click " + timeOver + "/ClickClose", false);
             }
             return m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER].Count > 0;
         }, DataLevel(level).MatchParam_Value[0] + 30);
@@ -157,7 +157,7 @@ public class RacingTests : IDisposable
     {
         RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIResultCount") != null);
         EngineHost.Run(2, 1f / 40f);
-        UIManager.Singleton().GetCurrentUIWithName("UIResultCount").SendMessage("OnClickMaskBg");
+        Program.Command("click UIResultCount/OnClickMaskBg", false);
         RunUntil(() => UIManager.Singleton().GetCurrentUIWithName(screen) != null);
         EngineHost.Run(1, 1f / 40f);
         return ((ShowUIInfo)m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UI].FindLast(s => s is ShowUIInfo && ((ShowUIInfo)s).UIName == screen)).pSender;
