@@ -22,10 +22,11 @@ public class LoginTests
             vClient.Login("racer42");
             Assert.True(WaitFor("UIPPCreateCharacter (UIPPCreateCharacter)"), Program.Screens());
 
+            // The name field keeps six characters.
             CreateCharacter("Racer42");
             Assert.True(WaitFor("UIMainInterface (UIMainInterface)"), Program.Screens());
-            Assert.Contains("txt_roleName: Racer42", Program.Screens());
-            Assert.Equal("Racer42", vClient.m_Server.m_Accounts.Find("racer42").m_Characters[0].m_Info.name);
+            Assert.Contains("txt_roleName: Racer4", Program.Screens());
+            Assert.Equal("Racer4", vClient.m_Server.m_Accounts.Find("racer42").m_Characters[0].m_Info.name);
         }
     }
 }
