@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Xml;
 using Net;
+using zenvodor.app.achievement;
+using zenvodor.app.activity;
 using zenvodor.app.unit;
 
 namespace GameServerStandIn
@@ -148,9 +150,12 @@ namespace GameServerStandIn
         /// <summary>
         /// After the race's result: its entry fee (EntryFee_Type / EntryFee_Value of the level:
         /// 7 stamina, 3 diamonds, 4 gold coins; one stamina for a level the table lacks) is taken and
-        /// the gold coins of RaceCopper paid, each told by NotifyCharModification.
+        /// the gold coins of RaceCopper paid, each told by NotifyCharModification. The race moves
+        /// the tasks in progress, the achievements of races won (type 1, as the Achievement table
+        /// names it), of gold coins won in races and of stars, and a career race the career
+        /// activeness count.
         /// </summary>
-        public static void PayRace(Session session, uint instance, uint copper)
+        public static void PayRace(Session session, uint instance, byte ranking, byte star, uint copper)
         {
             if (session.m_Character == null)
             {
@@ -170,6 +175,20 @@ namespace GameServerStandIn
             if (copper > 0)
             {
                 GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, copper);
+                SocialHandlers3.AddAchievement(session, AchievementType.ACHIEVEMENT_PVE_PRAISE_COPPER, copper);
+            }
+            SocialHandlers.CountRace(session);
+            if (ranking == 1)
+            {
+                SocialHandlers3.AddAchievement(session, AchievementType.ACHIEVEMENT_CAR_COMPETE_RELIEVE, 1);
+            }
+            if (star > 0)
+            {
+                SocialHandlers3.AddAchievement(session, AchievementType.ACHIEVEMENT_PRAISE_STARS, star);
+            }
+            if (level == null || GarageHandlers.UInt(level, "MainType") == (uint)zenvodor.app.scene.CompetitionType.eCAREER_COMPETITION)
+            {
+                SocialHandlers3.AddActive(session, ActiveType.ACTIVE_TYPE_CARRER, 1);
             }
         }
 

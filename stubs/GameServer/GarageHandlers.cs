@@ -422,6 +422,7 @@ namespace GameServerStandIn
             reply.Put(template);
             session.Send(reply);
             SendSuitPaintList(session, state, car);
+            SocialHandlers3.AddAchievement(session, zenvodor.app.achievement.AchievementType.ACHIEVEMENT_CAR_COUNT_TYPE, (uint)state.m_Cars.Count, true);
             return car;
         }
 
@@ -1206,8 +1207,8 @@ namespace GameServerStandIn
 
         /// <summary>
         /// Called by LoginHandlers once the character is in the main scene: its car list, girl
-        /// list and ss2c.NotifyPlayerCompetitionList { is_finish, ushort amount, elems } (no race
-        /// records are kept for it here), which the main scene waits for before it is ready.
+        /// list and the character's race records (RaceModeHandlers.SendRecords), which the main
+        /// scene waits for before it is ready.
         /// </summary>
         public static void SendLoginLists(Session session)
         {
@@ -1219,10 +1220,7 @@ namespace GameServerStandIn
                 SendSuitPaintList(session, state, car);
             }
             SendGirlList(session, state, OptResultType.CarGirl_List);
-            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
-            reply.Put((byte)1);
-            reply.Put((ushort)0);
-            session.Send(reply);
+            RaceModeHandlers.SendRecords(session);
         }
 
         #region 车妹

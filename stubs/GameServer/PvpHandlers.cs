@@ -388,6 +388,10 @@ namespace GameServerStandIn
                 reply.Put(i < ranked.Count ? ranked[i].m_ID : 0u);
             }
             room.m_Owner.Send(reply);
+            if (place == 1 && room.m_Owner.m_Character != null)
+            {
+                SocialHandlers3.AddActive(room.m_Owner, zenvodor.app.activity.ActiveType.ACTIVE_TYPE_PVP_WIN, 1);
+            }
             lock (s_Rooms)
             {
                 s_Rooms.Remove(room.m_Owner.m_ID);

@@ -78,7 +78,7 @@ namespace GameServerStandIn
             reply.appendMargin(16);         // worldResult.rank_list
             reply.Put((ushort)0);           // amount of star conditions
             session.Send(reply);
-            CharacterHandlers.PayRace(session, instance, copper);
+            CharacterHandlers.PayRace(session, instance, ranking, star, copper);
             RaceModeHandlers.Record(session, instance, costTime, distance, ranking, copper, bin);
         }
 

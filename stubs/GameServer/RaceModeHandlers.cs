@@ -54,6 +54,11 @@ namespace GameServerStandIn
             /// The three words of the ReqTransfer condition the race was entered with.
             /// </summary>
             public uint[] m_Condition = new uint[3];
+            /// <summary>
+            /// Races run on the level, and the most stars any of them earned.
+            /// </summary>
+            public uint m_Runs = 1;
+            public byte m_Star;
         }
 
         private class Slot
@@ -158,7 +163,8 @@ namespace GameServerStandIn
         /// { isOver, ushort num, AtOnceEle { byte competition_type, ushort times } } with the races the
         /// character has run in each mode of s_AtOnceModes, then ss2c.RepActivityOpenInitList
         /// { ushort amount, ActivityOpenInitElem { uint activity_Type, byte status, countdown_time,
-        /// car_team_period } } with the open race activities, then for each race mode but the career
+        /// car_team_period } } with the open race activities (and the car-team race, open or closed
+        /// as the settings' car_team_race says), then for each race mode but the career
         /// an ss2c.RepGlobalInstanceList { is_finish, competition_type, level, ushort amount,
         /// GlobalSceneEle { id, scene_id, car_id } } of its levels in the Instance table; an owners'
         /// race level's id is its car (Unlock_CarsID) - 1001.
@@ -179,7 +185,7 @@ namespace GameServerStandIn
             session.Send(reply);
 
             reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ACTIVITY_OPEN_INIT_LIST);
-            reply.Put((ushort)s_OpenActivities.Length);
+            reply.Put((ushort)(s_OpenActivities.Length + 1));
             foreach (zenvodor.app.activity.ActivityType type in s_OpenActivities)
             {
                 reply.Put((uint)type);
@@ -187,6 +193,10 @@ namespace GameServerStandIn
                 reply.Put(0u);
                 reply.Put(0u);
             }
+            reply.Put((uint)zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_CAR_TEAM_INSTANCE);
+            reply.Put((byte)(session.m_Server.m_Settings.m_CarTeamRace ? zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN : zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_CLOSE));
+            reply.Put(0u);
+            reply.Put(session.m_Character.m_Info.car_team_period);
             session.Send(reply);
 
             Dictionary<uint, List<XmlElement>> modes = new Dictionary<uint, List<XmlElement>>();
@@ -280,6 +290,7 @@ namespace GameServerStandIn
             result.m_Distance = distance;
             result.m_Ranking = ranking;
             result.m_Copper = copper;
+            result.m_Star = (byte)(ranking >= 1 && ranking <= 3 ? 4 - ranking : 0);
             ushort crashes, jetOne, jetTwo;
             bin.Get_(out result.m_Drift);
             bin.Get_(out crashes);
@@ -295,9 +306,16 @@ namespace GameServerStandIn
                 {
                     s_Results.Add(result);
                 }
-                else if (Score(result) > Score(best))
+                else
                 {
-                    s_Results[s_Results.IndexOf(best)] = result;
+                    best.m_Runs++;
+                    best.m_Star = Math.Max(best.m_Star, result.m_Star);
+                    if (Score(result) > Score(best))
+                    {
+                        result.m_Runs = best.m_Runs;
+                        result.m_Star = best.m_Star;
+                        s_Results[s_Results.IndexOf(best)] = result;
+                    }
                 }
                 uint joins;
                 s_JoinCounts.TryGetValue(result.m_Mode, out joins);
@@ -322,6 +340,87 @@ namespace GameServerStandIn
             {
                 SendClassicalResult(session, result);
             }
+        }
+
+        /// <summary>
+        /// Called by GarageHandlers on entering the main scene: the character's recorded races.
+        /// ss2c.RepInstancePassInfo { is_finish, ushort amount, CarrerClientEle { times, instance_id,
+        /// star, cost_time, drift_distance, destory_car } } with its career levels, then
+        /// ss2c.NotifyPlayerCompetitionList { is_finish, ushort amount, ClientCompetitionEle {
+        /// competition_type, id, scene_id, param_1, param_2, times } } with its best race of every
+        /// other level and every car-challenge level (id: the car - 1001 for the owners' and car
+        /// challenge modes, else the level; param_1: the classic rule's measure; param_2: the score;
+        /// times: the races run), which the main scene waits for before it is ready.
+        /// </summary>
+        public static void SendRecords(Session session)
+        {
+            uint charID = session.m_Character.m_Info.char_id;
+            List<RaceResult> mine;
+            lock (s_Results)
+            {
+                mine = s_Results.FindAll(r => r.m_CharID == charID);
+            }
+            List<RaceResult> career = mine.FindAll(r => r.m_Mode == CompetitionType.eCAREER_COMPETITION);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_PASS_INFO);
+            reply.Put((byte)1);
+            reply.Put((ushort)career.Count);
+            foreach (RaceResult r in career)
+            {
+                reply.Put(r.m_Runs);
+                reply.Put(r.m_Scene);
+                reply.Put(r.m_Star);
+                reply.Put(r.m_CostTime);
+                reply.Put(r.m_Drift);
+                reply.Put((ushort)0);
+            }
+            session.Send(reply);
+
+            List<RaceResult> others = mine.FindAll(r => r.m_Mode != CompetitionType.eCAREER_COMPETITION);
+            List<XmlElement> unraced = GarageHandlers.Table("Instance").FindAll(row =>
+                GarageHandlers.UInt(row, "MainType") == (uint)CompetitionType.eCAR_CHALLENGE_COMPETITION
+                && !others.Exists(r => r.m_Scene == GarageHandlers.UInt(row, "ID")));
+            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
+            reply.Put((byte)1);
+            reply.Put((ushort)(others.Count + unraced.Count));
+            foreach (RaceResult r in others)
+            {
+                XmlElement level = GarageHandlers.Row("Instance", "ID", r.m_Scene);
+                PutCompetition(reply, r.m_Mode, level, r.m_Scene, r.m_Rule >= InstanceRuleType.IRT_CLASSICAL_DIST && r.m_Rule <= InstanceRuleType.IRT_CLASSICAL_CHASE ? Measure(r) : 0, Score(r), r.m_Runs);
+            }
+            foreach (XmlElement row in unraced)
+            {
+                PutCompetition(reply, CompetitionType.eCAR_CHALLENGE_COMPETITION, row, GarageHandlers.UInt(row, "ID"), 0, 0, 0);
+            }
+            session.Send(reply);
+        }
+
+        private static void PutCompetition(ByteArray reply, CompetitionType mode, XmlElement level, uint scene, uint param1, uint param2, uint times)
+        {
+            uint car = level == null ? 0 : GarageHandlers.UInt(level, "Unlock_CarsID");
+            bool byCar = mode == CompetitionType.eCAR_MASTER_COMPETITION || mode == CompetitionType.eCAR_CHALLENGE_COMPETITION;
+            reply.Put((byte)mode);
+            reply.Put(byCar ? (car >= 1001 ? car - 1001 : 0u) : scene);
+            reply.Put(scene);
+            reply.Put(param1);
+            reply.Put(param2);
+            reply.Put((ushort)times);
+        }
+
+        /// <summary>
+        /// What a classic rule measures: distance or drift in hundredths, or the jet count.
+        /// </summary>
+        private static uint Measure(RaceResult r)
+        {
+            switch (r.m_Rule)
+            {
+                case InstanceRuleType.IRT_CLASSICAL_DIST:
+                    return r.m_Distance * 100;
+                case InstanceRuleType.IRT_CLASSICAL_DRIFT:
+                    return r.m_Drift * 100;
+                case InstanceRuleType.IRT_CLASSICAL_JET:
+                    return r.m_Jet;
+            }
+            return r.m_CostTime;
         }
 
         /// <summary>

@@ -54,6 +54,10 @@ namespace GameServerStandIn
         /// token); empty: such a login's first token becomes the account's password.
         /// </summary>
         public string m_PortalURL = string.Empty;
+        /// <summary>
+        /// Whether the car-team race activity is open (sent with the activities on entering).
+        /// </summary>
+        public bool m_CarTeamRace = false;
 
         /// <summary>
         /// Reads the settings file (--settings FILE, else gameserver.settings beside the program
@@ -104,6 +108,9 @@ namespace GameServerStandIn
                     break;
                 case "start_vip_level":
                     m_StartVipLevel = byte.Parse(value);
+                    break;
+                case "car_team_race":
+                    m_CarTeamRace = bool.Parse(value);
                     break;
                 case "portal":
                     m_PortalURL = value;

@@ -2,6 +2,7 @@
 // character, kept in memory for as long as the stand-in runs. Register adds the handlers.
 using System;
 using System.Collections.Generic;
+using System.Xml;
 using Net;
 using zenvodor.app.mail;
 using zenvodor.app.task;
@@ -334,8 +335,94 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// c2ss.ReqGetTaskAward { task_type, pos }: a task waiting for its award ends. →
-        /// ss2c.RepTaskChange (award event) with the ended task (id, state, pos, progress[2]).
+        /// Called on entering the main scene: ss2c.RepShowTaskList { ushort num, TaskInfo2c { id,
+        /// state, pos, progress_count[2] } } with the character's tasks; a character with none is
+        /// given the first task of each chain of the Task table (a row no Next_ID names).
+        /// </summary>
+        public static void SendTaskList(Session session)
+        {
+            SocialState state = StateOf(session);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_SHOW_TASK_LIST_INFO);
+            lock (state)
+            {
+                if (state.m_Tasks.Count == 0)
+                {
+                    List<XmlElement> rows = GarageHandlers.Table("Task");
+                    foreach (XmlElement row in rows)
+                    {
+                        uint id = GarageHandlers.UInt(row, "ID");
+                        if (!rows.Exists(r => GarageHandlers.UInt(r, "Next_ID") == id))
+                        {
+                            NewTask(state, row);
+                        }
+                    }
+                }
+                reply.Put((ushort)state.m_Tasks.Count);
+                foreach (Task task in state.m_Tasks)
+                {
+                    reply.Put(task.m_ID);
+                    reply.Put((byte)task.m_State);
+                    reply.Put(task.m_Pos);
+                    reply.Put(task.m_Progress);
+                    reply.Put((uint)0);
+                }
+            }
+            session.Send(reply);
+        }
+
+        private static Task NewTask(SocialState state, XmlElement row)
+        {
+            Task task = new Task();
+            task.m_ID = GarageHandlers.UInt(row, "ID");
+            task.m_Type = (byte)GarageHandlers.UInt(row, "MainType");
+            task.m_Pos = (byte)state.m_Tasks.FindAll(t => t.m_Type == task.m_Type && t.m_State != TaskState.TASK_STATUS_END).Count;
+            state.m_Tasks.Add(task);
+            return task;
+        }
+
+        /// <summary>
+        /// Called after each race the character finishes: each task in progress counts it, and
+        /// one that reaches its Target_Value waits for its award. → ss2c.RepTaskChange (state
+        /// event) for each.
+        /// </summary>
+        public static void CountRace(Session session)
+        {
+            SocialState state = StateOf(session);
+            List<Task> moved = new List<Task>();
+            lock (state)
+            {
+                foreach (Task task in state.m_Tasks)
+                {
+                    XmlElement row = GarageHandlers.Row("Task", "ID", task.m_ID);
+                    if (task.m_State != TaskState.TASK_STATUE_EXECUTION || row == null)
+                    {
+                        continue;
+                    }
+                    task.m_Progress++;
+                    if (task.m_Progress >= GarageHandlers.UInt(row, "Target_Value"))
+                    {
+                        task.m_State = TaskState.TASK_STATUS_WAIT_AWARD;
+                    }
+                    moved.Add(task);
+                }
+            }
+            foreach (Task task in moved)
+            {
+                ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE);
+                reply.Put((byte)TaskUpdataEvent.UPDATA_TASK_EVENT_TASK_STATE);
+                reply.Put(task.m_ID);
+                reply.Put(task.m_Progress);
+                reply.Put((uint)0);
+                reply.Put((byte)task.m_State);
+                session.Send(reply);
+            }
+        }
+
+        /// <summary>
+        /// c2ss.ReqGetTaskAward { task_type, pos }: a task waiting for its award ends and pays the
+        /// Reward_Type/Reward_ID/Reward_Value of its Task row; its Next_ID follows it in progress.
+        /// → ss2c.RepTaskChange (award event) with the follow-up (id, state, pos, progress[2]), or
+        /// the ended task when the chain ends.
         /// </summary>
         private static void OnReqGetTaskAward(Session session, ByteArray bin)
         {
@@ -355,13 +442,27 @@ namespace GameServerStandIn
                 }
                 task.m_State = TaskState.TASK_STATUS_END;
             }
+            XmlElement row = GarageHandlers.Row("Task", "ID", task.m_ID);
+            Task next = task;
+            if (row != null)
+            {
+                GarageHandlers.Grant(session, GarageHandlers.StateOf(session), GarageHandlers.UInt(row, "Reward_Type"), GarageHandlers.UInt(row, "Reward_ID"), GarageHandlers.UInt(row, "Reward_Value"));
+                XmlElement nextRow = GarageHandlers.Row("Task", "ID", GarageHandlers.UInt(row, "Next_ID"));
+                if (nextRow != null)
+                {
+                    lock (state)
+                    {
+                        next = NewTask(state, nextRow);
+                    }
+                }
+            }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE);
             reply.Put((byte)TaskUpdataEvent.UPDATE_TASK_EVENT_AWARD);
             reply.Put(task.m_ID);
-            reply.Put(task.m_ID);
-            reply.Put((byte)task.m_State);
-            reply.Put(task.m_Pos);
-            reply.Put(task.m_Progress);
+            reply.Put(next.m_ID);
+            reply.Put((byte)next.m_State);
+            reply.Put(next.m_Pos);
+            reply.Put(next.m_Progress);
             reply.Put((uint)0);
             session.Send(reply);
         }

@@ -442,6 +442,28 @@ namespace GameServerStandIn
             uint value;
             bin.Get_(out type);
             bin.Get_(out value);
+            SetActive(session, type, value);
+        }
+
+        /// <summary>
+        /// Adds to the count of the activeness task type, as play moves it (SetActive).
+        /// </summary>
+        public static void AddActive(Session session, ActiveType type, uint count)
+        {
+            State state = StateOf(session);
+            uint value;
+            lock (state)
+            {
+                state.m_Active.TryGetValue(type, out value);
+            }
+            SetActive(session, (byte)type, value + count);
+        }
+
+        /// <summary>
+        /// Sets the count of the activeness task type → RepActiveChange and the sum.
+        /// </summary>
+        private static void SetActive(Session session, byte type, uint value)
+        {
             State state = StateOf(session);
             ushort sum = 0;
             lock (state)
@@ -509,6 +531,47 @@ namespace GameServerStandIn
         #endregion
 
         #region 成就
+        /// <summary>
+        /// Called on entering the main scene: ss2c.RepShowAchievementList { ushort amount,
+        /// BinAchievementData2C { type, progress_count, achievement_stage, drawAwardFlag } } with
+        /// each achievement type of the Achievement table, then ss2c.RepShowActiveList { is_over,
+        /// ushort amount, elems: type, value } with the activeness counts (the sum comes with
+        /// CharacterInfo).
+        /// </summary>
+        public static void SendLoginLists(Session session)
+        {
+            State state = StateOf(session);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACHIEVEMENT_LIST_INFO);
+            lock (state)
+            {
+                foreach (XmlElement row in GarageHandlers.Table("Achievement"))
+                {
+                    AchievementOf(state, (byte)GarageHandlers.UInt(row, "MainType"));
+                }
+                reply.Put((ushort)state.m_Achievements.Count);
+                foreach (KeyValuePair<byte, Achievement> pair in state.m_Achievements)
+                {
+                    reply.Put(pair.Key);
+                    reply.Put(pair.Value.m_Progress);
+                    reply.Put(pair.Value.m_Stage);
+                    reply.Put(pair.Value.m_Drawn);
+                }
+            }
+            session.Send(reply);
+            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO);
+            lock (state)
+            {
+                reply.Put((byte)1);
+                reply.Put((ushort)state.m_Active.Count);
+                foreach (KeyValuePair<ActiveType, uint> pair in state.m_Active)
+                {
+                    reply.Put((byte)pair.Key);
+                    reply.Put(pair.Value);
+                }
+            }
+            session.Send(reply);
+        }
+
         private static Achievement AchievementOf(State state, byte type)
         {
             Achievement achievement;
@@ -532,6 +595,29 @@ namespace GameServerStandIn
             uint progress;
             bin.Get_(out type);
             bin.Get_(out progress);
+            SetAchievement(session, type, progress);
+        }
+
+        /// <summary>
+        /// Adds to the progress of the achievement type, as play moves it (SetAchievement); with
+        /// total set, the progress becomes count itself (a count the character has, such as cars).
+        /// </summary>
+        public static void AddAchievement(Session session, AchievementType type, uint count, bool total = false)
+        {
+            State state = StateOf(session);
+            uint progress;
+            lock (state)
+            {
+                progress = total ? count : AchievementOf(state, (byte)type).m_Progress + count;
+            }
+            SetAchievement(session, (byte)type, progress);
+        }
+
+        /// <summary>
+        /// Sets the progress of the achievement type → RepAchievementChange.
+        /// </summary>
+        private static void SetAchievement(Session session, byte type, uint progress)
+        {
             State state = StateOf(session);
             Achievement achievement;
             bool newStage;
