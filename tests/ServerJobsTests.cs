@@ -52,6 +52,7 @@ public class ServerJobsTests : IDisposable
     [Fact]
     public void NewCharacterRacesWithItsStartingStaminaAndIsPaidTheLevelsGoldCoins()
     {
+        m_Settings.m_DailyLoginAwards = false;
         Start();
         m_Client.EnterMain("sj1");
         Assert.Contains("m_PhysicalCountLabel: 5", Program.Screens());
@@ -73,6 +74,20 @@ public class ServerJobsTests : IDisposable
         DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
         RunUntil(() => user.PhysicalCount == 5 - level.EntryFee_Value[0] && user.CoinCount == 60000 + copper);
         Assert.Equal(4, m_Client.m_Server.SessionsOf("sj1")[0].m_Character.m_Info.physical);
+        RunUntil(() => TaskDataManager.Instance.taskList.Exists(t => t.progress[0] == 1));
+
+        // Logged out (the settings' account page) and in again: the server sends the race's
+        // record and the task's progress again.
+        Program.Command("wait 1", false);
+        m_Client.Watch(GameEvent.UIEvent.EVENT_UI_SHOW_UI).SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIGameSettingMainUI", UISetting.TAG_Sound));
+        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIGameSettingMainUI") != null);
+        UIManager.Singleton().GetCurrentUIWithName("UIGameSettingMainUI").GetComponentInChildren<UISetting_Account>().SendMessage("Logout");
+        RunUntil(() => ClientSession.Shows("UILogin"));
+        Assert.Empty(DataUserManager.Singleton().GetUserInstance().CarrerList);
+        m_Client.Login("sj1");
+        RunUntil(() => ClientSession.Shows("UIMainInterface"));
+        RunUntil(() => DataUserManager.Singleton().GetUserInstance().CarrerList.Exists(e => e.pass_info.instance_id == level.ID && e.times == 1));
+        RunUntil(() => TaskDataManager.Instance.taskList.Exists(t => t.progress[0] == 1));
     }
 
     [Fact]
