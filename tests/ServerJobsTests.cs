@@ -18,6 +18,8 @@ public class ServerJobsTests : IDisposable
 {
     private ClientSession m_Client;
     private ServerSettings m_Settings = new ServerSettings();
+    private string m_LoginServer;
+    private System.Collections.Generic.List<PortalServer> m_Portals = new System.Collections.Generic.List<PortalServer>();
 
     public ServerJobsTests()
     {
@@ -34,6 +36,14 @@ public class ServerJobsTests : IDisposable
         if (m_Client != null)
         {
             m_Client.Dispose();
+        }
+        foreach (PortalServer portal in m_Portals)
+        {
+            portal.Stop();
+        }
+        if (m_LoginServer != null)
+        {
+            DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").LoginServer = m_LoginServer;
         }
     }
 
@@ -158,13 +168,32 @@ public class ServerJobsTests : IDisposable
     }
 
     /// <summary>
-    /// Release guest sign-in by its button: the game server asks its portal about the token; one
-    /// that the portal did not hand out is refused and the login stays on the channel's screen.
+    /// Release guest sign-in by its button: the game server asks its portal about the token and
+    /// lets the guest in; the activity button then gets the portal's limited car sale.
     /// </summary>
-    [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void GameServerTakesOnlyTheTokenItsPortalHandedOut(bool samePortal)
+    [Fact]
+    public void PortalGuestIsLetInWithItsTokenAndGetsThePortalsCarSale()
+    {
+        SignInAtPortal(true);
+        Assert.True(ClientSession.WaitFor("UIPPCreateCharacter (UIPPCreateCharacter)"), Program.Screens());
+        ClientSession.CreateCharacter("Guest15");
+        RunUntil(() => ClientSession.Shows("UIMainInterface"));
+        Program.Command("wait 1", false);
+        Click("UIMainInterface_OpenActivityButton");
+        RunUntil(() => ClientSession.Shows("UICarSale"));
+        Assert.Contains(ShopDataManager.Singleton().mCarSaleList, p => p.productId == 2002 && p.remainNum == 10);
+    }
+
+    /// <summary>
+    /// A token its own portal did not hand out (the game server asks another portal) is refused.
+    /// </summary>
+    [Fact]
+    public void GameServerRefusesATokenItsPortalDidNotHandOut()
+    {
+        SignInAtPortal(false);
+    }
+
+    private void SignInAtPortal(bool samePortal)
     {
         Start("mIsRelease=true");
         PortalSettings settings = new PortalSettings();
@@ -173,6 +202,7 @@ public class ServerJobsTests : IDisposable
         settings.m_JsonPlatforms.Add("100");
         settings.m_LoginKeys.Add("<TOURIST_LOGIN_SECRET>");
         settings.m_JsonKeys.Add("YOUR_PLATFORM_PRIVATE_KEY");
+        settings.m_CarSale[2002] = 10;
         PortalServer portal = new PortalServer(settings);
         PortalServer other = new PortalServer(settings);
         portal.Start();
@@ -181,6 +211,8 @@ public class ServerJobsTests : IDisposable
         {
             m_Settings.m_PortalURL = samePortal ? portal.URL : other.URL;
             PlatformsPortal_GoogleMyCard.Singleton().mURL = portal.URL;
+            m_LoginServer = DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").LoginServer;
+            DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").LoginServer = portal.URL;
             NetTests.NetProbe probe = m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REP_LOGIN);
             Program.Command("click UILogin_Tourist_Button", false);
             Assert.True(ClientSession.WaitFor("m_ServerName: Local"), Program.Screens());
@@ -188,11 +220,20 @@ public class ServerJobsTests : IDisposable
             RunUntil(() => probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_LOGIN].Count == 2);
             zenvodor.protocol.fep2c.RepLogin reply = probe.Last<zenvodor.protocol.fep2c.RepLogin>(GameEvent.WebEvent.kMSGIDX_REP_LOGIN);
             Assert.Equal(samePortal, reply.login_result == zenvodor.protocol.login.LoginResult.eLogin_no_character);
+            if (samePortal)
+            {
+                m_Portals.Add(portal);
+                m_Portals.Add(other);
+                return;
+            }
         }
         finally
         {
-            portal.Stop();
-            other.Stop();
+            if (!samePortal)
+            {
+                portal.Stop();
+                other.Stop();
+            }
         }
     }
 
