@@ -71,7 +71,7 @@ public class ServerJobsTests : IDisposable
 
         // The career start screen (as the career map's node opens it) and its start button.
         LevelDataInfo level = DataConfigLevel.Singleton().infoDic.Find(l => l.MainType == CompetitionType.eCAREER_COMPETITION);
-        m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT).SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UICareerRacingStartInterface", level.ID));
+        m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT, GameEvent.WebEvent.kMSGIDX_REP_CLIENT_SETTINGS).SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UICareerRacingStartInterface", level.ID));
         RunUntil(() => GameObject.Find("UICareerRacingPreparation_StartButton") != null);
         Program.Command("wait 0.5", false);
         Click("UICareerRacingPreparation_StartButton");
@@ -85,6 +85,8 @@ public class ServerJobsTests : IDisposable
         RunUntil(() => user.PhysicalCount == 5 - level.EntryFee_Value[0] && user.CoinCount == 60000 + copper);
         Assert.Equal(4, m_Client.m_Server.SessionsOf("sj1")[0].m_Character.m_Info.physical);
         RunUntil(() => TaskDataManager.Instance.taskList.Exists(t => t.progress[0] == 1));
+        // The settings the client stores after the race are answered (its NetResponseTimer waits for it).
+        RunUntil(() => m_Client.m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CLIENT_SETTINGS].Count > 0);
 
         // Logged out (the settings' account page) and in again: the server sends the race's
         // record and the task's progress again.
