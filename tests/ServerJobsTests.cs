@@ -69,9 +69,13 @@ public class ServerJobsTests : IDisposable
         Assert.Contains("m_GoldCoinCount: 60000", Program.Screens());
         RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is GameSceneMainUI);
 
-        // The career start screen (as the career map's node opens it) and its start button.
+        // The race button, the career tile, the first level's node on the career map, its start button.
         LevelDataInfo level = DataConfigLevel.Singleton().infoDic.Find(l => l.MainType == CompetitionType.eCAREER_COMPETITION);
-        m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT, GameEvent.WebEvent.kMSGIDX_REP_CLIENT_SETTINGS).SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UICareerRacingStartInterface", level.ID));
+        m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT, GameEvent.WebEvent.kMSGIDX_REP_CLIENT_SETTINGS);
+        Program.Command("wait 0.5", false);
+        Click("UIMainInterface_StartGameButton");
+        Click("0/0");
+        Click(level.ID + "/ClickLevelButton");
         RunUntil(() => GameObject.Find("UICareerRacingPreparation_StartButton") != null);
         Program.Command("wait 0.5", false);
         Click("UICareerRacingPreparation_StartButton");

@@ -298,6 +298,7 @@ namespace GameServerStandIn
             bin.Get_(out jetTwo);
             result.m_Jet = (uint)(jetOne + jetTwo);
             Array.Copy(state.m_Condition, result.m_Condition, 3);
+            List<RaceResult> before = Ranked(SameLevel(result));
 
             lock (s_Results)
             {
@@ -335,6 +336,7 @@ namespace GameServerStandIn
                 TakeSlot(session, state, result);
             }
             Console.WriteLine("session " + session.m_ID + ": recorded " + result.m_Mode + " race on " + instance);
+            MailOvertaken(session, result, before);
 
             if (result.m_Rule >= InstanceRuleType.IRT_CLASSICAL_DIST && result.m_Rule <= InstanceRuleType.IRT_CLASSICAL_CHASE)
             {
@@ -421,6 +423,43 @@ namespace GameServerStandIn
                     return r.m_Jet;
             }
             return r.m_CostTime;
+        }
+
+        /// <summary>
+        /// The ranking mail of each race mode that has one (UIMessageDetail opens its screen).
+        /// </summary>
+        private static readonly Dictionary<CompetitionType, zenvodor.app.mail.EMailContentType> s_RankingMails = new Dictionary<CompetitionType, zenvodor.app.mail.EMailContentType>
+        {
+            { CompetitionType.eCAREER_COMPETITION, zenvodor.app.mail.EMailContentType.MAIL_CONTENT_TYPE_RANKING_CAREER },
+            { CompetitionType.eCAR_MASTER_COMPETITION, zenvodor.app.mail.EMailContentType.MAIL_CONTENT_TYPE_RANKING_CAR_MASTER },
+            { CompetitionType.eGOLD_COMPETITION, zenvodor.app.mail.EMailContentType.MAIL_CONTENT_TYPE_RANKING_GOLD },
+            { CompetitionType.eCLASSICAL_COMPETITION, zenvodor.app.mail.EMailContentType.MAIL_CONTENT_TYPE_RANKING_CLASSICAL },
+            { CompetitionType.eRELAY_COMPETITION, zenvodor.app.mail.EMailContentType.MAIL_CONTENT_TYPE_RANKING_RELAY },
+            { CompetitionType.eBIG_AWARD_COMPETITION, zenvodor.app.mail.EMailContentType.MAIL_CONTENT_TYPE_RANKING_BIG_AWARD },
+            { CompetitionType.eMADMAN_COMPETITION, zenvodor.app.mail.EMailContentType.MAIL_CONTENT_TYPE_RANKING_BIG_MADMAN },
+        };
+
+        /// <summary>
+        /// Each other player the race has moved down the level's ranking gets the mode's ranking
+        /// mail with the new place (robots get none).
+        /// </summary>
+        private static void MailOvertaken(Session session, RaceResult result, List<RaceResult> before)
+        {
+            zenvodor.app.mail.EMailContentType type;
+            if (!s_RankingMails.TryGetValue(result.m_Mode, out type))
+            {
+                return;
+            }
+            List<RaceResult> after = Ranked(SameLevel(result));
+            for (int i = 0; i < before.Count; i++)
+            {
+                uint other = before[i].m_CharID;
+                uint place = PlaceOf(after, other);
+                if (other != result.m_CharID && other > s_RobotNames.Length && place > i + 1)
+                {
+                    SocialHandlers.SendRankingMail(session, other, type, (ushort)place);
+                }
+            }
         }
 
         /// <summary>

@@ -25,6 +25,10 @@ namespace GameServerStandIn
             /// </summary>
             public byte m_ModType;
             public uint m_ModValue;
+            /// <summary>
+            /// The receiver's place on the ranking of a ranking mail (MAIL_CONTENT_TYPE_RANKING_*).
+            /// </summary>
+            public ushort m_RankPosition;
             public bool m_Read;
         }
 
@@ -169,6 +173,36 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// A ranking mail (MAIL_CONTENT_TYPE_RANKING_* of the race mode) to a character whose
+        /// place on a level's ranking another player's race has taken: it names that player and
+        /// the receiver's new place, and opens the mode's screen (UIMessageDetail). Kept for the
+        /// receiver and, when it is online, sent to it with the mail list.
+        /// </summary>
+        public static void SendRankingMail(Session from, uint receiver, EMailContentType type, ushort position)
+        {
+            Session to = s_Server.Sessions().Find(s => s.m_Character != null && s.m_Character.m_Info.char_id == receiver);
+            SocialState state;
+            lock (s_States)
+            {
+                state = GameServer.EntryOf(s_States, receiver);
+            }
+            lock (state)
+            {
+                Mail mail = new Mail();
+                mail.m_ID = s_NextMailID++;
+                mail.m_Type = (byte)type;
+                mail.m_Sender = from.m_Character.m_Info.char_id;
+                mail.m_SenderName = from.m_Character.m_Info.name;
+                mail.m_RankPosition = position;
+                state.m_Mails.Add(mail);
+            }
+            if (to != null)
+            {
+                OnReqMailList(to, null);
+            }
+        }
+
+        /// <summary>
         /// c2ss.ReqMailList → ss2c.RepMailList { ushort amount, elems: message_idx, message_type,
         /// sender, sender_name[25], avatar_idx, item_type_count, uint[3], count_char_mod, byte[3],
         /// send_time, expire_time, flags }.
@@ -245,6 +279,14 @@ namespace GameServerStandIn
                 {
                     reply.Put(mail.m_ItemID);
                     reply.Put(mail.m_ItemCount);
+                }
+                else if (mail.m_Type >= (byte)EMailContentType.MAIL_CONTENT_TYPE_RANKING_CAREER && mail.m_Type <= (byte)EMailContentType.MAIL_CONTENT_TYPE_RANKING_BIG_MADMAN)
+                {
+                    // RankMailItemCreate { rank_type, ushort rank_position, item_type_count,
+                    // uint[3], byte[3], count_char_mod, byte[3], uint[3] }: the place, no rewards.
+                    reply.Put((byte)0);
+                    reply.Put(mail.m_RankPosition);
+                    reply.appendMargin(1 + 12 + 3 + 1 + 3 + 12);
                 }
                 else if (mail.m_Type == (byte)EMailContentType.NOTICE_TYPE_RELATION_PHYSICAL)
                 {
