@@ -61,6 +61,7 @@ public class UIManager : Controller
         RegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, OnHandleShowUI);
         RegistEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI, OnHandleHideUI);
         RegistEvent(GameEvent.UIEvent.EVENT_UI_DESTROY_ALL_UI, OnHandleDestroyAllUI);
+        RegistEvent(GameEvent.SceneEvent.EVENT_SCENE_WILL_LOAD, OnHandleSceneWillLoad);
         RegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, OnHandleShowTip);
         RegistEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UITIP_BY_TAG, OnHandleHideTipByTag);
         RegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIPTEXT, OnHandleShowTipText);
@@ -77,6 +78,7 @@ public class UIManager : Controller
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, OnHandleShowUI);
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI, OnHandleHideUI);
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_DESTROY_ALL_UI, OnHandleDestroyAllUI);
+        UnRegistEvent(GameEvent.SceneEvent.EVENT_SCENE_WILL_LOAD, OnHandleSceneWillLoad);
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, OnHandleShowTip);
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UITIP_BY_TAG, OnHandleHideTipByTag);
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIPTEXT, OnHandleShowTipText);
@@ -205,6 +207,24 @@ public class UIManager : Controller
     /// Destroys every loaded screen and tip (before a scene change); each is loaded again on its
     /// next show.
     /// </summary>
+    /// <summary>
+    /// A level is about to load (a race, or back to the main scene): the screens of the old one
+    /// go, and each screen shown after it (the race HUD, the career map) is built afresh; tips stay.
+    /// </summary>
+    private object OnHandleSceneWillLoad(object pSender)
+    {
+        foreach (UIBase vUI in m_UIMap.Values)
+        {
+            if (vUI != null)
+            {
+                Destroy(vUI.gameObject);
+            }
+        }
+        m_UIMap.Clear();
+        m_ShowList.Clear();
+        return null;
+    }
+
     private object OnHandleDestroyAllUI(object pSender)
     {
         foreach (UIBase vUI in m_UIMap.Values)

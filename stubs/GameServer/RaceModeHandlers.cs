@@ -189,6 +189,28 @@ namespace GameServerStandIn
             }
             session.Send(reply);
 
+            // ss2c.RepInstancePassInfo { is_finish, ushort amount, CarrerClientEle { times,
+            // instance_id, byte star, cost_time, drift_distance, ushort destory_car } }: the career
+            // levels the character has raced, with the stars of its kept race (RaceHandlers' rule).
+            List<RaceResult> passed;
+            lock (s_Results)
+            {
+                passed = s_Results.FindAll(r => r.m_CharID == session.m_Character.m_Info.char_id && r.m_Mode == CompetitionType.eCAREER_COMPETITION);
+            }
+            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_PASS_INFO);
+            reply.Put((byte)1);
+            reply.Put((ushort)passed.Count);
+            foreach (RaceResult r in passed)
+            {
+                reply.Put(1u);
+                reply.Put(r.m_Scene);
+                reply.Put((byte)(r.m_Ranking >= 1 && r.m_Ranking <= 3 ? 4 - r.m_Ranking : 0));
+                reply.Put(r.m_CostTime);
+                reply.Put(r.m_Drift);
+                reply.Put((ushort)0);
+            }
+            session.Send(reply);
+
             Dictionary<uint, List<XmlElement>> modes = new Dictionary<uint, List<XmlElement>>();
             foreach (XmlElement row in GarageHandlers.Table("Instance"))
             {
