@@ -107,11 +107,15 @@ public class GameSceneManager : Controller
 
     /// <summary>
     /// Announces the coming load before the coroutine starts, so listeners hear it even when
-    /// WaitCreateLevel then bails out on the lock or the same-map check.
+    /// WaitCreateLevel then bails out on the same-map check; a request made while a load is under
+    /// way (the lock) is not announced again, so the screens shown along with that load stay.
     /// </summary>
     void StartLoadScene(DataLevelSendInfo vDataLevelSendInfo)
     {
-        SendEvent(SceneEvent.EVENT_SCENE_WILL_LOAD, null);
+        if (!IsLock)
+        {
+            SendEvent(SceneEvent.EVENT_SCENE_WILL_LOAD, null);
+        }
         StartCoroutine(WaitCreateLevel(vDataLevelSendInfo));
     }
 
