@@ -8,8 +8,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A callback kept in NGUI's event lists (onClick, onChange, onFinished...): a code callback, or a
-/// target script and the name of its method, as a prefab holds it (that form is carried into clones).
+/// A callback kept in NGUI's event lists (onClick, onChange, onFinished...): a target script and the
+/// name of its method, as a prefab holds it, or a code callback (kept in that form too when its target is
+/// a script). The target + method form is carried into clones.
 /// </summary>
 [Serializable]
 public class EventDelegate
@@ -31,6 +32,11 @@ public class EventDelegate
     public EventDelegate(Callback call)
     {
         mCallback = call;
+        if (call != null && call.Target is MonoBehaviour)
+        {
+            mTarget = (MonoBehaviour)call.Target;
+            mMethodName = call.Method.Name;
+        }
     }
 
     public EventDelegate(MonoBehaviour target, string methodName)
@@ -67,7 +73,14 @@ public class EventDelegate
             {
                 return false;
             }
-            method.Invoke(mTarget, null);
+            try
+            {
+                method.Invoke(mTarget, null);
+            }
+            catch (System.Reflection.TargetInvocationException e)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+            }
             return true;
         }
         if (mCallback == null)
@@ -86,18 +99,28 @@ public class EventDelegate
         }
         if (obj is Callback)
         {
-            return mCallback != null && mCallback.Equals(obj);
+            Callback call = (Callback)obj;
+            if (mCallback != null)
+            {
+                return mCallback.Equals(call);
+            }
+            return mTarget != null && ReferenceEquals(mTarget, call.Target) && mMethodName == call.Method.Name;
         }
         EventDelegate del = obj as EventDelegate;
         if (del != null)
         {
-            return ReferenceEquals(this, del) || (mCallback != null && mCallback.Equals(del.mCallback));
+            return ReferenceEquals(this, del) || (mCallback != null && mCallback.Equals(del.mCallback))
+                || (mTarget != null && ReferenceEquals(mTarget, del.mTarget) && mMethodName == del.mMethodName);
         }
         return false;
     }
 
     public override int GetHashCode()
     {
+        if (mTarget != null)
+        {
+            return mTarget.GetHashCode() ^ (mMethodName ?? "").GetHashCode();
+        }
         return mCallback != null ? mCallback.GetHashCode() : 0;
     }
 
