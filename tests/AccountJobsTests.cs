@@ -56,31 +56,23 @@ public class AccountJobsTests : IDisposable
     [Fact]
     public void OneOfSeveralCharactersIsChosenAndEntered()
     {
-        using (GameSession s = new GameSession())
-        {
-            m_Server = s.m_Server;
-            AddCharacter("a6", "First6");
-            AddCharacter("a6", "Second6");
-            m_Server = null;
-            s.m_Probe.Watch(GameEvent.UIEvent.EVENT_UI_SHOW_UI);
-            s.Login("a6", "secret");
-            RunUntil(() => s.m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UI].Count > 0);
+        ServerSettings settings = new ServerSettings();
+        settings.m_ConfigFolder = ConfigFolder();
+        settings.m_GuideRaceFlag = 1;
+        settings.m_Accounts["a6"] = "secret";
+        settings.m_Characters.Add(new System.Collections.Generic.KeyValuePair<string, string>("a6", "First6"));
+        settings.m_Characters.Add(new System.Collections.Generic.KeyValuePair<string, string>("a6", "Second6"));
+        m_Client = new ClientSession("account-jobs-tests", settings);
+        m_Server = m_Client.m_Server;
+        RunUntil(() => ClientSession.Shows("UILogin"));
+        m_Client.Login("a6");
 
-            // NetGameFlow opens the chooser with the list instead of entering a character.
-            ShowUIInfo chooser = s.m_Probe.Last<ShowUIInfo>(GameEvent.UIEvent.EVENT_UI_SHOW_UI);
-            Assert.Equal("UIChooseList", chooser.UIName);
-            zenvodor.protocol.ls2c.RepCharacterList list = (zenvodor.protocol.ls2c.RepCharacterList)chooser.pSender;
-            Assert.Equal(2, list.char_data.Length);
-            Assert.Empty(s.m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_CHARACTER_INFO]);
-
-            // The chooser (no script in the first commit) enters the one picked, as NetGameFlow does.
-            zenvodor.protocol.c2ws.ReqEnterGame req = new zenvodor.protocol.c2ws.ReqEnterGame();
-            req.char_idx = list.char_data[0].char_data.char_id;
-            s.m_Probe.SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_ENTERGAME, req);
-            RunUntil(() => s.m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > 0);
-            Assert.Equal("First6", s.m_Probe.Last<zenvodor.protocol.ss2c.CharacterInfo>(GameEvent.WebEvent.kMSGIDX_CHARACTER_INFO).char_info.name);
-            Assert.Equal(0, s.m_Server.m_Accounts.Find("a6").m_LastSelIdx);
-        }
+        // The chooser lists both, the last selected marked; the first is picked.
+        Assert.True(ClientSession.WaitFor("Name: Second6 *"), Program.Screens());
+        Assert.Contains("Name: First6", Program.Screens());
+        Program.Command("click UIChooseList_Role1", false);
+        Assert.True(ClientSession.WaitFor("txt_roleName: First6"), Program.Screens());
+        Assert.Equal(0, m_Server.m_Accounts.Find("a6").m_LastSelIdx);
     }
 
     [Fact]
@@ -89,54 +81,74 @@ public class AccountJobsTests : IDisposable
         Start(1);
         m_Client.EnterMain("a8one");
         // The title bar's setting button opens the settings screen; its account page logs out.
-        m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIGameSettingMainUI", UISetting.TAG_Sound));
-        Panel<UISetting_Account>("UIGameSettingMainUI").SendMessage("Logout");
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UILogin") != null);
-        Assert.Null(UIManager.Singleton().GetCurrentUIWithName("UIMainInterface"));
+        Program.Command("click settingButton", false);
+        Assert.True(ClientSession.WaitFor("UIGameSettingMainUI (UIGameSettingMainUI)"), Program.Screens());
+        Program.Command("click Logout", false);
+        RunUntil(() => ClientSession.Shows("UILogin"));
+        Assert.False(ClientSession.Shows("UIMainInterface"));
 
         m_Client.EnterMain("a8two");
-        Assert.Equal("a8twox", DataUserManager.Singleton().GetUserInfo().UserName);
         Assert.Contains("txt_roleName: a8twox", Program.Screens());
     }
 
     [Fact]
-    public void NewPlayerChoosesAControlSchemeAndTheTutorialRaceStarts()
+    public void NewPlayerChoosesAControlSchemeAndRacesTheTutorialToItsResult()
     {
         Start(0);
         AddCharacter("a9", "Rookie9");
         m_Client.Login("a9");
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIChooseControl") != null);
-        Assert.Null(UIManager.Singleton().GetCurrentUIWithName("UIMainInterface"));
+        Assert.True(ClientSession.WaitFor("UIChooseControl (UIChooseControl)"), Program.Screens());
 
-        // The third scheme is picked, then the enter button starts the tutorial.
-        UIBase chooser = UIManager.Singleton().GetCurrentUIWithName("UIChooseControl");
-        chooser.transform.Find("2").SendMessage("ClickIcon");
-        chooser.SendMessage("ClickReturn");
+        // The third scheme is picked, then the enter button starts the tutorial race on the
+        // tutorial level of the tables.
+        Program.Command("click 2/ClickIcon", false);
+        Program.Command("click ClickReturn", false);
         Assert.Equal(2, GlobalValueManager.GetIsEnableOtherControl());
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIMainGame_GreenHand") != null);
-        DataLevelSendInfo level = (DataLevelSendInfo)m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL][0];
-        // Not the main scene the skip button (ClickExit) loads.
-        Assert.NotEqual("Scene_0_1", level.MapPrefab);
-        // The choice is kept with the character on the server (guide flag one above the scheme).
-        RunUntil(() => m_Server.m_Accounts.Find("a9").m_Characters[0].m_Info.bin_client_settings.client_settings.guide_greenhand_user_control_flag == 3);
+        Assert.True(ClientSession.WaitFor("UIMainGame_GreenHand (UIMainGame_GreenHand_B)"), Program.Screens());
+        DataLevelSendInfo level = (DataLevelSendInfo)m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL][m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL].Count - 1];
+        Assert.Equal(2000001u, level.ID);
+        Assert.Equal(DataConfigLevel.Singleton().GetLevelInfoByID(2000001).MapPrefab, level.MapPrefab);
+
+        // The race runs to its time-over and its result; the new car and the closing hints lead
+        // to the main interface, and the server keeps the tutorial as done.
+        Program.Command("wait 60", false);
+        Assert.True(ClientSession.WaitFor("UIResultGreenHand (UIGameResult_GreenHand)"), Program.Screens());
+        Program.Command("wait 3", false);
+        Program.Command("click OnClickMaskBg", false);
+        Assert.True(ClientSession.WaitFor("UIGetNewCarInterface_GreenHand (UIGetNewCar_GreenHand)"), Program.Screens());
+        Program.Command("wait 1", false);
+        Program.Command("click OKButton", false);
+        Program.Command("wait 8", false);
+        Assert.IsType<GameSceneMainUI>(GameSceneManager.Singleton().mCurrentLevel);
+        Assert.True(ClientSession.WaitFor("txt_roleName: Rookie9"), Program.Screens());
+        var kept = m_Server.m_Accounts.Find("a9").m_Characters[0].m_Info.bin_client_settings.client_settings;
+        Assert.Equal(1, (int)kept.guide_race_flag);
+        Assert.Equal(3, (int)kept.guide_greenhand_user_control_flag);
     }
 
     [Fact]
     public void DailySignInGivesTheDaysLoginReward()
     {
-        Start(1);
-        m_Client.EnterMain("a10");
-        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
-        ulong coins = user.CoinCount;
-        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_ONLINE_AWARDS_INFO);
+        ServerSettings settings = new ServerSettings();
+        settings.m_ConfigFolder = ConfigFolder();
+        settings.m_GuideRaceFlag = 1;
+        settings.m_DailyLoginAwards = true;
+        m_Client = new ClientSession("account-jobs-tests", settings);
+        RunUntil(() => ClientSession.Shows("UILogin"));
+        m_Client.Login("a10");
+        RunUntil(() => GameObject.Find("startButton") != null);
+        ClientSession.CreateCharacter("a10x");
 
-        // As the sign-in page claims it.
-        ActivityDataManager.Instance.ReqOnlineReceiveAwards();
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ONLINE_AWARDS_INFO].Count > 0);
-        RunUntil(() => user.last_enter_day_count == 1);
+        // The first login of the day shows day 1's row; its button claims it.
         LoginRewardConfigInfo day = DataConfigLoginReward.Singleton().GetInfo(1);
-        Assert.Equal(RewardType.ATTR, day.reward.type);
-        RunUntil(() => user.CoinCount == coins + day.reward.value);
+        Assert.True(ClientSession.WaitFor("m_txtCount: " + day.reward.value_str), Program.Screens());
+        Assert.Contains("m_DayLabel: " + day.Date, Program.Screens());
+        Program.Command("click UILoginReward_RewardButton", false);
+        Assert.True(ClientSession.WaitFor("UIGetReward (UIGetReward)"), Program.Screens());
+        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
+        RunUntil(() => user.last_enter_day_count == 1 && user.CoinCount == day.reward.value);
+        Assert.False(ClientSession.Shows("UILoginReward"));
+        Assert.True(ClientSession.Shows("UIMainInterface"));
     }
 
     [Fact]
