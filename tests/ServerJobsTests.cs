@@ -18,7 +18,6 @@ public class ServerJobsTests : IDisposable
 {
     private ClientSession m_Client;
     private ServerSettings m_Settings = new ServerSettings();
-    private string m_LoginServer;
     private System.Collections.Generic.List<PortalServer> m_Portals = new System.Collections.Generic.List<PortalServer>();
 
     public ServerJobsTests()
@@ -40,10 +39,6 @@ public class ServerJobsTests : IDisposable
         foreach (PortalServer portal in m_Portals)
         {
             portal.Stop();
-        }
-        if (m_LoginServer != null)
-        {
-            DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").LoginServer = m_LoginServer;
         }
     }
 
@@ -217,7 +212,6 @@ public class ServerJobsTests : IDisposable
         {
             m_Settings.m_PortalURL = samePortal ? portal.URL : other.URL;
             PlatformsPortal_GoogleMyCard.Singleton().mURL = portal.URL;
-            m_LoginServer = DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").LoginServer;
             DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").LoginServer = portal.URL;
             NetTests.NetProbe probe = m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REP_LOGIN);
             Program.Command("click UILogin_Tourist_Button", false);
