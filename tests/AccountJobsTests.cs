@@ -187,22 +187,4 @@ public class AccountJobsTests : IDisposable
         WebViewManager.Singleton().Init();
         Assert.False(WebViewManager.Singleton().GetIsShowUI());
     }
-
-    [Fact]
-    public void ScreenshotIsSharedAndItsFileClearedOnClose()
-    {
-        Start(1);
-        m_Client.EnterMain("f56");
-        new GameObject("Share").AddComponent<WeChatShare>();
-
-        // As the car detail screen's share button does.
-        m_Probe.SendEvent(GameEvent.SysEvent.EVENT_SYS_STAR_SHARE);
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIShare") != null);
-        Assert.Single(Directory.GetFiles(WeChatShare.ScreenShotRootPath()));
-        Assert.NotNull(Panel<UIShare>("UIShare")._shareTexture.mainTexture);
-
-        UIManager.Singleton().GetCurrentUIWithName("UIShare").SendMessage("OnButtonClicked_Close");
-        Assert.Null(UIManager.Singleton().GetCurrentUIWithName("UIShare"));
-        Assert.Empty(Directory.GetFiles(WeChatShare.ScreenShotRootPath()));
-    }
 }

@@ -1,0 +1,226 @@
+using System;
+using System.IO;
+using System.Linq;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+using static zenvodor.protocol.ss2c;
+using static GameSession;
+
+/// <summary>
+/// Social and activity jobs (architecture §8 F51-F53, F55, F56, G57) driven through the started
+/// client by click and type, against the game server stand-in on a free loopback port; where
+/// another player is involved it is a second connection (ProgressJobsTests.Peer).
+/// </summary>
+[Collection("Engine")]
+public class SocialJobsTests : IDisposable
+{
+    private ClientSession m_Client;
+    private GameServer m_Server;
+
+    /// <summary>
+    /// A new character with the shipped settings' starting stamina and money.
+    /// </summary>
+    private void Start(string account, byte startVipLevel = 0, bool dailyLogin = false)
+    {
+        ServerSettings settings = new ServerSettings();
+        settings.m_ConfigFolder = ConfigFolder();
+        settings.m_GuideRaceFlag = 1;
+        settings.m_StartStamina = 5;
+        settings.m_StartGoldCoins = 60000;
+        settings.m_StartDiamonds = 500;
+        settings.m_StartVipLevel = startVipLevel;
+        settings.m_DailyLoginAwards = dailyLogin;
+        m_Client = new ClientSession("social-jobs-tests", settings);
+        m_Server = m_Client.m_Server;
+        RunUntil(() => ClientSession.Shows("UILogin"));
+        m_Client.EnterMain(account);
+    }
+
+    public void Dispose()
+    {
+        if (m_Client != null)
+        {
+            m_Client.Dispose();
+        }
+        EngineHost.Reset();
+    }
+
+    private static void Click(string name)
+    {
+        Program.Command("click " + name, false);
+        Program.Command("wait 0.3", false);
+    }
+
+    private Session SessionOf(string account)
+    {
+        return m_Server.SessionsOf(account).Find(s => s.m_Character != null);
+    }
+
+    /// <summary>
+    /// The friends row showing that name.
+    /// </summary>
+    private static string FriendRow(string name)
+    {
+        for (int i = 0; GameObject.Find("FriendItem" + i) != null; i++)
+        {
+            if (GameObject.Find("FriendItem" + i).GetComponent<UIFriendPotRankItem>().RoleNameLabel.text == name)
+            {
+                return "FriendItem" + i;
+            }
+        }
+        return null;
+    }
+
+    [Fact]
+    public void PlayerIsSearchedFollowedAndGivenStaminaOnce()
+    {
+        Start("s1");
+        using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s1b", "Star1"))
+        {
+            uint star = m_Server.m_Accounts.Find("s1b").m_Characters[0].m_Info.char_id;
+            Click("UIMainInterface_FriendsButton");
+            Program.Command("type m_SearchInput " + star, false);
+            Click("UIRankInFriendsInterface/OnClickSearch");
+            Assert.True(ClientSession.WaitFor("m_playerName: Star1"));
+
+            Click("UIPlayerDetailInfo/OnClickCare");
+            RunUntil(() => FriendRow("Star1") != null);
+            Assert.Contains("m_CountLabel: 1/", Program.Screens());
+
+            Click(FriendRow("Star1") + "/OnClickSendButton");
+            RunUntil(() => peer.Last<RepMailList>() != null && peer.Last<RepMailList>().elems.Any(m => m != null && m.message_type == 2));
+            // A second gift the same day is refused by the client (FRIEND_7), and no mail follows.
+            int mails = peer.m_Got.Count(p => p is RepMailList);
+            Click(FriendRow("Star1") + "/OnClickSendButton");
+            Assert.True(ClientSession.WaitFor("FRIEND 7"));
+            Assert.Equal(mails, peer.m_Got.Count(p => p is RepMailList));
+        }
+    }
+
+    [Fact]
+    public void FriendRequestMailIsAcceptedAndTheStaminaMailClaimed()
+    {
+        Start("s2");
+        using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s2b", "Fan2"))
+        {
+            // The other player follows and gives stamina (reached on the server, as its follow and
+            // gift do): two friend mails arrive.
+            Session fan = SessionOf("s2b");
+            uint self = m_Server.m_Accounts.Find("s2").m_Characters[0].m_Info.char_id;
+            SocialHandlers.SendRelationMail(fan, self, zenvodor.app.mail.EMailContentType.NOTICE_TYPE_ADD_RELATION, 0, 0);
+            SocialHandlers.SendRelationMail(fan, self, zenvodor.app.mail.EMailContentType.NOTICE_TYPE_RELATION_PHYSICAL, (byte)zenvodor.app.unit.UnitModType.UMT_physical, 1);
+            RunUntil(() => EmailDataManager.Singleton().m_ListAllMail.Count == 2);
+            byte stamina = SessionOf("s2").m_Character.m_Info.physical;
+
+            Click("OpenMailButtonOnClick");
+            Click("UIMessageCenter_EmailButton");
+            Assert.False(GameObject.Find("UIMessageCenter_Item0") != null);
+            Click("UIMessageCenter_FriendButton");
+            Click("UIMessageCenter_Item0");
+            Assert.True(ClientSession.WaitFor("UiMessageDetail"));
+            // Accepting deletes the request and follows the sender back.
+            Click("UiMessageDetail/OnRecvClick");
+            RunUntil(() => FriendsDataManager.Instance.IsFriends(fan.m_Character.m_Info.char_id) && EmailDataManager.Singleton().m_ListAllMail.Count == 1);
+
+            Click("UIMessageCenter_Item0");
+            Assert.True(ClientSession.WaitFor("UiMessageDetail"));
+            Click("UiMessageDetail/OnRecvClick");
+            RunUntil(() => SessionOf("s2").m_Character.m_Info.physical == stamina + 1);
+            RunUntil(() => EmailDataManager.Singleton().m_ListAllMail.Count == 0);
+        }
+    }
+
+    [Fact]
+    public void EmptyLineIsNotSentAndTheNextLineWaitsForTheCoolDown()
+    {
+        Start("s3");
+        using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s3b", "Reader3"))
+        {
+            Click("UIMainInterface_ChatButton");
+            // An empty line is not sent (ChatDataManager.SendMsg) and starts no cool-down.
+            Program.Command("type UIChat/m_Input", false);
+            Click("UIChat/OnClickSend");
+            Program.Command("type UIChat/m_Input hello track", false);
+            Click("UIChat/OnClickSend");
+            RunUntil(() => peer.Last<ChatInfo>() != null);
+            Assert.Equal("hello track", peer.Last<ChatInfo>().chat_txt.TrimEnd('\0'));
+            Assert.True(ClientSession.WaitFor("hello track"));
+
+            // Within the world channel's cool-down the line stays in the input and is not sent.
+            Program.Command("type UIChat/m_Input again", false);
+            Click("UIChat/OnClickSend");
+            Assert.True(ClientSession.WaitFor("CHAT 1"));
+            Assert.Single(peer.m_Got.Where(p => p is ChatInfo));
+            Assert.Equal("again", GameObject.Find("UIChat/m_Input").GetComponent<UIInput>().value);
+        }
+    }
+
+    [Fact]
+    public void FleetOpensAfterItsCareerLevelAndIsCreatedFromItsScreen()
+    {
+        Start("s4");
+        Click("UIMainInterface_ShowFleetButton");
+        Assert.True(ClientSession.WaitFor("TIP 3"));
+        Assert.False(ClientSession.Shows("UIFleet2"));
+
+        // Career level 103 passed with a star (reached on the server: its pass record).
+        Session session = SessionOf("s4");
+        Net.ByteArray pass = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_PASS_INFO);
+        pass.Put((byte)1);
+        pass.Put((ushort)1);
+        pass.Put(1u);
+        pass.Put(DataConfigGame.fleet_open_copy_id);
+        pass.Put((byte)DataConfigGame.fleet_open_copy_star);
+        pass.Put(0u);
+        pass.Put(0u);
+        pass.Put((ushort)0);
+        session.Send(pass);
+        RunUntil(() => FleetDataManager.Instance.CanOpenFleet(false));
+
+        Click("UIMainInterface_ShowFleetButton");
+        Assert.True(ClientSession.WaitFor("UIFleet2"));
+        Click("UIFleet2/m_contentList/List/OnClickCreateCarTeam");
+        Program.Command("type UIFleetCreateWorld/m_txtName Comets", false);
+        Click("UIFleetCreateWorld/OnClickCreate");
+        RunUntil(() => FleetDataManager.Instance.HasCarTeam);
+        Assert.Equal("Comets", FleetMyData.Instance().name);
+        Assert.True(ClientSession.WaitFor("m_txtName: Comets"));
+    }
+
+    [Fact]
+    public void SignInIsClaimedOnceAndTheVipGiftAskedFromTheActivityCentre()
+    {
+        Start("s5", 1, true);
+        zenvodor.app.unit.CharacterInfoForClient info = SessionOf("s5").m_Character.m_Info;
+        Click("UIMainInterface_OpenActivityButton");
+        Assert.True(ClientSession.WaitFor("UIActivity"));
+
+        // The sign-in page is the first tab; the day's reward is taken once.
+        Click("UIActivity/m_contentList/Sign/OnClickSign");
+        RunUntil(() => info.last_enter_day_count == 1);
+        Click("UIActivity/m_contentList/Sign/OnClickSign");
+        Program.Command("wait 0.5", false);
+        Assert.Equal(1, info.last_enter_day_count);
+
+        // The VIP page: the VIP 1 day gift is asked of the shop (ShopDataManager.reqBuy).
+        NetTests.NetProbe probe = m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REQ_MALL_BUY_TYPE);
+        Click("tag_1/m_uiTog");
+        Click("award1/OnClickBuyDayGift");
+        RunUntil(() => probe.m_Got[GameEvent.WebEvent.kMSGIDX_REQ_MALL_BUY_TYPE].Count > 0);
+    }
+
+    [Fact]
+    public void CarDetailShareButtonShowsTheScreenshotInTheShareScreen()
+    {
+        Start("s6");
+        Click("UIMainInterface_ShowCarDetailButton");
+        Click("UIShowCarDetailInterface/OnClickShareButton");
+        Assert.True(ClientSession.WaitFor("UIShare"));
+        Assert.Single(Directory.GetFiles(WeChatShare.ScreenShotRootPath()));
+
+        Click("UIShare/OnButtonClicked_Close");
+        Assert.False(ClientSession.Shows("UIShare"));
+        Assert.Empty(Directory.GetFiles(WeChatShare.ScreenShotRootPath()));
+    }
+}
