@@ -32,10 +32,13 @@ public class GameCameraFeature : Controller
 
     object OnHandleListenInitFinish(object pSender)
     {
-        // Survive, TimeLimit, main types 12 and 13, and Boss sub type 13 get no fly-through, so
-        // the camera stays where it is and no ready event is sent from here.
+        // Survive, TimeLimit, main types 12 and 13, and Boss sub type 13 get no fly-through: the
+        // camera stays where it is and the race is ready at once.
         if ((uint)pSender == (uint)GameSceneLevel.Main.Survive || (uint)pSender == (uint)GameSceneLevel.Main.TimeLimit || (uint)pSender == 12u || (uint)pSender == 13u || (GameSceneManager.Singleton().mCurrentLevel.m_MainType == (uint)GameSceneLevel.Main.Boss && GameSceneManager.Singleton().mCurrentLevel.m_SubType == 13))
+        {
+            SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_GAME_READY, null);
             return null;
+        }
         // Starts at stage 2, so stages 0 and 1 are never played from this handler; mFeaturePos
         // needs at least three entries.
         mCurrentStep = 2;

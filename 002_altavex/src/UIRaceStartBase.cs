@@ -123,12 +123,15 @@ public class UIRaceStartBase : UIRaceBase
     }
 
     /// <summary>
-    /// The server's EnterScene: handled by the screen that asked for it, and by the shown screen
-    /// when a relogin brings the player back.
+    /// The server's EnterScene: handled by the screen that asked for it (by ReqTransferScene, or by
+    /// its own ReqTransfer into its level's scene), and by the shown screen when a relogin brings
+    /// the player back.
     /// </summary>
     private object OnHandleRepEnterScene(object arg)
     {
-        if (!m_IsReqTransfer && !NetReLoginFlow.Singleton().GetIsRelogin())
+        EnterScene Entered = arg as EnterScene;
+        bool IsOwnLevel = currentLevelData != null && Entered != null && Entered.location.scene_type_idx == currentLevelData.ID;
+        if (!m_IsReqTransfer && !IsOwnLevel && !NetReLoginFlow.Singleton().GetIsRelogin())
         {
             return null;
         }

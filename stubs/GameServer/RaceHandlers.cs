@@ -41,6 +41,7 @@ namespace GameServerStandIn
             reply.Put((byte)0);             // instance_create_rules.sub_rule_type
             reply.Put(1u);                  // instance_create_rules.max_allow_player_count
             session.Send(reply);
+            RaceModeHandlers.SendCompetitions(session, sceneType);
         }
 
         /// <summary>

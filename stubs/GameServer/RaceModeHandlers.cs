@@ -29,6 +29,11 @@ namespace GameServerStandIn
         private const uint SlotRewardCopper = 1000;
 
         /// <summary>
+        /// The scene the car challenge list transfers to (UICarChallengeRacingInterface).
+        /// </summary>
+        private const uint CarChallengeSceneId = 3001;
+
+        /// <summary>
         /// Copper of a world-league grade award, for each grade.
         /// </summary>
         private const uint GradeAwardCopper = 500;
@@ -715,6 +720,57 @@ namespace GameServerStandIn
                     Console.WriteLine("session " + session.m_ID + ": fleet took challenge slot " + slot.m_SlotID);
                 }
             }
+        }
+
+        /// <summary>
+        /// Called by RaceHandlers for each ReqTransfer: entering the car challenge list's scene
+        /// (3001) gets ss2c.NotifyPlayerCompetitionList { is_finish, ushort amount,
+        /// ClientCompetitionEle { competition_type, id (car - 1001), scene_id (a held slot), param_1
+        /// (its reward's seconds left), param_2 (no cooldown), ushort times (challenges run) } },
+        /// one for each car of the challenge levels in the Instance table.
+        /// </summary>
+        public static void SendCompetitions(Session session, uint sceneType)
+        {
+            if (session.m_Character == null || sceneType != CarChallengeSceneId)
+            {
+                return;
+            }
+            ModeState state = StateOf(session);
+            List<uint> cars = new List<uint>();
+            foreach (XmlElement row in GarageHandlers.Table("Instance"))
+            {
+                uint car = GarageHandlers.UInt(row, "Unlock_CarsID");
+                if (GarageHandlers.UInt(row, "MainType") == (uint)CompetitionType.eCAR_CHALLENGE_COMPETITION && car >= 1001 && !cars.Contains(car))
+                {
+                    cars.Add(car);
+                }
+            }
+            uint times;
+            state.m_Times.TryGetValue(CompetitionType.eCAR_CHALLENGE_COMPETITION, out times);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
+            reply.Put((byte)1);
+            reply.Put((ushort)cars.Count);
+            foreach (uint car in cars)
+            {
+                Slot held = null;
+                lock (s_CarSlots)
+                {
+                    foreach (Slot slot in SlotsOf(car).Values)
+                    {
+                        if (slot.m_CharID == session.m_Character.m_Info.char_id)
+                        {
+                            held = slot;
+                        }
+                    }
+                }
+                reply.Put((byte)CompetitionType.eCAR_CHALLENGE_COMPETITION);
+                reply.Put(car - 1001);
+                reply.Put(held == null ? 0u : held.m_SlotID + 1);
+                reply.Put(held == null ? 0u : RewardLeft(held));
+                reply.Put(0u);
+                reply.Put((ushort)times);
+            }
+            session.Send(reply);
         }
 
         private static Dictionary<uint, Slot> SlotsOf(uint car)
