@@ -13,7 +13,7 @@
 // Path with that method, as an inspector-wired onChange holds it).
 // Click handlers: a prefab's button sent its click to a method of a script by UIButtonMessage (target +
 // functionName). Each method of the game's scripts in the prefab whose name holds "Click", returning nothing and
-// taking nothing or the clicked GameObject, gets a clickable child named after it (under the object carrying the
+// taking nothing or the clicked GameObject (or an object), gets a clickable child named after it (under the object carrying the
 // script) wired that way; "Prefab clicks: Method ..." names handlers the name can't tell ("Prefab" may be a script).
 using System;
 using System.Collections;
@@ -243,7 +243,7 @@ namespace UnityEngine
                     ParameterInfo[] parameters = method.GetParameters();
                     bool named = method.Name.IndexOf("Click", StringComparison.OrdinalIgnoreCase) >= 0 && method.Name != "OnClick" && method.Name != "OnDoubleClick" && method.Name != "ClickButton";
                     if ((!named && !listed.Contains(method.Name)) || method.ReturnType != typeof(void) || method.IsSpecialName || method.IsGenericMethodDefinition
-                        || parameters.Length > 1 || (parameters.Length == 1 && parameters[0].ParameterType != typeof(GameObject))
+                        || parameters.Length > 1 || (parameters.Length == 1 && !parameters[0].ParameterType.IsAssignableFrom(typeof(GameObject)))
                         || (object)script.transform.Find(method.Name) != null)
                     {
                         continue;
