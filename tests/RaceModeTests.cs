@@ -162,45 +162,6 @@ public class RaceModeTests : IDisposable
     }
 
     [Fact]
-    public void InRaceNitroBrakePauseAndQuitReachTheCar()
-    {
-        EnterGame("m3");
-        uint level = DataConfigLevel.Singleton().infoDic.Find(l => l.MainType == CompetitionType.eCAREER_COMPETITION).ID;
-        CareerRacingStart(level);
-        RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is GameSceneMainCarrer);
-        GameSceneMainGame race = (GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel;
-        RunUntil(() => race.m_GameCarPlayer != null && UnityEngine.Object.FindObjectOfType<UIMainGame_B>() != null);
-        UIMainGame_B controls = UnityEngine.Object.FindObjectOfType<UIMainGame_B>();
-        GameCarPlayer car = race.m_GameCarPlayer;
-        // The player drives once the intro and the countdown are over.
-        RunUntil(() => !car.mIsControlByAI);
-
-        // Nitro spends one use of the charge and stacks one boost; the space bar brakes.
-        float charge = car.mNo2Value;
-        controls.OnPressNo2();
-        controls.OnReleaseNo2();
-        Assert.Equal(1, car.GetNo2Level());
-        Assert.True(car.mNo2Value < charge);
-        controls.OnClickSpace();
-        Assert.True(car.mIsSpace);
-
-        // Pause stops the race clock; resume counts down and lets it run again.
-        controls.OnClickStopGame();
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIMainGameStop") != null);
-        Assert.Equal(0f, Time.timeScale);
-        UIManager.Singleton().GetCurrentUIWithName("UIMainGameStop").GetComponent<UIMainGameStop>().ClickReturn();
-        RunUntil(() => Time.timeScale == 1f, 10);
-
-        // Quit goes back to the main scene.
-        controls.OnClickStopGame();
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIMainGameStop") != null);
-        int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
-        UIManager.Singleton().GetCurrentUIWithName("UIMainGameStop").GetComponent<UIMainGameStop>().ClickExit();
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered);
-        Assert.Equal(GlobalCacheValueManager.MainUISceneId, m_Probe.Last<EnterScene>(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE).location.scene_type_idx);
-    }
-
-    [Fact]
     public void GoldRaceSweepIsRefusedBeforeTheLevelIsFinishedAndPaysItsGoldAfter()
     {
         EnterGame("m4");
@@ -232,43 +193,6 @@ public class RaceModeTests : IDisposable
         // ReqTotalOfferRewardTimes ⇒ RepTotalOfferRewardTimes: one bounty race run so far.
         RunUntil(() => start.rewardCountLabel.text.Contains("/"));
         Assert.Equal("1/" + DataConfigLevel.Singleton().GetLevelInfoByID(level).MatchParam_Value[3], start.rewardCountLabel.text);
-    }
-
-    [Fact]
-    public void WorldLeagueMatchesThePlayerWithTheLeagueRobots()
-    {
-        EnterGame("m6");
-        uint matched = GameEvent.WebEvent.kMSGIDX_REP_COMP_WORLD_MACHING_LIST;
-        m_Probe.Watch(matched, GameEvent.SysEvent.EVENT_SYS_RECORDPATH_DOWNLOAD);
-        Open<UIWorldLeagueRacingStartInterface>("UIWorldLeagueRacingStartInterface", 0u);
-
-        // ReqWorldMaching ⇒ RepCompWorldMachingList: the player and three robots of LeagueAI.
-        RunUntil(() => m_Probe.m_Got[matched].Count > 0);
-        RepCompWorldMachingList list = m_Probe.Last<RepCompWorldMachingList>(matched);
-        Assert.Equal(User().ID, list.infoList[0].char_idx);
-        Assert.All(list.infoList.GetRange(1, list.num - 1), p => Assert.NotNull(DataConfigLeagueAI.Singleton().GetConfigInfo(p.char_idx)));
-
-        // The screen then fetches the first robot's recorded run.
-        RunUntil(() => m_Probe.m_Got[GameEvent.SysEvent.EVENT_SYS_RECORDPATH_DOWNLOAD].Count > 0);
-        Assert.Equal(DataConfigLeagueAI.Singleton().GetConfigInfo(list.infoList[1].char_idx).Path, m_Probe.m_Got[GameEvent.SysEvent.EVENT_SYS_RECORDPATH_DOWNLOAD][0]);
-    }
-
-    [Fact]
-    public void BigLeaguePrizePoolGrowsWithTheLeagueRacesAndTheRankListHasThePlayer()
-    {
-        EnterGame("m7");
-        Record(LevelOf(CompetitionType.eBIG_LEAGUE), 1);
-        UIBigLeague league = Open<UIBigLeague>("UIBigLeague");
-
-        // ReqLeagueJoinTimes ⇒ RepLeagueJoinTimes: one league race so far.
-        RunUntil(() => DataUserManager.Singleton().GetUserInstance().BigLeagueJoinTimes == 1);
-        RunUntil(() => league.m_no1Label.text == Mathf.FloorToInt(DataConfigGame.BigLeagueRewardLimit1 + DataConfigGame.BigLeagueRewardNum1).ToString());
-
-        // ReqBigLeagueRank ⇒ RepBigLeagueRankList, as the league's start screen asks: the player with the robots.
-        DataUserInstance instance = DataUserManager.Singleton().GetUserInstance();
-        instance.GetRankInfo(0, CompetitionType.eBIG_LEAGUE, true);
-        RunUntil(() => instance.GetRankInfo(0, CompetitionType.eBIG_LEAGUE) != null);
-        Assert.Contains(instance.GetRankInfo(0, CompetitionType.eBIG_LEAGUE).m_RankDataList, r => r.char_idx == User().ID);
     }
 
     [Fact]
@@ -315,34 +239,5 @@ public class RaceModeTests : IDisposable
         RunUntil(() => m_Probe.m_Got[doubled].Count > 0);
         Assert.Equal(1, m_Probe.Last<RaceMultipleResult>(doubled).result_type);
         RunUntil(() => User().CoinCount == coins + copper - result.m_doubleCostConfig.Cost_value);
-    }
-
-    [Fact]
-    public void CarChallengeSlotTakenAtOnceIsListedAsThePlayers()
-    {
-        EnterGame("m11");
-        uint slots = GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_INFO_LIST;
-        uint at = GameEvent.WebEvent.kMSGIDX_REP_CALC_RESULT_AT_ONCE_RESULT;
-        m_Probe.Watch(slots, at);
-        // As the challenge list does for a level of a car the player owns (LevelButtonOnClick).
-        UICarChallengeParkingInterface parking = Open<UICarChallengeParkingInterface>("UICarChallengeParkingInterface", 1001u);
-        RunUntil(() => m_Probe.m_Got[slots].Count == 1);
-        Assert.Empty(m_Probe.Last<RepCarChallengeInfoList>(slots).elems);
-
-        // The first free slot's finish-at-once button: ReqCalcResultAtOnce takes the slot.
-        UIShowParkingItemInfo slot = parking.GetComponentsInChildren<UIShowParkingItemInfo>()[0];
-        uint taken = slot.m_SlotID;
-        GameObject fast = slot.transform.Find("ButtonFast").gameObject;
-        UIEventListener.Get(fast).onClick(fast);
-        RunUntil(() => m_Probe.m_Got[at].Count == 1);
-        Assert.Equal(CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS, m_Probe.Last<RepCalcInsResultAtOnceResult>(at).result_type);
-
-        // Shown again, the screen asks again (ReqCarChallengeInfoList): the slot is the player's.
-        parking.gameObject.SetActive(false);
-        parking.gameObject.SetActive(true);
-        RunUntil(() => m_Probe.m_Got[slots].Count == 2);
-        CarChallengeInfoEle held = m_Probe.Last<RepCarChallengeInfoList>(slots).elems[0];
-        Assert.Equal(User().ID, held.char_id);
-        Assert.Equal(taken, held.slot_id);
     }
 }

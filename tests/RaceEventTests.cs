@@ -1,0 +1,248 @@
+using System;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+using zenvodor.app.scene;
+using static zenvodor.protocol.ss2c;
+using static GameSession;
+
+/// <summary>
+/// Challenges, leagues, events, in-race controls and results (architecture §8 C28-C37) in the
+/// started client (run/Program.cs scene), logged in to the main interface and driven by its
+/// start's click and wait commands against the game server stand-in on a free loopback port.
+/// </summary>
+[Collection("Engine")]
+public class RaceEventTests : IDisposable
+{
+    private ClientSession m_Client;
+    private GameServer m_Server;
+    private NetTests.NetProbe m_Probe;
+    private Session m_Session;
+
+    public RaceEventTests()
+    {
+        ServerSettings settings = new ServerSettings();
+        settings.m_ConfigFolder = ConfigFolder();
+        settings.m_GuideRaceFlag = 1;
+        m_Client = new ClientSession("race-event-tests", settings);
+        m_Server = m_Client.m_Server;
+        m_Probe = m_Client.Watch(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, GameEvent.UIEvent.EVENT_UI_SHOW_UITIP,
+            GameEvent.FightingEvent.EVENT_FIGHT_GAME_START, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE);
+        RunUntil(() => ClientSession.Shows("UILogin"));
+    }
+
+    public void Dispose()
+    {
+        m_Client.Dispose();
+    }
+
+    /// <summary>
+    /// Developer login of a new character, as UILogin and the creation screen do, who has car 1001,
+    /// stamina and the diamonds given (as a purchase would give them).
+    /// </summary>
+    private DataUserInfo EnterMain(string account, uint diamonds = 0)
+    {
+        m_Client.EnterMain(account);
+        RunUntil(() => m_Server.SessionsOf(account).Count > 0 && m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH].Count > 0);
+        m_Session = m_Server.SessionsOf(account)[0];
+        GarageHandlers.GarageState state = GarageHandlers.StateOf(m_Session);
+        if (!state.m_Cars.Exists(c => c.m_Template == 1001))
+        {
+            GarageHandlers.AddCar(m_Session, state, 1001);
+        }
+        m_Session.m_Character.m_Info.physical = 5;
+        GarageHandlers.SendModification(m_Session, (uint)zenvodor.app.unit.UnitModType.UMT_physical);
+        m_Session.m_Character.m_Info.gold = diamonds;
+        GarageHandlers.SendModification(m_Session, (uint)zenvodor.app.unit.UnitModType.UMT_gold);
+        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
+        RunUntil(() => user.PhysicalCount == 5 && user.DiamondCount == diamonds && DataUserManager.Singleton().GetUserCarPort().GetIsOwnCar(1001));
+        return user;
+    }
+
+    /// <summary>
+    /// Waits for the active object (a name or a path), then the start's click on it.
+    /// </summary>
+    private static void Click(string button)
+    {
+        RunUntil(() => GameObject.Find(button) != null);
+        Program.Command("click " + button, false);
+    }
+
+    private string LastTip()
+    {
+        return m_Probe.Last<UITipShowInfo>(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP).m_Message;
+    }
+
+    /// <summary>
+    /// The race selection's tile of the mode (tiles are named after their race type).
+    /// </summary>
+    private static void ClickTile(CompetitionType mode)
+    {
+        Click("UIMainInterface_StartGameButton");
+        RunUntil(() => ClientSession.Shows("UIRacingSelectionInterface"));
+        Click(((int)mode).ToString());
+    }
+
+    /// <summary>
+    /// Tile, the challenge list's level of car 1001 and its parking screen.
+    /// </summary>
+    private void OpenCarChallengeParking()
+    {
+        uint slots = GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_INFO_LIST;
+        m_Probe.Watch(slots);
+        ClickTile(CompetitionType.eCAR_CHALLENGE_COMPETITION);
+        // The list is built when the stand-in's challenge records come in; the parking screen's
+        // slots take their buttons when the car's taken slots come in.
+        int listed = m_Probe.m_Got[slots].Count;
+        Click("1201");
+        RunUntil(() => m_Probe.m_Got[slots].Count > listed);
+    }
+
+    [Fact]
+    public void CarChallengeSweepTakesAFreeSlotAndIsRefusedOnAHeldOne()
+    {
+        EnterMain("re1", 50);
+        uint atOnce = GameEvent.WebEvent.kMSGIDX_REP_CALC_RESULT_AT_ONCE_RESULT;
+        m_Probe.Watch(atOnce);
+        OpenCarChallengeParking();
+
+        // The first slot's finish-at-once button takes the free slot for its diamond.
+        Click("0/ButtonFast");
+        RunUntil(() => m_Probe.m_Got[atOnce].Count == 1);
+        Assert.Equal(CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS, m_Probe.Last<RepCalcInsResultAtOnceResult>(atOnce).result_type);
+
+        // Opened again, the slot is the player's, and a held slot can't be finished at once.
+        Click("UICarChallengeParkingInterface/OnClickReturn");
+        RunUntil(() => !ClientSession.Shows("UICarChallengeParkingInterface"));
+        OpenCarChallengeParking();
+        // Held slots are listed after the free ones: the last of the four.
+        Assert.Contains(string.Format(Localization.Get("CAR_CHALLENGE_1"), DataUserManager.Singleton().GetUserInfo().UserName), Program.Screens());
+        Click("3/ButtonFast");
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
+        Assert.Equal(Localization.Get("RACE_CARTEAMCHALLENGE9"), LastTip());
+        Assert.Single(m_Probe.m_Got[atOnce]);
+    }
+
+    [Fact]
+    public void CarChallengeRaceTakesNitroBrakeAndPauseAndItsQuitGoesBack()
+    {
+        EnterMain("re2");
+        OpenCarChallengeParking();
+        Click("0/Button");
+        Click("UICareerRacingPreparation_StartButton");
+
+        // The challenge's countdown screen starts the race.
+        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > 0);
+        GameSceneMainChallengeMaster race = (GameSceneMainChallengeMaster)GameSceneManager.Singleton().mCurrentLevel;
+        GameCarPlayer car = race.m_GameCarPlayer;
+        RunUntil(() => !car.mIsControlByAI);
+        float charge = car.mNo2Value;
+        Click("OnPressNo2");
+        Assert.Equal(1, car.GetNo2Level());
+        Assert.True(car.mNo2Value < charge);
+        Click("OnClickSpace");
+        Assert.True(car.mIsSpace);
+        Click("OnReleaseSpace");
+
+        // Pause stops the clock; resume counts down and lets it run again.
+        Click("OnClickStopGame");
+        RunUntil(() => Time.timeScale == 0f);
+        Click("UIMainGameStop/ClickReturn");
+        for (int i = 0; i < 100 && Time.timeScale != 1f; i++)
+        {
+            Program.Command("wait 0.1", false);
+        }
+        Assert.Equal(1f, Time.timeScale);
+
+        // Quit goes back to the main scene.
+        int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
+        Click("OnClickStopGame");
+        Click("UIMainGameStop/ClickExit");
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered);
+        Assert.Equal(GlobalCacheValueManager.MainUISceneId, m_Probe.Last<EnterScene>(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE).location.scene_type_idx);
+    }
+
+    [Fact]
+    public void FleetChallengeWithoutAFleetIsRefusedAndOffersTheFleetScreen()
+    {
+        EnterMain("re3");
+        ClickTile(CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
+        Assert.Equal(Localization.Get("RACE_CARTEAMCHALLENGE_REQUEST1"), LastTip());
+        Click("UITip_Button0");
+        RunUntil(() => ClientSession.Shows("UIFleet2"));
+        Assert.False(ClientSession.Shows("UICarTeamChallengeRacingInterface"));
+    }
+
+    [Fact]
+    public void WorldLeagueTileLeadsToItsRanksAwardsAndMatching()
+    {
+        EnterMain("re4");
+        uint matched = GameEvent.WebEvent.kMSGIDX_REP_COMP_WORLD_MACHING_LIST;
+        m_Probe.Watch(matched, GameEvent.WebEvent.KMSGIDX_REP_WORLD_LEAGUE_RANK);
+        ClickTile(CompetitionType.eWORLD_COMPETITION);
+        Click("OnClickEnter");
+        RunUntil(() => ClientSession.Shows("UIWorldMatchMain"));
+        Assert.Contains("m_GradeLabel: " + DataConfigWorldMatch.Singleton().GetCfgInfoBySubType(0).Name, Program.Screens());
+
+        // The weekly ranks ask the stand-in for this week's list.
+        Click("OnClickTop");
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.KMSGIDX_REP_WORLD_LEAGUE_RANK].Count > 0);
+        Click("UIWorldMatchTop/OnClickReturn");
+
+        // A grade award is refused before the league's career level is played.
+        Click("OnClickAward");
+        Click("m_Grid/1");
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
+        Assert.Equal(Localization.Get("TIP_3"), LastTip().Substring(0, Math.Min(LastTip().Length, Localization.Get("TIP_3").Length)));
+        Click("UITip_Button0");
+        Click("UIWorldMatchAward/OnClickReturn");
+
+        // The race button matches the player with the league's robots.
+        Click("OnClickRace");
+        RunUntil(() => m_Probe.m_Got[matched].Count > 0);
+        Assert.Equal(DataUserManager.Singleton().GetUserInfo().ID, m_Probe.Last<RepCompWorldMachingList>(matched).infoList[0].char_idx);
+    }
+
+
+    [Fact]
+    public void WorldLeagueButtonBeforeItsCareerLevelIsRefused()
+    {
+        EnterMain("re5");
+        Click("UIMainInterface_LeagueMatchButton");
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
+        Assert.False(ClientSession.Shows("UIWorldMatchEnter"));
+    }
+
+    [Fact]
+    public void BigLeagueRanksHaveLabelledTabsAndJoiningWithoutATicketOffersTheTicket()
+    {
+        EnterMain("re6");
+        uint ranks = GameEvent.WebEvent.KMSGIDX_REP_BIG_LEAGUE_RANK;
+        m_Probe.Watch(ranks);
+        Click("UIMainInterface_DailyRewardRaceButton");
+        RunUntil(() => ClientSession.Shows("UIBigLeague"));
+        Click("OnClickLastTop");
+        RunUntil(() => ClientSession.Shows("UIBigLeagueTop"));
+        Assert.Contains("Label: " + Localization.Get("UIBigLeagueTag_2"), Program.Screens());
+        RunUntil(() => m_Probe.m_Got[ranks].Count > 0);
+        Click("Tab3");
+        RunUntil(() => GameObject.Find("OldTop") != null && GameObject.Find("CurTop") == null);
+        Click("UIBigLeagueTop/OnClickClose");
+
+        Click("OnClickBtnJoin");
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
+        Assert.Equal(Localization.Get("BIG_LEAGUE_16"), LastTip());
+        Assert.False(ClientSession.Shows("UIBigRewardRacingInterface"));
+    }
+
+    [Fact]
+    public void RewardCarButtonOpensTheEventPageAndItsCloseHidesIt()
+    {
+        EnterMain("re7");
+        Click("UIMainInterface_RewardCarButton");
+        RunUntil(() => ClientSession.Shows("UIRewardCar"));
+        Click("UIRewardCar/OnClickClose");
+        RunUntil(() => !ClientSession.Shows("UIRewardCar"));
+    }
+}
