@@ -119,16 +119,6 @@ public class RaceModeTests : IDisposable
         return UIManager.Singleton().GetCurrentUIWithName(name).GetComponent<T>();
     }
 
-    /// <summary>
-    /// As the career map node does (UICareerMapPageManager.ClickNodeItem), then the start button.
-    /// </summary>
-    private void CareerRacingStart(uint level)
-    {
-        Open<UIBase>("UICareerRacingStartInterface", level);
-        GameObject button = GameObject.Find("UICareerRacingPreparation_StartButton");
-        button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-    }
-
     [Fact]
     public void OwnersRaceTileOpensTheOwnersRaceWithEachCarsFirstRacer()
     {
