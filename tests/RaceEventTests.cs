@@ -112,7 +112,7 @@ public class RaceEventTests : IDisposable
         Assert.Equal(CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS, m_Probe.Last<RepCalcInsResultAtOnceResult>(atOnce).result_type);
 
         // Opened again, the slot is the player's, and a held slot can't be finished at once.
-        Click("UICarChallengeParkingInterface/OnClickReturn");
+        Click("UICarChallengeParkingInterface/m_TitlePanelControl/returnButton");
         RunUntil(() => !ClientSession.Shows("UICarChallengeParkingInterface"));
         OpenCarChallengeParking();
         // Held slots are listed after the free ones: the last of the four.
@@ -188,7 +188,7 @@ public class RaceEventTests : IDisposable
         // The weekly ranks ask the stand-in for this week's list.
         Click("OnClickTop");
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.KMSGIDX_REP_WORLD_LEAGUE_RANK].Count > 0);
-        Click("UIWorldMatchTop/OnClickReturn");
+        Click("UIWorldMatchTop/m_TitlePanelControl/returnButton");
 
         // A grade award is refused before the league's career level is played.
         Click("OnClickAward");
@@ -196,7 +196,7 @@ public class RaceEventTests : IDisposable
         RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
         Assert.Equal(Localization.Get("TIP_3"), LastTip().Substring(0, Math.Min(LastTip().Length, Localization.Get("TIP_3").Length)));
         Click("UITip_Button0");
-        Click("UIWorldMatchAward/OnClickReturn");
+        Click("UIWorldMatchAward/m_TitlePanelControl/returnButton");
 
         // The race button matches the player with the league's robots.
         Click("OnClickRace");
