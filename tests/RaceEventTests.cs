@@ -27,7 +27,7 @@ public class RaceEventTests : IDisposable
         m_Client = new ClientSession("race-event-tests", settings);
         m_Server = m_Client.m_Server;
         m_Probe = m_Client.Watch(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, GameEvent.UIEvent.EVENT_UI_SHOW_UITIP,
-            GameEvent.FightingEvent.EVENT_FIGHT_GAME_START, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE);
+            GameEvent.FightingEvent.EVENT_FIGHT_GAME_START, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE, GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
         RunUntil(() => ClientSession.Shows("UILogin"));
     }
 
@@ -74,13 +74,17 @@ public class RaceEventTests : IDisposable
     }
 
     /// <summary>
-    /// The race selection's tile of the mode (tiles are named after their race type).
+    /// The race selection's tile of the mode (tiles are named after their race type, under their
+    /// page's grid).
     /// </summary>
     private static void ClickTile(CompetitionType mode)
     {
         Click("UIMainInterface_StartGameButton");
         RunUntil(() => ClientSession.Shows("UIRacingSelectionInterface"));
-        Click(((int)mode).ToString());
+        // A tile sits in its page's grid, named after the page's index.
+        UIRacingTypeControl tile = null;
+        RunUntil(() => (tile = Array.Find(UnityEngine.Object.FindObjectsOfType<UIRacingTypeControl>(), t => t.name == ((int)mode).ToString())) != null);
+        Click(tile.transform.parent.name + "/" + tile.name);
     }
 
     /// <summary>
@@ -244,5 +248,38 @@ public class RaceEventTests : IDisposable
         RunUntil(() => ClientSession.Shows("UIRewardCar"));
         Click("UIRewardCar/OnClickClose");
         RunUntil(() => !ClientSession.Shows("UIRewardCar"));
+    }
+
+    [Fact]
+    public void RaceResultLeadsThroughTheModesResultToTheRewardAndItsDoubleRewardPaysAgain()
+    {
+        DataUserInfo user = EnterMain("re8");
+        ClickTile(CompetitionType.eCAR_MASTER_COMPETITION);
+        Click("1101");
+        RunUntil(() => ClientSession.Shows("UIOwnersRacingStartInterface"));
+        // The start screen hooks its start button when it starts.
+        Program.Command("wait 0.5", false);
+        Click("m_StartButton");
+
+        // The owners' race runs to its time limit; its result count, then the mode's result.
+        for (int i = 0; i < 150 && !ClientSession.Shows("UIResultCount"); i++)
+        {
+            Program.Command("wait 1", false);
+        }
+        // The count shows its lines before its background takes a click.
+        Program.Command("wait 2", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultOwner"));
+        Program.Command("wait 0.5", false);
+        Click("UIResultOwner/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultCareerReward"));
+
+        // The double reward pays the race's copper once more and goes back to the main scene.
+        uint copper = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT).copper;
+        ulong coins = user.CoinCount;
+        int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
+        Click("DoubleRewardBtnClicked");
+        RunUntil(() => user.CoinCount == coins + copper);
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered);
     }
 }

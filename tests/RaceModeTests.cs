@@ -209,25 +209,4 @@ public class RaceModeTests : IDisposable
         // ReqChallengeRangList ⇒ RepChallengeRangeList: one distance race on the server.
         RunUntil(() => screen.m_RaceTimesLabel.text == string.Format(Localization.Get("UIChallengeRace_4"), 1));
     }
-
-    [Fact]
-    public void DoubleRewardOfAGoldRaceIsPaidInGoldCoins()
-    {
-        EnterGame("m10");
-        uint copper = Record(LevelOf(CompetitionType.eGOLD_COMPETITION), 1);
-        uint doubled = GameEvent.WebEvent.kMSGIDX_REP_CALC_RESULT_MULTIPLE_RESULT;
-        m_Probe.Watch(doubled);
-        UIResultRewardInfo info = new UIResultRewardInfo();
-        info.m_RaceType = (uint)GameSceneManager.GameSceneType.RACE_GOLDENCHALLENGE;
-        info.m_rewardInfoList = new List<RewardElemInfo>();
-        UIResultCareerReward result = Open<UIResultCareerReward>("UIResultCareerReward", info);
-        Assert.True(result.m_doubleRewardBtn.activeSelf);
-
-        // ReqCalcResultMultiple ⇒ RaceMultipleResult: the DoubleCost price is taken, the race's gold paid again.
-        ulong coins = User().CoinCount;
-        result.DoubleRewardBtnClicked();
-        RunUntil(() => m_Probe.m_Got[doubled].Count > 0);
-        Assert.Equal(1, m_Probe.Last<RaceMultipleResult>(doubled).result_type);
-        RunUntil(() => User().CoinCount == coins + copper - result.m_doubleCostConfig.Cost_value);
-    }
 }
