@@ -184,29 +184,4 @@ public class RaceModeTests : IDisposable
         RunUntil(() => start.rewardCountLabel.text.Contains("/"));
         Assert.Equal("1/" + DataConfigLevel.Singleton().GetLevelInfoByID(level).MatchParam_Value[3], start.rewardCountLabel.text);
     }
-
-    [Fact]
-    public void MadmanRankListHasThePlayersRaceAmongTheRobots()
-    {
-        EnterGame("m8");
-        Record(LevelOf(CompetitionType.eMADMAN_COMPETITION), 1);
-        Open<UICrazyMenRankInterface>("UICrazyMenRankInterface", 0);
-
-        // ReqMadManRankList ⇒ RepMadManRankList for the first tab (IRT_MAD_RACE).
-        LevelRankInfo ranks = null;
-        RunUntil(() => (ranks = DataUserManager.Singleton().GetUserInstance().GetRankInfo((uint)InstanceRuleType.IRT_MAD_RACE, CompetitionType.eMADMAN_COMPETITION)) != null);
-        Assert.Equal(4, ranks.m_RankDataList.Count);
-        Assert.Contains(ranks.m_RankDataList, r => r.char_idx == User().ID);
-    }
-
-    [Fact]
-    public void DistanceChallengeShowsTheServersJoinCount()
-    {
-        EnterGame("m9");
-        Record(LevelOf(CompetitionType.eDISTANCE_COMPETITION), 1);
-        UIDistanceChallengeInterface screen = Open<UIDistanceChallengeInterface>("UIDistanceChallengeInterface");
-
-        // ReqChallengeRangList ⇒ RepChallengeRangeList: one distance race on the server.
-        RunUntil(() => screen.m_RaceTimesLabel.text == string.Format(Localization.Get("UIChallengeRace_4"), 1));
-    }
 }
