@@ -198,7 +198,8 @@ public class RaceEventTests : IDisposable
         Click("OnClickAward");
         Click("m_Grid/1");
         RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
-        Assert.Equal(Localization.Get("TIP_3"), LastTip().Substring(0, Math.Min(LastTip().Length, Localization.Get("TIP_3").Length)));
+        LevelDataInfo career = DataConfigLevel.Singleton().GetLevelInfoByID(DataConfigGame.world_match_open_copy_id);
+        Assert.Equal(string.Format(Localization.Get("TIP_3"), DataConfigGame.world_match_open_copy_star, career.Name), LastTip());
         Click("UITip_Button0");
         Click("UIWorldMatchAward/m_TitlePanelControl/returnButton");
 
