@@ -134,6 +134,7 @@ namespace GameServerStandIn
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_BIG_LEAGUE_SELF_RANK, OnReqBigLeagueRanking);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MADMAN_RANK_LIST, OnReqMadManRankList);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CHALLENGE_RANG_LIST, OnReqChallengeRangList);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_LANBETEC_TOP_RANK, OnReqLanbetecTopRank);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CARRER_TOP_RANK, OnReqCarrerTopRank);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MORALE_TOP_RANK, OnReqMoraleTopRank);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PVP_TOP_RANK, OnReqPvpTopRank);
@@ -1371,6 +1372,37 @@ namespace GameServerStandIn
                 reply.Put(player == null ? 0u : player.m_Info.pvp_score);
                 reply.Put(0u);              // car_tmp_id
                 reply.Put(Score(r));
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqLanbetecTopRank { byte rank_type, char_idx } → ss2c.RepLanbetecTopRank {
+        /// is_finish, rank_type, self_ranking, ushort amount, RepLanbetecTopRankItem { char_idx,
+        /// distance (hundredths), time (ms) } }: the distance challenge races, farthest first for
+        /// rank type 0, quickest first for type 1.
+        /// </summary>
+        private static void OnReqLanbetecTopRank(Session session, ByteArray bin)
+        {
+            byte type;
+            uint charID;
+            bin.Get_(out type);
+            bin.Get_(out charID);
+            List<RaceResult> list = Ranked(r => r.m_Mode == CompetitionType.eDISTANCE_COMPETITION);
+            if (type == 1)
+            {
+                list.Sort((a, b) => a.m_CostTime.CompareTo(b.m_CostTime));
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_LANBETEC_TOP_RANK);
+            reply.Put((byte)1);
+            reply.Put(type);
+            reply.Put(PlaceOf(list, charID));
+            reply.Put((ushort)list.Count);
+            foreach (RaceResult r in list)
+            {
+                reply.Put(r.m_CharID);
+                reply.Put(r.m_Distance * 100);
+                reply.Put(r.m_CostTime);
             }
             session.Send(reply);
         }
