@@ -210,18 +210,26 @@ public class UIManager : Controller
     /// <summary>
     /// A level is about to load (a race, or back to the main scene): the screens of the old one
     /// go, and each screen shown after it (the race HUD, the career map) is built afresh; tips stay.
+    /// The front screen stays: it is the one asking for the load (from its ShowUI, a click or a
+    /// reply) and goes on with the new level (the car shop, the online race's room).
     /// </summary>
     private object OnHandleSceneWillLoad(object pSender)
     {
-        foreach (UIBase vUI in m_UIMap.Values)
+        UIBase vFront = m_ShowList.Count > 0 ? m_ShowList[m_ShowList.Count - 1] : null;
+        foreach (string vName in new List<string>(m_UIMap.Keys))
         {
+            UIBase vUI = m_UIMap[vName];
+            if (vUI != null && vUI == vFront)
+            {
+                continue;
+            }
             if (vUI != null)
             {
                 Destroy(vUI.gameObject);
             }
+            m_UIMap.Remove(vName);
         }
-        m_UIMap.Clear();
-        m_ShowList.Clear();
+        m_ShowList.RemoveAll(delegate(UIBase vUI) { return vUI != vFront; });
         return null;
     }
 
