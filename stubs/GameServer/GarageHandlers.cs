@@ -1446,6 +1446,16 @@ namespace GameServerStandIn
                 {
                     AddItem(session, state, row.Gain_Resource_Type, (ushort)(row.Gain_Resource_Value * num), ItemAction.ITEM_ACTION_CREATE);
                 }
+                if (row.Exchange_Type == 13)
+                {
+                    // An investment tier (list 13, UIInvest) is taken in order: the flag counts the tiers bought.
+                    CharacterInfoForClient c = session.m_Character.m_Info;
+                    lock (c)
+                    {
+                        c.investFlag++;
+                    }
+                    SendModification(session, UnitModType.UMT_invest, BitConverter.GetBytes(c.investFlag));
+                }
             }
             Console.WriteLine("session " + session.m_ID + ": shop buy " + rowID + " x" + num + ": " + error);
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT);

@@ -220,12 +220,34 @@ namespace PortalStandIn
             {
                 return "<belravel><state value=\"" + Escape(m_Settings.m_UpdateState) + "\"/></belravel>";
             }
+            if (path.EndsWith("/pp/activity_rest_num"))
+            {
+                return CarSale(query);
+            }
             if (path.EndsWith("/pp/login"))
             {
                 string reply = Login(query, false);
                 return m_Settings.m_JsonPlatforms.Contains(query["platform"] ?? string.Empty) ? JsonLogin(reply) : reply;
             }
             return State(STATE_BAD_ACCOUNT, string.Empty);
+        }
+
+        /// <summary>
+        /// The car sale of the realm asked for (ShopDataManager.GetCarSaleData): each product (shop
+        /// row) with the units left.
+        /// </summary>
+        private string CarSale(NameValueCollection query)
+        {
+            StringBuilder products = new StringBuilder();
+            Dictionary<uint, uint> sale;
+            if (m_Settings.m_CarSales.TryGetValue(query["serverRealmID"] ?? string.Empty, out sale))
+            {
+                foreach (KeyValuePair<uint, uint> product in sale)
+                {
+                    products.Append("<product productId=\"" + product.Key + "\" restNum=\"" + product.Value + "\"/>");
+                }
+            }
+            return "<belravel><state value=\"0\"/><products>" + products + "</products></belravel>";
         }
 
         private string Login(NameValueCollection query, bool binding)

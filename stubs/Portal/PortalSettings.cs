@@ -39,6 +39,10 @@ namespace PortalStandIn
         /// </summary>
         public List<string> m_JsonPlatforms = new List<string>();
         public List<string> m_JsonKeys = new List<string>();
+        /// <summary>
+        /// Car sale of each server realm: shop row id → units left (/pp/activity_rest_num).
+        /// </summary>
+        public Dictionary<string, Dictionary<uint, uint>> m_CarSales = new Dictionary<string, Dictionary<uint, uint>>();
 
         /// <summary>
         /// Reads the settings file (--settings FILE, else portal.settings beside the program when
@@ -104,6 +108,17 @@ namespace PortalStandIn
                     break;
                 case "json_key":
                     m_JsonKeys.Add(value);
+                    break;
+                case "car_sale":
+                    string[] sale = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (sale.Length >= 3)
+                    {
+                        if (!m_CarSales.ContainsKey(sale[0]))
+                        {
+                            m_CarSales[sale[0]] = new Dictionary<uint, uint>();
+                        }
+                        m_CarSales[sale[0]][uint.Parse(sale[1])] = uint.Parse(sale[2]);
+                    }
                     break;
                 case "account":
                     string[] parts = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
