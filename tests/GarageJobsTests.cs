@@ -81,6 +81,47 @@ public class GarageJobsTests : IDisposable
         Program.Command("click " + button, false);
     }
 
+    /// <summary>
+    /// Career level played with the stars given, as the server's pass list (RepInstancePassInfo)
+    /// tells it after a race; the races issue plays the level itself.
+    /// </summary>
+    private void PassCareer(uint level, byte stars)
+    {
+        Net.ByteArray reply = m_Session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_PASS_INFO);
+        reply.Put((byte)1);
+        reply.Put((ushort)1);
+        reply.Put((uint)1);
+        reply.Put(level);
+        reply.Put(stars);
+        reply.Put((uint)0);
+        reply.Put((uint)0);
+        reply.Put((ushort)0);
+        m_Session.Send(reply);
+        RunUntil(() => DataUserManager.Singleton().GetUserInstance().HadPlayedEle(level, stars));
+    }
+
+    [Fact]
+    public void Explore()
+    {
+        EnterMain("gjx", 1001);
+        GiveMoney(5000, 500);
+        PassCareer(101, 1);
+        Click("UIMainInterface_CarModificationButton");
+        RunUntil(() => ClientSession.Shows("UIUpdateCarInterface"));
+        Program.Command("wait 1", false);
+        System.Console.WriteLine("CLICKING");
+        Program.Command("click UIUpdateCar_PaintBtn", false);
+        Program.Command("wait 1", false);
+        System.Console.WriteLine(Program.Screens());
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.Transform)))
+        {
+            UnityEngine.Transform t = (UnityEngine.Transform)o;
+            string path = t.name;
+            for (UnityEngine.Transform up = t.parent; up != null; up = up.parent) path = up.name + "/" + path;
+            if (path.Contains("m_paintPane")) System.Console.WriteLine("OBJ " + path + " " + t.gameObject.activeInHierarchy + " " + string.Join(",", System.Array.ConvertAll(t.GetComponents<UnityEngine.Component>(), c => c.GetType().Name)));
+        }
+    }
+
     [Fact]
     public void NextCarButtonMakesTheNextCarTheServersCurrentCar()
     {
