@@ -29,7 +29,7 @@ public static class Program
             "DataUserManager", "GameSceneManager", "NetGameFlow", "NetReLoginFlow", "GamePlatformManager", "SoundManager",
             "GateIPRequest", "IncrementalUpdateManager", "CrashListener", "Debug_Crash", "WebViewManager", "VoiceController", "VoiceChatManager", "VoiceRecord",
             "VoiceDataManager", "DataUpload", "DetectorsListen", "-MainGreenHand", "CarResourcesManager",
-            "GirlResourcesManager", "GamePushManager", "IxvoNoThirdParty", "PlatformsPortal_*", "SDK*Manager", "SDK*JavaMsgReceiver" },
+            "GirlResourcesManager", "GamePushManager", "LoactionNotification", "IxvoNoThirdParty", "PlatformsPortal_*", "SDK*Manager", "SDK*JavaMsgReceiver" },
     };
 
     static List<Assembly> s_Assemblies = new List<Assembly>();
@@ -237,6 +237,8 @@ public static class Program
         switch (parts[0])
         {
             case "quit":
+                // The player leaves the app: its scripts hear it go to the background first.
+                EngineHost.Pause(true);
                 return false;
             case "wait":
                 float seconds = float.Parse(parts[1], CultureInfo.InvariantCulture);

@@ -188,7 +188,7 @@ public class Notification_IOS : MonoBehaviour
 	//新建气泡
     public static void createNotificationWithBody(string body, string key, int time)
     {
-    
+        LocalNotifications.Schedule(body, key, time);
     }
 
 	//发送通知 
@@ -204,7 +204,7 @@ public class Notification_IOS : MonoBehaviour
 	//取消通知
     public static void cancelNotification(string key)
     {
-    
+        LocalNotifications.Cancel(key);
     }
 
 	//取消某个通知
@@ -219,7 +219,7 @@ public class Notification_IOS : MonoBehaviour
 	//取消全部通知
     public static void cancelAllNotification()
     {
-    
+        LocalNotifications.CancelAll();
     }
 	public static void cancelAllIOSLocationNotification()
 	{

@@ -89,6 +89,24 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
+        // The player leaves the app (true) or comes back to it (false): every active script gets
+        // OnApplicationFocus and OnApplicationPause, in the order a phone gives them.
+        public static void Pause(bool paused)
+        {
+            string[] order = paused ? new[] { "OnApplicationFocus", "OnApplicationPause" } : new[] { "OnApplicationPause", "OnApplicationFocus" };
+            foreach (string message in order)
+            {
+                object value = message == "OnApplicationPause" ? paused : !paused;
+                foreach (GameObject go in Scene.LiveObjects())
+                {
+                    if (go.activeInHierarchy)
+                    {
+                        Messages.Send(go, message, value, false);
+                    }
+                }
+            }
+        }
+
         // Runs frames of deltaTime seconds until the given time has passed (or the game asked to quit).
         public static void Run(float seconds, float deltaTime)
         {
