@@ -256,7 +256,7 @@ public static class Program
                 }
                 return true;
             case "click":
-                GameObject target = GameObject.Find(parts.Length > 1 ? parts[1] : "");
+                GameObject target = FindActive(parts.Length > 1 ? parts[1] : "");
                 if (target == null)
                 {
                     Console.WriteLine("no active object " + (parts.Length > 1 ? parts[1] : ""));
@@ -298,6 +298,38 @@ public static class Program
                 Console.WriteLine("commands: click NAME | type NAME TEXT | wait SECONDS | screens | quit");
                 return true;
         }
+    }
+
+    // GameObject.Find, or with "#N" after the path the Nth active object on that path (list cells
+    // of one name: "m_grid/m_itemPrefab(Clone)#2").
+    public static GameObject FindActive(string path)
+    {
+        int hash = path.LastIndexOf('#');
+        int nth;
+        if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out nth))
+        {
+            return GameObject.Find(path);
+        }
+        string[] names = path.Substring(0, hash).Split('/');
+        foreach (Object found in Object.FindObjectsOfType(typeof(Transform)))
+        {
+            Transform at = (Transform)found;
+            if (!at.gameObject.activeInHierarchy || at.name != names[names.Length - 1])
+            {
+                continue;
+            }
+            Transform up = at.parent;
+            int i = names.Length - 2;
+            for (; i >= 0 && up != null && up.name == names[i]; i--)
+            {
+                up = up.parent;
+            }
+            if (i < 0 && --nth == 0)
+            {
+                return at.gameObject;
+            }
+        }
+        return null;
     }
 
     static Component FirstInChildren(GameObject go, string typeName)

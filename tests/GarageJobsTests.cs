@@ -77,7 +77,7 @@ public class GarageJobsTests : IDisposable
 
     private static void Click(string button)
     {
-        RunUntil(() => GameObject.Find(button) != null);
+        RunUntil(() => Program.FindActive(button) != null);
         Program.Command("click " + button, false);
         Program.Command("wait 0.5", false);
     }
@@ -202,5 +202,46 @@ public class GarageJobsTests : IDisposable
         Click("Item_1/UIShop_BuyButton");
         Assert.True(Tip("SHOP_0"));
         Assert.Equal(60 - gold.Buy_Resource_Value, (ulong)m_Session.m_Character.m_Info.gold);
+    }
+
+    [Fact]
+    public void SuitPaintBoughtOnThePaintTabIsPaidAndPutOnTheCar()
+    {
+        EnterMain("gj16", 1001);
+        DataUserInfo user = GiveMoney(0, 150);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        DataCarInfo car = DataUserManager.Singleton().GetUserCarPort().GetCurCarData();
+
+        // The refit screen's paint tab lists the base paint and the car's suit paint; the second
+        // is picked and its button buys it for diamonds, then puts it on the car.
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        Click("UIUpdateCar_PaintBtn");
+        Click("m_itemPrefab(Clone)/OnClickItem#2");
+        Click("m_carPaintView/OnClickButton");
+        CarPaintConfigInfo paint = DataConfigCarPaint.Singleton().getInfoByCarIdAndPathType(car.m_CarID, 7);
+        RunUntil(() => car.m_PaintInfo.curr_idx == paint.ID);
+        Assert.Equal(150 - (ulong)paint.Cost_Value, user.DiamondCount);
+        Assert.Equal(paint.ID, m_State.m_Cars[0].m_SuitPaint);
+    }
+
+    [Fact]
+    public void Explore()
+    {
+        EnterMain("gjx", 1001);
+        GiveMoney(5000, 500);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        Click("UIUpdateCar_PaintBtn");
+        System.Console.WriteLine("CLICKING");
+        System.Console.WriteLine(Program.Screens());
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.Transform)))
+        {
+            UnityEngine.Transform t = (UnityEngine.Transform)o;
+            string path = t.name;
+            for (UnityEngine.Transform up = t.parent; up != null; up = up.parent) path = up.name + "/" + path;
+            if (t.gameObject.activeInHierarchy && path.Contains("UIUpdateCarInterface") && (path.Contains("Click") || path.Contains("Btn") || path.Contains("Item"))) System.Console.WriteLine("OBJ " + path);
+        }
     }
 }

@@ -612,7 +612,8 @@ public class ShopDataManager : DataUserBase
             {
                 foreach (CarPaintInfoObj obj in info.m_PaintInfo.elems)
                 {
-                    if (obj.paint_idx == paintId)
+                    // The list's slots past its amount are empty.
+                    if (obj != null && obj.paint_idx == paintId)
                     {
                         return true;
                     }
