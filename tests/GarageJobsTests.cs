@@ -225,23 +225,86 @@ public class GarageJobsTests : IDisposable
         Assert.Equal(paint.ID, m_State.m_Cars[0].m_SuitPaint);
     }
 
-    [Fact]
-    public void Explore()
+    /// <summary>
+    /// The path of the backpack's first-page cell that shows the item.
+    /// </summary>
+    private static string PackCell(uint item)
     {
-        EnterMain("gjx", 1001);
-        GiveMoney(5000, 500);
-        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
-        Click("UIMainInterface_CarModificationButton");
-        Opened("UIUpdateCarInterface");
-        Click("UIUpdateCar_PaintBtn");
-        System.Console.WriteLine("CLICKING");
-        System.Console.WriteLine(Program.Screens());
-        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.Transform)))
-        {
-            UnityEngine.Transform t = (UnityEngine.Transform)o;
-            string path = t.name;
-            for (UnityEngine.Transform up = t.parent; up != null; up = up.parent) path = up.name + "/" + path;
-            if (t.gameObject.activeInHierarchy && path.Contains("UIUpdateCarInterface") && (path.Contains("Click") || path.Contains("Btn") || path.Contains("Item"))) System.Console.WriteLine("OBJ " + path);
-        }
+        UIPackItem cell = null;
+        RunUntil(() => (cell = System.Array.Find(UnityEngine.Object.FindObjectsOfType<UIPackItem>(),
+            i => i.info != null && i.info.id == item && i.transform.parent.parent.name == "page0")) != null);
+        return "page0/m_items/" + cell.name;
+    }
+
+    [Fact]
+    public void PackItemsAreSoldAndAChestIsOpened()
+    {
+        EnterMain("gj17", 1001);
+        ItemConfigInfo part = DataConfigItem.Singleton().getItemConfigInfo(3002);
+        ItemConfigInfo chest = DataConfigItem.Singleton().getItemConfigInfo(3004);
+        // As race rewards give them.
+        GarageHandlers.AddItem(m_Session, m_State, part.ID, 3, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        GarageHandlers.AddItem(m_Session, m_State, chest.ID, 1, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        ItemDataManager items = ItemDataManager.Instance;
+        RunUntil(() => items.GetHasItemCount(part.ID) == 3 && items.GetHasItemCount(chest.ID) == 1);
+        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
+        ulong coins = user.CoinCount;
+
+        // The pack button opens the backpack: the part's cell opens the item box, whose sell
+        // button sells the stack; the chest's cell opens the chest, which holds a part.
+        Click("UIMainInterface_OpenPackButton");
+        Opened("UIPack");
+        Click(PackCell(part.ID) + "/OnClickItem");
+        Opened("UIItemInfoBox");
+        Click("UIItemInfoBox/OnSellClick");
+        RunUntil(() => items.GetHasItemCount(part.ID) == 0);
+        RunUntil(() => user.CoinCount == coins + 3 * (ulong)part.sell_value);
+        Click(PackCell(chest.ID) + "/OnClickItem");
+        RunUntil(() => items.GetHasItemCount(chest.ID) == 0 && items.GetHasItemCount(part.ID) == 1);
+        Assert.False(m_State.m_Items.Exists(i => i.m_Type == chest.ID));
+    }
+
+    [Fact]
+    public void GoodsBoughtInTheSecretShopArePaidAndTheShopRefreshes()
+    {
+        EnterMain("gj40", 1001);
+        DataUserInfo user = GiveMoney(100000, 1000);
+
+        // The secret shop button opens the shop with its goods; a good's buy button buys it and
+        // the refresh button draws new goods.
+        Click("UIMainInterface_OpenSecretShopButton");
+        RunUntil(() => System.Array.Exists(UnityEngine.Object.FindObjectsOfType<SecretShopItem>(), i => i.m_Info != null));
+        Opened("UISecretShop");
+        SecretShopItem goods = System.Array.Find(UnityEngine.Object.FindObjectsOfType<SecretShopItem>(), i => i.m_Info != null);
+        bool coins = goods.m_Info.buy_type == zenvodor.app.item.UseEffectType.USE_ITEM_EFFECT_COPPER;
+        ulong price = goods.m_Info.buy_value;
+        Click(goods.name + "/BuyButtonOnClick");
+        RunUntil(() => goods.m_Info.is_buy == 1);
+        Assert.Equal(coins ? 100000 - price : 100000, user.CoinCount);
+        Assert.Equal(coins ? 1000 : 1000 - price, user.DiamondCount);
+        Click("OnRefreshBtnClicked");
+        RunUntil(() => goods.m_Info == null || goods.m_Info.is_buy == 0);
+    }
+
+    [Fact]
+    public void DiamondDrawOfTheLotteryIsPaidAndGivesItsPrize()
+    {
+        EnterMain("gj41", 1001);
+        DataUserInfo user = GiveMoney(0, 1000);
+        PassCareer(DataConfigGame.lottery_open_copy_id, (byte)DataConfigGame.lottery_open_copy_star);
+        LotteryConfigInfoStyle draw = DataConfigLotteryStyle.Singleton().GetConfigInfo(UILotteryMain.LOTTERY_TYPE_GOLD);
+        m_Probe.Watch(GameEvent.EventLottery.EVENT_LOTTERY_COMEBACK);
+
+        // The treasure button opens the lottery; its diamond draw spins the wheel and the prize
+        // comes back from the server.
+        Click("UIMainInterface_TreasureButton");
+        Opened("UILottery2");
+        Click("OnClickStyle2");
+        RunUntil(() => m_Probe.m_Got[GameEvent.EventLottery.EVENT_LOTTERY_COMEBACK].Count > 0);
+        List<zenvodor.protocol.ss2c.LottertInfo2C> prizes = (List<zenvodor.protocol.ss2c.LottertInfo2C>)m_Probe.m_Got[GameEvent.EventLottery.EVENT_LOTTERY_COMEBACK][0];
+        LotteryConfigInfo2 prize = DataConfigLottery2.Singleton().GetConfigInfo(prizes[prizes.Count - 1].lattice_idx);
+        ulong won = prize.TypeArr[0] == 1 && prize.IDArr[0] == (uint)zenvodor.app.unit.UnitModType.UMT_gold ? prize.ValueArr[0] : 0;
+        RunUntil(() => user.DiamondCount == 1000 - (ulong)draw.Cost_Value + won);
+        Assert.True(ClientSession.WaitFor(prize.Title));
     }
 }

@@ -404,7 +404,7 @@ namespace UnityEngine
                     {
                         if (n == list.Count)
                         {
-                            list.Add(null);
+                            list.Add(element.IsValueType ? Activator.CreateInstance(element) : null);
                         }
                         if (list[n] == null)
                         {
