@@ -307,4 +307,26 @@ public class GarageJobsTests : IDisposable
         RunUntil(() => user.DiamondCount == 1000 - (ulong)draw.Cost_Value + won);
         Assert.True(ClientSession.WaitFor(prize.Title));
     }
+
+    [Fact]
+    public void InvestmentTierBoughtFromTheActivityButtonIsPaidAndCounted()
+    {
+        EnterMain("gj42", 1001);
+        DataUserInfo user = GiveMoney(0, 150);
+        ShopConfigInfo tier = (ShopConfigInfo)DataConfigShop.Singleton().getShopInfoList((int)ShopTypeConst.SHOP_INVEST)[0];
+
+        // While the investment is on sale (InvestGainOpenTime after creation, for
+        // InvestGainEffectTime) the activity button opens UIInvest, whose button buys the first tier.
+        Click("UIMainInterface_OpenActivityButton");
+        Opened("UIInvest");
+        Click("UIInvest/OnClickInvest");
+        RunUntil(() => user.investFlag == 1);
+        Assert.Equal(150 - tier.Buy_Resource_Value, user.DiamondCount);
+        RunUntil(() => user.CoinCount == tier.Gain_Resource_Value);
+
+        // The second tier costs more diamonds than are left.
+        Click("UIInvest/OnClickInvest");
+        Assert.True(Tip("SHOP_0"));
+        Assert.Equal(1u, m_Session.m_Character.m_Info.investFlag);
+    }
 }

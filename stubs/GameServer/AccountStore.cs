@@ -1,5 +1,6 @@
 // Stands in for the game server's account and character database: accounts and characters kept in
 // memory for as long as the stand-in runs.
+using System;
 using System.Collections.Generic;
 using zenvodor.app.unit;
 
@@ -85,6 +86,8 @@ namespace GameServerStandIn
                 character.m_Info.pic_id = param.avatar_idx;
                 // A new driver starts at the first DriverLv level.
                 character.m_Info.driver_lv = 1;
+                // Created now, on the server clock (cur_server_time_sec).
+                character.m_Info.create_time = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 character.m_AvatarIdx = param.avatar_idx;
                 character.m_QudaoID = param.qudao_id;
                 account.m_Characters.Add(character);
