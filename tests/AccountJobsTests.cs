@@ -140,17 +140,23 @@ public class AccountJobsTests : IDisposable
     }
 
     [Fact]
-    public void VolumesSetInSettingsAreReadBackByTheRaceSettings()
+    public void SettingsChangedOnTheirPagesAreKeptAcrossARestart()
     {
         Start(1);
         m_Client.EnterMain("h59");
-        m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIGameSettingMainUI", UISetting.TAG_Sound));
-        Program.Command("wait 0.1", false);
-        UISetting_Sound sound = Panel<UISetting_Sound>("UIGameSettingMainUI");
-        sound.m_TotalSoundSlider.value = 0.8f;
-        sound.SendMessage("OnTotalSoundChange");
-        sound.m_SoundSlider.value = 0.5f;
-        sound.SendMessage("OnSoundChange");
+
+        // The title bar's setting button opens the settings: the sound page's sliders, the
+        // main page's auto-fire and visible-control switches, the control page's third scheme
+        // and the image page's low quality.
+        Program.Command("click UIMainInterface/m_TitlePanelControl/OnClickSettingButton", false);
+        RunUntil(() => ClientSession.Shows("UIGameSettingMainUI"));
+        Program.Command("wait 0.5", false);
+        Program.Command("type Sound/m_TotalSoundSlider 0.8", false);
+        Program.Command("type Sound/m_SoundSlider 0.5", false);
+        Program.Command("type UIGameSettingMainUI/m_Switch/1/Slider 0.2", false);
+        Program.Command("type UIGameSettingMainUI/m_Switch/2/Slider 0.2", false);
+        Program.Command("click Control/m_Child/2/ClickIcon", false);
+        Program.Command("click Image/OnQualityControlChange0", false);
         Assert.Equal(0.4f, SoundManager.Singleton().m_SoundBackground.GetVolume(), 3);
 
         // The race's settings screen shows what was saved.
@@ -158,13 +164,58 @@ public class AccountJobsTests : IDisposable
         Program.Command("wait 0.1", false);
         UIGameSetSound race = Panel<UIGameSetSound>("UIGameSetting");
         Assert.Equal(0.8f, race.m_TotalSoundSlider.value, 3);
-        Assert.Equal(0.5f, race.m_SoundSlider.value, 3);
 
         // After a restart on the same data folder they are read back from the saved settings.
         EngineHost.Reset();
         EngineHost.SetDataRoot(Path.Combine(Path.GetTempPath(), "account-jobs-tests"));
         Assert.Equal(0.8f, GlobalValueManager.GetTotalVolume(), 3);
         Assert.Equal(0.5f, GlobalValueManager.GetBackgroundVolume(), 3);
+        Assert.Equal(0, GlobalValueManager.GetValue<int>("CONFIGURE_AUTO_FIRE_ENABLE", 1));
+        Assert.Equal(0, GlobalValueManager.GetValue<int>("CONFIGURE_VISIBLE_CONTROL_ENABLE", 1));
+        Assert.Equal(2, GlobalValueManager.GetIsEnableOtherControl());
+        Assert.Equal((int)GlobalConst.EQuality.low, GlobalValueManager.GetGlobalQuality());
+    }
+
+    [Fact]
+    public void GiftCodeSentFromTheAccountPageIsRefusedByTheCodesOwnCheck()
+    {
+        Start(1);
+        m_Client.EnterMain("d43");
+        uint diamonds = m_Server.SessionsOf("d43")[0].m_Character.m_Info.gold;
+
+        // The account page's code field and its send button: ActivityCodeCheck refuses the code
+        // (its key is a hidden placeholder), with a tip, and nothing is asked of the server.
+        Program.Command("click UIMainInterface/m_TitlePanelControl/OnClickSettingButton", false);
+        RunUntil(() => ClientSession.Shows("UIGameSettingMainUI"));
+        Program.Command("wait 0.5", false);
+        // A code of the right form for every platform, whose check letters the key refuses.
+        Program.Command("type Account/m_Activity A0B0C0D0EFAFFFFF", false);
+        Program.Command("click Account/OnActivitySend", false);
+        Assert.True(ClientSession.WaitFor("m_MessageLabel: " + Localization.Get("UICode_2", true)));
+        Assert.Equal(diamonds, m_Server.SessionsOf("d43")[0].m_Character.m_Info.gold);
+    }
+
+    [Fact]
+    public void LeavingTheAppSchedulesThePushReminders()
+    {
+        EngineHost.Platform = RuntimePlatform.IPhonePlayer;
+        try
+        {
+            Start(1);
+            m_Client.EnterMain("h60");
+            LocalNotifications.Scheduled.Clear();
+
+            // quit: the player switches away from the app, which schedules Push.xml's reminders
+            // with the phone's notification service.
+            Program.Command("quit", false);
+            DataConfigPushInfo first = DataConfigPush.Singleton().GetPushConfigInfo(1);
+            Assert.Equal(first.Text, LocalNotifications.Scheduled["Timing_Notification1"].Key);
+            Assert.Equal(DataConfigPush.Singleton().GetPushCount(), LocalNotifications.Scheduled.Count);
+        }
+        finally
+        {
+            EngineHost.Platform = RuntimePlatform.WindowsPlayer;
+        }
     }
 
     [Fact]

@@ -10,9 +10,9 @@ using static zenvodor.protocol.ss2c;
 using static GameSession;
 
 /// <summary>
-/// Economy jobs (shop buy D38, recharge D39, gift code D43) through the first commit's managers and
-/// NetClient against the game server stand-in, and the portal stand-in for billing, on free
-/// loopback ports.
+/// Recharge (D39) through the first commit's managers and NetClient against the game server
+/// stand-in, and the portal stand-in for billing, on free loopback ports. (The shop and the gift
+/// code are driven by click in GarageJobsTests and AccountJobsTests.)
 /// </summary>
 [Collection("Engine")]
 public class GarageTests : IDisposable
@@ -67,19 +67,13 @@ public class GarageTests : IDisposable
     {
         GlobalCacheValueManager.token = null;
         GlobalCacheValueManager.isUsePortal = false;
-        // One shop row of the stand-in's own: 10 diamonds for 300 gold coins.
         m_Config = Path.Combine(Path.GetTempPath(), "garage-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(m_Config);
-        File.WriteAllText(Path.Combine(m_Config, "ShopExchangeRule.xml"),
-            "<ShopExchangeRule><line ID=\"1005\" Exchange_Type=\"1\" Icon=\"1\" Buy_Resource_Type=\"4\" Buy_Resource_Value=\"300\""
-            + " Gain_Resource_Type=\"3\" Gain_Resource_Value=\"10\" Name=\"Diamonds\" /></ShopExchangeRule>");
         ServerSettings settings = new ServerSettings();
-        settings.m_ConfigFolder = m_Config;
-        settings.m_GiftCodes["GOODCODE"] = 1;
+        settings.m_ConfigFolder = ConfigFolder();
         m_Session = new GameSession(settings);
         m_Probe = m_Session.m_Probe;
-        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT, GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CODE_RESULT,
-            GameEvent.SysEvent.kMSGIDX_REQ_PAY_SUCCESS, GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, GameEvent.WebEvent.EVENT_WEB_RECEIVE_SERVER_LIST);
+        m_Probe.Watch(GameEvent.SysEvent.kMSGIDX_REQ_PAY_SUCCESS, GameEvent.WebEvent.EVENT_WEB_RECEIVE_SERVER_LIST);
         new GameObject("DataUserManager").AddComponent<DataUserManager>();
     }
 
@@ -99,29 +93,6 @@ public class GarageTests : IDisposable
     {
         m_Session.EnterGame(account, name);
         return m_Session.CharacterOf(account);
-    }
-
-    [Fact]
-    public void ShopBuyIsPaidFromTheCharactersMoney()
-    {
-        Character character = EnterGame("g1", "Buyer1");
-        character.m_Info.copper = 1000;
-        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
-
-        // As ShopItemView does for a row priced in gold coins: two packs of diamonds.
-        DataUserManager.Singleton().GetShopManager().reqBuy(1005, 2);
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT].Count > 0);
-        ShopHandleResult result = m_Probe.Last<ShopHandleResult>(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT);
-        Assert.Equal(zenvodor.app.shop.ShopError.SHOPERROR_NONE, result.err_type);
-        Assert.Equal(2, result.itemCount);
-        RunUntil(() => user.CoinCount == 400 && user.DiamondCount == 20);
-
-        // A third time the 400 coins left do not cover two packs.
-        DataUserManager.Singleton().GetShopManager().reqBuy(1005, 2);
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT].Count > 1);
-        result = m_Probe.Last<ShopHandleResult>(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT);
-        Assert.Equal(zenvodor.app.shop.ShopError.SHOPERROR_NOT_ENOUGH_MONEY, result.err_type);
-        Assert.Equal(400ul, character.m_Info.copper);
     }
 
     [Fact]
@@ -171,29 +142,5 @@ public class GarageTests : IDisposable
         Assert.False(m_Portal.FindBill("1").m_Paid);
         Assert.Empty(m_Probe.m_Got[GameEvent.SysEvent.kMSGIDX_REQ_PAY_SUCCESS]);
         Assert.Equal(2004u, pay.m_CurPayShopID);
-    }
-
-    [Fact]
-    public void WrongGiftCodeIsRefused()
-    {
-        Character character = EnterGame("g3", "Coder3");
-        uint diamonds = character.m_Info.gold;
-
-        List<object> tips = m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP];
-        int shown = tips.Count;
-
-        // As UISetting_Account does with the code typed in: a code not of the 16-character form is
-        // refused by ActivityCodeCheck with a tip, and nothing goes to the server.
-        ActivityDataManager.Instance.ReqDrawCodeAward("BADCODE1", true);
-        Assert.Equal(shown + 1, tips.Count);
-
-        // A well-formed code the server does not know, as ActivityNetManager sends it once the
-        // check has passed (on the online-awards event id, under the packet's own header).
-        ActivityNetManager.Instance.ReqDrawCodeAward("0123456789ABCDEF");
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CODE_RESULT].Count > 0);
-        Assert.Equal(0, m_Probe.Last<RepActiveCodeResult>(GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CODE_RESULT).result);
-        // ActivityDataManager shows the refusal.
-        Assert.Equal(shown + 2, tips.Count);
-        Assert.Equal(diamonds, character.m_Info.gold);
     }
 }

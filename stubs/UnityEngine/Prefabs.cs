@@ -281,7 +281,7 @@ namespace UnityEngine
                     {
                         // A list or array field whose child (made by a "child:" line) has children holds them, in order.
                         IList current = (IList)field.GetValue(component);
-                        List<object> listed = current == null || current.Count == 0 ? ListedChildren(component, field.Name, ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0]) : null;
+                        List<object> listed = current == null || current.Count == 0 || AllNull(current) ? ListedChildren(component, field.Name, ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0]) : null;
                         if (listed != null)
                         {
                             IList items = ft.IsArray ? (IList)Array.CreateInstance(ft.GetElementType(), listed.Count) : (IList)Activator.CreateInstance(ft);
@@ -341,6 +341,19 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        // An array the script sized but left empty (new T[3]), as the prefab's own values replace it.
+        static bool AllNull(IList list)
+        {
+            foreach (object item in list)
+            {
+                if (item != null)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         // The children of the owner's child of that name as list elements (the GameObject, Transform or
