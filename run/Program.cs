@@ -27,7 +27,7 @@ public static class Program
         new[] { "UICamera_0", "Camera", "AudioListener", "UICamera" },
         new[] { "Main", "MainUI", "LoadProgressManager", "DownLoadManager", "DownLoadSingleFileMgr", "DownLoadUtils",
             "DataUserManager", "GameSceneManager", "NetGameFlow", "NetReLoginFlow", "GamePlatformManager", "SoundManager",
-            "GateIPRequest", "IncrementalUpdateManager", "CrashListener", "Debug_Crash", "WebViewManager", "VoiceController", "VoiceChatManager", "VoiceRecord",
+            "GateIPRequest", "IncrementalUpdateManager", "CrashListener", "Debug_Crash", "WebViewManager", "VoiceController", "VoiceChatManager", "VoiceRecord", "WeChatShare",
             "VoiceDataManager", "DataUpload", "DetectorsListen", "-MainGreenHand", "CarResourcesManager",
             "GirlResourcesManager", "GamePushManager", "LoactionNotification", "IxvoNoThirdParty", "PlatformsPortal_*", "SDK*Manager", "SDK*JavaMsgReceiver" },
     };
@@ -154,6 +154,7 @@ public static class Program
         GameObject camera = objects[2];
         camera.tag = "Audio";
         camera.layer = LayerMask.NameToLayer("UI");
+        SetGreenHandValues(objects[3]);
         foreach (string set in sets)
         {
             Set(set);
@@ -162,6 +163,66 @@ public static class Program
         {
             go.SetActive(true);
         }
+    }
+
+    // MainGreenHand's inspector values, which the boot scene held: the tutorial level of the config tables (the
+    // Instance row of MainType GreenHand: its id, map, rule, time and lap limits of MatchParam (1 time, 2 laps)
+    // and AI count), raced in the first car of the Car table with its units and the first driver model.
+    static void SetGreenHandValues(GameObject main)
+    {
+        MainGreenHand greenHand = main.GetComponent<MainGreenHand>();
+        string config = Path.Combine(EngineHost.ResourcesFolder ?? "", "Config");
+        if (greenHand == null || !File.Exists(Path.Combine(config, "Instance.xml")))
+        {
+            return;
+        }
+        System.Xml.XmlElement level = FirstRow(config, "Instance", "MainType", ((int)JalvoLiaMainType.GreenHand).ToString());
+        System.Xml.XmlElement car = FirstRow(config, "Car", null, null);
+        System.Xml.XmlElement model = FirstRow(config, "Model", null, null);
+        if (level == null || car == null)
+        {
+            return;
+        }
+        greenHand.LevelID = int.Parse(level.GetAttribute("ID"));
+        greenHand.MapID = level.GetAttribute("MapPrefab");
+        greenHand.MainType = JalvoLiaMainType.GreenHand;
+        greenHand.SubType = (JalvoLiaRuleType)int.Parse(level.GetAttribute("SubType"));
+        string[] types = level.GetAttribute("MatchParam_Type").Split(',');
+        string[] values = level.GetAttribute("MatchParam_Value").Split(',');
+        for (int i = 0; i < types.Length && i < values.Length; i++)
+        {
+            if (types[i] == "1")
+            {
+                greenHand.LimitTime = float.Parse(values[i], CultureInfo.InvariantCulture);
+            }
+            else if (types[i] == "2")
+            {
+                greenHand.LimitLap = int.Parse(values[i]);
+            }
+        }
+        greenHand.AICount = int.Parse(level.GetAttribute("NPC_Count"));
+        greenHand.ActiveAI = greenHand.AICount > 0;
+        TmpMainGameCarInfo carInfo = new TmpMainGameCarInfo();
+        carInfo.CarID = int.Parse(car.GetAttribute("Id"));
+        carInfo.CarMainUnit = Array.ConvertAll(car.GetAttribute("MainUnit").Split(','), int.Parse);
+        carInfo.CarSubUnit = Array.ConvertAll(car.GetAttribute("SubUnit").Split(','), int.Parse);
+        greenHand.mCarInfo = new[] { carInfo };
+        greenHand.ModelID = model == null ? new int[0] : new[] { int.Parse(model.GetAttribute("Id")) };
+    }
+
+    static System.Xml.XmlElement FirstRow(string config, string table, string attribute, string value)
+    {
+        System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+        doc.Load(Path.Combine(config, table + ".xml"));
+        foreach (System.Xml.XmlNode node in doc.DocumentElement.ChildNodes)
+        {
+            System.Xml.XmlElement row = node as System.Xml.XmlElement;
+            if (row != null && (attribute == null || row.GetAttribute(attribute) == value))
+            {
+                return row;
+            }
+        }
+        return null;
     }
 
     // "field=value" sets a MainUI switch; "Type.field=value" a field of another scene script.
@@ -256,7 +317,7 @@ public static class Program
                 }
                 return true;
             case "click":
-                GameObject target = FindActive(parts.Length > 1 ? parts[1] : "");
+                GameObject target = FindNamed(parts.Length > 1 ? parts[1] : "");
                 if (target == null)
                 {
                     Console.WriteLine("no active object " + (parts.Length > 1 ? parts[1] : ""));
@@ -267,7 +328,7 @@ public static class Program
                 target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 return true;
             case "type":
-                GameObject field = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
+                GameObject field = parts.Length > 1 ? FindNamed(parts[1]) : null;
                 Component slider = field == null ? null : field.GetComponent("UISlider");
                 if (slider != null)
                 {
@@ -300,31 +361,26 @@ public static class Program
         }
     }
 
-    // GameObject.Find, or with "#N" after the path the Nth active object on that path (list cells
-    // of one name: "m_grid/m_itemPrefab(Clone)#2").
-    public static GameObject FindActive(string path)
+    // The active object of that name or path ("Parent/Child"); "NAME#N" is the N-th of them (from 1) where a name
+    // repeats, such as the tabs of a list.
+    public static GameObject FindNamed(string name)
     {
-        int hash = path.LastIndexOf('#');
+        int hash = name.LastIndexOf('#');
         int nth;
-        if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out nth))
+        if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out nth))
         {
-            return GameObject.Find(path);
+            return GameObject.Find(name);
         }
-        string[] names = path.Substring(0, hash).Split('/');
+        string[] path = name.Substring(0, hash).Split('/');
         foreach (Object found in Object.FindObjectsOfType(typeof(Transform)))
         {
             Transform at = (Transform)found;
-            if (!at.gameObject.activeInHierarchy || at.name != names[names.Length - 1])
+            int i = path.Length - 1;
+            for (Transform up = at; i >= 0 && up != null && up.name == path[i]; up = up.parent)
             {
-                continue;
+                i--;
             }
-            Transform up = at.parent;
-            int i = names.Length - 2;
-            for (; i >= 0 && up != null && up.name == names[i]; i--)
-            {
-                up = up.parent;
-            }
-            if (i < 0 && --nth == 0)
+            if (i < 0 && at.gameObject.activeInHierarchy && --nth == 0)
             {
                 return at.gameObject;
             }

@@ -77,7 +77,7 @@ public class GarageJobsTests : IDisposable
 
     private static void Click(string button)
     {
-        RunUntil(() => Program.FindActive(button) != null);
+        RunUntil(() => Program.FindNamed(button) != null);
         Program.Command("click " + button, false);
         Program.Command("wait 0.5", false);
     }
@@ -152,7 +152,7 @@ public class GarageJobsTests : IDisposable
         RunUntil(() => user.CoinCount == 60000 - (uint)car.CostValue[0]);
         Click("UIBuyCarInterface/m_TitlePanelControl/returnButton");
         RunUntil(() => !ClientSession.Shows("UIBuyCarInterface") && GameObject.Find("Scene_0_1") != null);
-        Assert.True(ClientSession.WaitFor("carNameLabel: " + car.Name));
+        Assert.True(ClientSession.WaitFor("carNameLabel: " + car.Name), Program.Screens());
         Assert.True(m_State.m_Cars.Exists(c => c.m_Template == car.TypeId));
     }
 

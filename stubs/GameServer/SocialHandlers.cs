@@ -2,6 +2,7 @@
 // character, kept in memory for as long as the stand-in runs. Register adds the handlers.
 using System;
 using System.Collections.Generic;
+using System.Xml;
 using Net;
 using zenvodor.app.mail;
 using zenvodor.app.task;
@@ -19,6 +20,15 @@ namespace GameServerStandIn
             public string m_SenderName = string.Empty;
             public ushort m_ItemID;
             public ushort m_ItemCount;
+            /// <summary>
+            /// The attribute a friend's gift carries (NOTICE_TYPE_RELATION_PHYSICAL) and its amount.
+            /// </summary>
+            public byte m_ModType;
+            public uint m_ModValue;
+            /// <summary>
+            /// The receiver's place on the ranking of a ranking mail (MAIL_CONTENT_TYPE_RANKING_*).
+            /// </summary>
+            public ushort m_RankPosition;
             public bool m_Read;
         }
 
@@ -134,6 +144,65 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// A mail from another player (a follow's friend request, a stamina gift) kept for the
+        /// receiver and, when it is online, sent to it with the mail list.
+        /// </summary>
+        public static void SendRelationMail(Session from, uint receiver, EMailContentType type, byte modType, uint modValue)
+        {
+            Session to = s_Server.Sessions().Find(s => s.m_Character != null && s.m_Character.m_Info.char_id == receiver);
+            SocialState state;
+            lock (s_States)
+            {
+                state = GameServer.EntryOf(s_States, receiver);
+            }
+            lock (state)
+            {
+                Mail mail = new Mail();
+                mail.m_ID = s_NextMailID++;
+                mail.m_Type = (byte)type;
+                mail.m_Sender = from.m_Character.m_Info.char_id;
+                mail.m_SenderName = from.m_Character.m_Info.name;
+                mail.m_ModType = modType;
+                mail.m_ModValue = modValue;
+                state.m_Mails.Add(mail);
+            }
+            if (to != null)
+            {
+                OnReqMailList(to, null);
+            }
+        }
+
+        /// <summary>
+        /// A ranking mail (MAIL_CONTENT_TYPE_RANKING_* of the race mode) to a character whose
+        /// place on a level's ranking another player's race has taken: it names that player and
+        /// the receiver's new place, and opens the mode's screen (UIMessageDetail). Kept for the
+        /// receiver and, when it is online, sent to it with the mail list.
+        /// </summary>
+        public static void SendRankingMail(Session from, uint receiver, EMailContentType type, ushort position)
+        {
+            Session to = s_Server.Sessions().Find(s => s.m_Character != null && s.m_Character.m_Info.char_id == receiver);
+            SocialState state;
+            lock (s_States)
+            {
+                state = GameServer.EntryOf(s_States, receiver);
+            }
+            lock (state)
+            {
+                Mail mail = new Mail();
+                mail.m_ID = s_NextMailID++;
+                mail.m_Type = (byte)type;
+                mail.m_Sender = from.m_Character.m_Info.char_id;
+                mail.m_SenderName = from.m_Character.m_Info.name;
+                mail.m_RankPosition = position;
+                state.m_Mails.Add(mail);
+            }
+            if (to != null)
+            {
+                OnReqMailList(to, null);
+            }
+        }
+
+        /// <summary>
         /// c2ss.ReqMailList → ss2c.RepMailList { ushort amount, elems: message_idx, message_type,
         /// sender, sender_name[25], avatar_idx, item_type_count, uint[3], count_char_mod, byte[3],
         /// send_time, expire_time, flags }.
@@ -156,8 +225,9 @@ namespace GameServerStandIn
                     reply.Put((uint)mail.m_ItemID);
                     reply.Put((uint)0);
                     reply.Put((uint)0);
-                    reply.Put((byte)0);
-                    reply.appendMargin(3);
+                    reply.Put((byte)(mail.m_ModValue > 0 ? 1 : 0));
+                    reply.Put(mail.m_ModType);
+                    reply.appendMargin(2);
                     DateTime now = DateTime.Now;
                     reply.Put((ushort)now.Year);
                     reply.Put((byte)now.Month);
@@ -210,6 +280,23 @@ namespace GameServerStandIn
                     reply.Put(mail.m_ItemID);
                     reply.Put(mail.m_ItemCount);
                 }
+                else if (mail.m_Type >= (byte)EMailContentType.MAIL_CONTENT_TYPE_RANKING_CAREER && mail.m_Type <= (byte)EMailContentType.MAIL_CONTENT_TYPE_RANKING_BIG_MADMAN)
+                {
+                    // RankMailItemCreate { rank_type, ushort rank_position, item_type_count,
+                    // uint[3], byte[3], count_char_mod, byte[3], uint[3] }: the place, no rewards.
+                    reply.Put((byte)0);
+                    reply.Put(mail.m_RankPosition);
+                    reply.appendMargin(1 + 12 + 3 + 1 + 3 + 12);
+                }
+                else if (mail.m_Type == (byte)EMailContentType.NOTICE_TYPE_RELATION_PHYSICAL)
+                {
+                    // RelationGive { count_char_mod, byte[3] types, uint[3] values }.
+                    reply.Put((byte)(mail.m_ModValue > 0 ? 1 : 0));
+                    reply.Put(mail.m_ModType);
+                    reply.appendMargin(2);
+                    reply.Put(mail.m_ModValue);
+                    reply.appendMargin(8);
+                }
             }
             session.Send(reply);
         }
@@ -227,15 +314,20 @@ namespace GameServerStandIn
             SocialState state = StateOf(session);
             EMailCommandError error = EMailCommandError.MAIL_COMMAND_ERROR_NULL;
             bool deleted = false;
+            uint gift = 0;
+            byte giftType = 0;
             lock (state)
             {
                 Mail mail = FindMail(state, id);
-                if (mail == null || mail.m_ItemCount == 0)
+                if (mail == null || (mail.m_ItemCount == 0 && mail.m_ModValue == 0))
                 {
                     error = EMailCommandError.MAIL_COMMAND_ERROR_INTERNAL_ERROR;
                 }
                 else
                 {
+                    gift = mail.m_ModValue;
+                    giftType = mail.m_ModType;
+                    mail.m_ModValue = 0;
                     mail.m_ItemCount = 0;
                     mail.m_Read = true;
                     if (delete != 0)
@@ -250,6 +342,10 @@ namespace GameServerStandIn
             reply.Put((byte)error);
             reply.Put(id);
             session.Send(reply);
+            if (gift > 0)
+            {
+                GarageHandlers.Earn(session, giftType, gift);
+            }
             if (deleted)
             {
                 SendDeleted(session, new List<ulong> { id });
@@ -334,8 +430,94 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// c2ss.ReqGetTaskAward { task_type, pos }: a task waiting for its award ends. →
-        /// ss2c.RepTaskChange (award event) with the ended task (id, state, pos, progress[2]).
+        /// Called on entering the main scene: ss2c.RepShowTaskList { ushort num, TaskInfo2c { id,
+        /// state, pos, progress_count[2] } } with the character's tasks; a character with none is
+        /// given the first task of each chain of the Task table (a row no Next_ID names).
+        /// </summary>
+        public static void SendTaskList(Session session)
+        {
+            SocialState state = StateOf(session);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_SHOW_TASK_LIST_INFO);
+            lock (state)
+            {
+                if (state.m_Tasks.Count == 0)
+                {
+                    List<XmlElement> rows = GarageHandlers.Table("Task");
+                    foreach (XmlElement row in rows)
+                    {
+                        uint id = GarageHandlers.UInt(row, "ID");
+                        if (!rows.Exists(r => GarageHandlers.UInt(r, "Next_ID") == id))
+                        {
+                            NewTask(state, row);
+                        }
+                    }
+                }
+                reply.Put((ushort)state.m_Tasks.Count);
+                foreach (Task task in state.m_Tasks)
+                {
+                    reply.Put(task.m_ID);
+                    reply.Put((byte)task.m_State);
+                    reply.Put(task.m_Pos);
+                    reply.Put(task.m_Progress);
+                    reply.Put((uint)0);
+                }
+            }
+            session.Send(reply);
+        }
+
+        private static Task NewTask(SocialState state, XmlElement row)
+        {
+            Task task = new Task();
+            task.m_ID = GarageHandlers.UInt(row, "ID");
+            task.m_Type = (byte)GarageHandlers.UInt(row, "MainType");
+            task.m_Pos = (byte)state.m_Tasks.FindAll(t => t.m_Type == task.m_Type && t.m_State != TaskState.TASK_STATUS_END).Count;
+            state.m_Tasks.Add(task);
+            return task;
+        }
+
+        /// <summary>
+        /// Called after each race the character finishes: each task in progress counts it, and
+        /// one that reaches its Target_Value waits for its award. → ss2c.RepTaskChange (state
+        /// event) for each.
+        /// </summary>
+        public static void CountRace(Session session)
+        {
+            SocialState state = StateOf(session);
+            List<Task> moved = new List<Task>();
+            lock (state)
+            {
+                foreach (Task task in state.m_Tasks)
+                {
+                    XmlElement row = GarageHandlers.Row("Task", "ID", task.m_ID);
+                    if (task.m_State != TaskState.TASK_STATUE_EXECUTION || row == null)
+                    {
+                        continue;
+                    }
+                    task.m_Progress++;
+                    if (task.m_Progress >= GarageHandlers.UInt(row, "Target_Value"))
+                    {
+                        task.m_State = TaskState.TASK_STATUS_WAIT_AWARD;
+                    }
+                    moved.Add(task);
+                }
+            }
+            foreach (Task task in moved)
+            {
+                ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE);
+                reply.Put((byte)TaskUpdataEvent.UPDATA_TASK_EVENT_TASK_STATE);
+                reply.Put(task.m_ID);
+                reply.Put(task.m_Progress);
+                reply.Put((uint)0);
+                reply.Put((byte)task.m_State);
+                session.Send(reply);
+            }
+        }
+
+        /// <summary>
+        /// c2ss.ReqGetTaskAward { task_type, pos }: a task waiting for its award ends and pays the
+        /// Reward_Type/Reward_ID/Reward_Value of its Task row; its Next_ID follows it in progress.
+        /// → ss2c.RepTaskChange (award event) with the follow-up (id, state, pos, progress[2]), or
+        /// the ended task when the chain ends.
         /// </summary>
         private static void OnReqGetTaskAward(Session session, ByteArray bin)
         {
@@ -355,13 +537,27 @@ namespace GameServerStandIn
                 }
                 task.m_State = TaskState.TASK_STATUS_END;
             }
+            XmlElement row = GarageHandlers.Row("Task", "ID", task.m_ID);
+            Task next = task;
+            if (row != null)
+            {
+                GarageHandlers.Grant(session, GarageHandlers.StateOf(session), GarageHandlers.UInt(row, "Reward_Type"), GarageHandlers.UInt(row, "Reward_ID"), GarageHandlers.UInt(row, "Reward_Value"));
+                XmlElement nextRow = GarageHandlers.Row("Task", "ID", GarageHandlers.UInt(row, "Next_ID"));
+                if (nextRow != null)
+                {
+                    lock (state)
+                    {
+                        next = NewTask(state, nextRow);
+                    }
+                }
+            }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE);
             reply.Put((byte)TaskUpdataEvent.UPDATE_TASK_EVENT_AWARD);
             reply.Put(task.m_ID);
-            reply.Put(task.m_ID);
-            reply.Put((byte)task.m_State);
-            reply.Put(task.m_Pos);
-            reply.Put(task.m_Progress);
+            reply.Put(next.m_ID);
+            reply.Put((byte)next.m_State);
+            reply.Put(next.m_Pos);
+            reply.Put(next.m_Progress);
             reply.Put((uint)0);
             session.Send(reply);
         }

@@ -6,6 +6,9 @@
 //   /pp/billno?req=getBillno     a bill number; every bill stays unpaid
 //   /pp/billno (other req)       the state of a bill: unpaid
 //   /up_inc                      the update check (update_state of the settings)
+//   /pp/activity_rest_num        the limited car sale: its products and how many are left (car_sale)
+//   /pp/check_token              asked by the game server stand-in: whether the token is the one
+//                                handed to the user (open_id) at its last sign-in
 //   /pkg/<file>                  a client package of the update, from pkg_folder of the settings
 // Platforms listed as json_platform in the settings talk to a JSON portal (PlatformsJsonPortalBase): their
 // sign-in gets {"error", "open_id"} and their "?action=" requests are answered in JSON:
@@ -74,6 +77,7 @@ namespace PortalStandIn
         public PortalServer(PortalSettings settings)
         {
             m_Settings = settings;
+            LoadUsers();
         }
 
         public int Port
@@ -154,6 +158,16 @@ namespace PortalStandIn
                     SendPackage(context);
                     continue;
                 }
+                if (context.Request.Url.AbsolutePath.EndsWith("/api/game_login.php"))
+                {
+                    string body;
+                    using (System.IO.StreamReader reader = new System.IO.StreamReader(context.Request.InputStream, Encoding.UTF8))
+                    {
+                        body = reader.ReadToEnd();
+                    }
+                    Send(context, PartnerLogin(ParseQuery(body)), "application/json");
+                    continue;
+                }
                 string reply;
                 try
                 {
@@ -164,12 +178,34 @@ namespace PortalStandIn
                     Console.WriteLine("portal: " + e.Message);
                     reply = State(STATE_BAD_ACCOUNT, string.Empty);
                 }
-                byte[] body = Encoding.UTF8.GetBytes(reply);
-                context.Response.ContentType = "text/xml; charset=utf-8";
-                context.Response.ContentLength64 = body.Length;
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
+                Send(context, reply, "text/xml");
             }
+        }
+
+        private static void Send(HttpListenerContext context, string reply, string type)
+        {
+            byte[] body = Encoding.UTF8.GetBytes(reply);
+            context.Response.ContentType = type + "; charset=utf-8";
+            context.Response.ContentLength64 = body.Length;
+            context.Response.OutputStream.Write(body, 0, body.Length);
+            context.Response.Close();
+        }
+
+        /// <summary>
+        /// The partner's account sign-in (PlatformsPortal_Mycard's game_login: form fields email and
+        /// pwd): a held account with its password gets its channel token, {"userid","token",
+        /// "newbie","errorCode":0}; a wrong account or password errorCode 2.
+        /// </summary>
+        public string PartnerLogin(NameValueCollection form)
+        {
+            string name = form["email"] ?? string.Empty;
+            string password;
+            Console.WriteLine("portal: partner login " + name);
+            if (!m_Settings.m_Passwords.TryGetValue(name, out password) || password != form["pwd"] || !m_Settings.m_Accounts.ContainsKey(name))
+            {
+                return "{\"errorCode\":2}";
+            }
+            return "{\"userid\":\"" + name + "\",\"token\":\"" + m_Settings.m_Accounts[name] + "\",\"newbie\":0,\"errorCode\":0}";
         }
 
         /// <summary>
@@ -216,13 +252,23 @@ namespace PortalStandIn
             {
                 return Login(query, true);
             }
-            if (path.EndsWith("/up_inc"))
-            {
-                return "<belravel><state value=\"" + Escape(m_Settings.m_UpdateState) + "\"/></belravel>";
-            }
             if (path.EndsWith("/pp/activity_rest_num"))
             {
                 return CarSale(query);
+            }
+            if (path.EndsWith("/pp/check_token"))
+            {
+                User user = FindUserByID(query["open_id"] ?? string.Empty);
+                bool valid;
+                lock (m_Lock)
+                {
+                    valid = user != null && user.m_Token.Length > 0 && user.m_Token == query["token"];
+                }
+                return State(valid ? STATE_OK : STATE_NO_AUTHORIZE, string.Empty);
+            }
+            if (path.EndsWith("/up_inc"))
+            {
+                return "<belravel><state value=\"" + Escape(m_Settings.m_UpdateState) + "\"/></belravel>";
             }
             if (path.EndsWith("/pp/login"))
             {
@@ -230,24 +276,6 @@ namespace PortalStandIn
                 return m_Settings.m_JsonPlatforms.Contains(query["platform"] ?? string.Empty) ? JsonLogin(reply) : reply;
             }
             return State(STATE_BAD_ACCOUNT, string.Empty);
-        }
-
-        /// <summary>
-        /// The car sale of the realm asked for (ShopDataManager.GetCarSaleData): each product (shop
-        /// row) with the units left.
-        /// </summary>
-        private string CarSale(NameValueCollection query)
-        {
-            StringBuilder products = new StringBuilder();
-            Dictionary<uint, uint> sale;
-            if (m_Settings.m_CarSales.TryGetValue(query["serverRealmID"] ?? string.Empty, out sale))
-            {
-                foreach (KeyValuePair<uint, uint> product in sale)
-                {
-                    products.Append("<product productId=\"" + product.Key + "\" restNum=\"" + product.Value + "\"/>");
-                }
-            }
-            return "<belravel><state value=\"0\"/><products>" + products + "</products></belravel>";
         }
 
         private string Login(NameValueCollection query, bool binding)
@@ -324,7 +352,7 @@ namespace PortalStandIn
             {
                 return Json("error", state.GetAttribute("value"), "msg", "refused");
             }
-            return Json("error", "0", "open_id", state.GetAttribute("userId"));
+            return Json("error", "0", "open_id", state.GetAttribute("userId"), "gamecheck", state.GetAttribute("gamecheck"), "user_name", state.GetAttribute("userName"));
         }
 
         /// <summary>
@@ -367,9 +395,10 @@ namespace PortalStandIn
                         User held = FindOrAdd("account:" + account.Key, account.Key, false);
                         lock (m_Lock)
                         {
+                            held.m_GameCheck = NewKey();
                             held.m_Token = NewKey();
                         }
-                        return Json("error", "0", "open_id", held.m_ID.ToString());
+                        return Json("error", "0", "open_id", held.m_ID.ToString(), "gamecheck", held.m_GameCheck, "user_name", held.m_Name);
                     }
                 }
                 return Json("error", STATE_BAD_ACCOUNT.ToString(), "msg", "refused");
@@ -423,6 +452,24 @@ namespace PortalStandIn
                 m_Settings.m_ServerRealmID, Escape(m_Settings.m_ServerName), Escape(m_Settings.m_GameServerIP), m_Settings.m_GameServerPort);
         }
 
+        /// <summary>
+        /// The limited car sale of this portal's server: each product of car_sale and how many are
+        /// left; another server's is refused.
+        /// </summary>
+        private string CarSale(NameValueCollection query)
+        {
+            if (query["serverRealmID"] != m_Settings.m_ServerRealmID.ToString())
+            {
+                return State(STATE_BAD_ACCOUNT, string.Empty);
+            }
+            StringBuilder products = new StringBuilder();
+            foreach (KeyValuePair<uint, uint> product in m_Settings.m_CarSale)
+            {
+                products.AppendFormat("<product productId=\"{0}\" restNum=\"{1}\"/>", product.Key, product.Value);
+            }
+            return "<belravel><state value=\"0\"/><products>" + products + "</products></belravel>";
+        }
+
         private string NewBill(NameValueCollection query)
         {
             string auth = query["auth"] ?? string.Empty;
@@ -469,9 +516,54 @@ namespace PortalStandIn
                     user.m_ID = m_NextUserID++;
                     user.m_Guest = guest;
                     m_Users[key] = user;
+                    SaveUsers();
                 }
                 return user;
             }
+        }
+
+        /// <summary>
+        /// Reads the users kept in users_file: a line "KEY<TAB>ID<TAB>guest<TAB>NAME" each.
+        /// </summary>
+        private void LoadUsers()
+        {
+            if (m_Settings.m_UsersFile.Length == 0 || !System.IO.File.Exists(m_Settings.m_UsersFile))
+            {
+                return;
+            }
+            foreach (string line in System.IO.File.ReadAllLines(m_Settings.m_UsersFile))
+            {
+                string[] fields = line.Split('\t');
+                if (fields.Length < 4)
+                {
+                    continue;
+                }
+                User user = new User();
+                user.m_ID = uint.Parse(fields[1]);
+                user.m_Guest = fields[2] == "1";
+                user.m_Name = fields[3];
+                m_Users[fields[0]] = user;
+                m_NextUserID = Math.Max(m_NextUserID, user.m_ID + 1);
+            }
+        }
+
+        /// <summary>
+        /// Writes the users to users_file; the caller holds m_Lock.
+        /// </summary>
+        private void SaveUsers()
+        {
+            if (m_Settings.m_UsersFile.Length == 0)
+            {
+                return;
+            }
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, User> pair in m_Users)
+            {
+                lines.Add(pair.Key + "\t" + pair.Value.m_ID + "\t" + (pair.Value.m_Guest ? 1 : 0) + "\t" + pair.Value.m_Name);
+            }
+            string folder = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(m_Settings.m_UsersFile));
+            System.IO.Directory.CreateDirectory(folder);
+            System.IO.File.WriteAllLines(m_Settings.m_UsersFile, lines);
         }
 
         private User FindUserByID(string id)

@@ -34,15 +34,25 @@ namespace PortalStandIn
         /// </summary>
         public Dictionary<string, string> m_Accounts = new Dictionary<string, string>();
         /// <summary>
+        /// Account name → password of the partner sign-in (game_login), which hands out the token.
+        /// </summary>
+        public Dictionary<string, string> m_Passwords = new Dictionary<string, string>();
+        /// <summary>
         /// Platform ids whose portal speaks the JSON "action" dialect (PlatformsJsonPortalBase), and
         /// the keys its requests are signed with.
         /// </summary>
         public List<string> m_JsonPlatforms = new List<string>();
         public List<string> m_JsonKeys = new List<string>();
         /// <summary>
-        /// Car sale of each server realm: shop row id → units left (/pp/activity_rest_num).
+        /// The limited car sale (/pp/activity_rest_num): shop product id (ShopExchangeRule ID) →
+        /// how many are left.
         /// </summary>
-        public Dictionary<string, Dictionary<uint, uint>> m_CarSales = new Dictionary<string, Dictionary<uint, uint>>();
+        public Dictionary<uint, uint> m_CarSale = new Dictionary<uint, uint>();
+        /// <summary>
+        /// File the signed-in users (and their ids) are kept in across restarts; empty: memory only.
+        /// A leading "~/" is the home folder.
+        /// </summary>
+        public string m_UsersFile = string.Empty;
 
         /// <summary>
         /// Reads the settings file (--settings FILE, else portal.settings beside the program when
@@ -111,20 +121,20 @@ namespace PortalStandIn
                     break;
                 case "car_sale":
                     string[] sale = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                    if (sale.Length >= 3)
-                    {
-                        if (!m_CarSales.ContainsKey(sale[0]))
-                        {
-                            m_CarSales[sale[0]] = new Dictionary<uint, uint>();
-                        }
-                        m_CarSales[sale[0]][uint.Parse(sale[1])] = uint.Parse(sale[2]);
-                    }
+                    m_CarSale[uint.Parse(sale[0])] = uint.Parse(sale[1]);
+                    break;
+                case "users_file":
+                    m_UsersFile = value.StartsWith("~/") ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), value.Substring(2)) : value;
                     break;
                 case "account":
                     string[] parts = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                     if (parts.Length >= 2)
                     {
                         m_Accounts[parts[0]] = parts[1];
+                    }
+                    if (parts.Length >= 3)
+                    {
+                        m_Passwords[parts[0]] = parts[2];
                     }
                     break;
             }
