@@ -329,4 +329,19 @@ public class GarageJobsTests : IDisposable
         Assert.True(Tip("SHOP_0"));
         Assert.Equal(1u, m_Session.m_Character.m_Info.investFlag);
     }
+
+    [Fact]
+    public void PaintGoodsOfTheShopOpenTheCarPreview()
+    {
+        EnterMain("gj13b", 1001);
+
+        // The shop's paint tab lists the paint goods (list 15); a cell opens the car preview.
+        Click("UIMainInterface_OpenShopButton");
+        Opened("UIShop");
+        Click("UIShop/m_TitlePanel/m_grid/2");
+        Click("Item_0/OnClickItem");
+        Opened("UIPreviewCar");
+        ShopConfigInfo paint = (ShopConfigInfo)DataConfigShop.Singleton().getShopInfoList(15)[0];
+        Assert.True(ClientSession.WaitFor(paint.Name));
+    }
 }

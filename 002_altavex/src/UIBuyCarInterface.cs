@@ -161,7 +161,6 @@ public class UIBuyCarInterface : UIBase
 
         RegistListen(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, OnHandleListenInitLevelFinish);
         RegistFunctionWithButtonID(ButtonID.UIMainInterface.ShowCarDetailButton, ShowCarDetailButtonOnClick);
-        RegistFunctionWithButtonID(ButtonID.UIMainInterface.ShowGirlButton, ShowGirlsButtonOnClick);
     }
 
     private void OnDisable()
@@ -169,7 +168,6 @@ public class UIBuyCarInterface : UIBase
         IsInit = false;
         UnRegistListen(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, OnHandleListenInitLevelFinish);
         UnRegistFunctionWithButtonID(ButtonID.UIMainInterface.ShowCarDetailButton, ShowCarDetailButtonOnClick);
-        UnRegistFunctionWithButtonID(ButtonID.UIMainInterface.ShowGirlButton, ShowGirlsButtonOnClick);
     }
 
     #region  Button onClick Function
