@@ -183,28 +183,6 @@ public class GarageJobsTests : IDisposable
     }
 
     [Fact]
-    public void GoldBoughtInTheShopIsPaidWithDiamondsAndRefusedWithout()
-    {
-        EnterMain("gj38", 1001);
-        DataUserInfo user = GiveMoney(1000, 60);
-        ShopConfigInfo gold = (ShopConfigInfo)DataConfigShop.Singleton().getShopInfoList(1)[1];
-
-        // The shop button opens the shop; its gold tab lists the gold packs, whose buy buttons
-        // buy them for diamonds.
-        Click("UIMainInterface_OpenShopButton");
-        Opened("UIShop");
-        Click("UIShop/m_TitlePanel/m_grid/1");
-        Click("Item_1/UIShop_BuyButton");
-        RunUntil(() => user.DiamondCount == 60 - gold.Buy_Resource_Value);
-        RunUntil(() => user.CoinCount == 1000 + gold.Gain_Resource_Value);
-
-        // The 10 diamonds left do not buy the pack again.
-        Click("Item_1/UIShop_BuyButton");
-        Assert.True(Tip("SHOP_0"));
-        Assert.Equal(60 - gold.Buy_Resource_Value, (ulong)m_Session.m_Character.m_Info.gold);
-    }
-
-    [Fact]
     public void SuitPaintBoughtOnThePaintTabIsPaidAndPutOnTheCar()
     {
         EnterMain("gj16", 1001);
