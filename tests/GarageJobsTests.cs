@@ -322,4 +322,23 @@ public class GarageJobsTests : IDisposable
         ShopConfigInfo paint = (ShopConfigInfo)DataConfigShop.Singleton().getShopInfoList(15)[0];
         Assert.True(ClientSession.WaitFor(paint.Name));
     }
+
+    [Fact]
+    public void PartUnloadedOnTheRefitScreenGoesToTheBackpack()
+    {
+        EnterMain("gj15b", 1001);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        uint part = m_State.m_Cars[0].m_Parts[0].m_Type;
+
+        // The parts tab lists the car's part slots in UnitOrder's order; the first part's slot
+        // shows its unit pane, whose unload button (and the tip's confirm) puts it in the pack.
+        Click("UIUpdateCar_SubUnitBtn");
+        Click("m_InitNode/Item_" + (DataConfigUnitOrder.Singleton().GetConfigInfo(2, 1).Order - 1));
+        Click("unitInfoPane/btnUnpack");
+        Click("UITip_Button0");
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(part) == 1);
+        Assert.Equal(0u, m_State.m_Cars[0].m_Parts[0].m_Type);
+    }
 }
