@@ -341,4 +341,34 @@ public class GarageJobsTests : IDisposable
         RunUntil(() => ItemDataManager.Instance.GetHasItemCount(part) == 1);
         Assert.Equal(0u, m_State.m_Cars[0].m_Parts[0].m_Type);
     }
+
+    [Fact]
+    public void PartComposedWithMaterialsIsPaidAndRefusedWithoutGoldCoins()
+    {
+        EnterMain("gj15c", 1001);
+        DataUserInfo user = GiveMoney(4000, 0);
+        // Engine parts, as race rewards give them: the part eats them for experience.
+        GarageHandlers.AddItem(m_Session, m_State, 3002, 5, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        SubUnitConfigInfo part = DataConfigSubUnit.Singleton().getSubUnitConfigInfo(m_State.m_Cars[0].m_Parts[0].m_Type);
+
+        // The parts tab's slot, then the refit button opens the part's upgrade screen with the
+        // first material picked; its upgrade button composes the part into the next level, for
+        // gold coins the 4000 held do not cover.
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        Click("UIUpdateCar_SubUnitBtn");
+        Click("m_InitNode/Item_" + (DataConfigUnitOrder.Singleton().GetConfigInfo(2, 1).Order - 1));
+        Click("UIUpdateCarInterface/UIMainInterface_CarModificationButton");
+        Opened("UIPartUpGrade2");
+        Click("UIPartUpGrade2/OnUpGradeBtnClicked");
+        Assert.True(Tip("SHOP_21"));
+        Assert.Equal(part.ID, m_State.m_Cars[0].m_Parts[0].m_Type);
+
+        GiveMoney(6000, 0);
+        Click("UITip_Button0");
+        Click("UIPartUpGrade2/OnUpGradeBtnClicked");
+        RunUntil(() => m_State.m_Cars[0].m_Parts[0].m_Type == part.NextID);
+        RunUntil(() => user.CoinCount == 6000 - part.LevelUp_Resource_Value);
+    }
 }
