@@ -623,7 +623,7 @@ public class UIMainInterface : UIBase
 
     System.Object OpenMessageButtonOnClick(System.Object arg)
     {
-        SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIWebview");
+        SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UIWebView, null);
         return null;
     }
 

@@ -505,6 +505,14 @@ public class UIToggle : UIWidgetContainer
         {
             Set(true);
         }
+        else if (!mIsActive)
+        {
+            // As NGUI starts a toggle: the listeners of one left off hear its off state.
+            UIToggle previous = current;
+            current = this;
+            EventDelegate.Execute(onChange);
+            current = previous;
+        }
         mValueSet = true;
     }
 
