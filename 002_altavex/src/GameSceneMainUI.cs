@@ -59,6 +59,9 @@ public class GameSceneMainUI : GameSceneBase
         EmailDataManager.Singleton().SendMailListMsg();
         EmailAwardsDataManager.Singleton().SendMailListMsg();
         NoticeDataManager.Singleton().SendNoticeListMsg();
+        // The rune bag and cells UIRune and the world league start read (RuneDataManager.mCellList).
+        RuneDataManager.Instance.ReqRuneList();
+        RuneDataManager.Instance.ReqRuneCell();
         if (GlobalConst.IsFirstLogin)
         {
             if (!DataConfigAppMaster.Singleton().ValidateClient(GlobalValueManager.GetClientVersion(false)))

@@ -337,7 +337,7 @@ namespace UnityEngine
                     {
                         if (n == list.Count)
                         {
-                            list.Add(null);
+                            list.Add(NewEntry(element));
                         }
                         if (list[n] == null)
                         {
@@ -415,7 +415,11 @@ namespace UnityEngine
         // A class entry of a serialized array or list is made as the engine reads it (never null).
         static object NewEntry(Type type)
         {
-            if (typeof(Object).IsAssignableFrom(type) || type == typeof(string) || type.IsValueType)
+            if (type.IsValueType)
+            {
+                return Activator.CreateInstance(type);
+            }
+            if (typeof(Object).IsAssignableFrom(type) || type == typeof(string))
             {
                 return null;
             }
