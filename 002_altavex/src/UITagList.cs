@@ -94,6 +94,7 @@ public class UITagList : MonoBehaviour {
     UITagItem CreateTag(int index)
     {
         UITagItem item = GameObject.Instantiate(ItemPrefab) as UITagItem;
+        item.name = "tag_" + index;
         item.transform.parent = m_grid.transform;
         NGUITools.SetLayer(item.gameObject, m_grid.gameObject.layer);
         GameObjectTool.AttachToFatherWithRestore(item.gameObject, m_grid.gameObject);
