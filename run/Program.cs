@@ -254,7 +254,7 @@ public static class Program
                 }
                 return true;
             case "click":
-                GameObject target = GameObject.Find(parts.Length > 1 ? parts[1] : "");
+                GameObject target = FindNth(parts.Length > 1 ? parts[1] : "");
                 if (target == null)
                 {
                     Console.WriteLine("no active object " + (parts.Length > 1 ? parts[1] : ""));
@@ -296,6 +296,33 @@ public static class Program
                 Console.WriteLine("commands: click NAME | type NAME TEXT | wait SECONDS | screens | quit");
                 return true;
         }
+    }
+
+    // "NAME" or "NAME#N/PATH": the first active object of that name or path, or the one under the Nth (from 1)
+    // active object named NAME, as list rows cloned from one prefab share a name.
+    static GameObject FindNth(string name)
+    {
+        string[] steps = name.Split(new[] { '/' }, 2);
+        int hash = steps[0].LastIndexOf('#');
+        int n;
+        if (hash < 0 || !int.TryParse(steps[0].Substring(hash + 1), out n) || n < 1)
+        {
+            return GameObject.Find(name);
+        }
+        string first = steps[0].Substring(0, hash);
+        foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
+        {
+            if (go.name != first)
+            {
+                continue;
+            }
+            Transform found = steps.Length > 1 ? go.transform.Find(steps[1]) : go.transform;
+            if ((object)found != null && found.gameObject.activeInHierarchy && --n == 0)
+            {
+                return found.gameObject;
+            }
+        }
+        return null;
     }
 
     static Component FirstInChildren(GameObject go, string typeName)
