@@ -168,27 +168,6 @@ public class AccountJobsTests : IDisposable
     }
 
     [Fact]
-    public void AnnouncementPageOpensItsUrlOnceADay()
-    {
-        Start(1);
-        m_Client.EnterMain("g58");
-        Assert.True(WebViewManager.Singleton().GetIsShowUI());
-        m_Probe.Watch(GameEvent.EventWebView.CLOSE_WEBVIEW);
-
-        m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UIWebView);
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIWebview") != null);
-        UniWebView view = null;
-        RunUntil(() => (view = Panel<UniWebView>("UIWebview")) != null);
-        Assert.Equal(DataConfigAnnouncement.Singleton().GetAnnouncementConfigInfo(1).URL, view.url);
-
-        UIManager.Singleton().GetCurrentUIWithName("UIWebview").SendMessage("OnClickClose");
-        RunUntil(() => m_Probe.m_Got[GameEvent.EventWebView.CLOSE_WEBVIEW].Count > 0);
-        // The once-a-day page is not queued again today.
-        WebViewManager.Singleton().Init();
-        Assert.False(WebViewManager.Singleton().GetIsShowUI());
-    }
-
-    [Fact]
     public void ScreenshotIsSharedAndItsFileClearedOnClose()
     {
         Start(1);

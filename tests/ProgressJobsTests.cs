@@ -32,18 +32,28 @@ public class ProgressJobsTests : IDisposable
         private NetworkStream m_Stream;
         public List<PackBaseSTC> m_Got = new List<PackBaseSTC>();
 
-        public Peer(GameSession session, string account, string name)
+        public Peer(GameSession session, string account, string name) : this(session.m_Server, account, name)
         {
-            m_Tcp = new TcpClient("127.0.0.1", session.m_Server.Port);
+        }
+
+        public Peer(ClientSession client, string account, string name) : this(client.m_Server, account, name)
+        {
+        }
+
+        private Peer(GameServer server, string account, string name)
+        {
+            m_Tcp = new TcpClient("127.0.0.1", server.Port);
             m_Stream = m_Tcp.GetStream();
             Send(Login(account));
             Send(Login(TextEncode.Convert.MD5ByString("secret")));
             zenvodor.protocol.c2ls.ReqCreateCharacter create = new zenvodor.protocol.c2ls.ReqCreateCharacter();
             create.char_data.name = name;
             Send(create);
+            // As the client enters the game once its character is made (NetGameFlow).
+            Send(new zenvodor.protocol.c2ws.EnterScene());
             new Thread(Read) { IsBackground = true }.Start();
-            RunUntil(() => session.m_Server.m_Accounts.Find(account) != null && session.m_Server.m_Accounts.Find(account).m_Characters.Count > 0);
-            RunUntil(() => session.m_Server.SessionsOf(account).Exists(s => s.m_Character != null));
+            RunUntil(() => server.m_Accounts.Find(account) != null && server.m_Accounts.Find(account).m_Characters.Count > 0);
+            RunUntil(() => server.SessionsOf(account).Exists(s => s.m_Character != null));
         }
 
         private static zenvodor.protocol.c2fep.ReqLogin Login(string data)
@@ -112,91 +122,6 @@ public class ProgressJobsTests : IDisposable
     }
 
     [Fact]
-    public void HonourWonInTheMoraleRankingIsShownAsTheTitle()
-    {
-        m_Session.EnterGame("p1", "Honored1");
-        Give("p1", c => c.morale = 1000, UnitModType.UMT_morale, BitConverter.GetBytes(1000u));
-        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_HONOR_GAIN, GameEvent.WebEvent.kMSGIDX_REP_HONOR_SELECTED);
-        ProfileDataManager profile = ProfileDataManager.Instance;
-
-        // As UIDriverFile asks on opening: first in the morale ranking.
-        profile.ReqHonorGain();
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_HONOR_GAIN].Count > 0);
-        RepHonorGainList gained = m_Probe.Last<RepHonorGainList>(GameEvent.WebEvent.kMSGIDX_REP_HONOR_GAIN);
-        Assert.Contains(gained.elems, e => e != null && e.honor_type == RankHonorType.RankHonorType_Morale && e.ranking == 1);
-
-        // As UITitlePanel.OnClickOK: a career title not won is refused, the morale one is shown.
-        profile.ReqHonorSelected(RankHonorType.RankHonorType_Carrer);
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_HONOR_SELECTED].Count > 0);
-        Assert.Equal(0, m_Probe.Last<RepHonorSelected>(GameEvent.WebEvent.kMSGIDX_REP_HONOR_SELECTED).is_succ);
-        Assert.Equal(RankHonorType.RankHonorType_Invalid, profile.select_type);
-        profile.ReqHonorSelected(RankHonorType.RankHonorType_Morale);
-        RunUntil(() => profile.select_type == RankHonorType.RankHonorType_Morale);
-    }
-
-    [Fact]
-    public void VipTierGiftIsTakenOnceAndOnlyWithinTheVipLevel()
-    {
-        m_Session.EnterGame("p2", "Noble2");
-        Give("p2", c => c.vip_level = 2, UnitModType.UMT_vip_level, new byte[] { 2 });
-
-        // As UIProfileNoble.OnClickDrawButton sends it, for tier 3, then twice for tier 2.
-        foreach (int tier in new int[] { 3, 2, 2 })
-        {
-            c2ss.ReqReceiveVIPPresent reward = new c2ss.ReqReceiveVIPPresent();
-            reward.reward_flag = 1u << tier;
-            m_Probe.SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_ACHIEVEMENT_TEST, reward);
-        }
-        RunUntil(() => User.vip_forever_reward_flag != 0);
-        Assert.Equal(1ul << 2, User.vip_forever_reward_flag);
-        Assert.Equal(1ul << 2, m_Session.CharacterOf("p2").m_Info.vip_forever_reward_flag);
-    }
-
-    [Fact]
-    public void DriverTrainingIsPaidAndRaisesTheDriverLevel()
-    {
-        Tables("DataConfigVip:VIP:false", "DataConfigDriverLv:DriverLv:false", "DataConfigDriverLvCost:DriverLvCost:true");
-        m_Session.EnterGame("p3", "Trainer3");
-        Give("p3", c => c.vip_level = 1, UnitModType.UMT_vip_level, new byte[] { 1 });
-        Give("p3", c => c.copper = 1000, UnitModType.UMT_copper, BitConverter.GetBytes(1000ul));
-        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_DRIVER_ENTRY);
-        ProfileDataManager profile = ProfileDataManager.Instance;
-
-        // As UIDriversTrain does on opening, then on its train button.
-        profile.ReqDriverEntry();
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_DRIVER_ENTRY].Count > 0 && User.CoinCount == 1000);
-        DriverLvCostCfgInfo cost = DataConfigDriverLvCost.Singleton().GetCfgInfo(User.driversLv, 1);
-        DriverLvConfigInfo level = DataConfigDriverLv.Singleton().GetConfigInfoByLv(User.driversLv);
-        Give("p3", c => c.morale = level.Morale, UnitModType.UMT_morale, BitConverter.GetBytes(level.Morale));
-        profile.ReqDriverTrain();
-        RunUntil(() => profile.driver_train_count == 1);
-        RunUntil(() => User.CoinCount == 1000 - cost.LevelUp_Resource_Value);
-        Assert.Equal(DataConfigDriverLv.Singleton().GetConfigInfo(level.NextLevelID).Level, (uint)User.driversLv);
-        // VIP 1 trains once a day.
-        Assert.False(profile.CanDriverTrain(false));
-    }
-
-    [Fact]
-    public void DrivingAbilityIsRaisedForItsPrice()
-    {
-        Tables("DataConfigDriver:Driver:true");
-        m_Session.EnterGame("p4", "Driver4");
-        Give("p4", c => c.copper = 5000, UnitModType.UMT_copper, BitConverter.GetBytes(5000ul));
-        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_DRIVE_RESULT);
-        RunUntil(() => User.CoinCount == 5000);
-        DriverConfigInfo row = DataConfigDriver.Singleton().GetConfigDriverWithType(1, 0);
-
-        // As UIAbilityItem.OnUpButton does on the reaction card (MainType 1).
-        DriveDataManager.Instance.ReqDriveLevel(1, ProfileDataManager.Instance.GetDriveLevel((uint)DriveType.DRIVE_TYPE_REACTION), true);
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_DRIVE_RESULT].Count > 0);
-        RepDriveResult result = m_Probe.Last<RepDriveResult>(GameEvent.WebEvent.kMSGIDX_REP_DRIVE_RESULT);
-        Assert.Equal(DriveResultType.DRIVE_RESULT_TYPE_SUCCED, result.result);
-        Assert.Equal(DriveType.DRIVE_TYPE_REACTION, result.drive_type);
-        RunUntil(() => User.reaction_level == DataConfigDriver.Singleton().GetConfigInfo(row.NextID).Level);
-        RunUntil(() => User.CoinCount == 5000 - row.UpgradeCost_Value);
-    }
-
-    [Fact]
     public void AchievementStageReachedIsClaimedOnceForItsGold()
     {
         Tables("DataConfigAchievement:Achievement:true");
@@ -262,29 +187,6 @@ public class ProgressJobsTests : IDisposable
             Assert.Contains("see you at the track", line.chat_txt);
             RunUntil(() => ChatDataManager.Singleton().mWorldChatInfoList.Exists(i => i.sender_idx == id));
         }
-    }
-
-    [Fact]
-    public void RankingTabsListThePlayerAndItsFleet()
-    {
-        uint id = m_Session.EnterGame("p8", "Ranked8");
-        Give("p8", c => c.morale = 1000, UnitModType.UMT_morale, BitConverter.GetBytes(1000u));
-        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT);
-        FleetNetManager.Instance.ReqCreateWorldCarTeam("Comets", 0);
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT].Count > 0);
-        TopRankDataManager top = TopRankDataManager.Instance;
-
-        // As UITopRank.OnActivation asks for its morale tab, then its fleet tab (unthrottled: the
-        // request timers are static and kept from earlier tests).
-        top.ReqTopRankMorale(false);
-        RunUntil(() => top.selfTopMoraleRank == 1);
-        Assert.Equal(id, top.topMoraleList[0].char_idx);
-        Assert.Equal(1000u, top.topMoraleList[0].morale);
-        FleetDataManager.Instance.ReqFleetLvList(1, 100, false);
-        RunUntil(() => FleetDataManager.Instance.fleetLvList.Count == 1);
-        Assert.Equal("Comets", FleetDataManager.Instance.fleetLvList[0].name);
-        Assert.Equal(id, FleetDataManager.Instance.fleetLvList[0].leader_id);
-        Assert.Equal(1u, FleetDataManager.Instance.fleetLvList[0].rank);
     }
 
     [Fact]

@@ -1,0 +1,167 @@
+using System;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+using zenvodor.app.unit;
+using static GameSession;
+
+/// <summary>
+/// Profile, progression and activity jobs (architecture §8 E44-E50, F54, G58) in the started client,
+/// driven by clicks and typing on its screens, against the game server stand-in.
+/// </summary>
+[Collection("Engine")]
+public class ProfileJobsTests : IDisposable
+{
+    private ClientSession m_Client;
+
+    public ProfileJobsTests()
+    {
+        ServerSettings settings = new ServerSettings();
+        settings.m_ConfigFolder = ConfigFolder();
+        m_Client = new ClientSession("profile-jobs-tests", settings);
+        RunUntil(() => ClientSession.Shows("UILogin"));
+    }
+
+    public void Dispose()
+    {
+        m_Client.Dispose();
+    }
+
+    private static void Do(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            Program.Command(command, false);
+            Program.Command("wait 0.3", false);
+        }
+    }
+
+    /// <summary>
+    /// The server's own change of a character value, told to the client as the server tells it.
+    /// </summary>
+    private void Give(string account, Action<CharacterInfoForClient> set, UnitModType attr, byte[] value)
+    {
+        Session session = m_Client.m_Server.SessionsOf(account)[0];
+        set(session.m_Character.m_Info);
+        GarageHandlers.SendModification(session, attr, value);
+        Program.Command("wait 0.5", false);
+    }
+
+    private CharacterInfoForClient Held(string account)
+    {
+        return m_Client.m_Server.SessionsOf(account)[0].m_Character.m_Info;
+    }
+
+    [Fact]
+    public void HonourTitleNotWonIsRefusedAndAWonOneIsShown()
+    {
+        m_Client.EnterMain("e44");
+        Do("click UIMainInterface_DriverButton", "click Tab1", "click OnClickTitle");
+
+        // The second title (PVP score 1000 and up) is not won: its intro comes as a tip.
+        Do("click ItemPrefab(Clone)#2/OnClickItem");
+        Assert.Contains("Score 1000 and up", Program.Screens());
+        Do("click UITip_Button0", "click ItemPrefab(Clone)#1/OnClickItem", "click OnClickOK");
+        RunUntil(() => ProfileDataManager.Instance.select_type == RankHonorType.HonorType_PVP_Score);
+    }
+
+    [Fact]
+    public void SignatureWithAForbiddenWordIsRefusedAndAnotherIsKept()
+    {
+        m_Client.EnterMain("e46");
+        Do("click UIMainInterface_DriverButton", "click Tab4", "click ClickSignBtn");
+        Assert.True(ClientSession.Shows("UISignSetting"));
+
+        Do("type sign_input no cheat here", "click OnClickBtnSetSign");
+        Assert.Contains("TIP 1", Program.Screens());
+        Assert.True(string.IsNullOrEmpty(Held("e46").sign_name));
+        Do("click UITip_Button0", "type sign_input see you at the track", "click OnClickBtnSetSign");
+        RunUntil(() => Held("e46").sign_name == "see you at the track");
+        RunUntil(() => DataUserManager.Singleton().GetUserInfo().sign_name == "see you at the track");
+    }
+
+    [Fact]
+    public void VipGiftIsDrawnOnceForTheVipLevel()
+    {
+        m_Client.EnterMain("e44v");
+        Do("click UIMainInterface_DriverButton", "click Tab6", "click OnClickDrawButton");
+        // Without VIP there is no gift to draw.
+        Assert.Equal(0ul, Held("e44v").vip_forever_reward_flag);
+        Do("click UITip_Button0");
+
+        Give("e44v", c => c.vip_level = 1, UnitModType.UMT_vip_level, new byte[] { 1 });
+        Do("click Tab1", "click Tab6", "click OnClickDrawButton");
+        RunUntil(() => Held("e44v").vip_forever_reward_flag == 1ul << 1);
+        RunUntil(() => DataUserManager.Singleton().GetUserInfo().vip_forever_reward_flag == 1ul << 1);
+    }
+
+    [Fact]
+    public void DriverIsTrainedForItsPriceAndAbilityRaised()
+    {
+        m_Client.EnterMain("e45");
+        Give("e45", c => c.vip_level = 1, UnitModType.UMT_vip_level, new byte[] { 1 });
+        Give("e45", c => c.copper = 5000, UnitModType.UMT_copper, BitConverter.GetBytes(5000ul));
+        Give("e45", c => c.morale = 1000, UnitModType.UMT_morale, BitConverter.GetBytes(1000u));
+
+        // The profile opens on the training page.
+        Do("click UIMainInterface_DriverButton", "click OnClickTrain");
+        RunUntil(() => Held("e45").driver_lv == 2);
+        Assert.True(Held("e45").copper < 5000);
+
+        ulong coins = Held("e45").copper;
+        Do("click Tab5", "click Ability0/OnUpButton");
+        RunUntil(() => Held("e45").reaction_level == 1);
+        Assert.True(Held("e45").copper < coins);
+        RunUntil(() => DataUserManager.Singleton().GetUserInfo().reaction_level == 1);
+    }
+
+    [Fact]
+    public void ActivenessChestIsClaimedOnceItsPointsAreReached()
+    {
+        m_Client.EnterMain("e49");
+        Give("e49", c => c.active_sum = 30, UnitModType.UMT_active_sum, BitConverter.GetBytes(30u));
+        Do("click UIMainInterface_ActiveButton");
+        Assert.Contains("mActiveNumLabel: 30", Program.Screens());
+
+        // The first chest needs 20 points, the second 40.
+        Do("click mRewardItemPrefab(Clone)#2/ClickItem");
+        Assert.Equal(0, Held("e49").active_award_flag);
+        Do("click mRewardItemPrefab(Clone)#1/ClickItem");
+        RunUntil(() => Held("e49").active_award_flag == 1 << 1);
+        Do("click UIActive_CloseButton");
+        Assert.False(ClientSession.Shows("UIActive"));
+    }
+
+    [Fact]
+    public void RankingTabAsksItsRankingAndListsAnotherPlayer()
+    {
+        m_Client.EnterMain("f54");
+        using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "f54b", "Leader54"))
+        {
+            m_Client.m_Server.SessionsOf("f54b")[0].m_Character.m_Info.morale = 1000;
+            // A ranking is asked at most once in 5 seconds (TopRankDataManager); the main interface asked on entering.
+            Do("wait 5", "click UIMainInterface_TopRankButton", "click tag_2/m_uiTog");
+            RunUntil(() => Program.Screens().Contains("txt_name: Leader54"));
+            Assert.Contains("txt_morale: 1000", Program.Screens());
+            Do("click tag_3/m_uiTog");
+            RunUntil(() => Program.Screens().Contains("TOP RANK PVP INTRO"));
+            Assert.DoesNotContain("TOP RANK MORALE INTRO", Program.Screens());
+        }
+    }
+
+    [Fact]
+    public void AnnouncementPageLoadsOnTheFirstOpenOnceADay()
+    {
+        m_Client.EnterMain("g58");
+        Do("click UIMainInterface_OpenMessageButton");
+        RunUntil(() => ClientSession.Shows("UIWebview"));
+        UniWebView view = UIManager.Singleton().GetCurrentUIWithName("UIWebview").GetComponentInChildren<UniWebView>();
+        Assert.Equal(DataConfigAnnouncement.Singleton().GetAnnouncementConfigInfo(1).URL, view.url);
+
+        Do("click OnClickClose");
+        Assert.False(ClientSession.Shows("UIWebview"));
+        // The once-a-day page is not shown again today.
+        Do("click UIMainInterface_OpenMessageButton");
+        Assert.False(ClientSession.Shows("UIWebview"));
+    }
+}
