@@ -116,6 +116,31 @@ public class ProfileJobsTests : IDisposable
     }
 
     [Fact]
+    public void FinishedTaskIsClaimedAndItsNextTaskListed()
+    {
+        m_Client.EnterMain("e47");
+        Do("click UIMainInterface_MissionButton");
+        Assert.Contains("m_nameLabel: Task 1", Program.Screens());
+        Assert.Contains("m_nameLabel: Task 4", Program.Screens());
+
+        // Not finished yet: refused with the code's tip.
+        Do("click Task_1/m_drawButton");
+        Assert.Contains("TASK 1", Program.Screens());
+        Do("click UITip_Button0");
+
+        ulong gold = Held("e47").gold;
+        ulong coins = Held("e47").copper;
+        SocialHandlers.ProgressTask(m_Client.m_Server.SessionsOf("e47")[0], 1, 1, 1);
+        RunUntil(() => Program.Screens().Contains("m_progressLabel: 1/1"));
+        Do("click Task_1/m_drawButton");
+        RunUntil(() => Program.Screens().Contains("m_nameLabel: Task 2"));
+        Assert.DoesNotContain("m_nameLabel: Task 1", Program.Screens());
+        Assert.True(Held("e47").gold + Held("e47").copper > gold + coins);
+        Do("click UITask_CloseButton");
+        Assert.False(ClientSession.Shows("UITask"));
+    }
+
+    [Fact]
     public void ActivenessChestIsClaimedOnceItsPointsAreReached()
     {
         m_Client.EnterMain("e49");

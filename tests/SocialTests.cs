@@ -60,26 +60,6 @@ public class SocialTests : IDisposable
     }
 
     [Fact]
-    public void FinishedTaskAwardIsClaimed()
-    {
-        m_Session.EnterGame("s2", "Tasker2");
-        TaskNetManager tasks = m_Data.AddComponent<TaskNetManager>();
-
-        tasks.ReqGetTaskAward(7, 0, 0);
-        tasks.ReqTaskTest(7, 0, 1);
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE].Count > 0);
-        // The first claim came before the task was done and got no answer.
-        Assert.Single(m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE]);
-
-        tasks.ReqGetTaskAward(7, 0, 0);
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE].Count > 1);
-        RepTaskChange change = m_Probe.Last<RepTaskChange>(GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE);
-        Assert.Equal((byte)zenvodor.app.task.TaskUpdataEvent.UPDATE_TASK_EVENT_AWARD, change.updata_event);
-        Assert.Equal(7u, change.taskID);
-        Assert.Equal(zenvodor.app.task.TaskState.TASK_STATUS_END, change.info.state);
-    }
-
-    [Fact]
     public void FleetIsCreatedWithThePlayerAsLeader()
     {
         uint charID = m_Session.EnterGame("s3", "Leader3");

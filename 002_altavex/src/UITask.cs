@@ -80,7 +80,8 @@ public class UITask : UIBase
 }
 
 /// <summary>
-/// One task row: type, name, intro, progress, and the draw button of a finished task.
+/// One task row: type, name, intro, progress, and the draw button, which claims a finished task's
+/// award (TaskDataManager.CanDrawTaskAward refuses the others with a tip).
 /// </summary>
 public class UITaskItem : Controller
 {
@@ -102,7 +103,6 @@ public class UITaskItem : Controller
         m_introLabel.text = vTask.config.Intro;
         m_progressLabel.text = vTask.progress[0] + "/" + vTask.config.targetValue[0];
         m_progressSlider.value = vTask.progressRate;
-        m_drawButton.SetActive(vTask.isDrawState);
         UIEventListener.Get(m_drawButton).onClick = OnClickDraw;
     }
 

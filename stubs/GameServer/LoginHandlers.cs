@@ -214,6 +214,7 @@ namespace GameServerStandIn
             RaceModeHandlers.SendLoginLists(session);
             GarageHandlers.SendLoginLists(session);
             SocialHandlers2.SendFriendList(session);
+            SocialHandlers.SendTaskList(session);
 
             reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE);
             reply.Put(0);                                               // location.pos.x

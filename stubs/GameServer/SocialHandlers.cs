@@ -2,6 +2,7 @@
 // character, kept in memory for as long as the stand-in runs. Register adds the handlers.
 using System;
 using System.Collections.Generic;
+using System.Xml;
 using Net;
 using zenvodor.app.mail;
 using zenvodor.app.task;
@@ -297,8 +298,59 @@ namespace GameServerStandIn
 
         #region 任务
         /// <summary>
-        /// c2ss.ReqTaskTest { task_type, task_id, progress_count }: sets the progress of the task;
-        /// any progress makes it wait for its award. → ss2c.RepTaskChange (state event).
+        /// ss2c.RepShowTaskList { ushort num, TaskInfo2c (id, state, pos, progress[2]) } with the
+        /// character's tasks, sent on entering; a new character starts each Task row no other row
+        /// follows (Next_ID), at the next position of its MainType.
+        /// </summary>
+        public static void SendTaskList(Session session)
+        {
+            SocialState state = StateOf(session);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_SHOW_TASK_LIST_INFO);
+            lock (state)
+            {
+                if (state.m_Tasks.Count == 0)
+                {
+                    List<XmlElement> rows = GarageHandlers.Table("Task");
+                    foreach (XmlElement row in rows)
+                    {
+                        uint id = GarageHandlers.UInt(row, "ID");
+                        if (!rows.Exists(r => GarageHandlers.UInt(r, "Next_ID") == id))
+                        {
+                            AddTask(state, id, (byte)GarageHandlers.UInt(row, "MainType"));
+                        }
+                    }
+                }
+                reply.Put((ushort)state.m_Tasks.Count);
+                foreach (Task task in state.m_Tasks)
+                {
+                    PutTask(reply, task);
+                }
+            }
+            session.Send(reply);
+        }
+
+        private static Task AddTask(SocialState state, uint id, byte type)
+        {
+            Task task = new Task();
+            task.m_ID = id;
+            task.m_Type = type;
+            task.m_Pos = (byte)state.m_Tasks.FindAll(t => t.m_Type == type).Count;
+            task.m_State = TaskState.TASK_STATUE_EXECUTION;
+            state.m_Tasks.Add(task);
+            return task;
+        }
+
+        private static void PutTask(ByteArray reply, Task task)
+        {
+            reply.Put(task.m_ID);
+            reply.Put((byte)task.m_State);
+            reply.Put(task.m_Pos);
+            reply.Put(task.m_Progress);
+            reply.Put((uint)0);
+        }
+
+        /// <summary>
+        /// c2ss.ReqTaskTest { task_type, task_id, progress_count }: sets the progress of the task.
         /// </summary>
         private static void OnReqTaskTest(Session session, ByteArray bin)
         {
@@ -308,19 +360,20 @@ namespace GameServerStandIn
             bin.Get_(out type);
             bin.Get_(out id);
             bin.Get_(out progress);
+            ProgressTask(session, id, type, progress);
+        }
+
+        /// <summary>
+        /// The task's progress (the task is started if the character has none of that id and
+        /// type); any progress makes it wait for its award. → ss2c.RepTaskChange (state event).
+        /// </summary>
+        public static void ProgressTask(Session session, uint id, byte type, uint progress)
+        {
             SocialState state = StateOf(session);
             Task task;
             lock (state)
             {
-                task = state.m_Tasks.Find(t => t.m_ID == id && t.m_Type == type);
-                if (task == null)
-                {
-                    task = new Task();
-                    task.m_ID = id;
-                    task.m_Type = type;
-                    task.m_Pos = (byte)state.m_Tasks.FindAll(t => t.m_Type == type).Count;
-                    state.m_Tasks.Add(task);
-                }
+                task = state.m_Tasks.Find(t => t.m_ID == id && t.m_Type == type) ?? AddTask(state, id, type);
                 task.m_Progress = progress;
                 task.m_State = progress > 0 ? TaskState.TASK_STATUS_WAIT_AWARD : TaskState.TASK_STATUE_EXECUTION;
             }
@@ -334,8 +387,10 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// c2ss.ReqGetTaskAward { task_type, pos }: a task waiting for its award ends. →
-        /// ss2c.RepTaskChange (award event) with the ended task (id, state, pos, progress[2]).
+        /// c2ss.ReqGetTaskAward { task_type, pos }: a task waiting for its award ends and pays its
+        /// Task row's rewards (Reward_Type/ID/Value); the row's Next_ID task starts at its place.
+        /// → ss2c.RepTaskChange (award event) with the ended task's id and the task now at that
+        /// place (the ended one when no task follows).
         /// </summary>
         private static void OnReqGetTaskAward(Session session, ByteArray bin)
         {
@@ -345,6 +400,8 @@ namespace GameServerStandIn
             bin.Get_(out pos);
             SocialState state = StateOf(session);
             Task task;
+            Task next = null;
+            XmlElement row;
             lock (state)
             {
                 task = state.m_Tasks.Find(t => t.m_Type == type && t.m_Pos == pos && t.m_State == TaskState.TASK_STATUS_WAIT_AWARD);
@@ -354,15 +411,39 @@ namespace GameServerStandIn
                     return;
                 }
                 task.m_State = TaskState.TASK_STATUS_END;
+                row = GarageHandlers.Row("Task", "ID", task.m_ID);
+                uint nextID = row == null ? 0 : GarageHandlers.UInt(row, "Next_ID");
+                if (nextID != 0 && GarageHandlers.Row("Task", "ID", nextID) != null)
+                {
+                    state.m_Tasks.Remove(task);
+                    next = new Task();
+                    next.m_ID = nextID;
+                    next.m_Type = type;
+                    next.m_Pos = pos;
+                    next.m_State = TaskState.TASK_STATUE_EXECUTION;
+                    state.m_Tasks.Add(next);
+                }
+            }
+            if (row != null)
+            {
+                string[] types = row.GetAttribute("Reward_Type").Split('|');
+                string[] ids = row.GetAttribute("Reward_ID").Split('|');
+                string[] values = row.GetAttribute("Reward_Value").Split('|');
+                for (int i = 0; i < types.Length && i < ids.Length && i < values.Length; i++)
+                {
+                    uint rewardType;
+                    uint rewardID;
+                    uint value;
+                    if (uint.TryParse(types[i], out rewardType) && uint.TryParse(ids[i], out rewardID) && uint.TryParse(values[i], out value))
+                    {
+                        GarageHandlers.Grant(session, GarageHandlers.StateOf(session), rewardType, rewardID, value);
+                    }
+                }
             }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE);
             reply.Put((byte)TaskUpdataEvent.UPDATE_TASK_EVENT_AWARD);
             reply.Put(task.m_ID);
-            reply.Put(task.m_ID);
-            reply.Put((byte)task.m_State);
-            reply.Put(task.m_Pos);
-            reply.Put(task.m_Progress);
-            reply.Put((uint)0);
+            PutTask(reply, next ?? task);
             session.Send(reply);
         }
         #endregion
