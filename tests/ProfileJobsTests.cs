@@ -116,6 +116,27 @@ public class ProfileJobsTests : IDisposable
     }
 
     [Fact]
+    public void AchievementReachedIsShownAndItsStageClaimedOnce()
+    {
+        m_Client.EnterMain("e48");
+        // Ten races won: the first stage of achievement 1 is reached.
+        SocialHandlers3.ProgressAchievement(m_Client.m_Server.SessionsOf("e48")[0], 1, 10);
+        RunUntil(() => ClientSession.Shows("UIGetAchievement"));
+        Assert.Contains("NameLabel: Racer 1", Program.Screens());
+
+        // Its OK button leads to the profile's cups, a cup to the stages of its achievement.
+        Do("click OnClickOKButton");
+        RunUntil(() => ClientSession.Shows("Main_UIProfile"));
+        Do("click honor0");
+        Assert.Contains("IntroLabel: Win 10 races", Program.Screens());
+        ulong coins = Held("e48").copper;
+        Do("click item0/OnClickDraw");
+        RunUntil(() => Held("e48").copper == coins + 100);
+        Do("click item0/OnClickDraw", "wait 0.5");
+        Assert.Equal(coins + 100, Held("e48").copper);
+    }
+
+    [Fact]
     public void FinishedTaskIsClaimedAndItsNextTaskListed()
     {
         m_Client.EnterMain("e47");

@@ -122,33 +122,6 @@ public class ProgressJobsTests : IDisposable
     }
 
     [Fact]
-    public void AchievementStageReachedIsClaimedOnceForItsGold()
-    {
-        Tables("DataConfigAchievement:Achievement:true");
-        m_Session.EnterGame("p5", "Achiever5");
-        AchievementDataManager achievements = AchievementDataManager.Singleton();
-        AchievementConfigInfo stage = DataConfigAchievement.Singleton().GetAchievementConfigInfo(1, 1);
-
-        // As the row's test button does, then its claim button twice (UIAchievementItem).
-        c2ss.ReqAchievementTest test = new c2ss.ReqAchievementTest();
-        test.achievement_type = (zenvodor.app.achievement.AchievementType)1;
-        test.progress_count = stage.TargetValue;
-        m_Probe.SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_ACHIEVEMENT_TEST, test);
-        RunUntil(() => achievements.HasReward(1));
-        ulong coins = User.CoinCount;
-        for (int i = 0; i < 2; i++)
-        {
-            c2ss.ReqGetAchievementAward claim = new c2ss.ReqGetAchievementAward();
-            claim.achievement_type = (zenvodor.app.achievement.AchievementType)1;
-            claim.award_progress = (byte)stage.Progress;
-            m_Probe.SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_GET_ACHIEVEMENT_AWARD, claim);
-        }
-        RunUntil(() => !achievements.HasReward(1) && User.CoinCount > coins);
-        Assert.Equal(coins + stage.RewardValue, User.CoinCount);
-        Assert.Equal(coins + stage.RewardValue, m_Session.CharacterOf("p5").m_Info.copper);
-    }
-
-    [Fact]
     public void RuneIsBoughtAndFixedInACellUnlockedWithDiamonds()
     {
         Tables("DataConfigShop:ShopExchangeRule:false", "DataConfigMysticUnit:MysticUnit:false", "DataConfigMysticTree:MysticTree:false");

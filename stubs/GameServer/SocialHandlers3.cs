@@ -532,6 +532,14 @@ namespace GameServerStandIn
             uint progress;
             bin.Get_(out type);
             bin.Get_(out progress);
+            ProgressAchievement(session, type, progress);
+        }
+
+        /// <summary>
+        /// The progress of an achievement type, as OnReqAchievementTest sets it.
+        /// </summary>
+        public static void ProgressAchievement(Session session, byte type, uint progress)
+        {
             State state = StateOf(session);
             Achievement achievement;
             bool newStage;
