@@ -27,7 +27,7 @@ public static class Program
         new[] { "UICamera_0", "Camera", "AudioListener", "UICamera" },
         new[] { "Main", "MainUI", "LoadProgressManager", "DownLoadManager", "DownLoadSingleFileMgr", "DownLoadUtils",
             "DataUserManager", "GameSceneManager", "NetGameFlow", "NetReLoginFlow", "GamePlatformManager", "SoundManager",
-            "GateIPRequest", "IncrementalUpdateManager", "CrashListener", "Debug_Crash", "WebViewManager", "VoiceController", "VoiceChatManager", "VoiceRecord",
+            "GateIPRequest", "IncrementalUpdateManager", "CrashListener", "Debug_Crash", "WebViewManager", "VoiceController", "VoiceChatManager", "VoiceRecord", "WeChatShare",
             "VoiceDataManager", "DataUpload", "DetectorsListen", "-MainGreenHand", "CarResourcesManager",
             "GirlResourcesManager", "GamePushManager", "IxvoNoThirdParty", "PlatformsPortal_*", "SDK*Manager", "SDK*JavaMsgReceiver" },
     };
@@ -254,7 +254,7 @@ public static class Program
                 }
                 return true;
             case "click":
-                GameObject target = FindNth(parts.Length > 1 ? parts[1] : "");
+                GameObject target = FindNamed(parts.Length > 1 ? parts[1] : "");
                 if (target == null)
                 {
                     Console.WriteLine("no active object " + (parts.Length > 1 ? parts[1] : ""));
@@ -265,7 +265,7 @@ public static class Program
                 target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 return true;
             case "type":
-                GameObject field = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
+                GameObject field = parts.Length > 1 ? FindNamed(parts[1]) : null;
                 Component slider = field == null ? null : field.GetComponent("UISlider");
                 if (slider != null)
                 {
@@ -298,28 +298,28 @@ public static class Program
         }
     }
 
-    // "NAME" or "NAME#N/PATH": the first active object of that name or path, or the one under the Nth (from 1)
-    // active object named NAME, as list rows cloned from one prefab share a name.
-    static GameObject FindNth(string name)
+    // The active object of that name or path ("Parent/Child"); "NAME#N" is the N-th of them (from 1) where a name
+    // repeats, such as the tabs of a list.
+    static GameObject FindNamed(string name)
     {
-        string[] steps = name.Split(new[] { '/' }, 2);
-        int hash = steps[0].LastIndexOf('#');
-        int n;
-        if (hash < 0 || !int.TryParse(steps[0].Substring(hash + 1), out n) || n < 1)
+        int hash = name.LastIndexOf('#');
+        int nth;
+        if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out nth))
         {
             return GameObject.Find(name);
         }
-        string first = steps[0].Substring(0, hash);
-        foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
+        string[] path = name.Substring(0, hash).Split('/');
+        foreach (Object found in Object.FindObjectsOfType(typeof(Transform)))
         {
-            if (go.name != first)
+            Transform at = (Transform)found;
+            int i = path.Length - 1;
+            for (Transform up = at; i >= 0 && up != null && up.name == path[i]; up = up.parent)
             {
-                continue;
+                i--;
             }
-            Transform found = steps.Length > 1 ? go.transform.Find(steps[1]) : go.transform;
-            if ((object)found != null && found.gameObject.activeInHierarchy && --n == 0)
+            if (i < 0 && at.gameObject.activeInHierarchy && --nth == 0)
             {
-                return found.gameObject;
+                return at.gameObject;
             }
         }
         return null;

@@ -59,9 +59,9 @@ public class ProfileJobsTests : IDisposable
         Do("click UIMainInterface_DriverButton", "click Tab1", "click OnClickTitle");
 
         // The second title (PVP score 1000 and up) is not won: its intro comes as a tip.
-        Do("click ItemPrefab(Clone)#2/OnClickItem");
+        Do("click ItemPrefab(Clone)/OnClickItem#2");
         Assert.Contains("Score 1000 and up", Program.Screens());
-        Do("click UITip_Button0", "click ItemPrefab(Clone)#1/OnClickItem", "click OnClickOK");
+        Do("click UITip_Button0", "click ItemPrefab(Clone)/OnClickItem#1", "click OnClickOK");
         RunUntil(() => ProfileDataManager.Instance.select_type == RankHonorType.HonorType_PVP_Score);
     }
 
@@ -170,9 +170,9 @@ public class ProfileJobsTests : IDisposable
         Assert.Contains("mActiveNumLabel: 30", Program.Screens());
 
         // The first chest needs 20 points, the second 40.
-        Do("click mRewardItemPrefab(Clone)#2/ClickItem");
+        Do("click mRewardItemPrefab(Clone)/ClickItem#2");
         Assert.Equal(0, Held("e49").active_award_flag);
-        Do("click mRewardItemPrefab(Clone)#1/ClickItem");
+        Do("click mRewardItemPrefab(Clone)/ClickItem#1");
         RunUntil(() => Held("e49").active_award_flag == 1 << 1);
         Do("click UIActive_CloseButton");
         Assert.False(ClientSession.Shows("UIActive"));
