@@ -196,7 +196,7 @@ public class ProfileJobsTests : IDisposable
     }
 
     [Fact]
-    public void AnnouncementPageLoadsOnTheFirstOpenOnceADay()
+    public void AnnouncementPageLoadsOnTheFirstOpenOnceADayAndFaqPageFromTheSettings()
     {
         m_Client.EnterMain("g58");
         Do("click UIMainInterface_OpenMessageButton");
@@ -209,5 +209,13 @@ public class ProfileJobsTests : IDisposable
         // The once-a-day page is not shown again today.
         Do("click UIMainInterface_OpenMessageButton");
         Assert.False(ClientSession.Shows("UIWebview"));
+
+        // The settings' FAQ entry opens the web view screen on the platform's FAQ page.
+        Do("click settingButton", "click OnFAQ");
+        RunUntil(() => ClientSession.Shows("UIAnnouncement"));
+        view = UIManager.Singleton().GetCurrentUIWithName("UIAnnouncement").GetComponentInChildren<UniWebView>();
+        Assert.Equal(DataConfigAppMaster.Singleton().m_Info.GetPlatformFAQURL(), view.url);
+        Do("click UIAnnouncement/OnClickClose");
+        Assert.False(ClientSession.Shows("UIAnnouncement"));
     }
 }

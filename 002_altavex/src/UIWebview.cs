@@ -6,9 +6,9 @@ public class UIWebview : UIBase
 	
 	public void OnClickClose()
 	{
-		// Hides this page, then asks the manager for the next queued page. If none is left, the
-		// manager records today and closes.
-		SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI,"UIWebview");
+		// Hides this page (the announcement web view or the FAQ page "UIAnnouncement"), then asks
+		// the manager for the next queued page. If none is left, the manager records today and closes.
+		SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI,name);
 
 		SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UIWebView, null);
 	}
