@@ -119,8 +119,8 @@ public class ProfileJobsTests : IDisposable
     public void AchievementReachedIsShownAndItsStageClaimedOnce()
     {
         m_Client.EnterMain("e48");
-        // Ten races won: the first stage of achievement 1 is reached.
-        SocialHandlers3.ProgressAchievement(m_Client.m_Server.SessionsOf("e48")[0], 1, 10);
+        // Ten races won (as the server stand-in counts them): the first stage of achievement 1.
+        SocialHandlers3.AddAchievement(m_Client.m_Server.SessionsOf("e48")[0], (zenvodor.app.achievement.AchievementType)1, 10);
         RunUntil(() => ClientSession.Shows("UIGetAchievement"));
         Assert.Contains("NameLabel: Racer 1", Program.Screens());
 
@@ -151,7 +151,8 @@ public class ProfileJobsTests : IDisposable
 
         ulong gold = Held("e47").gold;
         ulong coins = Held("e47").copper;
-        SocialHandlers.ProgressTask(m_Client.m_Server.SessionsOf("e47")[0], 1, 1, 1);
+        // A race finished (as the server stand-in counts it) completes the task.
+        SocialHandlers.CountRace(m_Client.m_Server.SessionsOf("e47")[0]);
         RunUntil(() => Program.Screens().Contains("m_progressLabel: 1/1"));
         Do("click Task_1/m_drawButton");
         RunUntil(() => Program.Screens().Contains("m_nameLabel: Task 2"));

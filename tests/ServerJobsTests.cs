@@ -18,6 +18,8 @@ public class ServerJobsTests : IDisposable
 {
     private ClientSession m_Client;
     private ServerSettings m_Settings = new ServerSettings();
+    private string m_LoginServer;
+    private System.Collections.Generic.List<PortalServer> m_Portals = new System.Collections.Generic.List<PortalServer>();
 
     public ServerJobsTests()
     {
@@ -34,6 +36,14 @@ public class ServerJobsTests : IDisposable
         if (m_Client != null)
         {
             m_Client.Dispose();
+        }
+        foreach (PortalServer portal in m_Portals)
+        {
+            portal.Stop();
+        }
+        if (m_LoginServer != null)
+        {
+            DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").LoginServer = m_LoginServer;
         }
     }
 
@@ -52,15 +62,20 @@ public class ServerJobsTests : IDisposable
     [Fact]
     public void NewCharacterRacesWithItsStartingStaminaAndIsPaidTheLevelsGoldCoins()
     {
+        m_Settings.m_DailyLoginAwards = false;
         Start();
         m_Client.EnterMain("sj1");
         Assert.Contains("m_PhysicalCountLabel: 5", Program.Screens());
         Assert.Contains("m_GoldCoinCount: 60000", Program.Screens());
         RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is GameSceneMainUI);
 
-        // The career start screen (as the career map's node opens it) and its start button.
+        // The race button, the career tile, the first level's node on the career map, its start button.
         LevelDataInfo level = DataConfigLevel.Singleton().infoDic.Find(l => l.MainType == CompetitionType.eCAREER_COMPETITION);
-        m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT).SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UICareerRacingStartInterface", level.ID));
+        m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT, GameEvent.WebEvent.kMSGIDX_REP_CLIENT_SETTINGS);
+        Program.Command("wait 0.5", false);
+        Click("UIMainInterface_StartGameButton");
+        Click("0/0");
+        Click(level.ID + "/ClickLevelButton");
         RunUntil(() => GameObject.Find("UICareerRacingPreparation_StartButton") != null);
         Program.Command("wait 0.5", false);
         Click("UICareerRacingPreparation_StartButton");
@@ -73,6 +88,22 @@ public class ServerJobsTests : IDisposable
         DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
         RunUntil(() => user.PhysicalCount == 5 - level.EntryFee_Value[0] && user.CoinCount == 60000 + copper);
         Assert.Equal(4, m_Client.m_Server.SessionsOf("sj1")[0].m_Character.m_Info.physical);
+        RunUntil(() => TaskDataManager.Instance.taskList.Exists(t => t.progress[0] == 1));
+        // The settings the client stores after the race are answered (its NetResponseTimer waits for it).
+        RunUntil(() => m_Client.m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CLIENT_SETTINGS].Count > 0);
+
+        // Logged out (the settings' account page) and in again: the server sends the race's
+        // record and the task's progress again.
+        Program.Command("wait 1", false);
+        m_Client.Watch(GameEvent.UIEvent.EVENT_UI_SHOW_UI).SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIGameSettingMainUI", UISetting.TAG_Sound));
+        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIGameSettingMainUI") != null);
+        UIManager.Singleton().GetCurrentUIWithName("UIGameSettingMainUI").GetComponentInChildren<UISetting_Account>().SendMessage("Logout");
+        RunUntil(() => ClientSession.Shows("UILogin"));
+        Assert.Empty(DataUserManager.Singleton().GetUserInstance().CarrerList);
+        m_Client.Login("sj1");
+        RunUntil(() => ClientSession.Shows("UIMainInterface"));
+        RunUntil(() => DataUserManager.Singleton().GetUserInstance().CarrerList.Exists(e => e.pass_info.instance_id == level.ID && e.times == 1));
+        RunUntil(() => TaskDataManager.Instance.taskList.Exists(t => t.progress[0] == 1));
     }
 
     [Fact]
@@ -143,13 +174,32 @@ public class ServerJobsTests : IDisposable
     }
 
     /// <summary>
-    /// Release guest sign-in by its button: the game server asks its portal about the token; one
-    /// that the portal did not hand out is refused and the login stays on the channel's screen.
+    /// Release guest sign-in by its button: the game server asks its portal about the token and
+    /// lets the guest in; the activity button then gets the portal's limited car sale.
     /// </summary>
-    [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void GameServerTakesOnlyTheTokenItsPortalHandedOut(bool samePortal)
+    [Fact]
+    public void PortalGuestIsLetInWithItsTokenAndGetsThePortalsCarSale()
+    {
+        SignInAtPortal(true);
+        Assert.True(ClientSession.WaitFor("UIPPCreateCharacter (UIPPCreateCharacter)"), Program.Screens());
+        ClientSession.CreateCharacter("Guest15");
+        RunUntil(() => ClientSession.Shows("UIMainInterface"));
+        Program.Command("wait 1", false);
+        Click("UIMainInterface_OpenActivityButton");
+        RunUntil(() => ClientSession.Shows("UICarSale"));
+        Assert.Contains(ShopDataManager.Singleton().mCarSaleList, p => p.productId == 2002 && p.remainNum == 10);
+    }
+
+    /// <summary>
+    /// A token its own portal did not hand out (the game server asks another portal) is refused.
+    /// </summary>
+    [Fact]
+    public void GameServerRefusesATokenItsPortalDidNotHandOut()
+    {
+        SignInAtPortal(false);
+    }
+
+    private void SignInAtPortal(bool samePortal)
     {
         Start("mIsRelease=true");
         PortalSettings settings = new PortalSettings();
@@ -158,6 +208,7 @@ public class ServerJobsTests : IDisposable
         settings.m_JsonPlatforms.Add("100");
         settings.m_LoginKeys.Add("<TOURIST_LOGIN_SECRET>");
         settings.m_JsonKeys.Add("YOUR_PLATFORM_PRIVATE_KEY");
+        settings.m_CarSale[2002] = 10;
         PortalServer portal = new PortalServer(settings);
         PortalServer other = new PortalServer(settings);
         portal.Start();
@@ -166,6 +217,8 @@ public class ServerJobsTests : IDisposable
         {
             m_Settings.m_PortalURL = samePortal ? portal.URL : other.URL;
             PlatformsPortal_GoogleMyCard.Singleton().mURL = portal.URL;
+            m_LoginServer = DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").LoginServer;
+            DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").LoginServer = portal.URL;
             NetTests.NetProbe probe = m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REP_LOGIN);
             Program.Command("click UILogin_Tourist_Button", false);
             Assert.True(ClientSession.WaitFor("m_ServerName: Local"), Program.Screens());
@@ -173,11 +226,20 @@ public class ServerJobsTests : IDisposable
             RunUntil(() => probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_LOGIN].Count == 2);
             zenvodor.protocol.fep2c.RepLogin reply = probe.Last<zenvodor.protocol.fep2c.RepLogin>(GameEvent.WebEvent.kMSGIDX_REP_LOGIN);
             Assert.Equal(samePortal, reply.login_result == zenvodor.protocol.login.LoginResult.eLogin_no_character);
+            if (samePortal)
+            {
+                m_Portals.Add(portal);
+                m_Portals.Add(other);
+                return;
+            }
         }
         finally
         {
-            portal.Stop();
-            other.Stop();
+            if (!samePortal)
+            {
+                portal.Stop();
+                other.Stop();
+            }
         }
     }
 

@@ -266,6 +266,7 @@ namespace GameServerStandIn
             GarageHandlers.SendLoginLists(session);
             SocialHandlers2.SendFriendList(session);
             SocialHandlers.SendTaskList(session);
+            SocialHandlers3.SendLoginLists(session);
 
             reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE);
             reply.Put(0);                                               // location.pos.x

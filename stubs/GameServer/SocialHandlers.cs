@@ -25,6 +25,10 @@ namespace GameServerStandIn
             /// </summary>
             public byte m_ModType;
             public uint m_ModValue;
+            /// <summary>
+            /// The receiver's place on the ranking of a ranking mail (MAIL_CONTENT_TYPE_RANKING_*).
+            /// </summary>
+            public ushort m_RankPosition;
             public bool m_Read;
         }
 
@@ -169,6 +173,36 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// A ranking mail (MAIL_CONTENT_TYPE_RANKING_* of the race mode) to a character whose
+        /// place on a level's ranking another player's race has taken: it names that player and
+        /// the receiver's new place, and opens the mode's screen (UIMessageDetail). Kept for the
+        /// receiver and, when it is online, sent to it with the mail list.
+        /// </summary>
+        public static void SendRankingMail(Session from, uint receiver, EMailContentType type, ushort position)
+        {
+            Session to = s_Server.Sessions().Find(s => s.m_Character != null && s.m_Character.m_Info.char_id == receiver);
+            SocialState state;
+            lock (s_States)
+            {
+                state = GameServer.EntryOf(s_States, receiver);
+            }
+            lock (state)
+            {
+                Mail mail = new Mail();
+                mail.m_ID = s_NextMailID++;
+                mail.m_Type = (byte)type;
+                mail.m_Sender = from.m_Character.m_Info.char_id;
+                mail.m_SenderName = from.m_Character.m_Info.name;
+                mail.m_RankPosition = position;
+                state.m_Mails.Add(mail);
+            }
+            if (to != null)
+            {
+                OnReqMailList(to, null);
+            }
+        }
+
+        /// <summary>
         /// c2ss.ReqMailList → ss2c.RepMailList { ushort amount, elems: message_idx, message_type,
         /// sender, sender_name[25], avatar_idx, item_type_count, uint[3], count_char_mod, byte[3],
         /// send_time, expire_time, flags }.
@@ -245,6 +279,14 @@ namespace GameServerStandIn
                 {
                     reply.Put(mail.m_ItemID);
                     reply.Put(mail.m_ItemCount);
+                }
+                else if (mail.m_Type >= (byte)EMailContentType.MAIL_CONTENT_TYPE_RANKING_CAREER && mail.m_Type <= (byte)EMailContentType.MAIL_CONTENT_TYPE_RANKING_BIG_MADMAN)
+                {
+                    // RankMailItemCreate { rank_type, ushort rank_position, item_type_count,
+                    // uint[3], byte[3], count_char_mod, byte[3], uint[3] }: the place, no rewards.
+                    reply.Put((byte)0);
+                    reply.Put(mail.m_RankPosition);
+                    reply.appendMargin(1 + 12 + 3 + 1 + 3 + 12);
                 }
                 else if (mail.m_Type == (byte)EMailContentType.NOTICE_TYPE_RELATION_PHYSICAL)
                 {
@@ -351,9 +393,46 @@ namespace GameServerStandIn
 
         #region 任务
         /// <summary>
-        /// ss2c.RepShowTaskList { ushort num, TaskInfo2c (id, state, pos, progress[2]) } with the
-        /// character's tasks, sent on entering; a new character starts each Task row no other row
-        /// follows (Next_ID), at the next position of its MainType.
+        /// c2ss.ReqTaskTest { task_type, task_id, progress_count }: sets the progress of the task;
+        /// any progress makes it wait for its award. → ss2c.RepTaskChange (state event).
+        /// </summary>
+        private static void OnReqTaskTest(Session session, ByteArray bin)
+        {
+            byte type;
+            uint id;
+            uint progress;
+            bin.Get_(out type);
+            bin.Get_(out id);
+            bin.Get_(out progress);
+            SocialState state = StateOf(session);
+            Task task;
+            lock (state)
+            {
+                task = state.m_Tasks.Find(t => t.m_ID == id && t.m_Type == type);
+                if (task == null)
+                {
+                    task = new Task();
+                    task.m_ID = id;
+                    task.m_Type = type;
+                    task.m_Pos = (byte)state.m_Tasks.FindAll(t => t.m_Type == type).Count;
+                    state.m_Tasks.Add(task);
+                }
+                task.m_Progress = progress;
+                task.m_State = progress > 0 ? TaskState.TASK_STATUS_WAIT_AWARD : TaskState.TASK_STATUE_EXECUTION;
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE);
+            reply.Put((byte)TaskUpdataEvent.UPDATA_TASK_EVENT_TASK_STATE);
+            reply.Put(task.m_ID);
+            reply.Put(task.m_Progress);
+            reply.Put((uint)0);
+            reply.Put((byte)task.m_State);
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// Called on entering the main scene: ss2c.RepShowTaskList { ushort num, TaskInfo2c { id,
+        /// state, pos, progress_count[2] } } with the character's tasks; a character with none is
+        /// given the first task of each chain of the Task table (a row no Next_ID names).
         /// </summary>
         public static void SendTaskList(Session session)
         {
@@ -369,81 +448,76 @@ namespace GameServerStandIn
                         uint id = GarageHandlers.UInt(row, "ID");
                         if (!rows.Exists(r => GarageHandlers.UInt(r, "Next_ID") == id))
                         {
-                            AddTask(state, id, (byte)GarageHandlers.UInt(row, "MainType"));
+                            NewTask(state, row);
                         }
                     }
                 }
                 reply.Put((ushort)state.m_Tasks.Count);
                 foreach (Task task in state.m_Tasks)
                 {
-                    PutTask(reply, task);
+                    reply.Put(task.m_ID);
+                    reply.Put((byte)task.m_State);
+                    reply.Put(task.m_Pos);
+                    reply.Put(task.m_Progress);
+                    reply.Put((uint)0);
                 }
             }
             session.Send(reply);
         }
 
-        private static Task AddTask(SocialState state, uint id, byte type)
+        private static Task NewTask(SocialState state, XmlElement row)
         {
             Task task = new Task();
-            task.m_ID = id;
-            task.m_Type = type;
-            task.m_Pos = (byte)state.m_Tasks.FindAll(t => t.m_Type == type).Count;
-            task.m_State = TaskState.TASK_STATUE_EXECUTION;
+            task.m_ID = GarageHandlers.UInt(row, "ID");
+            task.m_Type = (byte)GarageHandlers.UInt(row, "MainType");
+            task.m_Pos = (byte)state.m_Tasks.FindAll(t => t.m_Type == task.m_Type && t.m_State != TaskState.TASK_STATUS_END).Count;
             state.m_Tasks.Add(task);
             return task;
         }
 
-        private static void PutTask(ByteArray reply, Task task)
-        {
-            reply.Put(task.m_ID);
-            reply.Put((byte)task.m_State);
-            reply.Put(task.m_Pos);
-            reply.Put(task.m_Progress);
-            reply.Put((uint)0);
-        }
-
         /// <summary>
-        /// c2ss.ReqTaskTest { task_type, task_id, progress_count }: sets the progress of the task.
+        /// Called after each race the character finishes: each task in progress counts it, and
+        /// one that reaches its Target_Value waits for its award. → ss2c.RepTaskChange (state
+        /// event) for each.
         /// </summary>
-        private static void OnReqTaskTest(Session session, ByteArray bin)
-        {
-            byte type;
-            uint id;
-            uint progress;
-            bin.Get_(out type);
-            bin.Get_(out id);
-            bin.Get_(out progress);
-            ProgressTask(session, id, type, progress);
-        }
-
-        /// <summary>
-        /// The task's progress (the task is started if the character has none of that id and
-        /// type); any progress makes it wait for its award. → ss2c.RepTaskChange (state event).
-        /// </summary>
-        public static void ProgressTask(Session session, uint id, byte type, uint progress)
+        public static void CountRace(Session session)
         {
             SocialState state = StateOf(session);
-            Task task;
+            List<Task> moved = new List<Task>();
             lock (state)
             {
-                task = state.m_Tasks.Find(t => t.m_ID == id && t.m_Type == type) ?? AddTask(state, id, type);
-                task.m_Progress = progress;
-                task.m_State = progress > 0 ? TaskState.TASK_STATUS_WAIT_AWARD : TaskState.TASK_STATUE_EXECUTION;
+                foreach (Task task in state.m_Tasks)
+                {
+                    XmlElement row = GarageHandlers.Row("Task", "ID", task.m_ID);
+                    if (task.m_State != TaskState.TASK_STATUE_EXECUTION || row == null)
+                    {
+                        continue;
+                    }
+                    task.m_Progress++;
+                    if (task.m_Progress >= GarageHandlers.UInt(row, "Target_Value"))
+                    {
+                        task.m_State = TaskState.TASK_STATUS_WAIT_AWARD;
+                    }
+                    moved.Add(task);
+                }
             }
-            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE);
-            reply.Put((byte)TaskUpdataEvent.UPDATA_TASK_EVENT_TASK_STATE);
-            reply.Put(task.m_ID);
-            reply.Put(task.m_Progress);
-            reply.Put((uint)0);
-            reply.Put((byte)task.m_State);
-            session.Send(reply);
+            foreach (Task task in moved)
+            {
+                ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE);
+                reply.Put((byte)TaskUpdataEvent.UPDATA_TASK_EVENT_TASK_STATE);
+                reply.Put(task.m_ID);
+                reply.Put(task.m_Progress);
+                reply.Put((uint)0);
+                reply.Put((byte)task.m_State);
+                session.Send(reply);
+            }
         }
 
         /// <summary>
-        /// c2ss.ReqGetTaskAward { task_type, pos }: a task waiting for its award ends and pays its
-        /// Task row's rewards (Reward_Type/ID/Value); the row's Next_ID task starts at its place.
-        /// → ss2c.RepTaskChange (award event) with the ended task's id and the task now at that
-        /// place (the ended one when no task follows).
+        /// c2ss.ReqGetTaskAward { task_type, pos }: a task waiting for its award ends and pays the
+        /// Reward_Type/Reward_ID/Reward_Value of its Task row; its Next_ID follows it in progress.
+        /// → ss2c.RepTaskChange (award event) with the follow-up (id, state, pos, progress[2]), or
+        /// the ended task when the chain ends.
         /// </summary>
         private static void OnReqGetTaskAward(Session session, ByteArray bin)
         {
@@ -453,8 +527,6 @@ namespace GameServerStandIn
             bin.Get_(out pos);
             SocialState state = StateOf(session);
             Task task;
-            Task next = null;
-            XmlElement row;
             lock (state)
             {
                 task = state.m_Tasks.Find(t => t.m_Type == type && t.m_Pos == pos && t.m_State == TaskState.TASK_STATUS_WAIT_AWARD);
@@ -464,39 +536,29 @@ namespace GameServerStandIn
                     return;
                 }
                 task.m_State = TaskState.TASK_STATUS_END;
-                row = GarageHandlers.Row("Task", "ID", task.m_ID);
-                uint nextID = row == null ? 0 : GarageHandlers.UInt(row, "Next_ID");
-                if (nextID != 0 && GarageHandlers.Row("Task", "ID", nextID) != null)
-                {
-                    state.m_Tasks.Remove(task);
-                    next = new Task();
-                    next.m_ID = nextID;
-                    next.m_Type = type;
-                    next.m_Pos = pos;
-                    next.m_State = TaskState.TASK_STATUE_EXECUTION;
-                    state.m_Tasks.Add(next);
-                }
             }
+            XmlElement row = GarageHandlers.Row("Task", "ID", task.m_ID);
+            Task next = task;
             if (row != null)
             {
-                string[] types = row.GetAttribute("Reward_Type").Split('|');
-                string[] ids = row.GetAttribute("Reward_ID").Split('|');
-                string[] values = row.GetAttribute("Reward_Value").Split('|');
-                for (int i = 0; i < types.Length && i < ids.Length && i < values.Length; i++)
+                GarageHandlers.Grant(session, GarageHandlers.StateOf(session), GarageHandlers.UInt(row, "Reward_Type"), GarageHandlers.UInt(row, "Reward_ID"), GarageHandlers.UInt(row, "Reward_Value"));
+                XmlElement nextRow = GarageHandlers.Row("Task", "ID", GarageHandlers.UInt(row, "Next_ID"));
+                if (nextRow != null)
                 {
-                    uint rewardType;
-                    uint rewardID;
-                    uint value;
-                    if (uint.TryParse(types[i], out rewardType) && uint.TryParse(ids[i], out rewardID) && uint.TryParse(values[i], out value))
+                    lock (state)
                     {
-                        GarageHandlers.Grant(session, GarageHandlers.StateOf(session), rewardType, rewardID, value);
+                        next = NewTask(state, nextRow);
                     }
                 }
             }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_TASK_CHANGE);
             reply.Put((byte)TaskUpdataEvent.UPDATE_TASK_EVENT_AWARD);
             reply.Put(task.m_ID);
-            PutTask(reply, next ?? task);
+            reply.Put(next.m_ID);
+            reply.Put((byte)next.m_State);
+            reply.Put(next.m_Pos);
+            reply.Put(next.m_Progress);
+            reply.Put((uint)0);
             session.Send(reply);
         }
         #endregion
