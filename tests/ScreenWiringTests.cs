@@ -100,7 +100,7 @@ public class ScreenWiringTests : IDisposable
         Program.Command("wait 0.5", false);
         Assert.Empty(probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_PVP_TOP_RANK]);
 
-        Click("ItemPrefab(Clone)/m_uiTog#4");
+        Click("tag_3/m_uiTog");
         RunUntil(() => probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_PVP_TOP_RANK].Count > 0);
     }
 
