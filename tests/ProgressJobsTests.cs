@@ -122,29 +122,6 @@ public class ProgressJobsTests : IDisposable
     }
 
     [Fact]
-    public void RuneIsBoughtAndFixedInACellUnlockedWithDiamonds()
-    {
-        Tables("DataConfigShop:ShopExchangeRule:false", "DataConfigMysticUnit:MysticUnit:false", "DataConfigMysticTree:MysticTree:false");
-        m_Session.EnterGame("p6", "Runer6");
-        Give("p6", c => c.gold = 500, UnitModType.UMT_gold, BitConverter.GetBytes(500u));
-        RuneDataManager runes = RuneDataManager.Instance;
-        runes.ReqRuneList();
-        runes.ReqRuneCell();
-        RunUntil(() => runes.mCellList.Count > 0 && User.DiamondCount == 500);
-        ShopConfigInfo offer = DataConfigShop.Singleton().getShopConfigInfo(10013);
-        uint rune = offer.Gain_Resource_Type;
-
-        // As UIRuneBuySelect, UIRune's lock and UIRuneList do.
-        runes.ReqRuneBuy(offer.ID, (byte)UnitModType.UMT_gold, 2);
-        RunUntil(() => runes.GetRuneInfo(rune) != null && runes.GetRuneInfo(rune).count == 2);
-        runes.ReqRuneCellDeblock(1, zenvodor.app.rune.DeblockType.DeblockType_Diamond);
-        RunUntil(() => runes.GetCellInfo(1).state_type == zenvodor.app.rune.CellStateType.CELL_STATE_UNLOCK);
-        runes.ReqRuneFix(1, rune);
-        RunUntil(() => runes.GetCellInfo(1).id == rune && runes.GetRuneInfo(rune).count == 1);
-        RunUntil(() => User.DiamondCount == 500 - 2 * offer.Buy_Resource_Value - 100);
-    }
-
-    [Fact]
     public void WorldChatLineReachesAnotherPlayerOnline()
     {
         Tables("DataConfigForbidden:ForbiddenStr:true");

@@ -63,6 +63,8 @@ public class UIRuneList : UIBase
         else if(pSender is RuneOpenArg)
         {
             RuneOpenArg arg = pSender as RuneOpenArg;
+            // Opened for the compound, not for a cell: OnClickHandle hands the choice back.
+            PosID = 0;
             // arg.arg must be a List<RuneInfo>; any other type turns into null.
             compoundList = arg.arg as List<RuneInfo>;
             SelectRuneInfo = arg.rune_info;

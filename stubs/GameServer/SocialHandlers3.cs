@@ -924,7 +924,8 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqRuneCell → ss2c.RepRuneCellList { ushort amount, elems: cell_idx, fix_rune_idx,
-        /// state_type }.
+        /// state_type } with the opened cells (the client takes a listed cell as open, UIRune.InitUI,
+        /// and adds one when its unlock is answered, RuneDataManager.UnlockCell).
         /// </summary>
         private static void OnReqRuneCell(Session session, ByteArray bin)
         {
@@ -932,7 +933,8 @@ namespace GameServerStandIn
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_RUNE_CELL);
             lock (state)
             {
-                Dictionary<uint, RuneCell> cells = CellsOf(state);
+                List<KeyValuePair<uint, RuneCell>> cells = new List<KeyValuePair<uint, RuneCell>>(CellsOf(state));
+                cells.RemoveAll(pair => pair.Value.m_State == CellStateType.CELL_STATE_LOCK);
                 reply.Put((ushort)cells.Count);
                 foreach (KeyValuePair<uint, RuneCell> pair in cells)
                 {
