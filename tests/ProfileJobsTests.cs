@@ -163,6 +163,52 @@ public class ProfileJobsTests : IDisposable
     }
 
     [Fact]
+    public void RunesAreBoughtFixedInAnUnlockedCellTakenOffAndCompounded()
+    {
+        m_Client.EnterMain("e50");
+        Give("e50", c => c.gold = 500, UnitModType.UMT_gold, BitConverter.GetBytes(500u));
+        Give("e50", c => c.copper = 1000, UnitModType.UMT_copper, BitConverter.GetBytes(1000ul));
+        Do("click UIMainInterface_StartGameButton", "click " + (int)zenvodor.app.scene.CompetitionType.eWORLD_COMPETITION, "click OnClickEnter");
+        RunUntil(() => ClientSession.Shows("UIWorldMatchMain"));
+        Do("click OnClickRune");
+        RunUntil(() => ClientSession.Shows("UIRune"));
+        RuneDataManager runes = RuneDataManager.Instance;
+
+        // Compounding nothing is refused.
+        Do("click UIRune/Tab2", "click OnClickCompound");
+        Assert.Contains("RUNE TIP 2", Program.Screens());
+        Do("click UITip_Button0");
+
+        // Three of rune 1 from the rune shop, for diamonds.
+        uint diamonds = Held("e50").gold;
+        for (int i = 0; i < 3; i++)
+        {
+            Do("click UIRune/Tab3", "click item_0/OnClickBuy", "click my_grid/item_0/OnClickItem", "click UITip_Button0");
+        }
+        RunUntil(() => runes.GetRuneInfo(1) != null && runes.GetRuneInfo(1).count == 3);
+        Assert.Equal(diamonds - 3 * 20, Held("e50").gold);
+
+        // The first cell is unlocked for diamonds, takes a rune and gives it back.
+        Do("click UIRune/Tab1", "click mPosItem(Clone)/ClickItem#1", "click UITip_Button1");
+        RunUntil(() => runes.GetCellInfo(1) != null && runes.GetCellInfo(1).state_type == zenvodor.app.rune.CellStateType.CELL_STATE_UNLOCK);
+        Assert.Equal(diamonds - 3 * 20 - 100, Held("e50").gold);
+        Do("click mPosItem(Clone)/ClickItem#1", "click m_myGrid/item_0/OnClickItem", "click OnClickHandle");
+        RunUntil(() => runes.GetCellInfo(1).id == 1 && runes.GetRuneInfo(1).count == 2);
+        Do("click mPosItem(Clone)/ClickItem#1", "click ClickOffButton");
+        RunUntil(() => runes.GetCellInfo(1).id == 0 && runes.GetRuneInfo(1).count == 3);
+
+        // Three of level 1 make one of level 2.
+        Do("click UIRune/Tab2");
+        for (int i = 0; i < 3; i++)
+        {
+            Do("click boxObj/item_" + i + "/OnClickItem", "click m_myGrid/item_0/OnClickItem", "click OnClickHandle");
+        }
+        Do("click OnClickCompound");
+        RunUntil(() => runes.GetRuneInfo(2) != null && runes.GetRuneInfo(1) == null);
+        RunUntil(() => Program.Screens().Contains("NameLabel: Rune 2"));
+    }
+
+    [Fact]
     public void ActivenessChestIsClaimedOnceItsPointsAreReached()
     {
         m_Client.EnterMain("e49");

@@ -58,6 +58,14 @@ public class UIWorldMatchMain : UIBase
         SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIWorldMatchAward");
     }
 
+    /// <summary>
+    /// The league's runes (UIRune): its cells open by league rank, and its unlock hint leads back here.
+    /// </summary>
+    public void OnClickRune()
+    {
+        SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, GlobalConst.UIRune);
+    }
+
     public void OnClickReturn()
     {
         SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI, transform.name);
