@@ -67,12 +67,12 @@ public class AccountJobsTests : IDisposable
         RunUntil(() => ClientSession.Shows("UILogin"));
         m_Client.Login("a6");
 
-        // The chooser lists both, the last selected marked; the first is picked.
-        Assert.True(ClientSession.WaitFor("Name: Second6 *"), Program.Screens());
-        Assert.Contains("Name: First6", Program.Screens());
-        Program.Command("click UIChooseList_Role1", false);
-        Assert.True(ClientSession.WaitFor("txt_roleName: First6"), Program.Screens());
-        Assert.Equal(0, m_Server.m_Accounts.Find("a6").m_LastSelIdx);
+        // The chooser lists both, the last selected marked; the second is picked.
+        Assert.True(ClientSession.WaitFor("Name: Second6"), Program.Screens());
+        Assert.Contains("Name: First6 *", Program.Screens());
+        Program.Command("click UIChooseList_Role2", false);
+        Assert.True(ClientSession.WaitFor("txt_roleName: Second6"), Program.Screens());
+        Assert.Equal(1, m_Server.m_Accounts.Find("a6").m_LastSelIdx);
     }
 
     [Fact]
@@ -149,6 +149,32 @@ public class AccountJobsTests : IDisposable
         RunUntil(() => user.last_enter_day_count == 1 && user.CoinCount == day.reward.value);
         Assert.False(ClientSession.Shows("UILoginReward"));
         Assert.True(ClientSession.Shows("UIMainInterface"));
+    }
+
+    [Fact]
+    public void VipCharacterClaimsTheVipLoginRewardAfterTheDailyOne()
+    {
+        ServerSettings settings = new ServerSettings();
+        settings.m_ConfigFolder = ConfigFolder();
+        settings.m_GuideRaceFlag = 1;
+        settings.m_DailyLoginAwards = true;
+        settings.m_StartVipLevel = 1;
+        m_Client = new ClientSession("account-jobs-tests", settings);
+        RunUntil(() => ClientSession.Shows("UILogin"));
+        m_Client.Login("a10v");
+        RunUntil(() => GameObject.Find("startButton") != null);
+        ClientSession.CreateCharacter("a10vx");
+        Assert.True(ClientSession.WaitFor("UILoginReward (UILoginReward)"), Program.Screens());
+        Program.Command("click UILoginReward_RewardButton", false);
+
+        // The VIP screen follows with the VIPLoginReward row of the day just signed.
+        Assert.True(ClientSession.WaitFor("UILoginRewardVip (UILoginRewardVip)"), Program.Screens());
+        LoginRewardVipConfigInfo day = DataConfigLoginRewardVip.Singleton().GetInfo(1);
+        Assert.Contains("m_txtCount: " + day.ValueArray[0], Program.Screens());
+        Program.Command("click UILoginReward_VipRewardButton", false);
+        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
+        RunUntil(() => user.DiamondCount == day.ValueArray[0]);
+        Assert.False(ClientSession.Shows("UILoginRewardVip"));
     }
 
     [Fact]
