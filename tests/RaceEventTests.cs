@@ -105,7 +105,7 @@ public class RaceEventTests : IDisposable
     [Fact]
     public void CarChallengeSweepTakesAFreeSlotAndIsRefusedOnAHeldOne()
     {
-        EnterMain("re1", 50);
+        DataUserInfo user = EnterMain("re1", 50);
         uint atOnce = GameEvent.WebEvent.kMSGIDX_REP_CALC_RESULT_AT_ONCE_RESULT;
         m_Probe.Watch(atOnce);
         OpenCarChallengeParking();
@@ -114,6 +114,7 @@ public class RaceEventTests : IDisposable
         Click("0/ButtonFast");
         RunUntil(() => m_Probe.m_Got[atOnce].Count == 1);
         Assert.Equal(CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS, m_Probe.Last<RepCalcInsResultAtOnceResult>(atOnce).result_type);
+        RunUntil(() => user.DiamondCount == 50 - DataConfigMasterRace.Singleton().GetMasterInfoWithTimes(0).FinCostValue);
 
         // Opened again, the slot is the player's, and a held slot can't be finished at once.
         Click("UICarChallengeParkingInterface/m_TitlePanelControl/returnButton");

@@ -733,7 +733,13 @@ namespace GameServerStandIn
             }
             ModeState state = StateOf(session);
             CalcResultAtOnce result = CalcResultAtOnce.eCALC_AT_ONCE_ERROR;
-            if ((CompetitionType)type == CompetitionType.eCAR_CHALLENGE_COMPETITION)
+            // A car challenge slot is taken at once for the diamonds of the MasterRace row of the
+            // times counted so far (the price the parking screen checks).
+            uint counted;
+            state.m_Times.TryGetValue(CompetitionType.eCAR_CHALLENGE_COMPETITION, out counted);
+            XmlElement price = GarageHandlers.Row("MasterRace", "Count", counted);
+            if ((CompetitionType)type == CompetitionType.eCAR_CHALLENGE_COMPETITION
+                && (price == null || GarageHandlers.Spend(session, (uint)UnitModType.UMT_gold, GarageHandlers.UInt(price, "FinCostValue"))))
             {
                 RaceResult won = new RaceResult();
                 won.m_CharID = session.m_Character.m_Info.char_id;
