@@ -29,6 +29,11 @@ namespace GameServerStandIn
         private const uint SlotRewardCopper = 1000;
 
         /// <summary>
+        /// The scene the car challenge list transfers to (UICarChallengeRacingInterface).
+        /// </summary>
+        private const uint CarChallengeSceneId = 3001;
+
+        /// <summary>
         /// Copper of a world-league grade award, for each grade.
         /// </summary>
         private const uint GradeAwardCopper = 500;
@@ -129,6 +134,7 @@ namespace GameServerStandIn
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_BIG_LEAGUE_SELF_RANK, OnReqBigLeagueRanking);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MADMAN_RANK_LIST, OnReqMadManRankList);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CHALLENGE_RANG_LIST, OnReqChallengeRangList);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_LANBETEC_TOP_RANK, OnReqLanbetecTopRank);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CARRER_TOP_RANK, OnReqCarrerTopRank);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MORALE_TOP_RANK, OnReqMoraleTopRank);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PVP_TOP_RANK, OnReqPvpTopRank);
@@ -727,7 +733,13 @@ namespace GameServerStandIn
             }
             ModeState state = StateOf(session);
             CalcResultAtOnce result = CalcResultAtOnce.eCALC_AT_ONCE_ERROR;
-            if ((CompetitionType)type == CompetitionType.eCAR_CHALLENGE_COMPETITION)
+            // A car challenge slot is taken at once for the diamonds of the MasterRace row of the
+            // times counted so far (the price the parking screen checks).
+            uint counted;
+            state.m_Times.TryGetValue(CompetitionType.eCAR_CHALLENGE_COMPETITION, out counted);
+            XmlElement price = GarageHandlers.Row("MasterRace", "Count", counted);
+            if ((CompetitionType)type == CompetitionType.eCAR_CHALLENGE_COMPETITION
+                && (price == null || GarageHandlers.Spend(session, (uint)UnitModType.UMT_gold, GarageHandlers.UInt(price, "FinCostValue"))))
             {
                 RaceResult won = new RaceResult();
                 won.m_CharID = session.m_Character.m_Info.char_id;
@@ -875,6 +887,57 @@ namespace GameServerStandIn
                     Console.WriteLine("session " + session.m_ID + ": fleet took challenge slot " + slot.m_SlotID);
                 }
             }
+        }
+
+        /// <summary>
+        /// Called by RaceHandlers for each ReqTransfer: entering the car challenge list's scene
+        /// (3001) gets ss2c.NotifyPlayerCompetitionList { is_finish, ushort amount,
+        /// ClientCompetitionEle { competition_type, id (car - 1001), scene_id (a held slot), param_1
+        /// (its reward's seconds left), param_2 (no cooldown), ushort times (challenges run) } },
+        /// one for each car of the challenge levels in the Instance table.
+        /// </summary>
+        public static void SendCompetitions(Session session, uint sceneType)
+        {
+            if (session.m_Character == null || sceneType != CarChallengeSceneId)
+            {
+                return;
+            }
+            ModeState state = StateOf(session);
+            List<uint> cars = new List<uint>();
+            foreach (XmlElement row in GarageHandlers.Table("Instance"))
+            {
+                uint car = GarageHandlers.UInt(row, "Unlock_CarsID");
+                if (GarageHandlers.UInt(row, "MainType") == (uint)CompetitionType.eCAR_CHALLENGE_COMPETITION && car >= 1001 && !cars.Contains(car))
+                {
+                    cars.Add(car);
+                }
+            }
+            uint times;
+            state.m_Times.TryGetValue(CompetitionType.eCAR_CHALLENGE_COMPETITION, out times);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
+            reply.Put((byte)1);
+            reply.Put((ushort)cars.Count);
+            foreach (uint car in cars)
+            {
+                Slot held = null;
+                lock (s_CarSlots)
+                {
+                    foreach (Slot slot in SlotsOf(car).Values)
+                    {
+                        if (slot.m_CharID == session.m_Character.m_Info.char_id)
+                        {
+                            held = slot;
+                        }
+                    }
+                }
+                reply.Put((byte)CompetitionType.eCAR_CHALLENGE_COMPETITION);
+                reply.Put(car - 1001);
+                reply.Put(held == null ? 0u : held.m_SlotID + 1);
+                reply.Put(held == null ? 0u : RewardLeft(held));
+                reply.Put(0u);
+                reply.Put((ushort)times);
+            }
+            session.Send(reply);
         }
 
         private static Dictionary<uint, Slot> SlotsOf(uint car)
@@ -1315,6 +1378,37 @@ namespace GameServerStandIn
                 reply.Put(player == null ? 0u : player.m_Info.pvp_score);
                 reply.Put(0u);              // car_tmp_id
                 reply.Put(Score(r));
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqLanbetecTopRank { byte rank_type, char_idx } → ss2c.RepLanbetecTopRank {
+        /// is_finish, rank_type, self_ranking, ushort amount, RepLanbetecTopRankItem { char_idx,
+        /// distance (hundredths), time (ms) } }: the distance challenge races, farthest first for
+        /// rank type 0, quickest first for type 1.
+        /// </summary>
+        private static void OnReqLanbetecTopRank(Session session, ByteArray bin)
+        {
+            byte type;
+            uint charID;
+            bin.Get_(out type);
+            bin.Get_(out charID);
+            List<RaceResult> list = Ranked(r => r.m_Mode == CompetitionType.eDISTANCE_COMPETITION);
+            if (type == 1)
+            {
+                list.Sort((a, b) => a.m_CostTime.CompareTo(b.m_CostTime));
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_LANBETEC_TOP_RANK);
+            reply.Put((byte)1);
+            reply.Put(type);
+            reply.Put(PlaceOf(list, charID));
+            reply.Put((ushort)list.Count);
+            foreach (RaceResult r in list)
+            {
+                reply.Put(r.m_CharID);
+                reply.Put(r.m_Distance * 100);
+                reply.Put(r.m_CostTime);
             }
             session.Send(reply);
         }

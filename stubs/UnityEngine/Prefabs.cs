@@ -16,7 +16,7 @@
 // functionName). Each method of the game's scripts in the prefab whose name holds "Click" (but is not the engine's
 // OnClick message), that the code neither
 // calls, registers (as a delegate) nor names in a string, returning nothing and taking nothing or the clicked
-// GameObject, gets a clickable child named after it (under the object carrying the script) wired that way;
+// GameObject (or an object), gets a clickable child named after it (under the object carrying the script) wired that way;
 // "Prefab clicks: Method ..." names handlers the rule can't tell ("Prefab" may be a script).
 using System;
 using System.Collections;
@@ -376,7 +376,7 @@ namespace UnityEngine
                     ParameterInfo[] parameters = method.GetParameters();
                     bool named = method.Name.IndexOf("Click", StringComparison.OrdinalIgnoreCase) >= 0 && method.Name != "OnClick" && method.Name != "OnDoubleClick" && !Called(method);
                     if ((!named && !listed.Contains(method.Name)) || method.ReturnType != typeof(void) || method.IsSpecialName || method.IsGenericMethodDefinition
-                        || parameters.Length > 1 || (parameters.Length == 1 && parameters[0].ParameterType != typeof(GameObject))
+                        || parameters.Length > 1 || (parameters.Length == 1 && !parameters[0].ParameterType.IsAssignableFrom(typeof(GameObject)))
                         || (object)script.transform.Find(method.Name) != null)
                     {
                         continue;
@@ -539,7 +539,7 @@ namespace UnityEngine
                     {
                         if (n == list.Count)
                         {
-                            list.Add(element.IsValueType ? Activator.CreateInstance(element) : null);
+                            list.Add(NewEntry(element));
                         }
                         if (list[n] == null)
                         {
@@ -617,7 +617,11 @@ namespace UnityEngine
         // A class entry of a serialized array or list is made as the engine reads it (never null).
         static object NewEntry(Type type)
         {
-            if (typeof(Object).IsAssignableFrom(type) || type == typeof(string) || type.IsValueType)
+            if (type.IsValueType)
+            {
+                return Activator.CreateInstance(type);
+            }
+            if (typeof(Object).IsAssignableFrom(type) || type == typeof(string))
             {
                 return null;
             }
