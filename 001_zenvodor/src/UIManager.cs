@@ -158,6 +158,11 @@ public class UIManager : Controller
         return vUI;
     }
 
+    /// <summary>
+    /// The screen whose ShowUI is running.
+    /// </summary>
+    private UIBase m_Showing;
+
     private object OnHandleShowUI(object pSender)
     {
         string vName = pSender as string;
@@ -184,7 +189,10 @@ public class UIManager : Controller
         // calling the base.
         vUI.IsHide = false;
         vUI.gameObject.SetActive(true);
+        UIBase vShowing = m_Showing;
+        m_Showing = vUI;
         vUI.ShowUI(vArg);
+        m_Showing = vShowing;
         return null;
     }
 
@@ -210,26 +218,33 @@ public class UIManager : Controller
     /// <summary>
     /// A level is about to load (a race, or back to the main scene): the screens of the old one
     /// go, and each screen shown after it (the race HUD, the career map) is built afresh; tips stay.
-    /// The front screen stays: it is the one asking for the load (from its ShowUI, a click or a
-    /// reply) and goes on with the new level (the car shop, the online race's room).
     /// </summary>
     private object OnHandleSceneWillLoad(object pSender)
     {
-        UIBase vFront = m_ShowList.Count > 0 ? m_ShowList[m_ShowList.Count - 1] : null;
-        foreach (string vName in new List<string>(m_UIMap.Keys))
+        // Screens shown at the time stay, as does one that loads its own scene as it opens (the car
+        // showroom): the main interface under the showroom is shown again by nothing on its return,
+        // and the online race's room answers the race's own scene. Leaving a race, only the one
+        // that opens stays: the race's screens and the ones it started from (the career map) go.
+        bool vRaceLeft = GameSceneManager.Singleton().mCurrentLevel is GameSceneMainGame;
+        List<UIBase> vKept = new List<UIBase>();
+        foreach (UIBase vUI in m_UIMap.Values)
         {
-            UIBase vUI = m_UIMap[vName];
-            if (vUI != null && vUI == vFront)
+            if (vUI != null && (vUI == m_Showing || (!vRaceLeft && !vUI.IsHide)))
             {
-                continue;
+                vKept.Add(vUI);
             }
-            if (vUI != null)
+            else if (vUI != null)
             {
                 Destroy(vUI.gameObject);
             }
-            m_UIMap.Remove(vName);
         }
-        m_ShowList.RemoveAll(delegate(UIBase vUI) { return vUI != vFront; });
+        m_UIMap.Clear();
+        m_ShowList.Clear();
+        foreach (UIBase vUI in vKept)
+        {
+            m_UIMap[vUI.gameObject.name] = vUI;
+            m_ShowList.Add(vUI);
+        }
         return null;
     }
 
