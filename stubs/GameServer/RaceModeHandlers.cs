@@ -34,6 +34,14 @@ namespace GameServerStandIn
         private const uint CarChallengeSceneId = 3001;
 
         /// <summary>
+        /// The scene the fleet challenge list transfers to (UITeamChallengeRacingInterface), and the
+        /// bytes of RepComTransferResult after its first three: the opponent's girls, car and
+        /// paint.
+        /// </summary>
+        private const uint FleetChallengeSceneId = 3002;
+        private const int TransferResultCarBytes = 115;
+
+        /// <summary>
         /// Copper of a world-league grade award, for each grade.
         /// </summary>
         private const uint GradeAwardCopper = 500;
@@ -898,6 +906,10 @@ namespace GameServerStandIn
         /// </summary>
         public static void SendCompetitions(Session session, uint sceneType)
         {
+            if (session.m_Character != null && sceneType == FleetChallengeSceneId)
+            {
+                SendFleetChallengeEntry(session);
+            }
             if (session.m_Character == null || sceneType != CarChallengeSceneId)
             {
                 return;
@@ -937,6 +949,22 @@ namespace GameServerStandIn
                 reply.Put(0u);
                 reply.Put((ushort)times);
             }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// Entering the fleet challenge list's scene (3002) gets ss2c.RepComTransferResult {
+        /// is_success, avatar_idx, competition_type, then the challenged slot's car (none here, all
+        /// zero) }: eCHALL_NO_GUILD without a fleet, else eCHALL_FAILED (no challenge taken), on which
+        /// the list asks for the slots (ReqCarTeamChallGlobalInfoList).
+        /// </summary>
+        private static void SendFleetChallengeEntry(Session session)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_COMPETITION_TRANSFER_RESULT);
+            reply.Put((byte)(session.m_Character.m_Info.group == 0 ? ErrorType.eCHALL_NO_GUILD : ErrorType.eCHALL_FAILED));
+            reply.Put((byte)0);
+            reply.Put((byte)CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
+            reply.appendMargin(TransferResultCarBytes);
             session.Send(reply);
         }
 
