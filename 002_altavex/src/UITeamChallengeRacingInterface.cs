@@ -89,6 +89,7 @@ public class UITeamChallengeRacingInterface : UIRaceStartBase
         RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_CAR_TEAM_CHALLENGE_GLOBAL_INFO_LIST, OnHandleRepCarChallengeInfoList);         //请求 车队挑战赛
         RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_CAR_TEAM_CHALLENGE_AWARD_RESULT, OnHandleGetAwardResult);                       //请求 领取奖励
         RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_CAR_TEAM_FUND_CD, OnHandleRepCarTeamFundCD);
+        RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_COMPETITION_TRANSFER_RESULT, OnHandleRepTransferResult);
         // IsReQuest is false on the first enable, so no list is requested then. The list follows
         // the transfer result instead. Each later re-enable after OnDisable asks for a fresh list.
         if (IsReQuest)
@@ -107,6 +108,7 @@ public class UITeamChallengeRacingInterface : UIRaceStartBase
         UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_CAR_TEAM_CHALLENGE_GLOBAL_INFO_LIST, OnHandleRepCarChallengeInfoList);         //请求 车队挑战赛
         UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_CAR_TEAM_CHALLENGE_AWARD_RESULT, OnHandleGetAwardResult);                       //请求 领取奖励
         UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_CAR_TEAM_FUND_CD, OnHandleRepCarTeamFundCD);
+        UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_COMPETITION_TRANSFER_RESULT, OnHandleRepTransferResult);
         // Makes the next OnEnable refresh the list, because replies were unregistered while
         // hidden.
         IsReQuest = true;
