@@ -29,7 +29,7 @@ public static class Program
             "DataUserManager", "GameSceneManager", "NetGameFlow", "NetReLoginFlow", "GamePlatformManager", "SoundManager",
             "GateIPRequest", "IncrementalUpdateManager", "CrashListener", "Debug_Crash", "WebViewManager", "VoiceController", "VoiceChatManager", "VoiceRecord", "WeChatShare",
             "VoiceDataManager", "DataUpload", "DetectorsListen", "-MainGreenHand", "CarResourcesManager",
-            "GirlResourcesManager", "GamePushManager", "IxvoNoThirdParty", "PlatformsPortal_*", "SDK*Manager", "SDK*JavaMsgReceiver" },
+            "GirlResourcesManager", "GamePushManager", "LoactionNotification", "IxvoNoThirdParty", "PlatformsPortal_*", "SDK*Manager", "SDK*JavaMsgReceiver" },
     };
 
     static List<Assembly> s_Assemblies = new List<Assembly>();
@@ -298,6 +298,8 @@ public static class Program
         switch (parts[0])
         {
             case "quit":
+                // The player leaves the app: its scripts hear it go to the background first.
+                EngineHost.Pause(true);
                 return false;
             case "wait":
                 float seconds = float.Parse(parts[1], CultureInfo.InvariantCulture);
@@ -361,7 +363,7 @@ public static class Program
 
     // The active object of that name or path ("Parent/Child"); "NAME#N" is the N-th of them (from 1) where a name
     // repeats, such as the tabs of a list.
-    static GameObject FindNamed(string name)
+    public static GameObject FindNamed(string name)
     {
         int hash = name.LastIndexOf('#');
         int nth;

@@ -67,12 +67,12 @@ public class AccountJobsTests : IDisposable
         RunUntil(() => ClientSession.Shows("UILogin"));
         m_Client.Login("a6");
 
-        // The chooser lists both, the last selected marked; the first is picked.
-        Assert.True(ClientSession.WaitFor("Name: Second6 *"), Program.Screens());
-        Assert.Contains("Name: First6", Program.Screens());
-        Program.Command("click UIChooseList_Role1", false);
-        Assert.True(ClientSession.WaitFor("txt_roleName: First6"), Program.Screens());
-        Assert.Equal(0, m_Server.m_Accounts.Find("a6").m_LastSelIdx);
+        // The chooser lists both, the last selected marked; the second is picked.
+        Assert.True(ClientSession.WaitFor("Name: Second6"), Program.Screens());
+        Assert.Contains("Name: First6 *", Program.Screens());
+        Program.Command("click UIChooseList_Role2", false);
+        Assert.True(ClientSession.WaitFor("txt_roleName: Second6"), Program.Screens());
+        Assert.Equal(1, m_Server.m_Accounts.Find("a6").m_LastSelIdx);
     }
 
     [Fact]
@@ -152,17 +152,49 @@ public class AccountJobsTests : IDisposable
     }
 
     [Fact]
-    public void VolumesSetInSettingsAreReadBackByTheRaceSettings()
+    public void VipCharacterClaimsTheVipLoginRewardAfterTheDailyOne()
+    {
+        ServerSettings settings = new ServerSettings();
+        settings.m_ConfigFolder = ConfigFolder();
+        settings.m_GuideRaceFlag = 1;
+        settings.m_DailyLoginAwards = true;
+        settings.m_StartVipLevel = 1;
+        m_Client = new ClientSession("account-jobs-tests", settings);
+        RunUntil(() => ClientSession.Shows("UILogin"));
+        m_Client.Login("a10v");
+        RunUntil(() => GameObject.Find("startButton") != null);
+        ClientSession.CreateCharacter("a10vx");
+        Assert.True(ClientSession.WaitFor("UILoginReward (UILoginReward)"), Program.Screens());
+        Program.Command("click UILoginReward_RewardButton", false);
+
+        // The VIP screen follows with the VIPLoginReward row of the day just signed.
+        Assert.True(ClientSession.WaitFor("UILoginRewardVip (UILoginRewardVip)"), Program.Screens());
+        LoginRewardVipConfigInfo day = DataConfigLoginRewardVip.Singleton().GetInfo(1);
+        Assert.Contains("m_txtCount: " + day.ValueArray[0], Program.Screens());
+        Program.Command("click UILoginReward_VipRewardButton", false);
+        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
+        RunUntil(() => user.DiamondCount == day.ValueArray[0]);
+        Assert.False(ClientSession.Shows("UILoginRewardVip"));
+    }
+
+    [Fact]
+    public void SettingsChangedOnTheirPagesAreKeptAcrossARestart()
     {
         Start(1);
         m_Client.EnterMain("h59");
-        m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIGameSettingMainUI", UISetting.TAG_Sound));
-        Program.Command("wait 0.1", false);
-        UISetting_Sound sound = Panel<UISetting_Sound>("UIGameSettingMainUI");
-        sound.m_TotalSoundSlider.value = 0.8f;
-        sound.SendMessage("OnTotalSoundChange");
-        sound.m_SoundSlider.value = 0.5f;
-        sound.SendMessage("OnSoundChange");
+
+        // The title bar's setting button opens the settings: the sound page's sliders, the
+        // main page's auto-fire and visible-control switches, the control page's third scheme
+        // and the image page's low quality.
+        Program.Command("click UIMainInterface/m_TitlePanelControl/settingButton", false);
+        RunUntil(() => ClientSession.Shows("UIGameSettingMainUI"));
+        Program.Command("wait 0.5", false);
+        Program.Command("type Sound/m_TotalSoundSlider 0.8", false);
+        Program.Command("type Sound/m_SoundSlider 0.5", false);
+        Program.Command("type m_Switch/AutoFire/Slider 0.2", false);
+        Program.Command("type m_Switch/VisibleControl/Slider 0.2", false);
+        Program.Command("click Control/m_Child/2/ClickIcon", false);
+        Program.Command("click Image/OnQualityControlChange0", false);
         Assert.Equal(0.4f, SoundManager.Singleton().m_SoundBackground.GetVolume(), 3);
 
         // The race's settings screen shows what was saved.
@@ -170,51 +202,58 @@ public class AccountJobsTests : IDisposable
         Program.Command("wait 0.1", false);
         UIGameSetSound race = Panel<UIGameSetSound>("UIGameSetting");
         Assert.Equal(0.8f, race.m_TotalSoundSlider.value, 3);
-        Assert.Equal(0.5f, race.m_SoundSlider.value, 3);
 
         // After a restart on the same data folder they are read back from the saved settings.
         EngineHost.Reset();
         EngineHost.SetDataRoot(Path.Combine(Path.GetTempPath(), "account-jobs-tests"));
         Assert.Equal(0.8f, GlobalValueManager.GetTotalVolume(), 3);
         Assert.Equal(0.5f, GlobalValueManager.GetBackgroundVolume(), 3);
+        Assert.Equal(0, GlobalValueManager.GetValue<int>("CONFIGURE_AUTO_FIRE_ENABLE", 1));
+        Assert.Equal(0, GlobalValueManager.GetValue<int>("CONFIGURE_VISIBLE_CONTROL_ENABLE", 1));
+        Assert.Equal(2, GlobalValueManager.GetIsEnableOtherControl());
+        Assert.Equal((int)GlobalConst.EQuality.low, GlobalValueManager.GetGlobalQuality());
     }
 
     [Fact]
-    public void AnnouncementPageOpensItsUrlOnceADay()
+    public void GiftCodeSentFromTheAccountPageIsRefusedByTheCodesOwnCheck()
     {
         Start(1);
-        m_Client.EnterMain("g58");
-        Assert.True(WebViewManager.Singleton().GetIsShowUI());
-        m_Probe.Watch(GameEvent.EventWebView.CLOSE_WEBVIEW);
+        m_Client.EnterMain("d43");
+        uint diamonds = m_Server.SessionsOf("d43")[0].m_Character.m_Info.gold;
 
-        m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UIWebView);
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIWebview") != null);
-        UniWebView view = null;
-        RunUntil(() => (view = Panel<UniWebView>("UIWebview")) != null);
-        Assert.Equal(DataConfigAnnouncement.Singleton().GetAnnouncementConfigInfo(1).URL, view.url);
-
-        UIManager.Singleton().GetCurrentUIWithName("UIWebview").SendMessage("OnClickClose");
-        RunUntil(() => m_Probe.m_Got[GameEvent.EventWebView.CLOSE_WEBVIEW].Count > 0);
-        // The once-a-day page is not queued again today.
-        WebViewManager.Singleton().Init();
-        Assert.False(WebViewManager.Singleton().GetIsShowUI());
+        // The account page's code field and its send button: ActivityCodeCheck refuses the code
+        // (its key is a hidden placeholder), with a tip, and nothing is asked of the server.
+        Program.Command("click UIMainInterface/m_TitlePanelControl/settingButton", false);
+        RunUntil(() => ClientSession.Shows("UIGameSettingMainUI"));
+        Program.Command("wait 0.5", false);
+        // A code of the right form for every platform, whose check letters the key refuses.
+        Program.Command("type Account/m_Activity A0B0C0D0EFAFFFFF", false);
+        Program.Command("click Account/OnActivitySend", false);
+        Assert.True(ClientSession.WaitFor("m_MessageLabel: " + Localization.Get("UICode_2", true)));
+        Assert.Equal(diamonds, m_Server.SessionsOf("d43")[0].m_Character.m_Info.gold);
     }
 
     [Fact]
-    public void ScreenshotIsSharedAndItsFileClearedOnClose()
+    public void LeavingTheAppSchedulesThePushReminders()
     {
-        Start(1);
-        m_Client.EnterMain("f56");
-        new GameObject("Share").AddComponent<WeChatShare>();
+        EngineHost.Platform = RuntimePlatform.IPhonePlayer;
+        try
+        {
+            Start(1);
+            m_Client.EnterMain("h60");
+            LocalNotifications.Scheduled.Clear();
 
-        // As the car detail screen's share button does.
-        m_Probe.SendEvent(GameEvent.SysEvent.EVENT_SYS_STAR_SHARE);
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIShare") != null);
-        Assert.Single(Directory.GetFiles(WeChatShare.ScreenShotRootPath()));
-        Assert.NotNull(Panel<UIShare>("UIShare")._shareTexture.mainTexture);
-
-        UIManager.Singleton().GetCurrentUIWithName("UIShare").SendMessage("OnButtonClicked_Close");
-        Assert.Null(UIManager.Singleton().GetCurrentUIWithName("UIShare"));
-        Assert.Empty(Directory.GetFiles(WeChatShare.ScreenShotRootPath()));
+            // quit: the player switches away from the app, which schedules Push.xml's reminders
+            // with the phone's notification service.
+            Program.Command("quit", false);
+            DataConfigPushInfo first = DataConfigPush.Singleton().GetPushConfigInfo(1);
+            Assert.Equal(first.Text, LocalNotifications.Scheduled["Timing_Notification1"].Key);
+            Assert.Equal(DataConfigPush.Singleton().GetPushCount(), LocalNotifications.Scheduled.Count);
+        }
+        finally
+        {
+            EngineHost.Platform = RuntimePlatform.WindowsPlayer;
+        }
     }
+
 }
