@@ -284,4 +284,17 @@ public class RaceEventTests : IDisposable
         RunUntil(() => user.CoinCount == coins + copper);
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered);
     }
+
+    [Fact]
+    public void DailyRewardRaceOpensFromTheFriendsRankStripAndIsRefusedWhileItsActivityIsClosed()
+    {
+        EnterMain("re9");
+        Click("FriendsRankPanel/showButton");
+        RunUntil(() => ClientSession.Shows("UIDailyRewardRacingInterface"));
+        Program.Command("wait 0.5", false);
+        Click("startGameButton");
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
+        Assert.Equal(Localization.Get("RACE_BIGREWARD_RACECLOSE"), LastTip());
+        Assert.False(ClientSession.Shows("UIDailyRewardCarSelection"));
+    }
 }
