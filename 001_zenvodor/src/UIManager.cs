@@ -61,6 +61,7 @@ public class UIManager : Controller
         RegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, OnHandleShowUI);
         RegistEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI, OnHandleHideUI);
         RegistEvent(GameEvent.UIEvent.EVENT_UI_DESTROY_ALL_UI, OnHandleDestroyAllUI);
+        RegistEvent(GameEvent.SceneEvent.EVENT_SCENE_WILL_LOAD, OnHandleSceneWillLoad);
         RegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, OnHandleShowTip);
         RegistEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UITIP_BY_TAG, OnHandleHideTipByTag);
         RegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIPTEXT, OnHandleShowTipText);
@@ -77,6 +78,7 @@ public class UIManager : Controller
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, OnHandleShowUI);
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI, OnHandleHideUI);
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_DESTROY_ALL_UI, OnHandleDestroyAllUI);
+        UnRegistEvent(GameEvent.SceneEvent.EVENT_SCENE_WILL_LOAD, OnHandleSceneWillLoad);
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, OnHandleShowTip);
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UITIP_BY_TAG, OnHandleHideTipByTag);
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIPTEXT, OnHandleShowTipText);
@@ -156,6 +158,11 @@ public class UIManager : Controller
         return vUI;
     }
 
+    /// <summary>
+    /// The screen whose ShowUI is running.
+    /// </summary>
+    private UIBase m_Showing;
+
     private object OnHandleShowUI(object pSender)
     {
         string vName = pSender as string;
@@ -182,7 +189,10 @@ public class UIManager : Controller
         // calling the base.
         vUI.IsHide = false;
         vUI.gameObject.SetActive(true);
+        UIBase vShowing = m_Showing;
+        m_Showing = vUI;
         vUI.ShowUI(vArg);
+        m_Showing = vShowing;
         return null;
     }
 
@@ -205,6 +215,36 @@ public class UIManager : Controller
     /// Destroys every loaded screen and tip (before a scene change); each is loaded again on its
     /// next show.
     /// </summary>
+    /// <summary>
+    /// A level is about to load (a race, or back to the main scene): the screens of the old one
+    /// go, and each screen shown after it (the race HUD, the career map) is built afresh; tips stay.
+    /// </summary>
+    private object OnHandleSceneWillLoad(object pSender)
+    {
+        // Screens shown at the time stay, as does one that loads its own scene as it opens (the car
+        // showroom): the main interface under the showroom is shown again by nothing on its return.
+        List<UIBase> vKept = new List<UIBase>();
+        foreach (UIBase vUI in m_UIMap.Values)
+        {
+            if (vUI != null && (vUI == m_Showing || !vUI.IsHide))
+            {
+                vKept.Add(vUI);
+            }
+            else if (vUI != null)
+            {
+                Destroy(vUI.gameObject);
+            }
+        }
+        m_UIMap.Clear();
+        m_ShowList.Clear();
+        foreach (UIBase vUI in vKept)
+        {
+            m_UIMap[vUI.gameObject.name] = vUI;
+            m_ShowList.Add(vUI);
+        }
+        return null;
+    }
+
     private object OnHandleDestroyAllUI(object pSender)
     {
         foreach (UIBase vUI in m_UIMap.Values)
