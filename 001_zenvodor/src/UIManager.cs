@@ -158,6 +158,11 @@ public class UIManager : Controller
         return vUI;
     }
 
+    /// <summary>
+    /// The screen whose ShowUI is running.
+    /// </summary>
+    private UIBase m_Showing;
+
     private object OnHandleShowUI(object pSender)
     {
         string vName = pSender as string;
@@ -184,7 +189,10 @@ public class UIManager : Controller
         // calling the base.
         vUI.IsHide = false;
         vUI.gameObject.SetActive(true);
+        UIBase vShowing = m_Showing;
+        m_Showing = vUI;
         vUI.ShowUI(vArg);
+        m_Showing = vShowing;
         return null;
     }
 
@@ -213,15 +221,27 @@ public class UIManager : Controller
     /// </summary>
     private object OnHandleSceneWillLoad(object pSender)
     {
+        // Screens shown at the time stay, as does one that loads its own scene as it opens (the car
+        // showroom): the main interface under the showroom is shown again by nothing on its return.
+        List<UIBase> vKept = new List<UIBase>();
         foreach (UIBase vUI in m_UIMap.Values)
         {
-            if (vUI != null)
+            if (vUI != null && (vUI == m_Showing || !vUI.IsHide))
+            {
+                vKept.Add(vUI);
+            }
+            else if (vUI != null)
             {
                 Destroy(vUI.gameObject);
             }
         }
         m_UIMap.Clear();
         m_ShowList.Clear();
+        foreach (UIBase vUI in vKept)
+        {
+            m_UIMap[vUI.gameObject.name] = vUI;
+            m_ShowList.Add(vUI);
+        }
         return null;
     }
 
