@@ -371,4 +371,39 @@ public class GarageJobsTests : IDisposable
         RunUntil(() => m_State.m_Cars[0].m_Parts[0].m_Type == part.NextID);
         RunUntil(() => user.CoinCount == 6000 - part.LevelUp_Resource_Value);
     }
+
+    [Fact]
+    public void GirlIsActivatedSelectedAndLevelledWithRoses()
+    {
+        EnterMain("gj18", 1001);
+        ModelConfigInfo girl = DataConfigModel.Singleton().GetModelConfigInfo(100101);
+        CarGirlDataManager girls = CarGirlDataManager.Singleton();
+        DataUserInfo user = GiveMoney(girl.ActiveValue - 1, 0);
+
+        // The girl button's list: the first girl is locked and costs gold coins the character
+        // lacks; with them her cell activates her.
+        Click("UIMainInterface_ShowGirlButton");
+        Opened("UIGirl");
+        Click("Girl0");
+        Assert.True(Tip("GIRL_1"));
+        Assert.Null(girls.GetGirlInfo(girl.MainID));
+        GiveMoney(girl.ActiveValue + 100, 0);
+        Click("Girl0");
+        RunUntil(() => girls.GetGirlInfo(girl.MainID) != null);
+        RunUntil(() => user.CoinCount == 100);
+
+        // Her cell now opens her page: she goes with the player, and three roses sent take her
+        // to level 2.
+        GarageHandlers.AddItem(m_Session, m_State, girl.LevelupID, 3, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(girl.LevelupID) == 3);
+        Click("Girl0");
+        Opened("UIGirlInfoPanel");
+        Click("UIGirlInfoPanel/OnClickSetCurrent");
+        RunUntil(() => girls.m_selMainID == girl.MainID);
+        Click("UIGirlInfoPanel/OnClickUp");
+        Opened("UIGirlSendRose");
+        Click("UIGirlSendRose/OnClickSend");
+        RunUntil(() => girls.GetGirlInfo(girl.MainID).id == girl.NextModelID);
+        Assert.Equal(0, ItemDataManager.Instance.GetHasItemCount(girl.LevelupID));
+    }
 }

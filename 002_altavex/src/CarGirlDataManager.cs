@@ -273,7 +273,7 @@ public class CarGirlDataManager : DataUserBase
 
     /// <summary>
     /// Levels a girl up. RoseCount &gt; 0 pays with that many of the level-up item (the model's
-    /// LevelupType) from the bag; 0 pays with the level-up attribute.
+    /// LevelupID) from the bag; 0 pays with the level-up attribute.
     /// </summary>
     public void ReqUpLvGirl(uint ModelID, int RoseCount, bool IsShowTip)
     {
@@ -282,7 +282,7 @@ public class CarGirlDataManager : DataUserBase
         if (RoseCount > 0)
         {
             ModelConfigInfo config = DataConfigModel.Singleton().GetModelConfigInfo(ModelID);
-            DataItemInfo item = config == null ? null : ItemDataManager.Instance.GetItemInfo((int)config.LevelupType);
+            DataItemInfo item = config == null ? null : ItemDataManager.Instance.GetItemInfo((int)config.LevelupID);
             if (item == null || item.elem.amount < RoseCount)
             {
                 if (IsShowTip)

@@ -144,8 +144,8 @@ public class UIGirlInfoPanel : UIBase
 		{
 			if (!AwardHandle.IsEnough(this.m_curConfig.upInfo))
 			{
-				DataItemInfo itemInfo = ItemDataManager.Instance.GetItemInfo((int)this.m_curConfig.LevelupType);
-				int hasItemCount = ItemDataManager.Instance.GetHasItemCount(this.m_nextConfig.LevelupType);
+				DataItemInfo itemInfo = ItemDataManager.Instance.GetItemInfo((int)this.m_curConfig.LevelupID);
+				int hasItemCount = ItemDataManager.Instance.GetHasItemCount(this.m_nextConfig.LevelupID);
 				int num = Mathf.Min((int)this.m_nextConfig.LevelupValue, hasItemCount);
 				// Only an empty stack blocks the dialog; a partial stack still opens it so the
 				// player can send what they have.

@@ -16,7 +16,7 @@ public class UIGirlSendRose : UIBase
 		if (this.m_config != null)
 		{
 			ModelConfigInfo modelConfigInfo = DataConfigModel.Singleton().GetModelConfigInfo(this.m_config.NextModelID);
-			DataItemInfo itemInfo = ItemDataManager.Instance.GetItemInfo((int)this.m_config.LevelupType);
+			DataItemInfo itemInfo = ItemDataManager.Instance.GetItemInfo((int)this.m_config.LevelupID);
 			this.m_maxNum = (int)itemInfo.elem.amount;
 			DataGirlInfo girlInfo = CarGirlDataManager.Singleton().GetGirlInfo(this.m_config.MainID);
 			int num = (int)((girlInfo == null) ? modelConfigInfo.LevelupValue : (modelConfigInfo.LevelupValue - girlInfo.m_Elem.exp));

@@ -1349,8 +1349,9 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqOperatorCarGirl { opt_type, girl_id, group, index, rose_count }: roses from the
-        /// backpack slot are given to an owned girl, each worth one exp; her Model row's
-        /// LevelupValue exp takes her a level up (level-up result), else an update.
+        /// backpack slot are given to an owned girl, each worth one exp; the LevelupValue exp of her
+        /// next level's Model row (NextModelID) takes her a level up (level-up result), else an
+        /// update. Opt_Active activates a girl for her row's activation cost.
         /// </summary>
         private static void OnReqOperatorCarGirl(Session session, ByteArray bin)
         {
@@ -1372,6 +1373,20 @@ namespace GameServerStandIn
                 girl = FindGirl(state, girlID);
                 rose = state.m_Items.Find(i => i.m_Slot == index);
             }
+            if (optType == (byte)OptType.Opt_Active)
+            {
+                // Activation: the Model row's ActiveType/ActiveID/ActiveValue (1 = an attribute,
+                // 3 diamonds, 4 gold coins) gives the girl at that level.
+                XmlElement active = Row("Model", "Id", girlID);
+                bool ok = girl == null && active != null && UInt(active, "ActiveType") == 1
+                    && Spend(session, UInt(active, "ActiveID"), UInt(active, "ActiveValue"));
+                if (ok)
+                {
+                    AddGirl(session, state, girlID);
+                }
+                SendGirlOptResult(session, ok ? ECarGirlOptResult.ECarGirl_Opt_Req_Active_Suceed : ECarGirlOptResult.ECarGirl_Opt_Req_Active_Fail, ok ? girlID : 0);
+                return;
+            }
             if (girl == null)
             {
                 SendGirlOptResult(session, ECarGirlOptResult.ECarGirl_Opt_Not_Exist_ID, girlID);
@@ -1383,8 +1398,9 @@ namespace GameServerStandIn
                 return;
             }
             TakeItem(session, state, rose, roses, ItemAction.ITEM_ACTION_USE);
-            XmlElement row = Row("Model", "Id", girlID);
-            uint levelExp = row == null ? 0 : UInt(row, "LevelupValue");
+            XmlElement row = Row("Model", "Id", girl.m_ID * 100 + girl.m_Level);
+            XmlElement next = row == null ? null : Row("Model", "Id", UInt(row, "NextModelID"));
+            uint levelExp = next == null ? 0 : UInt(next, "LevelupValue");
             bool levelUp = false;
             lock (state)
             {
