@@ -60,10 +60,9 @@ namespace GameServerStandIn
             /// </summary>
             public uint[] m_Condition = new uint[3];
             /// <summary>
-            /// Races run on the level, and the most stars any of them earned.
+            /// Races run on the level.
             /// </summary>
             public uint m_Runs = 1;
-            public byte m_Star;
         }
 
         private class Slot
@@ -318,7 +317,6 @@ namespace GameServerStandIn
             result.m_Distance = distance;
             result.m_Ranking = ranking;
             result.m_Copper = copper;
-            result.m_Star = (byte)(ranking >= 1 && ranking <= 3 ? 4 - ranking : 0);
             ushort crashes, jetOne, jetTwo;
             bin.Get_(out result.m_Drift);
             bin.Get_(out crashes);
@@ -338,11 +336,9 @@ namespace GameServerStandIn
                 else
                 {
                     best.m_Runs++;
-                    best.m_Star = Math.Max(best.m_Star, result.m_Star);
                     if (Score(result) > Score(best))
                     {
                         result.m_Runs = best.m_Runs;
-                        result.m_Star = best.m_Star;
                         s_Results[s_Results.IndexOf(best)] = result;
                     }
                 }
@@ -373,14 +369,13 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// Called by GarageHandlers on entering the main scene: the character's recorded races.
-        /// ss2c.RepInstancePassInfo { is_finish, ushort amount, CarrerClientEle { times, instance_id,
-        /// star, cost_time, drift_distance, destory_car } } with its career levels, then
-        /// ss2c.NotifyPlayerCompetitionList { is_finish, ushort amount, ClientCompetitionEle {
-        /// competition_type, id, scene_id, param_1, param_2, times } } with its best race of every
-        /// other level and every car-challenge level (id: the car - 1001 for the owners' and car
-        /// challenge modes, else the level; param_1: the classic rule's measure; param_2: the score;
-        /// times: the races run), which the main scene waits for before it is ready.
+        /// Called by GarageHandlers on entering the main scene: the character's recorded races
+        /// (the career levels go out with SendLoginLists) as ss2c.NotifyPlayerCompetitionList {
+        /// is_finish, ushort amount, ClientCompetitionEle { competition_type, id, scene_id, param_1,
+        /// param_2, times } } with its best race of every other level and every car-challenge level
+        /// (id: the car - 1001 for the owners' and car challenge modes, else the level; param_1: the
+        /// classic rule's measure; param_2: the score; times: the races run), which the main scene
+        /// waits for before it is ready.
         /// </summary>
         public static void SendRecords(Session session)
         {
@@ -390,26 +385,11 @@ namespace GameServerStandIn
             {
                 mine = s_Results.FindAll(r => r.m_CharID == charID);
             }
-            List<RaceResult> career = mine.FindAll(r => r.m_Mode == CompetitionType.eCAREER_COMPETITION);
-            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_PASS_INFO);
-            reply.Put((byte)1);
-            reply.Put((ushort)career.Count);
-            foreach (RaceResult r in career)
-            {
-                reply.Put(r.m_Runs);
-                reply.Put(r.m_Scene);
-                reply.Put(r.m_Star);
-                reply.Put(r.m_CostTime);
-                reply.Put(r.m_Drift);
-                reply.Put((ushort)0);
-            }
-            session.Send(reply);
-
             List<RaceResult> others = mine.FindAll(r => r.m_Mode != CompetitionType.eCAREER_COMPETITION);
             List<XmlElement> unraced = GarageHandlers.Table("Instance").FindAll(row =>
                 GarageHandlers.UInt(row, "MainType") == (uint)CompetitionType.eCAR_CHALLENGE_COMPETITION
                 && !others.Exists(r => r.m_Scene == GarageHandlers.UInt(row, "ID")));
-            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
             reply.Put((byte)1);
             reply.Put((ushort)(others.Count + unraced.Count));
             foreach (RaceResult r in others)
