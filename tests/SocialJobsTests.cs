@@ -186,6 +186,15 @@ public class SocialJobsTests : IDisposable
         RunUntil(() => FleetDataManager.Instance.HasCarTeam);
         Assert.Equal("Comets", FleetMyData.Instance().name);
         Assert.True(ClientSession.WaitFor("m_txtName: Comets"));
+
+        // The leader sets the placard from the team page (its own tab asks for the members).
+        Click("tag_1/m_uiTog");
+        Click("tag_0/m_uiTog");
+        RunUntil(() => FleetMyData.Instance().GetMyMemberData != null);
+        Click("UIFleet2/m_contentList/My/OnClickPlacard");
+        Program.Command("type UIFleetPlacard/m_inputPlacard Welcome racers", false);
+        Click("UIFleetPlacard/OnClickSet");
+        RunUntil(() => FleetMyData.Instance().fleet_placard == "Welcome racers");
     }
 
     [Fact]

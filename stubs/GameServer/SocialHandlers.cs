@@ -105,6 +105,7 @@ namespace GameServerStandIn
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_GET_TASK_AWARD, OnReqGetTaskAward);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_OPERATION, OnReqCarTeamOperation);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_TEAM_LEVEL_RANK, OnReqCarTeamLevelRank);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_GROUP_SET_PLACARD, OnReqSetPlacard);
         }
 
         private static SocialState StateOf(Session session)
@@ -665,6 +666,26 @@ namespace GameServerStandIn
                 reply.Put(teamID);
             }
             session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqSetGroupPlacard { placard[193] }: a leader or manager sets the team's placard;
+        /// every member online gets ss2c.RepSetGroupPlacard { placard[193] }. Others are ignored.
+        /// </summary>
+        private static void OnReqSetPlacard(Session session, ByteArray bin)
+        {
+            string placard = bin.GetStringData(193);
+            lock (s_Fleets)
+            {
+                Fleet fleet = FleetOf(session);
+                FleetMember self = fleet == null ? null : fleet.m_Members.Find(m => m.m_CharID == session.m_Character.m_Info.char_id);
+                if (self == null || self.m_Purview == PurviewType.GROUP_PURVIEW_TYPE_MEMBER)
+                {
+                    return;
+                }
+                fleet.m_Placard = placard;
+                Broadcast(fleet, 0, GameEvent.WebEvent.kMSGIDX_REP_GROUP_SET_PLACARD, reply => reply.Put(placard, 193));
+            }
         }
 
         /// <summary>
