@@ -406,4 +406,31 @@ public class GarageJobsTests : IDisposable
         RunUntil(() => girls.GetGirlInfo(girl.MainID).id == girl.NextModelID);
         Assert.Equal(0, ItemDataManager.Instance.GetHasItemCount(girl.LevelupID));
     }
+
+    [Fact]
+    public void FragmentsAreComposedInTheBackpackAndRefusedWithoutGoldCoins()
+    {
+        EnterMain("gj17c", 1001);
+        ComposeConfigInfo rule = DataConfigCompose.Singleton().getConfigInfo(3005);
+        DataUserInfo user = GiveMoney(rule.m_rewardList[0].value - 1, 0);
+        // Turbo fragments, as race rewards give them.
+        GarageHandlers.AddItem(m_Session, m_State, rule.Com_Item_ID, (ushort)rule.Com_Num, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        ItemDataManager items = ItemDataManager.Instance;
+        RunUntil(() => items.GetHasItemCount(rule.Com_Item_ID) == rule.Com_Num);
+
+        // The fragments' cell opens the compose box; its button composes them into a turbo part,
+        // for gold coins the character lacks at first.
+        Click("UIMainInterface_OpenPackButton");
+        Opened("UIPack");
+        Click(PackCell(rule.Com_Item_ID) + "/OnClickItem");
+        Opened("UIItemComposeBox");
+        Click("UIItemComposeBox/OnComposeClick");
+        Assert.True(Tip("SHOP_21"));
+        Assert.Equal((int)rule.Com_Num, items.GetHasItemCount(rule.Com_Item_ID));
+
+        GiveMoney(rule.m_rewardList[0].value + 500, 0);
+        Click("UIItemComposeBox/OnComposeClick");
+        RunUntil(() => items.GetHasItemCount(rule.Item_ID) == 1 && items.GetHasItemCount(rule.Com_Item_ID) == 0);
+        RunUntil(() => user.CoinCount == 500);
+    }
 }

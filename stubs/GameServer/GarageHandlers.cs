@@ -1182,7 +1182,7 @@ namespace GameServerStandIn
                 {
                     error = InventoryError.INVENTORY_ERROR_GROUP;
                 }
-                else if (!Spend(session, UInt(row, "Cost_Type"), (ulong)UInt(row, "Cost_Value") * count) && UInt(row, "Cost_Value") > 0)
+                else if (!Spend(session, UInt(row, "Cost_ID"), (ulong)UInt(row, "Cost_Value") * count) && UInt(row, "Cost_Value") > 0)
                 {
                     error = InventoryError.INVENTORY_ERROR_NOT_ENOUGH_MONEY;
                 }
