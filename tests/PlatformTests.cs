@@ -320,6 +320,67 @@ public class PlatformTests : IDisposable
         }
     }
 
+    /// <summary>
+    /// A guest binds from the settings' account page: the bind button opens the partner sign-in,
+    /// a wrong password gets the partner's refusal, the right one has the portal bind the guest to
+    /// player1; after a logout, player1's sign-in enters the guest's character.
+    /// </summary>
+    [Fact]
+    public void GuestBindsAnAccountThatThenEntersTheGuestsCharacter()
+    {
+        PortalSettings vPortal = new PortalSettings();
+        vPortal.m_Port = 0;
+        vPortal.m_JsonPlatforms.Add("100");
+        vPortal.m_LoginKeys.Add("<TOURIST_LOGIN_SECRET>");
+        vPortal.m_JsonKeys.Add("YOUR_PLATFORM_PRIVATE_KEY");
+        vPortal.m_JsonKeys.Add("<pay-sign-key>");
+        vPortal.m_Accounts["player1"] = "token1";
+        vPortal.m_Passwords["player1"] = "secret1";
+        m_Portal = new PortalServer(vPortal);
+        m_Portal.Start();
+        ServerSettings vSettings = new ServerSettings();
+        vSettings.m_GuideRaceFlag = 1;
+        using (ClientSession vClient = new ClientSession(Path.Combine("release-login-tests", Guid.NewGuid().ToString("N")), vSettings,
+            "mIsRelease=true", "PlatformsPortal_Mycard.url_AccountLogin=" + m_Portal.URL + "/api/game_login.php"))
+        {
+            vPortal.m_GameServerPort = vClient.m_Server.Port;
+            Assert.True(WaitFor("UILoginGoogleHK (UILoginGoogleHK)"), Program.Screens());
+            PlatformsPortal_GoogleMyCard.Singleton().mURL = m_Portal.URL;
+            Program.Command("click UILogin_Tourist_Button", false);
+            Assert.True(WaitFor("m_ServerName: Local"), Program.Screens());
+            Program.Command("click UIServerList_Enter", false);
+            Assert.True(WaitFor("UIPPCreateCharacter (UIPPCreateCharacter)"), Program.Screens());
+            CreateCharacter("Guest9");
+            Assert.True(WaitFor("txt_roleName: Guest9"), Program.Screens());
+            string vGuestID = GlobalCacheValueManager.userId;
+
+            Program.Command("click settingButton", false);
+            Program.Command("wait 1", false);
+            Program.Command("click m_Binding", false);
+            Program.Command("type m_Input_Account player1", false);
+            Program.Command("type m_Input_Password wrong", false);
+            Program.Command("click OnButtonClicked_Login", false);
+            Assert.True(WaitFor("UITip (UITip)"), Program.Screens());
+            Assert.Equal(2, GlobalValueManager.GetLoginType());
+            Program.Command("click UITip_Button0", false);
+            Program.Command("type m_Input_Password secret1", false);
+            Program.Command("click OnButtonClicked_Login", false);
+            RunUntil(() => GlobalValueManager.GetLoginType() == 1);
+            Assert.Equal("player1", GlobalCacheValueManager.userName);
+
+            Program.Command("click UITip_Button0", false);
+            Program.Command("click Logout", false);
+            Assert.True(WaitFor("UILoginGoogleHK (UILoginGoogleHK)"), Program.Screens());
+            Program.Command("click AccountLogin", false);
+            Program.Command("type m_Input_Password secret1", false);
+            Program.Command("click OnButtonClicked_Login", false);
+            Assert.True(WaitFor("m_ServerName: Local"), Program.Screens());
+            Program.Command("click UIServerList_Enter", false);
+            Assert.True(WaitFor("txt_roleName: Guest9"), Program.Screens());
+            Assert.Equal(vGuestID, GlobalCacheValueManager.userId);
+        }
+    }
+
     [Fact]
     public void PortalWithoutGuestsRefusesTheGuest()
     {

@@ -31,6 +31,7 @@ public class PlatformsPortal_GoogleMyCard : PlatformsJsonPortalBase
         RegistEvent(SysEvent.EVENT_SYS_PLATFORM_GOOGLEHK_LOGIN_START, OnHandleGoogleHKLoginStart);
         RegistEvent(SysEvent.EVENT_SYS_PLATFORM_GOOGLEHK_LOGIN_SDK, OnHandleGoogleLoginSDK);
         RegistEvent(SysEvent.EVENT_SYS_PLATFORM_GOOGLEHK_LOGIN_RESULT, OnHandleGoogleHKLoginResult);
+        RegistEvent(SysEvent.EVENT_SYS_PLATFORM_HONGKONG_UILOGIN, OnHandleBindingSignIn);
 
         RegistEvent(SysEvent.EVENT_SYS_PLATFORM_GOOGLEHK_Pay, OnHandleGoogleBillingStart);
         RegistEvent(SysEvent.EVENT_SYS_PLATFORM_GOOGLEHK_Pay_SUCCESS, OnHandleGoogleBillingSuccess);
@@ -46,6 +47,7 @@ public class PlatformsPortal_GoogleMyCard : PlatformsJsonPortalBase
         UnRegistEvent(SysEvent.EVENT_SYS_PLATFORM_GOOGLEHK_LOGIN_START, OnHandleGoogleHKLoginStart);
         UnRegistEvent(SysEvent.EVENT_SYS_PLATFORM_GOOGLEHK_LOGIN_SDK, OnHandleGoogleLoginSDK);
         UnRegistEvent(SysEvent.EVENT_SYS_PLATFORM_GOOGLEHK_LOGIN_RESULT, OnHandleGoogleHKLoginResult);
+        UnRegistEvent(SysEvent.EVENT_SYS_PLATFORM_HONGKONG_UILOGIN, OnHandleBindingSignIn);
 
         UnRegistEvent(SysEvent.EVENT_SYS_PLATFORM_GOOGLEHK_Pay, OnHandleGoogleBillingStart);
         UnRegistEvent(SysEvent.EVENT_SYS_PLATFORM_GOOGLEHK_Pay_SUCCESS, OnHandleGoogleBillingSuccess);
@@ -92,6 +94,27 @@ public class PlatformsPortal_GoogleMyCard : PlatformsJsonPortalBase
         LogManager.Log("Start Login Googleplay Server");
         RequestLogin(0);
 
+        return null;
+    }
+
+    /// <summary>
+    /// A guest binds from the settings' account page: the partner sign-in takes the account and
+    /// password, and its token goes to the portal's binding instead of a new login.
+    /// </summary>
+    protected override object OnHandleRequestBindingLogin(object pSender)
+    {
+        base.OnHandleRequestBindingLogin(pSender);
+        SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIAccountHongKong");
+        return null;
+    }
+
+    private object OnHandleBindingSignIn(object arg)
+    {
+        if (mIsInBinding == 2)
+        {
+            mIsInBinding = 0;
+            RequestBindingPortal();
+        }
         return null;
     }
 
@@ -170,6 +193,20 @@ public class PlatformsPortal_GoogleMyCard : PlatformsJsonPortalBase
     protected override string GetLoginUID()
     {
         return MycardUtil.Mycard_UserId;
+    }
+
+    protected override string GetBindingLoginURL()
+    {
+        string token = GetLoginToken();
+        string auth = GetLoginAuth();
+        string key = "<TOURIST_LOGIN_SECRET>";
+        string hash = IxvoNo_Base.GetDeviceHash();
+        string time = IxvoNo_Base.GetTimeStamp();
+        string verify = TextEncode.Convert.MD5ByString(auth + time + key);
+        string platform = GetPlatformID();
+        string guestId = GetAccountID();
+        return string.Format("{0}/pp/user_binding?req=doBinding&auth={1}&verify={2}&gameName={3}&time={4}&operator={5}&serverRealmID={6}&hash={7}&platform={8}&token={9}&uid={10}&loginLevel={11}&guestId={12}",
+            mURL, auth, verify, GlobalConst.gameName, time, "2", string.Empty, hash, platform, token, GetLoginUID(), "2", guestId);
     }
 
     protected override string GetLoginURL()

@@ -7,7 +7,8 @@ using UnityEngine;
 /// sign-in (PlatformsPortal_Mycard, EVENT_SYS_PLATFORM_MYCARD_ACCOUNT_LOGIN), which keeps the
 /// token it hands back in MycardUtil and answers EVENT_SYS_PLATFORM_MYCARD_ACCOUNT_LOGIN_OVER, or
 /// shows its own refusal. Then the account is kept, this screen closes and the login screen signs
-/// in at the portal with the token (EVENT_SYS_PLATFORM_HONGKONG_UILOGIN).
+/// in at the portal with the token (EVENT_SYS_PLATFORM_HONGKONG_UILOGIN), or, opened from the
+/// settings' bind button, the portal binds the guest to the account.
 /// </summary>
 public class UIAccountHongKong : UIBase
 {

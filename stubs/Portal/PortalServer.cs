@@ -1,7 +1,7 @@
 // Stands in for the sign-in and billing portal: answers the client's portal requests over HTTP on
 // this machine in the XML the client parses (PlatformsPortalBase, GamePlatformManager):
 //   /pp/login?req=doAfterlogin   sign-in of a guest or a held account → <belravel><state/><serverInfo/>
-//   /pp/user_binding             binds the signed-in guest to a held account
+//   /pp/user_binding             binds the device's guest to a held account (by its token)
 //   /pp/getServers               server list, pointing at the game server stand-in
 //   /pp/billno?req=getBillno     a bill number; every bill stays unpaid
 //   /pp/billno (other req)       the state of a bill: unpaid
@@ -323,7 +323,11 @@ namespace PortalStandIn
                 {
                     return State(STATE_BAD_ACCOUNT, string.Empty);
                 }
-                user = FindOrAdd("account:" + held, held, false);
+                user = binding ? Bind("guest:" + hash, "account:" + held, held) : FindOrAdd("account:" + held, held, false);
+                if (user == null)
+                {
+                    return State(STATE_BAD_ACCOUNT, string.Empty);
+                }
             }
 
             lock (m_Lock)
@@ -502,6 +506,28 @@ namespace PortalStandIn
                 return State(STATE_NO_BILL, string.Empty);
             }
             return string.Format("<belravel><state value=\"0\" billno=\"{0}\" paid=\"{1}\"/></belravel>", bill.m_BillNo, bill.m_Paid ? 1 : 0);
+        }
+
+        /// <summary>
+        /// Binding: the device's guest becomes the held account (its id, and so its characters, go
+        /// with it); none when the device has no guest or the account already has a user.
+        /// </summary>
+        private User Bind(string guestKey, string accountKey, string name)
+        {
+            lock (m_Lock)
+            {
+                User user;
+                if (m_Users.ContainsKey(accountKey) || !m_Users.TryGetValue(guestKey, out user))
+                {
+                    return null;
+                }
+                m_Users.Remove(guestKey);
+                user.m_Guest = false;
+                user.m_Name = name;
+                m_Users[accountKey] = user;
+                SaveUsers();
+                return user;
+            }
         }
 
         private User FindOrAdd(string key, string name, bool guest)
