@@ -792,7 +792,8 @@ namespace GameServerStandIn
         /// RepCarTeamOperationResult DATA: TeamData { team_idx, team_name[19], join_type,
         /// morale_index, master_char_idx, fleet_funds, fleet_level, maintaining_time,
         /// fleet_placard[193], show_integer, rank, integer, enlist_time, instance_num,
-        /// member_count, rank_time_refresh, shop_lv }.
+        /// member_count, rank_time_refresh (the next UTC day's start, when the ranking is counted
+        /// again), shop_lv }.
         /// </summary>
         private static void SendTeamData(Session session, Fleet fleet)
         {
@@ -814,7 +815,7 @@ namespace GameServerStandIn
             reply.Put(self != null ? self.m_Time : 0);
             reply.Put((uint)0);
             reply.Put((byte)fleet.m_Members.Count);
-            reply.Put((uint)0);
+            reply.Put(GameServer.Now() / 86400 * 86400 + 86400);
             reply.Put((uint)0);
             session.Send(reply);
         }
