@@ -212,11 +212,18 @@ public class SocialJobsTests : IDisposable
         Program.Command("wait 0.5", false);
         Assert.Equal(1, info.last_enter_day_count);
 
-        // The VIP page: the VIP 1 day gift is asked of the shop (ShopDataManager.reqBuy).
+        // The VIP page: the VIP 1 day gift (shop row 3011) costs 10 diamonds and gives 1000 gold
+        // coins, once a day: a second buy is refused by the client (UIActivity_55) and not sent.
         NetTests.NetProbe probe = m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REQ_MALL_BUY_TYPE);
+        uint diamonds = info.gold;
+        ulong coins = info.copper;
         Click("tag_1/m_uiTog");
         Click("award1/OnClickBuyDayGift");
-        RunUntil(() => probe.m_Got[GameEvent.WebEvent.kMSGIDX_REQ_MALL_BUY_TYPE].Count > 0);
+        RunUntil(() => info.copper == coins + 1000 && DataUserManager.Singleton().GetUserInfo().vipActivityDailyFlag == 2);
+        Assert.Equal(diamonds - 10, info.gold);
+        Click("award1/OnClickBuyDayGift");
+        Assert.True(ClientSession.WaitFor("UIActivity 55"));
+        Assert.Single(probe.m_Got[GameEvent.WebEvent.kMSGIDX_REQ_MALL_BUY_TYPE]);
     }
 
     [Fact]

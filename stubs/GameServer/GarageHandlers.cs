@@ -1438,9 +1438,15 @@ namespace GameServerStandIn
             GarageState state = StateOf(session);
             ShopError error = ShopError.SHOPERROR_NONE;
             bool isCar = row != null && Row("Car", "Id", row.Gain_Resource_Type) != null;
+            // A VIPGift.xml row is bought once: its level's bit in the daily flag (Type 1) or the forever flag.
+            XmlElement gift = Row("VIPGift", "ID", rowID);
+            ulong giftBit = gift == null ? 0 : 1ul << (int)UInt(gift, "Level");
+            bool daily = gift != null && UInt(gift, "Type") == 1;
+            CharacterInfoForClient info = session.m_Character.m_Info;
             lock (state)
             {
-                if (row == null || num == 0 || (isCar && (num != 1 || state.m_Cars.Exists(c => c.m_Template == row.Gain_Resource_Type))))
+                if (row == null || num == 0 || (isCar && (num != 1 || state.m_Cars.Exists(c => c.m_Template == row.Gain_Resource_Type)))
+                    || ((daily ? info.vip_activity_daily_flag : info.vip_activity_forever_flag) & giftBit) != 0)
                 {
                     error = ShopError.SHOPERROR_BAD_ARGUMENT;
                 }
@@ -1463,6 +1469,19 @@ namespace GameServerStandIn
                 else if (!Earn(session, row.Gain_Resource_Type, row.Gain_Resource_Value * num))
                 {
                     AddItem(session, state, row.Gain_Resource_Type, (ushort)(row.Gain_Resource_Value * num), ItemAction.ITEM_ACTION_CREATE);
+                }
+                if (giftBit != 0)
+                {
+                    if (daily)
+                    {
+                        info.vip_activity_daily_flag |= giftBit;
+                    }
+                    else
+                    {
+                        info.vip_activity_forever_flag |= giftBit;
+                    }
+                    SendModification(session, daily ? UnitModType.UMT_vip_activity_daily_flag : UnitModType.UMT_vip_activity_forever_flag,
+                        BitConverter.GetBytes(daily ? info.vip_activity_daily_flag : info.vip_activity_forever_flag));
                 }
                 if (row.Exchange_Type == 13)
                 {
