@@ -336,6 +336,13 @@ public static class Program
                     SetMember(slider, "value", float.Parse(parts.Length > 2 ? parts[2] : "0", CultureInfo.InvariantCulture));
                     return true;
                 }
+                Component popup = field == null ? null : field.GetComponent("UIPopupList");
+                if (popup != null)
+                {
+                    // A popup list takes the text of one of its entries, as picking it does (fires its onChange).
+                    SetMember(popup, "value", parts.Length > 2 ? parts[2] : "");
+                    return true;
+                }
                 Component input = field == null ? null : field.GetComponent("UIInput") ?? FirstInChildren(field, "UIInput");
                 if (input == null)
                 {

@@ -1437,6 +1437,11 @@ namespace GameServerStandIn
             ShopConfigInfo row = ShopRow(rowID);
             GarageState state = StateOf(session);
             ShopError error = ShopError.SHOPERROR_NONE;
+            if (row == null && SocialHandlers.BuyFleetShopItem(session, rowID, out error))
+            {
+                ShopResult(session, type, index, rowID, num, error);
+                return;
+            }
             bool isCar = row != null && Row("Car", "Id", row.Gain_Resource_Type) != null;
             // A VIPGift.xml row is bought once: its level's bit in the daily flag (Type 1) or the forever flag.
             XmlElement gift = Row("VIPGift", "ID", rowID);
@@ -1494,6 +1499,11 @@ namespace GameServerStandIn
                     SendModification(session, UnitModType.UMT_invest, BitConverter.GetBytes(c.investFlag));
                 }
             }
+            ShopResult(session, type, index, rowID, num, error);
+        }
+
+        private static void ShopResult(Session session, byte type, uint index, uint rowID, byte num, ShopError error)
+        {
             Console.WriteLine("session " + session.m_ID + ": shop buy " + rowID + " x" + num + ": " + error);
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT);
             reply.Put(type);

@@ -4,7 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using Net;
+using zenvodor.app.item;
 using zenvodor.app.mail;
+using zenvodor.app.shop;
 using zenvodor.app.task;
 using zenvodor.app.team;
 
@@ -50,6 +52,7 @@ namespace GameServerStandIn
             public string m_LeaderName = string.Empty;
             public byte m_Level = 1;
             public uint m_Funds;
+            public uint m_ShopLv = 1;
             public GroupJoinType m_JoinType = GroupJoinType.GROUP_JOIN_TYPE_NULL;
             public string m_Placard = string.Empty;
             public List<FleetMember> m_Members = new List<FleetMember>();
@@ -778,6 +781,13 @@ namespace GameServerStandIn
                     case CarTeamEventType.GROUP_EVENT_TYPE_SET_JOIN_TYPE:
                         OnSetJoinType(session, bin);
                         break;
+                    case CarTeamEventType.GROUP_EVENT_TYPE_UP_LEVEL_TYPE:
+                        {
+                            byte lv;
+                            bin.Get_(out lv);
+                            OnUpgrade(session, lv);
+                        }
+                        break;
                     case CarTeamEventType.CAR_TEAM_EVENT_TYPE_QUIT:
                         OnQuit(session);
                         break;
@@ -793,7 +803,7 @@ namespace GameServerStandIn
         /// morale_index, master_char_idx, fleet_funds, fleet_level, maintaining_time,
         /// fleet_placard[193], show_integer, rank, integer, enlist_time, instance_num,
         /// member_count, rank_time_refresh (the next UTC day's start, when the ranking is counted
-        /// again), shop_lv }.
+        /// again), shop_lv (1 for a new team: TeamShop.xml's first level) }.
         /// </summary>
         private static void SendTeamData(Session session, Fleet fleet)
         {
@@ -816,7 +826,7 @@ namespace GameServerStandIn
             reply.Put((uint)0);
             reply.Put((byte)fleet.m_Members.Count);
             reply.Put(GameServer.Now() / 86400 * 86400 + 86400);
-            reply.Put((uint)0);
+            reply.Put(fleet.m_ShopLv);
             session.Send(reply);
         }
 
@@ -1117,14 +1127,15 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// AIMS_FUNDS { alms_funds }: the team funds and the donor's total grow; every member
+        /// AIMS_FUNDS { alms_funds }: the donor pays that many diamonds (CanMoneyDonate checks
+        /// UMT_gold), the team funds and the donor's total grow; every member
         /// online gets AIMS_FUNDS { group_funds, position, alms_funds_count }.
         /// </summary>
         private static void OnDonate(Session session, uint funds)
         {
             Fleet fleet = FleetOf(session);
             FleetMember donor = fleet == null ? null : fleet.m_Members.Find(m => m.m_CharID == session.m_Character.m_Info.char_id);
-            if (donor == null)
+            if (donor == null || !GarageHandlers.Spend(session, (uint)zenvodor.app.unit.UnitModType.UMT_gold, funds))
             {
                 return;
             }
@@ -1137,6 +1148,74 @@ namespace GameServerStandIn
                 reply.Put(donor.m_Pos);
                 reply.Put(donor.m_Alms);
             });
+        }
+
+        /// <summary>
+        /// UP_LEVEL_TYPE { fleet_lv }: a leader, vice leader or manager raises the team to the next
+        /// level, paying the funds of its current level's Team.xml row (Up_Value); every member
+        /// online gets UP_LEVEL_TYPE { group_funds, level }. Others are ignored.
+        /// </summary>
+        private static void OnUpgrade(Session session, byte lv)
+        {
+            Fleet fleet = FleetOf(session);
+            FleetMember self = fleet == null ? null : fleet.m_Members.Find(m => m.m_CharID == session.m_Character.m_Info.char_id);
+            XmlElement row = GarageHandlers.Row("Team", "Lvl", fleet == null ? 0u : fleet.m_Level);
+            XmlElement next = GarageHandlers.Row("Team", "Lvl", lv);
+            if (self == null || self.m_Purview == PurviewType.GROUP_PURVIEW_TYPE_MEMBER || row == null || next == null
+                || lv != fleet.m_Level + 1 || fleet.m_Funds < GarageHandlers.UInt(row, "Up_Value"))
+            {
+                return;
+            }
+            fleet.m_Funds -= GarageHandlers.UInt(row, "Up_Value");
+            fleet.m_Level = lv;
+            Broadcast(fleet, 0, GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT, reply =>
+            {
+                reply.Put((byte)CarTeamEventType.GROUP_EVENT_TYPE_UP_LEVEL_TYPE);
+                reply.Put(fleet.m_Funds);
+                reply.Put(fleet.m_Level);
+            });
+        }
+
+        /// <summary>
+        /// A shop buy of a TeamShop.xml row (the row's Goods as the shop id, UIFleet2ShopItem):
+        /// within the team's shop level, paid with the member's contribution (its donations less
+        /// the character's group_consume_funds_count, Price "1_1001_N"), which the character's
+        /// count grows by; gives the row's attribute or item. False when it is no such row.
+        /// </summary>
+        public static bool BuyFleetShopItem(Session session, uint goods, out ShopError error)
+        {
+            error = ShopError.SHOPERROR_NONE;
+            XmlElement row = GarageHandlers.Row("TeamShop", "Goods", goods);
+            if (row == null)
+            {
+                return false;
+            }
+            zenvodor.app.unit.CharacterInfoForClient c = session.m_Character.m_Info;
+            uint price = uint.Parse(row.GetAttribute("Price").Split('_')[2]);
+            lock (s_Fleets)
+            {
+                Fleet fleet = FleetOf(session);
+                FleetMember self = fleet == null ? null : fleet.m_Members.Find(m => m.m_CharID == c.char_id);
+                if (self == null || GarageHandlers.UInt(row, "ShopLevel") > fleet.m_ShopLv)
+                {
+                    error = ShopError.SHOPERROR_BAD_ARGUMENT;
+                    return true;
+                }
+                if (self.m_Alms < c.group_consume_funds_count + price)
+                {
+                    error = ShopError.SHOPERROR_NOT_ENOUGH_MONEY;
+                    return true;
+                }
+                c.group_consume_funds_count += price;
+            }
+            GarageHandlers.SendModification(session, zenvodor.app.unit.UnitModType.UMT_group_consume_funds_count, BitConverter.GetBytes(c.group_consume_funds_count));
+            uint id = GarageHandlers.UInt(row, "Item_ID");
+            uint value = GarageHandlers.UInt(row, "Item_Value");
+            if (GarageHandlers.UInt(row, "Item_Type") != 1 || !GarageHandlers.Earn(session, id, value))
+            {
+                GarageHandlers.AddItem(session, GarageHandlers.StateOf(session), id, (ushort)value, ItemAction.ITEM_ACTION_CREATE);
+            }
+            return true;
         }
 
         /// <summary>
