@@ -65,7 +65,7 @@ public class ProgressJobsTests : IDisposable
             return req;
         }
 
-        private void Send(PackBaseCTS pack)
+        public void Send(PackBaseCTS pack)
         {
             NetPacketFrame.Write(m_Stream, pack.ToBin(), NetPacketFrame.S_MaxCTSPackLen);
         }

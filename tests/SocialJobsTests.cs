@@ -156,16 +156,13 @@ public class SocialJobsTests : IDisposable
         }
     }
 
-    [Fact]
-    public void FleetOpensAfterItsCareerLevelAndIsCreatedFromItsScreen()
+    /// <summary>
+    /// Career level 103 passed with a star (reached on the server: its pass record), then the
+    /// team created from the fleet screen; its game tab asks for the team data and members.
+    /// </summary>
+    private void CreateFleet(string account, string name)
     {
-        Start("s4");
-        Click("UIMainInterface_ShowFleetButton");
-        Assert.True(ClientSession.WaitFor("TIP 3"));
-        Assert.False(ClientSession.Shows("UIFleet2"));
-
-        // Career level 103 passed with a star (reached on the server: its pass record).
-        Session session = SessionOf("s4");
+        Session session = SessionOf(account);
         Net.ByteArray pass = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_PASS_INFO);
         pass.Put((byte)1);
         pass.Put((ushort)1);
@@ -181,16 +178,73 @@ public class SocialJobsTests : IDisposable
         Click("UIMainInterface_ShowFleetButton");
         Assert.True(ClientSession.WaitFor("UIFleet2"));
         Click("UIFleet2/m_contentList/List/OnClickCreateCarTeam");
-        Program.Command("type UIFleetCreateWorld/m_txtName Comets", false);
+        Program.Command("type UIFleetCreateWorld/m_txtName " + name, false);
         Click("UIFleetCreateWorld/OnClickCreate");
         RunUntil(() => FleetDataManager.Instance.HasCarTeam);
+        Click("tag_1/m_uiTog");
+        Click("tag_0/m_uiTog");
+        RunUntil(() => FleetMyData.Instance().GetMyMemberData != null);
+    }
+
+    [Fact]
+    public void FleetApplicantIsAcceptedAndTheLeaderDonatesUpgradesAndBuys()
+    {
+        Start("s7", 1);
+        CreateFleet("s7", "Rockets");
+        zenvodor.app.unit.CharacterInfoForClient info = SessionOf("s7").m_Character.m_Info;
+        using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s7b", "Rider7"))
+        {
+            // The leader asks for applications; the other player applies (its join request).
+            Click("tag_1/m_uiTog");
+            Program.Command("type m_managePopup FLEET MANAGE JOIN 2", false);
+            RunUntil(() => FleetMyData.Instance().join_type == zenvodor.app.team.GroupJoinType.GROUP_JOIN_TYPE_APPLY);
+            zenvodor.protocol.c2ss.ReqCarTeamOperation join = new zenvodor.protocol.c2ss.ReqCarTeamOperation();
+            join.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN;
+            join.car_team_idx = FleetMyData.Instance().fleet_id;
+            peer.Send(join);
+            Click("tag_2/m_uiTog");
+            RunUntil(() => FleetDataManager.Instance.applyMemberList.Count == 1);
+            Click("0/OnClickYes");
+            RunUntil(() => FleetMyData.Instance().member_count == 2);
+        }
+
+        // 100 diamonds donated become team funds and the leader's contribution.
+        Click("tag_1/m_uiTog");
+        Click("UIFleet2/m_contentList/Manage/OnClickDonate");
+        Click("UIFleetDonate/OnClickDiamond");
+        Program.Command("type UIFleetDonate/m_numLabel 100", false);
+        Click("UIFleetDonate/OnClickDonate");
+        RunUntil(() => FleetMyData.Instance().funds == 100);
+        Assert.Equal(400u, info.gold);
+        Click("UIFleetDonate/OnClickExit");
+
+        // The upgrade pays level 1's Up_Value (1) of the funds.
+        Click("UIFleet2/m_contentList/Manage/OnClickUpgrade");
+        Click("UIFleetUpgrade/OnClickUpgrade");
+        RunUntil(() => FleetMyData.Instance().lv == 2 && FleetMyData.Instance().funds == 99);
+        Click("UIFleetUpgrade/OnClickExit");
+
+        // The shop's first row (50 contribution) is bought; the third needs shop level 2.
+        Click("UIFleet2/m_contentList/Manage/OnClickShop");
+        Click("item0/OnClickBuy");
+        RunUntil(() => FleetMyData.Instance().GetMyMemberData.contribution == 50);
+        Click("item2/OnClickBuy");
+        Assert.True(ClientSession.WaitFor("FLEET SHOP 9"));
+    }
+
+    [Fact]
+    public void FleetOpensAfterItsCareerLevelAndIsCreatedFromItsScreen()
+    {
+        Start("s4");
+        Click("UIMainInterface_ShowFleetButton");
+        Assert.True(ClientSession.WaitFor("TIP 3"));
+        Assert.False(ClientSession.Shows("UIFleet2"));
+
+        CreateFleet("s4", "Comets");
         Assert.Equal("Comets", FleetMyData.Instance().name);
         Assert.True(ClientSession.WaitFor("m_txtName: Comets"));
 
         // The leader sets the placard from the team page (its own tab asks for the members).
-        Click("tag_1/m_uiTog");
-        Click("tag_0/m_uiTog");
-        RunUntil(() => FleetMyData.Instance().GetMyMemberData != null);
         Click("UIFleet2/m_contentList/My/OnClickPlacard");
         Program.Command("type UIFleetPlacard/m_inputPlacard Welcome racers", false);
         Click("UIFleetPlacard/OnClickSet");
