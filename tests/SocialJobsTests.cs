@@ -132,6 +132,20 @@ public class SocialJobsTests : IDisposable
     }
 
     [Fact]
+    public void PostedNoticesAreListedAndReadFromTheNoticeTab()
+    {
+        // The stand-in posts Notice.xml's rows; the notice tab lists them and a row opens its text.
+        Start("s8");
+        RunUntil(() => NoticeDataManager.Singleton().m_DicAllNotice.Count == 2);
+        Click("OpenMailButtonOnClick");
+        Click("UIMessageCenter_NoticeButton");
+        Click("UIMessageCenter_Item1");
+        Assert.True(ClientSession.WaitFor("m_ContentText:   Content 2"));
+        Click("UiMessageNoticeDetail/OnRecvClick");
+        Assert.False(ClientSession.Shows("UiMessageNoticeDetail"));
+    }
+
+    [Fact]
     public void EmptyLineIsNotSentAndTheNextLineWaitsForTheCoolDown()
     {
         Start("s3");

@@ -1280,13 +1280,33 @@ namespace GameServerStandIn
 
         #region 公告
         /// <summary>
-        /// c2ss.ReqGetCharNoticeList → ss2c NotifyNoticeList { ushort amount, elems }: the stand-in
-        /// posts no game notices, so the list is empty.
+        /// c2ss.ReqGetCharNoticeList → ss2c NotifyNoticeList { ushort amount, elems:
+        /// GameNoticeInfoDB { msg_idx, msg_type, begin_time, end_time, briefly[73], caption[19],
+        /// context[256], status, SystemNoticeInfo { require_amount, 3 x (type, value, expend),
+        /// award_count, 4 x (type, value, expend) } }, get_type, cooldown, continued_seconds }:
+        /// the stand-in posts the rows of Notice.xml as plain notices (ID, Title, Intro, Content),
+        /// which carry no award (the table names none).
         /// </summary>
         private static void OnReqGetCharNoticeList(Session session, ByteArray bin)
         {
+            List<XmlElement> rows = GarageHandlers.Table("Notice");
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GAME_NOTICE_LIST);
-            reply.Put((ushort)0);
+            reply.Put((ushort)rows.Count);
+            foreach (XmlElement row in rows)
+            {
+                reply.Put(GarageHandlers.UInt(row, "ID"));
+                reply.Put((byte)zenvodor.app.game_notice.JalvoLiaNotice.GAME_NOTICE_TYPE_NOTICE);
+                reply.Put(GameServer.Now());
+                reply.Put(GameServer.Now() + 86400);
+                reply.Put(row.GetAttribute("Intro"), 73);
+                reply.Put(row.GetAttribute("Title"), 19);
+                reply.Put(row.GetAttribute("Content"), 256);
+                reply.Put((byte)0);
+                reply.appendMargin(4 + 3 * 7 + 4 + 4 * 9);
+                reply.Put((byte)zenvodor.app.unit.ENoticeGetType.NOTICE_GET_TYPE_ALLOW_GET);
+                reply.Put((uint)0);
+                reply.Put((uint)86400);
+            }
             session.Send(reply);
         }
 
