@@ -340,12 +340,15 @@ public class PlatformTests : IDisposable
         m_Portal.Start();
         ServerSettings vSettings = new ServerSettings();
         vSettings.m_GuideRaceFlag = 1;
+        vSettings.m_PortalURL = m_Portal.URL;
         using (ClientSession vClient = new ClientSession(Path.Combine("release-login-tests", Guid.NewGuid().ToString("N")), vSettings,
             "mIsRelease=true", "PlatformsPortal_Mycard.url_AccountLogin=" + m_Portal.URL + "/api/game_login.php"))
         {
             vPortal.m_GameServerPort = vClient.m_Server.Port;
             Assert.True(WaitFor("UILoginGoogleHK (UILoginGoogleHK)"), Program.Screens());
             PlatformsPortal_GoogleMyCard.Singleton().mURL = m_Portal.URL;
+            // As a user waits for the start's delayed login screen (GameSceneManager) before a click.
+            Program.Command("wait 3", false);
             Program.Command("click UILogin_Tourist_Button", false);
             Assert.True(WaitFor("m_ServerName: Local"), Program.Screens());
             Program.Command("click UIServerList_Enter", false);
