@@ -433,4 +433,29 @@ public class GarageJobsTests : IDisposable
         RunUntil(() => items.GetHasItemCount(rule.Item_ID) == 1 && items.GetHasItemCount(rule.Com_Item_ID) == 0);
         RunUntil(() => user.CoinCount == 500);
     }
+
+    [Fact]
+    public void PartInTheBackpackIsEquippedOnItsEmptySlot()
+    {
+        EnterMain("gj17e", 1001);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        uint part = m_State.m_Cars[0].m_Parts[0].m_Type;
+        string slot = "m_InitNode/Item_" + (DataConfigUnitOrder.Singleton().GetConfigInfo(2, 1).Order - 1);
+
+        // The part unloaded to the pack leaves its slot empty; the empty slot opens the pack on
+        // the parts that fit it, and the part's cell puts it back on the car.
+        Click("UIUpdateCar_SubUnitBtn");
+        Click(slot);
+        Click("unitInfoPane/btnUnpack");
+        Click("UITip_Button0");
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(part) == 1);
+        Click("UITip_Button0");
+        Click(slot);
+        Opened("UIPack");
+        Click(PackCell(part) + "/OnClickItem");
+        RunUntil(() => m_State.m_Cars[0].m_Parts[0].m_Type == part);
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(part) == 0);
+    }
 }
