@@ -458,4 +458,32 @@ public class GarageJobsTests : IDisposable
         RunUntil(() => m_State.m_Cars[0].m_Parts[0].m_Type == part);
         RunUntil(() => ItemDataManager.Instance.GetHasItemCount(part) == 0);
     }
+
+    [Fact]
+    public void PartStarIsRaisedWithItsBlueprintAndRefusedWithout()
+    {
+        EnterMain("gj15s", 1001);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        // The first part at its top level, as its level-ups left it.
+        SubUnitConfigInfo part = DataConfigSubUnit.Singleton().getSubUnitConfigInfo(20012);
+        m_State.m_Cars[0].m_Parts[0].m_Type = part.ID;
+        GarageHandlers.SendCarList(m_Session, m_State);
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        Click("UIUpdateCar_SubUnitBtn");
+        Click("m_InitNode/Item_" + (DataConfigUnitOrder.Singleton().GetConfigInfo(2, 1).Order - 1));
+        Click("UIUpdateCarInterface/UIMainInterface_CarModificationButton");
+        Opened("UIPartUpGrade2");
+
+        // The part opens on the star tab, whose button wants the blueprint and two turbo fragments;
+        // with them the part becomes its two-star form.
+        Click("UIPartUpGrade2/OnUpStarBtnClicked");
+        Assert.True(Tip("PART_16"));
+        GarageHandlers.AddItem(m_Session, m_State, part.StarsUp_Paper_ID, 1, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        GarageHandlers.AddItem(m_Session, m_State, 3005, 2, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(3005) == 2);
+        Click("UIPartUpGrade2/OnUpStarBtnClicked");
+        RunUntil(() => m_State.m_Cars[0].m_Parts[0].m_Type == part.StarUp_ID);
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(part.StarsUp_Paper_ID) == 0);
+    }
 }

@@ -536,13 +536,15 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ItemCompose { levelup_type, UnitID, group, index, materials }: the part in that slot
-        /// becomes its SubUnit row's NextID for the row's LevelUp_Resource price.
+        /// becomes its SubUnit row's NextID for the row's LevelUp_Resource price; a star-up
+        /// (PART_ACTION_TYPE_LEVELUP_STEP) makes it the row's StarUp_ID for StarsUp_Paper_Value of
+        /// the StarsUp_Paper_ID papers and StarsUp_Unit_Value of the StarsUp_Unit_ID items.
         /// </summary>
         private static void OnItemCompose(Session session, ByteArray bin)
         {
             byte levelupType;
             bin.Get_(out levelupType);
-            ReadUnitLevelUp(session, bin, ItemAction.ITEM_PART_LEVELUP);
+            ReadUnitLevelUp(session, bin, levelupType == (byte)PartActionTypeLevelUpType.PART_ACTION_TYPE_LEVELUP_STEP ? ItemAction.ITEM_PART_STEP_LEVELUP : ItemAction.ITEM_PART_LEVELUP);
         }
 
         /// <summary>
@@ -579,13 +581,33 @@ namespace GameServerStandIn
             }
             bool main = group == ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_MASTER;
             XmlElement row = main ? Row("MainUnit", "ID", unit.m_Type) : Row("SubUnit", "ItemID", unit.m_Type);
-            uint next = row == null ? 0 : UInt(row, main ? "NextLevelID" : "NextID");
+            bool star = action == ItemAction.ITEM_PART_STEP_LEVELUP;
+            uint next = row == null ? 0 : UInt(row, main ? "NextLevelID" : star ? "StarUp_ID" : "NextID");
             if (next == 0 || next == unit.m_Type)
             {
                 SendCarOptResult(session, ERaceCarOptResult.em_race_car_opt_fail_lv);
                 return;
             }
-            if (!Spend(session, UInt(row, "LevelUp_Resource_Type"), UInt(row, "LevelUp_Resource_Value")))
+            if (star)
+            {
+                Item paper;
+                Item part;
+                lock (state)
+                {
+                    paper = state.m_Items.Find(i => i.m_Type == UInt(row, "StarsUp_Paper_ID"));
+                    part = state.m_Items.Find(i => i.m_Type == UInt(row, "StarsUp_Unit_ID"));
+                }
+                ushort papers = (ushort)UInt(row, "StarsUp_Paper_Value");
+                ushort parts = (ushort)UInt(row, "StarsUp_Unit_Value");
+                if (papers == 0 || paper == null || paper.m_Count < papers || part == null || part.m_Count < parts)
+                {
+                    SendCarOptResult(session, ERaceCarOptResult.ERaceCar_Opt_Req_Param_Error);
+                    return;
+                }
+                TakeItem(session, state, paper, papers, action);
+                TakeItem(session, state, part, parts, action);
+            }
+            else if (!Spend(session, UInt(row, "LevelUp_Resource_Type"), UInt(row, "LevelUp_Resource_Value")))
             {
                 SendCarOptResult(session, ERaceCarOptResult.ERaceCar_Opt_Money_Not_Enough_Error);
                 return;
