@@ -486,4 +486,32 @@ public class GarageJobsTests : IDisposable
         RunUntil(() => m_State.m_Cars[0].m_Parts[0].m_Type == part.StarUp_ID);
         RunUntil(() => ItemDataManager.Instance.GetHasItemCount(part.StarsUp_Paper_ID) == 0);
     }
+
+    [Fact]
+    public void BodyColourIsPaintedOnThePaintTabAndRefusedWithoutGoldCoins()
+    {
+        EnterMain("gj16b", 1001);
+        DataUserInfo user = GiveMoney(500, 0);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        CarPaintConfigInfo body = DataConfigCarPaint.Singleton().getInfoByCarIdAndPathType(1001, 1);
+
+        // The paint tab's body slot lists the body colours; the second colour and the paint
+        // button open the bill, whose button paints the car for gold coins the 500 held lack.
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        Click("UIUpdateCar_PaintBtn");
+        Click("m_InitNode/Item_1");
+        Click("m_leftView/m_listView/0/m_Grid/Item_1/ClickItem");
+        Click("m_paintPane/clickPaintBtn");
+        Opened("UICarPaintDetailPane");
+        Click("UICarPaintDetailPane/ClickPaintBtn");
+        Assert.True(Tip("SHOP_21"));
+
+        GiveMoney(body.Cost_Value + 100, 0);
+        Click("m_paintPane/clickPaintBtn");
+        Opened("UICarPaintDetailPane");
+        Click("UICarPaintDetailPane/ClickPaintBtn");
+        RunUntil(() => user.CoinCount == 100);
+        Assert.Equal(2, m_State.m_Cars[0].m_Colors[0]);
+    }
 }

@@ -148,12 +148,13 @@ public class UICarPaintDetailPane : UIBase {
 	}
 
 	/// <summary>
-	/// Running totals filled by getStringByInfo. Nothing here resets them, so showing the pane
-	/// again adds to the old sums.
+	/// Totals of the shown bill, filled by getStringByInfo.
 	/// </summary>
 	private ulong diamond = 0;
 	private ulong gold = 0;
 	private void initUIByInfo(){
+		diamond = 0;
+		gold = 0;
 		PaintRaceCarElemInfo tempInfo;
 		UILabel tempLabel;
 		int i=0;
