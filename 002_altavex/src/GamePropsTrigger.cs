@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The pick-up trigger of a car (a trigger collider on the car). A prop or tutorial marker it
-/// touches gets HitTrigger(this); m_CurrentInfo is the car it belongs to.
+/// touches gets HitTrigger(this), the lap line (GamePropsAddLap) HitTrigger with the car's own
+/// object; m_CurrentInfo is the car it belongs to.
 /// </summary>
 public class GamePropsTrigger : MonoBehaviour
 {
@@ -18,6 +19,14 @@ public class GamePropsTrigger : MonoBehaviour
 
     void OnTriggerEnter(Collider Info)
     {
+        if (Info.GetComponent<GamePropsAddLap>() != null)
+        {
+            if (m_CurrentInfo != null)
+            {
+                Info.gameObject.SendMessage("HitTrigger", m_CurrentInfo.gameObject, SendMessageOptions.DontRequireReceiver);
+            }
+            return;
+        }
         Info.gameObject.SendMessageUpwards("HitTrigger", this, SendMessageOptions.DontRequireReceiver);
     }
 }

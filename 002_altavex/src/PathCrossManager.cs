@@ -12,7 +12,8 @@ using UnityEngine;
 /// no PathNode (the engine stand-in loads every map as a blank placeholder) gets a default course
 /// instead: m_DefaultNodeCount nodes on a flat ring of radius m_DefaultRadius that starts at the
 /// map origin heading along the map's forward axis and turns right back to it, with the start
-/// points StartPos_0… (GameSceneMainGame.InitLevel) and PVP_0… (GameSceneMainPVP) laid out in pairs behind the head node. A race
+/// points StartPos_0… (GameSceneMainGame.InitLevel) and PVP_0… (GameSceneMainPVP) laid out in pairs behind the head node,
+/// and the lap line behind them. A race
 /// scene gets this manager from GameSceneBase.Awake, before the scene reads its start points.
 /// </summary>
 public class PathCrossManager : MonoBehaviour
@@ -158,6 +159,34 @@ public class PathCrossManager : MonoBehaviour
                 RobPos.transform.localPosition = new Vector3((i % 2 == 0) ? -4f : 4f, 0f, -10f * (i / 2 + 1));
             }
         }
+        CreateDefaultLapLine();
+    }
+
+    /// <summary>
+    /// The lap line the map held: a trigger across the course just behind the start points, so a
+    /// car crosses it at the end of each lap and not on leaving the grid; a car's props trigger
+    /// driving through it counts the lap (GamePropsAddLap, GameCarProps.SetTriggerAddLap).
+    /// </summary>
+    private void CreateDefaultLapLine()
+    {
+        if (GetComponentInChildren<GamePropsAddLap>() != null)
+        {
+            return;
+        }
+        float Angle = -Mathf.Asin(Mathf.Min(1f, 10f * (m_DefaultStartPosCount / 2 + 1) / m_DefaultRadius));
+        GameObject LapLine = new GameObject("LapLine");
+        LapLine.transform.parent = transform;
+        LapLine.transform.localPosition = new Vector3(m_DefaultRadius * (1f - Mathf.Cos(Angle)), 0f, m_DefaultRadius * Mathf.Sin(Angle));
+        LapLine.transform.localRotation = Quaternion.Euler(0f, Angle * Mathf.Rad2Deg, 0f);
+        // A prop's moving mesh (GamePropsBase.Awake).
+        GameObject Mesh = new GameObject("Mesh");
+        Mesh.transform.parent = LapLine.transform;
+        Mesh.transform.localPosition = Vector3.zero;
+        Mesh.AddComponent<MeshFilter>();
+        BoxCollider Line = LapLine.AddComponent<BoxCollider>();
+        Line.isTrigger = true;
+        Line.size = new Vector3(60f, 10f, 4f);
+        LapLine.AddComponent<GamePropsAddLap>().m_AddValue = 1;
     }
 
     /// <summary>

@@ -1,7 +1,11 @@
 // Stand-in for the Unity engine's physics: rigidbodies and colliders hold their values; with no physics world
 // nothing collides and every ray cast misses. After each FixedUpdate step a non-kinematic body of an active
-// object moves by its velocity (no ground to stand on, so no gravity pulls it).
+// object moves by its velocity (no ground to stand on, so no gravity pulls it); then, as the engine does, a box,
+// sphere or capsule collider of a body that starts or stops overlapping another collider, one of the two a
+// trigger, sends OnTriggerEnter / OnTriggerExit (with the other collider) to both objects and their bodies'
+// objects (overlap of the colliders' world bounding boxes).
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -143,7 +147,48 @@ namespace UnityEngine
 
         public Bounds bounds
         {
-            get { return new Bounds(transform.position, Vector3.zero); }
+            get
+            {
+                Vector3 center;
+                Vector3 size;
+                if (!Shape(out center, out size))
+                {
+                    return new Bounds(transform.position, Vector3.zero);
+                }
+                // The world box around the shape's eight corners.
+                Bounds world = new Bounds(transform.TransformPoint(center), Vector3.zero);
+                for (int i = 0; i < 8; i++)
+                {
+                    Vector3 corner = new Vector3((i & 1) == 0 ? -0.5f : 0.5f, (i & 2) == 0 ? -0.5f : 0.5f, (i & 4) == 0 ? -0.5f : 0.5f);
+                    world.Encapsulate(transform.TransformPoint(center + Vector3.Scale(corner, size)));
+                }
+                return world;
+            }
+        }
+
+        // The local box of a box, sphere or capsule; false for a shape the stand-in has no volume for.
+        internal bool Shape(out Vector3 center, out Vector3 size)
+        {
+            center = Vector3.zero;
+            size = Vector3.zero;
+            if (this is BoxCollider)
+            {
+                center = ((BoxCollider)this).center;
+                size = ((BoxCollider)this).size;
+            }
+            else if (this is SphereCollider)
+            {
+                center = ((SphereCollider)this).center;
+                size = Vector3.one * (2f * ((SphereCollider)this).radius);
+            }
+            else if (this is CapsuleCollider)
+            {
+                CapsuleCollider capsule = (CapsuleCollider)this;
+                center = capsule.center;
+                size = Vector3.one * (2f * capsule.radius);
+                size[capsule.direction] = Mathf.Max(capsule.height, 2f * capsule.radius);
+            }
+            return size != Vector3.zero;
         }
 
         public Vector3 ClosestPointOnBounds(Vector3 position)
@@ -285,9 +330,13 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = -5;
         public const int AllLayers = -1;
 
-        // The physics step after FixedUpdate: bodies move by their velocity over the step.
+        // Pairs (a body's collider, the other collider) that overlapped after the last step.
+        static HashSet<KeyValuePair<Collider, Collider>> s_Touching = new HashSet<KeyValuePair<Collider, Collider>>();
+
+        // The physics step after FixedUpdate: bodies move by their velocity over the step, then triggers fire.
         internal static void Simulate(float step)
         {
+            List<Collider> colliders = new List<Collider>();
             foreach (GameObject go in Scene.LiveObjects())
             {
                 if (!go.activeInHierarchy)
@@ -299,6 +348,91 @@ namespace UnityEngine
                 {
                     go.transform.position += body.velocity * step;
                 }
+                foreach (Collider collider in go.GetComponents<Collider>())
+                {
+                    Vector3 center;
+                    Vector3 size;
+                    if (collider.enabled && collider.Shape(out center, out size))
+                    {
+                        colliders.Add(collider);
+                    }
+                }
+            }
+            UpdateTriggers(colliders);
+        }
+
+        static void UpdateTriggers(List<Collider> colliders)
+        {
+            Dictionary<Collider, Bounds> bounds = new Dictionary<Collider, Bounds>();
+            HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+            foreach (Collider moving in colliders)
+            {
+                Rigidbody body = moving.attachedRigidbody;
+                if ((object)body == null)
+                {
+                    continue;
+                }
+                foreach (Collider other in colliders)
+                {
+                    Rigidbody otherBody = other.attachedRigidbody;
+                    // One of the two a trigger, not both on one body, each pair of two bodies once.
+                    if ((!moving.isTrigger && !other.isTrigger) || (object)otherBody == body
+                        || ((object)otherBody != null && other.GetInstanceID() < moving.GetInstanceID()))
+                    {
+                        continue;
+                    }
+                    if (BoundsOf(moving, bounds).Intersects(BoundsOf(other, bounds)))
+                    {
+                        touching.Add(new KeyValuePair<Collider, Collider>(moving, other));
+                    }
+                }
+            }
+            foreach (KeyValuePair<Collider, Collider> pair in touching)
+            {
+                if (!s_Touching.Contains(pair))
+                {
+                    SendTrigger("OnTriggerEnter", pair.Key, pair.Value);
+                }
+            }
+            foreach (KeyValuePair<Collider, Collider> pair in s_Touching)
+            {
+                if (!touching.Contains(pair) && !pair.Key.m_Destroyed && !pair.Value.m_Destroyed)
+                {
+                    SendTrigger("OnTriggerExit", pair.Key, pair.Value);
+                }
+            }
+            s_Touching = touching;
+        }
+
+        static Bounds BoundsOf(Collider collider, Dictionary<Collider, Bounds> cache)
+        {
+            Bounds box;
+            if (!cache.TryGetValue(collider, out box))
+            {
+                box = collider.bounds;
+                cache[collider] = box;
+            }
+            return box;
+        }
+
+        // Each collider's object hears of the other collider, and so does its body's object.
+        static void SendTrigger(string message, Collider a, Collider b)
+        {
+            SendTriggerTo(message, a, b);
+            SendTriggerTo(message, b, a);
+        }
+
+        static void SendTriggerTo(string message, Collider to, Collider other)
+        {
+            if (to.m_Destroyed || !to.gameObject.activeInHierarchy)
+            {
+                return;
+            }
+            Messages.Send(to.gameObject, message, other, true);
+            Rigidbody body = to.attachedRigidbody;
+            if ((object)body != null && body.gameObject != to.gameObject)
+            {
+                Messages.Send(body.gameObject, message, other, true);
             }
         }
 
