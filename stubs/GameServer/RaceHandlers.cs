@@ -1,6 +1,6 @@
 // Stands in for the game server's race (instance) service: moving into a race scene, the race
-// result, the speed check and buying in a race. The result is worked out from what the client
-// reports (rank, time); the stand-in keeps no level tables.
+// result, the speed check and buying extra time in a race. The result is worked out from what the client
+// reports (rank, time) and the client's tables.
 using System;
 using Net;
 
@@ -28,6 +28,11 @@ namespace GameServerStandIn
             bin.Get_(out sceneType);
             bin.Get_(out sceneObj);
             RaceModeHandlers.NoteTransfer(session, sceneType, bin);
+            lock (s_Bought)
+            {
+                s_Race[session.m_ID] = sceneType;
+                s_Bought[session.m_ID] = 0;
+            }
             if (sceneObj == 0)
             {
                 sceneObj = sceneType == GlobalCacheValueManager.MainUISceneId ? sceneType : ((ulong)session.m_ID << 32) | sceneType;
@@ -104,18 +109,64 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// The race scene each session last moved to, and the extra times bought in it.
+        /// </summary>
+        private static readonly System.Collections.Generic.Dictionary<uint, uint> s_Race = new System.Collections.Generic.Dictionary<uint, uint>();
+        private static readonly System.Collections.Generic.Dictionary<uint, int> s_Bought = new System.Collections.Generic.Dictionary<uint, int>();
+
+        /// <summary>
         /// c2ss.ReqInstanceBuyItem (no body) → ss2c.ShopHandleResult { shop_type, sub_type, spread,
-        /// itemCount, err_type }: the stand-in has no shop, so it answers with no error and nothing
-        /// spent.
+        /// itemCount, err_type }: extra time in the race the session is in, the n-th buy priced by
+        /// the n-th "price_seconds" of the race's DataSet node (ClassicRace or MadMan by its
+        /// MainType, the rule by its ExType) in diamonds (the time-over panels' MoneyType 3);
+        /// SHOPERROR_NOT_ENOUGH_MONEY when the character has fewer.
         /// </summary>
         private static void OnReqInstanceBuyItem(Session session, ByteArray bin)
         {
+            if (session.m_Character == null)
+            {
+                return;
+            }
+            uint race;
+            int bought;
+            lock (s_Bought)
+            {
+                s_Race.TryGetValue(session.m_ID, out race);
+                s_Bought.TryGetValue(session.m_ID, out bought);
+            }
+            System.Xml.XmlElement level = GarageHandlers.Row("Instance", "ID", race);
+            uint mode = level == null ? 0 : GarageHandlers.UInt(level, "MainType");
+            uint rule = level == null ? 0 : GarageHandlers.UInt(level, "ExType");
+            string node = mode == (uint)JalvoLiaMainType.MadMan ? "DataSet/MadMan/Mad" : "DataSet/ClassicRace/";
+            node += rule == (uint)JalvoLiaRuleType.Drift || rule == (uint)JalvoLiaRuleType.Mad_Drift ? "DriftRaceBuyTime"
+                : rule == (uint)JalvoLiaRuleType.No2 || rule == (uint)JalvoLiaRuleType.Mad_Shoot ? "N2ORaceBuyTime" : "TimeRaceBuyTime";
+            string[] prices = GarageHandlers.DataSetText(node).Split(',');
+            uint price;
+            zenvodor.app.shop.ShopError error = zenvodor.app.shop.ShopError.SHOPERROR_NONE;
+            if (bought >= prices.Length || !uint.TryParse(prices[bought].Split('_')[0], out price))
+            {
+                error = zenvodor.app.shop.ShopError.SHOPERROR_BAD_ARGUMENT;
+            }
+            else if (session.m_Character.m_Info.gold < price)
+            {
+                error = zenvodor.app.shop.ShopError.SHOPERROR_NOT_ENOUGH_MONEY;
+            }
+            else
+            {
+                session.m_Character.m_Info.gold -= price;
+                GarageHandlers.SendModification(session, (uint)zenvodor.app.unit.UnitModType.UMT_gold);
+                lock (s_Bought)
+                {
+                    s_Bought[session.m_ID] = bought + 1;
+                }
+            }
+            Console.WriteLine("session " + session.m_ID + ": extra time " + (bought + 1) + " in " + race + ": " + error);
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT);
             reply.Put((byte)0);             // shop_type
             reply.Put((byte)0);             // sub_type
             reply.Put(0u);                  // spread
             reply.Put((byte)1);             // itemCount
-            reply.Put((byte)zenvodor.app.shop.ShopError.SHOPERROR_NONE);
+            reply.Put((byte)error);
             session.Send(reply);
         }
     }
