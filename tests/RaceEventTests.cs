@@ -297,4 +297,57 @@ public class RaceEventTests : IDisposable
         Assert.Equal(Localization.Get("RACE_BIGREWARD_RACECLOSE"), LastTip());
         Assert.False(ClientSession.Shows("UIDailyRewardCarSelection"));
     }
+
+    /// <summary>
+    /// Runs the race a second at a time until the screen shows.
+    /// </summary>
+    private static void WaitFor(string screen)
+    {
+        for (int i = 0; i < 200 && !ClientSession.Shows(screen); i++)
+        {
+            Program.Command("wait 1", false);
+        }
+        Program.Command("wait 0.5", false);
+    }
+
+    /// <summary>
+    /// The classic distance race by click to its time-over panel (tile, sub race, map node, start).
+    /// </summary>
+    private UIMainGameCommonTimeOver RunClassicToTimeOver()
+    {
+        ClickTile(CompetitionType.eCLASSICAL_COMPETITION);
+        Click("10");
+        Click("301");
+        RunUntil(() => ClientSession.Shows("UIClassicRacingStartInterface"));
+        Program.Command("wait 0.5", false);
+        Click("UIClassicRacingStartInterface/startButton");
+        WaitFor("UIMainGameCommonTimeOver_Distance");
+        return (UIMainGameCommonTimeOver)UIManager.Singleton().GetCurrentUIWithName("UIMainGameCommonTimeOver_Distance");
+    }
+
+    [Fact]
+    public void ExtraTimeBoughtOnTheTimeOverPanelCostsDiamondsAndIsRefusedWithoutThem()
+    {
+        DataUserInfo user = EnterMain("re10", 50);
+        uint bought = GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT;
+        m_Probe.Watch(bought);
+        UIMainGameCommonTimeOver panel = RunClassicToTimeOver();
+        Click("UIMainGameCommonTimeOver_Distance/ClickBuy");
+        RunUntil(() => m_Probe.m_Got[bought].Count == 1);
+        Assert.Equal(zenvodor.app.shop.ShopError.SHOPERROR_NONE, m_Probe.Last<ShopHandleResult>(bought).err_type);
+        RunUntil(() => user.DiamondCount == 50 - DataConfigGame.MadMan_Distance_Time_Price[0]);
+        RunUntil(() => !panel.gameObject.activeInHierarchy);
+
+        // Short of the second offer's price, the panel greys its buy button and the stand-in
+        // refuses the buy.
+        m_Session.m_Character.m_Info.gold = 5;
+        GarageHandlers.SendModification(m_Session, (uint)zenvodor.app.unit.UnitModType.UMT_gold);
+        RunUntil(() => user.DiamondCount == 5);
+        WaitFor("UIMainGameCommonTimeOver_Distance");
+        Assert.True(panel.mBuyButton.tweenTarget.GetComponent<UISprite>().m_IsGray);
+        Click("UIMainGameCommonTimeOver_Distance/ClickBuy");
+        RunUntil(() => m_Probe.m_Got[bought].Count == 2);
+        Assert.Equal(zenvodor.app.shop.ShopError.SHOPERROR_NOT_ENOUGH_MONEY, m_Probe.Last<ShopHandleResult>(bought).err_type);
+        Assert.Equal(5u, user.DiamondCount);
+    }
 }
