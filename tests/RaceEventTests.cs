@@ -298,6 +298,21 @@ public class RaceEventTests : IDisposable
         Assert.False(ClientSession.Shows("UIDailyRewardCarSelection"));
     }
 
+    [Fact]
+    public void DailyRewardRaceOpenByTheSettingsLeadsThroughTheCarChoiceToItsStages()
+    {
+        m_Server.m_Settings.m_BigAwardRace = true;
+        EnterMain("re11");
+        Click("FriendsRankPanel/showButton");
+        RunUntil(() => ClientSession.Shows("UIDailyRewardRacingInterface"));
+        Program.Command("wait 0.5", false);
+        Click("startGameButton");
+        RunUntil(() => ClientSession.Shows("UIDailyRewardCarSelection"));
+        Program.Command("wait 0.5", false);
+        Click("UIDailyRewardCarSelection/okButton");
+        RunUntil(() => ClientSession.Shows("UIDailyRewardLevelInterface"));
+    }
+
     /// <summary>
     /// Runs the race a second at a time until the screen shows.
     /// </summary>

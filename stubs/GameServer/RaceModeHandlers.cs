@@ -177,7 +177,7 @@ namespace GameServerStandIn
         /// character has run in each mode of s_AtOnceModes, then ss2c.RepActivityOpenInitList
         /// { ushort amount, ActivityOpenInitElem { uint activity_Type, byte status, countdown_time,
         /// car_team_period } } with the open race activities (and the car-team race, open or closed
-        /// as the settings' car_team_race says), then for each race mode but the career
+        /// as the settings' car_team_race says; the daily reward race as big_award_race says), then for each race mode but the career
         /// an ss2c.RepGlobalInstanceList { is_finish, competition_type, level, ushort amount,
         /// GlobalSceneEle { id, scene_id, car_id } } of its levels in the Instance table; an owners'
         /// race level's id is its car (Unlock_CarsID) - 1001.
@@ -198,7 +198,7 @@ namespace GameServerStandIn
             session.Send(reply);
 
             reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ACTIVITY_OPEN_INIT_LIST);
-            reply.Put((ushort)(s_OpenActivities.Length + 1));
+            reply.Put((ushort)(s_OpenActivities.Length + 2));
             foreach (zenvodor.app.activity.ActivityType type in s_OpenActivities)
             {
                 reply.Put((uint)type);
@@ -210,6 +210,10 @@ namespace GameServerStandIn
             reply.Put((byte)(session.m_Server.m_Settings.m_CarTeamRace ? zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN : zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_CLOSE));
             reply.Put(0u);
             reply.Put(session.m_Character.m_Info.car_team_period);
+            reply.Put((uint)zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_AWARD);
+            reply.Put((byte)(session.m_Server.m_Settings.m_BigAwardRace ? zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN : zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_CLOSE));
+            reply.Put(0u);
+            reply.Put(0u);
             session.Send(reply);
 
             // ss2c.RepInstancePassInfo { is_finish, ushort amount, CarrerClientEle { times,

@@ -58,6 +58,11 @@ namespace GameServerStandIn
         /// Whether the car-team race activity is open (sent with the activities on entering).
         /// </summary>
         public bool m_CarTeamRace = false;
+        /// <summary>
+        /// Whether the daily reward race (big award) activity is open (sent with the activities on
+        /// entering).
+        /// </summary>
+        public bool m_BigAwardRace = false;
 
         /// <summary>
         /// Reads the settings file (--settings FILE, else gameserver.settings beside the program
@@ -111,6 +116,9 @@ namespace GameServerStandIn
                     break;
                 case "car_team_race":
                     m_CarTeamRace = bool.Parse(value);
+                    break;
+                case "big_award_race":
+                    m_BigAwardRace = bool.Parse(value);
                     break;
                 case "portal":
                     m_PortalURL = value;
