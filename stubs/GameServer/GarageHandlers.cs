@@ -1459,10 +1459,21 @@ namespace GameServerStandIn
             ShopConfigInfo row = ShopRow(rowID);
             GarageState state = StateOf(session);
             ShopError error = ShopError.SHOPERROR_NONE;
+            if (row == null && SocialHandlers.BuyFleetShopItem(session, rowID, out error))
+            {
+                ShopResult(session, type, index, rowID, num, error);
+                return;
+            }
             bool isCar = row != null && Row("Car", "Id", row.Gain_Resource_Type) != null;
+            // A VIPGift.xml row is bought once: its level's bit in the daily flag (Type 1) or the forever flag.
+            XmlElement gift = Row("VIPGift", "ID", rowID);
+            ulong giftBit = gift == null ? 0 : 1ul << (int)UInt(gift, "Level");
+            bool daily = gift != null && UInt(gift, "Type") == 1;
+            CharacterInfoForClient info = session.m_Character.m_Info;
             lock (state)
             {
-                if (row == null || num == 0 || (isCar && (num != 1 || state.m_Cars.Exists(c => c.m_Template == row.Gain_Resource_Type))))
+                if (row == null || num == 0 || (isCar && (num != 1 || state.m_Cars.Exists(c => c.m_Template == row.Gain_Resource_Type)))
+                    || ((daily ? info.vip_activity_daily_flag : info.vip_activity_forever_flag) & giftBit) != 0)
                 {
                     error = ShopError.SHOPERROR_BAD_ARGUMENT;
                 }
@@ -1486,6 +1497,19 @@ namespace GameServerStandIn
                 {
                     AddItem(session, state, row.Gain_Resource_Type, (ushort)(row.Gain_Resource_Value * num), ItemAction.ITEM_ACTION_CREATE);
                 }
+                if (giftBit != 0)
+                {
+                    if (daily)
+                    {
+                        info.vip_activity_daily_flag |= giftBit;
+                    }
+                    else
+                    {
+                        info.vip_activity_forever_flag |= giftBit;
+                    }
+                    SendModification(session, daily ? UnitModType.UMT_vip_activity_daily_flag : UnitModType.UMT_vip_activity_forever_flag,
+                        BitConverter.GetBytes(daily ? info.vip_activity_daily_flag : info.vip_activity_forever_flag));
+                }
                 if (row.Exchange_Type == 13)
                 {
                     // An investment tier (list 13, UIInvest) is taken in order: the flag counts the tiers bought.
@@ -1497,6 +1521,11 @@ namespace GameServerStandIn
                     SendModification(session, UnitModType.UMT_invest, BitConverter.GetBytes(c.investFlag));
                 }
             }
+            ShopResult(session, type, index, rowID, num, error);
+        }
+
+        private static void ShopResult(Session session, byte type, uint index, uint rowID, byte num, ShopError error)
+        {
             Console.WriteLine("session " + session.m_ID + ": shop buy " + rowID + " x" + num + ": " + error);
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT);
             reply.Put(type);
