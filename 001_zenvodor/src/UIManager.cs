@@ -222,11 +222,14 @@ public class UIManager : Controller
     private object OnHandleSceneWillLoad(object pSender)
     {
         // Screens shown at the time stay, as does one that loads its own scene as it opens (the car
-        // showroom): the main interface under the showroom is shown again by nothing on its return.
+        // showroom): the main interface under the showroom is shown again by nothing on its return,
+        // and the online race's room answers the race's own scene. Leaving a race, only the one
+        // that opens stays: the race's screens and the ones it started from (the career map) go.
+        bool vRaceLeft = GameSceneManager.Singleton().mCurrentLevel is GameSceneMainGame;
         List<UIBase> vKept = new List<UIBase>();
         foreach (UIBase vUI in m_UIMap.Values)
         {
-            if (vUI != null && (vUI == m_Showing || !vUI.IsHide))
+            if (vUI != null && (vUI == m_Showing || (!vRaceLeft && !vUI.IsHide)))
             {
                 vKept.Add(vUI);
             }

@@ -536,13 +536,15 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ItemCompose { levelup_type, UnitID, group, index, materials }: the part in that slot
-        /// becomes its SubUnit row's NextID for the row's LevelUp_Resource price.
+        /// becomes its SubUnit row's NextID for the row's LevelUp_Resource price; a star-up
+        /// (PART_ACTION_TYPE_LEVELUP_STEP) makes it the row's StarUp_ID for StarsUp_Paper_Value of
+        /// the StarsUp_Paper_ID papers and StarsUp_Unit_Value of the StarsUp_Unit_ID items.
         /// </summary>
         private static void OnItemCompose(Session session, ByteArray bin)
         {
             byte levelupType;
             bin.Get_(out levelupType);
-            ReadUnitLevelUp(session, bin, ItemAction.ITEM_PART_LEVELUP);
+            ReadUnitLevelUp(session, bin, levelupType == (byte)PartActionTypeLevelUpType.PART_ACTION_TYPE_LEVELUP_STEP ? ItemAction.ITEM_PART_STEP_LEVELUP : ItemAction.ITEM_PART_LEVELUP);
         }
 
         /// <summary>
@@ -579,13 +581,33 @@ namespace GameServerStandIn
             }
             bool main = group == ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_MASTER;
             XmlElement row = main ? Row("MainUnit", "ID", unit.m_Type) : Row("SubUnit", "ItemID", unit.m_Type);
-            uint next = row == null ? 0 : UInt(row, main ? "NextLevelID" : "NextID");
+            bool star = action == ItemAction.ITEM_PART_STEP_LEVELUP;
+            uint next = row == null ? 0 : UInt(row, main ? "NextLevelID" : star ? "StarUp_ID" : "NextID");
             if (next == 0 || next == unit.m_Type)
             {
                 SendCarOptResult(session, ERaceCarOptResult.em_race_car_opt_fail_lv);
                 return;
             }
-            if (!Spend(session, UInt(row, "LevelUp_Resource_Type"), UInt(row, "LevelUp_Resource_Value")))
+            if (star)
+            {
+                Item paper;
+                Item part;
+                lock (state)
+                {
+                    paper = state.m_Items.Find(i => i.m_Type == UInt(row, "StarsUp_Paper_ID"));
+                    part = state.m_Items.Find(i => i.m_Type == UInt(row, "StarsUp_Unit_ID"));
+                }
+                ushort papers = (ushort)UInt(row, "StarsUp_Paper_Value");
+                ushort parts = (ushort)UInt(row, "StarsUp_Unit_Value");
+                if (papers == 0 || paper == null || paper.m_Count < papers || part == null || part.m_Count < parts)
+                {
+                    SendCarOptResult(session, ERaceCarOptResult.ERaceCar_Opt_Req_Param_Error);
+                    return;
+                }
+                TakeItem(session, state, paper, papers, action);
+                TakeItem(session, state, part, parts, action);
+            }
+            else if (!Spend(session, UInt(row, "LevelUp_Resource_Type"), UInt(row, "LevelUp_Resource_Value")))
             {
                 SendCarOptResult(session, ERaceCarOptResult.ERaceCar_Opt_Money_Not_Enough_Error);
                 return;
@@ -1182,7 +1204,7 @@ namespace GameServerStandIn
                 {
                     error = InventoryError.INVENTORY_ERROR_GROUP;
                 }
-                else if (!Spend(session, UInt(row, "Cost_Type"), (ulong)UInt(row, "Cost_Value") * count) && UInt(row, "Cost_Value") > 0)
+                else if (!Spend(session, UInt(row, "Cost_ID"), (ulong)UInt(row, "Cost_Value") * count) && UInt(row, "Cost_Value") > 0)
                 {
                     error = InventoryError.INVENTORY_ERROR_NOT_ENOUGH_MONEY;
                 }
@@ -1437,10 +1459,21 @@ namespace GameServerStandIn
             ShopConfigInfo row = ShopRow(rowID);
             GarageState state = StateOf(session);
             ShopError error = ShopError.SHOPERROR_NONE;
+            if (row == null && SocialHandlers.BuyFleetShopItem(session, rowID, out error))
+            {
+                ShopResult(session, type, index, rowID, num, error);
+                return;
+            }
             bool isCar = row != null && Row("Car", "Id", row.Gain_Resource_Type) != null;
+            // A VIPGift.xml row is bought once: its level's bit in the daily flag (Type 1) or the forever flag.
+            XmlElement gift = Row("VIPGift", "ID", rowID);
+            ulong giftBit = gift == null ? 0 : 1ul << (int)UInt(gift, "Level");
+            bool daily = gift != null && UInt(gift, "Type") == 1;
+            CharacterInfoForClient info = session.m_Character.m_Info;
             lock (state)
             {
-                if (row == null || num == 0 || (isCar && (num != 1 || state.m_Cars.Exists(c => c.m_Template == row.Gain_Resource_Type))))
+                if (row == null || num == 0 || (isCar && (num != 1 || state.m_Cars.Exists(c => c.m_Template == row.Gain_Resource_Type)))
+                    || ((daily ? info.vip_activity_daily_flag : info.vip_activity_forever_flag) & giftBit) != 0)
                 {
                     error = ShopError.SHOPERROR_BAD_ARGUMENT;
                 }
@@ -1464,6 +1497,19 @@ namespace GameServerStandIn
                 {
                     AddItem(session, state, row.Gain_Resource_Type, (ushort)(row.Gain_Resource_Value * num), ItemAction.ITEM_ACTION_CREATE);
                 }
+                if (giftBit != 0)
+                {
+                    if (daily)
+                    {
+                        info.vip_activity_daily_flag |= giftBit;
+                    }
+                    else
+                    {
+                        info.vip_activity_forever_flag |= giftBit;
+                    }
+                    SendModification(session, daily ? UnitModType.UMT_vip_activity_daily_flag : UnitModType.UMT_vip_activity_forever_flag,
+                        BitConverter.GetBytes(daily ? info.vip_activity_daily_flag : info.vip_activity_forever_flag));
+                }
                 if (row.Exchange_Type == 13)
                 {
                     // An investment tier (list 13, UIInvest) is taken in order: the flag counts the tiers bought.
@@ -1475,6 +1521,11 @@ namespace GameServerStandIn
                     SendModification(session, UnitModType.UMT_invest, BitConverter.GetBytes(c.investFlag));
                 }
             }
+            ShopResult(session, type, index, rowID, num, error);
+        }
+
+        private static void ShopResult(Session session, byte type, uint index, uint rowID, byte num, ShopError error)
+        {
             Console.WriteLine("session " + session.m_ID + ": shop buy " + rowID + " x" + num + ": " + error);
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_MARKET_RESULT);
             reply.Put(type);
