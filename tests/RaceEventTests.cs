@@ -168,6 +168,27 @@ public class RaceEventTests : IDisposable
     }
 
     [Fact]
+    public void CarChallengeRaceEndsOnItsLapAndShowsItsResult()
+    {
+        EnterMain("re10");
+        OpenCarChallengeParking();
+        Click("0/Button");
+        Click("UICareerRacingPreparation_StartButton");
+        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > 0);
+        GameCarPlayer car = ((GameSceneMainChallengeMaster)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer;
+
+        // The car drives the default course round to its lap line, which ends the one-lap race won.
+        for (int i = 0; i < 90 && !ClientSession.Shows("UIResultCount"); i++)
+        {
+            Program.Command("wait 1", false);
+        }
+        Assert.Equal(1, car.mCurrentLap);
+        Program.Command("wait 2", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultCarMasterChallenge"));
+    }
+
+    [Fact]
     public void FleetChallengeWithoutAFleetIsRefusedAndOffersTheFleetScreen()
     {
         EnterMain("re3");

@@ -134,7 +134,6 @@ public class RacingTests : IDisposable
         RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL].Exists(s => ((DataLevelSendInfo)s).ID == level));
         RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is T && ((T)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer != null);
         T race = (T)GameSceneManager.Singleton().mCurrentLevel;
-        Vector3 start = race.m_GameCarPlayer.transform.position;
         RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > 0);
         Assert.Empty(m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER]);
         RunUntil(() =>
@@ -146,7 +145,8 @@ public class RacingTests : IDisposable
             }
             return m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER].Count > 0;
         }, DataLevel(level).MatchParam_Value[0] + 30);
-        Assert.True((race.m_GameCarPlayer.transform.position - start).magnitude > 50f);
+        // Driven along the course (a lap of the ring ends near where it began).
+        Assert.True(race.m_GameCarPlayer.GetAllDistance() > 50f);
         return race;
     }
 

@@ -7,6 +7,7 @@ using UnityEngine;
 /// </summary>
 public class GamePropsTrigger : MonoBehaviour
 {
+    [HideInInspector]
     public GameCarBase m_CurrentInfo;
 
     void Awake()

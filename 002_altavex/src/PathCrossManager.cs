@@ -25,6 +25,7 @@ public class PathCrossManager : MonoBehaviour
     public int m_DefaultNodeCount = 40;
     public float m_DefaultRadius = 150f;
     public int m_DefaultStartPosCount = 8;
+    public float m_DefaultRoadWidth = 40f;
 
     private List<PathNode> m_PathNodeList = new List<PathNode>();
     private float m_LapDistance;
@@ -160,6 +161,32 @@ public class PathCrossManager : MonoBehaviour
             }
         }
         CreateDefaultLapLine();
+        CreateDefaultWalls();
+    }
+
+    /// <summary>
+    /// The road's side walls the map held (layer "Collider", the track border): one on each side of
+    /// every stretch between two nodes, m_DefaultRoadWidth apart. The player's steering assist
+    /// measures the road's width to them (GameCarSupple.InitSupply).
+    /// </summary>
+    private void CreateDefaultWalls()
+    {
+        int WallLayer = LayerMask.NameToLayer("Collider");
+        for (int i = 0; i < m_PathNodeList.Count; i++)
+        {
+            Vector3 From = m_PathNodeList[i].transform.localPosition;
+            Vector3 To = m_PathNodeList[(i + 1) % m_PathNodeList.Count].transform.localPosition;
+            Vector3 Side = Vector3.Cross(Vector3.up, To - From).normalized * (m_DefaultRoadWidth * 0.5f);
+            for (int j = 0; j < 2; j++)
+            {
+                GameObject Wall = new GameObject("Wall_" + i + "_" + j);
+                Wall.layer = WallLayer;
+                Wall.transform.parent = transform;
+                Wall.transform.localPosition = (From + To) * 0.5f + (j == 0 ? Side : -Side);
+                Wall.transform.localRotation = Quaternion.LookRotation(To - From);
+                Wall.AddComponent<BoxCollider>().size = new Vector3(1f, 5f, (To - From).magnitude);
+            }
+        }
     }
 
     /// <summary>

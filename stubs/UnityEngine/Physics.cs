@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine's physics: rigidbodies and colliders hold their values; with no physics world
-// nothing collides and every ray cast misses. After each FixedUpdate step a non-kinematic body of an active
+// nothing collides. A ray cast with a layer mask hits the nearest box, sphere or capsule collider (as its box)
+// of an active object on those layers that the ray enters within its distance (as the engine, not one the ray
+// starts in); one without a mask, and every other cast, misses. After each FixedUpdate step a non-kinematic body of an active
 // object moves by its velocity (no ground to stand on, so no gravity pulls it); then, as the engine does, a box,
 // sphere or capsule collider of a body that starts or stops overlapping another collider, one of the two a
 // trigger, sends OnTriggerEnter / OnTriggerExit (with the other collider) to both objects and their bodies'
@@ -442,16 +444,76 @@ namespace UnityEngine
 
         public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit hitInfo; return Cast(origin, direction, out hitInfo, distance, layerMask); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { return Cast(origin, direction, out hitInfo, distance, layerMask); }
         public static bool Raycast(Ray ray) { return false; }
         public static bool Raycast(Ray ray, float distance) { return false; }
-        public static bool Raycast(Ray ray, float distance, int layerMask) { return false; }
+        public static bool Raycast(Ray ray, float distance, int layerMask) { RaycastHit hitInfo; return Cast(ray.origin, ray.direction, out hitInfo, distance, layerMask); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Cast(ray.origin, ray.direction, out hitInfo, distance, layerMask); }
+
+        static bool Cast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
+        {
+            hitInfo = new RaycastHit();
+            Vector3 unit = direction.normalized;
+            if (unit == Vector3.zero)
+            {
+                return false;
+            }
+            float nearest = distance;
+            bool found = false;
+            foreach (GameObject go in Scene.LiveObjects())
+            {
+                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0)
+                {
+                    continue;
+                }
+                foreach (Collider collider in go.GetComponents<Collider>())
+                {
+                    Vector3 center;
+                    Vector3 size;
+                    if (!collider.enabled || !collider.Shape(out center, out size))
+                    {
+                        continue;
+                    }
+                    // A slab test in the collider's own space, the ray measured in world units.
+                    Vector3 from = go.transform.InverseTransformPoint(origin) - center;
+                    Vector3 step = go.transform.InverseTransformPoint(origin + unit) - center - from;
+                    float enter = 0f;
+                    float exit = nearest;
+                    bool miss = false;
+                    for (int axis = 0; axis < 3 && !miss; axis++)
+                    {
+                        float half = size[axis] * 0.5f;
+                        if (Mathf.Abs(step[axis]) < 1e-6f)
+                        {
+                            miss = Mathf.Abs(from[axis]) > half;
+                            continue;
+                        }
+                        float a = (-half - from[axis]) / step[axis];
+                        float b = (half - from[axis]) / step[axis];
+                        enter = Mathf.Max(enter, Mathf.Min(a, b));
+                        exit = Mathf.Min(exit, Mathf.Max(a, b));
+                        miss = enter > exit;
+                    }
+                    if (miss || enter <= 0f)
+                    {
+                        continue;
+                    }
+                    nearest = enter;
+                    found = true;
+                    hitInfo.point = origin + unit * enter;
+                    hitInfo.distance = enter;
+                    hitInfo.normal = -unit;
+                    hitInfo.collider = collider;
+                }
+            }
+            return found;
+        }
+
         public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
         public static RaycastHit[] RaycastAll(Ray ray, float distance) { return new RaycastHit[0]; }
         public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return new RaycastHit[0]; }
