@@ -406,4 +406,112 @@ public class GarageJobsTests : IDisposable
         RunUntil(() => girls.GetGirlInfo(girl.MainID).id == girl.NextModelID);
         Assert.Equal(0, ItemDataManager.Instance.GetHasItemCount(girl.LevelupID));
     }
+
+    [Fact]
+    public void FragmentsAreComposedInTheBackpackAndRefusedWithoutGoldCoins()
+    {
+        EnterMain("gj17c", 1001);
+        ComposeConfigInfo rule = DataConfigCompose.Singleton().getConfigInfo(3005);
+        DataUserInfo user = GiveMoney(rule.m_rewardList[0].value - 1, 0);
+        // Turbo fragments, as race rewards give them.
+        GarageHandlers.AddItem(m_Session, m_State, rule.Com_Item_ID, (ushort)rule.Com_Num, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        ItemDataManager items = ItemDataManager.Instance;
+        RunUntil(() => items.GetHasItemCount(rule.Com_Item_ID) == rule.Com_Num);
+
+        // The fragments' cell opens the compose box; its button composes them into a turbo part,
+        // for gold coins the character lacks at first.
+        Click("UIMainInterface_OpenPackButton");
+        Opened("UIPack");
+        Click(PackCell(rule.Com_Item_ID) + "/OnClickItem");
+        Opened("UIItemComposeBox");
+        Click("UIItemComposeBox/OnComposeClick");
+        Assert.True(Tip("SHOP_21"));
+        Assert.Equal((int)rule.Com_Num, items.GetHasItemCount(rule.Com_Item_ID));
+
+        GiveMoney(rule.m_rewardList[0].value + 500, 0);
+        Click("UIItemComposeBox/OnComposeClick");
+        RunUntil(() => items.GetHasItemCount(rule.Item_ID) == 1 && items.GetHasItemCount(rule.Com_Item_ID) == 0);
+        RunUntil(() => user.CoinCount == 500);
+    }
+
+    [Fact]
+    public void PartInTheBackpackIsEquippedOnItsEmptySlot()
+    {
+        EnterMain("gj17e", 1001);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        uint part = m_State.m_Cars[0].m_Parts[0].m_Type;
+        string slot = "m_InitNode/Item_" + (DataConfigUnitOrder.Singleton().GetConfigInfo(2, 1).Order - 1);
+
+        // The part unloaded to the pack leaves its slot empty; the empty slot opens the pack on
+        // the parts that fit it, and the part's cell puts it back on the car.
+        Click("UIUpdateCar_SubUnitBtn");
+        Click(slot);
+        Click("unitInfoPane/btnUnpack");
+        Click("UITip_Button0");
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(part) == 1);
+        Click("UITip_Button0");
+        Click(slot);
+        Opened("UIPack");
+        Click(PackCell(part) + "/OnClickItem");
+        RunUntil(() => m_State.m_Cars[0].m_Parts[0].m_Type == part);
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(part) == 0);
+    }
+
+    [Fact]
+    public void PartStarIsRaisedWithItsBlueprintAndRefusedWithout()
+    {
+        EnterMain("gj15s", 1001);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        // The first part at its top level, as its level-ups left it.
+        SubUnitConfigInfo part = DataConfigSubUnit.Singleton().getSubUnitConfigInfo(20012);
+        m_State.m_Cars[0].m_Parts[0].m_Type = part.ID;
+        GarageHandlers.SendCarList(m_Session, m_State);
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        Click("UIUpdateCar_SubUnitBtn");
+        Click("m_InitNode/Item_" + (DataConfigUnitOrder.Singleton().GetConfigInfo(2, 1).Order - 1));
+        Click("UIUpdateCarInterface/UIMainInterface_CarModificationButton");
+        Opened("UIPartUpGrade2");
+
+        // The part opens on the star tab, whose button wants the blueprint and two turbo fragments;
+        // with them the part becomes its two-star form.
+        Click("UIPartUpGrade2/OnUpStarBtnClicked");
+        Assert.True(Tip("PART_16"));
+        GarageHandlers.AddItem(m_Session, m_State, part.StarsUp_Paper_ID, 1, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        GarageHandlers.AddItem(m_Session, m_State, 3005, 2, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(3005) == 2);
+        Click("UIPartUpGrade2/OnUpStarBtnClicked");
+        RunUntil(() => m_State.m_Cars[0].m_Parts[0].m_Type == part.StarUp_ID);
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(part.StarsUp_Paper_ID) == 0);
+    }
+
+    [Fact]
+    public void BodyColourIsPaintedOnThePaintTabAndRefusedWithoutGoldCoins()
+    {
+        EnterMain("gj16b", 1001);
+        DataUserInfo user = GiveMoney(500, 0);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        CarPaintConfigInfo body = DataConfigCarPaint.Singleton().getInfoByCarIdAndPathType(1001, 1);
+
+        // The paint tab's body slot lists the body colours; the second colour and the paint
+        // button open the bill, whose button paints the car for gold coins the 500 held lack.
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        Click("UIUpdateCar_PaintBtn");
+        Click("m_InitNode/Item_1");
+        Click("m_leftView/m_listView/0/m_Grid/Item_1/ClickItem");
+        Click("m_paintPane/clickPaintBtn");
+        Opened("UICarPaintDetailPane");
+        Click("UICarPaintDetailPane/ClickPaintBtn");
+        Assert.True(Tip("SHOP_21"));
+
+        GiveMoney(body.Cost_Value + 100, 0);
+        Click("m_paintPane/clickPaintBtn");
+        Opened("UICarPaintDetailPane");
+        Click("UICarPaintDetailPane/ClickPaintBtn");
+        RunUntil(() => user.CoinCount == 100);
+        Assert.Equal(2, m_State.m_Cars[0].m_Colors[0]);
+    }
 }
