@@ -10,6 +10,9 @@
 //   /pp/check_token              asked by the game server stand-in: whether the token is the one
 //                                handed to the user (open_id) at its last sign-in
 //   /pkg/<file>                  a client package of the update, from pkg_folder of the settings
+//   /voice/upload                the record server behind AppPlat's VoiceURL (DataUpload): keeps the posted
+//                                file (form field "Path", a world league race's recorded run) and answers
+//                                its address, /voice/path/N, which serves it back
 // Platforms listed as json_platform in the settings talk to a JSON portal (PlatformsJsonPortalBase): their
 // sign-in gets {"error", "open_id"} and their "?action=" requests are answered in JSON:
 //   ?action=user.login           sign-in of a held account by its channel token
@@ -73,6 +76,7 @@ namespace PortalStandIn
         private object m_Lock = new object();
         private Dictionary<string, User> m_Users = new Dictionary<string, User>();
         private Dictionary<string, Bill> m_Bills = new Dictionary<string, Bill>();
+        private List<byte[]> m_Records = new List<byte[]>();
 
         public PortalServer(PortalSettings settings)
         {
@@ -158,6 +162,11 @@ namespace PortalStandIn
                     SendPackage(context);
                     continue;
                 }
+                if (context.Request.Url.AbsolutePath.StartsWith("/voice/"))
+                {
+                    SendRecord(context);
+                    continue;
+                }
                 if (context.Request.Url.AbsolutePath.EndsWith("/api/game_login.php"))
                 {
                     string body;
@@ -228,6 +237,91 @@ namespace PortalStandIn
             context.Response.ContentLength64 = body.Length;
             context.Response.OutputStream.Write(body, 0, body.Length);
             context.Response.Close();
+        }
+
+        /// <summary>
+        /// The record server: a POST to /voice/upload keeps the multipart form's file and answers its
+        /// full address (the client takes the VoiceURL off it); /voice/path/N sends record N back.
+        /// </summary>
+        private void SendRecord(HttpListenerContext context)
+        {
+            string path = context.Request.Url.AbsolutePath;
+            if (path == "/voice/upload" && context.Request.HttpMethod == "POST")
+            {
+                System.IO.MemoryStream body = new System.IO.MemoryStream();
+                context.Request.InputStream.CopyTo(body);
+                byte[] data = FormFile(body.ToArray(), context.Request.ContentType);
+                int index;
+                lock (m_Lock)
+                {
+                    m_Records.Add(data);
+                    index = m_Records.Count - 1;
+                }
+                Console.WriteLine("portal: record " + index + " uploaded, " + data.Length + " bytes");
+                Send(context, "http://" + context.Request.Url.Authority + "/voice/path/" + index, "text/plain");
+                return;
+            }
+            byte[] record = null;
+            int n;
+            lock (m_Lock)
+            {
+                if (path.StartsWith("/voice/path/") && int.TryParse(path.Substring("/voice/path/".Length), out n) && n >= 0 && n < m_Records.Count)
+                {
+                    record = m_Records[n];
+                }
+            }
+            Console.WriteLine("portal: record " + path + (record == null ? " not found" : " sent"));
+            if (record == null)
+            {
+                context.Response.StatusCode = 404;
+                context.Response.Close();
+                return;
+            }
+            context.Response.ContentType = "application/octet-stream";
+            context.Response.ContentLength64 = record.Length;
+            context.Response.OutputStream.Write(record, 0, record.Length);
+            context.Response.Close();
+        }
+
+        /// <summary>
+        /// The content of the first file part of a multipart/form-data body (the whole body when it
+        /// is not multipart).
+        /// </summary>
+        private static byte[] FormFile(byte[] body, string contentType)
+        {
+            int at = contentType == null ? -1 : contentType.IndexOf("boundary=");
+            if (at < 0)
+            {
+                return body;
+            }
+            byte[] boundary = Encoding.ASCII.GetBytes("\r\n--" + contentType.Substring(at + 9).Trim('"'));
+            int start = IndexOf(body, Encoding.ASCII.GetBytes("\r\n\r\n"), 0);
+            if (start < 0)
+            {
+                return body;
+            }
+            start += 4;
+            int end = IndexOf(body, boundary, start);
+            byte[] file = new byte[(end < 0 ? body.Length : end) - start];
+            Array.Copy(body, start, file, 0, file.Length);
+            return file;
+        }
+
+        private static int IndexOf(byte[] data, byte[] part, int from)
+        {
+            for (int i = from; i + part.Length <= data.Length; i++)
+            {
+                int j = 0;
+                while (j < part.Length && data[i + j] == part[j])
+                {
+                    j++;
+                }
+                if (j == part.Length)
+                {
+                    return i;
+                }
+            }
+            return -1;
         }
 
         /// <summary>
