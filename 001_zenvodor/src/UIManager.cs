@@ -209,19 +209,20 @@ public class UIManager : Controller
     /// </summary>
     /// <summary>
     /// A level is about to load (a race, or back to the main scene): the screens of the old one
-    /// go, and each screen shown after it (the race HUD, the career map) is built afresh; tips stay.
+    /// go, and each screen shown after it (the race HUD, the career map) is built afresh; the main
+    /// interface, under every other screen, and tips stay.
     /// </summary>
     private object OnHandleSceneWillLoad(object pSender)
     {
-        foreach (UIBase vUI in m_UIMap.Values)
+        foreach (UIBase vUI in new List<UIBase>(m_UIMap.Values))
         {
-            if (vUI != null)
+            if (vUI != null && vUI.name != GlobalConst.UIMainInterface)
             {
+                m_UIMap.Remove(vUI.name);
+                m_ShowList.Remove(vUI);
                 Destroy(vUI.gameObject);
             }
         }
-        m_UIMap.Clear();
-        m_ShowList.Clear();
         return null;
     }
 

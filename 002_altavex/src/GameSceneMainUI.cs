@@ -26,6 +26,9 @@ public class GameSceneMainUI : GameSceneBase
 
     public override void InitSceneStart(object pSender)
     {
+        // The screens a result screen asked to see once the main scene is back (shown in InitSceneOver).
+        DataLevelSendInfo vInfo = pSender as DataLevelSendInfo;
+        mCacheShowUIInfo = vInfo == null ? null : vInfo.mCacheShowUIInfo;
         // If the car list has not loaded yet, the garage is built later in OnListenCarList, once
         // the list arrives.
         if (DataUserManager.Singleton().GetUserCarPort().GetIsInit())
@@ -42,6 +45,7 @@ public class GameSceneMainUI : GameSceneBase
         base.InitSceneStart(pSender);
     }
     bool IsInitInListen;
+    List<object> mCacheShowUIInfo;
     object OnListenCarList(object pSender)
     {
         // Acts only once, and only when InitSceneStart deferred the setup.
@@ -78,6 +82,14 @@ null, OnHandleFailInValidClientVersionBaseOnConfig, null, true, true));
             GlobalConst.IsFirstLogin = false;
         }
         SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI, "UILogin");
+        if (mCacheShowUIInfo != null)
+        {
+            foreach (object vShow in mCacheShowUIInfo)
+            {
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, vShow);
+            }
+            mCacheShowUIInfo = null;
+        }
         
         // Removes the login-timeout tip, tag 361, if it is still shown.
         if (IsHint)

@@ -19,7 +19,8 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqTransfer { dst_scene_type_idx, ulong dst_scene_obj_idx, bool is_backup,
-        /// condition[12] } → ss2c.EnterScene into that scene; a race gets a scene object of its own.
+        /// condition[12] } → ss2c.EnterScene into that scene; a race gets a scene object of its own
+        /// and the rule of its mode (RuleOf) as instance_create_rules.sub_rule_type.
         /// </summary>
         private static void OnReqTransfer(Session session, ByteArray bin)
         {
@@ -38,9 +39,41 @@ namespace GameServerStandIn
             reply.Put(0);                   // location.pos.y
             reply.Put(sceneType);           // location.scene_type_idx
             reply.Put(sceneObj);            // location.scene_obj_idx
-            reply.Put((byte)0);             // instance_create_rules.sub_rule_type
+            reply.Put((byte)RuleOf(sceneType));  // instance_create_rules.sub_rule_type
             reply.Put(1u);                  // instance_create_rules.max_allow_player_count
             session.Send(reply);
+        }
+
+        /// <summary>
+        /// The rule a level's scene is created with: its mode's, or for the classic and mad races
+        /// (whose levels differ in rule) the level's ExType; none for the main scene.
+        /// </summary>
+        public static zenvodor.app.scene.InstanceRuleType RuleOf(uint sceneType)
+        {
+            System.Xml.XmlElement level = GarageHandlers.Row("Instance", "ID", sceneType);
+            if (level == null)
+            {
+                return zenvodor.app.scene.InstanceRuleType.IRT_INVALID;
+            }
+            switch ((zenvodor.app.scene.CompetitionType)GarageHandlers.UInt(level, "MainType"))
+            {
+                case zenvodor.app.scene.CompetitionType.eCAREER_COMPETITION: return zenvodor.app.scene.InstanceRuleType.IRT_CARRER;
+                case zenvodor.app.scene.CompetitionType.eCAR_MASTER_COMPETITION: return zenvodor.app.scene.InstanceRuleType.IRT_CAR_MASTER;
+                case zenvodor.app.scene.CompetitionType.eGOLD_COMPETITION: return zenvodor.app.scene.InstanceRuleType.IRT_GOLD;
+                case zenvodor.app.scene.CompetitionType.eRELAY_COMPETITION: return zenvodor.app.scene.InstanceRuleType.IRT_RELAY;
+                case zenvodor.app.scene.CompetitionType.eREWARD_COMPETITION: return zenvodor.app.scene.InstanceRuleType.IRT_REWARD;
+                case zenvodor.app.scene.CompetitionType.eCARTEAM_COMPETITION: return zenvodor.app.scene.InstanceRuleType.IRT_CAR_TEAM;
+                case zenvodor.app.scene.CompetitionType.eONLINE_COMPETITION: return zenvodor.app.scene.InstanceRuleType.IRT_PVP_ARENA;
+                case zenvodor.app.scene.CompetitionType.eBIG_AWARD_COMPETITION: return zenvodor.app.scene.InstanceRuleType.IRT_BIG_AWARD;
+                case zenvodor.app.scene.CompetitionType.eDISTANCE_COMPETITION: return zenvodor.app.scene.InstanceRuleType.IRT_DISTANCE;
+                case zenvodor.app.scene.CompetitionType.eDRIFT_COMPETITION: return zenvodor.app.scene.InstanceRuleType.IRT_DRIFT;
+                case zenvodor.app.scene.CompetitionType.eCAR_CHALLENGE_COMPETITION: return zenvodor.app.scene.InstanceRuleType.IRT_CAR_CHALLENGE;
+                case zenvodor.app.scene.CompetitionType.eCAR_TEAM_CHALL_COMPETITION: return zenvodor.app.scene.InstanceRuleType.IRT_CAR_TEAM_CHALL;
+                case zenvodor.app.scene.CompetitionType.eMATERIAL_COMPETITION: return zenvodor.app.scene.InstanceRuleType.IRT_MATERIAL;
+                case zenvodor.app.scene.CompetitionType.eBIG_LEAGUE: return zenvodor.app.scene.InstanceRuleType.IRT_LEAGUE;
+                case zenvodor.app.scene.CompetitionType.eWORLD_COMPETITION: return zenvodor.app.scene.InstanceRuleType.IRT_WORLD;
+                default: return (zenvodor.app.scene.InstanceRuleType)GarageHandlers.UInt(level, "ExType");
+            }
         }
 
         /// <summary>

@@ -297,7 +297,7 @@ namespace GameServerStandIn
             result.m_Scene = instance;
             XmlElement level = GarageHandlers.Row("Instance", "ID", instance);
             result.m_Mode = level == null ? CompetitionType.eCAREER_COMPETITION : (CompetitionType)GarageHandlers.UInt(level, "MainType");
-            result.m_Rule = level == null ? InstanceRuleType.IRT_CARRER : (InstanceRuleType)GarageHandlers.UInt(level, "ExType");
+            result.m_Rule = level == null ? InstanceRuleType.IRT_CARRER : RaceHandlers.RuleOf(instance);
             result.m_CostTime = costTime;
             result.m_Distance = distance;
             result.m_Ranking = ranking;

@@ -376,7 +376,7 @@ namespace UnityEngine
                     ParameterInfo[] parameters = method.GetParameters();
                     bool named = method.Name.IndexOf("Click", StringComparison.OrdinalIgnoreCase) >= 0 && method.Name != "OnClick" && method.Name != "OnDoubleClick" && !Called(method);
                     if ((!named && !listed.Contains(method.Name)) || method.ReturnType != typeof(void) || method.IsSpecialName || method.IsGenericMethodDefinition
-                        || parameters.Length > 1 || (parameters.Length == 1 && parameters[0].ParameterType != typeof(GameObject))
+                        || parameters.Length > 1 || (parameters.Length == 1 && !parameters[0].ParameterType.IsAssignableFrom(typeof(GameObject)))
                         || (object)script.transform.Find(method.Name) != null)
                     {
                         continue;
