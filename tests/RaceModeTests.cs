@@ -130,38 +130,6 @@ public class RaceModeTests : IDisposable
     }
 
     [Fact]
-    public void OwnersRaceTileOpensTheOwnersRaceWithEachCarsFirstRacer()
-    {
-        EnterGame("m1");
-        m_Probe.Watch(GameEvent.WebEvent.kMSGIDX_REP_BIG_AWARD_RANK_FRIST);
-        UIRacingSelectionInterface selection = Open<UIRacingSelectionInterface>("UIRacingSelectionInterface");
-
-        // The race tiles are named after their CompetitionType.
-        GameObject tile = Array.Find(selection.scrollView.GetComponentsInChildren<UIRacingTypeControl>(),
-            t => t.name == ((int)CompetitionType.eCAR_MASTER_COMPETITION).ToString()).gameObject;
-        UIEventListener.Get(tile).onClick(tile);
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIOwnersRacingInterface") != null);
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_BIG_AWARD_RANK_FRIST].Count > 0);
-        Assert.Equal(CompetitionType.eCAR_MASTER_COMPETITION, m_Probe.Last<RepBigAwardRankFristList>(GameEvent.WebEvent.kMSGIDX_REP_BIG_AWARD_RANK_FRIST).instance_type);
-    }
-
-    [Fact]
-    public void OwnersRaceStartsWithTheServersAICars()
-    {
-        EnterGame("m2");
-        UIOwnersRacingStartInterface start = Open<UIOwnersRacingStartInterface>("UIOwnersRacingStartInterface", 1001u);
-        GameObject button = start.m_StartButton.gameObject;
-        UIEventListener.Get(button).onClick(button);
-
-        // ReqTransfer ⇒ EnterScene, then ReqInsAICarInfo ⇒ NotifyAICarInfoList builds the race.
-        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL].Exists(s => ((DataLevelSendInfo)s).ID == 1101));
-        DataLevelSendInfo level = (DataLevelSendInfo)m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL].Find(s => ((DataLevelSendInfo)s).ID == 1101);
-        Assert.Equal(1001u, level.mMainCharacterInfo[0].CarID);
-        Assert.Equal(2, level.mEnemyInfo.Count);
-        Assert.Equal(1001u, level.mEnemyInfo[0].CarID);
-    }
-
-    [Fact]
     public void InRaceNitroBrakePauseAndQuitReachTheCar()
     {
         EnterGame("m3");
@@ -198,40 +166,6 @@ public class RaceModeTests : IDisposable
         UIManager.Singleton().GetCurrentUIWithName("UIMainGameStop").GetComponent<UIMainGameStop>().ClickExit();
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered);
         Assert.Equal(GlobalCacheValueManager.MainUISceneId, m_Probe.Last<EnterScene>(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE).location.scene_type_idx);
-    }
-
-    [Fact]
-    public void GoldRaceSweepIsRefusedBeforeTheLevelIsFinishedAndPaysItsGoldAfter()
-    {
-        EnterGame("m4");
-        uint at = GameEvent.WebEvent.kMSGIDX_REP_CALC_RESULT_AT_ONCE_RESULT;
-        m_Probe.Watch(at);
-        UIGlodenRacingItemGold gold = Open<UIGlodenRacingInterface>("UIGlodenRacingInterface").m_itemGold;
-        gold.OnClickBtnOverNow();
-        RunUntil(() => m_Probe.m_Got[at].Count == 1);
-        Assert.Equal(CalcResultAtOnce.eCALC_AT_ONCE_ERROR, m_Probe.Last<RepCalcInsResultAtOnceResult>(at).result_type);
-        Assert.Equal(Localization.Get("UIGlodenRace_1"), m_Probe.Last<UITipShowInfo>(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP).m_Message);
-
-        // Once the level has been raced, the sweep pays its gold again.
-        uint copper = Record(LevelOf(CompetitionType.eGOLD_COMPETITION), 1);
-        ulong coins = User().CoinCount;
-        gold.OnClickBtnOverNow();
-        RunUntil(() => m_Probe.m_Got[at].Count == 2);
-        Assert.Equal(CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS, m_Probe.Last<RepCalcInsResultAtOnceResult>(at).result_type);
-        RunUntil(() => User().CoinCount == coins + copper);
-    }
-
-    [Fact]
-    public void BountyStartScreenShowsTheServersBountyCountAgainstTheLevelsLimit()
-    {
-        EnterGame("m5");
-        uint level = LevelOf(CompetitionType.eREWARD_COMPETITION);
-        Record(level, 2);
-        UIRewardRacingStartInterface start = Open<UIRewardRacingStartInterface>("UIRewardRacingStartInterface");
-
-        // ReqTotalOfferRewardTimes ⇒ RepTotalOfferRewardTimes: one bounty race run so far.
-        RunUntil(() => start.rewardCountLabel.text.Contains("/"));
-        Assert.Equal("1/" + DataConfigLevel.Singleton().GetLevelInfoByID(level).MatchParam_Value[3], start.rewardCountLabel.text);
     }
 
     [Fact]

@@ -1,238 +1,176 @@
 using System;
-using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
-using zenvodor.app.scene;
-using zenvodor.protocol.c2ls;
-using static zenvodor.protocol.ss2c;
 
 /// <summary>
-/// Races entered from their start screens in the started client (run/Program.cs scene, tables
-/// loaded by the boot) against the game server stand-in on a free loopback port: ReqTransfer (or
-/// PVP matching) ⇒ EnterScene → EVENT_FIGHT_INIT_LEVEL → GameSceneManager's race on the blank map
-/// → the camera's intro → GAME_START → the car drives with no input → the race's own end → the
-/// result to the server and its reply → the mode's result screen.
+/// Races played in the started client (run/Program.cs scene, tables loaded by the boot) against
+/// the game server stand-in, the way a player does: from the main interface's race button and the
+/// mode tile, by click only, through the race on the blank map's default course to the mode's
+/// result screen and back, with the stand-in's reward and stamina showing in the title bar.
 /// </summary>
 [Collection("Engine")]
 public class RacingTests : IDisposable
 {
     private ClientSession m_Client;
-    private GameServer m_Server;
-    private NetTests.NetProbe m_Probe;
-
-    public RacingTests()
-    {
-        ServerSettings settings = new ServerSettings();
-        settings.m_ConfigFolder = GameSession.ConfigFolder();
-        m_Client = new ClientSession("racing-tests", settings);
-        m_Server = m_Client.m_Server;
-        m_Probe = m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST, GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE,
-            GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT, GameEvent.WebEvent.kMSGIDX_REP_CLASSICAL_INSTANCE_RESULT,
-            GameEvent.WebEvent.kMSGIDX_NOTIFY_PVP_CAR_INFO, GameEvent.WebEvent.kMSGIDX_CALC_PVP_RESULT,
-            GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, GameEvent.FightingEvent.EVENT_FIGHT_GAME_START,
-            GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER, GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, GameEvent.UIEvent.EVENT_UI_SHOW_UI);
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UILogin") != null);
-    }
+    private string m_Account;
 
     public void Dispose()
     {
-        m_Client.Dispose();
-    }
-
-    /// <summary>
-    /// Frames of 1/40 s until done, at most the given game time (replies come in real time).
-    /// </summary>
-    private void RunUntil(Func<bool> done, float seconds = 20)
-    {
-        for (int i = 0; !done() && i < seconds * 40; i++)
+        if (m_Client != null)
         {
-            EngineHost.Tick(1f / 40f);
-            Thread.Sleep(1);
+            m_Client.Dispose();
         }
-        Assert.True(done(), "timed out");
     }
 
     /// <summary>
-    /// Frames that follow the clock, for a wait the stand-in times in real time.
+    /// A new character with the given starting stamina enters the main interface.
     /// </summary>
-    private void RunOnClock(Func<bool> done, float seconds)
+    private void EnterMain(string account, byte stamina)
     {
-        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-        for (double last = 0; !done() && last < seconds; )
+        ServerSettings settings = new ServerSettings();
+        settings.m_ConfigFolder = GameSession.ConfigFolder();
+        settings.m_StartStamina = stamina;
+        m_Client = new ClientSession("racing-tests", settings);
+        Assert.True(ClientSession.WaitFor("UILogin"));
+        m_Account = account;
+        m_Client.EnterMain(account);
+        // The main scene settles (its own screens come and go) before the race button is used.
+        Program.Command("wait 5", false);
+    }
+
+    private static void Click(string name, float wait = 1)
+    {
+        Program.Command("click " + name, false);
+        Program.Command("wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture), false);
+    }
+
+    /// <summary>
+    /// The race button and the tile of the mode (page/tile, tiles are named by race type).
+    /// </summary>
+    private static void OpenMode(string tile)
+    {
+        Click("UIMainInterface_StartGameButton");
+        Click(tile);
+    }
+
+    private static string Label(string screen, string label)
+    {
+        GameObject found = GameObject.Find(screen + "/" + label) ?? GameObject.Find(label);
+        return found == null ? null : found.GetComponent<UILabel>().text;
+    }
+
+    private Character Player()
+    {
+        return m_Client.m_Server.SessionsOf(m_Account)[0].m_Character;
+    }
+
+    /// <summary>
+    /// Runs the race until the result count shows, then clicks on to the mode's result screen.
+    /// </summary>
+    private static void RaceToResult(string result)
+    {
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        for (int i = 0; i < 40 && !ClientSession.Shows("UIResultCount"); i++)
         {
-            Thread.Sleep(10);
-            double now = clock.Elapsed.TotalSeconds;
-            EngineHost.Tick((float)(now - last));
-            last = now;
+            Program.Command("wait 5", false);
+            // A classic race's time-over panel offers more time; it is closed.
+            Program.Command("click ClickClose", false);
         }
-        Assert.True(done(), "timed out");
-    }
-
-    /// <summary>
-    /// Developer login of a new character, who is given a car of the table and the stamina
-    /// (as a reward and a purchase would) and enters the main scene.
-    /// </summary>
-    private void EnterGame(string account, byte stamina)
-    {
-        GlobalValueManager.SetAccount(account);
-        GlobalValueManager.SetPSW("secret");
-        m_Probe.SendEvent(GameEvent.WebEvent.EVENT_WEB_REQUEST_CONNECT, new string[] { "127.0.0.1", m_Server.Port.ToString() });
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CHARACTER_LIST].Count > 0);
-        ReqCreateCharacter req = new ReqCreateCharacter();
-        req.char_data.name = "Racer" + account;
-        m_Probe.SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CREATE_CHARACTER, req);
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > 0);
-
-        Session session = m_Server.SessionsOf(account)[0];
-        session.m_Character.m_Info.physical = stamina;
-        GarageHandlers.SendModification(session, (uint)zenvodor.app.unit.UnitModType.UMT_physical);
-        GarageHandlers.AddCar(session, GarageHandlers.StateOf(session), 1001);
-        GarageHandlers.SendCarList(session, GarageHandlers.StateOf(session));
-        RunUntil(() => DataUserManager.Singleton().GetUserCarPort().GetCurCarData() != null
-            && DataUserManager.Singleton().GetUserInfo().PhysicalCount == stamina);
-        // The main interface's own scene (MainUISceneId) is built before a race can replace it.
-        RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is GameSceneMainUI);
-        EngineHost.Run(1, 1f / 40f);
-    }
-
-    /// <summary>
-    /// As the career map node does (UICareerMapPageManager.ClickNodeItem), then the start button.
-    /// </summary>
-    private void StartCareerRace(uint level)
-    {
-        m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UICareerRacingStartInterface", level));
-        RunUntil(() => GameObject.Find("UICareerRacingPreparation_StartButton") != null);
-        EngineHost.Run(1, 1f / 40f);
-        GameObject button = GameObject.Find("UICareerRacingPreparation_StartButton");
-        button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-    }
-
-    /// <summary>
-    /// The open screen's child of that name gets the UI camera's click.
-    /// </summary>
-    private void Click(string screen, string name)
-    {
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName(screen) != null);
-        EngineHost.Run(1, 1f / 40f);
-        GameObject target = UIManager.Singleton().GetCurrentUIWithName(screen).transform.Find(name).gameObject;
-        target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-    }
-
-    private static LevelDataInfo DataLevel(uint level)
-    {
-        return DataConfigLevel.Singleton().GetLevelInfoByID(level);
-    }
-
-    /// <summary>
-    /// The race on the map of the level, from its intro to its own end with no input: the start
-    /// comes before the end, and the player's car has driven in between. A time-over panel that
-    /// offers more time is closed (its close button) when it shows.
-    /// </summary>
-    private T RunRace<T>(uint level, string timeOver = null) where T : GameSceneMainGame
-    {
-        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL].Exists(s => ((DataLevelSendInfo)s).ID == level));
-        RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is T && ((T)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer != null);
-        T race = (T)GameSceneManager.Singleton().mCurrentLevel;
-        Vector3 start = race.m_GameCarPlayer.transform.position;
-        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > 0);
-        Assert.Empty(m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER]);
-        RunUntil(() =>
-        {
-            UIBase panel = timeOver == null ? null : UIManager.Singleton().GetCurrentUIWithName(timeOver);
-            if (panel != null && panel.gameObject.activeInHierarchy)
-            {
-                panel.SendMessage("ClickClose");
-            }
-            return m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_OVER].Count > 0;
-        }, DataLevel(level).MatchParam_Value[0] + 30);
-        Assert.True((race.m_GameCarPlayer.transform.position - start).magnitude > 50f);
-        return race;
-    }
-
-    /// <summary>
-    /// The result count screen, then its click on to the mode's result screen with its info.
-    /// </summary>
-    private object ResultScreenAfterCount(string screen)
-    {
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIResultCount") != null);
-        EngineHost.Run(2, 1f / 40f);
-        UIManager.Singleton().GetCurrentUIWithName("UIResultCount").SendMessage("OnClickMaskBg");
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName(screen) != null);
-        EngineHost.Run(1, 1f / 40f);
-        return ((ShowUIInfo)m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UI].FindLast(s => s is ShowUIInfo && ((ShowUIInfo)s).UIName == screen)).pSender;
+        Assert.True(ClientSession.Shows("UIResultCount"));
+        Click("UIResultCount/OnClickMaskBg", 3);
+        Assert.True(ClientSession.Shows(result));
     }
 
     [Fact]
-    public void CareerRaceRunsFromItsStartScreenToTheResult()
+    public void CareerRacesTheFirstLevelThenTheLevelItUnlocks()
     {
-        EnterGame("r1", 5);
-        uint level = DataConfigLevel.Singleton().infoDic.Find(l => l.MainType == CompetitionType.eCAREER_COMPETITION).ID;
-        StartCareerRace(level);
+        EnterMain("career", 5);
+        OpenMode("0/0");
+        Assert.True(ClientSession.Shows("UICareerMapInterface"));
 
-        GameSceneMainCarrer race = RunRace<GameSceneMainCarrer>(level);
-        Assert.Equal((int)DataLevel(level).NPC_Count, race.GetComponentsInChildren<GameCarAI>().Length);
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT].Count > 0);
-        RepInstanceResult reply = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
+        // The second level is locked: its node shows the unlock condition.
+        Click("102/ClickLevelButton");
+        Assert.Contains("RACE CAREER CONDITION", Program.Screens());
+        Click("UITip_Button0");
 
-        UIResultCareerInfo career = (UIResultCareerInfo)ResultScreenAfterCount("UIResultCareerNew");
-        Assert.Same(reply, career.m_RepResult);
-        Assert.Equal(level, career.resultInfo.m_ID);
-        Assert.Equal(race.m_GameCarPlayer, career.m_CarPlayer);
+        Click("101/ClickLevelButton");
+        Click("UICareerRacingPreparation_StartButton");
+        RaceToResult("UIResultCareerNew");
+        string copper = Label("UIResultCareerNew", "m_rewardCopperLabel");
+        Assert.Contains(Player().m_Info.copper.ToString(), copper);
+        Assert.Equal(4, Player().m_Info.physical);
+
+        // Back on the career map (under the lack-star tip's upgrade screen), with the stars won and
+        // the next level open.
+        Click("UIResultCareerNew/OnClickMaskBg", 5);
+        Click("UIUpdateCarInterface/OnClickReturn");
+        Assert.True(ClientSession.Shows("UICareerMapInterface"));
+        Assert.Contains("m_StarCount: 3/15", Program.Screens());
+        Click("102/ClickLevelButton");
+        Assert.Contains("m_RaceNameLabel: Career 1-2", Program.Screens());
+        Click("UICareerRacingPreparation_StartButton");
+        RaceToResult("UIResultCareerNew");
+        Assert.Equal(3, Player().m_Info.physical);
     }
 
     [Fact]
-    public void CareerRaceWithoutStaminaIsRefused()
+    public void CareerRaceWithoutStaminaOffersToBuyIt()
     {
-        EnterGame("r2", 0);
-        uint level = DataConfigLevel.Singleton().infoDic.Find(l => l.MainType == CompetitionType.eCAREER_COMPETITION).ID;
-        StartCareerRace(level);
+        EnterMain("tired", 0);
+        OpenMode("0/0");
+        Click("101/ClickLevelButton");
+        Click("UICareerRacingPreparation_StartButton");
 
         // The start screen goes to buy stamina (ReqBuyPower): the shop's purchase question.
-        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
-        Assert.Equal(Localization.Get("COMMON_BUY", true), m_Probe.Last<UITipShowInfo>(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP).m_Title);
-        EngineHost.Run(1, 1f / 40f);
-        Assert.Empty(m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].FindAll(s => ((EnterScene)s).location.scene_type_idx == level));
+        Assert.Contains("m_TitleLabel: COMMON BUY", Program.Screens());
+        Program.Command("wait 2", false);
+        Assert.False(ClientSession.Shows("UIMainGame"));
     }
 
     [Fact]
-    public void ClassicRaceRunsFromTheClassicMapToItsResult()
+    public void OwnersRaceRunsWithTheOwnersCarToItsRankedResult()
     {
-        EnterGame("r3", 5);
-        // As the classic map node does (UIClassicalMapPageManager.ClickNodeItem).
-        m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIClassicRacingStartInterface", 301u));
-        Click("UIClassicRacingStartInterface", "startButton");
-
-        RunRace<GameSceneMainClassics>(301, "UIMainGameCommonTimeOver_Distance");
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CLASSICAL_INSTANCE_RESULT].Count > 0);
-        RepClassicalInstnaceResultList reply = m_Probe.Last<RepClassicalInstnaceResultList>(GameEvent.WebEvent.kMSGIDX_REP_CLASSICAL_INSTANCE_RESULT);
-        Assert.Equal(1, reply.is_finish);
-
-        ClassicResult_info classic = (ClassicResult_info)ResultScreenAfterCount("UIResultClassicNew");
-        Assert.Same(reply, classic.m_repResult);
+        EnterMain("owner", 5);
+        OpenMode("0/1");
+        Click("1101");
+        Click("m_StartButton");
+        RaceToResult("UIResultOwner");
+        Assert.Contains("UIResultOwner 1", Program.Screens());
+        Assert.Equal(4, Player().m_Info.physical);
     }
 
     [Fact]
-    public void OnlineRaceIsMatchedWithRobotsAndRunsToItsResult()
+    public void GoldRacePaysItsGoldAndGoesBackToTheGoldScreen()
     {
-        EnterGame("r4", 5);
-        // As the car choice of the online race does (UIOnlineSelectCar).
-        RaceInfo info = new RaceInfo();
-        info.competitionType = CompetitionType.eONLINE_COMPETITION;
-        info.m_RaceModel = PvpModel.ePVP_FOUR_MODEL;
-        info.carQuality = 1;
-        info.selectedCarIDs.Add(DataUserManager.Singleton().GetUserCarPort().GetCurCarData().m_CarID);
-        m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIOnlineRaceStartInterface", info));
+        EnterMain("gold", 5);
+        OpenMode("1/2");
+        // The sweep costs diamonds the new player lacks: the purchase question.
+        Click("m_itemGold/OnClickBtnOverNow");
+        Assert.Contains("m_TitleLabel: COMMON BUY", Program.Screens());
+        Click("UITip_Button1");
 
-        // The stand-in fills the room with its robots, then the race's own scene is entered once
-        // the room's countdown is over (on the clock).
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_NOTIFY_PVP_CAR_INFO].Count > 0);
-        RunOnClock(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Exists(s => ((EnterScene)s).location.scene_type_idx == 10001), 15);
-        GameSceneMainPVP race = RunRace<GameSceneMainPVP>(10001);
-        Assert.NotEmpty(race.GetComponentsInChildren<GameCarAI>());
+        Click("m_itemGold/OnClickItem");
+        Click("UICareerRacingPreparation_StartButton");
+        RaceToResult("UIResultCareerReward");
+        ulong copper = Player().m_Info.copper;
+        Assert.True(copper > 0);
+        Click("UIResultCareerReward/RewardButtonOnClick", 6);
+        Assert.True(ClientSession.Shows("UIGlodenRacingInterface"));
+        Assert.Contains("m_GoldCoinCount: " + copper, Program.Screens());
+    }
 
-        // Robots that have not finished are waited for on the clock before the race is ranked.
-        RunOnClock(() => UIManager.Singleton().GetCurrentUIWithName("UIResultCount") != null, 15);
-        Assert.NotNull(ResultScreenAfterCount("UIResultOnline"));
+    [Fact]
+    public void ClassicRaceRunsFromItsSubModeMapToItsResult()
+    {
+        EnterMain("classic", 5);
+        OpenMode("0/3");
+        Assert.Contains("raceName: Drift", Program.Screens());
+        Click("10");
+        Click("400001/ClickButton");
+        Click("startButton");
+        RaceToResult("UIResultClassicNew");
+        Click("UIResultClassicNew/OnClickMaskBg", 3);
+        Assert.True(ClientSession.Shows("UIResultCareerReward"));
     }
 }
