@@ -173,4 +173,25 @@ public class RacingTests : IDisposable
         Click("UIResultClassicNew/OnClickMaskBg", 3);
         Assert.True(ClientSession.Shows("UIResultCareerReward"));
     }
+
+    [Fact]
+    public void BountyRaceEndsWithItsRobbersAndCountsOnTheBountyScreen()
+    {
+        EnterMain("bounty", 5);
+        OpenMode("1/5");
+        Assert.Contains("rewardCountLabel: 0/100", Program.Screens());
+        Click("startButton");
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        // The race ends on its time; the bounty race has no result screen of its own, so the
+        // player leaves by the pause menu once the stand-in has the result.
+        for (int i = 0; i < 40 && Player().m_Info.physical == 5; i++)
+        {
+            Program.Command("wait 5", false);
+        }
+        Assert.Equal(4, Player().m_Info.physical);
+        Click("OnClickStopGame");
+        Click("ClickExit", 6);
+        OpenMode("1/5");
+        Assert.Contains("rewardCountLabel: 1/100", Program.Screens());
+    }
 }

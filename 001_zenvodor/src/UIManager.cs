@@ -184,7 +184,9 @@ public class UIManager : Controller
         // calling the base.
         vUI.IsHide = false;
         vUI.gameObject.SetActive(true);
+        m_ShowingUI = vUI;
         vUI.ShowUI(vArg);
+        m_ShowingUI = null;
         return null;
     }
 
@@ -210,13 +212,16 @@ public class UIManager : Controller
     /// <summary>
     /// A level is about to load (a race, or back to the main scene): the screens of the old one
     /// go, and each screen shown after it (the race HUD, the career map) is built afresh; the main
-    /// interface, under every other screen, and tips stay.
+    /// interface, under every other screen, a screen that asks for the level as it shows (the car
+    /// shop's own scene) and tips stay.
     /// </summary>
+    private UIBase m_ShowingUI;
+
     private object OnHandleSceneWillLoad(object pSender)
     {
         foreach (UIBase vUI in new List<UIBase>(m_UIMap.Values))
         {
-            if (vUI != null && vUI.name != GlobalConst.UIMainInterface)
+            if (vUI != null && vUI.name != GlobalConst.UIMainInterface && vUI != m_ShowingUI)
             {
                 m_UIMap.Remove(vUI.name);
                 m_ShowList.Remove(vUI);
