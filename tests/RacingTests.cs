@@ -194,4 +194,31 @@ public class RacingTests : IDisposable
         OpenMode("1/5");
         Assert.Contains("rewardCountLabel: 1/100", Program.Screens());
     }
+
+    [Fact]
+    public void OnlineRaceIsMatchedWithTheStandInsRobotAndRunsToItsResult()
+    {
+        EnterMain("online", 5);
+        m_Client.m_Server.SessionsOf(m_Account)[0].m_Character.m_Info.copper = 50000;
+        GarageHandlers.SendModification(m_Client.m_Server.SessionsOf(m_Account)[0], (uint)zenvodor.app.unit.UnitModType.UMT_copper);
+        OpenMode("0/7");
+        Click("doubleModelButton", 3);
+        // The grade screen measures the loopback ping (below the DataSet limit) and lets the player on.
+        Assert.Contains("netSpeed", Program.Screens());
+        Click("button_1", 2);
+        Click("okButton");
+        // The stand-in fills the room with its robot and enters the race on its own clock, after
+        // the room screen's countdown: the scripted frames run faster than that clock.
+        Program.Command("wait 6", false);
+        System.Threading.Thread.Sleep(6000);
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        for (int i = 0; i < 60 && !ClientSession.Shows("UIResultCount"); i++)
+        {
+            Program.Command("wait 5", false);
+            System.Threading.Thread.Sleep(300);
+        }
+        Assert.True(ClientSession.Shows("UIResultCount"));
+        Click("UIResultCount/OnClickMaskBg", 3);
+        Assert.True(ClientSession.Shows("UIResultOnline"));
+    }
 }

@@ -213,15 +213,19 @@ public class UIManager : Controller
     /// A level is about to load (a race, or back to the main scene): the screens of the old one
     /// go, and each screen shown after it (the race HUD, the career map) is built afresh; the main
     /// interface, under every other screen, a screen that asks for the level as it shows (the car
-    /// shop's own scene) and tips stay.
+    /// shop's own scene) and tips stay; going into a race, so does the screen it was started from
+    /// (the start screen, the online room, which still hears the race's scene), until the main
+    /// scene comes back.
     /// </summary>
     private UIBase m_ShowingUI;
 
     private object OnHandleSceneWillLoad(object pSender)
     {
+        DataLevelSendInfo vLevel = GlobalCacheValueManager.m_LastDataLevelSendInfo as DataLevelSendInfo;
+        UIBase vStartUI = vLevel != null && vLevel.ID != GlobalCacheValueManager.MainUISceneId ? GetCurrentUI() : null;
         foreach (UIBase vUI in new List<UIBase>(m_UIMap.Values))
         {
-            if (vUI != null && vUI.name != GlobalConst.UIMainInterface && vUI != m_ShowingUI)
+            if (vUI != null && vUI.name != GlobalConst.UIMainInterface && vUI != m_ShowingUI && vUI != vStartUI)
             {
                 m_UIMap.Remove(vUI.name);
                 m_ShowList.Remove(vUI);

@@ -270,17 +270,17 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// c2ss.SceneResLoaded (no body). In a PVP race the room screen reports the entered scene
-        /// first (UIOnlineRaceStartInterface), then the race scene once it is built
-        /// (GameSceneMainPVP.InitSceneOver, which waits for the battle begin): that second report
-        /// starts the race, NotifyInstanceInfoUpdate { byte type = ET_INTO_COMBAT_READY }.
+        /// c2ss.SceneResLoaded (no body). In a PVP race the race scene reports once it is built
+        /// (GameSceneMainPVP.InitSceneOver, which waits for the battle begin; the room screen
+        /// reports only the room's own scene, which the stand-in skips): that report starts the
+        /// race, NotifyInstanceInfoUpdate { byte type = ET_INTO_COMBAT_READY }.
         /// Elsewhere only logged, as the scene service does.
         /// </summary>
         private static void OnSceneResLoaded(Session session, ByteArray bin)
         {
             Console.WriteLine("session " + session.m_ID + ": scene loaded");
             PvpRoom room = RoomOf(session);
-            if (room == null || !room.m_InRace || ++room.m_Loads != 2)
+            if (room == null || !room.m_InRace || ++room.m_Loads != 1)
             {
                 return;
             }
