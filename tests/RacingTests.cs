@@ -78,6 +78,8 @@ public class RacingTests : IDisposable
             Program.Command("click ClickClose", false);
         }
         Assert.True(ClientSession.Shows("UIResultCount"));
+        // The count screen takes clicks once its rows have come in.
+        Program.Command("wait 3", false);
         Click("UIResultCount/OnClickMaskBg", 3);
         Assert.True(ClientSession.Shows(result));
     }
@@ -218,6 +220,8 @@ public class RacingTests : IDisposable
             System.Threading.Thread.Sleep(300);
         }
         Assert.True(ClientSession.Shows("UIResultCount"));
+        // The count screen takes clicks once its rows have come in.
+        Program.Command("wait 3", false);
         Click("UIResultCount/OnClickMaskBg", 3);
         Assert.True(ClientSession.Shows("UIResultOnline"));
     }
