@@ -7,9 +7,9 @@ using static zenvodor.protocol.c2ss;
 using static GameSession;
 
 /// <summary>
-/// Garage and economy jobs (architecture §8 B12-B18, D40-D42) in the started client (run/Program.cs
-/// scene, tables loaded by the boot), logged in to the main interface, through the screens and the
-/// first commit's managers against the game server stand-in on a free loopback port.
+/// Garage and economy jobs (architecture §8 B11-B18, D38-D42) in the started client (run/Program.cs
+/// scene, tables loaded by the boot), logged in to the main interface and driven by click as on
+/// standard input, against the game server stand-in on a free loopback port.
 /// </summary>
 [Collection("Engine")]
 public class GarageJobsTests : IDisposable
@@ -77,8 +77,45 @@ public class GarageJobsTests : IDisposable
 
     private static void Click(string button)
     {
-        RunUntil(() => GameObject.Find(button) != null);
+        RunUntil(() => Program.FindNamed(button) != null);
         Program.Command("click " + button, false);
+        Program.Command("wait 0.5", false);
+    }
+
+    /// <summary>
+    /// Career level played with the stars given, as the server's pass list (RepInstancePassInfo)
+    /// tells it after a race; the races issue plays the level itself.
+    /// </summary>
+    private void PassCareer(uint level, byte stars)
+    {
+        Net.ByteArray reply = m_Session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_PASS_INFO);
+        reply.Put((byte)1);
+        reply.Put((ushort)1);
+        reply.Put((uint)1);
+        reply.Put(level);
+        reply.Put(stars);
+        reply.Put((uint)0);
+        reply.Put((uint)0);
+        reply.Put((ushort)0);
+        m_Session.Send(reply);
+        RunUntil(() => DataUserManager.Singleton().GetUserInstance().HadPlayedEle(level, stars));
+    }
+
+    /// <summary>
+    /// Waits for the screen and the moment its buttons take to be hooked.
+    /// </summary>
+    private static void Opened(string screen)
+    {
+        RunUntil(() => ClientSession.Shows(screen));
+        Program.Command("wait 1", false);
+    }
+
+    /// <summary>
+    /// Whether a tip shows the text of the key (UITip's message).
+    /// </summary>
+    private static bool Tip(string key)
+    {
+        return ClientSession.WaitFor("m_MessageLabel: " + Localization.Get(key));
     }
 
     [Fact]
@@ -98,159 +135,275 @@ public class GarageJobsTests : IDisposable
     }
 
     [Fact]
-    public void CarBoughtInTheCarShopIsOwnedAndPaidFor()
+    public void CarBoughtInTheShowroomIsOnTheMainInterfaceAfterReturn()
     {
-        EnterMain("gj14", 1001);
+        EnterMain("gj11", 1001);
         DataUserInfo user = GiveMoney(60000, 0);
 
-        // The buy-car button opens the car shop on its scene; the first car there is owned, the
-        // next one is bought with gold coins.
+        // The buy-car button opens the showroom on its scene; the next car there is bought with
+        // gold coins, then the showroom's own return button goes back to the main scene.
         Click("UIMainInterface_BuyCarButton");
         RunUntil(() => UIShopCarPort.Singleton() != null && UIShopCarPort.Singleton().GetCarCount() > 1);
-        // The screen hooks its buttons 0.3 s after it is shown.
-        Program.Command("wait 0.5", false);
+        Opened("UIBuyCarInterface");
         Click("nextButton");
         CarConfigInfo car = UIShopCarPort.Singleton().GetCurrentCar().m_CarConfig;
         Click("buyButton_Coin");
         RunUntil(() => DataUserManager.Singleton().GetUserCarPort().GetIsOwnCar(car.TypeId));
         RunUntil(() => user.CoinCount == 60000 - (uint)car.CostValue[0]);
+        Click("UIBuyCarInterface/m_TitlePanelControl/returnButton");
+        RunUntil(() => !ClientSession.Shows("UIBuyCarInterface") && GameObject.Find("Scene_0_1") != null);
+        Assert.True(ClientSession.WaitFor("carNameLabel: " + car.Name), Program.Screens());
         Assert.True(m_State.m_Cars.Exists(c => c.m_Template == car.TypeId));
     }
 
     [Fact]
-    public void CarGirlIsBoughtWithGoldAndGoesWithThePlayer()
-    {
-        EnterMain("gj18", 1001);
-        DataUserInfo user = GiveMoney(5000, 0);
-        CarGirlDataManager girls = CarGirlDataManager.Singleton();
-        ModelConfigInfo girl = DataConfigModel.Singleton().GetModelConfigInfo(100201);
-
-        // As the girl shop's buy button and then the girl page's ride-along button do.
-        girls.ReqBuyGirl(girl.ID, 1, true);
-        RunUntil(() => girls.GetGirlInfo(girl.MainID) != null);
-        RunUntil(() => user.CoinCount == 5000 - girl.BuyCostValue);
-        girls.ReqSelectCarGirl(girl.ID, true);
-        RunUntil(() => girls.m_selID == girl.ID);
-        Assert.Equal(girl.MainID, m_State.m_CurGirl);
-    }
-    [Fact]
-    public void CarDetailScreenShowsTheSelectedCarAndItsAttributes()
-    {
-        EnterMain("gj13", 1001, 1002);
-        DataCarInfo selected = DataUserManager.Singleton().GetUserCarPort().GetCurCarData();
-
-        // The main interface's car-detail button: the garage stands shown with the player's car,
-        // whose name and score the attributes panel gives.
-        Click("UIMainInterface_ShowCarDetailButton");
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIShowCarDetailInterface") != null);
-        UICarPortCar shown = UICarPort.Singleton().GetCurrentCar();
-        Assert.True(shown.gameObject.activeSelf);
-        Assert.Equal(selected.m_UniID, shown.m_CarParmmeter.m_Data.m_UniID);
-        UIMainCarAttributesPanel panel = UIManager.Singleton().GetCurrentUIWithName("UIMainInterface").GetComponentInChildren<UIMainCarAttributesPanel>();
-        Assert.Equal(DataConfigCar.Singleton().getCarConfigInfo(selected.m_CarID).Name, panel.carNameLabel.text);
-        Assert.Equal(shown.m_CarParmmeter.GetScore().ToString(), panel.m_PreformanceScoreLabel.text);
-    }
-
-    [Fact]
-    public void MainUnitUpgradeOnTheRefitScreenTakesTheUnitToItsNextLevel()
+    public void MainUnitUpgradedOnTheRefitScreenIsPaidAndRefusedWithoutMoney()
     {
         EnterMain("gj15", 1001);
-        DataUserInfo user = GiveMoney(0, 500);
-
-        // The main panel's refit button opens the refit screen on the car shown; its upgrade
-        // button levels up the unit picked there (the first of the list).
-        ShowUIInfo info = new ShowUIInfo();
-        info.UIName = "UIUpdateCarInterface";
-        info.pSender = UICarPort.Singleton().GetCurrentCar().m_CarParmmeter;
-        m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, info);
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIUpdateCarInterface") != null);
-        UIUpdateCarInterface screen = UIManager.Singleton().GetCurrentUIWithName("UIUpdateCarInterface").GetComponent<UIUpdateCarInterface>();
+        DataUserInfo user = GiveMoney(0, 15);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
         DataCarInfo car = DataUserManager.Singleton().GetUserCarPort().GetCurCarData();
         int slot = (int)DataConfigUnitOrder.Singleton().GetConfigInfo(1, 1).Order - 1;
         DataConfigMainUnitInfo unit = DataConfigMainUnit.Singleton().getMainUnitConfigInfo(car.m_MainUnit[slot].m_ID);
-        screen.attributePanel.CarModificationButtonOnClick(null);
+
+        // The main panel's refit button opens the refit screen on the car shown; its upgrade
+        // button levels up the unit picked there (the first of the list).
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        Click("UIUpdateCarInterface/UIMainInterface_CarModificationButton");
         RunUntil(() => car.m_MainUnit[slot].m_ID == unit.NextLevelID);
-        RunUntil(() => user.DiamondCount == 500 - (ulong)unit.LevelUp_Resource_Value);
+        RunUntil(() => user.DiamondCount == 15 - (ulong)unit.LevelUp_Resource_Value);
         Assert.Equal(unit.NextLevelID, m_State.m_Cars[0].m_Modules[slot].m_Type);
+
+        // The next unit of the list costs gold coins, which the player has none of.
+        Click("m_InitNode/Item_1");
+        Click("UIUpdateCarInterface/UIMainInterface_CarModificationButton");
+        Assert.True(Tip("SHOP_21"));
+        Assert.Equal(15 - (ulong)unit.LevelUp_Resource_Value, user.DiamondCount);
     }
+
     [Fact]
-    public void BodyColourPaintedOnTheRefitScreenIsPaidAndShownOnTheCar()
+    public void SuitPaintBoughtOnThePaintTabIsPaidAndPutOnTheCar()
     {
         EnterMain("gj16", 1001);
-        DataUserInfo user = GiveMoney(5000, 0);
-        GameCarParameter car = UICarPort.Singleton().GetCurrentCar().m_CarParmmeter;
-        CarPaintConfigInfo body = DataConfigCarPaint.Singleton().getInfoByCarIdAndPathType(car.m_Info.TypeId, 1);
+        DataUserInfo user = GiveMoney(0, 150);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        DataCarInfo car = DataUserManager.Singleton().GetUserCarPort().GetCurCarData();
 
-        // The paint pane's paint button with the body colour changed to colour 2 opens the
-        // price list, whose paint button sends the request.
-        PaintRaceCarElemInfo change = new PaintRaceCarElemInfo();
-        change.pos = 1;
-        change.color_rule_idx = car.m_Info.TypeId * 100000 + 1000 + 2;
-        CarPaintPaneInfo pane = new CarPaintPaneInfo();
-        pane.m_carInfo = car;
-        pane.infoList = new List<PaintRaceCarElemInfo> { change };
-        ShowUIInfo info = new ShowUIInfo();
-        info.UIName = "UICarPaintDetailPane";
-        info.pSender = pane;
-        m_Probe.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, info);
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UICarPaintDetailPane") != null);
-        UIManager.Singleton().GetCurrentUIWithName("UICarPaintDetailPane").GetComponent<UICarPaintDetailPane>().ClickPaintBtn();
-        RunUntil(() => car.m_Data.getPaintInfo(1).color_1 == 2);
-        RunUntil(() => user.CoinCount == 5000 - (ulong)body.Cost_Value);
+        // The refit screen's paint tab lists the base paint and the car's suit paint; the second
+        // is picked and its button buys it for diamonds, then puts it on the car.
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        Click("UIUpdateCar_PaintBtn");
+        Click("m_itemPrefab(Clone)/OnClickItem#2");
+        Click("m_carPaintView/OnClickButton");
+        CarPaintConfigInfo paint = DataConfigCarPaint.Singleton().getInfoByCarIdAndPathType(car.m_CarID, 7);
+        RunUntil(() => car.m_PaintInfo.curr_idx == paint.ID);
+        Assert.Equal(150 - (ulong)paint.Cost_Value, user.DiamondCount);
+        Assert.Equal(paint.ID, m_State.m_Cars[0].m_SuitPaint);
     }
+
+    /// <summary>
+    /// The path of the backpack's first-page cell that shows the item.
+    /// </summary>
+    private static string PackCell(uint item)
+    {
+        UIPackItem cell = null;
+        RunUntil(() => (cell = System.Array.Find(UnityEngine.Object.FindObjectsOfType<UIPackItem>(),
+            i => i.info != null && i.info.id == item && i.transform.parent.parent.name == "page0")) != null);
+        return "page0/m_items/" + cell.name;
+    }
+
     [Fact]
-    public void PartSoldFromTheBackpackLeavesItAndPaysItsPrice()
+    public void PackItemsAreSoldAndAChestIsOpened()
     {
         EnterMain("gj17", 1001);
         ItemConfigInfo part = DataConfigItem.Singleton().getItemConfigInfo(3002);
+        ItemConfigInfo chest = DataConfigItem.Singleton().getItemConfigInfo(3004);
+        // As race rewards give them.
         GarageHandlers.AddItem(m_Session, m_State, part.ID, 3, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        GarageHandlers.AddItem(m_Session, m_State, chest.ID, 1, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
         ItemDataManager items = ItemDataManager.Instance;
-        RunUntil(() => items.GetHasItemCount(part.ID) == 3);
+        RunUntil(() => items.GetHasItemCount(part.ID) == 3 && items.GetHasItemCount(chest.ID) == 1);
         DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
         ulong coins = user.CoinCount;
 
-        // The pack button opens the backpack; its item opens the item box, whose sell button
-        // sells the whole stack.
+        // The pack button opens the backpack: the part's cell opens the item box, whose sell
+        // button sells the stack; the chest's cell opens the chest, which holds a part.
         Click("UIMainInterface_OpenPackButton");
-        RunUntil(() => System.Array.Exists(UnityEngine.Object.FindObjectsOfType<UIPackItem>(), i => i.info != null && i.info.id == part.ID));
-        System.Array.Find(UnityEngine.Object.FindObjectsOfType<UIPackItem>(), i => i.info != null && i.info.id == part.ID).OnClickItem();
-        RunUntil(() => UIManager.Singleton().GetCurrentUIWithName("UIItemInfoBox") != null);
-        UIManager.Singleton().GetCurrentUIWithName("UIItemInfoBox").GetComponent<UIItemInfoShow>().OnSellClick();
+        Opened("UIPack");
+        Click(PackCell(part.ID) + "/OnClickItem");
+        Opened("UIItemInfoBox");
+        Click("UIItemInfoBox/OnSellClick");
         RunUntil(() => items.GetHasItemCount(part.ID) == 0);
         RunUntil(() => user.CoinCount == coins + 3 * (ulong)part.sell_value);
+        Click(PackCell(chest.ID) + "/OnClickItem");
+        RunUntil(() => items.GetHasItemCount(chest.ID) == 0 && items.GetHasItemCount(part.ID) == 1);
+        Assert.False(m_State.m_Items.Exists(i => i.m_Type == chest.ID));
     }
+
     [Fact]
-    public void GoodsBoughtInTheSecretShopArePaidAndMarkedBought()
+    public void GoodsBoughtInTheSecretShopArePaidAndTheShopRefreshes()
     {
         EnterMain("gj40", 1001);
         DataUserInfo user = GiveMoney(100000, 1000);
 
-        // The secret shop button opens the shop with its goods; a good's buy button buys it.
+        // The secret shop button opens the shop with its goods; a good's buy button buys it and
+        // the refresh button draws new goods.
         Click("UIMainInterface_OpenSecretShopButton");
         RunUntil(() => System.Array.Exists(UnityEngine.Object.FindObjectsOfType<SecretShopItem>(), i => i.m_Info != null));
+        Opened("UISecretShop");
         SecretShopItem goods = System.Array.Find(UnityEngine.Object.FindObjectsOfType<SecretShopItem>(), i => i.m_Info != null);
         bool coins = goods.m_Info.buy_type == zenvodor.app.item.UseEffectType.USE_ITEM_EFFECT_COPPER;
         ulong price = goods.m_Info.buy_value;
-        goods.BuyButtonOnClick();
+        Click(goods.name + "/BuyButtonOnClick");
         RunUntil(() => goods.m_Info.is_buy == 1);
         Assert.Equal(coins ? 100000 - price : 100000, user.CoinCount);
         Assert.Equal(coins ? 1000 : 1000 - price, user.DiamondCount);
+        Click("OnRefreshBtnClicked");
+        RunUntil(() => goods.m_Info == null || goods.m_Info.is_buy == 0);
     }
+
     [Fact]
     public void DiamondDrawOfTheLotteryIsPaidAndGivesItsPrize()
     {
         EnterMain("gj41", 1001);
         DataUserInfo user = GiveMoney(0, 1000);
+        PassCareer(DataConfigGame.lottery_open_copy_id, (byte)DataConfigGame.lottery_open_copy_star);
         LotteryConfigInfoStyle draw = DataConfigLotteryStyle.Singleton().GetConfigInfo(UILotteryMain.LOTTERY_TYPE_GOLD);
         m_Probe.Watch(GameEvent.EventLottery.EVENT_LOTTERY_COMEBACK);
 
-        // As the lottery screen's gold draw asks once its checks pass (the screen's wheel needs
-        // the slot positions of its prefab, which the stand-in does not have).
-        Assert.True(LotteryDataManager.instance.ReqLottery(UILotteryMain.LOTTERY_TYPE_GOLD));
+        // The treasure button opens the lottery; its diamond draw spins the wheel and the prize
+        // comes back from the server.
+        Click("UIMainInterface_TreasureButton");
+        Opened("UILottery2");
+        Click("OnClickStyle2");
         RunUntil(() => m_Probe.m_Got[GameEvent.EventLottery.EVENT_LOTTERY_COMEBACK].Count > 0);
         List<zenvodor.protocol.ss2c.LottertInfo2C> prizes = (List<zenvodor.protocol.ss2c.LottertInfo2C>)m_Probe.m_Got[GameEvent.EventLottery.EVENT_LOTTERY_COMEBACK][0];
         LotteryConfigInfo2 prize = DataConfigLottery2.Singleton().GetConfigInfo(prizes[prizes.Count - 1].lattice_idx);
         ulong won = prize.TypeArr[0] == 1 && prize.IDArr[0] == (uint)zenvodor.app.unit.UnitModType.UMT_gold ? prize.ValueArr[0] : 0;
         RunUntil(() => user.DiamondCount == 1000 - (ulong)draw.Cost_Value + won);
+        Assert.True(ClientSession.WaitFor(prize.Title));
+    }
+
+    [Fact]
+    public void InvestmentTierBoughtFromTheActivityButtonIsPaidAndCounted()
+    {
+        EnterMain("gj42", 1001);
+        DataUserInfo user = GiveMoney(0, 150);
+        ShopConfigInfo tier = (ShopConfigInfo)DataConfigShop.Singleton().getShopInfoList((int)ShopTypeConst.SHOP_INVEST)[0];
+
+        // While the investment is on sale (InvestGainOpenTime after creation, for
+        // InvestGainEffectTime) the activity button opens UIInvest, whose button buys the first tier.
+        Click("UIMainInterface_OpenActivityButton");
+        Opened("UIInvest");
+        Click("UIInvest/OnClickInvest");
+        RunUntil(() => user.investFlag == 1);
+        Assert.Equal(150 - tier.Buy_Resource_Value, user.DiamondCount);
+        RunUntil(() => user.CoinCount == tier.Gain_Resource_Value);
+
+        // The second tier costs more diamonds than are left.
+        Click("UIInvest/OnClickInvest");
+        Assert.True(Tip("SHOP_0"));
+        Assert.Equal(1u, m_Session.m_Character.m_Info.investFlag);
+    }
+
+    [Fact]
+    public void PaintGoodsOfTheShopOpenTheCarPreview()
+    {
+        EnterMain("gj13b", 1001);
+
+        // The shop's paint tab lists the paint goods (list 15); a cell opens the car preview.
+        Click("UIMainInterface_OpenShopButton");
+        Opened("UIShop");
+        Click("UIShop/m_TitlePanel/m_grid/2");
+        Click("Item_0/OnClickItem");
+        Opened("UIPreviewCar");
+        ShopConfigInfo paint = (ShopConfigInfo)DataConfigShop.Singleton().getShopInfoList(15)[0];
+        Assert.True(ClientSession.WaitFor(paint.Name));
+    }
+
+    [Fact]
+    public void PartUnloadedOnTheRefitScreenGoesToTheBackpack()
+    {
+        EnterMain("gj15b", 1001);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        uint part = m_State.m_Cars[0].m_Parts[0].m_Type;
+
+        // The parts tab lists the car's part slots in UnitOrder's order; the first part's slot
+        // shows its unit pane, whose unload button (and the tip's confirm) puts it in the pack.
+        Click("UIUpdateCar_SubUnitBtn");
+        Click("m_InitNode/Item_" + (DataConfigUnitOrder.Singleton().GetConfigInfo(2, 1).Order - 1));
+        Click("unitInfoPane/btnUnpack");
+        Click("UITip_Button0");
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(part) == 1);
+        Assert.Equal(0u, m_State.m_Cars[0].m_Parts[0].m_Type);
+    }
+
+    [Fact]
+    public void PartComposedWithMaterialsIsPaidAndRefusedWithoutGoldCoins()
+    {
+        EnterMain("gj15c", 1001);
+        DataUserInfo user = GiveMoney(4000, 0);
+        // Engine parts, as race rewards give them: the part eats them for experience.
+        GarageHandlers.AddItem(m_Session, m_State, 3002, 5, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        SubUnitConfigInfo part = DataConfigSubUnit.Singleton().getSubUnitConfigInfo(m_State.m_Cars[0].m_Parts[0].m_Type);
+
+        // The parts tab's slot, then the refit button opens the part's upgrade screen with the
+        // first material picked; its upgrade button composes the part into the next level, for
+        // gold coins the 4000 held do not cover.
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        Click("UIUpdateCar_SubUnitBtn");
+        Click("m_InitNode/Item_" + (DataConfigUnitOrder.Singleton().GetConfigInfo(2, 1).Order - 1));
+        Click("UIUpdateCarInterface/UIMainInterface_CarModificationButton");
+        Opened("UIPartUpGrade2");
+        Click("UIPartUpGrade2/OnUpGradeBtnClicked");
+        Assert.True(Tip("SHOP_21"));
+        Assert.Equal(part.ID, m_State.m_Cars[0].m_Parts[0].m_Type);
+
+        GiveMoney(6000, 0);
+        Click("UITip_Button0");
+        Click("UIPartUpGrade2/OnUpGradeBtnClicked");
+        RunUntil(() => m_State.m_Cars[0].m_Parts[0].m_Type == part.NextID);
+        RunUntil(() => user.CoinCount == 6000 - part.LevelUp_Resource_Value);
+    }
+
+    [Fact]
+    public void GirlIsActivatedSelectedAndLevelledWithRoses()
+    {
+        EnterMain("gj18", 1001);
+        ModelConfigInfo girl = DataConfigModel.Singleton().GetModelConfigInfo(100101);
+        CarGirlDataManager girls = CarGirlDataManager.Singleton();
+        DataUserInfo user = GiveMoney(girl.ActiveValue - 1, 0);
+
+        // The girl button's list: the first girl is locked and costs gold coins the character
+        // lacks; with them her cell activates her.
+        Click("UIMainInterface_ShowGirlButton");
+        Opened("UIGirl");
+        Click("Girl0");
+        Assert.True(Tip("GIRL_1"));
+        Assert.Null(girls.GetGirlInfo(girl.MainID));
+        GiveMoney(girl.ActiveValue + 100, 0);
+        Click("Girl0");
+        RunUntil(() => girls.GetGirlInfo(girl.MainID) != null);
+        RunUntil(() => user.CoinCount == 100);
+
+        // Her cell now opens her page: she goes with the player, and three roses sent take her
+        // to level 2.
+        GarageHandlers.AddItem(m_Session, m_State, girl.LevelupID, 3, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(girl.LevelupID) == 3);
+        Click("Girl0");
+        Opened("UIGirlInfoPanel");
+        Click("UIGirlInfoPanel/OnClickSetCurrent");
+        RunUntil(() => girls.m_selMainID == girl.MainID);
+        Click("UIGirlInfoPanel/OnClickUp");
+        Opened("UIGirlSendRose");
+        Click("UIGirlSendRose/OnClickSend");
+        RunUntil(() => girls.GetGirlInfo(girl.MainID).id == girl.NextModelID);
+        Assert.Equal(0, ItemDataManager.Instance.GetHasItemCount(girl.LevelupID));
     }
 }

@@ -158,6 +158,11 @@ public class UIManager : Controller
         return vUI;
     }
 
+    /// <summary>
+    /// The screen whose ShowUI is running.
+    /// </summary>
+    private UIBase m_Showing;
+
     private object OnHandleShowUI(object pSender)
     {
         string vName = pSender as string;
@@ -184,9 +189,10 @@ public class UIManager : Controller
         // calling the base.
         vUI.IsHide = false;
         vUI.gameObject.SetActive(true);
-        m_ShowingUI = vUI;
+        UIBase vShowing = m_Showing;
+        m_Showing = vUI;
         vUI.ShowUI(vArg);
-        m_ShowingUI = null;
+        m_Showing = vShowing;
         return null;
     }
 
@@ -206,10 +212,6 @@ public class UIManager : Controller
     }
 
     /// <summary>
-    /// Destroys every loaded screen and tip (before a scene change); each is loaded again on its
-    /// next show.
-    /// </summary>
-    /// <summary>
     /// A level is about to load (a race, or back to the main scene): the screens of the old one
     /// go, and each screen shown after it (the race HUD, the career map) is built afresh; the main
     /// interface, under every other screen, a screen that asks for the level as it shows (the car
@@ -217,15 +219,15 @@ public class UIManager : Controller
     /// (the start screen, the online room, which still hears the race's scene), until the main
     /// scene comes back.
     /// </summary>
-    private UIBase m_ShowingUI;
-
     private object OnHandleSceneWillLoad(object pSender)
     {
+        // Kept: the main interface (under every other screen), a screen that loads its own scene as
+        // it opens (the car showroom) and, going into a race, the screen the race is started from.
         DataLevelSendInfo vLevel = GlobalCacheValueManager.m_LastDataLevelSendInfo as DataLevelSendInfo;
         UIBase vStartUI = vLevel != null && vLevel.ID != GlobalCacheValueManager.MainUISceneId ? GetCurrentUI() : null;
         foreach (UIBase vUI in new List<UIBase>(m_UIMap.Values))
         {
-            if (vUI != null && vUI.name != GlobalConst.UIMainInterface && vUI != m_ShowingUI && vUI != vStartUI)
+            if (vUI != null && vUI.name != GlobalConst.UIMainInterface && vUI != m_Showing && vUI != vStartUI)
             {
                 m_UIMap.Remove(vUI.name);
                 m_ShowList.Remove(vUI);
@@ -235,6 +237,10 @@ public class UIManager : Controller
         return null;
     }
 
+    /// <summary>
+    /// Destroys every loaded screen and tip (before a scene change); each is loaded again on its
+    /// next show.
+    /// </summary>
     private object OnHandleDestroyAllUI(object pSender)
     {
         foreach (UIBase vUI in m_UIMap.Values)

@@ -422,6 +422,7 @@ namespace GameServerStandIn
             reply.Put(template);
             session.Send(reply);
             SendSuitPaintList(session, state, car);
+            SocialHandlers3.AddAchievement(session, zenvodor.app.achievement.AchievementType.ACHIEVEMENT_CAR_COUNT_TYPE, (uint)state.m_Cars.Count, true);
             return car;
         }
 
@@ -1206,8 +1207,8 @@ namespace GameServerStandIn
 
         /// <summary>
         /// Called by LoginHandlers once the character is in the main scene: its car list, girl
-        /// list and ss2c.NotifyPlayerCompetitionList { is_finish, ushort amount, elems } (no race
-        /// records are kept for it here), which the main scene waits for before it is ready.
+        /// list and the character's race records (RaceModeHandlers.SendRecords), which the main
+        /// scene waits for before it is ready.
         /// </summary>
         public static void SendLoginLists(Session session)
         {
@@ -1219,10 +1220,7 @@ namespace GameServerStandIn
                 SendSuitPaintList(session, state, car);
             }
             SendGirlList(session, state, OptResultType.CarGirl_List);
-            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
-            reply.Put((byte)1);
-            reply.Put((ushort)0);
-            session.Send(reply);
+            RaceModeHandlers.SendRecords(session);
         }
 
         #region 车妹
@@ -1351,8 +1349,9 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqOperatorCarGirl { opt_type, girl_id, group, index, rose_count }: roses from the
-        /// backpack slot are given to an owned girl, each worth one exp; her Model row's
-        /// LevelupValue exp takes her a level up (level-up result), else an update.
+        /// backpack slot are given to an owned girl, each worth one exp; the LevelupValue exp of her
+        /// next level's Model row (NextModelID) takes her a level up (level-up result), else an
+        /// update. Opt_Active activates a girl for her row's activation cost.
         /// </summary>
         private static void OnReqOperatorCarGirl(Session session, ByteArray bin)
         {
@@ -1374,6 +1373,20 @@ namespace GameServerStandIn
                 girl = FindGirl(state, girlID);
                 rose = state.m_Items.Find(i => i.m_Slot == index);
             }
+            if (optType == (byte)OptType.Opt_Active)
+            {
+                // Activation: the Model row's ActiveType/ActiveID/ActiveValue (1 = an attribute,
+                // 3 diamonds, 4 gold coins) gives the girl at that level.
+                XmlElement active = Row("Model", "Id", girlID);
+                bool ok = girl == null && active != null && UInt(active, "ActiveType") == 1
+                    && Spend(session, UInt(active, "ActiveID"), UInt(active, "ActiveValue"));
+                if (ok)
+                {
+                    AddGirl(session, state, girlID);
+                }
+                SendGirlOptResult(session, ok ? ECarGirlOptResult.ECarGirl_Opt_Req_Active_Suceed : ECarGirlOptResult.ECarGirl_Opt_Req_Active_Fail, ok ? girlID : 0);
+                return;
+            }
             if (girl == null)
             {
                 SendGirlOptResult(session, ECarGirlOptResult.ECarGirl_Opt_Not_Exist_ID, girlID);
@@ -1385,8 +1398,9 @@ namespace GameServerStandIn
                 return;
             }
             TakeItem(session, state, rose, roses, ItemAction.ITEM_ACTION_USE);
-            XmlElement row = Row("Model", "Id", girlID);
-            uint levelExp = row == null ? 0 : UInt(row, "LevelupValue");
+            XmlElement row = Row("Model", "Id", girl.m_ID * 100 + girl.m_Level);
+            XmlElement next = row == null ? null : Row("Model", "Id", UInt(row, "NextModelID"));
+            uint levelExp = next == null ? 0 : UInt(next, "LevelupValue");
             bool levelUp = false;
             lock (state)
             {
@@ -1449,6 +1463,16 @@ namespace GameServerStandIn
                 else if (!Earn(session, row.Gain_Resource_Type, row.Gain_Resource_Value * num))
                 {
                     AddItem(session, state, row.Gain_Resource_Type, (ushort)(row.Gain_Resource_Value * num), ItemAction.ITEM_ACTION_CREATE);
+                }
+                if (row.Exchange_Type == 13)
+                {
+                    // An investment tier (list 13, UIInvest) is taken in order: the flag counts the tiers bought.
+                    CharacterInfoForClient c = session.m_Character.m_Info;
+                    lock (c)
+                    {
+                        c.investFlag++;
+                    }
+                    SendModification(session, UnitModType.UMT_invest, BitConverter.GetBytes(c.investFlag));
                 }
             }
             Console.WriteLine("session " + session.m_ID + ": shop buy " + rowID + " x" + num + ": " + error);

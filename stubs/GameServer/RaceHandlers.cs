@@ -42,6 +42,7 @@ namespace GameServerStandIn
             reply.Put((byte)RuleOf(sceneType));  // instance_create_rules.sub_rule_type
             reply.Put(1u);                  // instance_create_rules.max_allow_player_count
             session.Send(reply);
+            RaceModeHandlers.SendCompetitions(session, sceneType);
         }
 
         /// <summary>
@@ -111,7 +112,7 @@ namespace GameServerStandIn
             reply.appendMargin(16);         // worldResult.rank_list
             reply.Put((ushort)0);           // amount of star conditions
             session.Send(reply);
-            CharacterHandlers.PayRace(session, instance, copper);
+            CharacterHandlers.PayRace(session, instance, ranking, star, copper);
             RaceModeHandlers.Record(session, instance, costTime, distance, ranking, copper, bin);
         }
 

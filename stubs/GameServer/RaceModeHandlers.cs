@@ -29,6 +29,19 @@ namespace GameServerStandIn
         private const uint SlotRewardCopper = 1000;
 
         /// <summary>
+        /// The scene the car challenge list transfers to (UICarChallengeRacingInterface).
+        /// </summary>
+        private const uint CarChallengeSceneId = 3001;
+
+        /// <summary>
+        /// The scene the fleet challenge list transfers to (UITeamChallengeRacingInterface), and the
+        /// bytes of RepComTransferResult after its first three: the opponent's girls, car and
+        /// paint.
+        /// </summary>
+        private const uint FleetChallengeSceneId = 3002;
+        private const int TransferResultCarBytes = 115;
+
+        /// <summary>
         /// Copper of a world-league grade award, for each grade.
         /// </summary>
         private const uint GradeAwardCopper = 500;
@@ -54,6 +67,11 @@ namespace GameServerStandIn
             /// The three words of the ReqTransfer condition the race was entered with.
             /// </summary>
             public uint[] m_Condition = new uint[3];
+            /// <summary>
+            /// Races run on the level, and the most stars any of them earned.
+            /// </summary>
+            public uint m_Runs = 1;
+            public byte m_Star;
         }
 
         private class Slot
@@ -124,6 +142,7 @@ namespace GameServerStandIn
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_BIG_LEAGUE_SELF_RANK, OnReqBigLeagueRanking);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MADMAN_RANK_LIST, OnReqMadManRankList);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CHALLENGE_RANG_LIST, OnReqChallengeRangList);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_LANBETEC_TOP_RANK, OnReqLanbetecTopRank);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CARRER_TOP_RANK, OnReqCarrerTopRank);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_MORALE_TOP_RANK, OnReqMoraleTopRank);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PVP_TOP_RANK, OnReqPvpTopRank);
@@ -158,7 +177,8 @@ namespace GameServerStandIn
         /// { isOver, ushort num, AtOnceEle { byte competition_type, ushort times } } with the races the
         /// character has run in each mode of s_AtOnceModes, then ss2c.RepActivityOpenInitList
         /// { ushort amount, ActivityOpenInitElem { uint activity_Type, byte status, countdown_time,
-        /// car_team_period } } with the open race activities, then for each race mode but the career
+        /// car_team_period } } with the open race activities (and the car-team race, open or closed
+        /// as the settings' car_team_race says), then for each race mode but the career
         /// an ss2c.RepGlobalInstanceList { is_finish, competition_type, level, ushort amount,
         /// GlobalSceneEle { id, scene_id, car_id } } of its levels in the Instance table; an owners'
         /// race level's id is its car (Unlock_CarsID) - 1001.
@@ -179,7 +199,7 @@ namespace GameServerStandIn
             session.Send(reply);
 
             reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ACTIVITY_OPEN_INIT_LIST);
-            reply.Put((ushort)s_OpenActivities.Length);
+            reply.Put((ushort)(s_OpenActivities.Length + 1));
             foreach (zenvodor.app.activity.ActivityType type in s_OpenActivities)
             {
                 reply.Put((uint)type);
@@ -187,6 +207,10 @@ namespace GameServerStandIn
                 reply.Put(0u);
                 reply.Put(0u);
             }
+            reply.Put((uint)zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_CAR_TEAM_INSTANCE);
+            reply.Put((byte)(session.m_Server.m_Settings.m_CarTeamRace ? zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN : zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_CLOSE));
+            reply.Put(0u);
+            reply.Put(session.m_Character.m_Info.car_team_period);
             session.Send(reply);
 
             // ss2c.RepInstancePassInfo { is_finish, ushort amount, CarrerClientEle { times,
@@ -302,6 +326,7 @@ namespace GameServerStandIn
             result.m_Distance = distance;
             result.m_Ranking = ranking;
             result.m_Copper = copper;
+            result.m_Star = (byte)(ranking >= 1 && ranking <= 3 ? 4 - ranking : 0);
             ushort crashes, jetOne, jetTwo;
             bin.Get_(out result.m_Drift);
             bin.Get_(out crashes);
@@ -309,6 +334,7 @@ namespace GameServerStandIn
             bin.Get_(out jetTwo);
             result.m_Jet = (uint)(jetOne + jetTwo);
             Array.Copy(state.m_Condition, result.m_Condition, 3);
+            List<RaceResult> before = Ranked(SameLevel(result));
 
             lock (s_Results)
             {
@@ -317,9 +343,16 @@ namespace GameServerStandIn
                 {
                     s_Results.Add(result);
                 }
-                else if (Score(result) > Score(best))
+                else
                 {
-                    s_Results[s_Results.IndexOf(best)] = result;
+                    best.m_Runs++;
+                    best.m_Star = Math.Max(best.m_Star, result.m_Star);
+                    if (Score(result) > Score(best))
+                    {
+                        result.m_Runs = best.m_Runs;
+                        result.m_Star = best.m_Star;
+                        s_Results[s_Results.IndexOf(best)] = result;
+                    }
                 }
                 uint joins;
                 s_JoinCounts.TryGetValue(result.m_Mode, out joins);
@@ -339,10 +372,129 @@ namespace GameServerStandIn
                 TakeSlot(session, state, result);
             }
             Console.WriteLine("session " + session.m_ID + ": recorded " + result.m_Mode + " race on " + instance);
+            MailOvertaken(session, result, before);
 
             if (result.m_Rule >= InstanceRuleType.IRT_CLASSICAL_DIST && result.m_Rule <= InstanceRuleType.IRT_CLASSICAL_CHASE)
             {
                 SendClassicalResult(session, result);
+            }
+        }
+
+        /// <summary>
+        /// Called by GarageHandlers on entering the main scene: the character's recorded races.
+        /// ss2c.RepInstancePassInfo { is_finish, ushort amount, CarrerClientEle { times, instance_id,
+        /// star, cost_time, drift_distance, destory_car } } with its career levels, then
+        /// ss2c.NotifyPlayerCompetitionList { is_finish, ushort amount, ClientCompetitionEle {
+        /// competition_type, id, scene_id, param_1, param_2, times } } with its best race of every
+        /// other level and every car-challenge level (id: the car - 1001 for the owners' and car
+        /// challenge modes, else the level; param_1: the classic rule's measure; param_2: the score;
+        /// times: the races run), which the main scene waits for before it is ready.
+        /// </summary>
+        public static void SendRecords(Session session)
+        {
+            uint charID = session.m_Character.m_Info.char_id;
+            List<RaceResult> mine;
+            lock (s_Results)
+            {
+                mine = s_Results.FindAll(r => r.m_CharID == charID);
+            }
+            List<RaceResult> career = mine.FindAll(r => r.m_Mode == CompetitionType.eCAREER_COMPETITION);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_PASS_INFO);
+            reply.Put((byte)1);
+            reply.Put((ushort)career.Count);
+            foreach (RaceResult r in career)
+            {
+                reply.Put(r.m_Runs);
+                reply.Put(r.m_Scene);
+                reply.Put(r.m_Star);
+                reply.Put(r.m_CostTime);
+                reply.Put(r.m_Drift);
+                reply.Put((ushort)0);
+            }
+            session.Send(reply);
+
+            List<RaceResult> others = mine.FindAll(r => r.m_Mode != CompetitionType.eCAREER_COMPETITION);
+            List<XmlElement> unraced = GarageHandlers.Table("Instance").FindAll(row =>
+                GarageHandlers.UInt(row, "MainType") == (uint)CompetitionType.eCAR_CHALLENGE_COMPETITION
+                && !others.Exists(r => r.m_Scene == GarageHandlers.UInt(row, "ID")));
+            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
+            reply.Put((byte)1);
+            reply.Put((ushort)(others.Count + unraced.Count));
+            foreach (RaceResult r in others)
+            {
+                XmlElement level = GarageHandlers.Row("Instance", "ID", r.m_Scene);
+                PutCompetition(reply, r.m_Mode, level, r.m_Scene, r.m_Rule >= InstanceRuleType.IRT_CLASSICAL_DIST && r.m_Rule <= InstanceRuleType.IRT_CLASSICAL_CHASE ? Measure(r) : 0, Score(r), r.m_Runs);
+            }
+            foreach (XmlElement row in unraced)
+            {
+                PutCompetition(reply, CompetitionType.eCAR_CHALLENGE_COMPETITION, row, GarageHandlers.UInt(row, "ID"), 0, 0, 0);
+            }
+            session.Send(reply);
+        }
+
+        private static void PutCompetition(ByteArray reply, CompetitionType mode, XmlElement level, uint scene, uint param1, uint param2, uint times)
+        {
+            uint car = level == null ? 0 : GarageHandlers.UInt(level, "Unlock_CarsID");
+            bool byCar = mode == CompetitionType.eCAR_MASTER_COMPETITION || mode == CompetitionType.eCAR_CHALLENGE_COMPETITION;
+            reply.Put((byte)mode);
+            reply.Put(byCar ? (car >= 1001 ? car - 1001 : 0u) : scene);
+            reply.Put(scene);
+            reply.Put(param1);
+            reply.Put(param2);
+            reply.Put((ushort)times);
+        }
+
+        /// <summary>
+        /// What a classic rule measures: distance or drift in hundredths, or the jet count.
+        /// </summary>
+        private static uint Measure(RaceResult r)
+        {
+            switch (r.m_Rule)
+            {
+                case InstanceRuleType.IRT_CLASSICAL_DIST:
+                    return r.m_Distance * 100;
+                case InstanceRuleType.IRT_CLASSICAL_DRIFT:
+                    return r.m_Drift * 100;
+                case InstanceRuleType.IRT_CLASSICAL_JET:
+                    return r.m_Jet;
+            }
+            return r.m_CostTime;
+        }
+
+        /// <summary>
+        /// The ranking mail of each race mode that has one (UIMessageDetail opens its screen).
+        /// </summary>
+        private static readonly Dictionary<CompetitionType, zenvodor.app.mail.EMailContentType> s_RankingMails = new Dictionary<CompetitionType, zenvodor.app.mail.EMailContentType>
+        {
+            { CompetitionType.eCAREER_COMPETITION, zenvodor.app.mail.EMailContentType.MAIL_CONTENT_TYPE_RANKING_CAREER },
+            { CompetitionType.eCAR_MASTER_COMPETITION, zenvodor.app.mail.EMailContentType.MAIL_CONTENT_TYPE_RANKING_CAR_MASTER },
+            { CompetitionType.eGOLD_COMPETITION, zenvodor.app.mail.EMailContentType.MAIL_CONTENT_TYPE_RANKING_GOLD },
+            { CompetitionType.eCLASSICAL_COMPETITION, zenvodor.app.mail.EMailContentType.MAIL_CONTENT_TYPE_RANKING_CLASSICAL },
+            { CompetitionType.eRELAY_COMPETITION, zenvodor.app.mail.EMailContentType.MAIL_CONTENT_TYPE_RANKING_RELAY },
+            { CompetitionType.eBIG_AWARD_COMPETITION, zenvodor.app.mail.EMailContentType.MAIL_CONTENT_TYPE_RANKING_BIG_AWARD },
+            { CompetitionType.eMADMAN_COMPETITION, zenvodor.app.mail.EMailContentType.MAIL_CONTENT_TYPE_RANKING_BIG_MADMAN },
+        };
+
+        /// <summary>
+        /// Each other player the race has moved down the level's ranking gets the mode's ranking
+        /// mail with the new place (robots get none).
+        /// </summary>
+        private static void MailOvertaken(Session session, RaceResult result, List<RaceResult> before)
+        {
+            zenvodor.app.mail.EMailContentType type;
+            if (!s_RankingMails.TryGetValue(result.m_Mode, out type))
+            {
+                return;
+            }
+            List<RaceResult> after = Ranked(SameLevel(result));
+            for (int i = 0; i < before.Count; i++)
+            {
+                uint other = before[i].m_CharID;
+                uint place = PlaceOf(after, other);
+                if (other != result.m_CharID && other > s_RobotNames.Length && place > i + 1)
+                {
+                    SocialHandlers.SendRankingMail(session, other, type, (ushort)place);
+                }
             }
         }
 
@@ -589,7 +741,13 @@ namespace GameServerStandIn
             }
             ModeState state = StateOf(session);
             CalcResultAtOnce result = CalcResultAtOnce.eCALC_AT_ONCE_ERROR;
-            if ((CompetitionType)type == CompetitionType.eCAR_CHALLENGE_COMPETITION)
+            // A car challenge slot is taken at once for the diamonds of the MasterRace row of the
+            // times counted so far (the price the parking screen checks).
+            uint counted;
+            state.m_Times.TryGetValue(CompetitionType.eCAR_CHALLENGE_COMPETITION, out counted);
+            XmlElement price = GarageHandlers.Row("MasterRace", "Count", counted);
+            if ((CompetitionType)type == CompetitionType.eCAR_CHALLENGE_COMPETITION
+                && (price == null || GarageHandlers.Spend(session, (uint)UnitModType.UMT_gold, GarageHandlers.UInt(price, "FinCostValue"))))
             {
                 RaceResult won = new RaceResult();
                 won.m_CharID = session.m_Character.m_Info.char_id;
@@ -737,6 +895,77 @@ namespace GameServerStandIn
                     Console.WriteLine("session " + session.m_ID + ": fleet took challenge slot " + slot.m_SlotID);
                 }
             }
+        }
+
+        /// <summary>
+        /// Called by RaceHandlers for each ReqTransfer: entering the car challenge list's scene
+        /// (3001) gets ss2c.NotifyPlayerCompetitionList { is_finish, ushort amount,
+        /// ClientCompetitionEle { competition_type, id (car - 1001), scene_id (a held slot), param_1
+        /// (its reward's seconds left), param_2 (no cooldown), ushort times (challenges run) } },
+        /// one for each car of the challenge levels in the Instance table.
+        /// </summary>
+        public static void SendCompetitions(Session session, uint sceneType)
+        {
+            if (session.m_Character != null && sceneType == FleetChallengeSceneId)
+            {
+                SendFleetChallengeEntry(session);
+            }
+            if (session.m_Character == null || sceneType != CarChallengeSceneId)
+            {
+                return;
+            }
+            ModeState state = StateOf(session);
+            List<uint> cars = new List<uint>();
+            foreach (XmlElement row in GarageHandlers.Table("Instance"))
+            {
+                uint car = GarageHandlers.UInt(row, "Unlock_CarsID");
+                if (GarageHandlers.UInt(row, "MainType") == (uint)CompetitionType.eCAR_CHALLENGE_COMPETITION && car >= 1001 && !cars.Contains(car))
+                {
+                    cars.Add(car);
+                }
+            }
+            uint times;
+            state.m_Times.TryGetValue(CompetitionType.eCAR_CHALLENGE_COMPETITION, out times);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
+            reply.Put((byte)1);
+            reply.Put((ushort)cars.Count);
+            foreach (uint car in cars)
+            {
+                Slot held = null;
+                lock (s_CarSlots)
+                {
+                    foreach (Slot slot in SlotsOf(car).Values)
+                    {
+                        if (slot.m_CharID == session.m_Character.m_Info.char_id)
+                        {
+                            held = slot;
+                        }
+                    }
+                }
+                reply.Put((byte)CompetitionType.eCAR_CHALLENGE_COMPETITION);
+                reply.Put(car - 1001);
+                reply.Put(held == null ? 0u : held.m_SlotID + 1);
+                reply.Put(held == null ? 0u : RewardLeft(held));
+                reply.Put(0u);
+                reply.Put((ushort)times);
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// Entering the fleet challenge list's scene (3002) gets ss2c.RepComTransferResult {
+        /// is_success, avatar_idx, competition_type, then the challenged slot's car (none here, all
+        /// zero) }: eCHALL_NO_GUILD without a fleet, else eCHALL_FAILED (no challenge taken), on which
+        /// the list asks for the slots (ReqCarTeamChallGlobalInfoList).
+        /// </summary>
+        private static void SendFleetChallengeEntry(Session session)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_COMPETITION_TRANSFER_RESULT);
+            reply.Put((byte)(session.m_Character.m_Info.group == 0 ? ErrorType.eCHALL_NO_GUILD : ErrorType.eCHALL_FAILED));
+            reply.Put((byte)0);
+            reply.Put((byte)CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
+            reply.appendMargin(TransferResultCarBytes);
+            session.Send(reply);
         }
 
         private static Dictionary<uint, Slot> SlotsOf(uint car)
@@ -1177,6 +1406,37 @@ namespace GameServerStandIn
                 reply.Put(player == null ? 0u : player.m_Info.pvp_score);
                 reply.Put(0u);              // car_tmp_id
                 reply.Put(Score(r));
+            }
+            session.Send(reply);
+        }
+
+        /// <summary>
+        /// c2ss.ReqLanbetecTopRank { byte rank_type, char_idx } → ss2c.RepLanbetecTopRank {
+        /// is_finish, rank_type, self_ranking, ushort amount, RepLanbetecTopRankItem { char_idx,
+        /// distance (hundredths), time (ms) } }: the distance challenge races, farthest first for
+        /// rank type 0, quickest first for type 1.
+        /// </summary>
+        private static void OnReqLanbetecTopRank(Session session, ByteArray bin)
+        {
+            byte type;
+            uint charID;
+            bin.Get_(out type);
+            bin.Get_(out charID);
+            List<RaceResult> list = Ranked(r => r.m_Mode == CompetitionType.eDISTANCE_COMPETITION);
+            if (type == 1)
+            {
+                list.Sort((a, b) => a.m_CostTime.CompareTo(b.m_CostTime));
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_LANBETEC_TOP_RANK);
+            reply.Put((byte)1);
+            reply.Put(type);
+            reply.Put(PlaceOf(list, charID));
+            reply.Put((ushort)list.Count);
+            foreach (RaceResult r in list)
+            {
+                reply.Put(r.m_CharID);
+                reply.Put(r.m_Distance * 100);
+                reply.Put(r.m_CostTime);
             }
             session.Send(reply);
         }

@@ -360,7 +360,9 @@ namespace GameServerStandIn
         /// c2ss.ReqOnlineReceiveAwards { online_type }: the daily sign-in, once a day. The day count
         /// moves on, the LoginReward row of that day (MainType, RewardType, RewardValue) is given,
         /// and ss2c.RepOnlineAwardsData { online_type, op_type accept } answers, after the last
-        /// enter day count as NotifyCharModification.
+        /// enter day count as NotifyCharModification. Once the day is signed, a waiting VIP login
+        /// reward (vip_online_awards) is what the claim takes: the VIPLoginReward row of the day
+        /// (RewardType and RewardValue lists) is given and the reply names ONLINE_VIP_TYPE.
         /// </summary>
         private static void OnReqOnlineReceiveAwards(Session session, ByteArray bin)
         {
@@ -369,8 +371,27 @@ namespace GameServerStandIn
             State state = StateOf(session);
             int today = (int)(GameServer.Now() / 86400);
             CharacterInfoForClient c = session.m_Character.m_Info;
-            if ((OnlineType)onlineType != OnlineType.ONLINE_EVERYDAY_TYPE || state.m_SignDay == today)
+            if ((OnlineType)onlineType != OnlineType.ONLINE_EVERYDAY_TYPE)
             {
+                return;
+            }
+            if (state.m_SignDay == today)
+            {
+                if (c.vip_online_awards == 1)
+                {
+                    c.vip_online_awards = 0;
+                    XmlElement vipRow = GarageHandlers.Row("VIPLoginReward", "MainTyoe", c.last_enter_day_count);
+                    string[] types = vipRow == null ? new string[0] : vipRow.GetAttribute("RewardType").Split(',');
+                    string[] values = vipRow == null ? new string[0] : vipRow.GetAttribute("RewardValue").Split(',');
+                    for (int i = 0; i < types.Length && i < values.Length; i++)
+                    {
+                        GarageHandlers.Grant(session, GarageHandlers.StateOf(session), (uint)RewardElemInfo.Kind.Item, uint.Parse(types[i]), uint.Parse(values[i]));
+                    }
+                    ByteArray vipReply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ONLINE_AWARDS_INFO);
+                    vipReply.Put((byte)OnlineType.ONLINE_VIP_TYPE);
+                    vipReply.Put((byte)OpOnlineAwardsType.OP_TYPE_ONLINE_ACCEPT_AWARDS);
+                    session.Send(vipReply);
+                }
                 return;
             }
             state.m_SignDay = today;
@@ -442,6 +463,28 @@ namespace GameServerStandIn
             uint value;
             bin.Get_(out type);
             bin.Get_(out value);
+            SetActive(session, type, value);
+        }
+
+        /// <summary>
+        /// Adds to the count of the activeness task type, as play moves it (SetActive).
+        /// </summary>
+        public static void AddActive(Session session, ActiveType type, uint count)
+        {
+            State state = StateOf(session);
+            uint value;
+            lock (state)
+            {
+                state.m_Active.TryGetValue(type, out value);
+            }
+            SetActive(session, (byte)type, value + count);
+        }
+
+        /// <summary>
+        /// Sets the count of the activeness task type → RepActiveChange and the sum.
+        /// </summary>
+        private static void SetActive(Session session, byte type, uint value)
+        {
             State state = StateOf(session);
             ushort sum = 0;
             lock (state)
@@ -509,6 +552,47 @@ namespace GameServerStandIn
         #endregion
 
         #region 成就
+        /// <summary>
+        /// Called on entering the main scene: ss2c.RepShowAchievementList { ushort amount,
+        /// BinAchievementData2C { type, progress_count, achievement_stage, drawAwardFlag } } with
+        /// each achievement type of the Achievement table, then ss2c.RepShowActiveList { is_over,
+        /// ushort amount, elems: type, value } with the activeness counts (the sum comes with
+        /// CharacterInfo).
+        /// </summary>
+        public static void SendLoginLists(Session session)
+        {
+            State state = StateOf(session);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACHIEVEMENT_LIST_INFO);
+            lock (state)
+            {
+                foreach (XmlElement row in GarageHandlers.Table("Achievement"))
+                {
+                    AchievementOf(state, (byte)GarageHandlers.UInt(row, "MainType"));
+                }
+                reply.Put((ushort)state.m_Achievements.Count);
+                foreach (KeyValuePair<byte, Achievement> pair in state.m_Achievements)
+                {
+                    reply.Put(pair.Key);
+                    reply.Put(pair.Value.m_Progress);
+                    reply.Put(pair.Value.m_Stage);
+                    reply.Put(pair.Value.m_Drawn);
+                }
+            }
+            session.Send(reply);
+            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO);
+            lock (state)
+            {
+                reply.Put((byte)1);
+                reply.Put((ushort)state.m_Active.Count);
+                foreach (KeyValuePair<ActiveType, uint> pair in state.m_Active)
+                {
+                    reply.Put((byte)pair.Key);
+                    reply.Put(pair.Value);
+                }
+            }
+            session.Send(reply);
+        }
+
         private static Achievement AchievementOf(State state, byte type)
         {
             Achievement achievement;
@@ -532,6 +616,29 @@ namespace GameServerStandIn
             uint progress;
             bin.Get_(out type);
             bin.Get_(out progress);
+            SetAchievement(session, type, progress);
+        }
+
+        /// <summary>
+        /// Adds to the progress of the achievement type, as play moves it (SetAchievement); with
+        /// total set, the progress becomes count itself (a count the character has, such as cars).
+        /// </summary>
+        public static void AddAchievement(Session session, AchievementType type, uint count, bool total = false)
+        {
+            State state = StateOf(session);
+            uint progress;
+            lock (state)
+            {
+                progress = total ? count : AchievementOf(state, (byte)type).m_Progress + count;
+            }
+            SetAchievement(session, (byte)type, progress);
+        }
+
+        /// <summary>
+        /// Sets the progress of the achievement type → RepAchievementChange.
+        /// </summary>
+        private static void SetAchievement(Session session, byte type, uint progress)
+        {
             State state = StateOf(session);
             Achievement achievement;
             bool newStage;
@@ -838,7 +945,8 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqRuneCell → ss2c.RepRuneCellList { ushort amount, elems: cell_idx, fix_rune_idx,
-        /// state_type }.
+        /// state_type } with the opened cells (the client takes a listed cell as open, UIRune.InitUI,
+        /// and adds one when its unlock is answered, RuneDataManager.UnlockCell).
         /// </summary>
         private static void OnReqRuneCell(Session session, ByteArray bin)
         {
@@ -846,7 +954,8 @@ namespace GameServerStandIn
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_RUNE_CELL);
             lock (state)
             {
-                Dictionary<uint, RuneCell> cells = CellsOf(state);
+                List<KeyValuePair<uint, RuneCell>> cells = new List<KeyValuePair<uint, RuneCell>>(CellsOf(state));
+                cells.RemoveAll(pair => pair.Value.m_State == CellStateType.CELL_STATE_LOCK);
                 reply.Put((ushort)cells.Count);
                 foreach (KeyValuePair<uint, RuneCell> pair in cells)
                 {
