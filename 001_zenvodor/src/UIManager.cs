@@ -212,27 +212,24 @@ public class UIManager : Controller
     }
 
     /// <summary>
-    /// A level is about to load (a race, or back to the main scene): the screens of the old one
-    /// go, and each screen shown after it (the race HUD, the career map) is built afresh; the main
-    /// interface, under every other screen, a screen that asks for the level as it shows (the car
-    /// shop's own scene) and tips stay; going into a race, so does the screen it was started from
-    /// (the start screen, the online room, which still hears the race's scene), until the main
-    /// scene comes back.
+    /// A level is about to load. Screens shown at the time stay, as does one that loads its own
+    /// scene as it opens (the car showroom): the main interface under the showroom is shown again
+    /// by nothing on its return. Leaving a race, only the main interface (under every other screen)
+    /// and such a screen stay: the race's screens go, and each screen shown after it (the career map
+    /// with the stars just won) is built afresh. Tips stay.
     /// </summary>
     private object OnHandleSceneWillLoad(object pSender)
     {
-        // Kept: the main interface (under every other screen), a screen that loads its own scene as
-        // it opens (the car showroom) and, going into a race, the screen the race is started from.
-        DataLevelSendInfo vLevel = GlobalCacheValueManager.m_LastDataLevelSendInfo as DataLevelSendInfo;
-        UIBase vStartUI = vLevel != null && vLevel.ID != GlobalCacheValueManager.MainUISceneId ? GetCurrentUI() : null;
+        bool vLeavingRace = GameSceneManager.Singleton() != null && GameSceneManager.Singleton().mCurrentLevel is GameSceneMainGame;
         foreach (UIBase vUI in new List<UIBase>(m_UIMap.Values))
         {
-            if (vUI != null && vUI.name != GlobalConst.UIMainInterface && vUI != m_Showing && vUI != vStartUI)
+            if (vUI == null || vUI == m_Showing || vUI.name == GlobalConst.UIMainInterface || (!vLeavingRace && !vUI.IsHide))
             {
-                m_UIMap.Remove(vUI.name);
-                m_ShowList.Remove(vUI);
-                Destroy(vUI.gameObject);
+                continue;
             }
+            m_UIMap.Remove(vUI.name);
+            m_ShowList.Remove(vUI);
+            Destroy(vUI.gameObject);
         }
         return null;
     }
