@@ -31,6 +31,8 @@ public class RacingTests : IDisposable
         ServerSettings settings = new ServerSettings();
         settings.m_ConfigFolder = GameSession.ConfigFolder();
         settings.m_StartStamina = stamina;
+        // As the shipped settings: a new character goes to the main interface, not the tutorial.
+        settings.m_GuideRaceFlag = 1;
         m_Client = new ClientSession("racing-tests", settings);
         Assert.True(ClientSession.WaitFor("UILogin"));
         m_Account = account;
