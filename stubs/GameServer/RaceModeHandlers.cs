@@ -68,10 +68,9 @@ namespace GameServerStandIn
             /// </summary>
             public uint[] m_Condition = new uint[3];
             /// <summary>
-            /// Races run on the level, and the most stars any of them earned.
+            /// Races run on the level.
             /// </summary>
             public uint m_Runs = 1;
-            public byte m_Star;
         }
 
         private class Slot
@@ -178,7 +177,7 @@ namespace GameServerStandIn
         /// character has run in each mode of s_AtOnceModes, then ss2c.RepActivityOpenInitList
         /// { ushort amount, ActivityOpenInitElem { uint activity_Type, byte status, countdown_time,
         /// car_team_period } } with the open race activities (and the car-team race, open or closed
-        /// as the settings' car_team_race says), then for each race mode but the career
+        /// as the settings' car_team_race says; the daily reward race as big_award_race says), then for each race mode but the career
         /// an ss2c.RepGlobalInstanceList { is_finish, competition_type, level, ushort amount,
         /// GlobalSceneEle { id, scene_id, car_id } } of its levels in the Instance table; an owners'
         /// race level's id is its car (Unlock_CarsID) - 1001.
@@ -199,7 +198,7 @@ namespace GameServerStandIn
             session.Send(reply);
 
             reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ACTIVITY_OPEN_INIT_LIST);
-            reply.Put((ushort)(s_OpenActivities.Length + 1));
+            reply.Put((ushort)(s_OpenActivities.Length + 2));
             foreach (zenvodor.app.activity.ActivityType type in s_OpenActivities)
             {
                 reply.Put((uint)type);
@@ -211,6 +210,10 @@ namespace GameServerStandIn
             reply.Put((byte)(session.m_Server.m_Settings.m_CarTeamRace ? zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN : zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_CLOSE));
             reply.Put(0u);
             reply.Put(session.m_Character.m_Info.car_team_period);
+            reply.Put((uint)zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_AWARD);
+            reply.Put((byte)(session.m_Server.m_Settings.m_BigAwardRace ? zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_OPEN : zenvodor.app.activity.ActivityEvent.ACTIVITY_EVENT_TYPE_CLOSE));
+            reply.Put(0u);
+            reply.Put(0u);
             session.Send(reply);
 
             // ss2c.RepInstancePassInfo { is_finish, ushort amount, CarrerClientEle { times,
@@ -326,7 +329,6 @@ namespace GameServerStandIn
             result.m_Distance = distance;
             result.m_Ranking = ranking;
             result.m_Copper = copper;
-            result.m_Star = (byte)(ranking >= 1 && ranking <= 3 ? 4 - ranking : 0);
             ushort crashes, jetOne, jetTwo;
             bin.Get_(out result.m_Drift);
             bin.Get_(out crashes);
@@ -346,11 +348,9 @@ namespace GameServerStandIn
                 else
                 {
                     best.m_Runs++;
-                    best.m_Star = Math.Max(best.m_Star, result.m_Star);
                     if (Score(result) > Score(best))
                     {
                         result.m_Runs = best.m_Runs;
-                        result.m_Star = best.m_Star;
                         s_Results[s_Results.IndexOf(best)] = result;
                     }
                 }
@@ -381,14 +381,13 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// Called by GarageHandlers on entering the main scene: the character's recorded races.
-        /// ss2c.RepInstancePassInfo { is_finish, ushort amount, CarrerClientEle { times, instance_id,
-        /// star, cost_time, drift_distance, destory_car } } with its career levels, then
-        /// ss2c.NotifyPlayerCompetitionList { is_finish, ushort amount, ClientCompetitionEle {
-        /// competition_type, id, scene_id, param_1, param_2, times } } with its best race of every
-        /// other level and every car-challenge level (id: the car - 1001 for the owners' and car
-        /// challenge modes, else the level; param_1: the classic rule's measure; param_2: the score;
-        /// times: the races run), which the main scene waits for before it is ready.
+        /// Called by GarageHandlers on entering the main scene: the character's recorded races
+        /// (the career levels go out with SendLoginLists) as ss2c.NotifyPlayerCompetitionList {
+        /// is_finish, ushort amount, ClientCompetitionEle { competition_type, id, scene_id, param_1,
+        /// param_2, times } } with its best race of every other level and every car-challenge level
+        /// (id: the car - 1001 for the owners' and car challenge modes, else the level; param_1: the
+        /// classic rule's measure; param_2: the score; times: the races run), which the main scene
+        /// waits for before it is ready.
         /// </summary>
         public static void SendRecords(Session session)
         {
@@ -398,26 +397,11 @@ namespace GameServerStandIn
             {
                 mine = s_Results.FindAll(r => r.m_CharID == charID);
             }
-            List<RaceResult> career = mine.FindAll(r => r.m_Mode == CompetitionType.eCAREER_COMPETITION);
-            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_PASS_INFO);
-            reply.Put((byte)1);
-            reply.Put((ushort)career.Count);
-            foreach (RaceResult r in career)
-            {
-                reply.Put(r.m_Runs);
-                reply.Put(r.m_Scene);
-                reply.Put(r.m_Star);
-                reply.Put(r.m_CostTime);
-                reply.Put(r.m_Drift);
-                reply.Put((ushort)0);
-            }
-            session.Send(reply);
-
             List<RaceResult> others = mine.FindAll(r => r.m_Mode != CompetitionType.eCAREER_COMPETITION);
             List<XmlElement> unraced = GarageHandlers.Table("Instance").FindAll(row =>
                 GarageHandlers.UInt(row, "MainType") == (uint)CompetitionType.eCAR_CHALLENGE_COMPETITION
                 && !others.Exists(r => r.m_Scene == GarageHandlers.UInt(row, "ID")));
-            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
             reply.Put((byte)1);
             reply.Put((ushort)(others.Count + unraced.Count));
             foreach (RaceResult r in others)
