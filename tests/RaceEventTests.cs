@@ -332,7 +332,7 @@ public class RaceEventTests : IDisposable
     {
         ClickTile(CompetitionType.eCLASSICAL_COMPETITION);
         Click("10");
-        Click("301");
+        Click("400001");
         RunUntil(() => ClientSession.Shows("UIClassicRacingStartInterface"));
         Program.Command("wait 0.5", false);
         Click("UIClassicRacingStartInterface/startButton");
