@@ -212,42 +212,32 @@ public class UIManager : Controller
     }
 
     /// <summary>
-    /// Destroys every loaded screen and tip (before a scene change); each is loaded again on its
-    /// next show.
-    /// </summary>
-    /// <summary>
-    /// A level is about to load (a race, or back to the main scene): the screens of the old one
-    /// go, and each screen shown after it (the race HUD, the career map) is built afresh; tips stay.
+    /// A level is about to load. Screens shown at the time stay, as does one that loads its own
+    /// scene as it opens (the car showroom): the main interface under the showroom is shown again
+    /// by nothing on its return. Leaving a race, only the main interface (under every other screen)
+    /// and such a screen stay: the race's screens go, and each screen shown after it (the career map
+    /// with the stars just won) is built afresh. Tips stay.
     /// </summary>
     private object OnHandleSceneWillLoad(object pSender)
     {
-        // Screens shown at the time stay, as does one that loads its own scene as it opens (the car
-        // showroom): the main interface under the showroom is shown again by nothing on its return,
-        // and the online race's room answers the race's own scene. Leaving a race, only the one
-        // that opens stays: the race's screens and the ones it started from (the career map) go.
-        bool vRaceLeft = GameSceneManager.Singleton().mCurrentLevel is GameSceneMainGame;
-        List<UIBase> vKept = new List<UIBase>();
-        foreach (UIBase vUI in m_UIMap.Values)
+        bool vLeavingRace = GameSceneManager.Singleton() != null && GameSceneManager.Singleton().mCurrentLevel is GameSceneMainGame;
+        foreach (UIBase vUI in new List<UIBase>(m_UIMap.Values))
         {
-            if (vUI != null && (vUI == m_Showing || (!vRaceLeft && !vUI.IsHide)))
+            if (vUI == null || vUI == m_Showing || vUI.name == GlobalConst.UIMainInterface || (!vLeavingRace && !vUI.IsHide))
             {
-                vKept.Add(vUI);
+                continue;
             }
-            else if (vUI != null)
-            {
-                Destroy(vUI.gameObject);
-            }
-        }
-        m_UIMap.Clear();
-        m_ShowList.Clear();
-        foreach (UIBase vUI in vKept)
-        {
-            m_UIMap[vUI.gameObject.name] = vUI;
-            m_ShowList.Add(vUI);
+            m_UIMap.Remove(vUI.name);
+            m_ShowList.Remove(vUI);
+            Destroy(vUI.gameObject);
         }
         return null;
     }
 
+    /// <summary>
+    /// Destroys every loaded screen and tip (before a scene change); each is loaded again on its
+    /// next show.
+    /// </summary>
     private object OnHandleDestroyAllUI(object pSender)
     {
         foreach (UIBase vUI in m_UIMap.Values)
