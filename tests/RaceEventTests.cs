@@ -170,7 +170,7 @@ public class RaceEventTests : IDisposable
     [Fact]
     public void CarChallengeRaceEndsOnItsLapAndShowsItsResult()
     {
-        EnterMain("re10");
+        EnterMain("re20");
         OpenCarChallengeParking();
         Click("0/Button");
         Click("UICareerRacingPreparation_StartButton");
