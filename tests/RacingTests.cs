@@ -227,4 +227,34 @@ public class RacingTests : IDisposable
         Click("UIResultCount/OnClickMaskBg", 3);
         Assert.True(ClientSession.Shows("UIResultOnline"));
     }
+
+    [Fact]
+    public void RelayRaceNeedsThreeCarsAndRunsThemToItsResult()
+    {
+        EnterMain("relay", 5);
+        // The relay tile opens after career 1-1.
+        OpenMode("0/0");
+        Click("101/ClickLevelButton");
+        Click("UICareerRacingPreparation_StartButton");
+        RaceToResult("UIResultCareerNew");
+        Click("UIResultCareerNew/OnClickMaskBg", 5);
+        Click("UIUpdateCarInterface/OnClickReturn");
+        OpenMode("1/4");
+        Click("startGame");
+        Assert.Contains("RACE RELAY NOENOUGHCAR", Program.Screens());
+        Click("UITip_Button0");
+
+        Session session = m_Client.m_Server.SessionsOf(m_Account)[0];
+        GarageHandlers.AddCar(session, GarageHandlers.StateOf(session), 1002);
+        GarageHandlers.AddCar(session, GarageHandlers.StateOf(session), 1003);
+        Program.Command("wait 2", false);
+        OpenMode("1/4");
+        Assert.Contains("已拥有 3/3", Program.Screens());
+        Click("startGame");
+        Assert.Contains("m_RaceNameLabel: Relay 1", Program.Screens());
+        ulong copper = Player().m_Info.copper;
+        Click("UIRelayRacingStartInterface/startButton");
+        RaceToResult("UIResultRelayNew");
+        Assert.True(Player().m_Info.copper > copper);
+    }
 }

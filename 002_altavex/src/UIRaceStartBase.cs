@@ -103,6 +103,9 @@ public class UIRaceStartBase : UIRaceBase
         {
             RelayCarIDx RelayCar = new RelayCarIDx();
             RelayCar.car_idx = CarID;
+            // A relay race names its second and third cars as well (as NetReLoginFlow does).
+            RelayCar.car_idx2 = carIDs.Count > 1 ? carIDs[1] : 0;
+            RelayCar.car_idx3 = carIDs.Count > 2 ? carIDs[2] : 0;
             Req.condition.m_InnerUnion.relayCarIDs = RelayCar;
         }
         m_IsReqTransfer = true;
