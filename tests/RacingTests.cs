@@ -250,6 +250,15 @@ public class RacingTests : IDisposable
         Program.Command("wait 2", false);
         OpenMode("1/4");
         Assert.Contains("已拥有 3/3", Program.Screens());
+        // A slot opens the car picker: a car clicked leaves the three, and comes back when clicked again.
+        Click("button_1");
+        Click("UIRelayRaceSelectionCar/1002");
+        Click("UIRelayRaceSelectionCar/OnClickReturn");
+        Assert.Contains("已拥有 2/3", Program.Screens());
+        Click("button_3");
+        Click("UIRelayRaceSelectionCar/1002");
+        Click("UIRelayRaceSelectionCar/OnClickReturn");
+        Assert.Contains("已拥有 3/3", Program.Screens());
         Click("startGame");
         Assert.Contains("m_RaceNameLabel: Relay 1", Program.Screens());
         ulong copper = Player().m_Info.copper;
