@@ -153,6 +153,22 @@ namespace GameServerStandIn
         /// </summary>
         public static void SendRelationMail(Session from, uint receiver, EMailContentType type, byte modType, uint modValue)
         {
+            PostMail(from, receiver, type, modType, modValue, 0);
+        }
+
+        /// <summary>
+        /// A ranking mail (MAIL_CONTENT_TYPE_RANKING_* of the race mode) to a character whose
+        /// place on a level's ranking another player's race has taken: it names that player and
+        /// the receiver's new place, and opens the mode's screen (UIMessageDetail). Kept for the
+        /// receiver and, when it is online, sent to it with the mail list.
+        /// </summary>
+        public static void SendRankingMail(Session from, uint receiver, EMailContentType type, ushort position)
+        {
+            PostMail(from, receiver, type, 0, 0, position);
+        }
+
+        static void PostMail(Session from, uint receiver, EMailContentType type, byte modType, uint modValue, ushort position)
+        {
             Session to = s_Server.Sessions().Find(s => s.m_Character != null && s.m_Character.m_Info.char_id == receiver);
             SocialState state;
             lock (s_States)
@@ -168,35 +184,6 @@ namespace GameServerStandIn
                 mail.m_SenderName = from.m_Character.m_Info.name;
                 mail.m_ModType = modType;
                 mail.m_ModValue = modValue;
-                state.m_Mails.Add(mail);
-            }
-            if (to != null)
-            {
-                OnReqMailList(to, null);
-            }
-        }
-
-        /// <summary>
-        /// A ranking mail (MAIL_CONTENT_TYPE_RANKING_* of the race mode) to a character whose
-        /// place on a level's ranking another player's race has taken: it names that player and
-        /// the receiver's new place, and opens the mode's screen (UIMessageDetail). Kept for the
-        /// receiver and, when it is online, sent to it with the mail list.
-        /// </summary>
-        public static void SendRankingMail(Session from, uint receiver, EMailContentType type, ushort position)
-        {
-            Session to = s_Server.Sessions().Find(s => s.m_Character != null && s.m_Character.m_Info.char_id == receiver);
-            SocialState state;
-            lock (s_States)
-            {
-                state = GameServer.EntryOf(s_States, receiver);
-            }
-            lock (state)
-            {
-                Mail mail = new Mail();
-                mail.m_ID = s_NextMailID++;
-                mail.m_Type = (byte)type;
-                mail.m_Sender = from.m_Character.m_Info.char_id;
-                mail.m_SenderName = from.m_Character.m_Info.name;
                 mail.m_RankPosition = position;
                 state.m_Mails.Add(mail);
             }

@@ -535,7 +535,14 @@ namespace GameServerStandIn
             c.active_award_flag |= (ushort)(1 << rule);
             GarageHandlers.Grant(session, GarageHandlers.StateOf(session), GarageHandlers.UInt(row, "Reward_Type"), GarageHandlers.UInt(row, "Reward_ID"), GarageHandlers.UInt(row, "Reward_Value"));
             GarageHandlers.SendModification(session, UnitModType.UMT_active_award_flag, BitConverter.GetBytes(c.active_award_flag));
-            State state = StateOf(session);
+            SendActiveList(session, StateOf(session));
+        }
+
+        /// <summary>
+        /// ss2c.RepShowActiveList { is_over, ushort amount, elems: type, value }: the activeness counts.
+        /// </summary>
+        static void SendActiveList(Session session, State state)
+        {
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO);
             lock (state)
             {
@@ -579,18 +586,7 @@ namespace GameServerStandIn
                 }
             }
             session.Send(reply);
-            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_SHOW_ACTIVE_LIST_INFO);
-            lock (state)
-            {
-                reply.Put((byte)1);
-                reply.Put((ushort)state.m_Active.Count);
-                foreach (KeyValuePair<ActiveType, uint> pair in state.m_Active)
-                {
-                    reply.Put((byte)pair.Key);
-                    reply.Put(pair.Value);
-                }
-            }
-            session.Send(reply);
+            SendActiveList(session, state);
         }
 
         private static Achievement AchievementOf(State state, byte type)
