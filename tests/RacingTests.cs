@@ -165,6 +165,21 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
+    public void MaterialRaceChasesTheTankToItsResultAndBackToTheGoldScreen()
+    {
+        EnterMain("material", 5);
+        OpenMode("1/2");
+        Click("m_itemMater/OnClickItem");
+        Assert.Contains("m_RaceNameLabel: Material 1", Program.Screens());
+        Click("UICareerRacingPreparation_StartButton");
+        Assert.Contains("mHPLabel:", Program.Screens());
+        RaceToResult("UIGlodenRacingInterface");
+        // Nothing was picked up on the way: no reward screen, the stand-in paid the level's copper.
+        Assert.Equal(4, Player().m_Info.physical);
+        Assert.Contains("m_GoldCoinCount: " + Player().m_Info.copper, Program.Screens());
+    }
+
+    [Fact]
     public void ClassicRaceRunsFromItsSubModeMapToItsResult()
     {
         EnterMain("classic", 5);
