@@ -102,6 +102,20 @@ public class GarageJobsTests : IDisposable
     }
 
     /// <summary>
+    /// The refit button, the parts tab, the first part's slot (UnitOrder's order), then the refit
+    /// button again opens the part's upgrade screen.
+    /// </summary>
+    private static void OpenFirstPartUpgrade()
+    {
+        Click("UIMainInterface_CarModificationButton");
+        Opened("UIUpdateCarInterface");
+        Click("UIUpdateCar_SubUnitBtn");
+        Click("m_InitNode/Item_" + (DataConfigUnitOrder.Singleton().GetConfigInfo(2, 1).Order - 1));
+        Click("UIUpdateCarInterface/UIMainInterface_CarModificationButton");
+        Opened("UIPartUpGrade2");
+    }
+
+    /// <summary>
     /// Waits for the screen and the moment its buttons take to be hooked.
     /// </summary>
     private static void Opened(string screen)
@@ -355,12 +369,7 @@ public class GarageJobsTests : IDisposable
         // The parts tab's slot, then the refit button opens the part's upgrade screen with the
         // first material picked; its upgrade button composes the part into the next level, for
         // gold coins the 4000 held do not cover.
-        Click("UIMainInterface_CarModificationButton");
-        Opened("UIUpdateCarInterface");
-        Click("UIUpdateCar_SubUnitBtn");
-        Click("m_InitNode/Item_" + (DataConfigUnitOrder.Singleton().GetConfigInfo(2, 1).Order - 1));
-        Click("UIUpdateCarInterface/UIMainInterface_CarModificationButton");
-        Opened("UIPartUpGrade2");
+        OpenFirstPartUpgrade();
         Click("UIPartUpGrade2/OnUpGradeBtnClicked");
         Assert.True(Tip("SHOP_21"));
         Assert.Equal(part.ID, m_State.m_Cars[0].m_Parts[0].m_Type);
@@ -468,12 +477,7 @@ public class GarageJobsTests : IDisposable
         SubUnitConfigInfo part = DataConfigSubUnit.Singleton().getSubUnitConfigInfo(20012);
         m_State.m_Cars[0].m_Parts[0].m_Type = part.ID;
         GarageHandlers.SendCarList(m_Session, m_State);
-        Click("UIMainInterface_CarModificationButton");
-        Opened("UIUpdateCarInterface");
-        Click("UIUpdateCar_SubUnitBtn");
-        Click("m_InitNode/Item_" + (DataConfigUnitOrder.Singleton().GetConfigInfo(2, 1).Order - 1));
-        Click("UIUpdateCarInterface/UIMainInterface_CarModificationButton");
-        Opened("UIPartUpGrade2");
+        OpenFirstPartUpgrade();
 
         // The part opens on the star tab, whose button wants the blueprint and two turbo fragments;
         // with them the part becomes its two-star form.

@@ -241,20 +241,30 @@ public class PlatformTests : IDisposable
     }
 
     /// <summary>
-    /// Release start with the JSON portal holding player1 (token1, password secret1) and its
-    /// partner sign-in; the login screen's account button opens the partner sign-in
-    /// (UIAccountHongKong), where the account and the password are typed and sent.
+    /// The JSON portal's settings (GoogleHK, id 100, on a free port) holding player1 with token1
+    /// and the partner sign-in password secret1.
     /// </summary>
-    private ClientSession StartAccountSignIn(string password)
+    private static PortalSettings JsonPortalHoldingPlayer1()
     {
         PortalSettings vPortal = new PortalSettings();
         vPortal.m_Port = 0;
         vPortal.m_JsonPlatforms.Add("100");
         vPortal.m_JsonKeys.Add("YOUR_PLATFORM_PRIVATE_KEY");
         vPortal.m_JsonKeys.Add("<pay-sign-key>");
-        vPortal.m_PayKeys.Add("<PAY_SECRET>");
         vPortal.m_Accounts["player1"] = "token1";
         vPortal.m_Passwords["player1"] = "secret1";
+        return vPortal;
+    }
+
+    /// <summary>
+    /// Release start with the JSON portal holding player1 (token1, password secret1) and its
+    /// partner sign-in; the login screen's account button opens the partner sign-in
+    /// (UIAccountHongKong), where the account and the password are typed and sent.
+    /// </summary>
+    private ClientSession StartAccountSignIn(string password)
+    {
+        PortalSettings vPortal = JsonPortalHoldingPlayer1();
+        vPortal.m_PayKeys.Add("<PAY_SECRET>");
         m_Portal = new PortalServer(vPortal);
         m_Portal.Start();
         ServerSettings vSettings = new ServerSettings();
@@ -328,14 +338,8 @@ public class PlatformTests : IDisposable
     [Fact]
     public void GuestBindsAnAccountThatThenEntersTheGuestsCharacter()
     {
-        PortalSettings vPortal = new PortalSettings();
-        vPortal.m_Port = 0;
-        vPortal.m_JsonPlatforms.Add("100");
+        PortalSettings vPortal = JsonPortalHoldingPlayer1();
         vPortal.m_LoginKeys.Add("<TOURIST_LOGIN_SECRET>");
-        vPortal.m_JsonKeys.Add("YOUR_PLATFORM_PRIVATE_KEY");
-        vPortal.m_JsonKeys.Add("<pay-sign-key>");
-        vPortal.m_Accounts["player1"] = "token1";
-        vPortal.m_Passwords["player1"] = "secret1";
         m_Portal = new PortalServer(vPortal);
         m_Portal.Start();
         ServerSettings vSettings = new ServerSettings();
