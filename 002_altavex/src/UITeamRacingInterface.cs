@@ -187,7 +187,7 @@ public class UITeamRacingInterface : UIRaceBase
                 // The page object's name is its page index; OnCenterChanged parses it back with
                 // Convert.ToInt32, so it must stay a plain integer string.
                 m_Page.name = pageCount.ToString();
-                m_Page.InitLevelWithInfoList(pageCount, (i + 1) / m_ColumnLimit, pageInfo, this, mPath, 0);
+                m_Page.InitLevelWithInfoList(pageCount, pageCount + 1, pageInfo, this, mPath, 0);
                 // pageInfo is cleared right after InitLevelWithInfoList receives it, so the page
                 // must not keep this list object.
                 pageInfo.Clear();

@@ -180,7 +180,8 @@ namespace GameServerStandIn
         /// as the settings' car_team_race says; the daily reward race as big_award_race says), then for each race mode but the career
         /// an ss2c.RepGlobalInstanceList { is_finish, competition_type, level, ushort amount,
         /// GlobalSceneEle { id, scene_id, car_id } } of its levels in the Instance table; an owners'
-        /// race level's id is its car (Unlock_CarsID) - 1001.
+        /// race level's id is its car (Unlock_CarsID) - 1001, a fleet race level's its place in the list (the
+        /// member's branch_integer slot).
         /// </summary>
         public static void SendLoginLists(Session session)
         {
@@ -254,10 +255,11 @@ namespace GameServerStandIn
                 reply.Put((byte)mode.Key);
                 reply.Put((byte)0);
                 reply.Put((ushort)mode.Value.Count);
-                foreach (XmlElement row in mode.Value)
+                for (int i = 0; i < mode.Value.Count; i++)
                 {
+                    XmlElement row = mode.Value[i];
                     uint car = GarageHandlers.UInt(row, "Unlock_CarsID");
-                    reply.Put(mode.Key == (uint)CompetitionType.eCAR_MASTER_COMPETITION && car >= 1001 ? car - 1001 : 0u);
+                    reply.Put(mode.Key == (uint)CompetitionType.eCAR_MASTER_COMPETITION && car >= 1001 ? car - 1001 : mode.Key == (uint)CompetitionType.eCARTEAM_COMPETITION ? (uint)i : 0u);
                     reply.Put(GarageHandlers.UInt(row, "ID"));
                     reply.Put(car);
                 }

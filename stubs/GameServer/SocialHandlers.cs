@@ -53,6 +53,7 @@ namespace GameServerStandIn
             public byte m_Level = 1;
             public uint m_Funds;
             public uint m_ShopLv = 1;
+            public uint m_MaintainTime;
             public GroupJoinType m_JoinType = GroupJoinType.GROUP_JOIN_TYPE_NULL;
             public string m_Placard = string.Empty;
             public List<FleetMember> m_Members = new List<FleetMember>();
@@ -775,6 +776,9 @@ namespace GameServerStandIn
                             OnUpgrade(session, lv);
                         }
                         break;
+                    case CarTeamEventType.GROUP_EVENT_TYPE_MAINTAINING_TYPE:
+                        OnMaintain(session);
+                        break;
                     case CarTeamEventType.CAR_TEAM_EVENT_TYPE_QUIT:
                         OnQuit(session);
                         break;
@@ -803,7 +807,7 @@ namespace GameServerStandIn
             reply.Put(fleet.m_Leader);
             reply.Put(fleet.m_Funds);
             reply.Put(fleet.m_Level);
-            reply.Put((uint)0);
+            reply.Put(fleet.m_MaintainTime);
             reply.Put(fleet.m_Placard, 193);
             reply.Put((uint)0);
             reply.Put((uint)0);
@@ -1160,6 +1164,32 @@ namespace GameServerStandIn
                 reply.Put((byte)CarTeamEventType.GROUP_EVENT_TYPE_UP_LEVEL_TYPE);
                 reply.Put(fleet.m_Funds);
                 reply.Put(fleet.m_Level);
+            });
+        }
+
+        /// <summary>
+        /// MAINTAINING_TYPE: a leader, vice leader or manager pays the upkeep of its level's Team.xml
+        /// row (Keep_Value) from the funds, which keeps the team up for a day from now (or from the
+        /// end of the upkeep still running); every member online gets MAINTAINING_TYPE
+        /// { maintain_time, group_funds }. Others are ignored.
+        /// </summary>
+        private static void OnMaintain(Session session)
+        {
+            Fleet fleet = FleetOf(session);
+            FleetMember self = fleet == null ? null : fleet.m_Members.Find(m => m.m_CharID == session.m_Character.m_Info.char_id);
+            XmlElement row = GarageHandlers.Row("Team", "Lvl", fleet == null ? 0u : fleet.m_Level);
+            if (self == null || self.m_Purview == PurviewType.GROUP_PURVIEW_TYPE_MEMBER || row == null
+                || fleet.m_Funds < GarageHandlers.UInt(row, "Keep_Value"))
+            {
+                return;
+            }
+            fleet.m_Funds -= GarageHandlers.UInt(row, "Keep_Value");
+            fleet.m_MaintainTime = Math.Max(fleet.m_MaintainTime, GameServer.Now()) + 86400;
+            Broadcast(fleet, 0, GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT, reply =>
+            {
+                reply.Put((byte)CarTeamEventType.GROUP_EVENT_TYPE_MAINTAINING_TYPE);
+                reply.Put(fleet.m_MaintainTime);
+                reply.Put(fleet.m_Funds);
             });
         }
 
