@@ -85,6 +85,9 @@ public class UICareerMapPageManager : Controller
         TargetArrow.gameObject.SetActive(false);
         m_AniCallBack = CallBack;
         storyID = StoryID;
+        rewardInfo = new UIResultRewardInfo();
+        rewardInfo.m_IsChapterReward = true;
+        rewardInfo.m_rewardInfoList = DataConfigChapterGift.Singleton().GetGiftInfo(StoryID).Reward;
         hadPlayedLevelID = CurrentRefresh;
         newUnLockLevelID = CurrentUnLockLevel;
         for (int i = 0; i < listLevel.Count ; i ++)

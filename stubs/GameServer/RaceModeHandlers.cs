@@ -126,6 +126,7 @@ namespace GameServerStandIn
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CALC_RESULT_AT_ONCE, OnReqCalcResultAtOnce);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CALC_RESULT_MULTIPLE, OnReqCalcResultMultiple);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_TOTAL_OFFER_REWARD_TIMES, OnReqTotalOfferRewardTimes);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CHATER_REWARD, OnReqChaterReward);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_INS_CAR_AI_INFO, OnReqInsAICarInfo);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_CHALLENGE_INFO_LIST, OnReqCarChallengeInfoList);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_CHALLENGE_ACCEPT_AWARD, OnReqCarChallengeAcceptAward);
@@ -267,6 +268,45 @@ namespace GameServerStandIn
             }
         }
         #endregion
+
+        /// <summary>
+        /// c2ss.ReqChaterReward { byte rule_idx } (the ChaterGift row) → ss2c.RepCarrerChaterReward
+        /// { is_success }: with 30 stars (UICareerMapPageManager's full chapter) on the kept races of
+        /// the row's chapter (career levels of that SubType, stars by the pass list's rule) and the
+        /// chapter's bit of chater_reward_flag clear, the row's reward is given and the bit set.
+        /// </summary>
+        private static void OnReqChaterReward(Session session, ByteArray bin)
+        {
+            byte rule;
+            bin.Get_(out rule);
+            XmlElement gift = GarageHandlers.Row("ChaterGift", "ID", rule);
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            uint chapter = gift == null ? 0 : GarageHandlers.UInt(gift, "Chater");
+            int stars = 0;
+            lock (s_Results)
+            {
+                foreach (RaceResult r in s_Results)
+                {
+                    XmlElement level = GarageHandlers.Row("Instance", "ID", r.m_Scene);
+                    if (r.m_CharID == c.char_id && r.m_Mode == CompetitionType.eCAREER_COMPETITION && level != null
+                        && GarageHandlers.UInt(level, "SubType") == chapter && r.m_Ranking >= 1 && r.m_Ranking <= 3)
+                    {
+                        stars += 4 - r.m_Ranking;
+                    }
+                }
+            }
+            uint bit = chapter == 0 ? 0 : 1u << (int)(chapter - 1);
+            bool success = bit != 0 && stars >= 30 && (c.chater_reward_flag & bit) == 0;
+            if (success)
+            {
+                c.chater_reward_flag |= bit;
+                GarageHandlers.Grant(session, GarageHandlers.StateOf(session), GarageHandlers.UInt(gift, "Reward_Type"), GarageHandlers.UInt(gift, "Reward_ID"), GarageHandlers.UInt(gift, "Reward_Value"));
+                GarageHandlers.SendModification(session, zenvodor.app.unit.UnitModType.UMT_chater_reward_flag, BitConverter.GetBytes(c.chater_reward_flag));
+            }
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CARRER_CHATER_REWARD);
+            reply.Put((byte)(success ? 1 : 0));
+            session.Send(reply);
+        }
 
         #region 战绩
         private static ModeState StateOf(uint id)
