@@ -21,7 +21,7 @@ public class SocialJobsTests : IDisposable
     /// <summary>
     /// A new character with the shipped settings' starting stamina and money.
     /// </summary>
-    private void Start(string account, byte startVipLevel = 0, bool dailyLogin = false)
+    private void Start(string account, byte startVipLevel = 0, bool dailyLogin = false, bool carTeamRace = false)
     {
         ServerSettings settings = new ServerSettings();
         settings.m_ConfigFolder = ConfigFolder();
@@ -31,6 +31,7 @@ public class SocialJobsTests : IDisposable
         settings.m_StartDiamonds = 500;
         settings.m_StartVipLevel = startVipLevel;
         settings.m_DailyLoginAwards = dailyLogin;
+        settings.m_CarTeamRace = carTeamRace;
         m_Client = new ClientSession("social-jobs-tests", settings);
         m_Server = m_Client.m_Server;
         RunUntil(() => ClientSession.Shows("UILogin"));
@@ -176,6 +177,14 @@ public class SocialJobsTests : IDisposable
     /// </summary>
     private void CreateFleet(string account, string name)
     {
+        OpenFleet(account);
+        Click("UIMainInterface_ShowFleetButton");
+        Assert.True(ClientSession.WaitFor("UIFleet2"));
+        CreateFromFleetScreen(name);
+    }
+
+    private void OpenFleet(string account)
+    {
         Session session = SessionOf(account);
         Net.ByteArray pass = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_PASS_INFO);
         pass.Put((byte)1);
@@ -188,9 +197,10 @@ public class SocialJobsTests : IDisposable
         pass.Put((ushort)0);
         session.Send(pass);
         RunUntil(() => FleetDataManager.Instance.CanOpenFleet(false));
+    }
 
-        Click("UIMainInterface_ShowFleetButton");
-        Assert.True(ClientSession.WaitFor("UIFleet2"));
+    private void CreateFromFleetScreen(string name)
+    {
         Click("UIFleet2/m_contentList/List/OnClickCreateCarTeam");
         Program.Command("type UIFleetCreateWorld/m_txtName " + name, false);
         Click("UIFleetCreateWorld/OnClickCreate");
@@ -244,6 +254,49 @@ public class SocialJobsTests : IDisposable
         RunUntil(() => FleetMyData.Instance().GetMyMemberData.contribution == 50);
         Click("item2/OnClickBuy");
         Assert.True(ClientSession.WaitFor("FLEET SHOP 9"));
+    }
+
+    [Fact]
+    public void FleetRaceIsRefusedWithoutAFleetThenRunsToItsResult()
+    {
+        Start("s9", 1, false, true);
+        OpenFleet("s9");
+        Click("UIMainInterface_StartGameButton");
+
+        // Without a fleet the tile refuses and offers the fleet screen, where one is created.
+        Click("1/6");
+        Assert.True(ClientSession.WaitFor("CAR TEAM 30"));
+        Click("UITip_Button0");
+        Assert.True(ClientSession.WaitFor("UIFleet2"));
+        CreateFromFleetScreen("Meteors");
+
+        // The race needs the fleet kept up: the leader donates and pays the upkeep.
+        Click("tag_1/m_uiTog");
+        Click("UIFleet2/m_contentList/Manage/OnClickDonate");
+        Click("UIFleetDonate/OnClickDiamond");
+        Program.Command("type UIFleetDonate/m_numLabel 30", false);
+        Click("UIFleetDonate/OnClickDonate");
+        RunUntil(() => FleetMyData.Instance().funds == 30);
+        Click("UIFleetDonate/OnClickExit");
+        Click("UIFleet2/m_contentList/Manage/OnClickMaintain");
+        Click("UIFleetMaintain/OnClickMaintain");
+        RunUntil(() => FleetDataManager.Instance.GetIsInMaintainingTime());
+        Click("UIFleetMaintain/OnClickExit");
+        Click("UIFleet2/m_TitlePanelControl/returnButton");
+
+        // The tile opens the stage map; the first stage races to the fleet result and pays.
+        ulong copper = SessionOf("s9").m_Character.m_Info.copper;
+        Click("1/6");
+        Click("601/ClickButton");
+        Click("UIOwnerRacingPreparation_StartButton");
+        for (int i = 0; i < 30 && !ClientSession.Shows("UIResultCount"); i++)
+        {
+            Program.Command("wait 5", false);
+        }
+        Program.Command("wait 3", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultCarTeamNew"));
+        Assert.Equal(copper + 500UL, SessionOf("s9").m_Character.m_Info.copper);
     }
 
     [Fact]
