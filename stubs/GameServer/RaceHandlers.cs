@@ -2,6 +2,7 @@
 // result, the speed check and buying extra time in a race. The result is worked out from what the client
 // reports (rank, time) and the client's tables.
 using System;
+using System.Xml;
 using Net;
 
 namespace GameServerStandIn
@@ -102,8 +103,10 @@ namespace GameServerStandIn
             Console.WriteLine("session " + session.m_ID + ": result of " + instance + ": rank " + ranking + ", " + costTime + " ms, " + star + " stars");
 
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
+            XmlElement level = GarageHandlers.Row("Instance", "ID", instance);
+            bool fleetRace = level != null && GarageHandlers.UInt(level, "MainType") == (uint)zenvodor.app.scene.CompetitionType.eCARTEAM_COMPETITION;
             reply.Put((byte)1);             // is_finish
-            reply.Put((byte)0);             // compition_type: an ordinary race
+            reply.Put((byte)(fleetRace ? zenvodor.app.scene.CompetitionType.eCARTEAM_COMPETITION : 0));    // compition_type: ordinary or fleet race
             reply.Put(star);
             reply.Put((byte)0);             // cup_amount
             uint copper = CharacterHandlers.RaceCopper(instance, star);
@@ -112,7 +115,19 @@ namespace GameServerStandIn
             reply.Put(0u);                  // material_id
             reply.Put(0u);                  // drawing_id
             reply.Put(costTime);            // score
-            reply.appendMargin(38);
+            if (fleetRace)
+            {
+                // A fleet race: its first win on the level, the fleet's level (the result screen's
+                // TeamRace.xml row), then the padding of that block.
+                SocialHandlers.Fleet fleet = SocialHandlers.FleetOf(session);
+                reply.Put((byte)(star > 0 && !RaceModeHandlers.HasWon(session.m_Character.m_Info.char_id, instance) ? 1 : 0));
+                reply.Put(fleet == null ? (byte)0 : fleet.m_Level);
+                reply.appendMargin(36);
+            }
+            else
+            {
+                reply.appendMargin(38);
+            }
             reply.appendMargin(3);          // worldResult.rank
             reply.appendMargin(16);         // worldResult.rank_list
             reply.Put((ushort)0);           // amount of star conditions

@@ -308,6 +308,17 @@ namespace GameServerStandIn
             session.Send(reply);
         }
 
+        /// <summary>
+        /// Whether the character has a kept race on the level that earned a star.
+        /// </summary>
+        public static bool HasWon(uint charID, uint instance)
+        {
+            lock (s_Results)
+            {
+                return s_Results.Exists(r => r.m_CharID == charID && r.m_Scene == instance && r.m_Ranking >= 1 && r.m_Ranking <= 3);
+            }
+        }
+
         #region 战绩
         private static ModeState StateOf(uint id)
         {

@@ -697,7 +697,7 @@ namespace GameServerStandIn
             }
         }
 
-        private static Fleet FleetOf(Session session)
+        public static Fleet FleetOf(Session session)
         {
             Fleet fleet;
             s_Fleets.TryGetValue(StateOf(session).m_FleetID, out fleet);
