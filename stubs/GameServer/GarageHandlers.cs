@@ -1801,7 +1801,8 @@ namespace GameServerStandIn
         /// c2ss.ReqLotteryAward { rule_idx }: a draw of the TigerCost row rule_idx (the lottery
         /// screen's gold and coin draws), paid Cost_Value of the attribute Cost_ID as the client
         /// checks it; Indiana_Count prizes of the Tiger table are given → RepLotteryAwardList of
-        /// that rule { lattice_idx = the prize's LotID, count, expend }, empty when not paid.
+        /// that rule { lattice_idx = the prize's LotID, count, expend }, empty when not paid. A coin
+        /// draw counts in lottery_copper_count, up to the VIP row's LotteryCount.
         /// </summary>
         private static void OnReqLotteryAward(Session session, ByteArray bin)
         {
@@ -1809,7 +1810,16 @@ namespace GameServerStandIn
             bin.Get_(out rule);
             XmlElement cost = Row("TigerCost", "ID", rule);
             List<XmlElement> prizes = Table("Tiger");
-            bool paid = cost != null && prizes.Count > 0 && Spend(session, UInt(cost, "Cost_ID"), UInt(cost, "Cost_Value"));
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            bool copper = cost != null && UInt(cost, "Cost_ID") == (uint)UnitModType.UMT_copper;
+            XmlElement vip = Row("VIP", "ID", c.vip_level);
+            bool paid = cost != null && prizes.Count > 0 && (!copper || vip == null || c.lottery_copper_count < UInt(vip, "LotteryCount"))
+                && Spend(session, UInt(cost, "Cost_ID"), UInt(cost, "Cost_Value"));
+            if (paid && copper)
+            {
+                c.lottery_copper_count++;
+                SendModification(session, UnitModType.UMT_lottery_copper_count, new byte[] { c.lottery_copper_count });
+            }
             int draws = paid ? (int)Math.Max(1u, UInt(cost, "Indiana_Count")) : 0;
             GarageState state = StateOf(session);
             List<XmlElement> won = new List<XmlElement>();
