@@ -282,7 +282,7 @@ public class GarageJobsTests : IDisposable
     public void DiamondDrawOfTheLotteryIsPaidAndGivesItsPrize()
     {
         EnterMain("gj41", 1001);
-        DataUserInfo user = GiveMoney(0, 1000);
+        DataUserInfo user = GiveMoney(5000, 1000);
         PassCareer(DataConfigGame.lottery_open_copy_id, (byte)DataConfigGame.lottery_open_copy_star);
         LotteryConfigInfoStyle draw = DataConfigLotteryStyle.Singleton().GetConfigInfo(UILotteryMain.LOTTERY_TYPE_GOLD);
         m_Probe.Watch(GameEvent.EventLottery.EVENT_LOTTERY_COMEBACK);
@@ -298,6 +298,15 @@ public class GarageJobsTests : IDisposable
         ulong won = prize.TypeArr[0] == 1 && prize.IDArr[0] == (uint)zenvodor.app.unit.UnitModType.UMT_gold ? prize.ValueArr[0] : 0;
         RunUntil(() => user.DiamondCount == 1000 - (ulong)draw.Cost_Value + won);
         Assert.True(ClientSession.WaitFor(prize.Title));
+
+        // Once the wheel stops, the coin draw is VIP 0's one (VIP.xml LotteryCount): a second
+        // one is refused.
+        Program.Command("wait 8", false);
+        Click("OnClickStyle1");
+        RunUntil(() => user.lottery_copper_count == 1);
+        Program.Command("wait 8", false);
+        Click("OnClickStyle1");
+        Assert.True(Tip("UILottery_3"));
     }
 
     [Fact]
