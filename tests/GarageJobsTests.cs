@@ -327,14 +327,16 @@ public class GarageJobsTests : IDisposable
     {
         EnterMain("gj13b", 1001);
 
-        // The shop's paint tab lists the paint goods (list 15); a cell opens the car preview.
+        // The shop's paint tab lists the paint goods (list 15); a cell opens the car preview with
+        // the good's paint on its car.
         Click("UIMainInterface_OpenShopButton");
         Opened("UIShop");
         Click("UIShop/m_TitlePanel/m_grid/2");
         Click("Item_0/OnClickItem");
         Opened("UIPreviewCar");
         ShopConfigInfo paint = (ShopConfigInfo)DataConfigShop.Singleton().getShopInfoList(15)[0];
-        Assert.True(ClientSession.WaitFor(paint.Name));
+        Assert.True(ClientSession.WaitFor("txt_paintName: " + DataConfigCarPaint.Singleton().getConfigInfo(paint.ID).Name));
+        Assert.True(ClientSession.WaitFor("txt_carName: " + DataConfigCar.Singleton().getCarConfigInfo((uint)paint.Slot).Name));
     }
 
     [Fact]

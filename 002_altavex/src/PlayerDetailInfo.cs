@@ -94,9 +94,7 @@ public class PlayerDetailInfo
             }
             PlayerCarInfo car = new PlayerCarInfo();
             car.car_id = config.TypeId;
-            car.car_cfg = config;
             car.paint_id = info.bin_look_race_car_suit_paint[i];
-            car.paint_cfg = DataConfigCarPaint.Singleton().getConfigInfo(car.paint_id);
             car.score = (int)scores[i];
             car_list.Add(car);
         }

@@ -180,7 +180,13 @@ namespace UnityEngine
                     Type type = TypeFinder.Find(words[i]);
                     if (type != null && !type.IsAbstract && at.gameObject.GetComponent(type) == null)
                     {
-                        filled.Add(at.gameObject.AddComponent(type));
+                        Component added = at.gameObject.AddComponent(type);
+                        if (added is Renderer)
+                        {
+                            // Missing art: the renderer's material is blank.
+                            ((Renderer)added).sharedMaterial = new Material();
+                        }
+                        filled.Add(added);
                     }
                 }
             }
@@ -393,7 +399,7 @@ namespace UnityEngine
 
         // Fills the serialized fields as the engine does when it reads an object: Component/GameObject
         // references get a blank child named after the field (a script there gets its own fields filled the same
-        // way, six levels down), strings "", arrays and lists empty.
+        // way, six levels down), materials blank, strings "", arrays and lists empty.
         internal static void FillReferences(Component component, int depth)
         {
             for (Type type = component.GetType(); type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
@@ -463,6 +469,11 @@ namespace UnityEngine
                     else if (ft == typeof(Transform))
                     {
                         field.SetValue(component, Child(component, field.Name));
+                    }
+                    else if (ft == typeof(Material))
+                    {
+                        // Missing art: a blank material.
+                        field.SetValue(component, new Material());
                     }
                     else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && depth < 6)
                     {
