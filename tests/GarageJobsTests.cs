@@ -257,6 +257,30 @@ public class GarageJobsTests : IDisposable
     }
 
     [Fact]
+    public void KeyIsUsedInTheBackpackForItsCarAndAMissileIsRefused()
+    {
+        EnterMain("gj17u", 1001);
+        ItemConfigInfo key = DataConfigItem.Singleton().getItemConfigInfo(3001);
+        ItemConfigInfo missile = DataConfigItem.Singleton().getItemConfigInfo(3007);
+        // As the mystic shop sells them.
+        GarageHandlers.AddItem(m_Session, m_State, key.ID, 1, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        GarageHandlers.AddItem(m_Session, m_State, missile.ID, 1, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        ItemDataManager items = ItemDataManager.Instance;
+        RunUntil(() => items.GetHasItemCount(key.ID) == 1 && items.GetHasItemCount(missile.ID) == 1);
+
+        // A race item is not used in the pack; the key's cell uses it for its car.
+        Click("UIMainInterface_OpenPackButton");
+        Opened("UIPack");
+        Click(PackCell(missile.ID) + "/OnClickItem");
+        Assert.True(ClientSession.WaitFor("m_MessageLabel: " + string.Format(Localization.Get("ITEM_10"), missile.colorName)));
+        Click("UITip_Button0");
+        Click(PackCell(key.ID) + "/OnClickItem");
+        uint car = key.FunctionValue(ItemFunctionType.ITEM_FUN_TYPE_CAR_ID);
+        RunUntil(() => DataUserManager.Singleton().GetUserCarPort().GetIsOwnCar(car) && items.GetHasItemCount(key.ID) == 0);
+        Assert.Equal(1, items.GetHasItemCount(missile.ID));
+    }
+
+    [Fact]
     public void GoodsBoughtInTheSecretShopArePaidAndTheShopRefreshes()
     {
         EnterMain("gj40", 1001);

@@ -1011,7 +1011,8 @@ namespace GameServerStandIn
 
         /// <summary>
         /// The effects of using one item: its Item row's Function_Type / Function_Value pairs
-        /// (UseEffectType: 1 an item, 2 a car, 4 gold coins, 5 diamonds, 6 a girl, 10 honour).
+        /// (UseEffectType: 1 an item, 2 a car, 4 gold coins, 5 diamonds, 6 a girl, 10 honour); a 1
+        /// naming a Car row is that car (the client's ItemFunctionType car id, a car key).
         /// </summary>
         private static List<uint[]> UseEffects(uint itemType)
         {
@@ -1027,7 +1028,12 @@ namespace GameServerStandIn
                 uint type;
                 if (uint.TryParse(types[i], out type))
                 {
-                    effects.Add(new uint[] { type, UInt(row, "Function_Value", i) });
+                    uint value = UInt(row, "Function_Value", i);
+                    if (type == (uint)UseEffectType.USE_ITEM_EFFECT_SPECIFY_ITEM && Row("Car", "Id", value) != null)
+                    {
+                        type = (uint)UseEffectType.USE_ITEM_EFFECT_SPECIFY_CAR;
+                    }
+                    effects.Add(new uint[] { type, value });
                 }
             }
             return effects;
