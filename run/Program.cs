@@ -163,6 +163,10 @@ public static class Program
         {
             go.SetActive(true);
         }
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            LocalNotifications.RegisterApp(objects[3]);
+        }
     }
 
     // MainGreenHand's inspector values, which the boot scene held: the tutorial level of the config tables (the

@@ -34,10 +34,12 @@ public class PlatformsPortal_iOS : PlatformsPortalBase
 
     protected override void OnEnable()
     {
+        RegistEvent(GameEvent.SysEvent.EVENT_SYS_IOS_INIT_PUSH, OnHandleDeviceTokenCallBack);
     }
 
     protected override void OnDisable()
     {
+        UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_IOS_INIT_PUSH, OnHandleDeviceTokenCallBack);
     }
 
     protected override object OnHandleShowVideoTape(object pSender)

@@ -1,6 +1,9 @@
 // Stand-in for the phone's local notification service (the native side of the client's Notification_IOS
-// bridge): nothing pops up; each reminder scheduled or cancelled is kept and written to the log.
+// bridge): nothing pops up; each reminder scheduled or cancelled is kept and written to the log. On an iPhone it
+// registers the app at start and hands it the device token, as the native app does.
 using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
 using UnityEngine;
 
 public static class LocalNotifications
@@ -35,5 +38,16 @@ public static class LocalNotifications
             Scheduled.Clear();
         }
         Debug.Log("[notification] cancelled all");
+    }
+
+    /// <summary>
+    /// The app registered for notifications at start: the phone gives the app's object its device token
+    /// (64 hex digits, from the device id) through GetNotificationDeviceToken.
+    /// </summary>
+    public static void RegisterApp(GameObject app)
+    {
+        string token = System.Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(SystemInfo.deviceUniqueIdentifier))).ToLowerInvariant();
+        Debug.Log("[notification] device token " + token);
+        app.SendMessage("GetNotificationDeviceToken", token, SendMessageOptions.DontRequireReceiver);
     }
 }
