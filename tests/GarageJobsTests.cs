@@ -443,6 +443,30 @@ public class GarageJobsTests : IDisposable
     }
 
     [Fact]
+    public void GirlUseIsBoughtOnTheShopsGirlTabAndRefusedWithoutDiamonds()
+    {
+        EnterMain("gj18b", 1001);
+        ModelConfigInfo girl = DataConfigModel.Singleton().GetModelConfigInfo(100101);
+        CarGirlDataManager girls = CarGirlDataManager.Singleton();
+        DataUserInfo user = GiveMoney(girl.ActiveValue, girl.BuyCostValue - 1);
+
+        // The shop's girl tab lists the girls as buy rows: the first girl's row activates her,
+        // then buys her a use, for diamonds the character lacks at first.
+        Click("UIMainInterface_OpenShopButton");
+        Opened("UIShop");
+        Click("UIShop/m_TitlePanel/m_grid/3");
+        Click("Girl_0/OnClickBuy");
+        RunUntil(() => girls.GetGirlInfo(girl.MainID) != null);
+        Click("Girl_0/OnClickBuy");
+        Assert.True(ClientSession.WaitFor("UITipText: " + Localization.Get("SHOP_0")));
+
+        GiveMoney(0, girl.BuyCostValue + 100);
+        Click("Girl_0/OnClickBuy");
+        RunUntil(() => girls.GetGirlInfo(girl.MainID).m_Elem.remainTimes == 1);
+        RunUntil(() => user.DiamondCount == 100);
+    }
+
+    [Fact]
     public void FragmentsAreComposedInTheBackpackAndRefusedWithoutGoldCoins()
     {
         EnterMain("gj17c", 1001);

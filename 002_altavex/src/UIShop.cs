@@ -285,8 +285,8 @@ public class UIShop : UIBase
 
 
     /// <summary>
-    /// Maps a shop type to a tab: 5 to tab 0, 1 to tab 1, 15 to tab 2, anything else to tab 0. The
-    /// list then shows the selected tab's id, not the type passed in.
+    /// Maps a shop type to a tab: 5 to tab 0, 1 to tab 1, 15 to tab 2, 4 to tab 3, anything else to
+    /// tab 0. The list then shows the selected tab's id, not the type passed in.
     /// </summary>
     private object showShop(object type)
     {
@@ -302,6 +302,9 @@ public class UIShop : UIBase
             case 15:
                 showTitleScript.setTabSelectedByIndex(2);
                 break;
+            case 4:
+                showTitleScript.setTabSelectedByIndex(3);
+                break;
             default:
                 showTitleScript.setTabSelectedByIndex(0);
                 break;
@@ -311,7 +314,7 @@ public class UIShop : UIBase
     }
 
     /// <summary>
-    /// The three tabs are added in this order, so the tab indexes used in showShop rely on it.
+    /// The four tabs are added in this order, so the tab indexes used in showShop rely on it.
     /// </summary>
     private void getTitleInfoList()
     {
@@ -322,6 +325,7 @@ public class UIShop : UIBase
         m_titleList.Add(getTabInfo(ShopType.Shop_Diamond, Localization.Get("CURRENCY_DIAMOND")));
         m_titleList.Add(getTabInfo(ShopType.Shop_Gold, Localization.Get("CURRENCY_GOLD")));
         m_titleList.Add(getTabInfo(ShopType.Shop_Graph, Localization.Get("SHOP_49")));
+        m_titleList.Add(getTabInfo(ShopType.Shop_Girl, Localization.Get("GIRL_15")));
     }
 
     private TitleTabInfo getTabInfo(ShopType id, string title)
@@ -360,11 +364,11 @@ public class UIShop : UIBase
 
     private void getGirlInfoList()
     {
-        int len = DataConfigModel.Singleton().m_InfoList.Count;
+        int len = DataConfigModel.Singleton().m_typeList.Count;
         ModelConfigInfo info;
         for (int i = 0; i < len; i++)
         {
-            info = DataConfigModel.Singleton().m_InfoList[i];
+            info = DataConfigModel.Singleton().m_typeList[i];
             m_ItemInfoList.Add(info);
         }
     }

@@ -51,6 +51,9 @@ namespace GameServerStandIn
             public uint m_ID;
             public byte m_Level = 1;
             public uint m_Exp;
+            // Uses bought (ReqBuyCarGirl) and left, and the number of purchases.
+            public ushort m_Uses;
+            public byte m_BuyTimes;
         }
 
         public class MysticGoods
@@ -1287,9 +1290,9 @@ namespace GameServerStandIn
                     reply.Put(girl.m_Level);
                     reply.Put(girl.m_Exp);
                     reply.Put(0u);              // timeliness: no time limit
-                    reply.Put((ushort)0);
-                    reply.Put((byte)0);
-                    reply.Put((byte)1);
+                    reply.Put(girl.m_Uses);
+                    reply.Put(girl.m_BuyTimes > 0 ? (byte)CarGirlTimeLiness.Car_Girl_Times : (byte)0);
+                    reply.Put(girl.m_BuyTimes);
                 }
             }
             session.Send(reply);
@@ -1325,7 +1328,9 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqBuyCarGirl { girl_idx, times }: the Model row's price (Cost_Type, Cost_Value) →
-        /// the girl list and CarGirlBuyResult { result 1 bought, 0 not }.
+        /// the girl list and CarGirlBuyResult { result 1 bought, 0 not }. A girl the player has
+        /// (UIGirlBuyItem's row) gets that many uses, at the first price for Cost_Times purchases,
+        /// then at the second; another girl is added.
         /// </summary>
         private static void OnReqBuyCarGirl(Session session, ByteArray bin)
         {
@@ -1335,13 +1340,23 @@ namespace GameServerStandIn
             bin.Get_(out times);
             GarageState state = StateOf(session);
             XmlElement row = Row("Model", "Id", girlID);
-            bool owned;
+            Girl owned;
             lock (state)
             {
-                owned = FindGirl(state, girlID) != null;
+                owned = FindGirl(state, girlID);
             }
-            bool ok = row != null && !owned && Spend(session, UInt(row, "Cost_Type"), UInt(row, "Cost_Value"));
-            if (ok)
+            int price = owned != null && row != null && owned.m_BuyTimes >= UInt(row, "Cost_Times") ? 1 : 0;
+            bool ok = row != null && Spend(session, UInt(row, "Cost_Type", price), (ulong)UInt(row, "Cost_Value", price) * times);
+            if (ok && owned != null)
+            {
+                lock (state)
+                {
+                    owned.m_Uses = (ushort)(owned.m_Uses + times);
+                    owned.m_BuyTimes++;
+                }
+                SendGirlList(session, state, OptResultType.CarGirl_Update);
+            }
+            else if (ok)
             {
                 AddGirl(session, state, girlID);
             }
