@@ -257,6 +257,30 @@ public class GarageJobsTests : IDisposable
     }
 
     [Fact]
+    public void KeyIsUsedInTheBackpackForItsCarAndAMissileIsRefused()
+    {
+        EnterMain("gj17u", 1001);
+        ItemConfigInfo key = DataConfigItem.Singleton().getItemConfigInfo(3001);
+        ItemConfigInfo missile = DataConfigItem.Singleton().getItemConfigInfo(3007);
+        // As the mystic shop sells them.
+        GarageHandlers.AddItem(m_Session, m_State, key.ID, 1, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        GarageHandlers.AddItem(m_Session, m_State, missile.ID, 1, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        ItemDataManager items = ItemDataManager.Instance;
+        RunUntil(() => items.GetHasItemCount(key.ID) == 1 && items.GetHasItemCount(missile.ID) == 1);
+
+        // A race item is not used in the pack; the key's cell uses it for its car.
+        Click("UIMainInterface_OpenPackButton");
+        Opened("UIPack");
+        Click(PackCell(missile.ID) + "/OnClickItem");
+        Assert.True(ClientSession.WaitFor("m_MessageLabel: " + string.Format(Localization.Get("ITEM_10"), missile.colorName)));
+        Click("UITip_Button0");
+        Click(PackCell(key.ID) + "/OnClickItem");
+        uint car = key.FunctionValue(ItemFunctionType.ITEM_FUN_TYPE_CAR_ID);
+        RunUntil(() => DataUserManager.Singleton().GetUserCarPort().GetIsOwnCar(car) && items.GetHasItemCount(key.ID) == 0);
+        Assert.Equal(1, items.GetHasItemCount(missile.ID));
+    }
+
+    [Fact]
     public void GoodsBoughtInTheSecretShopArePaidAndTheShopRefreshes()
     {
         EnterMain("gj40", 1001);
@@ -336,14 +360,16 @@ public class GarageJobsTests : IDisposable
     {
         EnterMain("gj13b", 1001);
 
-        // The shop's paint tab lists the paint goods (list 15); a cell opens the car preview.
+        // The shop's paint tab lists the paint goods (list 15); a cell opens the car preview with
+        // the good's paint on its car.
         Click("UIMainInterface_OpenShopButton");
         Opened("UIShop");
         Click("UIShop/m_TitlePanel/m_grid/2");
         Click("Item_0/OnClickItem");
         Opened("UIPreviewCar");
         ShopConfigInfo paint = (ShopConfigInfo)DataConfigShop.Singleton().getShopInfoList(15)[0];
-        Assert.True(ClientSession.WaitFor(paint.Name));
+        Assert.True(ClientSession.WaitFor("txt_paintName: " + DataConfigCarPaint.Singleton().getConfigInfo(paint.ID).Name));
+        Assert.True(ClientSession.WaitFor("txt_carName: " + DataConfigCar.Singleton().getCarConfigInfo((uint)paint.Slot).Name));
     }
 
     [Fact]
@@ -423,6 +449,30 @@ public class GarageJobsTests : IDisposable
         Click("UIGirlSendRose/OnClickSend");
         RunUntil(() => girls.GetGirlInfo(girl.MainID).id == girl.NextModelID);
         Assert.Equal(0, ItemDataManager.Instance.GetHasItemCount(girl.LevelupID));
+    }
+
+    [Fact]
+    public void GirlUseIsBoughtOnTheShopsGirlTabAndRefusedWithoutDiamonds()
+    {
+        EnterMain("gj18b", 1001);
+        ModelConfigInfo girl = DataConfigModel.Singleton().GetModelConfigInfo(100101);
+        CarGirlDataManager girls = CarGirlDataManager.Singleton();
+        DataUserInfo user = GiveMoney(girl.ActiveValue, girl.BuyCostValue - 1);
+
+        // The shop's girl tab lists the girls as buy rows: the first girl's row activates her,
+        // then buys her a use, for diamonds the character lacks at first.
+        Click("UIMainInterface_OpenShopButton");
+        Opened("UIShop");
+        Click("UIShop/m_TitlePanel/m_grid/3");
+        Click("Girl_0/OnClickBuy");
+        RunUntil(() => girls.GetGirlInfo(girl.MainID) != null);
+        Click("Girl_0/OnClickBuy");
+        Assert.True(ClientSession.WaitFor("UITipText: " + Localization.Get("SHOP_0")));
+
+        GiveMoney(0, girl.BuyCostValue + 100);
+        Click("Girl_0/OnClickBuy");
+        RunUntil(() => girls.GetGirlInfo(girl.MainID).m_Elem.remainTimes == 1);
+        RunUntil(() => user.DiamondCount == 100);
     }
 
     [Fact]
