@@ -1236,7 +1236,7 @@ public class UIMainInterface : UIBase
         m_LeagueMatchOpenButton.SetActive(DataConfigGame.LeagueMatchOpen == 1);
         UpdateGradeTex();
         m_RewardCarButton.SetActive(DataConfigGame.BmwRace == 1);
-        m_CrazyRaceButton.SetActive(false);
+        m_CrazyRaceButton.SetActive(HasLanbetecServerID());
         m_BaoDianButton.SetActive(!string.IsNullOrEmpty(DataConfigAppMaster.Singleton().m_Info.GetPlatformBaoDianURL()));
         if (m_BaoDianButton.activeSelf)
         {

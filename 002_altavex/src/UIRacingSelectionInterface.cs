@@ -396,6 +396,15 @@ public class UIRacingSelectionInterface : UIBase
             case CompetitionType.eCAR_TEAM_CHALL_COMPETITION:
                 CarTeamChallengeButtonOnClick();//车队精英赛
                 break;
+            case CompetitionType.eDISTANCE_COMPETITION:
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, GlobalConst.UIDistanceChallengeInterface);
+                break;
+            case CompetitionType.eDRIFT_COMPETITION:
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, GlobalConst.UIDriftChallengeInterface);
+                break;
+            case CompetitionType.eMADMAN_COMPETITION:
+                SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, GlobalConst.UICrazyMenRankInterface);
+                break;
             default:
                 break;
         }

@@ -103,7 +103,10 @@ namespace GameServerStandIn
 
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
             reply.Put((byte)1);             // is_finish
-            reply.Put((byte)0);             // compition_type: an ordinary race
+            // compition_type: a madman race's (its block: add_score, add_honour), else an ordinary race
+            System.Xml.XmlElement level = GarageHandlers.Row("Instance", "ID", instance);
+            bool madman = level != null && GarageHandlers.UInt(level, "MainType") == (uint)zenvodor.app.scene.CompetitionType.eMADMAN_COMPETITION;
+            reply.Put((byte)(madman ? zenvodor.app.scene.CompetitionType.eMADMAN_COMPETITION : 0));
             reply.Put(star);
             reply.Put((byte)0);             // cup_amount
             uint copper = CharacterHandlers.RaceCopper(instance, star);
@@ -111,7 +114,7 @@ namespace GameServerStandIn
             reply.Put((byte)0);             // material_amount
             reply.Put(0u);                  // material_id
             reply.Put(0u);                  // drawing_id
-            reply.Put(costTime);            // score
+            reply.Put(costTime);            // score (a madman race's add_score; add_honour 0)
             reply.appendMargin(38);
             reply.appendMargin(3);          // worldResult.rank
             reply.appendMargin(16);         // worldResult.rank_list

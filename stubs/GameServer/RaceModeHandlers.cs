@@ -180,7 +180,7 @@ namespace GameServerStandIn
         /// as the settings' car_team_race says; the daily reward race as big_award_race says), then for each race mode but the career
         /// an ss2c.RepGlobalInstanceList { is_finish, competition_type, level, ushort amount,
         /// GlobalSceneEle { id, scene_id, car_id } } of its levels in the Instance table; an owners'
-        /// race level's id is its car (Unlock_CarsID) - 1001.
+        /// race level's id is its car (Unlock_CarsID) - 1001, a madman level's its tier (ExType).
         /// </summary>
         public static void SendLoginLists(Session session)
         {
@@ -257,7 +257,9 @@ namespace GameServerStandIn
                 foreach (XmlElement row in mode.Value)
                 {
                     uint car = GarageHandlers.UInt(row, "Unlock_CarsID");
-                    reply.Put(mode.Key == (uint)CompetitionType.eCAR_MASTER_COMPETITION && car >= 1001 ? car - 1001 : 0u);
+                    uint id = mode.Key == (uint)CompetitionType.eCAR_MASTER_COMPETITION && car >= 1001 ? car - 1001 : 0u;
+                    // A madman level's id is its tier (InstanceRuleType IRT_MAD_*, the row's ExType).
+                    reply.Put(mode.Key == (uint)CompetitionType.eMADMAN_COMPETITION ? GarageHandlers.UInt(row, "ExType") : id);
                     reply.Put(GarageHandlers.UInt(row, "ID"));
                     reply.Put(car);
                 }
