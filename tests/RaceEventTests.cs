@@ -386,4 +386,63 @@ public class RaceEventTests : IDisposable
         Assert.Equal(zenvodor.app.shop.ShopError.SHOPERROR_NOT_ENOUGH_MONEY, m_Probe.Last<ShopHandleResult>(bought).err_type);
         Assert.Equal(5u, user.DiamondCount);
     }
+
+    [Fact]
+    public void DistanceChallengeRunsToItsResultThenItsDayIsUsedAndTheDriftChallengeIsRefusedWithoutDiamonds()
+    {
+        DataUserInfo user = EnterMain("re12");
+        ClickTile(CompetitionType.eDISTANCE_COMPETITION);
+        Click("901-0");
+        WaitFor("UIResultCount");
+        Program.Command("wait 2", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultDistanceChallenge"));
+        Program.Command("wait 0.5", false);
+        int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
+        Click("UIResultDistanceChallenge/OnClickMaskBg");
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered && ClientSession.Shows("UIDistanceChallengeInterface"));
+
+        // The VIP level's one play a day is used.
+        Click("901-0");
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
+        Assert.Equal(Localization.Get("TIP_9"), LastTip());
+        Click("UITip_Button0");
+        Click("UIDistanceChallengeInterface/m_TitlePanelControl/returnButton");
+
+        // The drift challenge's stage costs diamonds the player lacks.
+        ClickTile(CompetitionType.eDRIFT_COMPETITION);
+        Click("1001-0");
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 1);
+        Assert.Equal(Localization.Get("RACE_NODIAMOND"), LastTip());
+    }
+
+    [Fact]
+    public void MadmanRaceRunsFromItsTileToItsResultAndBackToItsRanks()
+    {
+        EnterMain("re13");
+        ClickTile(CompetitionType.eMADMAN_COMPETITION);
+        RunUntil(() => ClientSession.Shows("UICrazyMenRankInterface"));
+        // The ranks hook their start button when they start.
+        Program.Command("wait 0.5", false);
+        Click("startGameButton");
+        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > 0);
+        WaitFor("UIResultCount");
+        Program.Command("wait 2", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultMad"));
+        Program.Command("wait 0.5", false);
+        Click("UIResultMad/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UICrazyMenRankInterface") && !ClientSession.Shows("UIResultMad"));
+        Assert.Contains("playerNameLabel: " + DataUserManager.Singleton().GetUserInfo().UserName, Program.Screens());
+    }
+
+    [Fact]
+    public void SponsorButtonIsRefusedWhileTheSponsorActivityIsClosed()
+    {
+        EnterMain("re14");
+        Click("UIMainInterface_CrazyMenRaceButton");
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
+        Assert.Equal(Localization.Get("LANBETEC_ACT_11"), LastTip());
+        Assert.False(ClientSession.Shows("UILanbetecRankInterface"));
+    }
 }
