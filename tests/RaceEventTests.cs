@@ -352,7 +352,7 @@ public class RaceEventTests : IDisposable
     private UIMainGameCommonTimeOver RunClassicToTimeOver()
     {
         ClickTile(CompetitionType.eCLASSICAL_COMPETITION);
-        Click("10");
+        Click("UIClassicRacingSelectionInterface/m_Grid/10");
         Click("400001");
         RunUntil(() => ClientSession.Shows("UIClassicRacingStartInterface"));
         Program.Command("wait 0.5", false);

@@ -185,7 +185,7 @@ public class RacingTests : IDisposable
         EnterMain("classic", 5);
         OpenMode("0/3");
         Assert.Contains("raceName: Drift", Program.Screens());
-        Click("10");
+        Click("UIClassicRacingSelectionInterface/m_Grid/10");
         Click("400001/ClickButton");
         Click("startButton");
         RaceToResult("UIResultClassicNew");
