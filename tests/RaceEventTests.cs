@@ -445,4 +445,42 @@ public class RaceEventTests : IDisposable
         Assert.Equal(Localization.Get("LANBETEC_ACT_11"), LastTip());
         Assert.False(ClientSession.Shows("UILanbetecRankInterface"));
     }
+
+    [Fact]
+    public void FleetChallengeWithAFleetRunsToItsResultAndPaysItsReward()
+    {
+        // A new character's 500 diamonds (with none the fleet is not made).
+        DataUserInfo user = EnterMain("re15", 500);
+        // Career level 103 passed with its star (the server's pass record), then the fleet made on
+        // its screen.
+        Net.ByteArray pass = m_Session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_PASS_INFO);
+        pass.Put((byte)1);
+        pass.Put((ushort)1);
+        pass.Put(1u);
+        pass.Put(DataConfigGame.fleet_open_copy_id);
+        pass.Put((byte)DataConfigGame.fleet_open_copy_star);
+        pass.Put(0u);
+        pass.Put(0u);
+        pass.Put((ushort)0);
+        m_Session.Send(pass);
+        RunUntil(() => FleetDataManager.Instance.CanOpenFleet(false));
+        Click("UIMainInterface_ShowFleetButton");
+        Click("UIFleet2/m_contentList/List/OnClickCreateCarTeam");
+        Program.Command("type UIFleetCreateWorld/m_txtName Hawks", false);
+        Click("UIFleetCreateWorld/OnClickCreate");
+        RunUntil(() => FleetDataManager.Instance.HasCarTeam);
+        Click("UIFleet2/m_TitlePanelControl/returnButton");
+
+        ClickTile(CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
+        Click("1311");
+        ulong coins = user.CoinCount;
+        Click("UICareerRacingPreparation_StartButton");
+        WaitFor("UIResultCount");
+        Program.Command("wait 2", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultCarTeamChallenge"));
+        uint copper = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT).copper;
+        Assert.True(copper > 0);
+        RunUntil(() => user.CoinCount == coins + copper);
+    }
 }
