@@ -352,7 +352,7 @@ public class RaceEventTests : IDisposable
     private UIMainGameCommonTimeOver RunClassicToTimeOver()
     {
         ClickTile(CompetitionType.eCLASSICAL_COMPETITION);
-        Click("10");
+        Click("UIClassicRacingSelectionInterface/m_Grid/10");
         Click("400001");
         RunUntil(() => ClientSession.Shows("UIClassicRacingStartInterface"));
         Program.Command("wait 0.5", false);
@@ -385,5 +385,102 @@ public class RaceEventTests : IDisposable
         RunUntil(() => m_Probe.m_Got[bought].Count == 2);
         Assert.Equal(zenvodor.app.shop.ShopError.SHOPERROR_NOT_ENOUGH_MONEY, m_Probe.Last<ShopHandleResult>(bought).err_type);
         Assert.Equal(5u, user.DiamondCount);
+    }
+
+    [Fact]
+    public void DistanceChallengeRunsToItsResultThenItsDayIsUsedAndTheDriftChallengeIsRefusedWithoutDiamonds()
+    {
+        DataUserInfo user = EnterMain("re12");
+        ClickTile(CompetitionType.eDISTANCE_COMPETITION);
+        Click("901-0");
+        WaitFor("UIResultCount");
+        Program.Command("wait 2", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultDistanceChallenge"));
+        Program.Command("wait 0.5", false);
+        int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
+        Click("UIResultDistanceChallenge/OnClickMaskBg");
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered && ClientSession.Shows("UIDistanceChallengeInterface"));
+
+        // The VIP level's one play a day is used.
+        Click("901-0");
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
+        Assert.Equal(Localization.Get("TIP_9"), LastTip());
+        Click("UITip_Button0");
+        Click("UIDistanceChallengeInterface/m_TitlePanelControl/returnButton");
+
+        // The drift challenge's stage costs diamonds the player lacks.
+        ClickTile(CompetitionType.eDRIFT_COMPETITION);
+        Click("1001-0");
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 1);
+        Assert.Equal(Localization.Get("RACE_NODIAMOND"), LastTip());
+    }
+
+    [Fact]
+    public void MadmanRaceRunsFromItsTileToItsResultAndBackToItsRanks()
+    {
+        EnterMain("re13");
+        ClickTile(CompetitionType.eMADMAN_COMPETITION);
+        RunUntil(() => ClientSession.Shows("UICrazyMenRankInterface"));
+        // The ranks hook their start button when they start.
+        Program.Command("wait 0.5", false);
+        Click("startGameButton");
+        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > 0);
+        WaitFor("UIResultCount");
+        Program.Command("wait 2", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultMad"));
+        Program.Command("wait 0.5", false);
+        Click("UIResultMad/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UICrazyMenRankInterface") && !ClientSession.Shows("UIResultMad"));
+        Assert.Contains("playerNameLabel: " + DataUserManager.Singleton().GetUserInfo().UserName, Program.Screens());
+    }
+
+    [Fact]
+    public void SponsorButtonIsRefusedWhileTheSponsorActivityIsClosed()
+    {
+        EnterMain("re14");
+        Click("UIMainInterface_CrazyMenRaceButton");
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
+        Assert.Equal(Localization.Get("LANBETEC_ACT_11"), LastTip());
+        Assert.False(ClientSession.Shows("UILanbetecRankInterface"));
+    }
+
+    [Fact]
+    public void FleetChallengeWithAFleetRunsToItsResultAndPaysItsReward()
+    {
+        // A new character's 500 diamonds (with none the fleet is not made).
+        DataUserInfo user = EnterMain("re15", 500);
+        // Career level 103 passed with its star (the server's pass record), then the fleet made on
+        // its screen.
+        Net.ByteArray pass = m_Session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_PASS_INFO);
+        pass.Put((byte)1);
+        pass.Put((ushort)1);
+        pass.Put(1u);
+        pass.Put(DataConfigGame.fleet_open_copy_id);
+        pass.Put((byte)DataConfigGame.fleet_open_copy_star);
+        pass.Put(0u);
+        pass.Put(0u);
+        pass.Put((ushort)0);
+        m_Session.Send(pass);
+        RunUntil(() => FleetDataManager.Instance.CanOpenFleet(false));
+        Click("UIMainInterface_ShowFleetButton");
+        Click("UIFleet2/m_contentList/List/OnClickCreateCarTeam");
+        Program.Command("type UIFleetCreateWorld/m_txtName Hawks", false);
+        Click("UIFleetCreateWorld/OnClickCreate");
+        RunUntil(() => FleetDataManager.Instance.HasCarTeam);
+        Click("UIFleet2/m_TitlePanelControl/returnButton");
+
+        ClickTile(CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
+        Click("1311");
+        ulong coins = user.CoinCount;
+        Click("UICareerRacingPreparation_StartButton");
+        WaitFor("UIResultCount");
+        Program.Command("wait 2", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultCarTeamChallenge"));
+        uint copper = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT).copper;
+        Assert.True(copper > 0);
+        RunUntil(() => user.CoinCount == coins + copper);
     }
 }
