@@ -1,7 +1,7 @@
 // Stands in for the game server process: starts the stand-in and reads commands from the console.
 //   dotnet run --project stubs/GameServer [-- --ip 127.0.0.1 --port 7000 --settings FILE]
 // Commands: "kick ACCOUNT" (kick-out, reason LCR_BANNED), "drop ACCOUNT" (connection lost),
-// "quit".
+// "award" (settles the owners' race rankings: ranking award mails), "quit".
 using System;
 using System.Threading;
 
@@ -21,9 +21,14 @@ namespace GameServerStandIn
                 {
                     break;
                 }
+                if (words[0] == "award")
+                {
+                    Console.WriteLine("ranking award mails sent: " + RaceModeHandlers.SettleCarMasterAwards());
+                    continue;
+                }
                 if (words.Length < 2 || (words[0] != "kick" && words[0] != "drop"))
                 {
-                    Console.WriteLine("commands: kick ACCOUNT, drop ACCOUNT, quit");
+                    Console.WriteLine("commands: kick ACCOUNT, drop ACCOUNT, award, quit");
                     continue;
                 }
                 foreach (Session session in server.SessionsOf(words[1]))

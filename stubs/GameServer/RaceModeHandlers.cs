@@ -560,6 +560,55 @@ namespace GameServerStandIn
             return r => r.m_Mode == CompetitionType.eCAR_MASTER_COMPETITION && r.m_Condition[0] == car && r.m_Condition[1] == 0 && r.m_Condition[2] == 0;
         }
 
+        /// <summary>
+        /// Settles the owners' race rankings (console command "award"): each player on a car's
+        /// ranking gets a ranking award mail (CharRankAwardType_CarMaster, the car's index from
+        /// 1001, its place) with the reward of its place in Rank.xml's row of MainType 1 and the
+        /// car as ExType: the first Rank value not below the place (the last one past them all)
+        /// picks RewardType and RewardValue, as RankDataInfo.IndexByRankValue reads the row.
+        /// Returns the mails sent.
+        /// </summary>
+        public static int SettleCarMasterAwards()
+        {
+            List<uint> cars = new List<uint>();
+            lock (s_Results)
+            {
+                foreach (RaceResult r in s_Results)
+                {
+                    if (r.m_Mode == CompetitionType.eCAR_MASTER_COMPETITION && r.m_Condition[0] >= 1001 && !cars.Contains(r.m_Condition[0]))
+                    {
+                        cars.Add(r.m_Condition[0]);
+                    }
+                }
+            }
+            int sent = 0;
+            foreach (uint car in cars)
+            {
+                XmlElement row = GarageHandlers.Table("Rank").Find(e => GarageHandlers.UInt(e, "MainType") == (uint)CompetitionType.eCAR_MASTER_COMPETITION && GarageHandlers.UInt(e, "ExType") == car);
+                if (row == null)
+                {
+                    continue;
+                }
+                string[] places = row.GetAttribute("Rank").Split(',');
+                List<RaceResult> ranked = Ranked(CarMasterOf(car));
+                for (int i = 0; i < ranked.Count; i++)
+                {
+                    if (ranked[i].m_CharID <= s_RobotNames.Length)
+                    {
+                        continue;
+                    }
+                    int k = 0;
+                    while (k < places.Length - 1 && i + 1 > GarageHandlers.UInt(row, "Rank", k))
+                    {
+                        k++;
+                    }
+                    SocialHandlers3.PostRankAward(ranked[i].m_CharID, zenvodor.app.mail.CharRankAwardType.CharRankAwardType_CarMaster, (byte)(car - 1001), (uint)(i + 1), GarageHandlers.UInt(row, "RewardType", k), GarageHandlers.UInt(row, "RewardValue", k));
+                    sent++;
+                }
+            }
+            return sent;
+        }
+
         private static Predicate<RaceResult> SameLevel(RaceResult last)
         {
             uint scene = last == null ? 0 : last.m_Scene;

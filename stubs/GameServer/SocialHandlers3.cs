@@ -1281,11 +1281,13 @@ namespace GameServerStandIn
         /// context[256], status, SystemNoticeInfo { require_amount, 3 x (type, value, expend),
         /// award_count, 4 x (type, value, expend) } }, get_type, cooldown, continued_seconds }:
         /// the stand-in posts the rows of Notice.xml as plain notices (ID, Title, Intro, Content),
-        /// which carry no award (the table names none).
+        /// with the award of a row that names one (Award_Type an EAwardType, 1 item or 2
+        /// attribute; Award_ID the item or attribute; Award_Count), to be taken once.
         /// </summary>
         private static void OnReqGetCharNoticeList(Session session, ByteArray bin)
         {
             List<XmlElement> rows = GarageHandlers.Table("Notice");
+            State state = StateOf(session);
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GAME_NOTICE_LIST);
             reply.Put((ushort)rows.Count);
             foreach (XmlElement row in rows)
@@ -1298,8 +1300,19 @@ namespace GameServerStandIn
                 reply.Put(row.GetAttribute("Title"), 19);
                 reply.Put(row.GetAttribute("Content"), 256);
                 reply.Put((byte)0);
-                reply.appendMargin(4 + 3 * 7 + 4 + 4 * 9);
-                reply.Put((byte)zenvodor.app.unit.ENoticeGetType.NOTICE_GET_TYPE_ALLOW_GET);
+                reply.appendMargin(4 + 3 * 7);
+                uint awardType = GarageHandlers.UInt(row, "Award_Type");
+                reply.Put((uint)(awardType > 0 ? 1 : 0));
+                reply.Put((byte)awardType);
+                reply.Put(GarageHandlers.UInt(row, "Award_ID"));
+                reply.Put(GarageHandlers.UInt(row, "Award_Count"));
+                reply.appendMargin(3 * 9);
+                bool taken;
+                lock (state)
+                {
+                    taken = state.m_NoticesTaken.Contains(GarageHandlers.UInt(row, "ID"));
+                }
+                reply.Put((byte)(taken ? zenvodor.app.unit.ENoticeGetType.NOTICE_GET_TYPE_ALREADY : zenvodor.app.unit.ENoticeGetType.NOTICE_GET_TYPE_ALLOW_GET));
                 reply.Put((uint)0);
                 reply.Put((uint)86400);
             }
@@ -1308,16 +1321,41 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqGetNoticeAward { message_idx } → ss2c.NotifyNoticeAwardResult { notice_idx,
-        /// result }: no posted notice carries an award, so the claim fails.
+        /// result }: the notice's award is given once (NONE); a notice with no award, or one
+        /// taken before, fails.
         /// </summary>
         private static void OnReqGetNoticeAward(Session session, ByteArray bin)
         {
             uint id;
             bin.Get_(out id);
+            XmlElement row = GarageHandlers.Row("Notice", "ID", id);
+            uint awardType = row == null ? 0 : GarageHandlers.UInt(row, "Award_Type");
+            State state = StateOf(session);
+            bool given = false;
+            lock (state)
+            {
+                if (awardType > 0 && !state.m_NoticesTaken.Contains(id))
+                {
+                    state.m_NoticesTaken.Add(id);
+                    given = true;
+                }
+            }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GET_NOTICE_RESULT);
             reply.Put(id);
-            reply.Put((byte)zenvodor.app.unit.ECharNoticeAwardResultType.CHAR_NOTICE_AWARD_RESULT_TYPE_FAILED);
+            reply.Put((byte)(given ? zenvodor.app.unit.ECharNoticeAwardResultType.CHAR_NOTICE_AWARD_RESULT_TYPE_NONE : zenvodor.app.unit.ECharNoticeAwardResultType.CHAR_NOTICE_AWARD_RESULT_TYPE_FAILED));
             session.Send(reply);
+            if (!given)
+            {
+                return;
+            }
+            if (awardType == (uint)zenvodor.app.game_notice.EAwardType.AWARD_TYPE_ITEM)
+            {
+                GarageHandlers.AddItem(session, GarageHandlers.StateOf(session), GarageHandlers.UInt(row, "Award_ID"), (ushort)GarageHandlers.UInt(row, "Award_Count"), ItemAction.ITEM_ACTION_CREATE);
+            }
+            else
+            {
+                GarageHandlers.Earn(session, GarageHandlers.UInt(row, "Award_ID"), GarageHandlers.UInt(row, "Award_Count"));
+            }
         }
         #endregion
 
@@ -1351,6 +1389,45 @@ namespace GameServerStandIn
             reply.Put(award.m_ID);
             reply.Put(award.m_Info);
             session.Send(reply);
+        }
+
+        /// <summary>
+        /// A ranking award mail (RaceModeHandlers.SettleCarMasterAwards) with one attribute
+        /// reward, kept for the character and, when it is online, sent to it as
+        /// ss2c.RepRankAwardOpterator { opt_type add }.
+        /// </summary>
+        public static void PostRankAward(uint charID, zenvodor.app.mail.CharRankAwardType type, byte pass, uint ranking, uint attr, uint value)
+        {
+            ByteArray info = new ByteArray();
+            info.Put((byte)type);
+            info.Put(pass);
+            info.Put(ranking);
+            info.Put((byte)1);
+            info.Put((byte)zenvodor.app.mail.EMRankAwardType.ERank_Award_Attrib);
+            info.Put(attr);
+            info.Put(value);
+            info.appendMargin((zenvodor.app.mail.CharaRankAwardInfo.RANK_AWARD_MAX_COUNT - 1) * 9);
+            RankAward award = new RankAward();
+            award.m_Info = info.GetData();
+            State state;
+            lock (s_States)
+            {
+                state = GameServer.EntryOf(s_States, charID);
+            }
+            lock (state)
+            {
+                award.m_ID = ((ulong)GameServer.Now() << 32) | s_NextAwardID++;
+                state.m_RankAwards.Add(award);
+            }
+            Session to = s_Server.Sessions().Find(s => s.m_Character != null && s.m_Character.m_Info.char_id == charID);
+            if (to != null)
+            {
+                ByteArray reply = to.Reply(GameEvent.WebEvent.kMSGIDX_REP_RANK_AWARD_OPERATOR);
+                reply.Put((byte)1);
+                reply.Put(award.m_ID);
+                reply.Put(award.m_Info);
+                to.Send(reply);
+            }
         }
 
         /// <summary>
