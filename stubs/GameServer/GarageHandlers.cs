@@ -1493,6 +1493,10 @@ namespace GameServerStandIn
                 {
                     AddCar(session, state, row.Gain_Resource_Type);
                 }
+                else if (IsRuneGift(rowID))
+                {
+                    SocialHandlers3.GiveRunes(session, row.Gain_Resource_Type, row.Gain_Resource_Value * num);
+                }
                 else if (!Earn(session, row.Gain_Resource_Type, row.Gain_Resource_Value * num))
                 {
                     AddItem(session, state, row.Gain_Resource_Type, (ushort)(row.Gain_Resource_Value * num), ItemAction.ITEM_ACTION_CREATE);
@@ -1522,6 +1526,16 @@ namespace GameServerStandIn
                 }
             }
             ShopResult(session, type, index, rowID, num, error);
+        }
+
+        /// <summary>
+        /// The goods of the rune gift activity (Campaign.xml row ActivityDataManager.Act_RuneGift,
+        /// 24) sell the rune Gain_Resource_Type (a MysticUnit row).
+        /// </summary>
+        private static bool IsRuneGift(uint rowID)
+        {
+            XmlElement campaign = Row("Campaign", "ID", 24);
+            return campaign != null && Array.IndexOf(campaign.GetAttribute("Goods").Split('|'), rowID.ToString()) >= 0;
         }
 
         private static void ShopResult(Session session, byte type, uint index, uint rowID, byte num, ShopError error)

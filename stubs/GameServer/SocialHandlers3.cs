@@ -1202,6 +1202,21 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// A rune gift bought in the shop (GarageHandlers.OnShopBuyObject, the goods of the rune
+        /// gift activity): count of the rune go to the bag, as a rune buy does.
+        /// </summary>
+        public static void GiveRunes(Session session, uint rune, uint count)
+        {
+            State state = StateOf(session);
+            ByteArray attach = new ByteArray();
+            lock (state)
+            {
+                AddRune(state, attach, rune, (int)count);
+            }
+            SendRuneAttach(session, OperateType.RUNE_OPERATE_BUY, 1, attach);
+        }
+
+        /// <summary>
         /// c2ss.ReqRuneComposeList { ushort num, elems: rune_idx, count }: three runes of one level
         /// (MysticUnit Level) make one of the first one's NextLevelID.
         /// </summary>
