@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Android bridges (AndroidJavaObject, AndroidJavaClass, AndroidJavaProxy,
 // AndroidJNI, AndroidJNIHelper) on a machine with no Android device: calls do nothing and return defaults,
-// except the static methods of the game's own Java classes that the device answers (StaticReply).
+// except the static methods of the game's own Java classes that the device answers (StaticReply) and the voice
+// plug-in's class, answered by its stand-in (OggSpeex.cs).
 using System;
 
 namespace UnityEngine
@@ -48,7 +49,7 @@ namespace UnityEngine
         public void CallStatic(string methodName, params object[] args) { }
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
         {
-            object reply = StaticReply(m_ClassName + "." + methodName);
+            object reply = m_ClassName == OggSpeexController.ClassName ? OggSpeexController.CallStatic(methodName, args) : StaticReply(m_ClassName + "." + methodName);
             return reply is ReturnType ? (ReturnType)reply : default(ReturnType);
         }
 
