@@ -209,6 +209,25 @@ public class ProfileJobsTests : IDisposable
     }
 
     [Fact]
+    public void RuneGiftsOfTheActivityCentreFillTheRuneBag()
+    {
+        // Activity 24's two gifts: three of rune 1 for 300 diamonds, one of rune 2 for 5000 coins;
+        // the first again with 200 diamonds left is refused (RUNE_GIFT_4).
+        m_Client.EnterMain("e50g");
+        Give("e50g", c => c.gold = 500, UnitModType.UMT_gold, BitConverter.GetBytes(500u));
+        Give("e50g", c => c.copper = 60000, UnitModType.UMT_copper, BitConverter.GetBytes(60000ul));
+        Do("click UIMainInterface_OpenActivityButton", "wait 1", "click tag_4/m_uiTog");
+        Do("click mItemA/mBuyButton/ClickButton", "click mItemB/mBuyButton/ClickButton");
+        RuneDataManager runes = RuneDataManager.Instance;
+        RunUntil(() => runes.GetRuneInfo(1) != null && runes.GetRuneInfo(1).count == 3 && runes.GetRuneInfo(2) != null);
+        Assert.Equal(200u, Held("e50g").gold);
+        Assert.Equal(55000ul, Held("e50g").copper);
+        Do("click mItemA/mBuyButton/ClickButton");
+        Assert.Contains("RUNE GIFT 4", Program.Screens());
+        Assert.Equal(200u, Held("e50g").gold);
+    }
+
+    [Fact]
     public void ActivenessChestIsClaimedOnceItsPointsAreReached()
     {
         m_Client.EnterMain("e49");

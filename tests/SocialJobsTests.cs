@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using GameServerStandIn;
+using PortalStandIn;
 using UnityEngine;
 using Xunit;
 using static zenvodor.protocol.ss2c;
@@ -141,8 +142,49 @@ public class SocialJobsTests : IDisposable
         Click("UIMessageCenter_NoticeButton");
         Click("UIMessageCenter_Item1");
         Assert.True(ClientSession.WaitFor("m_ContentText:   Content 2"));
+        // Notice 2 carries 1000 gold coins (Notice.xml Award_*): taken once, a second receive
+        // sends nothing.
+        zenvodor.app.unit.CharacterInfoForClient info = SessionOf("s8").m_Character.m_Info;
+        ulong coins = info.copper;
+        NetTests.NetProbe probe = m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REQ_NOTICE_AWARD);
         Click("UiMessageNoticeDetail/OnRecvClick");
         Assert.False(ClientSession.Shows("UiMessageNoticeDetail"));
+        RunUntil(() => info.copper == coins + 1000);
+        Click("UIMessageCenter_Item1");
+        Click("UiMessageNoticeDetail/OnRecvClick");
+        Program.Command("wait 0.5", false);
+        Assert.Single(probe.m_Got[GameEvent.WebEvent.kMSGIDX_REQ_NOTICE_AWARD]);
+        Assert.Equal(coins + 1000, info.copper);
+    }
+
+    [Fact]
+    public void OwnersRankingAwardMailIsClaimedFromTheAwardTab()
+    {
+        // An owners' race puts the player on car 1001's ranking; the operator's "award" settles it
+        // (Rank.xml: first place, 50 diamonds) and the award mail is claimed by click, once.
+        Start("s9");
+        Click("UIMainInterface_StartGameButton");
+        Click("0/1");
+        Click("1101");
+        Click("m_StartButton");
+        for (int i = 0; i < 40 && !ClientSession.Shows("UIResultCount"); i++)
+        {
+            Program.Command("wait 5", false);
+        }
+        Program.Command("wait 3", false);
+        Click("UIResultCount/OnClickMaskBg");
+        Assert.Equal(1, RaceModeHandlers.SettleCarMasterAwards());
+        RunUntil(() => EmailAwardsDataManager.Singleton().GetMailCount() == 1);
+
+        zenvodor.app.unit.CharacterInfoForClient info = SessionOf("s9").m_Character.m_Info;
+        uint diamonds = info.gold;
+        Click("OpenMailButtonOnClick");
+        Click("UIMessageCenter_AwardsButton");
+        Click("UIMessageCenter_Item0");
+        Assert.True(ClientSession.WaitFor("Label: +50"));
+        Click("UiMessageAwardsDetail/OnRecvClick");
+        RunUntil(() => info.gold == diamonds + 50 && EmailAwardsDataManager.Singleton().GetMailCount() == 0);
+        Assert.False(GameObject.Find("UIMessageCenter_Item0") != null);
     }
 
     [Fact]
@@ -167,6 +209,50 @@ public class SocialJobsTests : IDisposable
             Assert.True(ClientSession.WaitFor("CHAT 1"));
             Assert.Single(peer.m_Got.Where(p => p is ChatInfo));
             Assert.Equal("again", GameObject.Find("UIChat/m_Input").GetComponent<UIInput>().value);
+        }
+    }
+
+    [Fact]
+    public void VoiceLineIsRecordedUploadedAndPlayedBack()
+    {
+        // On a device (Android) the chat's record and stop buttons record through the voice
+        // plug-in and upload the file to the record server (the portal); the other player gets
+        // the voice line, and the play button fetches it back and plays it for its length. Stop
+        // with nothing recorded sends nothing.
+        RuntimePlatform platform = EngineHost.Platform;
+        EngineHost.Platform = RuntimePlatform.Android;
+        PortalSettings settings = new PortalSettings();
+        settings.m_Port = 0;
+        PortalServer portal = new PortalServer(settings);
+        portal.Start();
+        try
+        {
+            Start("s10");
+            // The record server's address (AppPlat VoiceURL, read at the boot) is this portal's.
+            DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").VoiceURL = portal.URL + "/voice";
+            altavex.VoiceDataManager.Singleton().UploadVoiceTargetURL = portal.URL + "/voice/upload";
+            using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s10b", "Ear10"))
+            {
+                Click("UIMainInterface_ChatButton");
+                Click("UIChat/OnClickStopRecord");
+                Click("UIChat/OnClickRecord");
+                Program.Command("wait 2", false);
+                Click("UIChat/OnClickStopRecord");
+                RunUntil(() => peer.Last<ChatInfo>() != null);
+                Assert.Single(peer.m_Got.Where(p => p is ChatInfo));
+                Assert.Contains("/path/0|2", peer.Last<ChatInfo>().chat_txt);
+
+                altavex.VoiceController device = VoiceChatManager.instance().GetComponent<altavex.VoiceController>();
+                Click("UIChat/OnClickPlayVoice");
+                RunUntil(() => device.mIsPlayingVoice);
+                Program.Command("wait 2.5", false);
+                Assert.False(device.mIsPlayingVoice);
+            }
+        }
+        finally
+        {
+            portal.Stop();
+            EngineHost.Platform = platform;
         }
     }
 

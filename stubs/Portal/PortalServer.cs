@@ -10,8 +10,9 @@
 //   /pp/check_token              asked by the game server stand-in: whether the token is the one
 //                                handed to the user (open_id) at its last sign-in
 //   /pkg/<file>                  a client package of the update, from pkg_folder of the settings
-//   /voice/upload                the record server behind AppPlat's VoiceURL (DataUpload): keeps the posted
-//                                file (form field "Path", a world league race's recorded run) and answers
+//   /voice/upload                the record server behind AppPlat's VoiceURL (DataUpload, VoiceRecord): keeps
+//                                the posted file (form field "Path", a world league race's recorded run, or
+//                                "Voice", a chat voice line) and answers
 //                                its address, /voice/path/N, which serves it back
 // Platforms listed as json_platform in the settings talk to a JSON portal (PlatformsJsonPortalBase): their
 // sign-in gets {"error", "open_id"} and their "?action=" requests are answered in JSON:
