@@ -381,6 +381,22 @@ public class SocialJobsTests : IDisposable
     }
 
     [Fact]
+    public void CostGiftWithNoBoughtDiamondsGoesToTheDiamondShop()
+    {
+        // The cost gift counts diamonds bought (total_buy_diamond), not spent ones: with none
+        // bought its button opens the shop's diamond packs and no claim is sent.
+        Start("s11");
+        NetTests.NetProbe probe = m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REQ_AWACD_COST_GIFT);
+        Click("UIMainInterface_OpenActivityButton");
+        Program.Command("wait 1", false);
+        Click("tag_3/m_uiTog");
+        Assert.True(ClientSession.WaitFor("Label: UIActivity 18"));
+        Click("UIActivity/m_contentList/Recharge/OnClickRecharge");
+        Assert.True(ClientSession.WaitFor("UIShop"));
+        Assert.Empty(probe.m_Got[GameEvent.WebEvent.kMSGIDX_REQ_AWACD_COST_GIFT]);
+    }
+
+    [Fact]
     public void CarDetailShareButtonShowsTheScreenshotInTheShareScreen()
     {
         Start("s6");
