@@ -212,9 +212,10 @@ public class ProfileJobsTests : IDisposable
     public void ActivenessChestIsClaimedOnceItsPointsAreReached()
     {
         m_Client.EnterMain("e49");
-        Give("e49", c => c.active_sum = 30, UnitModType.UMT_active_sum, BitConverter.GetBytes(30u));
+        // Three career races (as the server stand-in counts them): Active.xml's career row gives 20 points.
+        SocialHandlers3.AddActive(m_Client.m_Server.SessionsOf("e49")[0], zenvodor.app.activity.ActiveType.ACTIVE_TYPE_CARRER, 3);
         Do("click UIMainInterface_ActiveButton");
-        Assert.Contains("mActiveNumLabel: 30", Program.Screens());
+        Assert.Contains("mActiveNumLabel: 20", Program.Screens());
 
         // The first chest needs 20 points, the second 40.
         Do("click mRewardItemPrefab(Clone)/ClickItem#2");
