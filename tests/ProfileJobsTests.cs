@@ -209,12 +209,32 @@ public class ProfileJobsTests : IDisposable
     }
 
     [Fact]
+    public void RuneGiftsOfTheActivityCentreFillTheRuneBag()
+    {
+        // Activity 24's two gifts: three of rune 1 for 300 diamonds, one of rune 2 for 5000 coins;
+        // the first again with 200 diamonds left is refused (RUNE_GIFT_4).
+        m_Client.EnterMain("e50g");
+        Give("e50g", c => c.gold = 500, UnitModType.UMT_gold, BitConverter.GetBytes(500u));
+        Give("e50g", c => c.copper = 60000, UnitModType.UMT_copper, BitConverter.GetBytes(60000ul));
+        Do("click UIMainInterface_OpenActivityButton", "wait 1", "click tag_4/m_uiTog");
+        Do("click mItemA/mBuyButton/ClickButton", "click mItemB/mBuyButton/ClickButton");
+        RuneDataManager runes = RuneDataManager.Instance;
+        RunUntil(() => runes.GetRuneInfo(1) != null && runes.GetRuneInfo(1).count == 3 && runes.GetRuneInfo(2) != null);
+        Assert.Equal(200u, Held("e50g").gold);
+        Assert.Equal(55000ul, Held("e50g").copper);
+        Do("click mItemA/mBuyButton/ClickButton");
+        Assert.Contains("RUNE GIFT 4", Program.Screens());
+        Assert.Equal(200u, Held("e50g").gold);
+    }
+
+    [Fact]
     public void ActivenessChestIsClaimedOnceItsPointsAreReached()
     {
         m_Client.EnterMain("e49");
-        Give("e49", c => c.active_sum = 30, UnitModType.UMT_active_sum, BitConverter.GetBytes(30u));
+        // Three career races (as the server stand-in counts them): Active.xml's career row gives 20 points.
+        SocialHandlers3.AddActive(m_Client.m_Server.SessionsOf("e49")[0], zenvodor.app.activity.ActiveType.ACTIVE_TYPE_CARRER, 3);
         Do("click UIMainInterface_ActiveButton");
-        Assert.Contains("mActiveNumLabel: 30", Program.Screens());
+        Assert.Contains("mActiveNumLabel: 20", Program.Screens());
 
         // The first chest needs 20 points, the second 40.
         Do("click mRewardItemPrefab(Clone)/ClickItem#2");

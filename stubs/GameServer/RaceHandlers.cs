@@ -105,8 +105,10 @@ namespace GameServerStandIn
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
             XmlElement level = GarageHandlers.Row("Instance", "ID", instance);
             bool fleetRace = level != null && GarageHandlers.UInt(level, "MainType") == (uint)zenvodor.app.scene.CompetitionType.eCARTEAM_COMPETITION;
+            bool madman = level != null && GarageHandlers.UInt(level, "MainType") == (uint)zenvodor.app.scene.CompetitionType.eMADMAN_COMPETITION;
             reply.Put((byte)1);             // is_finish
-            reply.Put((byte)(fleetRace ? zenvodor.app.scene.CompetitionType.eCARTEAM_COMPETITION : 0));    // compition_type: ordinary or fleet race
+            // compition_type: a madman race's (its block: add_score, add_honour), a fleet race's, else an ordinary race
+            reply.Put((byte)(madman ? zenvodor.app.scene.CompetitionType.eMADMAN_COMPETITION : fleetRace ? zenvodor.app.scene.CompetitionType.eCARTEAM_COMPETITION : 0));
             reply.Put(star);
             reply.Put((byte)0);             // cup_amount
             uint copper = CharacterHandlers.RaceCopper(instance, star);
@@ -114,7 +116,7 @@ namespace GameServerStandIn
             reply.Put((byte)0);             // material_amount
             reply.Put(0u);                  // material_id
             reply.Put(0u);                  // drawing_id
-            reply.Put(costTime);            // score
+            reply.Put(costTime);            // score (a madman race's add_score; add_honour 0)
             if (fleetRace)
             {
                 // A fleet race: its first win on the level, the fleet's level (the result screen's
