@@ -366,6 +366,13 @@ namespace GameServerStandIn
                 {
                     state.m_WorldScore += (uint)(4 - ranking) * 10;
                 }
+                if (result.m_Mode == CompetitionType.eWORLD_COMPETITION && session.m_Character != null)
+                {
+                    // A world race counts against the VIP level's WorldMatchTimes.
+                    session.m_Character.m_Info.world_comp_join_times++;
+                    GarageHandlers.SendModification(session, zenvodor.app.unit.UnitModType.UMT_world_comp_join_times,
+                        System.BitConverter.GetBytes(session.m_Character.m_Info.world_comp_join_times));
+                }
             }
             if (ranking == 1)
             {

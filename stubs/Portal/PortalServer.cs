@@ -12,7 +12,8 @@
 //   /pkg/<file>                  a client package of the update, from pkg_folder of the settings
 //   /voice/upload                the record server behind AppPlat's VoiceURL (DataUpload): keeps the posted
 //                                file (form field "Path", a world league race's recorded run) and answers
-//                                its address, /voice/path/N, which serves it back
+//                                its address, /voice/path/N, which serves it back; the files of records_folder
+//                                (the league robots' recorded runs) are served as /voice/path/<file>
 // Platforms listed as json_platform in the settings talk to a JSON portal (PlatformsJsonPortalBase): their
 // sign-in gets {"error", "open_id"} and their "?action=" requests are answered in JSON:
 //   ?action=user.login           sign-in of a held account by its channel token
@@ -76,12 +77,20 @@ namespace PortalStandIn
         private object m_Lock = new object();
         private Dictionary<string, User> m_Users = new Dictionary<string, User>();
         private Dictionary<string, Bill> m_Bills = new Dictionary<string, Bill>();
-        private List<byte[]> m_Records = new List<byte[]>();
+        private Dictionary<string, byte[]> m_Records = new Dictionary<string, byte[]>();
+        private int m_NextRecord;
 
         public PortalServer(PortalSettings settings)
         {
             m_Settings = settings;
             LoadUsers();
+            if (m_Settings.m_RecordsFolder.Length > 0 && System.IO.Directory.Exists(m_Settings.m_RecordsFolder))
+            {
+                foreach (string file in System.IO.Directory.GetFiles(m_Settings.m_RecordsFolder))
+                {
+                    m_Records[System.IO.Path.GetFileName(file)] = System.IO.File.ReadAllBytes(file);
+                }
+            }
         }
 
         public int Port
@@ -241,7 +250,8 @@ namespace PortalStandIn
 
         /// <summary>
         /// The record server: a POST to /voice/upload keeps the multipart form's file and answers its
-        /// full address (the client takes the VoiceURL off it); /voice/path/N sends record N back.
+        /// full address (the client takes the VoiceURL off it); /voice/path/N sends record N back, and
+        /// /voice/path/NAME the file NAME of records_folder.
         /// </summary>
         private void SendRecord(HttpListenerContext context)
         {
@@ -251,23 +261,22 @@ namespace PortalStandIn
                 System.IO.MemoryStream body = new System.IO.MemoryStream();
                 context.Request.InputStream.CopyTo(body);
                 byte[] data = FormFile(body.ToArray(), context.Request.ContentType);
-                int index;
+                string index;
                 lock (m_Lock)
                 {
-                    m_Records.Add(data);
-                    index = m_Records.Count - 1;
+                    index = (m_NextRecord++).ToString();
+                    m_Records[index] = data;
                 }
                 Console.WriteLine("portal: record " + index + " uploaded, " + data.Length + " bytes");
                 Send(context, "http://" + context.Request.Url.Authority + "/voice/path/" + index, "text/plain");
                 return;
             }
             byte[] record = null;
-            int n;
             lock (m_Lock)
             {
-                if (path.StartsWith("/voice/path/") && int.TryParse(path.Substring("/voice/path/".Length), out n) && n >= 0 && n < m_Records.Count)
+                if (path.StartsWith("/voice/path/"))
                 {
-                    record = m_Records[n];
+                    m_Records.TryGetValue(path.Substring("/voice/path/".Length), out record);
                 }
             }
             Console.WriteLine("portal: record " + path + (record == null ? " not found" : " sent"));

@@ -53,6 +53,11 @@ namespace PortalStandIn
         /// A leading "~/" is the home folder.
         /// </summary>
         public string m_UsersFile = string.Empty;
+        /// <summary>
+        /// Folder whose files the record server (/voice/path/NAME) holds from the start: the world
+        /// league robots' recorded runs (LeagueAI.xml Path); empty: none.
+        /// </summary>
+        public string m_RecordsFolder = string.Empty;
 
         /// <summary>
         /// Reads the settings file (--settings FILE, else portal.settings beside the program when
@@ -112,6 +117,9 @@ namespace PortalStandIn
                     break;
                 case "pkg_folder":
                     m_PackageFolder = value;
+                    break;
+                case "records_folder":
+                    m_RecordsFolder = value;
                     break;
                 case "json_platform":
                     m_JsonPlatforms.Add(value);
