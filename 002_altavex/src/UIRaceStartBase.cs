@@ -43,13 +43,14 @@ public class UIRaceStartBase : UIRaceBase
     private bool m_IsDownloadingScene;
 
     /// <summary>
-    /// The prize-race record of the stage levelIndex.
+    /// The prize-race record of the stage levelIndex (the record's id, as the stages screen hands
+    /// it on) among the stages of the race's car quality.
     /// </summary>
     protected ClientCompetitionEle instanceInfo
     {
         get
         {
-            return m_UserInstance.GetDailyRewardCompetition(levelIndex);
+            return m_UserInstance.GetTargetCompitionList(CompetitionType.eBIG_AWARD_COMPETITION, (uint)carQuality).Find(e => e.id == levelIndex);
         }
     }
 
@@ -200,7 +201,8 @@ public class UIRaceStartBase : UIRaceBase
         LevelInfo.levelIndex = levelIndex;
         LevelInfo.level = currentInstanceLevel;
         LevelInfo.maxDistance = param;
-        LevelInfo.rankInfo = ks;
+        // The prize race's start screen holds its stage ranks as tempRankInfo.
+        LevelInfo.rankInfo = ks != null ? ks : tempRankInfo;
 
         uint CarID = GetRaceCarID();
         DataLevelCarSendInfo PlayerCar = new DataLevelCarSendInfo();

@@ -123,6 +123,7 @@ namespace GameServerStandIn
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_MASTER_RANK, OnReqCarMasterRank);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CAR_MASTER_SELF_RANK, OnReqCarMasterRanking);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_BIG_AWARD_SELF_RANK, OnReqBigAwardRanking);
+            server.Register(GameEvent.WebEvent.kMSGIDX_REQ_BIG_AWARD_RANK, OnReqBigAwardRank);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CALC_RESULT_AT_ONCE, OnReqCalcResultAtOnce);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_CALC_RESULT_MULTIPLE, OnReqCalcResultMultiple);
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_TOTAL_OFFER_REWARD_TIMES, OnReqTotalOfferRewardTimes);
@@ -242,7 +243,8 @@ namespace GameServerStandIn
             foreach (XmlElement row in GarageHandlers.Table("Instance"))
             {
                 uint mode = GarageHandlers.UInt(row, "MainType");
-                if (mode != (uint)CompetitionType.eCAREER_COMPETITION)
+                // The daily reward race's stages go out with the character's records (SendRecords).
+                if (mode != (uint)CompetitionType.eCAREER_COMPETITION && mode != (uint)CompetitionType.eBIG_AWARD_COMPETITION)
                 {
                     GameServer.EntryOf(modes, mode).Add(row);
                 }
@@ -404,13 +406,15 @@ namespace GameServerStandIn
             {
                 mine = s_Results.FindAll(r => r.m_CharID == charID);
             }
-            List<RaceResult> others = mine.FindAll(r => r.m_Mode != CompetitionType.eCAREER_COMPETITION);
+            List<RaceResult> others = mine.FindAll(r => r.m_Mode != CompetitionType.eCAREER_COMPETITION && r.m_Mode != CompetitionType.eBIG_AWARD_COMPETITION);
             List<XmlElement> unraced = GarageHandlers.Table("Instance").FindAll(row =>
                 GarageHandlers.UInt(row, "MainType") == (uint)CompetitionType.eCAR_CHALLENGE_COMPETITION
                 && !others.Exists(r => r.m_Scene == GarageHandlers.UInt(row, "ID")));
+            List<XmlElement> stages = GarageHandlers.Table("Instance").FindAll(row =>
+                GarageHandlers.UInt(row, "MainType") == (uint)CompetitionType.eBIG_AWARD_COMPETITION);
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
             reply.Put((byte)1);
-            reply.Put((ushort)(others.Count + unraced.Count));
+            reply.Put((ushort)(others.Count + unraced.Count + stages.Count));
             foreach (RaceResult r in others)
             {
                 XmlElement level = GarageHandlers.Row("Instance", "ID", r.m_Scene);
@@ -419,6 +423,20 @@ namespace GameServerStandIn
             foreach (XmlElement row in unraced)
             {
                 PutCompetition(reply, CompetitionType.eCAR_CHALLENGE_COMPETITION, row, GarageHandlers.UInt(row, "ID"), 0, 0, 0);
+            }
+            // A daily reward race stage: id its place among the stages of its car quality (ExType,
+            // param_1) from 0, param_2 its best time as a score (TimeScoreBase - ms), times the races run.
+            foreach (XmlElement row in stages)
+            {
+                uint scene = GarageHandlers.UInt(row, "ID");
+                uint quality = GarageHandlers.UInt(row, "ExType");
+                RaceResult best = mine.Find(r => r.m_Scene == scene);
+                reply.Put((byte)CompetitionType.eBIG_AWARD_COMPETITION);
+                reply.Put((uint)stages.FindAll(s => GarageHandlers.UInt(s, "ExType") == quality).IndexOf(row));
+                reply.Put(scene);
+                reply.Put(quality);
+                reply.Put(best == null ? TimeScoreBase : Score(best));
+                reply.Put((ushort)(best == null ? 0 : best.m_Runs));
             }
             session.Send(reply);
         }
@@ -694,6 +712,75 @@ namespace GameServerStandIn
             bin.Get_(out raceID);
             ModeState state = StateOf(charID);
             SendSelfRank(session, CompetitionType.eBIG_AWARD_COMPETITION, raceID, PlaceOf(Ranked(SameLevel(state.m_Last)), charID));
+        }
+
+        /// <summary>
+        /// c2ss.ReqBigAwardRank { byte idx, char_idx } → ss2c.RepBigAwardRankList { is_finish, idx,
+        /// begin_ranking, ushort amount, BigAwardRankItem { char_idx, score, car_tid } }: the
+        /// characters who raced the daily reward stages of car quality idx (ExType), by the sum of
+        /// their stages' time scores, each with the car of its last stage race; then their stage
+        /// times as ss2c.RepFriendBigAwardDataList { is_finish, level (idx - 1), ushort amount,
+        /// BigAwardDataEle { char_idx, uint score[6] (ms, 0: not raced) } }, which the stage screens
+        /// rank a stage by.
+        /// </summary>
+        private static void OnReqBigAwardRank(Session session, ByteArray bin)
+        {
+            byte idx;
+            uint charID;
+            bin.Get_(out idx);
+            bin.Get_(out charID);
+            Dictionary<uint, uint> totals = new Dictionary<uint, uint>();
+            Dictionary<uint, uint> cars = new Dictionary<uint, uint>();
+            Dictionary<uint, uint[]> times = new Dictionary<uint, uint[]>();
+            List<XmlElement> stages = GarageHandlers.Table("Instance").FindAll(row =>
+                GarageHandlers.UInt(row, "MainType") == (uint)CompetitionType.eBIG_AWARD_COMPETITION && GarageHandlers.UInt(row, "ExType") == idx);
+            lock (s_Results)
+            {
+                foreach (RaceResult r in s_Results)
+                {
+                    int stage = stages.FindIndex(row => GarageHandlers.UInt(row, "ID") == r.m_Scene);
+                    if (stage >= 0 && stage < 6)
+                    {
+                        uint total;
+                        totals.TryGetValue(r.m_CharID, out total);
+                        totals[r.m_CharID] = total + Score(r);
+                        cars[r.m_CharID] = r.m_Condition[0];
+                        if (!times.ContainsKey(r.m_CharID))
+                        {
+                            times[r.m_CharID] = new uint[6];
+                        }
+                        times[r.m_CharID][stage] = r.m_CostTime;
+                    }
+                }
+            }
+            List<KeyValuePair<uint, uint>> ranked = new List<KeyValuePair<uint, uint>>(totals);
+            ranked.Sort((a, b) => b.Value.CompareTo(a.Value));
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_BIG_AWARD_RANK);
+            reply.Put((byte)1);
+            reply.Put(idx);
+            reply.Put(1u);
+            reply.Put((ushort)ranked.Count);
+            foreach (KeyValuePair<uint, uint> entry in ranked)
+            {
+                reply.Put(entry.Key);
+                reply.Put(entry.Value);
+                reply.Put(cars[entry.Key]);
+            }
+            session.Send(reply);
+
+            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_FRIEND_BIG_AWARD_DATA);
+            reply.Put((byte)1);
+            reply.Put((byte)(idx - 1));
+            reply.Put((ushort)ranked.Count);
+            foreach (KeyValuePair<uint, uint> entry in ranked)
+            {
+                reply.Put(entry.Key);
+                foreach (uint time in times[entry.Key])
+                {
+                    reply.Put(time);
+                }
+            }
+            session.Send(reply);
         }
 
         private static void SendSelfRank(Session session, CompetitionType type, byte raceID, uint rank)
