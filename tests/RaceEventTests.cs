@@ -1,5 +1,6 @@
 using System;
 using GameServerStandIn;
+using PortalStandIn;
 using UnityEngine;
 using Xunit;
 using zenvodor.app.scene;
@@ -18,6 +19,7 @@ public class RaceEventTests : IDisposable
     private GameServer m_Server;
     private NetTests.NetProbe m_Probe;
     private Session m_Session;
+    private PortalServer m_Portal;
 
     public RaceEventTests()
     {
@@ -33,6 +35,10 @@ public class RaceEventTests : IDisposable
 
     public void Dispose()
     {
+        if (m_Portal != null)
+        {
+            m_Portal.Stop();
+        }
         m_Client.Dispose();
     }
 
@@ -231,6 +237,37 @@ public class RaceEventTests : IDisposable
         Assert.Equal(DataUserManager.Singleton().GetUserInfo().ID, m_Probe.Last<RepCompWorldMachingList>(matched).infoList[0].char_idx);
     }
 
+    [Fact]
+    public void WorldLeagueRaceAgainstTheRobotsRunsReachesItsResultAndASecondRaceThatDayIsRefused()
+    {
+        // The record server (AppPlat VoiceURL) holds the robots' recorded runs that LeagueAI names.
+        PortalSettings records = new PortalSettings();
+        records.m_Port = 0;
+        records.m_RecordsFolder = System.IO.Path.Combine(RepoFolder(), "Resources", "Records");
+        m_Portal = new PortalServer(records);
+        m_Portal.Start();
+        EnterMain("re12");
+        DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").VoiceURL = m_Portal.URL + "/voice";
+        ClickTile(CompetitionType.eWORLD_COMPETITION);
+        Click("OnClickEnter");
+        Click("OnClickRace");
+
+        // The robots replay their runs; the race runs to its count and the league's result.
+        WaitFor("UIResultCount");
+        Assert.All(((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).m_GameCarList.FindAll(c => c is GameCarAI),
+            c => Assert.True(((GameCarAI)c).GetIsEnablePlayRecord()));
+        Program.Command("wait 2", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultWorldLeague"));
+        Program.Command("wait 0.5", false);
+        Click("UIResultWorldLeague/OnClickGetRewardBtn");
+
+        // Back on the league's screen, the day's one race is used.
+        RunUntil(() => ClientSession.Shows("UIWorldMatch"));
+        Click("UIWorldMatch/OnClickRace");
+        RunUntil(() => Program.Screens().Contains(Localization.Get("WORLD_MATCH_27")));
+        Assert.False(ClientSession.Shows("UIWorldLeagueRacingStartInterface"));
+    }
 
     [Fact]
     public void WorldLeagueButtonBeforeItsCareerLevelIsRefused()
@@ -332,6 +369,22 @@ public class RaceEventTests : IDisposable
         Program.Command("wait 0.5", false);
         Click("UIDailyRewardCarSelection/okButton");
         RunUntil(() => ClientSession.Shows("UIDailyRewardLevelInterface"));
+
+        // The second stage runs to the grand prix result; the stand-in pays the stage's coins.
+        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
+        ulong coins = user.CoinCount;
+        Click("802");
+        RunUntil(() => ClientSession.Shows("UIDailyRwardRacingStartInterface"));
+        Program.Command("wait 0.5", false);
+        Click("UIDailyRwardRacingStartInterface/startButton");
+        WaitFor("UIResultCount");
+        Program.Command("wait 2", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultGrandPrix"));
+        Assert.IsType<GameSceneMainGreat>(GameSceneManager.Singleton().mCurrentLevel);
+        uint copper = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT).copper;
+        Assert.True(copper > 0);
+        RunUntil(() => user.CoinCount == coins + copper);
     }
 
     /// <summary>

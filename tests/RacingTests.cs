@@ -110,7 +110,7 @@ public class RacingTests : IDisposable
         Click("UIResultCareerNew/OnClickMaskBg", 5);
         Click("UIUpdateCarInterface/OnClickReturn");
         Assert.True(ClientSession.Shows("UICareerMapInterface"));
-        Assert.Contains("m_StarCount: 3/15", Program.Screens());
+        Assert.Contains("m_StarCount: 3/30", Program.Screens());
         Click("102/ClickLevelButton");
         Assert.Contains("m_RaceNameLabel: Career 1-2", Program.Screens());
         Click("UICareerRacingPreparation_StartButton");
