@@ -257,6 +257,7 @@ public class UIResultOwner : UIBase {
         sendInfo.m_isCarOwner = true;
         sendInfo.m_CarId = m_Info.carPlayerInfo.mParameter.m_Data.m_CarID;
 		sendInfo.m_RaceType = m_Info.resultInfo.m_MainType;
+		sendInfo.m_RankInfo = rankInfo;
 	    showUI.pSender = sendInfo;
 		SendEvent (GameEvent.UIEvent.EVENT_UI_SHOW_UI, showUI);
 	}
