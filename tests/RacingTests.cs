@@ -194,6 +194,29 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
+    public void ClassicRaceEndsOnItsRankListAndContinuesToTheMainScene()
+    {
+        EnterMain("rank", 5);
+        OpenMode("0/3");
+        Click("UIClassicRacingSelectionInterface/m_Grid/10");
+        Click("400001/ClickButton");
+        Click("startButton");
+        RaceToResult("UIResultClassicNew");
+        Click("UIResultClassicNew/OnClickMaskBg", 3);
+        Click("RewardButtonOnClick", 2);
+        // Not on the list before the race, first after it, ahead of the stand-in's AI rows.
+        string screens = Program.Screens();
+        Assert.Contains("m_RankLabel: UIResultRank 1 - 1", screens);
+        Assert.Contains("m_DescriptionLabel: [fff681]1. rankx", screens);
+        Assert.Contains("m_DescriptionLabel: [ffffff]2. AI 1", screens);
+        Assert.Null(GameObject.Find("m_AgainBtn"));
+        Click("m_ContinueBtn", 8);
+        Assert.False(ClientSession.Shows("UIResultRankAnimation_B"));
+        Assert.False(ClientSession.Shows("UIMainGame"));
+        Assert.True(ClientSession.Shows("UIMainInterface"));
+    }
+
+    [Fact]
     public void BountyRaceEndsWithItsRobbersAndCountsOnTheBountyScreen()
     {
         EnterMain("bounty", 5);

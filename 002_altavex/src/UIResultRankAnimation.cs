@@ -94,7 +94,8 @@ public class UIResultRankAnimation : UIBase
     }
 
     /// <summary>
-    /// Loads the main scene; for race again the mode's start screen opens once it is loaded.
+    /// Loads the main scene (a result screen still open under this one may have loaded it first);
+    /// for race again the mode's start screen opens over it.
     /// </summary>
     private object OnHandleEnterScene(object pSender)
     {
@@ -109,6 +110,7 @@ public class UIResultRankAnimation : UIBase
         data.MainType = 13;
         data.SubType = 0;
         data.MapPrefab = "Scene_0_1";
+        SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, data);
         if (m_IsRaceAgain)
         {
             ShowUIInfo showInfo = new ShowUIInfo();
@@ -129,13 +131,15 @@ public class UIResultRankAnimation : UIBase
                     showInfo.UIName = "UIBigRewardRacingStartInterface";
                     showInfo.pSender = raceInfo;
                     break;
+                case CompetitionType.eBIG_LEAGUE:
+                    showInfo.UIName = "UIBigLeague";
+                    break;
                 default:
                     showInfo.UIName = "UIMainInterface";
                     break;
             }
-            data.mCacheShowUIInfo.Add(showInfo);
+            SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, showInfo);
         }
-        SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL, data);
         return null;
     }
 }
