@@ -7,6 +7,8 @@
 //   /pp/billno (other req)       the state of a bill: unpaid
 //   /up_inc                      the update check (update_state of the settings)
 //   /pp/activity_rest_num        the limited car sale: its products and how many are left (car_sale)
+//   /pp/user_props_building      the refit sale: how many of the asked product are left, in all and for
+//                                the character today (refit_sale, less its paid bills)
 //   /pp/check_token              asked by the game server stand-in: whether the token is the one
 //                                handed to the user (open_id) at its last sign-in
 //   /pkg/<file>                  a client package of the update, from pkg_folder of the settings
@@ -65,6 +67,8 @@ namespace PortalStandIn
             public string m_BillNo;
             public string m_UserName;
             public string m_ProductID;
+            public string m_RoleID;
+            public DateTime m_Day;
             public bool m_Paid;
         }
 
@@ -351,6 +355,10 @@ namespace PortalStandIn
             {
                 return CarSale(query);
             }
+            if (path.EndsWith("/pp/user_props_building"))
+            {
+                return RefitSale(query);
+            }
             if (path.EndsWith("/pp/check_token"))
             {
                 User user = FindUserByID(query["open_id"] ?? string.Empty);
@@ -569,6 +577,39 @@ namespace PortalStandIn
             return "<belravel><state value=\"0\"/><products>" + products + "</products></belravel>";
         }
 
+        /// <summary>
+        /// The refit sale of this portal's server: the asked product of refit_sale with how many are
+        /// left in all and for the character today, its paid bills taken off; another server's is refused.
+        /// </summary>
+        private string RefitSale(NameValueCollection query)
+        {
+            uint[] sale;
+            uint productID;
+            if (query["serverRealmID"] != m_Settings.m_ServerRealmID.ToString())
+            {
+                return State(STATE_BAD_ACCOUNT, string.Empty);
+            }
+            if (!uint.TryParse(query["productId"], out productID) || !m_Settings.m_RefitSale.TryGetValue(productID, out sale))
+            {
+                return "<belravel><state value=\"0\"/><products></products></belravel>";
+            }
+            long left = sale[0];
+            long userLeft = sale[1];
+            lock (m_Lock)
+            {
+                foreach (Bill bill in m_Bills.Values)
+                {
+                    if (bill.m_Paid && bill.m_ProductID == query["productId"])
+                    {
+                        left--;
+                        userLeft -= bill.m_RoleID == query["charId"] && bill.m_Day == DateTime.UtcNow.Date ? 1 : 0;
+                    }
+                }
+            }
+            return string.Format("<belravel><state value=\"0\"/><products><product productId=\"{0}\" restNum=\"{1}\" userRestNum=\"{2}\"/></products></belravel>",
+                productID, Math.Max(left, 0), Math.Min(userLeft, Math.Max(left, 0)));
+        }
+
         private string NewBill(NameValueCollection query)
         {
             string auth = query["auth"] ?? string.Empty;
@@ -585,6 +626,8 @@ namespace PortalStandIn
                 bill.m_BillNo = (m_NextBill++).ToString();
                 bill.m_UserName = user.m_Name;
                 bill.m_ProductID = fields["productID"];
+                bill.m_RoleID = query["roleID"];
+                bill.m_Day = DateTime.UtcNow.Date;
                 m_Bills[bill.m_BillNo] = bill;
             }
             return string.Format("<belravel><state value=\"0\" billno=\"{0}\" userUID=\"{1}\"/></belravel>", bill.m_BillNo, user.m_ID);

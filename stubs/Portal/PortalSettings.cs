@@ -49,6 +49,11 @@ namespace PortalStandIn
         /// </summary>
         public Dictionary<uint, uint> m_CarSale = new Dictionary<uint, uint>();
         /// <summary>
+        /// The refit sale (/pp/user_props_building): shop product id (ShopExchangeRule ID of list 14) →
+        /// how many are for sale in all and how many one character may buy a day.
+        /// </summary>
+        public Dictionary<uint, uint[]> m_RefitSale = new Dictionary<uint, uint[]>();
+        /// <summary>
         /// File the signed-in users (and their ids) are kept in across restarts; empty: memory only.
         /// A leading "~/" is the home folder.
         /// </summary>
@@ -122,6 +127,10 @@ namespace PortalStandIn
                 case "car_sale":
                     string[] sale = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
                     m_CarSale[uint.Parse(sale[0])] = uint.Parse(sale[1]);
+                    break;
+                case "refit_sale":
+                    string[] refit = value.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                    m_RefitSale[uint.Parse(refit[0])] = new uint[] { uint.Parse(refit[1]), uint.Parse(refit[2]) };
                     break;
                 case "users_file":
                     m_UsersFile = value.StartsWith("~/") ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), value.Substring(2)) : value;
