@@ -265,6 +265,7 @@ public class PlatformTests : IDisposable
     {
         PortalSettings vPortal = JsonPortalHoldingPlayer1();
         vPortal.m_PayKeys.Add("<PAY_SECRET>");
+        vPortal.m_RefitSale[14001] = new uint[] { 100, 1 };
         m_Portal = new PortalServer(vPortal);
         m_Portal.Start();
         ServerSettings vSettings = new ServerSettings();
@@ -327,6 +328,36 @@ public class PlatformTests : IDisposable
             RunUntil(() => vProbe.m_Got[GameEvent.SysEvent.ACT_CARD_PAY_NOT_FINISHED].Count > 0);
             Assert.False(m_Portal.FindBill("1").m_Paid);
             Assert.Equal(0UL, DataUserManager.Singleton().GetUserInfo().DiamondCount);
+        }
+    }
+
+    /// <summary>
+    /// The main interface's refit button opens the activity centre's refit sale page, which asks
+    /// the portal what is left for the character; its buy gets the portal's bill, which stays
+    /// unpaid, and a second buy while that payment is pending is refused.
+    /// </summary>
+    [Fact]
+    public void RefitSaleShowsThePortalsCountAndItsBuyStaysUnpaid()
+    {
+        using (ClientSession vClient = StartAccountSignIn("secret1"))
+        {
+            Assert.True(WaitFor("m_ServerName: Local"), Program.Screens());
+            Program.Command("click UIServerList_Enter", false);
+            Assert.True(WaitFor("UIPPCreateCharacter (UIPPCreateCharacter)"), Program.Screens());
+            CreateCharacter("Payer2");
+            Assert.True(WaitFor("txt_roleName: Payer2"), Program.Screens());
+            Program.Command("wait 1", false);
+            DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").LoginServer = m_Portal.URL;
+            Program.Command("click OnClickRefitSale", false);
+            RunUntil(() => ShopDataManager.Singleton().refitBuffRemain == 100);
+            Assert.True(WaitFor("txt_btnName: " + Localization.Get("UIActivity_68")), Program.Screens());
+
+            Program.Command("click UIActivity/m_contentList/RefitSale/OnClickHanele", false);
+            Program.Command("click UIActivity/m_contentList/RefitSale/OnClickHanele", false);
+            Assert.True(WaitFor("m_MessageLabel: " + Localization.Get("UIActivity_16")), Program.Screens());
+            RunUntil(() => m_Portal.FindBill("1") != null);
+            Assert.Equal("14001", m_Portal.FindBill("1").m_ProductID);
+            Assert.False(m_Portal.FindBill("1").m_Paid);
         }
     }
 
