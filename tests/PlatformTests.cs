@@ -73,6 +73,7 @@ public class PlatformTests : IDisposable
         MycardUtil.Mycard_Token = null;
         MycardUtil.Mycard_UserId = null;
         GlobalCacheValueManager.isUsePortal = false;
+        GlobalCacheValueManager.token = null;
         EngineHost.Reset();
     }
 
