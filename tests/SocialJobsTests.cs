@@ -302,34 +302,64 @@ public class SocialJobsTests : IDisposable
             join.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN;
             join.car_team_idx = FleetMyData.Instance().fleet_id;
             peer.Send(join);
+            // The application is on the list once the server answers it (its own connection).
+            RunUntil(() => peer.Last<RepCarTeamOperationResult>() != null);
             Click("tag_2/m_uiTog");
             RunUntil(() => FleetDataManager.Instance.applyMemberList.Count == 1);
             Click("0/OnClickYes");
             RunUntil(() => FleetMyData.Instance().member_count == 2);
         }
 
-        // 100 diamonds donated become team funds and the leader's contribution.
+        // 300 diamonds donated become team funds and the leader's contribution.
         Click("tag_1/m_uiTog");
         Click("UIFleet2/m_contentList/Manage/OnClickDonate");
         Click("UIFleetDonate/OnClickDiamond");
-        Program.Command("type UIFleetDonate/m_numLabel 100", false);
+        Program.Command("type UIFleetDonate/m_numLabel 300", false);
         Click("UIFleetDonate/OnClickDonate");
-        RunUntil(() => FleetMyData.Instance().funds == 100);
-        Assert.Equal(400u, info.gold);
+        RunUntil(() => FleetMyData.Instance().funds == 300);
+        Assert.Equal(200u, info.gold);
         Click("UIFleetDonate/OnClickExit");
 
         // The upgrade pays level 1's Up_Value (1) of the funds.
         Click("UIFleet2/m_contentList/Manage/OnClickUpgrade");
         Click("UIFleetUpgrade/OnClickUpgrade");
-        RunUntil(() => FleetMyData.Instance().lv == 2 && FleetMyData.Instance().funds == 99);
+        RunUntil(() => FleetMyData.Instance().lv == 2 && FleetMyData.Instance().funds == 299);
         Click("UIFleetUpgrade/OnClickExit");
 
         // The shop's first row (50 contribution) is bought; the third needs shop level 2.
         Click("UIFleet2/m_contentList/Manage/OnClickShop");
         Click("item0/OnClickBuy");
-        RunUntil(() => FleetMyData.Instance().GetMyMemberData.contribution == 50);
+        RunUntil(() => FleetMyData.Instance().GetMyMemberData.contribution == 250);
         Click("item2/OnClickBuy");
         Assert.True(ClientSession.WaitFor("FLEET SHOP 9"));
+        Click("UITip_Button0");
+        Click("UIFleetShop/OnClickReturn");
+        Click("tag_1/m_uiTog");
+
+        // The upkeep (Keep_Value 1) keeps the team maintained for the shop building (LevelupValue
+        // 1), which opens the third row, and the skills (TeamTech.xml's LevelUp_Value).
+        Click("UIFleet2/m_contentList/Manage/OnClickMaintain");
+        Click("UIFleetMaintain/OnClickMaintain");
+        RunUntil(() => FleetDataManager.Instance.GetIsInMaintainingTime() && FleetMyData.Instance().funds == 298);
+        Click("UIFleetMaintain/OnClickExit");
+        Click("UIFleet2/m_contentList/Manage/OnClickBuild");
+        Click("item0/OnClickUpgrade");
+        RunUntil(() => FleetMyData.Instance().shop_lv == 2 && FleetMyData.Instance().funds == 297);
+        Click("UIFleetBuild/OnClickReturn");
+        Click("tag_1/m_uiTog");
+        Click("UIFleet2/m_contentList/Manage/OnClickShop");
+        Click("item2/OnClickBuy");
+        RunUntil(() => FleetMyData.Instance().GetMyMemberData.contribution == 150);
+        Click("UIFleetShop/OnClickReturn");
+        Click("tag_1/m_uiTog");
+
+        // The engine's first level costs 100; its second (200) is more than the funds left.
+        Click("UIFleet2/m_contentList/Manage/OnClickSkill");
+        Click("skill0/OnClickUpgrade");
+        Click("UIFleetSkillUpgrade/OnClickUpgrade");
+        RunUntil(() => FleetMyData.Instance().skill_info.skil_lv_0 == 1 && FleetMyData.Instance().funds == 197);
+        Click("UIFleetSkillUpgrade/OnClickUpgrade");
+        Assert.True(ClientSession.WaitFor("CAR TEAM 51"));
     }
 
     [Fact]

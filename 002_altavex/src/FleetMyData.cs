@@ -122,14 +122,12 @@ public class FleetMyData : FleetInfo
             return;
         }
 
-        // Every skill level is reset to 0 here and skill_up values are not read; only the funds
-        // are taken from the message.
-        skill_info.skil_lv_0 = 0;
-        skill_info.skil_lv_1 = 0;
-        skill_info.skil_lv_2 = 0;
-        skill_info.skil_lv_3 = 0;
-        skill_info.skil_lv_4 = 0;
-        skill_info.skil_lv_5 = 0;
+        skill_info.skil_lv_0 = skill_data.skil_0;
+        skill_info.skil_lv_1 = skill_data.skil_1;
+        skill_info.skil_lv_2 = skill_data.skil_2;
+        skill_info.skil_lv_3 = skill_data.skil_3;
+        skill_info.skil_lv_4 = skill_data.skil_4;
+        skill_info.skil_lv_5 = skill_data.skil_5;
         funds = skill_data.group_funds;
     }
     //技能升级

@@ -53,6 +53,8 @@ namespace GameServerStandIn
             public byte m_Level = 1;
             public uint m_Funds;
             public uint m_ShopLv = 1;
+            public uint m_MaintainTime;
+            public byte[] m_Skills = new byte[6];
             public GroupJoinType m_JoinType = GroupJoinType.GROUP_JOIN_TYPE_NULL;
             public string m_Placard = string.Empty;
             public List<FleetMember> m_Members = new List<FleetMember>();
@@ -719,8 +721,8 @@ namespace GameServerStandIn
                             Fleet fleet = FleetOf(session);
                             if (fleet != null)
                             {
-                                SendTeamData(session, fleet);
                                 SendMemberList(session, fleet);
+                                SendTeamData(session, fleet);
                             }
                         }
                         break;
@@ -775,6 +777,25 @@ namespace GameServerStandIn
                             OnUpgrade(session, lv);
                         }
                         break;
+                    case CarTeamEventType.GROUP_EVENT_TYPE_MAINTAINING_TYPE:
+                        OnMaintain(session);
+                        break;
+                    case CarTeamEventType.GROUP_EVENT_TYPE_SKIL_LEVEL_UP:
+                        {
+                            byte type;
+                            byte lv;
+                            bin.Get_(out type);
+                            bin.Get_(out lv);
+                            OnSkillUp(session, eventType, (GroupSkillType)type, lv);
+                        }
+                        break;
+                    case CarTeamEventType.GROUP_EVENT_TYPE_SHOP_LEVEL_UP:
+                        {
+                            byte lv;
+                            bin.Get_(out lv);
+                            OnSkillUp(session, eventType, GroupSkillType.GROUP_SKIL_SHOP_TYPE, lv);
+                        }
+                        break;
                     case CarTeamEventType.CAR_TEAM_EVENT_TYPE_QUIT:
                         OnQuit(session);
                         break;
@@ -790,7 +811,8 @@ namespace GameServerStandIn
         /// morale_index, master_char_idx, fleet_funds, fleet_level, maintaining_time,
         /// fleet_placard[193], show_integer, rank, integer, enlist_time, instance_num,
         /// member_count, rank_time_refresh (the next UTC day's start, when the ranking is counted
-        /// again), shop_lv (1 for a new team: TeamShop.xml's first level) }.
+        /// again), shop_lv (1 for a new team: TeamShop.xml's first level) }, then SKIL_LEVEL {
+        /// the six skill levels, group_funds }.
         /// </summary>
         private static void SendTeamData(Session session, Fleet fleet)
         {
@@ -803,7 +825,7 @@ namespace GameServerStandIn
             reply.Put(fleet.m_Leader);
             reply.Put(fleet.m_Funds);
             reply.Put(fleet.m_Level);
-            reply.Put((uint)0);
+            reply.Put(fleet.m_MaintainTime);
             reply.Put(fleet.m_Placard, 193);
             reply.Put((uint)0);
             reply.Put((uint)0);
@@ -814,6 +836,11 @@ namespace GameServerStandIn
             reply.Put((byte)fleet.m_Members.Count);
             reply.Put(GameServer.Now() / 86400 * 86400 + 86400);
             reply.Put(fleet.m_ShopLv);
+            session.Send(reply);
+            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT);
+            reply.Put((byte)CarTeamEventType.GROUP_EVENT_TYPE_SKIL_LEVEL);
+            reply.Put(fleet.m_Skills);
+            reply.Put(fleet.m_Funds);
             session.Send(reply);
         }
 
@@ -941,7 +968,7 @@ namespace GameServerStandIn
             reply.Put(fleet.m_Leader);
             reply.Put(fleet.m_Funds);
             reply.Put(fleet.m_Level);
-            reply.Put((uint)0);
+            reply.Put(fleet.m_MaintainTime);
             reply.Put(fleet.m_Placard, 193);
             reply.Put((uint)0);
             reply.Put((uint)0);
@@ -1043,8 +1070,8 @@ namespace GameServerStandIn
             {
                 StateOf(joiner).m_FleetID = fleet.m_ID;
                 SendGroup(joiner, fleet.m_ID);
-                SendTeamData(joiner, fleet);
                 SendMemberList(joiner, fleet);
+                SendTeamData(joiner, fleet);
             }
             Broadcast(fleet, member.m_CharID, GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT, reply =>
             {
@@ -1161,6 +1188,106 @@ namespace GameServerStandIn
                 reply.Put(fleet.m_Funds);
                 reply.Put(fleet.m_Level);
             });
+        }
+
+        /// <summary>
+        /// MAINTAINING_TYPE: a leader, vice leader or manager pays the upkeep of the team's
+        /// Team.xml row (Keep_Value) from the funds for one more day of upkeep; every member
+        /// online gets MAINTAINING_TYPE { maintain_time, group_funds }. Refused
+        /// (REP_GROUP_OPERATION_ERROR) without the right or the funds.
+        /// </summary>
+        private static void OnMaintain(Session session)
+        {
+            Fleet fleet = FleetOf(session);
+            XmlElement row = GarageHandlers.Row("Team", "Lvl", fleet == null ? 0u : fleet.m_Level);
+            if (!Refused(session, CarTeamEventType.GROUP_EVENT_TYPE_MAINTAINING_TYPE, fleet, row == null ? uint.MaxValue : GarageHandlers.UInt(row, "Keep_Value")))
+            {
+                fleet.m_Funds -= GarageHandlers.UInt(row, "Keep_Value");
+                fleet.m_MaintainTime = Math.Max(fleet.m_MaintainTime, GameServer.Now()) + 86400;
+                Broadcast(fleet, 0, GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT, reply =>
+                {
+                    reply.Put((byte)CarTeamEventType.GROUP_EVENT_TYPE_MAINTAINING_TYPE);
+                    reply.Put(fleet.m_MaintainTime);
+                    reply.Put(fleet.m_Funds);
+                });
+            }
+        }
+
+        /// <summary>
+        /// SKIL_LEVEL_UP { skill_type, skill_lv } and SHOP_LEVEL_UP { shop_lv }: a leader, vice
+        /// leader or manager of a maintained team raises a skill (TeamTech.xml, the row of its
+        /// MainUnitType at the current level: LevelUp_Value, below the team level, up to the row
+        /// with no LevelUp_Next) or the shop building (TeamBuilding.xml, the row at the current
+        /// level: LevelupValue, within its TeamLevel, up to the last level) by one, paid from the
+        /// funds; every member online gets SKIL_LEVEL_UP { skill_type, skill_lv, funds }.
+        /// </summary>
+        private static void OnSkillUp(Session session, CarTeamEventType eventType, GroupSkillType type, byte lv)
+        {
+            Fleet fleet = FleetOf(session);
+            bool shop = type == GroupSkillType.GROUP_SKIL_SHOP_TYPE;
+            int index = (int)type - 1;
+            if (!shop && (index < 0 || index >= 6))
+            {
+                return;
+            }
+            uint cur = fleet == null ? 0 : shop ? fleet.m_ShopLv : fleet.m_Skills[index];
+            XmlElement row = null;
+            bool last = true;
+            foreach (XmlElement r in GarageHandlers.Table(shop ? "TeamBuilding" : "TeamTech"))
+            {
+                if (shop || GarageHandlers.UInt(r, "MainUnitType") == (uint)type)
+                {
+                    row = row == null && GarageHandlers.UInt(r, "Level") == cur ? r : row;
+                    last &= GarageHandlers.UInt(r, "Level") != cur + 1;
+                }
+            }
+            uint cost = uint.MaxValue;
+            if (fleet != null && row != null && !last && lv == cur + 1 && fleet.m_MaintainTime > GameServer.Now()
+                && (shop ? GarageHandlers.UInt(row, "TeamLevel") <= fleet.m_Level : cur < fleet.m_Level))
+            {
+                cost = GarageHandlers.UInt(row, shop ? "LevelupValue" : "LevelUp_Value");
+            }
+            if (Refused(session, eventType, fleet, cost))
+            {
+                return;
+            }
+            fleet.m_Funds -= cost;
+            if (shop)
+            {
+                fleet.m_ShopLv = lv;
+            }
+            else
+            {
+                fleet.m_Skills[index] = lv;
+            }
+            Broadcast(fleet, 0, GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT, reply =>
+            {
+                reply.Put((byte)CarTeamEventType.GROUP_EVENT_TYPE_SKIL_LEVEL_UP);
+                reply.Put((byte)type);
+                reply.Put(lv);
+                reply.Put(fleet.m_Funds);
+            });
+        }
+
+        /// <summary>
+        /// Whether a team payment of cost (uint.MaxValue: not allowed at all) is refused: without
+        /// a leader's, vice leader's or manager's right (GROUP_RESULT_TYPE_CHAR_POSITION_NULL) or
+        /// the team funds (GROUP_RESULT_TYPE_GROUP_FUNDS), told with REP_GROUP_OPERATION_ERROR.
+        /// </summary>
+        private static bool Refused(Session session, CarTeamEventType eventType, Fleet fleet, uint cost)
+        {
+            FleetMember self = fleet == null ? null : fleet.m_Members.Find(m => m.m_CharID == session.m_Character.m_Info.char_id);
+            if (self == null || self.m_Purview == PurviewType.GROUP_PURVIEW_TYPE_MEMBER)
+            {
+                SendError(session, eventType, CarTeamResultType.GROUP_RESULT_TYPE_CHAR_POSITION_NULL, 0);
+                return true;
+            }
+            if (cost == uint.MaxValue || fleet.m_Funds < cost)
+            {
+                SendError(session, eventType, CarTeamResultType.GROUP_RESULT_TYPE_GROUP_FUNDS, fleet.m_ID);
+                return true;
+            }
+            return false;
         }
 
         /// <summary>
