@@ -110,7 +110,7 @@ public class RacingTests : IDisposable
         Click("UIResultCareerNew/OnClickMaskBg", 5);
         Click("UIUpdateCarInterface/OnClickReturn");
         Assert.True(ClientSession.Shows("UICareerMapInterface"));
-        Assert.Contains("m_StarCount: 3/15", Program.Screens());
+        Assert.Contains("m_StarCount: 3/30", Program.Screens());
         Click("102/ClickLevelButton");
         Assert.Contains("m_RaceNameLabel: Career 1-2", Program.Screens());
         Click("UICareerRacingPreparation_StartButton");
@@ -191,6 +191,29 @@ public class RacingTests : IDisposable
         RaceToResult("UIResultClassicNew");
         Click("UIResultClassicNew/OnClickMaskBg", 3);
         Assert.True(ClientSession.Shows("UIResultCareerReward"));
+    }
+
+    [Fact]
+    public void ClassicRaceEndsOnItsRankListAndContinuesToTheMainScene()
+    {
+        EnterMain("rank", 5);
+        OpenMode("0/3");
+        Click("UIClassicRacingSelectionInterface/m_Grid/10");
+        Click("400001/ClickButton");
+        Click("startButton");
+        RaceToResult("UIResultClassicNew");
+        Click("UIResultClassicNew/OnClickMaskBg", 3);
+        Click("RewardButtonOnClick", 2);
+        // Not on the list before the race, first after it, ahead of the stand-in's AI rows.
+        string screens = Program.Screens();
+        Assert.Contains("m_RankLabel: UIResultRank 1 - 1", screens);
+        Assert.Contains("m_DescriptionLabel: [fff681]1. rankx", screens);
+        Assert.Contains("m_DescriptionLabel: [ffffff]2. AI 1", screens);
+        Assert.Null(GameObject.Find("m_AgainBtn"));
+        Click("m_ContinueBtn", 8);
+        Assert.False(ClientSession.Shows("UIResultRankAnimation_B"));
+        Assert.False(ClientSession.Shows("UIMainGame"));
+        Assert.True(ClientSession.Shows("UIMainInterface"));
     }
 
     [Fact]
