@@ -721,6 +721,8 @@ namespace GameServerStandIn
                             Fleet fleet = FleetOf(session);
                             if (fleet != null)
                             {
+                                // Members first: the client's first member list adds to the
+                                // count it holds, which the team data's member_count then sets.
                                 SendMemberList(session, fleet);
                                 SendTeamData(session, fleet);
                             }
@@ -1051,7 +1053,7 @@ namespace GameServerStandIn
 
         /// <summary>
         /// Seats the member at the first free place; the joiner (when online) gets its team, the
-        /// team data and the members, the others NOTICE_MEMBER_JOIN { member_count,
+        /// members and the team data, the others NOTICE_MEMBER_JOIN { member_count,
         /// join_char_idx, name[25], avatar_idx, join_position, pvp_score, op_time, honor_type,
         /// honor_count }.
         /// </summary>
