@@ -255,6 +255,7 @@ public class UIResultBigLeague : UIBase
             elemReard.m_lvIndex = (int)m_Info.resultInfo.m_LevelIndex;
 
             elemReard.m_CarId = m_Info.carPlayerInfo.mParameter.m_Data.m_CarID;
+            elemReard.m_RankInfo = elemInfo;
            
 
             showInfo.pSender = elemReard;

@@ -245,6 +245,7 @@ public class UIResultCarTeamNew : UIBase
         rankInfo.race_index = m_Info.resultInfo.m_LevelIndex;
         
         elemReard.m_IsCarTeam = true;
+        elemReard.m_RankInfo = rankInfo;
         
         showInfo.pSender = elemReard;
         SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, showInfo);

@@ -205,6 +205,7 @@ public class UIResultGrandPrix : UIBase
         rri2.m_isGrandPrix = true;
         rri2.m_lvIndex = m_Info.resultInfo.m_LevelIndex;
         rri2.m_CarId = m_Info.carPlayerInfo.mParameter.m_Data.m_CarID;
+        rri2.m_RankInfo = rankAnimationInfo;
         sui.pSender = rri2;
         SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, sui);
     }

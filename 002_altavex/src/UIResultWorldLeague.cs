@@ -270,6 +270,7 @@ public class UIResultWorldLeague : UIBase {
         sendInfo.m_lvIndex = m_Info.resultInfo.m_LevelIndex;
         sendInfo.m_CarId = m_Info.carPlayerInfo.mParameter.m_Data.m_CarID;
 		sendInfo.m_WorldLeagueTimes = m_Info.resultInfo.m_WorldLeagueTimes;
+		sendInfo.m_RankInfo = info;
 	    showUI.pSender = sendInfo;
 		SendEvent (GameEvent.UIEvent.EVENT_UI_SHOW_UI, showUI);
 	}
