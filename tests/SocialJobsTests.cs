@@ -432,6 +432,12 @@ public class SocialJobsTests : IDisposable
         Program.Command("type UIFleetPlacard/m_inputPlacard Welcome racers", false);
         Click("UIFleetPlacard/OnClickSet");
         RunUntil(() => FleetMyData.Instance().fleet_placard == "Welcome racers");
+
+        // Closed by its title bar's return and opened again, it shows its tabs and team page.
+        Click("UIFleet2/m_TitlePanelControl/returnButton");
+        Click("UIMainInterface_ShowFleetButton");
+        Assert.True(ClientSession.WaitFor("m_txt: FLEET TAG 1"));
+        Assert.True(ClientSession.WaitFor("m_txtName: Comets"));
     }
 
     [Fact]

@@ -48,8 +48,6 @@ public class UIFleet2Main : UIBase
     private void Start()
     {
         SetTitle(Localization.Get("CAR_TEAM_39"));
-        InitTagInfo();
-        InitTagList();
     }
 
     private void OnEnable()
@@ -67,8 +65,8 @@ public class UIFleet2Main : UIBase
     }
 
     /// <summary>
-    /// A uint argument picks the tab to open first; it only takes effect if it arrives before Start
-    /// builds the list.
+    /// A uint argument picks the tab to open first. Each show builds the list again: hiding the
+    /// screen hides the tag list (UITagList.OnDisable).
     /// </summary>
     public override void ShowUI(object pSender)
     {
@@ -76,6 +74,8 @@ public class UIFleet2Main : UIBase
         {
             tagID = (uint)pSender;
         }
+        InitTagInfo();
+        InitTagList();
     }
 
     private void InitTagList()
