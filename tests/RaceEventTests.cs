@@ -506,17 +506,7 @@ public class RaceEventTests : IDisposable
         DataUserInfo user = EnterMain("re15", 500);
         // Career level 103 passed with its star (the server's pass record), then the fleet made on
         // its screen.
-        Net.ByteArray pass = m_Session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_PASS_INFO);
-        pass.Put((byte)1);
-        pass.Put((ushort)1);
-        pass.Put(1u);
-        pass.Put(DataConfigGame.fleet_open_copy_id);
-        pass.Put((byte)DataConfigGame.fleet_open_copy_star);
-        pass.Put(0u);
-        pass.Put(0u);
-        pass.Put((ushort)0);
-        m_Session.Send(pass);
-        RunUntil(() => FleetDataManager.Instance.CanOpenFleet(false));
+        SocialJobsTests.OpenFleet(m_Session);
         Click("UIMainInterface_ShowFleetButton");
         Click("UIFleet2/m_contentList/List/OnClickCreateCarTeam");
         Program.Command("type UIFleetCreateWorld/m_txtName Hawks", false);

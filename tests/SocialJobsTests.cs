@@ -271,7 +271,14 @@ public class SocialJobsTests : IDisposable
 
     private void OpenFleet(string account)
     {
-        Session session = SessionOf(account);
+        OpenFleet(SessionOf(account));
+    }
+
+    /// <summary>
+    /// The server's pass record of the fleet's unlock level with its star, as after playing it.
+    /// </summary>
+    public static void OpenFleet(Session session)
+    {
         Net.ByteArray pass = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_PASS_INFO);
         pass.Put((byte)1);
         pass.Put((ushort)1);
