@@ -105,12 +105,11 @@ public class RacingTests : IDisposable
         Assert.Contains(Player().m_Info.copper.ToString(), copper);
         Assert.Equal(4, Player().m_Info.physical);
 
-        // Back on the career map (under the lack-star tip's upgrade screen), with the stars won and
-        // the next level open.
+        // Back on the career map with the stars of the level's goals met (the stand-in checks them
+        // as the race does: all but the three nitro shots) and the next level open.
         Click("UIResultCareerNew/OnClickMaskBg", 5);
-        Click("UIUpdateCarInterface/OnClickReturn");
         Assert.True(ClientSession.Shows("UICareerMapInterface"));
-        Assert.Contains("m_StarCount: 3/30", Program.Screens());
+        Assert.Contains("m_StarCount: 4/30", Program.Screens());
         Click("102/ClickLevelButton");
         Assert.Contains("m_RaceNameLabel: Career 1-2", Program.Screens());
         Click("UICareerRacingPreparation_StartButton");

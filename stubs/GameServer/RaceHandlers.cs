@@ -85,9 +85,9 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqCalcInstanceResult { InstanceResult: instance_type_idx, cost_time (ms),
-        /// total_distance, byte ranking, ... } → ss2c.RepInstanceResult: stars by rank (first 3,
-        /// second 2, third 1), the level's gold coins (CharacterHandlers.RaceCopper), score = the
-        /// time in ms, no items; then the entry fee is taken and the gold coins paid.
+        /// total_distance, byte ranking, ... } → ss2c.RepInstanceResult: the stars (StarsOf) with
+        /// the goals met, the level's gold coins (CharacterHandlers.RaceCopper), score = the time in
+        /// ms, no items; then the entry fee is taken and the gold coins paid.
         /// </summary>
         private static void OnReqCalcInstanceResult(Session session, ByteArray bin)
         {
@@ -99,11 +99,12 @@ namespace GameServerStandIn
             bin.Get_(out costTime);
             bin.Get_(out distance);
             bin.Get_(out ranking);
-            byte star = (byte)(ranking >= 1 && ranking <= 3 ? 4 - ranking : 0);
+            XmlElement level = GarageHandlers.Row("Instance", "ID", instance);
+            System.Collections.Generic.List<uint[]> met = StarsOf(level, ranking, costTime, bin);
+            byte star = (byte)(met != null ? met.Count : ranking >= 1 && ranking <= 3 ? 4 - ranking : 0);
             Console.WriteLine("session " + session.m_ID + ": result of " + instance + ": rank " + ranking + ", " + costTime + " ms, " + star + " stars");
 
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
-            XmlElement level = GarageHandlers.Row("Instance", "ID", instance);
             bool fleetRace = level != null && GarageHandlers.UInt(level, "MainType") == (uint)zenvodor.app.scene.CompetitionType.eCARTEAM_COMPETITION;
             bool madman = level != null && GarageHandlers.UInt(level, "MainType") == (uint)zenvodor.app.scene.CompetitionType.eMADMAN_COMPETITION;
             reply.Put((byte)1);             // is_finish
@@ -132,10 +133,68 @@ namespace GameServerStandIn
             }
             reply.appendMargin(3);          // worldResult.rank
             reply.appendMargin(16);         // worldResult.rank_list
-            reply.Put((ushort)0);           // amount of star conditions
+            reply.Put((ushort)(met == null ? 0 : met.Count));   // amount of star conditions met
+            for (int i = 0; met != null && i < met.Count; i++)
+            {
+                reply.Put((byte)met[i][0]);
+                reply.Put(met[i][1]);
+            }
             session.Send(reply);
             CharacterHandlers.PayRace(session, instance, ranking, star, copper);
-            RaceModeHandlers.Record(session, instance, costTime, distance, ranking, copper, bin);
+            RaceModeHandlers.Record(session, instance, costTime, distance, ranking, copper, star, bin);
+        }
+
+        /// <summary>
+        /// The goals (condition, value) of a career level's StarsContent / StarsContent_Value that the
+        /// race's figures meet, one star each, by the client's own check of them in the race
+        /// (UIMainGame_SubInfo_Career.GetIsOwnStar); goals on figures the request lacks are not met.
+        /// Null for the other modes (stars by rank). bin stands at drift_distance and is left there.
+        /// </summary>
+        private static System.Collections.Generic.List<uint[]> StarsOf(XmlElement level, byte ranking, uint costTime, ByteArray bin)
+        {
+            if (level == null || GarageHandlers.UInt(level, "MainType") != (uint)zenvodor.app.scene.CompetitionType.eCAREER_COMPETITION)
+            {
+                return null;
+            }
+            int at = bin.mRP;
+            uint drift, perfectDrive, perfectDrift, skip32;
+            ushort crashes, baseSpeed, leftHp, n2, skip16;
+            byte destroyed, thirdN2, skip8;
+            bin.Get_(out drift);
+            bin.Get_(out crashes);
+            bin.Get_(out skip16);           // level_one_N2_times
+            bin.Get_(out skip16);           // level_two_N2_times
+            bin.Get_(out skip8);            // master_drift_times
+            bin.Get_(out skip16);           // drift_count
+            bin.Get_(out skip32);           // perfect_drive_distance
+            bin.Get_(out skip32);           // perfect_drift_distance
+            bin.Get_(out skip32);           // master_drift_distance
+            bin.Get_(out destroyed);
+            bin.Get_(out perfectDrive);
+            bin.Get_(out perfectDrift);
+            bin.Get_(out thirdN2);
+            bin.Get_(out skip16);           // overtake_count
+            bin.Get_(out baseSpeed);        // the top speed × 10
+            bin.Get_(out skip16);           // max_speed (with nitro)
+            bin.Get_(out leftHp);           // unionCarrer.left_hp (× 100)
+            bin.Get_(out n2);               // unionCarrer.total_N2_times
+            bin.mRP = at;
+            System.Collections.Generic.List<uint[]> met = new System.Collections.Generic.List<uint[]>();
+            string[] goals = level.GetAttribute("StarsContent").Split(',');
+            for (int i = 0; i < goals.Length; i++)
+            {
+                uint type = GarageHandlers.UInt(level, "StarsContent", i);
+                uint v = GarageHandlers.UInt(level, "StarsContent_Value", i);
+                bool ok = type == 1 ? ranking >= 1 && ranking <= v : type == 2 ? perfectDrive >= v : type == 3 ? perfectDrift >= v
+                    : type == 4 || type == 13 ? drift / 100 >= v : type == 6 ? costTime <= v : type == 8 ? leftHp >= v
+                    : type == 9 ? destroyed >= v : type == 12 ? thirdN2 >= v : type == 15 ? true : type == 16 ? crashes <= v
+                    : type == 18 ? n2 >= v : type == 19 ? baseSpeed >= v : false;
+                if (ok)
+                {
+                    met.Add(new uint[] { type, v });
+                }
+            }
+            return met;
         }
 
         /// <summary>

@@ -62,6 +62,10 @@ namespace GameServerStandIn
             public uint m_Drift;
             public uint m_Jet;
             public byte m_Ranking;
+            /// <summary>
+            /// The most stars the character's races on the level earned (RaceHandlers.StarsOf).
+            /// </summary>
+            public byte m_Star;
             public uint m_Copper;
             /// <summary>
             /// The three words of the ReqTransfer condition the race was entered with.
@@ -221,7 +225,7 @@ namespace GameServerStandIn
 
             // ss2c.RepInstancePassInfo { is_finish, ushort amount, CarrerClientEle { times,
             // instance_id, byte star, cost_time, drift_distance, ushort destory_car } }: the career
-            // levels the character has raced, with the stars of its kept race (RaceHandlers' rule).
+            // levels the character has raced, with the most stars its races there earned.
             List<RaceResult> passed;
             lock (s_Results)
             {
@@ -234,7 +238,7 @@ namespace GameServerStandIn
             {
                 reply.Put(1u);
                 reply.Put(r.m_Scene);
-                reply.Put((byte)(r.m_Ranking >= 1 && r.m_Ranking <= 3 ? 4 - r.m_Ranking : 0));
+                reply.Put(r.m_Star);
                 reply.Put(r.m_CostTime);
                 reply.Put(r.m_Drift);
                 reply.Put((ushort)0);
@@ -276,7 +280,7 @@ namespace GameServerStandIn
         /// <summary>
         /// c2ss.ReqChaterReward { byte rule_idx } (the ChaterGift row) → ss2c.RepCarrerChaterReward
         /// { is_success }: with 30 stars (UICareerMapPageManager's full chapter) on the kept races of
-        /// the row's chapter (career levels of that SubType, stars by the pass list's rule) and the
+        /// the row's chapter (career levels of that SubType, the pass list's stars) and the
         /// chapter's bit of chater_reward_flag clear, the row's reward is given and the bit set.
         /// </summary>
         private static void OnReqChaterReward(Session session, ByteArray bin)
@@ -293,9 +297,9 @@ namespace GameServerStandIn
                 {
                     XmlElement level = GarageHandlers.Row("Instance", "ID", r.m_Scene);
                     if (r.m_CharID == c.char_id && r.m_Mode == CompetitionType.eCAREER_COMPETITION && level != null
-                        && GarageHandlers.UInt(level, "SubType") == chapter && r.m_Ranking >= 1 && r.m_Ranking <= 3)
+                        && GarageHandlers.UInt(level, "SubType") == chapter)
                     {
-                        stars += 4 - r.m_Ranking;
+                        stars += r.m_Star;
                     }
                 }
             }
@@ -319,7 +323,7 @@ namespace GameServerStandIn
         {
             lock (s_Results)
             {
-                return s_Results.Exists(r => r.m_CharID == charID && r.m_Scene == instance && r.m_Ranking >= 1 && r.m_Ranking <= 3);
+                return s_Results.Exists(r => r.m_CharID == charID && r.m_Scene == instance && r.m_Star > 0);
             }
         }
 
@@ -366,7 +370,7 @@ namespace GameServerStandIn
         /// the character's best on the level, counts the entry, takes a challenge slot won with
         /// rank 1, and answers a classic race with RepClassicalInstnaceResultList.
         /// </summary>
-        public static void Record(Session session, uint instance, uint costTime, uint distance, byte ranking, uint copper, ByteArray bin)
+        public static void Record(Session session, uint instance, uint costTime, uint distance, byte ranking, uint copper, byte star, ByteArray bin)
         {
             if (session.m_Character == null)
             {
@@ -385,6 +389,7 @@ namespace GameServerStandIn
             result.m_CostTime = costTime;
             result.m_Distance = distance;
             result.m_Ranking = ranking;
+            result.m_Star = star;
             result.m_Copper = copper;
             ushort crashes, jetOne, jetTwo;
             bin.Get_(out result.m_Drift);
@@ -405,6 +410,7 @@ namespace GameServerStandIn
                 else
                 {
                     best.m_Runs++;
+                    best.m_Star = result.m_Star = Math.Max(best.m_Star, star);
                     if (Score(result) > Score(best))
                     {
                         result.m_Runs = best.m_Runs;
@@ -1722,7 +1728,7 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// The character's stars over its career races (3 for a first place, 2, 1) and the
+        /// The character's stars over its career races (the pass list's) and the
         /// number of career levels it has raced.
         /// </summary>
         internal static uint[] CareerOf(uint charID)
@@ -1735,7 +1741,7 @@ namespace GameServerStandIn
                 {
                     if (r.m_CharID == charID && r.m_Mode == CompetitionType.eCAREER_COMPETITION)
                     {
-                        stars += (uint)(r.m_Ranking >= 1 && r.m_Ranking <= 3 ? 4 - r.m_Ranking : 0);
+                        stars += r.m_Star;
                         levels++;
                     }
                 }
