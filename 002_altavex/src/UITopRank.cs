@@ -38,13 +38,11 @@ public class UITopRank : UIBase {
 	private int selTag = 0;
 
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		m_tagTtitleList.Add(Localization.Get("TOP_RANK_TAG_1"));
 		m_tagTtitleList.Add(Localization.Get("TOP_RANK_TAG_2"));
 		m_tagTtitleList.Add(Localization.Get("TOP_RANK_TAG_3"));
 		m_tagTtitleList.Add(Localization.Get("TOP_RANK_TAG_4"));
-		InitTagInfo();
-		InitTagList();
 	}
 	
 	// Update is called once per frame
@@ -56,10 +54,13 @@ public class UITopRank : UIBase {
 	public override void ShowUI( object pSender )
 	{
 		// Only a uint argument selects the opening tab; any other value leaves the previous tagID.
+		// Each show builds the list again: hiding the screen hides the tag list (UITagList.OnDisable).
 		if(pSender is uint)
 		{
 			tagID = (uint)pSender;
 		}
+		InitTagInfo();
+		InitTagList();
 	}
 
 
