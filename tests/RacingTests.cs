@@ -106,7 +106,7 @@ public class RacingTests : IDisposable
         Assert.Equal(4, Player().m_Info.physical);
 
         // Back on the career map with the stars of the level's goals met (the stand-in checks them
-        // as the race does: all but the three nitro shots) and the next level open.
+        // as the race does: all but the nitro shot, none fired here) and the next level open.
         Click("UIResultCareerNew/OnClickMaskBg", 5);
         Assert.True(ClientSession.Shows("UICareerMapInterface"));
         Assert.Contains("m_StarCount: 4/30", Program.Screens());
