@@ -101,7 +101,7 @@ namespace GameServerStandIn
             bin.Get_(out ranking);
             XmlElement level = GarageHandlers.Row("Instance", "ID", instance);
             System.Collections.Generic.List<uint[]> met = StarsOf(level, ranking, costTime, bin);
-            byte star = (byte)(met != null ? met.Count : ranking >= 1 && ranking <= 3 ? 4 - ranking : 0);
+            byte star = met != null ? (byte)met.Count : RaceModeHandlers.RankPoints(ranking);
             Console.WriteLine("session " + session.m_ID + ": result of " + instance + ": rank " + ranking + ", " + costTime + " ms, " + star + " stars");
 
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);

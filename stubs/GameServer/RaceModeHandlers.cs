@@ -317,6 +317,14 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// The points of a place: 3 for a first place down to 1 for a third, 0 below.
+        /// </summary>
+        public static byte RankPoints(byte ranking)
+        {
+            return (byte)(ranking >= 1 && ranking <= 3 ? 4 - ranking : 0);
+        }
+
+        /// <summary>
         /// Whether the character has a kept race on the level that earned a star.
         /// </summary>
         public static bool HasWon(uint charID, uint instance)
@@ -425,9 +433,9 @@ namespace GameServerStandIn
                 uint times;
                 state.m_Times.TryGetValue(result.m_Mode, out times);
                 state.m_Times[result.m_Mode] = times + 1;
-                if (result.m_Mode == CompetitionType.eWORLD_COMPETITION && ranking >= 1 && ranking <= 3)
+                if (result.m_Mode == CompetitionType.eWORLD_COMPETITION)
                 {
-                    state.m_WorldScore += (uint)(4 - ranking) * 10;
+                    state.m_WorldScore += (uint)RankPoints(ranking) * 10;
                 }
                 if (result.m_Mode == CompetitionType.eWORLD_COMPETITION && session.m_Character != null)
                 {
@@ -722,7 +730,7 @@ namespace GameServerStandIn
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CLASSICAL_INSTANCE_RESULT);
             reply.Put((byte)1);
             reply.Put((byte)(result.m_Scene - 400001));
-            reply.Put((uint)(result.m_Ranking >= 1 && result.m_Ranking <= 3 ? 4 - result.m_Ranking : 0));
+            reply.Put((uint)RankPoints(result.m_Ranking));
             reply.Put((ushort)list.Count);
             foreach (RaceResult r in list)
             {
