@@ -477,6 +477,17 @@ public class SocialJobsTests : IDisposable
     }
 
     [Fact]
+    public void ColourCardTabShowsTheThreeCardsToBuy()
+    {
+        // With no card each of the three buttons reads buy (UIActivity_9) and each card its price.
+        Start("s12");
+        Click("UIMainInterface_OpenActivityButton");
+        Click("tag_2/m_uiTog");
+        Assert.True(ClientSession.WaitFor("m_contentAce: " + string.Format(Localization.Get("UIActivity_7"), NameTool.MoneyName + 198)));
+        Assert.Contains("Label: " + Localization.Get("UIActivity_9"), Program.Screens());
+    }
+
+    [Fact]
     public void CostGiftWithNoBoughtDiamondsGoesToTheDiamondShop()
     {
         // The cost gift counts diamonds bought (total_buy_diamond), not spent ones: with none
