@@ -46,4 +46,36 @@ public class BootTests
             Assert.NotEmpty(DataConfigGuide.Singleton().m_IDList);
         }
     }
+
+    [Fact]
+    public void RetryAfterTheServerListIsMendedReachesTheLoginScreen()
+    {
+        // A listed file whose md5 the list gets wrong fails three passes and brings the retry tip;
+        // once the list is mended, Retry fetches it again and the boot goes on.
+        EngineHost.Reset();
+        string vRoot = Path.Combine(Path.GetTempPath(), "boot-retry-tests");
+        if (Directory.Exists(vRoot))
+        {
+            Directory.Delete(vRoot, true);
+        }
+        string vServed = Path.Combine(vRoot, "server");
+        Directory.CreateDirectory(vServed);
+        File.Copy(Path.Combine(RepoFolder(), "Resources", "Server", "NetWorkCondition.xml"), Path.Combine(vServed, "NetWorkCondition.xml"));
+        File.WriteAllText(Path.Combine(vServed, "extra.txt"), "mended");
+        string vList = "<Root><FileVersion file=\"NetWorkCondition.xml\" md5=\"" + FileUtils.MD5ByPathName(Path.Combine(vServed, "NetWorkCondition.xml"))
+            + "\"/><FileVersion file=\"extra.txt\" md5=\"{0}\"/></Root>";
+        File.WriteAllText(Path.Combine(vServed, "assetversion.xml"), string.Format(vList, "0123456789abcdef0123456789abcdef"));
+        EngineHost.SetDataRoot(Path.Combine(vRoot, "data"));
+        EngineHost.ResourcesFolder = Path.Combine(RepoFolder(), "Resources");
+        using (ResourceServer vServer = new ResourceServer(vServed))
+        {
+            PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, vServer.Url);
+            Program.StartScene(new List<string>());
+            Assert.True(ClientSession.WaitFor("UITip_Button0: " + Localization.Get("NET_11")));
+
+            File.WriteAllText(Path.Combine(vServed, "assetversion.xml"), string.Format(vList, FileUtils.MD5ByPathName(Path.Combine(vServed, "extra.txt"))));
+            Program.Command("click UITip_Button0", false);
+            Assert.True(ClientSession.WaitFor("UILogin"));
+        }
+    }
 }

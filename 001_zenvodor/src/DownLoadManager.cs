@@ -554,7 +554,8 @@ public class DownLoadManager : Controller
 
     /// <summary>
     /// Returns true only when a retry pass was started. On final failure, the component is
-    /// disabled, tryTime is reset and the finish event carries "error".
+    /// disabled, tryTime is reset and the finish event carries "error"; enabled again, it starts
+    /// over from the server's version list.
     /// </summary>
     bool VerifyAllResources()
     {
@@ -577,8 +578,7 @@ public class DownLoadManager : Controller
                 delegateAllDownLoad(false);
 
             enabled = false;
-            m_AssetListCount = 0;
-            m_AssetDownloadList = lostFileList;
+            m_IsStartDownLoad = true;
 
             tryTime = 0;
             SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_DOWNDLOAD_FINISH, "error");
