@@ -41,6 +41,7 @@ public class PlatformTests : IDisposable
     }
 
     private PortalServer m_Portal;
+    private string m_ServedPackage;
     private Probe m_Probe;
 
     private void Start(bool guests)
@@ -161,13 +162,15 @@ public class PlatformTests : IDisposable
     /// its check) and whose update type leaves it to the portal (6), on a copy of Resources that
     /// reaches the portal; the portal answers the update check with update_state 0 and serves
     /// /pkg/ from a folder holding the package the test makes, which the copied IncrementalConfig
-    /// names as the newest version. Returns the client once the update prompt was sent.
+    /// names as the newest version (the portal serves those bytes, or the served ones given, from
+    /// m_ServedPackage). Returns the client once the update prompt was sent.
     /// </summary>
-    private ClientSession StartOutdatedClient(byte[] package, out NetTests.NetProbe probe)
+    private ClientSession StartOutdatedClient(byte[] package, out NetTests.NetProbe probe, byte[] served = null)
     {
         string root = Path.Combine(Path.GetTempPath(), "release-update-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(root, "pkg"));
-        File.WriteAllBytes(Path.Combine(root, "pkg", "client.apk"), package);
+        m_ServedPackage = Path.Combine(root, "pkg", "client.apk");
+        File.WriteAllBytes(m_ServedPackage, served ?? package);
         PortalSettings vPortal = new PortalSettings();
         vPortal.m_Port = 0;
         vPortal.m_UpdateState = "0";
@@ -235,6 +238,31 @@ public class PlatformTests : IDisposable
         {
             // The update screen shows the versions; its download button starts the download.
             Assert.True(WaitFor(" -> 1.0.1"), Program.Screens());
+            Program.Command("click OnClickDownload", false);
+            RunUntil(() => IncrementalUpdateManager.Singleton().Step == (int)ECurrentIncrementalStep.e_Step_InstallFinish);
+            Assert.Equal(vPackage, File.ReadAllBytes(IncrementalTools.GetCombineAPKSavePath()));
+        }
+    }
+
+    /// <summary>
+    /// A served package whose MD5 is not IncrementalConfig's gets the update screen's error tip;
+    /// its button takes the update back to the download button, which, the package mended on the
+    /// portal, fetches it afresh and goes on to the install.
+    /// </summary>
+    [Fact]
+    public void PackageWithAWrongMD5GetsTheErrorTipAndIsFetchedAgain()
+    {
+        byte[] vPackage = System.Text.Encoding.UTF8.GetBytes("package 1.0.1 " + Guid.NewGuid());
+        NetTests.NetProbe vProbe;
+        using (ClientSession vClient = StartOutdatedClient(vPackage, out vProbe, new byte[] { 1, 2, 3 }))
+        {
+            Assert.True(WaitFor(" -> 1.0.1"), Program.Screens());
+            Program.Command("click OnClickDownload", false);
+            Assert.True(WaitFor("m_MessageLabel: " + Localization.Get("NET_10")), Program.Screens());
+
+            File.WriteAllBytes(m_ServedPackage, vPackage);
+            Program.Command("click UITip_Button0", false);
+            Assert.True(WaitFor("m_ProgressLabel: e_Step_ConFirm"), Program.Screens());
             Program.Command("click OnClickDownload", false);
             RunUntil(() => IncrementalUpdateManager.Singleton().Step == (int)ECurrentIncrementalStep.e_Step_InstallFinish);
             Assert.Equal(vPackage, File.ReadAllBytes(IncrementalTools.GetCombineAPKSavePath()));

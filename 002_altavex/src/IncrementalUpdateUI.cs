@@ -224,6 +224,7 @@ public class IncrementalUpdateUI : IncrementalFile
         // A checksum mismatch makes the downloaded bytes unusable, so the progress and file are
         // dropped and the next start begins fresh.
         ClearLastDownload();
+        PlayerPrefs.DeleteKey("DownloadProgress");
         DeleteFileWithPath(mFileName);
         return null;
     }

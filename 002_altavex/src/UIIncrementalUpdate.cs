@@ -6,7 +6,9 @@ using UnityEngine;
 /// target version, file size, saved size, free space, local package), the download's progress
 /// (EVENT_SYS_INCREMENTAL_STEP_DOWNLOADPROCESS: status, progress) and its step
 /// (EVENT_SYS_INCREMENTAL_STEP_CHANGE); its download button starts the download
-/// (EVENT_SYS_INCREMENTAL_START_DOWNLOAD).
+/// (EVENT_SYS_INCREMENTAL_START_DOWNLOAD). A failed download (EVENT_SYS_INCREMENTAL_STEP_DOWNLOADERROR:
+/// its text) or a package whose MD5 fails (EVENT_SYS_INCREMENTAL_STEP_DOWNLOADMD5ERROR: expected and
+/// computed MD5) shows a tip whose button submits it, which takes the update back to its confirm step.
 /// </summary>
 public class UIIncrementalUpdate : UIBase
 {
@@ -19,6 +21,8 @@ public class UIIncrementalUpdate : UIBase
         RegistEvent(GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_STEP_DOWNLOADSTART, OnHandleDownloadStart);
         RegistEvent(GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_STEP_DOWNLOADPROCESS, OnHandleDownloadProcess);
         RegistEvent(GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_STEP_CHANGE, OnHandleStepChange);
+        RegistEvent(GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_STEP_DOWNLOADERROR, OnHandleDownloadError);
+        RegistEvent(GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_STEP_DOWNLOADMD5ERROR, OnHandleDownloadError);
     }
 
     void OnDisable()
@@ -26,6 +30,8 @@ public class UIIncrementalUpdate : UIBase
         UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_STEP_DOWNLOADSTART, OnHandleDownloadStart);
         UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_STEP_DOWNLOADPROCESS, OnHandleDownloadProcess);
         UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_STEP_CHANGE, OnHandleStepChange);
+        UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_STEP_DOWNLOADERROR, OnHandleDownloadError);
+        UnRegistEvent(GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_STEP_DOWNLOADMD5ERROR, OnHandleDownloadError);
     }
 
     public void OnClickDownload()
@@ -45,7 +51,8 @@ public class UIIncrementalUpdate : UIBase
     {
         object[] vArgs = (object[])pSender;
         m_ProgressLabel.text = vArgs[1].ToString();
-        m_SizeLabel.text = vArgs[4] + "/" + vArgs[3];
+        // The file's bytes of the whole size (IncrementalDownload keeps it as DownloadLength).
+        m_SizeLabel.text = vArgs[3] + "/" + PlayerPrefs.GetInt("DownloadLength", 0);
         return null;
     }
 
@@ -53,5 +60,20 @@ public class UIIncrementalUpdate : UIBase
     {
         m_ProgressLabel.text = ((ECurrentIncrementalStep)(int)pSender).ToString();
         return null;
+    }
+
+    private object OnHandleDownloadError(object pSender)
+    {
+        object[] vMD5 = pSender as object[];
+        string vMessage = vMD5 == null ? (string)pSender : Localization.Get("NET_10", true) + "\nMD5:" + vMD5[1] + " / " + vMD5[0];
+        uint vSubmit = vMD5 == null ? GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_DOWNLOAD_ERROR_SUBMIT : GameEvent.SysEvent.EVENT_SYS_INCREMENTAL_DOWNLOAD_MD5_ERROR_SUBMIT;
+        SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT", true), vMessage,
+            new string[] { Localization.Get("UITIP_SUBMIT", true) }, null, OnTipSubmitError, vSubmit));
+        return null;
+    }
+
+    private void OnTipSubmitError(int vIndex, object vSubmit)
+    {
+        SendEvent((uint)vSubmit);
     }
 }
