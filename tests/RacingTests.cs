@@ -124,11 +124,11 @@ public class RacingTests : IDisposable
         OpenMode("0/0");
 
         // Chapter 1 has no stars yet: its reward button shows the chapter's gift (the ChaterGift
-        // row's 1000 gold coins) to be won, not claimed (its button reads RACE RESULT 17).
+        // row's 1000 gold coins) to be won, not claimed (its button reads RACE_RESULT_17).
         Click("uiGrid/0/GetRewardOnClick", 2);
         Assert.True(ClientSession.Shows("UIResultCareerReward"));
-        Assert.Contains("m_title_tf: RACE RESULT 16", Program.Screens());
-        Assert.Contains("m_btn_tf: RACE RESULT 17", Program.Screens());
+        Assert.Contains("m_title_tf: " + Localization.Get("RACE_RESULT_16"), Program.Screens());
+        Assert.Contains("m_btn_tf: " + Localization.Get("RACE_RESULT_17"), Program.Screens());
         Assert.Contains("NameLabel: CURRENCY GOLD1000", Program.Screens());
     }
 
