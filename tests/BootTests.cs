@@ -13,21 +13,31 @@ using static GameSession;
 [Collection("Engine")]
 public class BootTests
 {
-    [Fact]
-    public void StartLoadsEveryTableAndOpensTheLoginScreen()
+    /// <summary>
+    /// The engine reset on a fresh data folder (under the temp folder), the resource server run on
+    /// the served folder and the first scene started.
+    /// </summary>
+    private static ResourceServer StartOn(string vFolder, string vServed)
     {
         EngineHost.Reset();
-        string vRoot = Path.Combine(Path.GetTempPath(), "boot-tests");
+        string vRoot = Path.Combine(Path.GetTempPath(), vFolder);
         if (Directory.Exists(vRoot))
         {
             Directory.Delete(vRoot, true);
         }
         EngineHost.SetDataRoot(vRoot);
         EngineHost.ResourcesFolder = Path.Combine(RepoFolder(), "Resources");
-        using (ResourceServer vServer = new ResourceServer(Path.Combine(RepoFolder(), "Resources", "Server")))
+        ResourceServer vServer = new ResourceServer(vServed);
+        PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, vServer.Url);
+        Program.StartScene(new List<string>());
+        return vServer;
+    }
+
+    [Fact]
+    public void StartLoadsEveryTableAndOpensTheLoginScreen()
+    {
+        using (ResourceServer vServer = StartOn("boot-tests", Path.Combine(RepoFolder(), "Resources", "Server")))
         {
-            PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, vServer.Url);
-            Program.StartScene(new List<string>());
             List<uint> vProgress = new List<uint>();
             LoadProgressManager.Singleton().m_DelegateLoadedCB += delegate(uint p) { vProgress.Add(p); };
 
@@ -52,25 +62,15 @@ public class BootTests
     {
         // A listed file whose md5 the list gets wrong fails three passes and brings the retry tip;
         // once the list is mended, Retry fetches it again and the boot goes on.
-        EngineHost.Reset();
-        string vRoot = Path.Combine(Path.GetTempPath(), "boot-retry-tests");
-        if (Directory.Exists(vRoot))
-        {
-            Directory.Delete(vRoot, true);
-        }
-        string vServed = Path.Combine(vRoot, "server");
+        string vServed = Path.Combine(Path.GetTempPath(), "boot-retry-server");
         Directory.CreateDirectory(vServed);
-        File.Copy(Path.Combine(RepoFolder(), "Resources", "Server", "NetWorkCondition.xml"), Path.Combine(vServed, "NetWorkCondition.xml"));
+        File.Copy(Path.Combine(RepoFolder(), "Resources", "Server", "NetWorkCondition.xml"), Path.Combine(vServed, "NetWorkCondition.xml"), true);
         File.WriteAllText(Path.Combine(vServed, "extra.txt"), "mended");
         string vList = "<Root><FileVersion file=\"NetWorkCondition.xml\" md5=\"" + FileUtils.MD5ByPathName(Path.Combine(vServed, "NetWorkCondition.xml"))
             + "\"/><FileVersion file=\"extra.txt\" md5=\"{0}\"/></Root>";
         File.WriteAllText(Path.Combine(vServed, "assetversion.xml"), string.Format(vList, "0123456789abcdef0123456789abcdef"));
-        EngineHost.SetDataRoot(Path.Combine(vRoot, "data"));
-        EngineHost.ResourcesFolder = Path.Combine(RepoFolder(), "Resources");
-        using (ResourceServer vServer = new ResourceServer(vServed))
+        using (ResourceServer vServer = StartOn("boot-retry-tests", vServed))
         {
-            PlayerPrefs.SetString(GlobalValueManager.KEY_RES_SERVER_URL, vServer.Url);
-            Program.StartScene(new List<string>());
             Assert.True(ClientSession.WaitFor("UITip_Button0: " + Localization.Get("NET_11")));
 
             File.WriteAllText(Path.Combine(vServed, "assetversion.xml"), string.Format(vList, FileUtils.MD5ByPathName(Path.Combine(vServed, "extra.txt"))));
