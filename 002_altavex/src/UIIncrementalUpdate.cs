@@ -51,15 +51,24 @@ public class UIIncrementalUpdate : UIBase
     {
         object[] vArgs = (object[])pSender;
         m_ProgressLabel.text = vArgs[1].ToString();
-        // The file's bytes of the whole size (IncrementalDownload keeps it as DownloadLength).
-        m_SizeLabel.text = vArgs[3] + "/" + PlayerPrefs.GetInt("DownloadLength", 0);
+        ShowSize();
         return null;
     }
 
     private object OnHandleStepChange(object pSender)
     {
         m_ProgressLabel.text = ((ECurrentIncrementalStep)(int)pSender).ToString();
+        ShowSize();
         return null;
+    }
+
+    /// <summary>
+    /// The bytes saved of the whole size, as IncrementalDownload keeps them (DownloadProgress,
+    /// DownloadLength).
+    /// </summary>
+    private void ShowSize()
+    {
+        m_SizeLabel.text = PlayerPrefs.GetInt("DownloadProgress", 0) + "/" + PlayerPrefs.GetInt("DownloadLength", 0);
     }
 
     private object OnHandleDownloadError(object pSender)
