@@ -49,11 +49,15 @@ public class UIGetReward : UIBase
   #region 包含的一些方法
   private void createList ()
   {
+    // The rows of an earlier showing go first, as the other list screens clear their grids;
+    // DestroyImmediate so Reposition below sees only the new rows.
+    for ( int i = ItemGrid.transform.childCount - 1 ; i >= 0 ; --i )
+    {
+      DestroyImmediate ( ItemGrid.transform.GetChild ( i ).gameObject );
+    }
     count = m_InfoList.Count;
     if ( count <= 0 ) return;
 
-    // Each call adds new item objects to the grid; items from earlier showings are not removed
-    // here.
     for ( int i = 0 ; i < count ; ++i )
     {
       UIGetRewardItem item = CreateItem ( i );
