@@ -156,6 +156,9 @@ public class RacingTests : IDisposable
         RaceToResult("UIResultOwner");
         Assert.Contains("UIResultOwner 1", Program.Screens());
         Assert.Equal(4, Player().m_Info.physical);
+        // The reward view names the currency of the level's InstanceReward rows (100+200+300).
+        Click("UIResultOwner/OnClickMaskBg", 3);
+        Assert.Contains("NameLabel: CURRENCY GOLD600", Program.Screens());
     }
 
     [Fact]
