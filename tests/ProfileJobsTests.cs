@@ -236,12 +236,22 @@ public class ProfileJobsTests : IDisposable
         Do("click UIMainInterface_ActiveButton");
         Assert.Contains("mActiveNumLabel: 20", Program.Screens());
 
-        // The first chest needs 20 points, the second 40.
+        // The first chest needs 20 points, the second 40; each pays its ActiveReward row's 100
+        // gold coins, and its pop-up lists that reward alone.
         Do("click mRewardItemPrefab(Clone)/ClickItem#2");
         Assert.Equal(0, Held("e49").active_award_flag);
+        ulong coins = Held("e49").copper;
         Do("click mRewardItemPrefab(Clone)/ClickItem#1");
-        RunUntil(() => Held("e49").active_award_flag == 1 << 1);
-        Do("click UIActive_CloseButton");
+        RunUntil(() => Held("e49").active_award_flag == 1 << 1 && Held("e49").copper == coins + 100);
+        Assert.True(ClientSession.WaitFor("NameLabel: CURRENCY GOLD100"));
+        // Three races won bring the 40 points of the second.
+        Do("click OKButtonOnClick");
+        SocialHandlers3.AddActive(m_Client.m_Server.SessionsOf("e49")[0], zenvodor.app.activity.ActiveType.ACTIVE_TYPE_PVP_WIN, 3);
+        Do("click mRewardItemPrefab(Clone)/ClickItem#2");
+        RunUntil(() => Held("e49").copper == coins + 200);
+        Assert.True(ClientSession.WaitFor("NameLabel: CURRENCY GOLD100"));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(Program.Screens(), "NameLabel: CURRENCY GOLD100"));
+        Do("click OKButtonOnClick", "click UIActive_CloseButton");
         Assert.False(ClientSession.Shows("UIActive"));
     }
 
