@@ -90,9 +90,16 @@ public class ProfileJobsTests : IDisposable
         Do("click UITip_Button0");
 
         Give("e44v", c => c.vip_level = 1, UnitModType.UMT_vip_level, new byte[] { 1 });
-        Do("click Tab1", "click Tab6", "click OnClickDrawButton");
+        // VIP 1's gift, as its VIP row's Reward names it: 1000 gold coins and 10 diamonds.
+        ulong coins = Held("e44v").copper;
+        uint diamonds = Held("e44v").gold;
+        Do("click Tab1", "click Tab6");
+        Assert.Contains("GiftLabel: CURRENCY GOLD 1000", Program.Screens());
+        Do("click OnClickDrawButton");
         RunUntil(() => Held("e44v").vip_forever_reward_flag == 1ul << 1);
         RunUntil(() => DataUserManager.Singleton().GetUserInfo().vip_forever_reward_flag == 1ul << 1);
+        Assert.Equal(coins + 1000, Held("e44v").copper);
+        Assert.Equal(diamonds + 10, Held("e44v").gold);
     }
 
     [Fact]

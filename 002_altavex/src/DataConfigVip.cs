@@ -17,7 +17,15 @@ public class VipConfigInfo
     public uint WorldMatchTimes;
     public int lotteryCount;
     public int StartPos;            //起跑位置
-    public string[] RewardArr;      //特权说明, 每行一条
+    public List<RewardElemInfo> rewardList; //VIP礼包, type|id|value 以逗号分隔
+
+    /// <summary>
+    /// One line per reward of the VIP gift, its name and amount.
+    /// </summary>
+    public string[] RewardArr
+    {
+        get { return rewardList.ConvertAll(r => AwardHandle.GetRewardShowInfo(r).gain_intro).ToArray(); }
+    }
 
     public VipConfigInfo(XmlElement xe)
     {
@@ -31,7 +39,7 @@ public class VipConfigInfo
         WorldMatchTimes = uint.Parse(xe.GetAttribute("WorldMatchTimes"));
         lotteryCount = int.Parse(xe.GetAttribute("LotteryCount"));
         StartPos = int.Parse(xe.GetAttribute("StartPos"));
-        RewardArr = ConfigValueReader.SplitList<string>(xe.GetAttribute("Reward")).ToArray();
+        rewardList = ConfigValueReader.ToRewardList(xe.GetAttribute("Reward"));
     }
 }
 
