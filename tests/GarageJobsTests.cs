@@ -528,6 +528,38 @@ public class GarageJobsTests : IDisposable
     }
 
     [Fact]
+    public void TaskAwardsGiveAChestToOpenAndAPartForAFreeSlot()
+    {
+        EnterMain("gj17t", 1001);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        ItemDataManager items = ItemDataManager.Instance;
+
+        // A race (as the stand-in counts it) ends Task 4, whose award is the parts chest; its
+        // cell in the pack opens it.
+        SocialHandlers.CountRace(m_Session);
+        Click("UIMainInterface_MissionButton");
+        Click("Task_4/m_drawButton");
+        RunUntil(() => items.GetHasItemCount(3004) == 1);
+        Click("UITask_CloseButton");
+        Click("UIMainInterface_OpenPackButton");
+        Click(PackCell(3004) + "/OnClickItem");
+        RunUntil(() => items.GetHasItemCount(3004) == 0 && items.GetHasItemCount(3002) == 1);
+
+        // The next ends Task 5, whose brake part fits the parts slot of order 3 (UnitOrder's second
+        // position), empty on every car: the slot opens the pack on it and its cell equips it.
+        SocialHandlers.CountRace(m_Session);
+        Click("UIMainInterface_MissionButton");
+        Click("Task_5/m_drawButton");
+        RunUntil(() => items.GetHasItemCount(20311) == 1);
+        Click("UITask_CloseButton");
+        Click("UIMainInterface_CarModificationButton");
+        Click("UIUpdateCar_SubUnitBtn");
+        Click("m_InitNode/Item_1");
+        Click(PackCell(20311) + "/OnClickItem");
+        RunUntil(() => m_State.m_Cars[0].m_Parts[2].m_Type == 20311 && items.GetHasItemCount(20311) == 0);
+    }
+
+    [Fact]
     public void PartStarIsRaisedWithItsBlueprintAndRefusedWithout()
     {
         EnterMain("gj15s", 1001);
