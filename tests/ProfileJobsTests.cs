@@ -90,9 +90,16 @@ public class ProfileJobsTests : IDisposable
         Do("click UITip_Button0");
 
         Give("e44v", c => c.vip_level = 1, UnitModType.UMT_vip_level, new byte[] { 1 });
-        Do("click Tab1", "click Tab6", "click OnClickDrawButton");
+        // VIP 1's gift, as its VIP row's Reward names it: 1000 gold coins and 10 diamonds.
+        ulong coins = Held("e44v").copper;
+        uint diamonds = Held("e44v").gold;
+        Do("click Tab1", "click Tab6");
+        Assert.Contains("GiftLabel: CURRENCY GOLD 1000", Program.Screens());
+        Do("click OnClickDrawButton");
         RunUntil(() => Held("e44v").vip_forever_reward_flag == 1ul << 1);
         RunUntil(() => DataUserManager.Singleton().GetUserInfo().vip_forever_reward_flag == 1ul << 1);
+        Assert.Equal(coins + 1000, Held("e44v").copper);
+        Assert.Equal(diamonds + 10, Held("e44v").gold);
     }
 
     [Fact]
@@ -236,12 +243,22 @@ public class ProfileJobsTests : IDisposable
         Do("click UIMainInterface_ActiveButton");
         Assert.Contains("mActiveNumLabel: 20", Program.Screens());
 
-        // The first chest needs 20 points, the second 40.
+        // The first chest needs 20 points, the second 40; each pays its ActiveReward row's 100
+        // gold coins, and its pop-up lists that reward alone.
         Do("click mRewardItemPrefab(Clone)/ClickItem#2");
         Assert.Equal(0, Held("e49").active_award_flag);
+        ulong coins = Held("e49").copper;
         Do("click mRewardItemPrefab(Clone)/ClickItem#1");
-        RunUntil(() => Held("e49").active_award_flag == 1 << 1);
-        Do("click UIActive_CloseButton");
+        RunUntil(() => Held("e49").active_award_flag == 1 << 1 && Held("e49").copper == coins + 100);
+        Assert.True(ClientSession.WaitFor("NameLabel: CURRENCY GOLD100"));
+        // Three races won bring the 40 points of the second.
+        Do("click OKButtonOnClick");
+        SocialHandlers3.AddActive(m_Client.m_Server.SessionsOf("e49")[0], zenvodor.app.activity.ActiveType.ACTIVE_TYPE_PVP_WIN, 3);
+        Do("click mRewardItemPrefab(Clone)/ClickItem#2");
+        RunUntil(() => Held("e49").copper == coins + 200);
+        Assert.True(ClientSession.WaitFor("NameLabel: CURRENCY GOLD100"));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(Program.Screens(), "NameLabel: CURRENCY GOLD100"));
+        Do("click OKButtonOnClick", "click UIActive_CloseButton");
         Assert.False(ClientSession.Shows("UIActive"));
     }
 
