@@ -197,7 +197,7 @@ public class ProfileJobsTests : IDisposable
         Do("click mPosItem(Clone)/ClickItem#1", "click ClickOffButton");
         RunUntil(() => runes.GetCellInfo(1).id == 0 && runes.GetRuneInfo(1).count == 3);
 
-        // Three of level 1 make one of level 2.
+        // Three of level 1 make one of level 2, for their LevelUp_Resource (100 gold coins).
         Do("click UIRune/Tab2");
         for (int i = 0; i < 3; i++)
         {
@@ -206,13 +206,15 @@ public class ProfileJobsTests : IDisposable
         Do("click OnClickCompound");
         RunUntil(() => runes.GetRuneInfo(2) != null && runes.GetRuneInfo(1) == null);
         RunUntil(() => Program.Screens().Contains("NameLabel: Rune 2"));
+        Assert.Equal(900ul, Held("e50").copper);
     }
 
     [Fact]
     public void RuneGiftsOfTheActivityCentreFillTheRuneBag()
     {
         // Activity 24's two gifts: three of rune 1 for 300 diamonds, one of rune 2 for 5000 coins;
-        // the first again with 200 diamonds left is refused (RUNE_GIFT_4).
+        // each is sold once (Buy_Count 1): a bought one shows no price and is not sold again; the
+        // first again with 200 diamonds left is refused (RUNE_GIFT_4).
         m_Client.EnterMain("e50g");
         Give("e50g", c => c.gold = 500, UnitModType.UMT_gold, BitConverter.GetBytes(500u));
         Give("e50g", c => c.copper = 60000, UnitModType.UMT_copper, BitConverter.GetBytes(60000ul));
@@ -221,6 +223,9 @@ public class ProfileJobsTests : IDisposable
         RuneDataManager runes = RuneDataManager.Instance;
         RunUntil(() => runes.GetRuneInfo(1) != null && runes.GetRuneInfo(1).count == 3 && runes.GetRuneInfo(2) != null);
         Assert.Equal(200u, Held("e50g").gold);
+        Assert.Equal(55000ul, Held("e50g").copper);
+        RunUntil(() => !Program.Screens().Contains("mMoneyValue: 5000"));
+        Do("click mItemB/mBuyButton/ClickButton", "wait 1");
         Assert.Equal(55000ul, Held("e50g").copper);
         Do("click mItemA/mBuyButton/ClickButton");
         Assert.Contains("RUNE GIFT 4", Program.Screens());

@@ -78,6 +78,10 @@ namespace GameServerStandIn
             public List<MysticGoods> m_Mystic;
             public DateTime m_MysticRefreshAt;
             public List<string> m_UsedCodes = new List<string>();
+            /// <summary>
+            /// How many of each shop row with a Buy_Count (its slot, Index_ID) are bought.
+            /// </summary>
+            public Dictionary<byte, byte> m_Bought = new Dictionary<byte, byte>();
         }
 
         /// <summary>
@@ -1251,7 +1255,29 @@ namespace GameServerStandIn
                 SendSuitPaintList(session, state, car);
             }
             SendGirlList(session, state, OptResultType.CarGirl_List);
+            SendBuyCounts(session, state);
             RaceModeHandlers.SendRecords(session);
+        }
+
+        /// <summary>
+        /// ss2c.RepShopItemCountList { isOver, type SHOP_COUNT_ID_TYPE, ushort num, elems: index
+        /// (the row's Index_ID), count } of the rows with a Buy_Count bought so far.
+        /// </summary>
+        private static void SendBuyCounts(Session session, GarageState state)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_SHOP_ITEM_COUNT_LIST_INFO);
+            reply.Put((byte)1);
+            reply.Put((byte)ShopCountType.SHOP_COUNT_ID_TYPE);
+            lock (state)
+            {
+                reply.Put((ushort)state.m_Bought.Count);
+                foreach (KeyValuePair<byte, byte> pair in state.m_Bought)
+                {
+                    reply.Put(pair.Key);
+                    reply.Put(pair.Value);
+                }
+            }
+            session.Send(reply);
         }
 
         #region 车妹
@@ -1466,7 +1492,8 @@ namespace GameServerStandIn
         /// object_idx, priced num times its Buy_Resource_Type / Buy_Resource_Value (real-money rows
         /// are refused: they are paid through the portal), gives num times its Gain_Resource
         /// (3 diamonds, 4 gold coins, 7 stamina, a car of the Car table, else an item) →
-        /// ss2c.ShopHandleResult { shop_type, sub_type, spread (the row), itemCount, err_type }.
+        /// ss2c.ShopHandleResult { shop_type, sub_type, spread (the row), itemCount, err_type }. A row
+        /// with a Buy_Count is sold that many times, its count sent first (SendBuyCounts).
         /// </summary>
         private static void OnShopBuyObject(Session session, ByteArray bin)
         {
@@ -1491,10 +1518,13 @@ namespace GameServerStandIn
             ulong giftBit = gift == null ? 0 : 1ul << (int)UInt(gift, "Level");
             bool daily = gift != null && UInt(gift, "Type") == 1;
             CharacterInfoForClient info = session.m_Character.m_Info;
+            byte bought;
             lock (state)
             {
+                state.m_Bought.TryGetValue(row == null ? (byte)0 : (byte)row.Slot, out bought);
                 if (row == null || num == 0 || (isCar && (num != 1 || state.m_Cars.Exists(c => c.m_Template == row.Gain_Resource_Type)))
-                    || ((daily ? info.vip_activity_daily_flag : info.vip_activity_forever_flag) & giftBit) != 0)
+                    || ((daily ? info.vip_activity_daily_flag : info.vip_activity_forever_flag) & giftBit) != 0
+                    || (row.Buy_Count > 0 && bought + num > row.Buy_Count))
                 {
                     error = ShopError.SHOPERROR_BAD_ARGUMENT;
                 }
@@ -1534,6 +1564,14 @@ namespace GameServerStandIn
                     }
                     SendModification(session, daily ? UnitModType.UMT_vip_activity_daily_flag : UnitModType.UMT_vip_activity_forever_flag,
                         BitConverter.GetBytes(daily ? info.vip_activity_daily_flag : info.vip_activity_forever_flag));
+                }
+                if (row.Buy_Count > 0)
+                {
+                    lock (state)
+                    {
+                        state.m_Bought[(byte)row.Slot] = (byte)(bought + num);
+                    }
+                    SendBuyCounts(session, state);
                 }
                 if (row.Exchange_Type == 13)
                 {

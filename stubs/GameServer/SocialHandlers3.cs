@@ -1218,7 +1218,8 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqRuneComposeList { ushort num, elems: rune_idx, count }: three runes of one level
-        /// (MysticUnit Level) make one of the first one's NextLevelID.
+        /// (MysticUnit Level) make one of the first one's NextLevelID, for the first one's
+        /// LevelUp_Resource (type_attribute_value, as the compound screen shows it).
         /// </summary>
         private static void OnReqRuneCompose(Session session, ByteArray bin)
         {
@@ -1270,6 +1271,11 @@ namespace GameServerStandIn
                 if (result == ResultErrorType.RUNE_ERROR_NONE && next == null)
                 {
                     result = ResultErrorType.RUNE_ERROR_COMPOSE_LVL;
+                }
+                string[] cost = firstRow == null ? new string[0] : firstRow.GetAttribute("LevelUp_Resource").Split('_');
+                if (result == ResultErrorType.RUNE_ERROR_NONE && cost.Length == 3 && !Charge(session, uint.Parse(cost[1]), uint.Parse(cost[2])))
+                {
+                    result = ResultErrorType.RUNE_ERROR_COIN;
                 }
                 if (result == ResultErrorType.RUNE_ERROR_NONE)
                 {
