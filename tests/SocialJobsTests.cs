@@ -45,6 +45,8 @@ public class SocialJobsTests : IDisposable
         {
             m_Client.Dispose();
         }
+        // The client's own fleet data outlives the start (a static singleton); character ids start over.
+        FleetMyData.Instance().resetData();
         EngineHost.Reset();
     }
 
@@ -334,7 +336,7 @@ public class SocialJobsTests : IDisposable
         Program.Command("type UIFleetDonate/m_numLabel 300", false);
         Click("UIFleetDonate/OnClickDonate");
         RunUntil(() => FleetMyData.Instance().funds == 300);
-        Assert.Equal(200u, info.gold);
+        Assert.Equal(100u, info.gold);
         Click("UIFleetDonate/OnClickExit");
 
         // The upgrade pays level 1's Up_Value (1) of the funds.
@@ -377,6 +379,31 @@ public class SocialJobsTests : IDisposable
         RunUntil(() => FleetMyData.Instance().skill_info.skil_lv_0 == 1 && FleetMyData.Instance().funds == 197);
         Click("UIFleetSkillUpgrade/OnClickUpgrade");
         Assert.True(ClientSession.WaitFor("CAR TEAM 51"));
+    }
+
+    [Fact]
+    public void FleetOfTheListIsJoinedForItsCost()
+    {
+        Start("s12");
+        OpenFleet("s12");
+        using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s12b", "Lead12"))
+        {
+            zenvodor.protocol.c2ss.ReqCarTeamOperation create = new zenvodor.protocol.c2ss.ReqCarTeamOperation();
+            create.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_CREATE;
+            create.team_name = "Blazers";
+            peer.Send(create);
+            RunUntil(() => peer.Last<RepCarTeamOperationResult>() != null);
+
+            // The join asks to pay DataSet CarTeam/JoinCost (1000 gold coins), then takes it.
+            Click("UIMainInterface_ShowFleetButton");
+            Assert.True(ClientSession.WaitFor("m_txt_teamName: Blazers"));
+            Click("List/m_Grid/0/OnClickItem");
+            Click("UIFleet2/m_contentList/List/OnClickJoinCarTeam");
+            Assert.True(ClientSession.WaitFor("CAR TEAM 4CURRENCY GOLD1000CAR TEAM 5"));
+            Click("UITip_Button0");
+            RunUntil(() => FleetDataManager.Instance.HasCarTeam);
+            Assert.Equal(59000ul, SessionOf("s12").m_Character.m_Info.copper);
+        }
     }
 
     [Fact]
@@ -432,6 +459,8 @@ public class SocialJobsTests : IDisposable
 
         CreateFleet("s4", "Comets");
         Assert.Equal("Comets", FleetMyData.Instance().name);
+        // Its creation costs DataSet CarTeam/CreatCost, 100 diamonds.
+        RunUntil(() => DataUserManager.Singleton().GetUserInfo().DiamondCount == 400);
         Assert.True(ClientSession.WaitFor("m_txtName: Comets"));
 
         // The leader sets the placard from the team page (its own tab asks for the members).

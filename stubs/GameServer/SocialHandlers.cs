@@ -561,7 +561,7 @@ namespace GameServerStandIn
         /// c2ss.ReqCarTeamOperation { event_type, 20 bytes of arguments }. Create (team_name[19],
         /// morale_index) → ss2c.RepCarTeamOperationResult { event_type, team_idx, team_name[19],
         /// master_char_idx, morale_index, maintaining_time }; refused when the character already
-        /// has a team or the name is taken.
+        /// has a team, the name is taken or it can't pay DataSet CarTeam/CreatCost (type_value).
         /// </summary>
         private static void OnReqCarTeamOperation(Session session, ByteArray bin)
         {
@@ -584,7 +584,7 @@ namespace GameServerStandIn
                 {
                     nameTaken |= other.m_Name == name;
                 }
-                if (state.m_FleetID != 0 || nameTaken)
+                if (state.m_FleetID != 0 || nameTaken || !PayCarTeamCost(session, "CreatCost"))
                 {
                     Console.WriteLine("session " + session.m_ID + ": car team " + name + " refused");
                     return;
@@ -609,6 +609,15 @@ namespace GameServerStandIn
             reply.Put((uint)0);
             session.Send(reply);
             SendGroup(session, fleet.m_ID);
+        }
+
+        /// <summary>
+        /// Takes DataSet CarTeam's cost of that name (type_value, as DataConfigGame reads it).
+        /// </summary>
+        private static bool PayCarTeamCost(Session session, string name)
+        {
+            string[] cost = GarageHandlers.DataSetText("DataSet/CarTeam/" + name).Split('_');
+            return cost.Length != 2 || GarageHandlers.Spend(session, uint.Parse(cost[0]), uint.Parse(cost[1]));
         }
 
         /// <summary>
@@ -984,8 +993,9 @@ namespace GameServerStandIn
         /// ReqCarTeamOperation JOIN { car_team_idx, join_member_type, char_idx }. The player's own
         /// join goes in at once for an open team, onto the applicant list (ADD_APPLY_LIST_TYPE {
         /// fleet_idx, team_name[19] }) for a team that asks for applications, and is refused for
-        /// a closed one. A leader, vice leader or manager approving (APPLY_TYPE) takes char_idx
-        /// off the list into the team.
+        /// a closed one; the join or application costs DataSet CarTeam/JoinCost (nothing is sent
+        /// when the player can't pay). A leader, vice leader or manager approving (APPLY_TYPE)
+        /// takes char_idx off the list into the team.
         /// </summary>
         private static void OnJoin(Session session, ByteArray bin)
         {
@@ -1040,12 +1050,20 @@ namespace GameServerStandIn
                     SendError(session, CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN, CarTeamResultType.GROUP_RESULT_TYPE_IN_APPLY_LIST, teamID);
                     return;
                 }
+                if (!PayCarTeamCost(session, "JoinCost"))
+                {
+                    return;
+                }
                 fleet.m_Applicants.Add(MemberOf(session));
                 ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT);
                 reply.Put((byte)CarTeamEventType.GROUP_EVENT_TYPE_ADD_APPLY_LIST_TYPE);
                 reply.Put(fleet.m_ID);
                 reply.Put(fleet.m_Name, 19);
                 session.Send(reply);
+                return;
+            }
+            if (!PayCarTeamCost(session, "JoinCost"))
+            {
                 return;
             }
             AddMember(fleet, MemberOf(session), session);
