@@ -94,8 +94,10 @@ public class SocialJobsTests : IDisposable
 
             Click(FriendRow("Star1") + "/OnClickSendButton");
             RunUntil(() => peer.Last<RepMailList>() != null && peer.Last<RepMailList>().elems.Any(m => m != null && m.message_type == 2));
-            // A second gift the same day is refused by the client (FRIEND_7), and no mail follows.
+            // A second gift the same day, past the reset time's first seconds, is refused by the
+            // client (FRIEND_7), and no mail follows.
             int mails = peer.m_Got.Count(p => p is RepMailList);
+            Program.Command("wait 6", false);
             Click(FriendRow("Star1") + "/OnClickSendButton");
             Assert.True(ClientSession.WaitFor("FRIEND 7"));
             Assert.Equal(mails, peer.m_Got.Count(p => p is RepMailList));

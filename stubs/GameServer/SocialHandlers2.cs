@@ -16,6 +16,7 @@ namespace GameServerStandIn
         /// </summary>
         private static Dictionary<uint, List<uint>> s_Friends = new Dictionary<uint, List<uint>>();
         private static Dictionary<uint, List<uint>> s_Presented = new Dictionary<uint, List<uint>>();
+        private static uint s_PresentReset;
 
         public static void Register(GameServer server)
         {
@@ -58,10 +59,35 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// The time of the next reset of the stamina gifts: the second of the (UTC) day that DataSet
+        /// Friend/Given's third value (count,type,time) names.
+        /// </summary>
+        private static uint NextPresentReset(uint now)
+        {
+            string[] given = GarageHandlers.DataSetText("DataSet/Friend/Given").Split(',');
+            uint reset = given.Length >= 3 ? uint.Parse(given[2]) % 86400 : 0;
+            return now + 86400 - (now + 86400 - reset) % 86400;
+        }
+
+        /// <summary>
+        /// Whom the character has given stamina to since the last reset; callers lock s_Friends.
+        /// </summary>
+        private static List<uint> PresentedBy(uint charID)
+        {
+            uint next = NextPresentReset(GameServer.Now());
+            if (next != s_PresentReset)
+            {
+                s_Presented.Clear();
+                s_PresentReset = next;
+            }
+            return GameServer.EntryOf(s_Presented, charID);
+        }
+
+        /// <summary>
         /// FriendlistForClient { char_idx, worth, cup, be_present_energy_count,
         /// be_present_energy_resettime, be_present, pvp_score, vipLv, carrer_open_idx,
         /// classical_total, pic_id, name[25] }; be_present tells whether the asker has given
-        /// stamina to this friend today.
+        /// stamina to this friend today, be_present_energy_resettime the seconds to the next reset.
         /// </summary>
         private static void PutFriend(ByteArray reply, uint asker, CharacterInfoForClient info)
         {
@@ -69,8 +95,9 @@ namespace GameServerStandIn
             reply.Put(info.morale);
             reply.Put(info.cup);
             reply.Put((byte)0);
-            reply.Put((uint)0);
-            reply.Put((byte)(GameServer.EntryOf(s_Presented, asker).Contains(info.char_id) ? 1 : 0));
+            uint now = GameServer.Now();
+            reply.Put(NextPresentReset(now) - now);
+            reply.Put((byte)(PresentedBy(asker).Contains(info.char_id) ? 1 : 0));
             reply.Put(info.pvp_score);
             reply.Put(info.vip_level);
             reply.Put((byte)0);
@@ -263,7 +290,7 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqPresentEnergy { char_id } → ss2c.RepPresentResult { result, char_idx }: only
-        /// to a followed player, once a day each; the stamina goes to the friend by mail.
+        /// to a followed player, once each between two reset times; the stamina goes to the friend by mail.
         /// </summary>
         private static void OnReqPresentEnergy(Session session, ByteArray bin)
         {
@@ -273,7 +300,7 @@ namespace GameServerStandIn
             PresentResult result;
             lock (s_Friends)
             {
-                List<uint> given = GameServer.EntryOf(s_Presented, self);
+                List<uint> given = PresentedBy(self);
                 if (!GameServer.EntryOf(s_Friends, self).Contains(charID))
                 {
                     result = PresentResult.eNOT_FRIEND;
