@@ -238,7 +238,7 @@ public class RaceEventTests : IDisposable
     }
 
     [Fact]
-    public void WorldLeagueRaceAgainstTheRobotsRunsReachesItsResultAndASecondRaceThatDayIsRefused()
+    public void WorldLeagueRacePastTheClassificationScoresAndPaysItsPlaceAndASecondRaceThatDayIsRefused()
     {
         // The record server (AppPlat VoiceURL) holds the robots' recorded runs that LeagueAI names.
         PortalSettings records = new PortalSettings();
@@ -246,8 +246,11 @@ public class RaceEventTests : IDisposable
         records.m_RecordsFolder = System.IO.Path.Combine(RepoFolder(), "Resources", "Records");
         m_Portal = new PortalServer(records);
         m_Portal.Start();
-        EnterMain("re12");
+        DataUserInfo user = EnterMain("re12");
         DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").VoiceURL = m_Portal.URL + "/voice";
+        // Three league races run before (the stand-in's count): this one is past the classification.
+        m_Session.m_Character.m_Info.classify_times = 3;
+        ulong coins = user.CoinCount;
         ClickTile(CompetitionType.eWORLD_COMPETITION);
         Click("OnClickEnter");
         Click("OnClickRace");
@@ -260,7 +263,18 @@ public class RaceEventTests : IDisposable
         Click("UIResultCount/OnClickMaskBg");
         RunUntil(() => ClientSession.Shows("UIResultWorldLeague"));
         Program.Command("wait 0.5", false);
+        // The race's place scores its MatchScore and pays its MatchReward (gold coins) of the league.
+        RepInstanceResult result = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
+        int place = Array.IndexOf(result.worldResult.rank_list, user.ID) + 1;
+        WorldMatchCfg league = DataConfigWorldMatch.Singleton().GetCfgInfoBySubType(0);
+        Assert.Contains("m_curScoreLabel: " + Localization.Get("RACE_RESULT_48") + " " + league.MatchScoreList[place - 1], Program.Screens());
+        Assert.Equal(league.MatchScoreList[place - 1], user.world_integral);
         Click("UIResultWorldLeague/OnClickGetRewardBtn");
+        RunUntil(() => ClientSession.Shows("UIResultCareerReward"));
+        Assert.Contains("NameLabel: CURRENCY GOLD" + league.machRewardList[place - 1][0].value, Program.Screens());
+        Assert.Equal(coins + result.copper + league.machRewardList[place - 1][0].value, user.CoinCount);
+        Click("RewardButtonOnClick");
+        Click("UIResultRankAnimation_B/m_ContinueBtn");
 
         // Back on the league's screen, the day's one race is used.
         RunUntil(() => ClientSession.Shows("UIWorldMatch"));
@@ -500,7 +514,7 @@ public class RaceEventTests : IDisposable
     }
 
     [Fact]
-    public void FleetChallengeWithAFleetRunsToItsResultAndPaysItsReward()
+    public void FleetChallengeWithAFleetRunsToItsResultPaysItsRewardAndCountsAgainstTheDaysChallenges()
     {
         // A new character's 500 diamonds (with none the fleet is not made).
         DataUserInfo user = EnterMain("re15", 500);
@@ -522,8 +536,19 @@ public class RaceEventTests : IDisposable
         Program.Command("wait 2", false);
         Click("UIResultCount/OnClickMaskBg");
         RunUntil(() => ClientSession.Shows("UIResultCarTeamChallenge"));
-        uint copper = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT).copper;
-        Assert.True(copper > 0);
-        RunUntil(() => user.CoinCount == coins + copper);
+        Program.Command("wait 0.5", false);
+        RepInstanceResult result = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
+        Assert.True(result.copper > 0);
+        RunUntil(() => user.CoinCount == coins + result.copper);
+        // The challenge's block: won (first place) or lost, as the screen's title says.
+        Assert.Contains("m_title_label: " + Localization.Get(result.carTeamChallengeResult.result_val == 0 ? "RACE_RESULT_24" : "RACE_RESULT_22"), Program.Screens());
+
+        // The screen is left for its reward; the VIP row's one challenge is used.
+        Click("UIResultCarTeamChallenge/OnClickMaskBg");
+        int loads = m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH].Count;
+        Click("RewardButtonOnClick");
+        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH].Count > loads);
+        ClickTile(CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
+        RunUntil(() => Program.Screens().Contains("m_LeftRaceTimesLabel: 0/1"));
     }
 }

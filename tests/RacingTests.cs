@@ -252,11 +252,14 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
-    public void OnlineRaceIsMatchedWithTheStandInsRobotAndRunsToItsResult()
+    public void OnlineRaceIsMatchedWithTheStandInsRobotRunsToItsResultAndIsPaidAndScored()
     {
         EnterMain("online", 5);
         m_Client.m_Server.SessionsOf(m_Account)[0].m_Character.m_Info.copper = 50000;
         GarageHandlers.SendModification(m_Client.m_Server.SessionsOf(m_Account)[0], (uint)zenvodor.app.unit.UnitModType.UMT_copper);
+        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
+        GameSession.RunUntil(() => user.CoinCount == 50000);
+        ulong diamonds = user.DiamondCount;
         OpenMode("0/7");
         Click("doubleModelButton", 3);
         // The grade screen measures the loopback ping (below the DataSet limit) and lets the player on.
@@ -278,6 +281,18 @@ public class RacingTests : IDisposable
         Program.Command("wait 3", false);
         Click("UIResultCount/OnClickMaskBg", 3);
         Assert.True(ClientSession.Shows("UIResultOnline"));
+
+        // Paid as the result screen lists it (PVPReward row of the double model and the car's
+        // quality 1: the place's reward, the race's gold coins and a win's first-win reward) and
+        // scored (a win's Reward_Value).
+        UIResultOnline screen = (UIResultOnline)UIManager.Singleton().GetCurrentUIWithName("UIResultOnline");
+        int place = screen.m_Info.m_CarPlayerRank;
+        PVPRewardConfigInfo row = DataConfigPVPReward.Singleton().getPvpRewardInfo(1, 1);
+        RewardElemInfo placed = new[] { row.m_No1Rewards, row.m_No2Rewards }[place - 1][0];
+        Assert.Equal(50000 + screen.m_Info.resultInfo.m_GoldCount + placed.value, user.CoinCount);
+        Assert.Equal(1u, user.pvp_total_times);
+        Assert.Equal(place == 1 ? row.Reward_Value : 0, user.pvp_score);
+        Assert.Equal(diamonds + (place == 1 ? row.m_firstWinRewards[0].value : 0), user.DiamondCount);
     }
 
     [Fact]

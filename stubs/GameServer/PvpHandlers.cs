@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Threading;
 using Net;
 using zenvodor.app.scene;
+using zenvodor.app.unit;
 
 namespace GameServerStandIn
 {
@@ -354,6 +355,60 @@ namespace GameServerStandIn
             }
         }
 
+        /// <summary>
+        /// Pays the race as the result screen lists it (UIResultOnline.initRewardList): the
+        /// copper, the place's reward (RW_Type_N/RW_ID_N/RW_Value_N, places 1-4) and for a win the
+        /// first-win reward (FRW_*) of the PVPReward row of the room's model (MainType: 1 the
+        /// double and friends' models, 2 four, 3 diamond double, 4 diamond four) and the car's
+        /// quality (SubType: (quality + 1) / 2, quality - 2 for diamond four). The race counts in
+        /// pvp_total_times, a win in pvp_win_times and pvp_score (the row's Reward_Value); each
+        /// told by NotifyCharModification.
+        /// </summary>
+        private static void Pay(PvpRoom room, int place, uint copper)
+        {
+            Session session = room.m_Owner;
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            byte[] mainTypes = { 1, 2, 1, 3, 4 };
+            uint mainType = (int)room.m_Model < mainTypes.Length ? mainTypes[(int)room.m_Model] : 1u;
+            System.Xml.XmlElement car = GarageHandlers.Row("Car", "Id", room.m_Cars[0].m_CarTemplate);
+            int quality = car == null ? 1 : (int)GarageHandlers.UInt(car, "Quality");
+            uint subType = (uint)(mainType == 4 ? quality - 2 : (quality + 1) / 2);
+            System.Xml.XmlElement row = GarageHandlers.Table("PVPReward").Find(r => GarageHandlers.UInt(r, "MainType") == mainType && GarageHandlers.UInt(r, "SubType") == subType);
+            GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, copper);
+            if (row != null && place <= 4)
+            {
+                GrantRow(session, row, "RW_Type_" + place, "RW_ID_" + place, "RW_Value_" + place);
+            }
+            if (row != null && place == 1)
+            {
+                GrantRow(session, row, "FRW_Type", "FRW_ID", "FRW_Value");
+            }
+            c.pvp_total_times++;
+            GarageHandlers.SendModification(session, UnitModType.UMT_pvp_total_times, BitConverter.GetBytes(c.pvp_total_times));
+            if (place == 1)
+            {
+                c.pvp_win_times++;
+                c.pvp_score += row == null ? 0 : GarageHandlers.UInt(row, "Reward_Value");
+                GarageHandlers.SendModification(session, UnitModType.UMT_pvp_win_times, BitConverter.GetBytes(c.pvp_win_times));
+                GarageHandlers.SendModification(session, UnitModType.UMT_pvp_score, BitConverter.GetBytes(c.pvp_score));
+            }
+        }
+
+        /// <summary>
+        /// The rewards of a PVPReward row's type, id and value lists (type 0: none).
+        /// </summary>
+        private static void GrantRow(Session session, System.Xml.XmlElement row, string type, string id, string value)
+        {
+            string[] types = row.GetAttribute(type).Split(',');
+            for (int i = 0; i < types.Length; i++)
+            {
+                if (GarageHandlers.UInt(row, type, i) != 0)
+                {
+                    GarageHandlers.Grant(session, GarageHandlers.StateOf(session), GarageHandlers.UInt(row, type, i), GarageHandlers.UInt(row, id, i), GarageHandlers.UInt(row, value, i));
+                }
+            }
+        }
+
         private static void SendResult(PvpRoom room)
         {
             List<PvpCar> ranked;
@@ -377,9 +432,10 @@ namespace GameServerStandIn
             int place = ranked.FindIndex(c => !c.m_IsRobot) + 1;
             Console.WriteLine("session " + room.m_Owner.m_ID + ": pvp place " + place + " of " + ranked.Count);
 
+            uint copper = (uint)(ranked.Count - place + 1) * 100u;  // 100 for each car beaten, and 100
             ByteArray reply = room.m_Owner.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_UDPATE);
             reply.Put((byte)InstanceEventType.ET_ING_COMBAT_CALC);
-            reply.Put((uint)(ranked.Count - place + 1) * 100u);    // copper: 100 for each car beaten, and 100
+            reply.Put(copper);
             reply.Put(0u);                                          // honor
             reply.Put((byte)(place == 1 ? 1 : 0));                  // isFirstWin
             reply.Put((ushort)0);                                   // pvp_win_streak_times
@@ -388,6 +444,10 @@ namespace GameServerStandIn
                 reply.Put(i < ranked.Count ? ranked[i].m_ID : 0u);
             }
             room.m_Owner.Send(reply);
+            if (room.m_Owner.m_Character != null)
+            {
+                Pay(room, place, copper);
+            }
             if (place == 1 && room.m_Owner.m_Character != null)
             {
                 SocialHandlers3.AddActive(room.m_Owner, zenvodor.app.activity.ActiveType.ACTIVE_TYPE_PVP_WIN, 1);

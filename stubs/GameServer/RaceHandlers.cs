@@ -4,6 +4,7 @@
 using System;
 using System.Xml;
 using Net;
+using zenvodor.app.unit;
 
 namespace GameServerStandIn
 {
@@ -104,12 +105,20 @@ namespace GameServerStandIn
             byte star = met != null ? (byte)met.Count : RaceModeHandlers.RankPoints(ranking);
             Console.WriteLine("session " + session.m_ID + ": result of " + instance + ": rank " + ranking + ", " + costTime + " ms, " + star + " stars");
 
+            zenvodor.app.scene.CompetitionType mode = (zenvodor.app.scene.CompetitionType)(level == null ? 0 : GarageHandlers.UInt(level, "MainType"));
+            bool fleetRace = mode == zenvodor.app.scene.CompetitionType.eCARTEAM_COMPETITION;
+            bool madman = mode == zenvodor.app.scene.CompetitionType.eMADMAN_COMPETITION;
+            bool fleetChallenge = mode == zenvodor.app.scene.CompetitionType.eCAR_TEAM_CHALL_COMPETITION;
+            bool world = mode == zenvodor.app.scene.CompetitionType.eWORLD_COMPETITION && session.m_Character != null;
+            if (world)
+            {
+                CountWorldRace(session, instance, ranking);
+            }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
-            bool fleetRace = level != null && GarageHandlers.UInt(level, "MainType") == (uint)zenvodor.app.scene.CompetitionType.eCARTEAM_COMPETITION;
-            bool madman = level != null && GarageHandlers.UInt(level, "MainType") == (uint)zenvodor.app.scene.CompetitionType.eMADMAN_COMPETITION;
             reply.Put((byte)1);             // is_finish
-            // compition_type: a madman race's (its block: add_score, add_honour), a fleet race's, else an ordinary race
-            reply.Put((byte)(madman ? zenvodor.app.scene.CompetitionType.eMADMAN_COMPETITION : fleetRace ? zenvodor.app.scene.CompetitionType.eCARTEAM_COMPETITION : 0));
+            // compition_type: a madman race's (its block: add_score, add_honour), a fleet race's, a
+            // fleet challenge's, else an ordinary race
+            reply.Put((byte)(madman || fleetRace || fleetChallenge ? mode : 0));
             reply.Put(star);
             reply.Put((byte)0);             // cup_amount
             uint copper = CharacterHandlers.RaceCopper(instance, star);
@@ -117,7 +126,14 @@ namespace GameServerStandIn
             reply.Put((byte)0);             // material_amount
             reply.Put(0u);                  // material_id
             reply.Put(0u);                  // drawing_id
-            reply.Put(costTime);            // score (a madman race's add_score; add_honour 0)
+            if (fleetChallenge)
+            {
+                PutFleetChallenge(session, reply, ranking, costTime);
+            }
+            else
+            {
+                reply.Put(costTime);        // score (a madman race's add_score; add_honour 0)
+            }
             if (fleetRace)
             {
                 // A fleet race: its first win on the level, the fleet's level (the result screen's
@@ -127,12 +143,11 @@ namespace GameServerStandIn
                 reply.Put(fleet == null ? (byte)0 : fleet.m_Level);
                 reply.appendMargin(36);
             }
-            else
+            else if (!fleetChallenge)
             {
                 reply.appendMargin(38);
             }
-            reply.appendMargin(3);          // worldResult.rank
-            reply.appendMargin(16);         // worldResult.rank_list
+            PutWorldResult(session, reply, world, ranking);
             reply.Put((ushort)(met == null ? 0 : met.Count));   // amount of star conditions met
             for (int i = 0; met != null && i < met.Count; i++)
             {
@@ -141,7 +156,105 @@ namespace GameServerStandIn
             }
             session.Send(reply);
             CharacterHandlers.PayRace(session, instance, ranking, star, copper);
+            if (world)
+            {
+                PayWorldPlace(session, ranking);
+            }
+            if (fleetChallenge && session.m_Character != null)
+            {
+                // A fleet challenge counts against the VIP row's ChallengeRace.
+                session.m_Character.m_Info.car_team_chall_fight_times++;
+                GarageHandlers.SendModification(session, UnitModType.UMT_car_team_chall_fight_times,
+                    BitConverter.GetBytes(session.m_Character.m_Info.car_team_chall_fight_times));
+            }
             RaceModeHandlers.Record(session, instance, costTime, distance, ranking, copper, star, bin);
+        }
+
+        /// <summary>
+        /// A fleet challenge's block of the result (CarTeamChallengeResultInfo, 42 bytes):
+        /// result_val (0 won: first place takes the challenged slot, 1 lost), score (the time as
+        /// TimeScoreBase less the ms), src_player (the challenger), tar_player (the slot's holder
+        /// before), cur_player and cur_name[25] (its holder after the race).
+        /// </summary>
+        private static void PutFleetChallenge(Session session, ByteArray reply, byte ranking, uint costTime)
+        {
+            Character me = session.m_Character;
+            Character holder = me == null ? null : RaceModeHandlers.TeamSlotHolder(session);
+            Character now = ranking == 1 ? me : holder;
+            reply.Put((byte)(ranking == 1 ? 0 : 1));
+            reply.Put(RaceModeHandlers.TimeScoreBase - costTime);
+            reply.Put(me == null ? 0u : me.m_Info.char_id);
+            reply.Put(holder == null ? 0u : holder.m_Info.char_id);
+            reply.Put(now == null ? 0u : now.m_Info.char_id);
+            reply.Put(now == null ? string.Empty : now.m_Info.name, 25);
+        }
+
+        /// <summary>
+        /// The result's world league block (WorldClientResult): the places of the character's
+        /// classification races (classifyRankInfo) and the race's four cars by place (rank_list),
+        /// the player at its place and the league's robots (ids 1-3) in the others; all zero for
+        /// other races.
+        /// </summary>
+        private static void PutWorldResult(Session session, ByteArray reply, bool world, byte ranking)
+        {
+            if (!world)
+            {
+                reply.appendMargin(3 + 16);
+                return;
+            }
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            reply.Put(c.classifyRankInfo.rank, (int)CharClassifyRankInfo.eCLASSIFY_COUNT);
+            uint robot = 1;
+            for (int i = 0; i < 4; i++)
+            {
+                reply.Put(i == ranking - 1 ? c.char_id : robot++);
+            }
+        }
+
+        /// <summary>
+        /// A world league race, before its result goes out: the character's league races
+        /// (classify_times, the count the result screen reads) grow by one; one of the first
+        /// DataSet LeagueMatch/ClassifyTimes keeps its place in classifyRankInfo, a later one adds
+        /// the place's MatchScore of the level's LeagueMatch row to world_integral; each told by
+        /// NotifyCharModification.
+        /// </summary>
+        private static void CountWorldRace(Session session, uint instance, byte place)
+        {
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            c.classify_times = (byte)Math.Min(c.classify_times + 1, byte.MaxValue);
+            GarageHandlers.SendModification(session, UnitModType.UMT_classify_times, new byte[] { c.classify_times });
+            if (c.classify_times <= GarageHandlers.DataSet("DataSet/LeagueMatch/ClassifyTimes", CharClassifyRankInfo.eCLASSIFY_COUNT))
+            {
+                if (c.classify_times <= CharClassifyRankInfo.eCLASSIFY_COUNT)
+                {
+                    c.classifyRankInfo.rank[c.classify_times - 1] = place;
+                }
+                return;
+            }
+            XmlElement row = GarageHandlers.Row("LeagueMatch", "ID", instance);
+            c.world_integral += row == null || place == 0 ? 0 : GarageHandlers.UInt(row, "MatchScore", place - 1);
+            GarageHandlers.SendModification(session, UnitModType.UMT_world_integral, BitConverter.GetBytes(c.world_integral));
+        }
+
+        /// <summary>
+        /// Past the three classification races a world league race pays its place's MatchReward
+        /// (places split by ';') of the LeagueMatch row of the grade shown (0 until the
+        /// classification races are run), as the result screen lists it.
+        /// </summary>
+        private static void PayWorldPlace(Session session, byte place)
+        {
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            if (c.classify_times <= CharClassifyRankInfo.eCLASSIFY_COUNT)
+            {
+                return;
+            }
+            bool classified = c.classify_times >= GarageHandlers.DataSet("DataSet/LeagueMatch/ClassifyTimes", CharClassifyRankInfo.eCLASSIFY_COUNT);
+            XmlElement row = GarageHandlers.Row("LeagueMatch", "SubType", classified ? c.world_grade : 0u);
+            string[] places = row == null ? new string[0] : row.GetAttribute("MatchReward").Split(';');
+            if (place >= 1 && place <= places.Length)
+            {
+                SocialHandlers3.GrantList(session, places[place - 1]);
+            }
         }
 
         /// <summary>

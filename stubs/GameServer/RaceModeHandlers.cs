@@ -20,7 +20,7 @@ namespace GameServerStandIn
         /// Times go out as this minus the time in ms, so that a larger score is a better one; the
         /// client takes them back the same way (DataUserInstance.GetScore).
         /// </summary>
-        private const uint TimeScoreBase = 268435455;
+        public const uint TimeScoreBase = 268435455;
 
         /// <summary>
         /// A challenge slot pays out after it has been held this long.
@@ -1312,6 +1312,29 @@ namespace GameServerStandIn
                 }
             }
             SendSlotAward(session, paid, GameEvent.WebEvent.kMSGIDX_REP_CAR_TEAM_CHALLENGE_AWARD_RESULT, (byte)(paid ? 0 : 1), slotID);
+        }
+
+        /// <summary>
+        /// The player holding the fleet challenge slot the session's race was entered for (null
+        /// when it is free).
+        /// </summary>
+        public static Character TeamSlotHolder(Session session)
+        {
+            ModeState state = StateOf(session);
+            Slot slot;
+            lock (s_CarSlots)
+            {
+                if (state.m_TeamLevel < 0 || !TeamSlotsOf((byte)state.m_TeamLevel).TryGetValue(state.m_Condition[1], out slot))
+                {
+                    return null;
+                }
+            }
+            Character holder;
+            lock (s_Players)
+            {
+                s_Players.TryGetValue(slot.m_CharID, out holder);
+            }
+            return holder;
         }
 
         /// <summary>

@@ -243,8 +243,8 @@ namespace GameServerStandIn
             reply.Put(info.char_id);
             reply.Put(info.cup);
             reply.Put(info.morale);
-            reply.Put((uint)0);
-            reply.Put((uint)0);
+            reply.Put(info.pvp_total_times);
+            reply.Put(info.pvp_win_times);
             reply.Put(info.pvp_score);
             reply.Put(info.pic_id);
             reply.Put(info.vip_level);

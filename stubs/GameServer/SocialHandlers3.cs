@@ -133,7 +133,7 @@ namespace GameServerStandIn
         /// <summary>
         /// "type|id|value,..." reward groups (as ConfigValueReader.ToRewardList reads them).
         /// </summary>
-        private static void GrantList(Session session, string rewards)
+        public static void GrantList(Session session, string rewards)
         {
             if (string.IsNullOrEmpty(rewards))
             {
