@@ -208,6 +208,29 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
+    public void DriftRaceStartedAgainFromItsMapRunsToItsTimeOverPanel()
+    {
+        EnterMain("drift", 5);
+        OpenMode("0/3");
+        Click("UIClassicRacingSelectionInterface/m_Grid/11");
+        Click("400002/ClickButton");
+        // The start screen's title-bar return goes back to the sub-mode's map, whose node opens it again.
+        Click("UIClassicRacingStartInterface/m_TitlePanelControl/returnButton");
+        Assert.False(ClientSession.Shows("UIClassicRacingStartInterface"));
+        Click("400002/ClickButton");
+        Click("startButton");
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        for (int i = 0; i < 40 && !ClientSession.Shows("UIMainGameCommonTimeOver_Drift"); i++)
+        {
+            Program.Command("wait 5", false);
+        }
+        // The panel offers more time in diamonds and shows the drift still needed for the next tier.
+        string screens = Program.Screens();
+        Assert.Contains("mCostLabel: " + DataConfigGame.MadMan_Drift_Time_Price[0], screens);
+        Assert.Contains("mRankNumberLabel: Classic 03 0 100", screens);
+    }
+
+    [Fact]
     public void ClassicRaceEndsOnItsRankListAndContinuesToTheMainScene()
     {
         EnterMain("rank", 5);

@@ -19,10 +19,14 @@ public class UIClassicRacingLevelInterface : UIBase
             return;
         }
         SetTitle(raceInfo.Name);
-        // The nodes are built again, so the scores won since the last showing are seen.
+        // The nodes are built again, so the scores won since the last showing are seen; the node
+        // template (NodePrefab) stays.
         foreach (UIClassicalMapNodeControl node in m_PageManager.GetComponentsInChildren<UIClassicalMapNodeControl>())
         {
-            Destroy(node.gameObject);
+            if (node.gameObject != m_PageManager.NodePrefab)
+            {
+                Destroy(node.gameObject);
+            }
         }
         m_PageManager.InitLevelWithInfoList(raceInfo.RaceType, m_PathManager, 0);
     }
