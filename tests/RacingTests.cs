@@ -179,18 +179,26 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
-    public void MaterialRaceChasesTheTankToItsResultAndBackToTheGoldScreen()
+    public void MaterialRaceShootsTheTankAndItsMaterialOpensTheRewardView()
     {
         EnterMain("material", 5);
         OpenMode("1/2");
         Click("m_itemMater/OnClickItem");
         Assert.Contains("m_RaceNameLabel: Material 1", Program.Screens());
         Click("UICareerRacingPreparation_StartButton");
-        Assert.Contains("mHPLabel:", Program.Screens());
-        RaceToResult("UIGlodenRacingInterface");
-        // Nothing was picked up on the way: no reward screen, the stand-in paid the level's copper.
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        // The fire button does nothing until the car has driven through the missile pickup; the
+        // missile hits the tank, whose material flies to the car and is counted.
+        for (int i = 0; i < 30 && !Program.Screens().Contains("mItemCountLabel: MainGame UI Sub Item 1"); i++)
+        {
+            Click("OnClickMissile");
+        }
+        Assert.Contains("mItemCountLabel: MainGame UI Sub Item 1", Program.Screens());
+        RaceToResult("UIResultCareerReward");
+        Assert.Contains("NameLabel: [00ff00]Material[-]", Program.Screens());
+        Click("UIResultCareerReward/RewardButtonOnClick", 6);
+        Assert.True(ClientSession.Shows("UIGlodenRacingInterface"));
         Assert.Equal(4, Player().m_Info.physical);
-        Assert.Contains("m_GoldCoinCount: " + Player().m_Info.copper, Program.Screens());
     }
 
     [Fact]
