@@ -182,18 +182,26 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
-    public void MaterialRaceChasesTheTankToItsResultAndBackToTheGoldScreen()
+    public void MaterialRaceShootsTheTankAndItsMaterialOpensTheRewardView()
     {
         EnterMain("material", 5);
         OpenMode("1/2");
         Click("m_itemMater/OnClickItem");
         Assert.Contains("m_RaceNameLabel: Material 1", Program.Screens());
         Click("UICareerRacingPreparation_StartButton");
-        Assert.Contains("mHPLabel:", Program.Screens());
-        RaceToResult("UIGlodenRacingInterface");
-        // Nothing was picked up on the way: no reward screen, the stand-in paid the level's copper.
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        // The fire button does nothing until the car has driven through the missile pickup; the
+        // missile hits the tank, whose material flies to the car and is counted.
+        for (int i = 0; i < 30 && !Program.Screens().Contains("mItemCountLabel: MainGame UI Sub Item 1"); i++)
+        {
+            Click("OnClickMissile");
+        }
+        Assert.Contains("mItemCountLabel: MainGame UI Sub Item 1", Program.Screens());
+        RaceToResult("UIResultCareerReward");
+        Assert.Contains("NameLabel: [00ff00]Material[-]", Program.Screens());
+        Click("UIResultCareerReward/RewardButtonOnClick", 6);
+        Assert.True(ClientSession.Shows("UIGlodenRacingInterface"));
         Assert.Equal(4, Player().m_Info.physical);
-        Assert.Contains("m_GoldCoinCount: " + Player().m_Info.copper, Program.Screens());
     }
 
     [Fact]
@@ -208,6 +216,29 @@ public class RacingTests : IDisposable
         RaceToResult("UIResultClassicNew");
         Click("UIResultClassicNew/OnClickMaskBg", 3);
         Assert.True(ClientSession.Shows("UIResultCareerReward"));
+    }
+
+    [Fact]
+    public void DriftRaceStartedAgainFromItsMapRunsToItsTimeOverPanel()
+    {
+        EnterMain("drift", 5);
+        OpenMode("0/3");
+        Click("UIClassicRacingSelectionInterface/m_Grid/11");
+        Click("400002/ClickButton");
+        // The start screen's title-bar return goes back to the sub-mode's map, whose node opens it again.
+        Click("UIClassicRacingStartInterface/m_TitlePanelControl/returnButton");
+        Assert.False(ClientSession.Shows("UIClassicRacingStartInterface"));
+        Click("400002/ClickButton");
+        Click("startButton");
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        for (int i = 0; i < 40 && !ClientSession.Shows("UIMainGameCommonTimeOver_Drift"); i++)
+        {
+            Program.Command("wait 5", false);
+        }
+        // The panel offers more time in diamonds and shows the drift still needed for the next tier.
+        string screens = Program.Screens();
+        Assert.Contains("mCostLabel: " + DataConfigGame.MadMan_Drift_Time_Price[0], screens);
+        Assert.Contains("mRankNumberLabel: Classic 03 0 100", screens);
     }
 
     [Fact]
