@@ -103,6 +103,20 @@ public class ClientSession : System.IDisposable
     }
 
     /// <summary>
+    /// The title bar's setting button, the account page's logout, then the developer login of the
+    /// account again: a new login of its character; returns once the main interface is shown.
+    /// </summary>
+    public void LogInAgain(string account)
+    {
+        Program.Command("click settingButton", false);
+        RunUntil(() => GameObject.Find("Logout") != null);
+        Program.Command("click Logout", false);
+        RunUntil(() => Shows("UILogin"));
+        Login(account);
+        RunUntil(() => Shows("UIMainInterface"));
+    }
+
+    /// <summary>
     /// Developer login of a new account whose character (named the account and "x") is created
     /// on the creation screen; returns once the main interface is shown.
     /// </summary>

@@ -116,11 +116,16 @@ public class RaceEventTests : IDisposable
         m_Probe.Watch(atOnce);
         OpenCarChallengeParking();
 
-        // The first slot's finish-at-once button takes the free slot for its diamond.
+        // The first slot's finish-at-once button takes the free slot for its diamond; clicked again
+        // before the slots come in again, the slot is held and the stand-in refuses it unpaid.
         Click("0/ButtonFast");
-        RunUntil(() => m_Probe.m_Got[atOnce].Count == 1);
-        Assert.Equal(CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS, m_Probe.Last<RepCalcInsResultAtOnceResult>(atOnce).result_type);
+        Click("0/ButtonFast");
+        RunUntil(() => m_Probe.m_Got[atOnce].Count == 2);
+        Assert.Equal(CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS, ((RepCalcInsResultAtOnceResult)m_Probe.m_Got[atOnce][0]).result_type);
+        Assert.Equal(CalcResultAtOnce.eCALC_AT_ONCE_ERROR, m_Probe.Last<RepCalcInsResultAtOnceResult>(atOnce).result_type);
         RunUntil(() => user.DiamondCount == 50 - DataConfigMasterRace.Singleton().GetMasterInfoWithTimes(0).FinCostValue);
+        Assert.Equal(Localization.Get("GoldRace_UI_TIP_9"), LastTip());
+        Click("UITip_Button0");
 
         // Opened again, the slot is the player's, and a held slot can't be finished at once.
         Click("UICarChallengeParkingInterface/m_TitlePanelControl/returnButton");
@@ -129,9 +134,9 @@ public class RaceEventTests : IDisposable
         // Held slots are listed after the free ones: the last of the four.
         Assert.Contains(string.Format(Localization.Get("CAR_CHALLENGE_1"), DataUserManager.Singleton().GetUserInfo().UserName), Program.Screens());
         Click("3/ButtonFast");
-        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 1);
         Assert.Equal(Localization.Get("RACE_CARTEAMCHALLENGE9"), LastTip());
-        Assert.Single(m_Probe.m_Got[atOnce]);
+        Assert.Equal(2, m_Probe.m_Got[atOnce].Count);
     }
 
     [Fact]
@@ -455,17 +460,25 @@ public class RaceEventTests : IDisposable
         Click("UIResultDistanceChallenge/OnClickMaskBg");
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered && ClientSession.Shows("UIDistanceChallengeInterface"));
 
-        // The VIP level's one play a day is used.
-        Click("901-0");
-        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
-        Assert.Equal(Localization.Get("TIP_9"), LastTip());
-        Click("UITip_Button0");
+        // The VIP level's one play a day is used, in this login and in the next one.
+        for (int login = 1; login <= 2; login++)
+        {
+            Click("901-0");
+            RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count == login);
+            Assert.Equal(Localization.Get("TIP_9"), LastTip());
+            Click("UITip_Button0");
+            if (login == 1)
+            {
+                m_Client.LogInAgain("re12");
+                ClickTile(CompetitionType.eDISTANCE_COMPETITION);
+            }
+        }
         Click("UIDistanceChallengeInterface/m_TitlePanelControl/returnButton");
 
         // The drift challenge's stage costs diamonds the player lacks.
         ClickTile(CompetitionType.eDRIFT_COMPETITION);
         Click("1001-0");
-        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 1);
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 2);
         Assert.Equal(Localization.Get("RACE_NODIAMOND"), LastTip());
     }
 

@@ -249,6 +249,14 @@ public class RacingTests : IDisposable
         Click("ClickExit", 6);
         OpenMode("1/5");
         Assert.Contains("rewardCountLabel: 1/100", Program.Screens());
+
+        // In a new login the stand-in's record holds the race: VIP 0's one entry is used.
+        m_Client.LogInAgain(m_Account);
+        OpenMode("1/5");
+        Assert.Contains("accessTimesLabel: 0", Program.Screens());
+        Click("startButton");
+        Assert.Contains("m_MessageLabel: " + Localization.Get("RACE_REWARD_UPDATEVIP", true), Program.Screens());
+        Assert.Equal(4, Player().m_Info.physical);
     }
 
     [Fact]

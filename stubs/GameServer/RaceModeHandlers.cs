@@ -185,9 +185,7 @@ namespace GameServerStandIn
         /// car_team_period } } with the open race activities (and the car-team race, open or closed
         /// as the settings' car_team_race says; the daily reward race as big_award_race says), then for each race mode but the career
         /// an ss2c.RepGlobalInstanceList { is_finish, competition_type, level, ushort amount,
-        /// GlobalSceneEle { id, scene_id, car_id } } of its levels in the Instance table; an owners'
-        /// race level's id is its car (Unlock_CarsID) - 1001, a madman level's its tier (ExType), a fleet race
-        /// level's its place in the list (the member's branch_integer slot).
+        /// GlobalSceneEle { id (ListID), scene_id, car_id } } of its levels in the Instance table.
         /// </summary>
         public static void SendLoginLists(Session session)
         {
@@ -245,6 +243,10 @@ namespace GameServerStandIn
             }
             session.Send(reply);
 
+            // A level the character has a kept race on is left out (car challenge levels are all
+            // listed): the client keeps a level's first entry (DataUserInstance.GetTargetCompitionList),
+            // so the record that follows (SendRecords) stands for it, with its races run.
+            uint charID = session.m_Character.m_Info.char_id;
             Dictionary<uint, List<XmlElement>> modes = new Dictionary<uint, List<XmlElement>>();
             foreach (XmlElement row in GarageHandlers.Table("Instance"))
             {
@@ -252,7 +254,14 @@ namespace GameServerStandIn
                 // The daily reward race's stages go out with the character's records (SendRecords).
                 if (mode != (uint)CompetitionType.eCAREER_COMPETITION && mode != (uint)CompetitionType.eBIG_AWARD_COMPETITION)
                 {
-                    GameServer.EntryOf(modes, mode).Add(row);
+                    List<XmlElement> levels = GameServer.EntryOf(modes, mode);
+                    lock (s_Results)
+                    {
+                        if (mode == (uint)CompetitionType.eCAR_CHALLENGE_COMPETITION || !s_Results.Exists(r => r.m_CharID == charID && r.m_Scene == GarageHandlers.UInt(row, "ID")))
+                        {
+                            levels.Add(row);
+                        }
+                    }
                 }
             }
             foreach (KeyValuePair<uint, List<XmlElement>> mode in modes)
@@ -262,18 +271,36 @@ namespace GameServerStandIn
                 reply.Put((byte)mode.Key);
                 reply.Put((byte)0);
                 reply.Put((ushort)mode.Value.Count);
-                for (int i = 0; i < mode.Value.Count; i++)
+                foreach (XmlElement row in mode.Value)
                 {
-                    XmlElement row = mode.Value[i];
-                    uint car = GarageHandlers.UInt(row, "Unlock_CarsID");
-                    uint id = mode.Key == (uint)CompetitionType.eCAR_MASTER_COMPETITION && car >= 1001 ? car - 1001 : mode.Key == (uint)CompetitionType.eCARTEAM_COMPETITION ? (uint)i : 0u;
-                    // A madman level's id is its tier (InstanceRuleType IRT_MAD_*, the row's ExType).
-                    reply.Put(mode.Key == (uint)CompetitionType.eMADMAN_COMPETITION ? GarageHandlers.UInt(row, "ExType") : id);
+                    reply.Put(ListID((CompetitionType)mode.Key, row));
                     reply.Put(GarageHandlers.UInt(row, "ID"));
-                    reply.Put(car);
+                    reply.Put(GarageHandlers.UInt(row, "Unlock_CarsID"));
                 }
                 session.Send(reply);
             }
+        }
+
+        /// <summary>
+        /// A level's id in the level list and the records: its car (Unlock_CarsID) - 1001 for the
+        /// owners' race and car challenge levels, its tier (InstanceRuleType IRT_MAD_*, the row's
+        /// ExType) for a madman level, its place among the fleet race levels (the member's
+        /// branch_integer slot), else 0.
+        /// </summary>
+        private static uint ListID(CompetitionType mode, XmlElement row)
+        {
+            uint car = GarageHandlers.UInt(row, "Unlock_CarsID");
+            switch (mode)
+            {
+                case CompetitionType.eCAR_MASTER_COMPETITION:
+                case CompetitionType.eCAR_CHALLENGE_COMPETITION:
+                    return car >= 1001 ? car - 1001 : 0u;
+                case CompetitionType.eMADMAN_COMPETITION:
+                    return GarageHandlers.UInt(row, "ExType");
+                case CompetitionType.eCARTEAM_COMPETITION:
+                    return (uint)GarageHandlers.Table("Instance").FindAll(r => GarageHandlers.UInt(r, "MainType") == (uint)mode).IndexOf(row);
+            }
+            return 0;
         }
         #endregion
 
@@ -463,9 +490,8 @@ namespace GameServerStandIn
         /// (the career levels go out with SendLoginLists) as ss2c.NotifyPlayerCompetitionList {
         /// is_finish, ushort amount, ClientCompetitionEle { competition_type, id, scene_id, param_1,
         /// param_2, times } } with its best race of every other level and every car-challenge level
-        /// (id: the car - 1001 for the owners' and car challenge modes, else the level; param_1: the
-        /// classic rule's measure; param_2: the score; times: the races run), which the main scene
-        /// waits for before it is ready.
+        /// (id: ListID; param_1: the classic rule's measure, a bounty level's races run; param_2: the
+        /// score; times: the races run), which the main scene waits for before it is ready.
         /// </summary>
         public static void SendRecords(Session session)
         {
@@ -487,7 +513,8 @@ namespace GameServerStandIn
             foreach (RaceResult r in others)
             {
                 XmlElement level = GarageHandlers.Row("Instance", "ID", r.m_Scene);
-                PutCompetition(reply, r.m_Mode, level, r.m_Scene, r.m_Rule >= InstanceRuleType.IRT_CLASSICAL_DIST && r.m_Rule <= InstanceRuleType.IRT_CLASSICAL_CHASE ? Measure(r) : 0, Score(r), r.m_Runs);
+                bool classic = r.m_Rule >= InstanceRuleType.IRT_CLASSICAL_DIST && r.m_Rule <= InstanceRuleType.IRT_CLASSICAL_CHASE;
+                PutCompetition(reply, r.m_Mode, level, r.m_Scene, classic ? Measure(r) : r.m_Mode == CompetitionType.eREWARD_COMPETITION ? r.m_Runs : 0, Score(r), r.m_Runs);
             }
             foreach (XmlElement row in unraced)
             {
@@ -512,10 +539,8 @@ namespace GameServerStandIn
 
         private static void PutCompetition(ByteArray reply, CompetitionType mode, XmlElement level, uint scene, uint param1, uint param2, uint times)
         {
-            uint car = level == null ? 0 : GarageHandlers.UInt(level, "Unlock_CarsID");
-            bool byCar = mode == CompetitionType.eCAR_MASTER_COMPETITION || mode == CompetitionType.eCAR_CHALLENGE_COMPETITION;
             reply.Put((byte)mode);
-            reply.Put(byCar ? (car >= 1001 ? car - 1001 : 0u) : scene);
+            reply.Put(ListID(mode, level));
             reply.Put(scene);
             reply.Put(param1);
             reply.Put(param2);
@@ -916,7 +941,7 @@ namespace GameServerStandIn
         /// c2ss.ReqCalcResultAtOnce { byte competition_type, byte calc_type, slot_idx, scene_id,
         /// car_tid } → ss2c.RepCalcInsResultAtOnceResult { competition_type, result_type }. A gold
         /// or material level the character has finished pays its copper again (twice for
-        /// eCALC_MULTIPLE); a car challenge slot is taken at once. Anything else is
+        /// eCALC_MULTIPLE); a car challenge slot nobody holds is taken at once. Anything else is
         /// eCALC_AT_ONCE_ERROR.
         /// </summary>
         private static void OnReqCalcResultAtOnce(Session session, ByteArray bin)
@@ -942,15 +967,22 @@ namespace GameServerStandIn
             uint counted;
             state.m_Times.TryGetValue(CompetitionType.eCAR_CHALLENGE_COMPETITION, out counted);
             XmlElement price = GarageHandlers.Row("MasterRace", "Count", counted);
-            if ((CompetitionType)type == CompetitionType.eCAR_CHALLENGE_COMPETITION
-                && (price == null || GarageHandlers.Spend(session, (uint)UnitModType.UMT_gold, GarageHandlers.UInt(price, "FinCostValue"))))
+            if ((CompetitionType)type == CompetitionType.eCAR_CHALLENGE_COMPETITION)
             {
-                RaceResult won = new RaceResult();
-                won.m_CharID = session.m_Character.m_Info.char_id;
-                won.m_Condition = new uint[] { 0, slot, car };
-                state.m_ChallengeCar = car;
-                TakeSlot(session, state, won);
-                result = CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS;
+                bool held;
+                lock (s_CarSlots)
+                {
+                    held = SlotsOf(car).ContainsKey(slot);
+                }
+                if (!held && (price == null || GarageHandlers.Spend(session, (uint)UnitModType.UMT_gold, GarageHandlers.UInt(price, "FinCostValue"))))
+                {
+                    RaceResult won = new RaceResult();
+                    won.m_CharID = session.m_Character.m_Info.char_id;
+                    won.m_Condition = new uint[] { 0, slot, car };
+                    state.m_ChallengeCar = car;
+                    TakeSlot(session, state, won);
+                    result = CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS;
+                }
             }
             else
             {
