@@ -483,23 +483,32 @@ public class RaceEventTests : IDisposable
     }
 
     [Fact]
-    public void MadmanRaceRunsFromItsTileToItsResultAndBackToItsRanks()
+    public void MadmanRaceRunsEachTierFromItsTabToItsResultAndBackToItsRanks()
     {
         EnterMain("re13");
         ClickTile(CompetitionType.eMADMAN_COMPETITION);
         RunUntil(() => ClientSession.Shows("UICrazyMenRankInterface"));
         // The ranks hook their start button when they start.
         Program.Command("wait 0.5", false);
-        Click("startGameButton");
-        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > 0);
-        WaitFor("UIResultCount");
-        Program.Command("wait 2", false);
-        Click("UIResultCount/OnClickMaskBg");
-        RunUntil(() => ClientSession.Shows("UIResultMad"));
-        Program.Command("wait 0.5", false);
-        Click("UIResultMad/OnClickMaskBg");
-        RunUntil(() => ClientSession.Shows("UICrazyMenRankInterface") && !ClientSession.Shows("UIResultMad"));
-        Assert.Contains("playerNameLabel: " + DataUserManager.Singleton().GetUserInfo().UserName, Program.Screens());
+        // Each tier's tab races its own level, whose rule the result screen names.
+        int[] titles = { 31, 32, 33, 35 };
+        for (int tier = 0; tier < titles.Length; tier++)
+        {
+            Click("tog_" + (tier + 1));
+            Click("startGameButton");
+            RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > tier);
+            WaitFor("UIResultCount");
+            Program.Command("wait 2", false);
+            Click("UIResultCount/OnClickMaskBg");
+            RunUntil(() => ClientSession.Shows("UIResultMad"));
+            Program.Command("wait 0.5", false);
+            Assert.Contains("m_title_label: " + Localization.Get("RACE_RESULT_" + titles[tier]), Program.Screens());
+            int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
+            Click("UIResultMad/OnClickMaskBg");
+            RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered && ClientSession.Shows("UICrazyMenRankInterface"));
+            Program.Command("wait 1", false);
+            Assert.Contains("playerNameLabel: " + DataUserManager.Singleton().GetUserInfo().UserName, Program.Screens());
+        }
     }
 
     [Fact]
