@@ -278,6 +278,13 @@ public class RacingTests : IDisposable
         Program.Command("wait 3", false);
         Click("UIResultCount/OnClickMaskBg", 3);
         Assert.True(ClientSession.Shows("UIResultOnline"));
+
+        // Its rows flip in, the player's and the robot's, then its reward button shows the reward.
+        Assert.Contains("m_PlayerName: [fff681]" + DataUserManager.Singleton().GetUserInfo().UserName, Program.Screens());
+        Assert.Contains("m_PlayerName: [ffffff]AI 1", Program.Screens());
+        Assert.Contains("Label: RACE RESULT 46", Program.Screens());
+        Click("OnGetRewardButtonClicked");
+        Assert.True(ClientSession.Shows("UIResultCareerReward"));
     }
 
     [Fact]
