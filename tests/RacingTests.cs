@@ -101,6 +101,9 @@ public class RacingTests : IDisposable
         Click("101/ClickLevelButton");
         Click("UICareerRacingPreparation_StartButton");
         RaceToResult("UIResultCareerNew");
+        // The level's goal rows have shown, the first and the last.
+        Assert.Contains("m_tf: Nitro once", Program.Screens());
+        Assert.Contains("m_tf: First", Program.Screens());
         string copper = Label("UIResultCareerNew", "m_rewardCopperLabel");
         Assert.Contains(Player().m_Info.copper.ToString(), copper);
         Assert.Equal(4, Player().m_Info.physical);

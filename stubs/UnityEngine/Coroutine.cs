@@ -330,7 +330,8 @@ namespace UnityEngine
                     s_Entries.Remove(e);
                     continue;
                 }
-                if (Time.time < e.time || !e.owner.gameObject.activeInHierarchy)
+                // As in the engine, an Invoke runs on an inactive object too.
+                if (Time.time < e.time)
                 {
                     continue;
                 }
