@@ -159,6 +159,11 @@ public class RacingTests : IDisposable
         RaceToResult("UIResultOwner");
         Assert.Contains("UIResultOwner 1", Program.Screens());
         Assert.Equal(4, Player().m_Info.physical);
+
+        // The reward, then the car's rank list after the race: not on it before, first after it.
+        Click("UIResultOwner/OnClickMaskBg", 3);
+        Click("RewardButtonOnClick", 2);
+        Assert.Contains("m_RankLabel: UIResultRank 1 - 1", Program.Screens());
     }
 
     [Fact]

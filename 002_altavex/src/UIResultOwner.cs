@@ -89,6 +89,9 @@ public class UIResultOwner : UIBase {
 
         reqMsg.ToBin();
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_CAR_MASTER_SELF_RANK, reqMsg);
+        // The car's ranking after the race (the one held is older than RefreshTime), handed on to
+        // the rank animation.
+        DataUserManager.Singleton().GetUserInstance().GetRankInfo(m_Info.carPlayerInfo.mParameter.m_Data.m_CarID, CompetitionType.eCAR_MASTER_COMPETITION, true);
     }
 
     /// <summary>
@@ -257,6 +260,11 @@ public class UIResultOwner : UIBase {
         sendInfo.m_isCarOwner = true;
         sendInfo.m_CarId = m_Info.carPlayerInfo.mParameter.m_Data.m_CarID;
 		sendInfo.m_RaceType = m_Info.resultInfo.m_MainType;
+		LevelRankInfo after = DataUserManager.Singleton().GetUserInstance().GetRankInfo(sendInfo.m_CarId, CompetitionType.eCAR_MASTER_COMPETITION);
+		if (after != null)
+		{
+			rankInfo.m_NewList = after.m_RankDataList;
+		}
 		sendInfo.m_RankInfo = rankInfo;
 	    showUI.pSender = sendInfo;
 		SendEvent (GameEvent.UIEvent.EVENT_UI_SHOW_UI, showUI);
