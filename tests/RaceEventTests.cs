@@ -195,6 +195,24 @@ public class RaceEventTests : IDisposable
     }
 
     [Fact]
+    public void PauseMenusRestartLandsOnTheRacesStartScreen()
+    {
+        EnterMain("re21");
+        ClickTile(CompetitionType.eCAREER_COMPETITION);
+        Click("101/ClickLevelButton");
+        Click("UICareerRacingPreparation_StartButton");
+        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > 0);
+
+        // The start screen opens as the race is left, and stays once the main scene has loaded.
+        int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
+        Click("OnClickStopGame");
+        Click("UIMainGameStop/ClickReStart");
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered);
+        RunUntil(() => GameSceneManager.Singleton().mCurrentLevel is GameSceneMainUI);
+        Assert.True(ClientSession.Shows("UICareerRacingStartInterface"));
+    }
+
+    [Fact]
     public void FleetChallengeWithoutAFleetIsRefusedAndOffersTheFleetScreen()
     {
         EnterMain("re3");

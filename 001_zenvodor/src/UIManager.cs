@@ -163,6 +163,12 @@ public class UIManager : Controller
     /// </summary>
     private UIBase m_Showing;
 
+    /// <summary>
+    /// Screens shown in frame m_ShownFrame (the frame of the last show).
+    /// </summary>
+    private List<UIBase> m_ShownInFrame = new List<UIBase>();
+    private int m_ShownFrame = -1;
+
     private object OnHandleShowUI(object pSender)
     {
         string vName = pSender as string;
@@ -185,6 +191,12 @@ public class UIManager : Controller
         }
         m_ShowList.Remove(vUI);
         m_ShowList.Add(vUI);
+        if (m_ShownFrame != Time.frameCount)
+        {
+            m_ShownFrame = Time.frameCount;
+            m_ShownInFrame.Clear();
+        }
+        m_ShownInFrame.Add(vUI);
         // Set here as well as in UIBase.ShowUI, because some screens override ShowUI without
         // calling the base.
         vUI.IsHide = false;
@@ -214,16 +226,18 @@ public class UIManager : Controller
     /// <summary>
     /// A level is about to load. Screens shown at the time stay, as does one that loads its own
     /// scene as it opens (the car showroom): the main interface under the showroom is shown again
-    /// by nothing on its return. Leaving a race, only the main interface (under every other screen)
-    /// and such a screen stay: the race's screens go, and each screen shown after it (the career map
-    /// with the stars just won) is built afresh. Tips stay.
+    /// by nothing on its return. Leaving a race, only the main interface (under every other screen),
+    /// such a screen and one shown in the frame of the load (the start screen of a restart) stay: the
+    /// race's screens go, and each screen shown after it (the career map with the stars just won) is
+    /// built afresh. Tips stay.
     /// </summary>
     private object OnHandleSceneWillLoad(object pSender)
     {
         bool vLeavingRace = GameSceneManager.Singleton() != null && GameSceneManager.Singleton().mCurrentLevel is GameSceneMainGame;
         foreach (UIBase vUI in new List<UIBase>(m_UIMap.Values))
         {
-            if (vUI == null || vUI == m_Showing || vUI.name == GlobalConst.UIMainInterface || (!vLeavingRace && !vUI.IsHide))
+            bool vShownNow = m_ShownFrame == Time.frameCount && m_ShownInFrame.Contains(vUI);
+            if (vUI == null || vUI == m_Showing || vUI.name == GlobalConst.UIMainInterface || (!vUI.IsHide && (!vLeavingRace || vShownNow)))
             {
                 continue;
             }
