@@ -290,7 +290,7 @@ public class RacingTests : IDisposable
         // Its rows flip in, the player's and the robot's, then its reward button shows the reward.
         Assert.Contains("m_PlayerName: [fff681]" + DataUserManager.Singleton().GetUserInfo().UserName, Program.Screens());
         Assert.Contains("m_PlayerName: [ffffff]AI 1", Program.Screens());
-        Assert.Contains("Label: RACE RESULT 46", Program.Screens());
+        Assert.Contains("Label: " + Localization.Get("RACE_RESULT_46"), Program.Screens());
         Click("OnGetRewardButtonClicked");
         Assert.True(ClientSession.Shows("UIResultCareerReward"));
     }
