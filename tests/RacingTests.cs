@@ -101,6 +101,9 @@ public class RacingTests : IDisposable
         Click("101/ClickLevelButton");
         Click("UICareerRacingPreparation_StartButton");
         RaceToResult("UIResultCareerNew");
+        // The level's goal rows have shown, the first and the last.
+        Assert.Contains("m_tf: Nitro once", Program.Screens());
+        Assert.Contains("m_tf: First", Program.Screens());
         string copper = Label("UIResultCareerNew", "m_rewardCopperLabel");
         Assert.Contains(Player().m_Info.copper.ToString(), copper);
         Assert.Equal(4, Player().m_Info.physical);
@@ -159,6 +162,9 @@ public class RacingTests : IDisposable
         // The reward view names the currency of the level's InstanceReward rows (100+200+300).
         Click("UIResultOwner/OnClickMaskBg", 3);
         Assert.Contains("NameLabel: CURRENCY GOLD600", Program.Screens());
+        // Then the car's rank list after the race: not on it before, first after it.
+        Click("RewardButtonOnClick", 2);
+        Assert.Contains("m_RankLabel: UIResultRank 1 - 1", Program.Screens());
     }
 
     [Fact]
@@ -335,6 +341,13 @@ public class RacingTests : IDisposable
         Assert.Equal(1u, user.pvp_total_times);
         Assert.Equal(place == 1 ? row.Reward_Value : 0, user.pvp_score);
         Assert.Equal(diamonds + (place == 1 ? row.m_firstWinRewards[0].value : 0), user.DiamondCount);
+
+        // Its rows flip in, the player's and the robot's, then its reward button shows the reward.
+        Assert.Contains("m_PlayerName: [fff681]" + DataUserManager.Singleton().GetUserInfo().UserName, Program.Screens());
+        Assert.Contains("m_PlayerName: [ffffff]AI 1", Program.Screens());
+        Assert.Contains("Label: " + Localization.Get("RACE_RESULT_46"), Program.Screens());
+        Click("OnGetRewardButtonClicked");
+        Assert.True(ClientSession.Shows("UIResultCareerReward"));
     }
 
     [Fact]
