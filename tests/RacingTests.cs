@@ -219,9 +219,13 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
-    public void DriftRaceStartedAgainFromItsMapRunsToItsTimeOverPanel()
+    public void DriftRaceStartedAgainFromItsMapIsSteeredIntoADriftAndRunsToItsResult()
     {
         EnterMain("drift", 5);
+        // The settings' control page picks the touch steering.
+        Click("settingButton");
+        Click("Control/m_Child/2/ClickIcon");
+        Click("UIGameSettingMainUI/m_TitlePanelControl/returnButton");
         OpenMode("0/3");
         Click("UIClassicRacingSelectionInterface/m_Grid/11");
         Click("400002/ClickButton");
@@ -231,14 +235,23 @@ public class RacingTests : IDisposable
         Click("400002/ClickButton");
         Click("startButton");
         Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        // Once the rolling start hands the car over, the wheel held over and the brake start a drift that the
+        // wheel keeps after the brake; the released wheel ends it.
+        Program.Command("wait 8", false);
+        int before = int.Parse(Label("UIMainGame", "m_Classical_Drift/mDriftLabel").TrimEnd('m'));
+        Click("OnClickRightArrow", 0);
+        Program.Command("type mRightControlBar 0.9", false);
+        Click("OnClickSpace");
+        Click("OnReleaseSpace");
+        Click("OnReleaseRightArrow", 2);
+        Assert.True(int.Parse(Label("UIMainGame", "m_Classical_Drift/mDriftLabel").TrimEnd('m')) > before);
+        // The time-over panel offers more time in diamonds; closed, the race ends on its drift and its result.
         for (int i = 0; i < 40 && !ClientSession.Shows("UIMainGameCommonTimeOver_Drift"); i++)
         {
             Program.Command("wait 5", false);
         }
-        // The panel offers more time in diamonds and shows the drift still needed for the next tier.
-        string screens = Program.Screens();
-        Assert.Contains("mCostLabel: " + DataConfigGame.MadMan_Drift_Time_Price[0], screens);
-        Assert.Contains("mRankNumberLabel: Classic 03 0 100", screens);
+        Assert.Contains("mCostLabel: " + DataConfigGame.MadMan_Drift_Time_Price[0], Program.Screens());
+        RaceToResult("UIResultClassicNew");
     }
 
     [Fact]
