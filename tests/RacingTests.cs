@@ -205,6 +205,24 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
+    public void MaterialRaceEndsWhenTheMissileDestroysTheTank()
+    {
+        EnterMain("tank", 5);
+        // A tank that one volley (100) destroys.
+        DataConfigMaterialReward.Singleton().getConfigInfo(1001).BoosHp = 100;
+        OpenMode("1/2");
+        Click("m_itemMater/OnClickItem");
+        Click("UICareerRacingPreparation_StartButton");
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        for (int i = 0; i < 30 && !ClientSession.Shows("UIResultCount"); i++)
+        {
+            Click("OnClickMissile");
+        }
+        // The hit ends the race won, before the car is round its one lap.
+        Assert.Equal(0, ((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer.mCurrentLap);
+    }
+
+    [Fact]
     public void ClassicRaceRunsFromItsSubModeMapToItsResult()
     {
         EnterMain("classic", 5);

@@ -226,7 +226,7 @@ public enum ECarType
     Player = 0,
     AI,
     NPC,
-    Rob,
+    Rob = 4,
     Pursue,
 }
 
