@@ -205,6 +205,8 @@ public class RacingTests : IDisposable
         Assert.Contains("mItemCountLabel: MainGame UI Sub Item 1", Program.Screens());
         RaceToResult("UIResultCareerReward");
         Assert.Contains("NameLabel: [00ff00]Material[-]", Program.Screens());
+        // The stand-in puts what was picked up in the bag.
+        Assert.Contains(GarageHandlers.StateOf(m_Client.m_Server.SessionsOf(m_Account)[0]).m_Items, i => i.m_Type == 10021);
         Click("UIResultCareerReward/RewardButtonOnClick", 6);
         Assert.True(ClientSession.Shows("UIGlodenRacingInterface"));
         Assert.Equal(4, Player().m_Info.physical);

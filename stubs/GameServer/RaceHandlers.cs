@@ -167,7 +167,34 @@ namespace GameServerStandIn
                 GarageHandlers.SendModification(session, UnitModType.UMT_car_team_chall_fight_times,
                     BitConverter.GetBytes(session.m_Character.m_Info.car_team_chall_fight_times));
             }
+            PayPickups(session, bin);
             RaceModeHandlers.Record(session, instance, costTime, distance, ranking, copper, star, bin);
+        }
+
+        /// <summary>
+        /// The items the race picked up (InstanceResult.item_list, after the race's figures, the
+        /// 64-byte mode block, buy_finish_count and eject_info): an award_type 1 entry is the item
+        /// award_value, award_expend of it, given to the character.
+        /// </summary>
+        private static void PayPickups(Session session, ByteArray bin)
+        {
+            int at = bin.mRP;
+            bin.mRP += 41 + 64 + 1 + 4;
+            byte count;
+            bin.Get_(out count);
+            for (int i = 0; i < count && session.m_Character != null; i++)
+            {
+                byte type;
+                uint item, amount;
+                bin.Get_(out type);
+                bin.Get_(out item);
+                bin.Get_(out amount);
+                if (type == 1)
+                {
+                    GarageHandlers.AddItem(session, GarageHandlers.StateOf(session), item, (ushort)amount, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+                }
+            }
+            bin.mRP = at;
         }
 
         /// <summary>
