@@ -404,6 +404,18 @@ namespace GameServerStandIn
                     break;
             }
         }
+        /// <summary>
+        /// Gives the rewards of a row's lists of types, ids and values (split as UInt splits them);
+        /// nothing for no row.
+        /// </summary>
+        public static void GrantRow(Session session, XmlElement row, string type, string id, string value)
+        {
+            string[] types = row == null ? new string[0] : row.GetAttribute(type).Split(new char[] { ',', '|' });
+            for (int i = 0; i < types.Length; i++)
+            {
+                Grant(session, StateOf(session), UInt(row, type, i), UInt(row, id, i), UInt(row, value, i));
+            }
+        }
         #endregion
 
         #region 车辆
@@ -1947,12 +1959,7 @@ namespace GameServerStandIn
             Console.WriteLine("session " + session.m_ID + ": gift code " + code + ": " + result);
             if (result == 1)
             {
-                XmlElement row = Row("ActiveCode", "ID", keyType);
-                string[] types = row == null ? new string[0] : row.GetAttribute("RewardType").Split('|');
-                for (int i = 0; i < types.Length; i++)
-                {
-                    Grant(session, state, UInt(row, "RewardType", i), UInt(row, "RewardID", i), UInt(row, "RewardValue", i));
-                }
+                GrantRow(session, Row("ActiveCode", "ID", keyType), "RewardType", "RewardID", "RewardValue");
             }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ACTIVE_CODE_RESULT);
             reply.Put(result);

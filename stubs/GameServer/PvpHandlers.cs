@@ -377,11 +377,11 @@ namespace GameServerStandIn
             GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, copper);
             if (row != null && place <= 4)
             {
-                GrantRow(session, row, "RW_Type_" + place, "RW_ID_" + place, "RW_Value_" + place);
+                GarageHandlers.GrantRow(session, row, "RW_Type_" + place, "RW_ID_" + place, "RW_Value_" + place);
             }
             if (row != null && place == 1)
             {
-                GrantRow(session, row, "FRW_Type", "FRW_ID", "FRW_Value");
+                GarageHandlers.GrantRow(session, row, "FRW_Type", "FRW_ID", "FRW_Value");
             }
             c.pvp_total_times++;
             GarageHandlers.SendModification(session, UnitModType.UMT_pvp_total_times, BitConverter.GetBytes(c.pvp_total_times));
@@ -391,21 +391,6 @@ namespace GameServerStandIn
                 c.pvp_score += row == null ? 0 : GarageHandlers.UInt(row, "Reward_Value");
                 GarageHandlers.SendModification(session, UnitModType.UMT_pvp_win_times, BitConverter.GetBytes(c.pvp_win_times));
                 GarageHandlers.SendModification(session, UnitModType.UMT_pvp_score, BitConverter.GetBytes(c.pvp_score));
-            }
-        }
-
-        /// <summary>
-        /// The rewards of a PVPReward row's type, id and value lists (type 0: none).
-        /// </summary>
-        private static void GrantRow(Session session, System.Xml.XmlElement row, string type, string id, string value)
-        {
-            string[] types = row.GetAttribute(type).Split(',');
-            for (int i = 0; i < types.Length; i++)
-            {
-                if (GarageHandlers.UInt(row, type, i) != 0)
-                {
-                    GarageHandlers.Grant(session, GarageHandlers.StateOf(session), GarageHandlers.UInt(row, type, i), GarageHandlers.UInt(row, id, i), GarageHandlers.UInt(row, value, i));
-                }
             }
         }
 

@@ -247,6 +247,11 @@ namespace GameServerStandIn
             // listed): the client keeps a level's first entry (DataUserInstance.GetTargetCompitionList),
             // so the record that follows (SendRecords) stands for it, with its races run.
             uint charID = session.m_Character.m_Info.char_id;
+            HashSet<uint> raced;
+            lock (s_Results)
+            {
+                raced = new HashSet<uint>(s_Results.FindAll(r => r.m_CharID == charID).ConvertAll(r => r.m_Scene));
+            }
             Dictionary<uint, List<XmlElement>> modes = new Dictionary<uint, List<XmlElement>>();
             foreach (XmlElement row in GarageHandlers.Table("Instance"))
             {
@@ -255,12 +260,9 @@ namespace GameServerStandIn
                 if (mode != (uint)CompetitionType.eCAREER_COMPETITION && mode != (uint)CompetitionType.eBIG_AWARD_COMPETITION)
                 {
                     List<XmlElement> levels = GameServer.EntryOf(modes, mode);
-                    lock (s_Results)
+                    if (mode == (uint)CompetitionType.eCAR_CHALLENGE_COMPETITION || !raced.Contains(GarageHandlers.UInt(row, "ID")))
                     {
-                        if (mode == (uint)CompetitionType.eCAR_CHALLENGE_COMPETITION || !s_Results.Exists(r => r.m_CharID == charID && r.m_Scene == GarageHandlers.UInt(row, "ID")))
-                        {
-                            levels.Add(row);
-                        }
+                        levels.Add(row);
                     }
                 }
             }

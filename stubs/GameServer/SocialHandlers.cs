@@ -584,7 +584,7 @@ namespace GameServerStandIn
                 {
                     nameTaken |= other.m_Name == name;
                 }
-                if (state.m_FleetID != 0 || nameTaken || !PayCarTeamCost(session, "CreatCost"))
+                if (state.m_FleetID != 0 || nameTaken || !SocialHandlers3.ChargeDataSet(session, "DataSet/CarTeam/CreatCost"))
                 {
                     Console.WriteLine("session " + session.m_ID + ": car team " + name + " refused");
                     return;
@@ -609,15 +609,6 @@ namespace GameServerStandIn
             reply.Put((uint)0);
             session.Send(reply);
             SendGroup(session, fleet.m_ID);
-        }
-
-        /// <summary>
-        /// Takes DataSet CarTeam's cost of that name (type_value, as DataConfigGame reads it).
-        /// </summary>
-        private static bool PayCarTeamCost(Session session, string name)
-        {
-            string[] cost = GarageHandlers.DataSetText("DataSet/CarTeam/" + name).Split('_');
-            return cost.Length != 2 || GarageHandlers.Spend(session, uint.Parse(cost[0]), uint.Parse(cost[1]));
         }
 
         /// <summary>
@@ -1050,7 +1041,7 @@ namespace GameServerStandIn
                     SendError(session, CarTeamEventType.CAR_TEAM_EVENT_TYPE_JOIN, CarTeamResultType.GROUP_RESULT_TYPE_IN_APPLY_LIST, teamID);
                     return;
                 }
-                if (!PayCarTeamCost(session, "JoinCost"))
+                if (!SocialHandlers3.ChargeDataSet(session, "DataSet/CarTeam/JoinCost"))
                 {
                     return;
                 }
@@ -1062,7 +1053,7 @@ namespace GameServerStandIn
                 session.Send(reply);
                 return;
             }
-            if (!PayCarTeamCost(session, "JoinCost"))
+            if (!SocialHandlers3.ChargeDataSet(session, "DataSet/CarTeam/JoinCost"))
             {
                 return;
             }

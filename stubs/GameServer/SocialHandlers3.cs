@@ -131,6 +131,22 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// Takes a DataSet price "currency_amount" (as DataConfigGame reads it); one the DataSet
+        /// lacks costs nothing.
+        /// </summary>
+        public static bool ChargeDataSet(Session session, string path)
+        {
+            string[] cost = GarageHandlers.DataSetText(path).Split('_');
+            uint currency = 0;
+            uint amount = 0;
+            if (cost.Length >= 2 && uint.TryParse(cost[0], out currency))
+            {
+                uint.TryParse(cost[1], out amount);
+            }
+            return Charge(session, currency, amount);
+        }
+
+        /// <summary>
         /// "type|id|value,..." reward groups (as ConfigValueReader.ToRewardList reads them).
         /// </summary>
         public static void GrantList(Session session, string rewards)
@@ -320,14 +336,7 @@ namespace GameServerStandIn
             }
             else
             {
-                string[] cost = GarageHandlers.DataSetText("DataSet/PlayerName/Change").Split('_');
-                uint currency = 0;
-                uint amount = 0;
-                if (cost.Length >= 2 && uint.TryParse(cost[0], out currency))
-                {
-                    uint.TryParse(cost[1], out amount);
-                }
-                if (!Charge(session, currency, amount))
+                if (!ChargeDataSet(session, "DataSet/PlayerName/Change"))
                 {
                     op = 0;
                 }
