@@ -181,8 +181,9 @@ public class RaceEventTests : IDisposable
     [Fact]
     public void CarChallengeRaceEndsOnItsLapAndShowsItsResult()
     {
-        EnterMain("re20");
+        DataUserInfo user = EnterMain("re20");
         OpenCarChallengeParking();
+        ulong coins = user.CoinCount;
         Click("0/Button");
         Click("UICareerRacingPreparation_StartButton");
         RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > 0);
@@ -197,6 +198,10 @@ public class RaceEventTests : IDisposable
         Program.Command("wait 2", false);
         Click("UIResultCount/OnClickMaskBg");
         RunUntil(() => ClientSession.Shows("UIResultCarMasterChallenge"));
+        // The result shows no reward (a won challenge's is the slot's, from the list), and none is paid.
+        Assert.Equal(0u, m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT).copper);
+        Program.Command("wait 1", false);
+        Assert.Equal(coins, user.CoinCount);
     }
 
     [Fact]
@@ -578,15 +583,20 @@ public class RaceEventTests : IDisposable
         RunUntil(() => ClientSession.Shows("UIResultCarTeamChallenge"));
         Program.Command("wait 0.5", false);
         RepInstanceResult result = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
-        Assert.True(result.copper > 0);
+        bool won = result.carTeamChallengeResult.result_val == 0;
+        // A won challenge is paid the level's 500 coins (the slot list's reward for a win), a lost one nothing.
+        Assert.Equal(won ? 500u : 0u, result.copper);
         RunUntil(() => user.CoinCount == coins + result.copper);
         // The challenge's block: won (first place) or lost, as the screen's title says.
-        Assert.Contains("m_title_label: " + Localization.Get(result.carTeamChallengeResult.result_val == 0 ? "RACE_RESULT_24" : "RACE_RESULT_22"), Program.Screens());
+        Assert.Contains("m_title_label: " + Localization.Get(won ? "RACE_RESULT_24" : "RACE_RESULT_22"), Program.Screens());
 
-        // The screen is left for its reward; the VIP row's one challenge is used.
-        Click("UIResultCarTeamChallenge/OnClickMaskBg");
+        // The screen is left, through its reward when won; the VIP row's one challenge is used.
         int loads = m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH].Count;
-        Click("RewardButtonOnClick");
+        Click("UIResultCarTeamChallenge/OnClickMaskBg");
+        if (won)
+        {
+            Click("RewardButtonOnClick");
+        }
         RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH].Count > loads);
         ClickTile(CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
         RunUntil(() => Program.Screens().Contains("m_LeftRaceTimesLabel: 0/1"));

@@ -26,11 +26,13 @@ public class RacingTests : IDisposable
     /// <summary>
     /// A new character with the given starting stamina enters the main interface.
     /// </summary>
-    private void EnterMain(string account, byte stamina)
+    private void EnterMain(string account, byte stamina, byte vip = 0, uint diamonds = 0)
     {
         ServerSettings settings = new ServerSettings();
         settings.m_ConfigFolder = GameSession.ConfigFolder();
         settings.m_StartStamina = stamina;
+        settings.m_StartVipLevel = vip;
+        settings.m_StartDiamonds = diamonds;
         // As the shipped settings: a new character goes to the main interface, not the tutorial.
         settings.m_GuideRaceFlag = 1;
         m_Client = new ClientSession("racing-tests", settings);
@@ -162,6 +164,8 @@ public class RacingTests : IDisposable
         // The reward view names the currency of the level's InstanceReward rows (100+200+300).
         Click("UIResultOwner/OnClickMaskBg", 3);
         Assert.Contains("NameLabel: CURRENCY GOLD600", Program.Screens());
+        // The stand-in pays what the view shows.
+        Assert.Equal(600ul, Player().m_Info.copper);
         // Then the car's rank list after the race: not on it before, first after it.
         Click("RewardButtonOnClick", 2);
         Assert.Contains("m_RankLabel: UIResultRank 1 - 1", Program.Screens());
@@ -188,6 +192,23 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
+    public void GoldRaceSweepAtVipFiveTakesTheDiamondsItsButtonShows()
+    {
+        EnterMain("sweep", 5, 5, 100);
+        OpenMode("1/2");
+        Click("m_itemGold/OnClickItem");
+        Click("UICareerRacingPreparation_StartButton");
+        RaceToResult("UIResultCareerReward");
+        Click("UIResultCareerReward/RewardButtonOnClick", 6);
+        Assert.Contains("mOverNowBtnLabel: UIGlodenRace 8 10", Program.Screens());
+        ulong copper = Player().m_Info.copper;
+        Click("m_itemGold/OnClickBtnOverNow", 2);
+        Assert.Contains(Localization.Get("UIGlodenRace_4"), Program.Screens());
+        Assert.Equal(90u, Player().m_Info.gold);
+        Assert.True(Player().m_Info.copper > copper);
+    }
+
+    [Fact]
     public void MaterialRaceShootsTheTankAndItsMaterialOpensTheRewardView()
     {
         EnterMain("material", 5);
@@ -205,6 +226,8 @@ public class RacingTests : IDisposable
         Assert.Contains("mItemCountLabel: MainGame UI Sub Item 1", Program.Screens());
         RaceToResult("UIResultCareerReward");
         Assert.Contains("NameLabel: [00ff00]Material[-]", Program.Screens());
+        // The view shows the material only, and no coins are paid.
+        Assert.Equal(0ul, Player().m_Info.copper);
         // The stand-in puts what was picked up in the bag.
         Assert.Contains(GarageHandlers.StateOf(m_Client.m_Server.SessionsOf(m_Account)[0]).m_Items, i => i.m_Type == 10021);
         Click("UIResultCareerReward/RewardButtonOnClick", 6);
@@ -242,6 +265,11 @@ public class RacingTests : IDisposable
         RaceToResult("UIResultClassicNew");
         Click("UIResultClassicNew/OnClickMaskBg", 3);
         Assert.True(ClientSession.Shows("UIResultCareerReward"));
+        // The InstanceReward bracket of the distance driven, its coins and car key, is what the
+        // stand-in pays.
+        Assert.Contains("NameLabel: CURRENCY GOLD" + Player().m_Info.copper, Program.Screens());
+        Assert.Contains("NameLabel: [00a2ff]Car 2 key[-]", Program.Screens());
+        Assert.Contains(GarageHandlers.StateOf(m_Client.m_Server.SessionsOf(m_Account)[0]).m_Items, i => i.m_Type == 3001);
     }
 
     [Fact]

@@ -158,7 +158,11 @@ public class UIResultCarTeamChallenge : UIBase
         rewardInfo.value = m_CurrentLevelInfo.RewardResource_Value[0];
         rewardInfo.id = m_CurrentLevelInfo.RewardResource_Type[0];
 
-        tempList.Add(rewardInfo);
+        // The level's reward is a won challenge's (the slot list's "won challenge gets").
+        if (m_Info.m_repResult.carTeamChallengeResult.result_val == 0)
+        {
+            tempList.Add(rewardInfo);
+        }
 
         // If the reward list comes back empty, the screen goes straight back by transfer and no
         // reward screen opens.

@@ -87,8 +87,9 @@ namespace GameServerStandIn
         /// <summary>
         /// c2ss.ReqCalcInstanceResult { InstanceResult: instance_type_idx, cost_time (ms),
         /// total_distance, byte ranking, ... } → ss2c.RepInstanceResult: the stars (StarsOf) with
-        /// the goals met, the level's gold coins (CharacterHandlers.RaceCopper), score = the time in
-        /// ms, no items; then the entry fee is taken and the gold coins paid.
+        /// the goals met, the gold coins its result screen shows (ShownRewards) or else the level's
+        /// (CharacterHandlers.RaceCopper), score = the time in ms, no items; then the entry fee is
+        /// taken, the gold coins paid and the screen's other rewards given.
         /// </summary>
         private static void OnReqCalcInstanceResult(Session session, ByteArray bin)
         {
@@ -121,7 +122,12 @@ namespace GameServerStandIn
             reply.Put((byte)(madman || fleetRace || fleetChallenge ? mode : 0));
             reply.Put(star);
             reply.Put((byte)0);             // cup_amount
-            uint copper = CharacterHandlers.RaceCopper(instance, star);
+            System.Collections.Generic.List<uint[]> shown = ShownRewards(level, ranking, costTime, distance, bin);
+            uint copper = shown == null ? CharacterHandlers.RaceCopper(instance, star) : 0u;
+            for (int i = 0; shown != null && i < shown.Count; i++)
+            {
+                copper += shown[i][0] == 1 && shown[i][1] == (uint)UnitModType.UMT_copper ? shown[i][2] : 0u;
+            }
             reply.Put(copper);              // copper
             reply.Put((byte)0);             // material_amount
             reply.Put(0u);                  // material_id
@@ -156,6 +162,13 @@ namespace GameServerStandIn
             }
             session.Send(reply);
             CharacterHandlers.PayRace(session, instance, ranking, star, copper);
+            for (int i = 0; shown != null && i < shown.Count && session.m_Character != null; i++)
+            {
+                if (shown[i][0] != 1 || shown[i][1] != (uint)UnitModType.UMT_copper)
+                {
+                    GarageHandlers.Grant(session, GarageHandlers.StateOf(session), shown[i][0], shown[i][1], shown[i][2]);
+                }
+            }
             if (world)
             {
                 PayWorldPlace(session, ranking);
@@ -169,6 +182,91 @@ namespace GameServerStandIn
             }
             PayPickups(session, bin);
             RaceModeHandlers.Record(session, instance, costTime, distance, ranking, copper, star, bin);
+        }
+
+        /// <summary>
+        /// The rewards (InstanceReward RewardType, id, value) the result screen of an owners',
+        /// classic, car challenge, fleet challenge or material race shows, by that screen's rules:
+        /// the owners' race (UIResultOwner, once the result has a score) the first reward of each
+        /// InstanceReward row of its MainType and Index 1 (its start screen leaves the level index
+        /// 0); a classic race (UIResultClassicNew) its rule's (ExType) DataSet bar reward of the
+        /// finish bought (buy_finish_count) and the highest InstanceReward tier of the rule its
+        /// measure reached; a fleet challenge (UIResultCarTeamChallenge) the level's reward when won;
+        /// a car challenge (UIResultCarMasterChallenge) and a material race (UIResultCount, its
+        /// pickups only) none. Null for the other modes (RaceCopper). bin stands at drift_distance
+        /// and is left there.
+        /// </summary>
+        private static System.Collections.Generic.List<uint[]> ShownRewards(XmlElement level, byte ranking, uint costTime, uint distance, ByteArray bin)
+        {
+            System.Collections.Generic.List<uint[]> shown = new System.Collections.Generic.List<uint[]>();
+            zenvodor.app.scene.CompetitionType mode = (zenvodor.app.scene.CompetitionType)(level == null ? 0 : GarageHandlers.UInt(level, "MainType"));
+            if (mode == zenvodor.app.scene.CompetitionType.eCAR_MASTER_COMPETITION)
+            {
+                foreach (XmlElement row in GarageHandlers.Table("InstanceReward"))
+                {
+                    if (costTime > 0 && GarageHandlers.UInt(row, "MainType") == (uint)mode && GarageHandlers.UInt(row, "Index") == 1)
+                    {
+                        shown.Add(new uint[] { GarageHandlers.UInt(row, "RewardType"), GarageHandlers.UInt(row, "RewardID"), GarageHandlers.UInt(row, "RewardValue") });
+                    }
+                }
+            }
+            else if (mode == zenvodor.app.scene.CompetitionType.eCLASSICAL_COMPETITION)
+            {
+                int at = bin.mRP;
+                uint drift;
+                ushort skip16, n1, n2;
+                byte n3, finish;
+                bin.Get_(out drift);
+                bin.Get_(out skip16);       // crash_count
+                bin.Get_(out n1);
+                bin.Get_(out n2);
+                bin.mRP = at + 34;
+                bin.Get_(out n3);           // trigger_third_N2
+                bin.mRP = at + 41 + 64;
+                bin.Get_(out finish);       // buy_finish_count
+                bin.mRP = at;
+                uint rule = GarageHandlers.UInt(level, "ExType");
+                string[] bars = { "TimeRaceBuyReward", "DriftRaceBuyReward", "N2ORaceBuyReward" };
+                string[] bar = rule >= (uint)JalvoLiaRuleType.None && rule <= (uint)JalvoLiaRuleType.No2 && finish > 0
+                    ? GarageHandlers.DataSetText("DataSet/ClassicRace/" + bars[rule - (uint)JalvoLiaRuleType.None]).Split(',') : new string[0];
+                if (bar.Length > 0)
+                {
+                    foreach (string entry in bar[Math.Min(finish, (byte)2) - 1].Split('|'))
+                    {
+                        string[] parts = entry.Split('_');
+                        shown.Add(new uint[] { uint.Parse(parts[0]), uint.Parse(parts[1]), uint.Parse(parts[2]) });
+                    }
+                }
+                uint[] measures = { distance / 100, drift / 100, (uint)(n1 + n2 * 2 + n3 * 3), costTime / 1000 };
+                uint type = rule - (uint)JalvoLiaRuleType.None + 1;
+                XmlElement tier = null;
+                foreach (XmlElement row in GarageHandlers.Table("InstanceReward"))
+                {
+                    if (type >= 1 && type <= 4 && GarageHandlers.UInt(row, "MainType") == (uint)mode && GarageHandlers.UInt(row, "SubType") == rule
+                        && GarageHandlers.UInt(row, "Function_Type") == type && GarageHandlers.UInt(row, "Function_Value") <= measures[type - 1]
+                        && (tier == null || GarageHandlers.UInt(row, "Function_Value") > GarageHandlers.UInt(tier, "Function_Value")))
+                    {
+                        tier = row;
+                    }
+                }
+                string[] types = tier == null ? new string[0] : tier.GetAttribute("RewardType").Split('|');
+                for (int i = 0; i < types.Length; i++)
+                {
+                    shown.Add(new uint[] { GarageHandlers.UInt(tier, "RewardType", i), GarageHandlers.UInt(tier, "RewardID", i), GarageHandlers.UInt(tier, "RewardValue", i) });
+                }
+            }
+            else if (mode == zenvodor.app.scene.CompetitionType.eCAR_TEAM_CHALL_COMPETITION)
+            {
+                if (ranking == 1)
+                {
+                    shown.Add(new uint[] { GarageHandlers.UInt(level, "Reward_Type"), GarageHandlers.UInt(level, "RewardResource_Type"), GarageHandlers.UInt(level, "RewardResource_Value") });
+                }
+            }
+            else if (mode != zenvodor.app.scene.CompetitionType.eCAR_CHALLENGE_COMPETITION && mode != zenvodor.app.scene.CompetitionType.eMATERIAL_COMPETITION)
+            {
+                return null;
+            }
+            return shown;
         }
 
         /// <summary>

@@ -943,7 +943,7 @@ namespace GameServerStandIn
         /// c2ss.ReqCalcResultAtOnce { byte competition_type, byte calc_type, slot_idx, scene_id,
         /// car_tid } → ss2c.RepCalcInsResultAtOnceResult { competition_type, result_type }. A gold
         /// or material level the character has finished pays its copper again (twice for
-        /// eCALC_MULTIPLE); a car challenge slot nobody holds is taken at once. Anything else is
+        /// eCALC_MULTIPLE), a gold level's for the diamonds of GoldSweepCost; a car challenge slot nobody holds is taken at once. Anything else is
         /// eCALC_AT_ONCE_ERROR.
         /// </summary>
         private static void OnReqCalcResultAtOnce(Session session, ByteArray bin)
@@ -993,7 +993,7 @@ namespace GameServerStandIn
                 {
                     best = s_Results.Find(r => r.m_CharID == session.m_Character.m_Info.char_id && r.m_Scene == scene);
                 }
-                if (best != null)
+                if (best != null && ((CompetitionType)type != CompetitionType.eGOLD_COMPETITION || GarageHandlers.Spend(session, (uint)UnitModType.UMT_gold, GoldSweepCost(state, best))))
                 {
                     GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, best.m_Copper * ((CalcType)calc == CalcType.eCALC_MULTIPLE ? 2u : 1u));
                     result = CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS;
@@ -1004,6 +1004,29 @@ namespace GameServerStandIn
             reply.Put(type);
             reply.Put((byte)result);
             session.Send(reply);
+        }
+
+        /// <summary>
+        /// The diamonds a gold race sweep costs, as its button shows them (UIGlodenRacingItemGold):
+        /// the FinCostValue of the GoldRace row of the races run plus one, and the entry cost
+        /// (CostValue) of the row of the level's races when its CostID is gold coins or diamonds
+        /// (ItemIDReference 1, 2); a count past the table takes its last row.
+        /// </summary>
+        private static uint GoldSweepCost(ModeState state, RaceResult best)
+        {
+            uint times;
+            state.m_Times.TryGetValue(CompetitionType.eGOLD_COMPETITION, out times);
+            XmlElement sweep = null;
+            XmlElement entry = null;
+            foreach (XmlElement row in GarageHandlers.Table("GoldRace"))
+            {
+                uint at = GarageHandlers.UInt(row, "Times");
+                sweep = sweep == null || at <= times + 1 && GarageHandlers.UInt(sweep, "Times") < at ? row : sweep;
+                entry = entry == null || at <= best.m_Runs && GarageHandlers.UInt(entry, "Times") < at ? row : entry;
+            }
+            uint cost = sweep == null ? 0 : GarageHandlers.UInt(sweep, "FinCostValue");
+            uint costID = entry == null ? 0 : GarageHandlers.UInt(entry, "CostID");
+            return cost + (costID == 1 || costID == 2 ? GarageHandlers.UInt(entry, "CostValue") : 0);
         }
 
         /// <summary>
