@@ -503,6 +503,26 @@ public class GarageJobsTests : IDisposable
     }
 
     [Fact]
+    public void ComposeBoxClosesAfterComposing()
+    {
+        EnterMain("gj17d", 1001);
+        ComposeConfigInfo rule = DataConfigCompose.Singleton().getConfigInfo(3005);
+        GiveMoney(rule.m_rewardList[0].value, 0);
+        GarageHandlers.AddItem(m_Session, m_State, rule.Com_Item_ID, (ushort)rule.Com_Num, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(rule.Com_Item_ID) == rule.Com_Num);
+
+        Click("UIMainInterface_OpenPackButton");
+        Opened("UIPack");
+        Click(PackCell(rule.Com_Item_ID) + "/OnClickItem");
+        Opened("UIItemComposeBox");
+        Click("UIItemComposeBox/OnComposeClick");
+        Opened("UIGetReward");
+        Click("UIGetReward/OKButtonOnClick");
+        Click("UIItemComposeBox/OnExit");
+        Assert.False(ClientSession.Shows("UIItemComposeBox"));
+    }
+
+    [Fact]
     public void PartInTheBackpackIsEquippedOnItsEmptySlot()
     {
         EnterMain("gj17e", 1001);
