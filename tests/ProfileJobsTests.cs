@@ -144,6 +144,23 @@ public class ProfileJobsTests : IDisposable
     }
 
     [Fact]
+    public void AchievementFinishedWithTheAchievementPageOpenSlidesOutAndIsSortedLast()
+    {
+        m_Client.EnterMain("e48f");
+        // Twenty races won: both stages of achievement 1, its row first (claimable) on the
+        // profile's achievement page that its OK button opens.
+        SocialHandlers3.AddAchievement(m_Client.m_Server.SessionsOf("e48f")[0], (zenvodor.app.achievement.AchievementType)1, 20);
+        RunUntil(() => ClientSession.Shows("UIGetAchievement"));
+        Do("click OnClickOKButton");
+        RunUntil(() => ClientSession.Shows("Main_UIProfile"));
+        GameObject row = GameObject.Find("Pages/UIProfileAchievement/m_grid/a0");
+
+        // The last stage claimed finishes it: the row slides out and is sorted in again, last ("c").
+        Do("click honor0", "click item0/OnClickDraw", "click item1/OnClickDraw", "wait 1");
+        Assert.Equal("c0", row.name);
+    }
+
+    [Fact]
     public void FinishedTaskIsClaimedAndItsNextTaskListed()
     {
         m_Client.EnterMain("e47");
