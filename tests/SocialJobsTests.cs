@@ -508,6 +508,29 @@ public class SocialJobsTests : IDisposable
     }
 
     [Fact]
+    public void VipTwoDayGiftIsSoldOnceAndTheNextLevelsGiftIsRefused()
+    {
+        // VIP 2's day gift (shop row 3021) costs 20 diamonds and gives 2000 gold coins once a day;
+        // a second buy (UIActivity_55) and VIP 3's gift (the profile's VIP page) are refused by the
+        // client and not sent.
+        Start("s13", 2);
+        zenvodor.app.unit.CharacterInfoForClient info = SessionOf("s13").m_Character.m_Info;
+        NetTests.NetProbe probe = m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REQ_MALL_BUY_TYPE);
+        uint diamonds = info.gold;
+        ulong coins = info.copper;
+        Click("UIMainInterface_OpenActivityButton");
+        Click("tag_1/m_uiTog");
+        Click("award2/OnClickBuyDayGift");
+        RunUntil(() => info.copper == coins + 2000 && DataUserManager.Singleton().GetUserInfo().vipActivityDailyFlag == 4);
+        Assert.Equal(diamonds - 20, info.gold);
+        Click("award2/OnClickBuyDayGift");
+        Assert.True(ClientSession.WaitFor(Localization.Get("UIActivity_55")));
+        Click("award3/OnClickBuyDayGift");
+        Assert.True(ClientSession.WaitFor("Main_UIProfile"));
+        Assert.Single(probe.m_Got[GameEvent.WebEvent.kMSGIDX_REQ_MALL_BUY_TYPE]);
+    }
+
+    [Fact]
     public void ColourCardTabShowsTheThreeCardsToBuy()
     {
         // With no card each of the three buttons reads buy (UIActivity_9) and each card its price.
