@@ -304,6 +304,8 @@ public class PlatformTests : IDisposable
         vPortal.m_GameServerPort = vClient.m_Server.Port;
         Assert.True(WaitFor("UILoginGoogleHK (UILoginGoogleHK)"), Program.Screens());
         PlatformsPortal_GoogleMyCard.Singleton().mURL = m_Portal.URL;
+        // As a user waits for the start's delayed login screen (GameSceneManager) before a click.
+        Program.Command("wait 3", false);
         Program.Command("click AccountLogin", false);
         Program.Command("type m_Input_Account player1", false);
         Program.Command("type m_Input_Password " + password, false);
@@ -357,6 +359,37 @@ public class PlatformTests : IDisposable
             RunUntil(() => vProbe.m_Got[GameEvent.SysEvent.ACT_CARD_PAY_NOT_FINISHED].Count > 0);
             Assert.False(m_Portal.FindBill("1").m_Paid);
             Assert.Equal(0UL, DataUserManager.Singleton().GetUserInfo().DiamondCount);
+        }
+    }
+
+    /// <summary>
+    /// The big league's join without a ticket offers one; its buy gets the portal's bill for the
+    /// ticket's shop row (DataSet Great/JoinTicketShopID), which stays unpaid: a join while the
+    /// payment is pending is refused and no ticket is given.
+    /// </summary>
+    [Fact]
+    public void BigLeagueTicketGetsABillThatStaysUnpaid()
+    {
+        using (ClientSession vClient = StartAccountSignIn("secret1"))
+        {
+            Assert.True(WaitFor("m_ServerName: Local"), Program.Screens());
+            Program.Command("click UIServerList_Enter", false);
+            Assert.True(WaitFor("UIPPCreateCharacter (UIPPCreateCharacter)"), Program.Screens());
+            CreateCharacter("Payer3");
+            Assert.True(WaitFor("txt_roleName: Payer3"), Program.Screens());
+            Program.Command("wait 1", false);
+            Program.Command("click UIMainInterface_DailyRewardRaceButton", false);
+            Assert.True(WaitFor("UIBigLeague (UIBigLeague)"), Program.Screens());
+            Program.Command("click OnClickBtnJoin", false);
+            Assert.True(WaitFor("m_MessageLabel: " + Localization.Get("BIG_LEAGUE_16")), Program.Screens());
+
+            Program.Command("click UITip_Button0", false);
+            RunUntil(() => m_Portal.FindBill("1") != null);
+            Assert.Equal(DataConfigGame.BigLeagueJoinTicketShopID.ToString(), m_Portal.FindBill("1").m_ProductID);
+            Program.Command("click OnClickBtnJoin", false);
+            Assert.True(WaitFor("m_MessageLabel: " + Localization.Get("UIActivity_16")), Program.Screens());
+            Assert.False(m_Portal.FindBill("1").m_Paid);
+            Assert.Null(ItemDataManager.Instance.GetItemInfo((int)DataConfigGame.BigLeagueTicketID));
         }
     }
 
