@@ -168,6 +168,34 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
+    public void OwnersRaceKeepsItsLongestDistanceAsTheRecordAndNamesItsRankedPlayers()
+    {
+        EnterMain("record", 5);
+        OpenMode("0/1");
+        Click("1101");
+        Click("m_StartButton");
+        RaceToResult("UIResultOwner");
+        // No best yet: the distance driven in the time limit is a record; the rank rows name the
+        // player and the stand-in's robots.
+        Assert.Contains("m_title_label: RACE RECORD BREAK", Program.Screens());
+        Click("UIResultOwner/OnClickMaskBg", 3);
+        Click("RewardButtonOnClick", 2);
+        Assert.Contains("m_DescriptionLabel: [fff681]1. record", Program.Screens());
+        Assert.Contains("m_DescriptionLabel: [ffffff]2. AI1", Program.Screens());
+
+        // Raced again braking from the hand-over on, the shorter distance keeps the best shown.
+        Click("m_AgainBtn", 4);
+        string best = Label("UIOwnersRacingStartInterface", "m_MyBestScoreLabel").TrimEnd('米');
+        Click("m_StartButton");
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        Program.Command("wait 8", false);
+        Click("OnClickSpace");
+        RaceToResult("UIResultOwner");
+        Assert.Contains("m_title_label: RACE RECORD KEEP", Program.Screens());
+        Assert.Equal("RACE DRIVE DISTANCE " + best + "m", Label("UIResultOwner", "m_distanceLabel_2"));
+    }
+
+    [Fact]
     public void GoldRacePaysItsGoldAndGoesBackToTheGoldScreen()
     {
         EnterMain("gold", 5);

@@ -20,6 +20,7 @@ public class UIResultRankAnimation : UIBase
 
     private UIResultRankAnimationInfo m_Info;
     private bool m_IsRaceAgain;
+    private List<UIResultRight1stItem> m_Rows = new List<UIResultRight1stItem>();
 
     void Awake()
     {
@@ -30,11 +31,13 @@ public class UIResultRankAnimation : UIBase
     protected virtual void OnEnable()
     {
         RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE, OnHandleEnterScene);
+        RegistEvent(GameEvent.EventFriend.EVENT_PLAYER_UPDATE, OnHandlePlayerUpdate);
     }
 
     protected virtual void OnDisable()
     {
         UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE, OnHandleEnterScene);
+        UnRegistEvent(GameEvent.EventFriend.EVENT_PLAYER_UPDATE, OnHandlePlayerUpdate);
     }
 
     public override void ShowUI(object pSender)
@@ -55,6 +58,7 @@ public class UIResultRankAnimation : UIBase
         int newIndex = -1;
         m_ItemPrefab.SetActive(false);
         List<RankItemInfo> list = m_Info.m_NewList ?? new List<RankItemInfo>();
+        m_Rows.Clear();
         for (int i = 0; i < list.Count; i++)
         {
             GameObject item = (GameObject)Object.Instantiate(m_ItemPrefab);
@@ -63,14 +67,12 @@ public class UIResultRankAnimation : UIBase
             item.transform.localPosition = Vector3.zero;
             item.transform.localScale = Vector3.one;
             item.SetActive(true);
-            UIResultRight1stItem row = item.GetComponent<UIResultRight1stItem>();
-            row.m_DescriptionLabel.text = (i + 1) + ". " + list[i].name;
-            row.m_ValueLabel.text = list[i].score.ToString();
-            row.InitWith(list[i].char_idx);
+            m_Rows.Add(item.GetComponent<UIResultRight1stItem>());
+            ShowRow(i);
             if (list[i].char_idx == myID)
             {
                 newIndex = i;
-                row.ShowLightUpAni();
+                m_Rows[i].ShowLightUpAni();
             }
         }
         m_Grid.Reposition();
@@ -79,6 +81,33 @@ public class UIResultRankAnimation : UIBase
         string newPlace = newIndex < 0 ? "-" : (newIndex + 1).ToString();
         m_RankLabel.text = string.Format(Localization.Get("UIResultRank_1"), oldPlace, newPlace);
         SoundManager.Singleton().m_SoundEffect.Play("UIWindowOpen");
+    }
+
+    /// <summary>
+    /// A row's place, player name (asked of the server when not known yet) and score.
+    /// </summary>
+    private void ShowRow(int i)
+    {
+        RankItemInfo info = m_Info.m_NewList[i];
+        m_Rows[i].m_DescriptionLabel.text = (i + 1) + ". " + info.GetPlayerName();
+        m_Rows[i].m_ValueLabel.text = info.score.ToString();
+        m_Rows[i].InitWith(info.char_idx);
+    }
+
+    /// <summary>
+    /// A name that comes in after the list was shown fills its row.
+    /// </summary>
+    private object OnHandlePlayerUpdate(object pSender)
+    {
+        playerGlobalData data = pSender as playerGlobalData;
+        for (int i = 0; data != null && i < m_Rows.Count; i++)
+        {
+            if (m_Info.m_NewList[i].char_idx == data.char_id)
+            {
+                ShowRow(i);
+            }
+        }
+        return null;
     }
 
     private void OnClickContinue(GameObject vObj)

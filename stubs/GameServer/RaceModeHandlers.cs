@@ -605,12 +605,15 @@ namespace GameServerStandIn
 
         /// <summary>
         /// A larger score is a better race: the distance, drift (both in hundredths) or jet count
-        /// of the rules that measure those, otherwise the inverted time.
+        /// of the rules that measure those, the owners' race's distance (total_distance, in
+        /// hundredths of a metre, as UIResultOwner compares it), otherwise the inverted time.
         /// </summary>
         private static uint Score(RaceResult r)
         {
             switch (r.m_Rule)
             {
+                case InstanceRuleType.IRT_CAR_MASTER:
+                    return r.m_Distance;
                 case InstanceRuleType.IRT_CLASSICAL_DIST:
                 case InstanceRuleType.IRT_DISTANCE:
                 case InstanceRuleType.IRT_MAD_RACE:
@@ -671,6 +674,28 @@ namespace GameServerStandIn
         private static uint PlaceOf(List<RaceResult> list, uint charID)
         {
             return (uint)(list.FindIndex(r => r.m_CharID == charID) + 1);
+        }
+
+        /// <summary>
+        /// A ranked player's character (one who has raced, online or not) or a robot of Ranked, for
+        /// the player list the client asks names by; null for anyone else.
+        /// </summary>
+        public static CharacterInfoForClient PlayerOf(uint charID)
+        {
+            Character player;
+            lock (s_Players)
+            {
+                s_Players.TryGetValue(charID, out player);
+            }
+            if (player != null || charID < 1 || charID > s_RobotNames.Length)
+            {
+                return player == null ? null : player.m_Info;
+            }
+            CharacterInfoForClient robot = new CharacterInfoForClient();
+            robot.char_id = charID;
+            robot.name = s_RobotNames[charID - 1];
+            robot.pic_id = (byte)charID;
+            return robot;
         }
 
         /// <summary>
@@ -812,7 +837,7 @@ namespace GameServerStandIn
         /// <summary>
         /// c2ss.ReqCarMasterRank { byte idx (car id - 1001), char_idx } → ss2c.RepCarMasterRankList
         /// { is_finish, idx, begin_ranking = 1, ushort amount, CarMasterRankItem { char_idx, score
-        /// (time in hundredths of a second) } }.
+        /// (distance in hundredths of a metre) } }.
         /// </summary>
         private static void OnReqCarMasterRank(Session session, ByteArray bin)
         {
@@ -827,7 +852,7 @@ namespace GameServerStandIn
             foreach (RaceResult r in list)
             {
                 reply.Put(r.m_CharID);
-                reply.Put(r.m_CostTime / 10);
+                reply.Put(Score(r));
             }
             session.Send(reply);
         }

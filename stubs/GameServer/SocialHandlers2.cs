@@ -132,7 +132,8 @@ namespace GameServerStandIn
         /// answer RepFriendOPResult { opt_type, friend } for each player online; the friend list
         /// request answers RepFriendListDetailList { is_finished, ushort num, friends }; the
         /// player list request answers RepGlobalNameInitList { is_finish, ushort amount, elems:
-        /// char_idx, pic_id, group_idx, morale, pvp_score, name[25], group_name[19] }.
+        /// char_idx, pic_id, group_idx, morale, pvp_score, name[25], group_name[19] } for those
+        /// online, on a ranking (RaceModeHandlers.PlayerOf) or robots.
         /// </summary>
         private static void OnReqFriendOP(Session session, ByteArray bin)
         {
@@ -189,7 +190,7 @@ namespace GameServerStandIn
                         break;
                     case FriendOperatorType.eREQ_ALL_PLAYER_LIST:
                         {
-                            List<CharacterInfoForClient> online = OnlineOf(ids);
+                            List<CharacterInfoForClient> online = ids.ConvertAll(id => Online(id) ?? RaceModeHandlers.PlayerOf(id)).FindAll(info => info != null);
                             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GLOBAL_NAME_INIT_LIST);
                             reply.Put((byte)1);
                             reply.Put((ushort)online.Count);
