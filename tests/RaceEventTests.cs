@@ -515,6 +515,16 @@ public class RaceEventTests : IDisposable
     }
 
     [Fact]
+    public void DriftChallengeAsksItsDiamondCostBeforeTheRace()
+    {
+        EnterMain("re12b", 500);
+        ClickTile(CompetitionType.eDRIFT_COMPETITION);
+        Click("1001-0");
+        RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
+        Assert.Equal("This race costs 300 diamonds. Race now?", LastTip());
+    }
+
+    [Fact]
     public void MadmanRaceRunsEachTierFromItsTabToItsResultAndBackToItsRanks()
     {
         EnterMain("re13");
