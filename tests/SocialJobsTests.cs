@@ -119,6 +119,8 @@ public class SocialJobsTests : IDisposable
             RunUntil(() => EmailDataManager.Singleton().m_ListAllMail.Count == 2);
             byte stamina = SessionOf("s2").m_Character.m_Info.physical;
 
+            uint tip = GameEvent.UIEvent.EVENT_UI_SHOW_UITIP;
+            NetTests.NetProbe tips = m_Client.Watch(tip);
             Click("OpenMailButtonOnClick");
             Click("UIMessageCenter_EmailButton");
             Assert.False(GameObject.Find("UIMessageCenter_Item0") != null);
@@ -127,12 +129,14 @@ public class SocialJobsTests : IDisposable
             Assert.True(ClientSession.WaitFor("UiMessageDetail"));
             // Accepting deletes the request and follows the sender back.
             Click("UiMessageDetail/OnRecvClick");
+            RunUntil(() => tips.m_Got[tip].Exists(t => ((UITipShowInfo)t).m_Message == "You and the sender are now friends."));
             RunUntil(() => FriendsDataManager.Instance.IsFriends(fan.m_Character.m_Info.char_id) && EmailDataManager.Singleton().m_ListAllMail.Count == 1);
 
             Click("UIMessageCenter_Item0");
             Assert.True(ClientSession.WaitFor("UiMessageDetail"));
             Click("UiMessageDetail/OnRecvClick");
             RunUntil(() => SessionOf("s2").m_Character.m_Info.physical == stamina + 1);
+            RunUntil(() => tips.m_Got[tip].Exists(t => ((UITipShowInfo)t).m_Message == "You received the stamina your friend sent."));
             RunUntil(() => EmailDataManager.Singleton().m_ListAllMail.Count == 0);
         }
     }
