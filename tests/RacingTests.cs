@@ -96,6 +96,7 @@ public class RacingTests : IDisposable
         // The second level is locked: its node shows the unlock condition.
         Click("102/ClickLevelButton");
         Assert.Contains("RACE CAREER CONDITION", Program.Screens());
+        Assert.Contains("m_MessageLabel: Win a star in Career 1-1 to open this level.", Program.Screens());
         Click("UITip_Button0");
 
         Click("101/ClickLevelButton");
