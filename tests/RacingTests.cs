@@ -333,6 +333,28 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
+    public void BountyRaceIsRefusedPastTheDaysEntriesWithinOneLogin()
+    {
+        EnterMain("bounty1", 5);
+        OpenMode("1/5");
+        Assert.Contains("accessTimesLabel: 1", Program.Screens());
+        Click("startButton");
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        for (int i = 0; i < 40 && Player().m_Info.physical == 5; i++)
+        {
+            Program.Command("wait 5", false);
+        }
+        Click("OnClickStopGame");
+        Click("ClickExit", 6);
+        // VIP 0's one entry is used (the stand-in's record of the race), so the next start is refused.
+        OpenMode("1/5");
+        Assert.Contains("accessTimesLabel: 0", Program.Screens());
+        Click("startButton");
+        Assert.Contains("m_MessageLabel: " + Localization.Get("RACE_REWARD_UPDATEVIP", true), Program.Screens());
+        Assert.Equal(4, Player().m_Info.physical);
+    }
+
+    [Fact]
     public void OnlineRaceIsMatchedWithTheStandInsRobotRunsToItsResultAndIsPaidAndScored()
     {
         EnterMain("online", 5);

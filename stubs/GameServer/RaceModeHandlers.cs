@@ -485,6 +485,50 @@ namespace GameServerStandIn
             {
                 SendClassicalResult(session, result);
             }
+            if (result.m_Mode == CompetitionType.eREWARD_COMPETITION)
+            {
+                SendBountyRecord(session, instance);
+            }
+        }
+
+        /// <summary>
+        /// After a bounty race, as on entering: the mode's level list without the level
+        /// (ss2c.RepGlobalInstanceList, which drops the mode's entries the client holds), then the
+        /// level's record with its races run as param_1 (NotifyPlayerCompetitionList). The start
+        /// screen refuses a race past the VIP level's entries by param_1
+        /// (UIRewardRacingStartInterface, RACE_REWARD_UPDATEVIP); the client itself raises only times.
+        /// (The open start screen's own handler of the list takes its first level unchecked and logs
+        /// the empty list's index error; the screen reads the record when it starts again.)
+        /// </summary>
+        private static void SendBountyRecord(Session session, uint instance)
+        {
+            uint charID = session.m_Character.m_Info.char_id;
+            List<RaceResult> mine;
+            lock (s_Results)
+            {
+                mine = s_Results.FindAll(r => r.m_CharID == charID && r.m_Mode == CompetitionType.eREWARD_COMPETITION);
+            }
+            List<XmlElement> levels = GarageHandlers.Table("Instance").FindAll(row =>
+                GarageHandlers.UInt(row, "MainType") == (uint)CompetitionType.eREWARD_COMPETITION
+                && !mine.Exists(r => r.m_Scene == GarageHandlers.UInt(row, "ID")));
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GLOBAL_INSTANCE);
+            reply.Put((byte)1);
+            reply.Put((byte)CompetitionType.eREWARD_COMPETITION);
+            reply.Put((byte)0);
+            reply.Put((ushort)levels.Count);
+            foreach (XmlElement row in levels)
+            {
+                reply.Put(ListID(CompetitionType.eREWARD_COMPETITION, row));
+                reply.Put(GarageHandlers.UInt(row, "ID"));
+                reply.Put(GarageHandlers.UInt(row, "Unlock_CarsID"));
+            }
+            session.Send(reply);
+            RaceResult kept = mine.Find(r => r.m_Scene == instance);
+            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
+            reply.Put((byte)1);
+            reply.Put((ushort)1);
+            PutCompetition(reply, kept.m_Mode, GarageHandlers.Row("Instance", "ID", instance), instance, kept.m_Runs, Score(kept), kept.m_Runs);
+            session.Send(reply);
         }
 
         /// <summary>
