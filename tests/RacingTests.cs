@@ -374,6 +374,9 @@ public class RacingTests : IDisposable
         Program.Command("wait 6", false);
         System.Threading.Thread.Sleep(6000);
         Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        // The grade's entry fee (PVPCost row of the double model and grade 1) is taken on entry.
+        uint fee = DataConfigPVPCost.Singleton().GetPVPCostConfigInfo(0, 1).CostValue;
+        Assert.Equal(50000 - fee, user.CoinCount);
         for (int i = 0; i < 60 && !ClientSession.Shows("UIResultCount"); i++)
         {
             Program.Command("wait 5", false);
@@ -392,7 +395,7 @@ public class RacingTests : IDisposable
         int place = screen.m_Info.m_CarPlayerRank;
         PVPRewardConfigInfo row = DataConfigPVPReward.Singleton().getPvpRewardInfo(1, 1);
         RewardElemInfo placed = new[] { row.m_No1Rewards, row.m_No2Rewards }[place - 1][0];
-        Assert.Equal(50000 + screen.m_Info.resultInfo.m_GoldCount + placed.value, user.CoinCount);
+        Assert.Equal(50000 - fee + screen.m_Info.resultInfo.m_GoldCount + placed.value, user.CoinCount);
         Assert.Equal(1u, user.pvp_total_times);
         Assert.Equal(place == 1 ? row.Reward_Value : 0, user.pvp_score);
         Assert.Equal(diamonds + (place == 1 ? row.m_firstWinRewards[0].value : 0), user.DiamondCount);

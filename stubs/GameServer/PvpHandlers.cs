@@ -78,7 +78,7 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// c2ss.ReqPvpAdd { byte model_type, uint car_idx }: a room of 2 (double models) or 4 cars,
+        /// c2ss.ReqPvpAdd { byte model_type, uint car_idx }: the entry fee taken (TakeFee), a room of 2 (double models) or 4 cars,
         /// the player and robots in the player's car → RepPvpGroupAdd, NotifyPvpCarInfoList, then
         /// after the room's countdown EnterScene into the race (sub rule IRT_PVP_ARENA).
         /// </summary>
@@ -152,6 +152,7 @@ namespace GameServerStandIn
                 s_Rooms[session.m_ID] = room;
             }
             Console.WriteLine("session " + session.m_ID + ": pvp " + model + " with " + (count - 1) + " robots");
+            TakeFee(session, model, car);
 
             // RepPvpGroupAdd { byte is_finish, ushort amount, GroupInfoEle[amount] }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PVP_GROUP_ADD);
@@ -223,6 +224,24 @@ namespace GameServerStandIn
             // the race is entered once it is over, and the screen then waits up to 15 s for it.
             Timer timer = null;
             timer = new Timer(state => { EnterRace(session, room); timer.Dispose(); }, null, RoomCountdownMs, Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// The entry fee the grade screen asks for (UIOnlineracegradeselection.HasEnoughMoney): the
+        /// PVPCost row of the model (MainType) and of the grade whose cars the car is among (SubType,
+        /// as HasCurrentLevelCar takes them: qualities 1/4, 2/5, 3/6 for grades 1 to 3, in the
+        /// diamond four model 10, 7, 8, 9 for grades 1 to 4), in its CostType (3 diamonds, 4 gold coins).
+        /// </summary>
+        private static void TakeFee(Session session, PvpModel model, uint car)
+        {
+            System.Xml.XmlElement row = GarageHandlers.Row("Car", "Id", car);
+            uint quality = row == null ? 1 : GarageHandlers.UInt(row, "Quality");
+            uint grade = model == PvpModel.ePVP_DIAMOND_FOUR_MODEL ? (quality == 10 ? 1 : quality - 6) : (quality - 1) % 3 + 1;
+            System.Xml.XmlElement cost = GarageHandlers.Table("PVPCost").Find(r => GarageHandlers.UInt(r, "MainType") == (uint)model && GarageHandlers.UInt(r, "SubType") == grade);
+            if (cost != null)
+            {
+                GarageHandlers.Spend(session, GarageHandlers.UInt(cost, "CostType"), GarageHandlers.UInt(cost, "CostValue"));
+            }
         }
 
         /// <summary>
