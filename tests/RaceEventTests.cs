@@ -534,12 +534,19 @@ public class RaceEventTests : IDisposable
             Click("UIResultCount/OnClickMaskBg");
             RunUntil(() => ClientSession.Shows("UIResultMad"));
             Program.Command("wait 0.5", false);
-            Assert.Contains("m_title_label: " + Localization.Get("RACE_RESULT_" + titles[tier]), Program.Screens());
+            string result = Program.Screens();
+            Assert.Contains("m_title_label: " + Localization.Get("RACE_RESULT_" + titles[tier]), result);
             int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
             Click("UIResultMad/OnClickMaskBg");
             RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered && ClientSession.Shows("UICrazyMenRankInterface"));
             Program.Command("wait 1", false);
-            Assert.Contains("playerNameLabel: " + DataUserManager.Singleton().GetUserInfo().UserName, Program.Screens());
+            string ranks = Program.Screens();
+            string name = "playerNameLabel: " + DataUserManager.Singleton().GetUserInfo().UserName;
+            Assert.Contains(name, ranks);
+            // The result names the place the rank list shows the player at.
+            string mine = ranks.Substring(ranks.IndexOf(name));
+            string place = mine.Substring(mine.IndexOf("rankLabel: ") + "rankLabel: ".Length).Split('\n')[0];
+            Assert.Contains("m_rank_label: " + Localization.Get("RACE_RESULT_5").Replace("XX", place), result);
         }
     }
 

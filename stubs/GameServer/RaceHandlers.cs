@@ -116,7 +116,7 @@ namespace GameServerStandIn
             }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
             reply.Put((byte)1);             // is_finish
-            // compition_type: a madman race's (its block: add_score, add_honour), a fleet race's, a
+            // compition_type: a madman race's (its block: rank, add_score, add_honour), a fleet race's, a
             // fleet challenge's, else an ordinary race
             reply.Put((byte)(madman || fleetRace || fleetChallenge ? mode : 0));
             reply.Put(star);
@@ -132,6 +132,10 @@ namespace GameServerStandIn
             }
             else
             {
+                if (madman)
+                {
+                    reply.Put(RaceModeHandlers.MadmanPlace(session, instance, costTime, distance, bin));  // rank
+                }
                 reply.Put(costTime);        // score (a madman race's add_score; add_honour 0)
             }
             if (fleetRace)
@@ -145,7 +149,7 @@ namespace GameServerStandIn
             }
             else if (!fleetChallenge)
             {
-                reply.appendMargin(38);
+                reply.appendMargin(madman ? 37 : 38);
             }
             PutWorldResult(session, reply, world, ranking);
             reply.Put((ushort)(met == null ? 0 : met.Count));   // amount of star conditions met

@@ -428,12 +428,7 @@ namespace GameServerStandIn
             result.m_Ranking = ranking;
             result.m_Star = star;
             result.m_Copper = copper;
-            ushort crashes, jetOne, jetTwo;
-            bin.Get_(out result.m_Drift);
-            bin.Get_(out crashes);
-            bin.Get_(out jetOne);
-            bin.Get_(out jetTwo);
-            result.m_Jet = (uint)(jetOne + jetTwo);
+            ReadFigures(result, bin);
             Array.Copy(state.m_Condition, result.m_Condition, 3);
             List<RaceResult> before = Ranked(SameLevel(result));
 
@@ -529,6 +524,43 @@ namespace GameServerStandIn
             reply.Put((ushort)1);
             PutCompetition(reply, kept.m_Mode, GarageHandlers.Row("Instance", "ID", instance), instance, kept.m_Runs, Score(kept), kept.m_Runs);
             session.Send(reply);
+        }
+
+        /// <summary>
+        /// The race's drift and jets (InstanceResult drift_distance, ushort crashes, two ushort jet
+        /// counts), bin standing at drift_distance.
+        /// </summary>
+        private static void ReadFigures(RaceResult result, ByteArray bin)
+        {
+            ushort crashes, jetOne, jetTwo;
+            bin.Get_(out result.m_Drift);
+            bin.Get_(out crashes);
+            bin.Get_(out jetOne);
+            bin.Get_(out jetTwo);
+            result.m_Jet = (uint)(jetOne + jetTwo);
+        }
+
+        /// <summary>
+        /// The place a madman race's result carries (RaceMadManResultInfo.rank, which UIResultMad
+        /// shows): the character's on its rule's rank list (OnReqMadManRankList) with the race kept
+        /// there, bin standing at drift_distance (left there) as for Record.
+        /// </summary>
+        public static byte MadmanPlace(Session session, uint instance, uint costTime, uint distance, ByteArray bin)
+        {
+            RaceResult race = new RaceResult();
+            race.m_CharID = session.m_Character.m_Info.char_id;
+            race.m_Rule = RaceHandlers.RuleOf(instance);
+            race.m_CostTime = costTime;
+            race.m_Distance = distance;
+            int at = bin.mRP;
+            ReadFigures(race, bin);
+            bin.mRP = at;
+            RaceResult kept;
+            lock (s_Results)
+            {
+                kept = s_Results.Find(r => r.m_CharID == race.m_CharID && r.m_Rule == race.m_Rule && Score(r) >= Score(race));
+            }
+            return (byte)PlaceOf(Ranked(r => r.m_Rule == race.m_Rule && r.m_CharID != race.m_CharID, kept ?? race), race.m_CharID);
         }
 
         /// <summary>
@@ -675,15 +707,20 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// The recorded races the filter takes, best first, with the three robots of the stand-in
-        /// added once any player is on the list (robot n runs 45 + 15n s, 5000 - 1000n m).
+        /// The recorded races the filter takes (and extra, a race not kept yet), best first, with
+        /// the three robots of the stand-in added once any player is on the list (robot n runs
+        /// 45 + 15n s, 5000 - 1000n m).
         /// </summary>
-        private static List<RaceResult> Ranked(Predicate<RaceResult> filter)
+        private static List<RaceResult> Ranked(Predicate<RaceResult> filter, RaceResult extra = null)
         {
             List<RaceResult> list;
             lock (s_Results)
             {
                 list = s_Results.FindAll(filter);
+            }
+            if (extra != null)
+            {
+                list.Add(extra);
             }
             if (list.Count > 0)
             {

@@ -31,14 +31,12 @@ namespace zenvodor.protocol
         //赛车狂人结果信息
         public class RaceMadManResultInfo
         {
-            /// <summary>
-            /// rank is declared but never read. Only the score and honour follow.
-            /// </summary>
             public byte rank;
             public uint add_score;
             public uint add_honour;
             public void FromBin(Net.ByteArray bin)
             {
+                bin.Get_(out this.rank);
                 bin.Get_(out this.add_score);
                 bin.Get_(out this.add_honour);
             }
@@ -169,8 +167,8 @@ namespace zenvodor.protocol
                 {
                     madManResult = new RaceMadManResultInfo();
                     this.madManResult.FromBin(bin);
-                    // Padding after 8 bytes of score and honour.
-                    bin.Move(34);
+                    // Padding after 9 bytes of rank, score and honour.
+                    bin.Move(33);
                 }
                 else if (compition_type == (byte)zenvodor.app.scene.competition_type.PVP_COMPETITION)
                 {
