@@ -307,6 +307,46 @@ public class RaceEventTests : IDisposable
     }
 
     [Fact]
+    public void WorldLeagueThirdClassificationRaceGivesTheGradeItsPlacesEarnAndTheTopListRanksThePlayer()
+    {
+        PortalSettings records = new PortalSettings();
+        records.m_Port = 0;
+        records.m_RecordsFolder = System.IO.Path.Combine(RepoFolder(), "Resources", "Records");
+        m_Portal = new PortalServer(records);
+        m_Portal.Start();
+        DataUserInfo user = EnterMain("re14");
+        DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").VoiceURL = m_Portal.URL + "/voice";
+        // Two classification races run before (the stand-in's count), placed first and second.
+        m_Session.m_Character.m_Info.classify_times = 2;
+        m_Session.m_Character.m_Info.classifyRankInfo.rank = new byte[] { 1, 2, 0 };
+        ClickTile(CompetitionType.eWORLD_COMPETITION);
+        Click("OnClickEnter");
+        Click("OnClickRace");
+        WaitFor("UIResultCount");
+        Program.Command("wait 2", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultWorldLeague"));
+        Program.Command("wait 0.5", false);
+
+        // The third race is still a classification race: its panel shows the three places.
+        RepInstanceResult result = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
+        int place = Array.IndexOf(result.worldResult.rank_list, user.ID) + 1;
+        Assert.Contains("m_label_3: " + place, Program.Screens());
+        Click("UIResultWorldLeague/OnClickGetRewardBtn");
+        RunUntil(() => ClientSession.Shows("UIGetNewGrade"));
+        // Places 1, 2 and the third earn the row of the mean of 4 - place: (3 + 2 + 4 - place) / 3.
+        string grade = DataConfigWorldMatch.Singleton().GetCfgInfoBySubType((uint)((9 - place) / 3)).Name;
+        Assert.Contains("NameLabel: " + grade, Program.Screens());
+        Click("ShareButton");
+
+        // The league's screen shows the grade; its weekly list ranks the player among the robots.
+        RunUntil(() => ClientSession.Shows("UIWorldMatch"));
+        Assert.Contains("m_GradeLabel: " + grade, Program.Screens());
+        Click("OnClickTop");
+        RunUntil(() => Program.Screens().Contains("txt_name: " + user.UserName));
+    }
+
+    [Fact]
     public void WorldLeagueButtonBeforeItsCareerLevelIsRefused()
     {
         EnterMain("re5");

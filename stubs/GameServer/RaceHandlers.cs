@@ -241,8 +241,9 @@ namespace GameServerStandIn
         /// <summary>
         /// A world league race, before its result goes out: the character's league races
         /// (classify_times, the count the result screen reads) grow by one; one of the first
-        /// DataSet LeagueMatch/ClassifyTimes keeps its place in classifyRankInfo, a later one adds
-        /// the place's MatchScore of the level's LeagueMatch row to world_integral; each told by
+        /// DataSet LeagueMatch/ClassifyTimes keeps its place in classifyRankInfo, and the last of
+        /// them gives the grade their places earn (GradeOf); a later one adds the place's
+        /// MatchScore of the level's LeagueMatch row to world_integral; each told by
         /// NotifyCharModification.
         /// </summary>
         private static void CountWorldRace(Session session, uint instance, byte place)
@@ -250,17 +251,44 @@ namespace GameServerStandIn
             CharacterInfoForClient c = session.m_Character.m_Info;
             c.classify_times = (byte)Math.Min(c.classify_times + 1, byte.MaxValue);
             GarageHandlers.SendModification(session, UnitModType.UMT_classify_times, new byte[] { c.classify_times });
-            if (c.classify_times <= GarageHandlers.DataSet("DataSet/LeagueMatch/ClassifyTimes", CharClassifyRankInfo.eCLASSIFY_COUNT))
+            uint classify = GarageHandlers.DataSet("DataSet/LeagueMatch/ClassifyTimes", CharClassifyRankInfo.eCLASSIFY_COUNT);
+            if (c.classify_times <= classify)
             {
                 if (c.classify_times <= CharClassifyRankInfo.eCLASSIFY_COUNT)
                 {
                     c.classifyRankInfo.rank[c.classify_times - 1] = place;
+                }
+                if (c.classify_times == classify)
+                {
+                    GradeOf(session, classify);
                 }
                 return;
             }
             XmlElement row = GarageHandlers.Row("LeagueMatch", "ID", instance);
             c.world_integral += row == null || place == 0 ? 0 : GarageHandlers.UInt(row, "MatchScore", place - 1);
             GarageHandlers.SendModification(session, UnitModType.UMT_world_integral, BitConverter.GetBytes(c.world_integral));
+        }
+
+        /// <summary>
+        /// The grade (world_grade, world_max_grade) the classification places earn: the
+        /// LeagueMatch row, by rising SubType, of the mean of 4 - place over those races (first
+        /// places the fourth row, fourth places, or none, which the result screen shows as 4,
+        /// the first).
+        /// </summary>
+        private static void GradeOf(Session session, uint classify)
+        {
+            CharacterInfoForClient c = session.m_Character.m_Info;
+            int earned = 0;
+            for (int i = 0; i < classify && i < CharClassifyRankInfo.eCLASSIFY_COUNT; i++)
+            {
+                earned += 4 - Math.Min(c.classifyRankInfo.rank[i] == 0 ? 4 : (int)c.classifyRankInfo.rank[i], 4);
+            }
+            System.Collections.Generic.List<XmlElement> grades = new System.Collections.Generic.List<XmlElement>(GarageHandlers.Table("LeagueMatch"));
+            grades.Sort((a, b) => GarageHandlers.UInt(a, "SubType").CompareTo(GarageHandlers.UInt(b, "SubType")));
+            c.world_grade = (byte)GarageHandlers.UInt(grades[Math.Min(earned / (int)classify, grades.Count - 1)], "SubType");
+            c.world_max_grade = Math.Max(c.world_max_grade, c.world_grade);
+            GarageHandlers.SendModification(session, UnitModType.UMT_world_grade, new byte[] { c.world_grade });
+            GarageHandlers.SendModification(session, UnitModType.UMT_world_max_grade, BitConverter.GetBytes(c.world_max_grade));
         }
 
         /// <summary>

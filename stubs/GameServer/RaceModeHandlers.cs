@@ -98,7 +98,6 @@ namespace GameServerStandIn
             public Dictionary<byte, uint> m_DoubleCount = new Dictionary<byte, uint>();
             public uint m_ChallengeCar;
             public int m_TeamLevel = -1;
-            public uint m_WorldScore;
             /// <summary>
             /// Races run in each mode (the count the gold and material tables are priced by).
             /// </summary>
@@ -462,10 +461,6 @@ namespace GameServerStandIn
                 uint times;
                 state.m_Times.TryGetValue(result.m_Mode, out times);
                 state.m_Times[result.m_Mode] = times + 1;
-                if (result.m_Mode == CompetitionType.eWORLD_COMPETITION)
-                {
-                    state.m_WorldScore += (uint)RankPoints(ranking) * 10;
-                }
                 if (result.m_Mode == CompetitionType.eWORLD_COMPETITION && session.m_Character != null)
                 {
                     // A world race counts against the VIP level's WorldMatchTimes.
@@ -1421,19 +1416,21 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// The world-league table: characters by the points of their world races (30, 20, 10 for
-        /// the first three places) and the robots with 300, 200 and 100.
+        /// The world-league table: the characters past their classification races (DataSet
+        /// LeagueMatch/ClassifyTimes, the ones with a grade) by their league points
+        /// (world_integral) and the robots with 300, 200 and 100.
         /// </summary>
         private static List<KeyValuePair<uint, uint>> WorldTable()
         {
             List<KeyValuePair<uint, uint>> table = new List<KeyValuePair<uint, uint>>();
-            lock (s_States)
+            uint classify = GarageHandlers.DataSet("DataSet/LeagueMatch/ClassifyTimes", CharClassifyRankInfo.eCLASSIFY_COUNT);
+            lock (s_Players)
             {
-                foreach (KeyValuePair<uint, ModeState> pair in s_States)
+                foreach (KeyValuePair<uint, Character> pair in s_Players)
                 {
-                    if (pair.Value.m_WorldScore > 0)
+                    if (pair.Value.m_Info.classify_times >= classify)
                     {
-                        table.Add(new KeyValuePair<uint, uint>(pair.Key, pair.Value.m_WorldScore));
+                        table.Add(new KeyValuePair<uint, uint>(pair.Key, pair.Value.m_Info.world_integral));
                     }
                 }
             }
