@@ -29,7 +29,7 @@ namespace GameServerStandIn
         public byte m_AvatarIdx;
         public ushort m_QudaoID;
         /// <summary>
-        /// Day (UTC days since 1970) of the character's last login; -1 before the first.
+        /// Day (UTC days since 2009, GameServer.Now) of the character's last login; -1 before the first.
         /// </summary>
         public int m_LoginDay = -1;
     }
@@ -91,7 +91,7 @@ namespace GameServerStandIn
                 // A new driver starts at the first DriverLv level.
                 character.m_Info.driver_lv = 1;
                 // Created now, on the server clock (cur_server_time_sec).
-                character.m_Info.create_time = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                character.m_Info.create_time = GameServer.Now();
                 character.m_AvatarIdx = param.avatar_idx;
                 character.m_QudaoID = param.qudao_id;
                 account.m_Characters.Add(character);

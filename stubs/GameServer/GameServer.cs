@@ -53,11 +53,12 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// Seconds since 1970 (UTC), as the replies carry times.
+        /// Seconds since 2009-01-01 (UTC), as the replies carry times (the client's epoch,
+        /// TimeUtils.CurrentServerTime).
         /// </summary>
         public static uint Now()
         {
-            return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            return (uint)(DateTime.UtcNow - new DateTime(2009, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
         }
 
         /// <summary>

@@ -888,7 +888,7 @@ namespace GameServerStandIn
                 {
                     reply.Put(paint);
                     reply.Put((byte)zenvodor.protocol.ss2c.ECarPaintTimeType.eCarPaintType_Forever);
-                    reply.Put((uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+                    reply.Put(GameServer.Now());
                     reply.Put(0u);
                 }
             }

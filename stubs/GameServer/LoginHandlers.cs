@@ -256,7 +256,7 @@ namespace GameServerStandIn
             }
             CharacterInfoForClient c = session.m_Character.m_Info;
             CharacterHandlers.OnEnter(session);
-            c.cur_server_time_sec = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            c.cur_server_time_sec = GameServer.Now();
 
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_CHARACTER_INFO);
             reply.Put(session.RemoteIP);

@@ -88,7 +88,8 @@ namespace GameServerStandIn
         /// c2ss.ReqCalcInstanceResult { InstanceResult: instance_type_idx, cost_time (ms),
         /// total_distance, byte ranking, ... } → ss2c.RepInstanceResult: the stars (StarsOf) with
         /// the goals met, the level's gold coins (CharacterHandlers.RaceCopper), score = the time in
-        /// ms, no items; then the entry fee is taken and the gold coins paid.
+        /// ms (a fleet race's the metres driven, counted for the member first), no items; then the
+        /// entry fee is taken and the gold coins paid.
         /// </summary>
         private static void OnReqCalcInstanceResult(Session session, ByteArray bin)
         {
@@ -114,6 +115,11 @@ namespace GameServerStandIn
             {
                 CountWorldRace(session, instance, ranking);
             }
+            if (fleetRace)
+            {
+                // A fleet race scores the metres driven (the distance is in hundredths).
+                SocialHandlers.CountFleetRace(session, RaceModeHandlers.ListID(mode, level), distance / 100);
+            }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
             reply.Put((byte)1);             // is_finish
             // compition_type: a madman race's (its block: add_score, add_honour), a fleet race's, a
@@ -132,7 +138,7 @@ namespace GameServerStandIn
             }
             else
             {
-                reply.Put(costTime);        // score (a madman race's add_score; add_honour 0)
+                reply.Put(fleetRace ? distance / 100 : costTime);  // score (a madman race's add_score; add_honour 0)
             }
             if (fleetRace)
             {

@@ -288,7 +288,7 @@ namespace GameServerStandIn
         /// ExType) for a madman level, its place among the fleet race levels (the member's
         /// branch_integer slot), else 0.
         /// </summary>
-        private static uint ListID(CompetitionType mode, XmlElement row)
+        public static uint ListID(CompetitionType mode, XmlElement row)
         {
             uint car = GarageHandlers.UInt(row, "Unlock_CarsID");
             switch (mode)

@@ -75,6 +75,7 @@ namespace GameServerStandIn
             public PurviewType m_Purview = PurviewType.GROUP_PURVIEW_TYPE_MEMBER;
             public uint m_Alms;
             public uint m_Time;
+            public uint[] m_Branch = new uint[10];
         }
 
         /// <summary>
@@ -706,6 +707,52 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// A fleet race's score (the metres driven) on the fleet race level of branch slot index:
+        /// the member keeps its best there (branch_integer), and every member online gets
+        /// INTEGER_CHANGE { team_integer (TeamInteger), member_position, integer_index,
+        /// member_integer, instance_num (0, as the team data), isClear }.
+        /// </summary>
+        public static void CountFleetRace(Session session, uint index, uint score)
+        {
+            lock (s_Fleets)
+            {
+                Fleet fleet = FleetOf(session);
+                FleetMember self = fleet == null ? null : fleet.m_Members.Find(m => m.m_CharID == session.m_Character.m_Info.char_id);
+                if (self == null)
+                {
+                    return;
+                }
+                self.m_Branch[index] = Math.Max(self.m_Branch[index], score);
+                Broadcast(fleet, 0, GameEvent.WebEvent.kMSGIDX_REP_GROUP_OPERATION_RESULT, reply =>
+                {
+                    reply.Put((byte)CarTeamEventType.CAR_TEAM_EVENT_TYPE_INTEGER_CHANGE);
+                    reply.Put(TeamInteger(fleet));
+                    reply.Put(self.m_Pos);
+                    reply.Put((byte)index);
+                    reply.Put(self.m_Branch[index]);
+                    reply.Put(0u);
+                    reply.Put((byte)0);
+                });
+            }
+        }
+
+        /// <summary>
+        /// The team's score (integer): its members' fleet race bests summed.
+        /// </summary>
+        private static uint TeamInteger(Fleet fleet)
+        {
+            uint sum = 0;
+            foreach (FleetMember member in fleet.m_Members)
+            {
+                foreach (uint score in member.m_Branch)
+                {
+                    sum += score;
+                }
+            }
+            return sum;
+        }
+
+        /// <summary>
         /// The team operations after create: data and members of the own team, the team list, a
         /// team's view, joining (at once, or by applying when the team asks for it, then approved
         /// by a leader), the join setting, the applicant list, donating and quitting.
@@ -831,7 +878,7 @@ namespace GameServerStandIn
             reply.Put(fleet.m_Placard, 193);
             reply.Put((uint)0);
             reply.Put((uint)0);
-            reply.Put((uint)0);
+            reply.Put(TeamInteger(fleet));
             FleetMember self = fleet.m_Members.Find(m => m.m_CharID == session.m_Character.m_Info.char_id);
             reply.Put(self != null ? self.m_Time : 0);
             reply.Put((uint)0);
@@ -864,7 +911,10 @@ namespace GameServerStandIn
                 reply.Put(member.m_Alms);
                 reply.Put((byte)0);
                 reply.Put((byte)CarTeamAwardState.CAR_TEAM_AWARD_STATE_NULL);
-                reply.appendMargin(10 * 4);
+                foreach (uint score in member.m_Branch)
+                {
+                    reply.Put(score);
+                }
                 reply.Put(member.m_Name, 25);
                 reply.Put(member.m_Time);
                 reply.Put(member.m_Avatar);
