@@ -303,6 +303,32 @@ public class GarageJobsTests : IDisposable
     }
 
     [Fact]
+    public void KeyBoughtInTheSecretShopIsListedInTheBackpackAtOnce()
+    {
+        EnterMain("gj40k", 1001);
+        GiveMoney(0, 1000);
+        Click("UIMainInterface_OpenPackButton");
+        Opened("UIPack");
+        Click("UIPack/m_TitlePanelControl/returnButton");
+
+        // The secret shop's goods are drawn again until they hold the Car 2 key, which is bought;
+        // the backpack opened again lists it.
+        Click("UIMainInterface_OpenSecretShopButton");
+        Opened("UISecretShop");
+        SecretShopItem key = null;
+        for (int i = 0; i < 20 && (key = System.Array.Find(UnityEngine.Object.FindObjectsOfType<SecretShopItem>(), g => g.m_Info != null && g.m_Info.item_id == 3001)) == null; i++)
+        {
+            Click("OnRefreshBtnClicked");
+        }
+        // Its page of the list (four goods a page), as the list scrolls to it.
+        Click("m_ItemListView/" + key.transform.parent.parent.name + "/m_Grid/" + key.name + "/BuyButtonOnClick");
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(3001) == 1);
+        Click("UISecretShop/m_TitlePanelControl/returnButton");
+        Click("UIMainInterface_OpenPackButton");
+        PackCell(3001);
+    }
+
+    [Fact]
     public void DiamondDrawOfTheLotteryIsPaidAndGivesItsPrize()
     {
         EnterMain("gj41", 1001);
@@ -525,6 +551,34 @@ public class GarageJobsTests : IDisposable
         Click(PackCell(part) + "/OnClickItem");
         RunUntil(() => m_State.m_Cars[0].m_Parts[0].m_Type == part);
         RunUntil(() => ItemDataManager.Instance.GetHasItemCount(part) == 0);
+    }
+
+    [Fact]
+    public void BackpackOpenedFromASlotAfterTheMainInterfaceListsOnlyThatSlotsParts()
+    {
+        EnterMain("gj17f", 1001);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        // A turbo part and a brake part, as race rewards give them.
+        GarageHandlers.AddItem(m_Session, m_State, 20011, 1, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        GarageHandlers.AddItem(m_Session, m_State, 20311, 1, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(20011) == 1 && ItemDataManager.Instance.GetHasItemCount(20311) == 1);
+
+        // The pack opened and closed from the main interface lists both; opened again from the
+        // empty brake slot (SUB UNIT 3) it lists the brake part alone, its "all" tab refused, and
+        // the brake part's cell equips it there.
+        Click("UIMainInterface_OpenPackButton");
+        PackCell(20011);
+        Click("UIPack/m_TitlePanelControl/returnButton");
+        Click("UIMainInterface_CarModificationButton");
+        Click("UIUpdateCar_SubUnitBtn");
+        Click("m_InitNode/Item_1");
+        Opened("UIPack");
+        Click("m_togList/0");
+        string brake = PackCell(20311);
+        Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<UIPackItem>(), i => i.info != null && i.info.id == 20011);
+        Click(brake + "/OnClickItem");
+        RunUntil(() => m_State.m_Cars[0].m_Parts[2].m_Type == 20311);
+        Assert.Equal(1, ItemDataManager.Instance.GetHasItemCount(20011));
     }
 
     [Fact]

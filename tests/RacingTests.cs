@@ -281,6 +281,24 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
+    public void ClassicStartScreenShowsTheTextsOfEachLevelOpened()
+    {
+        EnterMain("texts", 5);
+        OpenMode("0/3");
+        // Distance, back to the map, then drift: each start screen has its own level's texts.
+        foreach (uint level in new uint[] { 400001, 400002 })
+        {
+            LevelDataInfo data = DataConfigLevel.Singleton().GetLevelInfoByID(level);
+            Click("UIClassicRacingSelectionInterface/m_Grid/" + data.ExType);
+            Click(level + "/ClickButton");
+            string screens = Program.Screens();
+            Assert.Contains("m_RaceNameLabel: " + data.Intro, screens);
+            Assert.Contains("m_TargetLabel: " + data.RuleIntro, screens);
+            Click("UIClassicRacingStartInterface/m_TitlePanelControl/returnButton");
+        }
+    }
+
+    [Fact]
     public void ClassicRaceEndsOnItsRankListAndContinuesToTheMainScene()
     {
         EnterMain("rank", 5);

@@ -2,9 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Base of every screen. UIManager loads a screen once by prefab name, activates it and calls
-/// ShowUI with the argument of EVENT_UI_SHOW_UI; EVENT_UI_HIDE_UI calls HideUI, which deactivates
-/// it. Buttons: InitButtonMessage puts a UIButtonMessage on each button under a root, sending
+/// Base of every screen. UIManager loads a screen by prefab name (afresh when it was hidden,
+/// except the main interface), activates it and calls ShowUI with the argument of EVENT_UI_SHOW_UI;
+/// EVENT_UI_HIDE_UI calls HideUI, which deactivates it. Buttons: InitButtonMessage puts a
+/// UIButtonMessage on each button under a root, sending
 /// ClickButton to this screen; RegistFunctionWithButtonID maps a button id (the button's
 /// GameObject name, or the ButtonID set on its UIButtonMessage) to the handler, which gets the
 /// clicked GameObject.

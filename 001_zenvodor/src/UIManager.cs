@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// Opens and closes every screen. EVENT_UI_SHOW_UI takes a prefab name or a ShowUIInfo: the prefab
-/// is loaded through ResourcesManager the first time, instantiated once under this object and
-/// named after the prefab; each show activates it and calls ShowUI(pSender). EVENT_UI_HIDE_UI
+/// is loaded through ResourcesManager the first time, instantiated under this object (again when
+/// the screen was hidden, except the main interface) and named after the prefab; each show
+/// activates it and calls ShowUI(pSender). EVENT_UI_HIDE_UI
 /// (name) calls HideUI. Showing a screen does not hide the others; screens hide themselves or each
 /// other. The current screen is the one shown last that is still shown.
 /// Tips (EVENT_UI_SHOW_UITIP) get one UITip each, so a tip can open over another; the tip closes
@@ -120,15 +121,21 @@ public class UIManager : Controller
     }
 
     /// <summary>
-    /// The loaded screen of that name, loading and instantiating it the first time. Null when the
-    /// prefab cannot be loaded or carries no UIBase.
+    /// The loaded screen of that name while it is shown (and the main interface, kept under every
+    /// other screen); else the screen is loaded and instantiated afresh, as the screens set
+    /// themselves up in Start for what they are shown with. Null when the prefab cannot be loaded
+    /// or carries no UIBase.
     /// </summary>
     private UIBase GetOrLoadUI(string vName)
     {
         UIBase vUI;
-        if (m_UIMap.TryGetValue(vName, out vUI) && vUI != null)
+        if (m_UIMap.TryGetValue(vName, out vUI) && vUI != null && (!vUI.IsHide || vName == GlobalConst.UIMainInterface))
         {
             return vUI;
+        }
+        if (vUI != null)
+        {
+            Destroy(vUI.gameObject);
         }
         GameObject vPrefab = ResourcesManager.Singleton().LoadUIObj(vName);
         if (vPrefab == null)
