@@ -470,6 +470,8 @@ public class RaceEventTests : IDisposable
         GarageHandlers.SendModification(m_Session, (uint)zenvodor.app.unit.UnitModType.UMT_gold);
         RunUntil(() => user.DiamondCount == 5);
         WaitFor("UIMainGameCommonTimeOver_Distance");
+        // Shown again, the panel is made afresh.
+        panel = (UIMainGameCommonTimeOver)UIManager.Singleton().GetCurrentUIWithName("UIMainGameCommonTimeOver_Distance");
         Assert.True(panel.mBuyButton.tweenTarget.GetComponent<UISprite>().m_IsGray);
         Click("UIMainGameCommonTimeOver_Distance/ClickBuy");
         RunUntil(() => m_Probe.m_Got[bought].Count == 2);
