@@ -72,8 +72,11 @@ public class CoreTests
         Assert.Null(UIManager.Singleton().GetCurrentUIWithName("UIGameSetting"));
         Assert.False(vUI.gameObject.activeSelf);
 
+        // Shown again, the hidden screen is made afresh.
         vSender.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, new ShowUIInfo("UIGameSetting", null));
-        Assert.Same(vUI, UIManager.Singleton().GetCurrentUIWithName("UIGameSetting"));
+        UIBase vAgain = UIManager.Singleton().GetCurrentUIWithName("UIGameSetting");
+        Assert.NotSame(vUI, vAgain);
+        vUI = vAgain;
 
         // The screen's return button (wired by InitButtonMessage) hides it through UIManager.
         Transform vButton = OtherTool.GetChildWithName(ButtonID.UIGameSet.ReturnButton, vUI.transform);
