@@ -33,10 +33,11 @@ public class GameCameraFeature : Controller
     object OnHandleListenInitFinish(object pSender)
     {
         // Survive, TimeLimit, main types 12 and 13, and Boss sub type 13 get no fly-through: the
-        // camera stays where it is and the race is ready at once.
+        // camera stays where it is and the race is ready on the next frame, once the level's
+        // props have heard this event (they hide until the start).
         if ((uint)pSender == (uint)GameSceneLevel.Main.Survive || (uint)pSender == (uint)GameSceneLevel.Main.TimeLimit || (uint)pSender == 12u || (uint)pSender == 13u || (GameSceneManager.Singleton().mCurrentLevel.m_MainType == (uint)GameSceneLevel.Main.Boss && GameSceneManager.Singleton().mCurrentLevel.m_SubType == 13))
         {
-            SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_GAME_READY, null);
+            Invoke("SendGameReady", 0);
             return null;
         }
         // Starts at stage 2, so stages 0 and 1 are never played from this handler; mFeaturePos
@@ -46,6 +47,11 @@ public class GameCameraFeature : Controller
         m_CurrentTransform.position = iTween.PointOnPath(mFeaturePos[mCurrentStep].CameraPos, 0f);
         m_CurrentTransform.LookAt(mFeaturePos[mCurrentStep].LookPos);
         return null;
+    }
+
+    void SendGameReady()
+    {
+        SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_GAME_READY, null);
     }
 
     void StartNextStep()
