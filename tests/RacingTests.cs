@@ -121,6 +121,30 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
+    public void CareerBossAfterTheLevelsBeforeItIsAChaseRacedToItsResult()
+    {
+        EnterMain("boss", 10);
+        OpenMode("0/0");
+        // The boss level 110 (Boss 1) opens once the nine levels before it are raced.
+        for (int level = 101; level <= 109; level++)
+        {
+            Click(level + "/ClickLevelButton");
+            Click("UICareerRacingPreparation_StartButton");
+            RaceToResult("UIResultCareerNew");
+            Click("UIResultCareerNew/OnClickMaskBg", 6);
+        }
+        Click("110/ClickLevelButton");
+        Assert.Contains("m_RaceNameLabel: Career 3-10", Program.Screens());
+        Click("UICareerRacingPreparation_StartButton");
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        Assert.IsType<GameSceneMainCarrerPursue>(GameSceneManager.Singleton().mCurrentLevel);
+        RaceToResult("UIResultCareerNew");
+        // The level's gold coins, paid as for each level before it.
+        Assert.EndsWith("  500", Label("UIResultCareerNew", "m_rewardCopperLabel"));
+        Assert.Equal(10 * 500UL, Player().m_Info.copper);
+    }
+
+    [Fact]
     public void ChapterRewardShortOfItsStarsShowsTheRewardAndClaimsNothing()
     {
         EnterMain("chapter", 5);
@@ -242,6 +266,49 @@ public class RacingTests : IDisposable
         RaceToResult("UIResultClassicNew");
         Click("UIResultClassicNew/OnClickMaskBg", 3);
         Assert.True(ClientSession.Shows("UIResultCareerReward"));
+    }
+
+    [Fact]
+    public void JetRaceRunsFromItsSubModeMapToItsResultAndTheRewardOfItsJets()
+    {
+        EnterMain("jet", 5);
+        OpenMode("0/3");
+        Click("UIClassicRacingSelectionInterface/m_Grid/12");
+        Click("400003/ClickButton");
+        Assert.Contains("m_TargetLabel: Fire as many nitro jets as you can in the time", Program.Screens());
+        Click("startButton");
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        // Three jets once the rolling start hands the car over: the jet tier of 3 (InstanceReward 52).
+        Program.Command("wait 8", false);
+        for (int i = 0; i < 3; i++)
+        {
+            Click("OnPressNo2", 3);
+        }
+        RaceToResult("UIResultClassicNew");
+        Assert.Contains("m_distance_label: 3" + Localization.Get("RACE_RESULT_34"), Program.Screens());
+        Click("UIResultClassicNew/OnClickMaskBg", 3);
+        Assert.Contains("NameLabel: CURRENCY GOLD200", Program.Screens());
+    }
+
+    [Fact]
+    public void ChaseRaceEndsWhenTheMissilesStopTheTankAndShowsItsTimeAndReward()
+    {
+        EnterMain("chase", 5);
+        OpenMode("0/3");
+        Click("UIClassicRacingSelectionInterface/m_Grid/13");
+        Click("400004/ClickButton");
+        Click("startButton");
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        Assert.IsType<GameSceneMainClassicsPursue>(GameSceneManager.Singleton().mCurrentLevel);
+        // The missile pickup across the road arms the car; its volleys destroy the tank, which wins the race.
+        for (int i = 0; i < 30 && !ClientSession.Shows("UIResultCount"); i++)
+        {
+            Click("OnClickMissile");
+        }
+        RaceToResult("UIResultClassicNew");
+        Assert.Contains("m_title_label: " + Localization.Get("RACE_RESULT_35"), Program.Screens());
+        Click("UIResultClassicNew/OnClickMaskBg", 3);
+        Assert.Contains("NameLabel: CURRENCY GOLD100", Program.Screens());
     }
 
     [Fact]
