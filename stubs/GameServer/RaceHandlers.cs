@@ -128,7 +128,7 @@ namespace GameServerStandIn
             reply.Put((byte)(madman || fleetRace || fleetChallenge ? mode : 0));
             reply.Put(star);
             reply.Put((byte)0);             // cup_amount
-            System.Collections.Generic.List<uint[]> shown = ShownRewards(level, ranking, costTime, distance, bin);
+            System.Collections.Generic.List<uint[]> shown = ShownRewards(mode, level, ranking, costTime, distance, bin);
             uint copper = shown == null ? CharacterHandlers.RaceCopper(instance, star) : 0u;
             for (int i = 0; shown != null && i < shown.Count; i++)
             {
@@ -206,10 +206,9 @@ namespace GameServerStandIn
         /// pickups only) none. Null for the other modes (RaceCopper). bin stands at drift_distance
         /// and is left there.
         /// </summary>
-        private static System.Collections.Generic.List<uint[]> ShownRewards(XmlElement level, byte ranking, uint costTime, uint distance, ByteArray bin)
+        private static System.Collections.Generic.List<uint[]> ShownRewards(zenvodor.app.scene.CompetitionType mode, XmlElement level, byte ranking, uint costTime, uint distance, ByteArray bin)
         {
             System.Collections.Generic.List<uint[]> shown = new System.Collections.Generic.List<uint[]>();
-            zenvodor.app.scene.CompetitionType mode = (zenvodor.app.scene.CompetitionType)(level == null ? 0 : GarageHandlers.UInt(level, "MainType"));
             if (mode == zenvodor.app.scene.CompetitionType.eCAR_MASTER_COMPETITION)
             {
                 foreach (XmlElement row in GarageHandlers.Table("InstanceReward"))

@@ -242,44 +242,56 @@ namespace GameServerStandIn
             }
             session.Send(reply);
 
-            // A level the character has a kept race on is left out (car challenge levels are all
-            // listed): the client keeps a level's first entry (DataUserInstance.GetTargetCompitionList),
-            // so the record that follows (SendRecords) stands for it, with its races run.
-            uint charID = session.m_Character.m_Info.char_id;
-            HashSet<uint> raced;
-            lock (s_Results)
-            {
-                raced = new HashSet<uint>(s_Results.FindAll(r => r.m_CharID == charID).ConvertAll(r => r.m_Scene));
-            }
-            Dictionary<uint, List<XmlElement>> modes = new Dictionary<uint, List<XmlElement>>();
+            HashSet<uint> raced = RacedLevels(session.m_Character.m_Info.char_id);
+            List<uint> modes = new List<uint>();
             foreach (XmlElement row in GarageHandlers.Table("Instance"))
             {
                 uint mode = GarageHandlers.UInt(row, "MainType");
                 // The daily reward race's stages go out with the character's records (SendRecords).
-                if (mode != (uint)CompetitionType.eCAREER_COMPETITION && mode != (uint)CompetitionType.eBIG_AWARD_COMPETITION)
+                if (mode != (uint)CompetitionType.eCAREER_COMPETITION && mode != (uint)CompetitionType.eBIG_AWARD_COMPETITION && !modes.Contains(mode))
                 {
-                    List<XmlElement> levels = GameServer.EntryOf(modes, mode);
-                    if (mode == (uint)CompetitionType.eCAR_CHALLENGE_COMPETITION || !raced.Contains(GarageHandlers.UInt(row, "ID")))
-                    {
-                        levels.Add(row);
-                    }
+                    modes.Add(mode);
                 }
             }
-            foreach (KeyValuePair<uint, List<XmlElement>> mode in modes)
+            foreach (uint mode in modes)
             {
-                reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GLOBAL_INSTANCE);
-                reply.Put((byte)1);
-                reply.Put((byte)mode.Key);
-                reply.Put((byte)0);
-                reply.Put((ushort)mode.Value.Count);
-                foreach (XmlElement row in mode.Value)
-                {
-                    reply.Put(ListID((CompetitionType)mode.Key, row));
-                    reply.Put(GarageHandlers.UInt(row, "ID"));
-                    reply.Put(GarageHandlers.UInt(row, "Unlock_CarsID"));
-                }
-                session.Send(reply);
+                SendLevelList(session, (CompetitionType)mode, raced);
             }
+        }
+
+        /// <summary>
+        /// The levels the character has a kept race on.
+        /// </summary>
+        private static HashSet<uint> RacedLevels(uint charID)
+        {
+            lock (s_Results)
+            {
+                return new HashSet<uint>(s_Results.FindAll(r => r.m_CharID == charID).ConvertAll(r => r.m_Scene));
+            }
+        }
+
+        /// <summary>
+        /// ss2c.RepGlobalInstanceList of the mode's levels in the Instance table. A level the
+        /// character has a kept race on (raced) is left out (car challenge levels are all listed):
+        /// the client keeps a level's first entry (DataUserInstance.GetTargetCompitionList), so the
+        /// record that follows (SendRecords) stands for it, with its races run.
+        /// </summary>
+        private static void SendLevelList(Session session, CompetitionType mode, HashSet<uint> raced)
+        {
+            List<XmlElement> levels = GarageHandlers.Table("Instance").FindAll(row => GarageHandlers.UInt(row, "MainType") == (uint)mode
+                && (mode == CompetitionType.eCAR_CHALLENGE_COMPETITION || !raced.Contains(GarageHandlers.UInt(row, "ID"))));
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GLOBAL_INSTANCE);
+            reply.Put((byte)1);
+            reply.Put((byte)mode);
+            reply.Put((byte)0);
+            reply.Put((ushort)levels.Count);
+            foreach (XmlElement row in levels)
+            {
+                reply.Put(ListID(mode, row));
+                reply.Put(GarageHandlers.UInt(row, "ID"));
+                reply.Put(GarageHandlers.UInt(row, "Unlock_CarsID"));
+            }
+            session.Send(reply);
         }
 
         /// <summary>
@@ -483,7 +495,7 @@ namespace GameServerStandIn
 
         /// <summary>
         /// After a bounty race, as on entering: the mode's level list without the level
-        /// (ss2c.RepGlobalInstanceList, which drops the mode's entries the client holds), then the
+        /// (SendLevelList, which drops the mode's entries the client holds), then the
         /// level's record with its races run as param_1 (NotifyPlayerCompetitionList). The start
         /// screen refuses a race past the VIP level's entries by param_1
         /// (UIRewardRacingStartInterface, RACE_REWARD_UPDATEVIP); the client itself raises only times.
@@ -493,28 +505,13 @@ namespace GameServerStandIn
         private static void SendBountyRecord(Session session, uint instance)
         {
             uint charID = session.m_Character.m_Info.char_id;
-            List<RaceResult> mine;
+            SendLevelList(session, CompetitionType.eREWARD_COMPETITION, RacedLevels(charID));
+            RaceResult kept;
             lock (s_Results)
             {
-                mine = s_Results.FindAll(r => r.m_CharID == charID && r.m_Mode == CompetitionType.eREWARD_COMPETITION);
+                kept = s_Results.Find(r => r.m_CharID == charID && r.m_Scene == instance);
             }
-            List<XmlElement> levels = GarageHandlers.Table("Instance").FindAll(row =>
-                GarageHandlers.UInt(row, "MainType") == (uint)CompetitionType.eREWARD_COMPETITION
-                && !mine.Exists(r => r.m_Scene == GarageHandlers.UInt(row, "ID")));
-            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GLOBAL_INSTANCE);
-            reply.Put((byte)1);
-            reply.Put((byte)CompetitionType.eREWARD_COMPETITION);
-            reply.Put((byte)0);
-            reply.Put((ushort)levels.Count);
-            foreach (XmlElement row in levels)
-            {
-                reply.Put(ListID(CompetitionType.eREWARD_COMPETITION, row));
-                reply.Put(GarageHandlers.UInt(row, "ID"));
-                reply.Put(GarageHandlers.UInt(row, "Unlock_CarsID"));
-            }
-            session.Send(reply);
-            RaceResult kept = mine.Find(r => r.m_Scene == instance);
-            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PLAYER_COMPETITION_INFO);
             reply.Put((byte)1);
             reply.Put((ushort)1);
             PutCompetition(reply, kept.m_Mode, GarageHandlers.Row("Instance", "ID", instance), instance, kept.m_Runs, Score(kept), kept.m_Runs);
