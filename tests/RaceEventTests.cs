@@ -265,19 +265,28 @@ public class RaceEventTests : IDisposable
         Assert.Equal(DataUserManager.Singleton().GetUserInfo().ID, m_Probe.Last<RepCompWorldMachingList>(matched).infoList[0].char_idx);
     }
 
-    [Fact]
-    public void WorldLeagueRacePastTheClassificationScoresAndPaysItsPlaceAndASecondRaceThatDayIsRefused()
+    /// <summary>
+    /// A new character after the given league races (the stand-in's count), with the record
+    /// server (AppPlat VoiceURL) holding the robots' recorded runs that LeagueAI names.
+    /// </summary>
+    private DataUserInfo EnterLeague(string account, byte raced)
     {
-        // The record server (AppPlat VoiceURL) holds the robots' recorded runs that LeagueAI names.
         PortalSettings records = new PortalSettings();
         records.m_Port = 0;
         records.m_RecordsFolder = System.IO.Path.Combine(RepoFolder(), "Resources", "Records");
         m_Portal = new PortalServer(records);
         m_Portal.Start();
-        DataUserInfo user = EnterMain("re12");
+        DataUserInfo user = EnterMain(account);
         DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").VoiceURL = m_Portal.URL + "/voice";
+        m_Session.m_Character.m_Info.classify_times = raced;
+        return user;
+    }
+
+    [Fact]
+    public void WorldLeagueRacePastTheClassificationScoresAndPaysItsPlaceAndASecondRaceThatDayIsRefused()
+    {
         // Three league races run before (the stand-in's count): this one is past the classification.
-        m_Session.m_Character.m_Info.classify_times = 3;
+        DataUserInfo user = EnterLeague("re12", 3);
         ulong coins = user.CoinCount;
         ClickTile(CompetitionType.eWORLD_COMPETITION);
         Click("OnClickEnter");
@@ -314,15 +323,8 @@ public class RaceEventTests : IDisposable
     [Fact]
     public void WorldLeagueThirdClassificationRaceGivesTheGradeItsPlacesEarnAndTheTopListRanksThePlayer()
     {
-        PortalSettings records = new PortalSettings();
-        records.m_Port = 0;
-        records.m_RecordsFolder = System.IO.Path.Combine(RepoFolder(), "Resources", "Records");
-        m_Portal = new PortalServer(records);
-        m_Portal.Start();
-        DataUserInfo user = EnterMain("re14");
-        DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").VoiceURL = m_Portal.URL + "/voice";
         // Two classification races run before (the stand-in's count), placed first and second.
-        m_Session.m_Character.m_Info.classify_times = 2;
+        DataUserInfo user = EnterLeague("re14", 2);
         m_Session.m_Character.m_Info.classifyRankInfo.rank = new byte[] { 1, 2, 0 };
         ClickTile(CompetitionType.eWORLD_COMPETITION);
         Click("OnClickEnter");

@@ -464,31 +464,16 @@ public class RacingTests : IDisposable
         Click("ClickExit", 6);
         OpenMode("1/5");
         Assert.Contains("rewardCountLabel: 1/100", Program.Screens());
-
-        // In a new login the stand-in's record holds the race: VIP 0's one entry is used.
-        m_Client.LogInAgain(m_Account);
-        OpenMode("1/5");
+        // VIP 0's one entry is used (the stand-in's record of the race), so the next start is
+        // refused within the login.
         Assert.Contains("accessTimesLabel: 0", Program.Screens());
         Click("startButton");
         Assert.Contains("m_MessageLabel: " + Localization.Get("RACE_REWARD_UPDATEVIP", true), Program.Screens());
         Assert.Equal(4, Player().m_Info.physical);
-    }
+        Click("UITip_Button0");
 
-    [Fact]
-    public void BountyRaceIsRefusedPastTheDaysEntriesWithinOneLogin()
-    {
-        EnterMain("bounty1", 5);
-        OpenMode("1/5");
-        Assert.Contains("accessTimesLabel: 1", Program.Screens());
-        Click("startButton");
-        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
-        for (int i = 0; i < 40 && Player().m_Info.physical == 5; i++)
-        {
-            Program.Command("wait 5", false);
-        }
-        Click("OnClickStopGame");
-        Click("ClickExit", 6);
-        // VIP 0's one entry is used (the stand-in's record of the race), so the next start is refused.
+        // In a new login the stand-in's record holds the race as well.
+        m_Client.LogInAgain(m_Account);
         OpenMode("1/5");
         Assert.Contains("accessTimesLabel: 0", Program.Screens());
         Click("startButton");

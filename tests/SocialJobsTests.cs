@@ -427,16 +427,7 @@ public class SocialJobsTests : IDisposable
         CreateFromFleetScreen("Meteors");
 
         // The race needs the fleet kept up: the leader donates and pays the upkeep.
-        Click("tag_1/m_uiTog");
-        Click("UIFleet2/m_contentList/Manage/OnClickDonate");
-        Click("UIFleetDonate/OnClickDiamond");
-        Program.Command("type UIFleetDonate/m_numLabel 30", false);
-        Click("UIFleetDonate/OnClickDonate");
-        RunUntil(() => FleetMyData.Instance().funds == 30);
-        Click("UIFleetDonate/OnClickExit");
-        Click("UIFleet2/m_contentList/Manage/OnClickMaintain");
-        Click("UIFleetMaintain/OnClickMaintain");
-        RunUntil(() => FleetDataManager.Instance.GetIsInMaintainingTime());
+        KeepFleetUp();
         Click("UIFleetMaintain/OnClickExit");
         Click("UIFleet2/m_TitlePanelControl/returnButton");
 
@@ -449,19 +440,23 @@ public class SocialJobsTests : IDisposable
         {
             Program.Command("wait 5", false);
         }
+        uint metres = (uint)((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer.mCurrentMoveDistance;
         Program.Command("wait 3", false);
         Click("UIResultCount/OnClickMaskBg");
         RunUntil(() => ClientSession.Shows("UIResultCarTeamNew"));
         Assert.Equal(copper + 500UL, SessionOf("s9").m_Character.m_Info.copper);
+        // The team score is the metres driven; they are the member's best on the stage and the fleet's score.
+        Assert.True(ClientSession.WaitFor("[69cdff]" + metres + "[-]"));
+        Assert.True(ClientSession.WaitFor("m_score_label: " + metres));
+        Assert.Equal(metres, FleetMyData.Instance().integer);
     }
 
     /// <summary>
-    /// A new fleet whose leader donates 30 diamonds and pays a day of upkeep on the upkeep screen.
+    /// The leader of the fleet shown donates 30 diamonds and pays a day of upkeep on the upkeep
+    /// screen.
     /// </summary>
-    private void KeepNewFleetUp(string account)
+    private void KeepFleetUp()
     {
-        Start(account, 1, false, true);
-        CreateFleet(account, "Meteors");
         Click("tag_1/m_uiTog");
         Click("UIFleet2/m_contentList/Manage/OnClickDonate");
         Click("UIFleetDonate/OnClickDiamond");
@@ -477,35 +472,13 @@ public class SocialJobsTests : IDisposable
     [Fact]
     public void FleetUpkeepShowsTheDayItRunsTo()
     {
-        KeepNewFleetUp("s16");
+        Start("s16", 1, false, true);
+        CreateFleet("s16", "Meteors");
+        KeepFleetUp();
         // The upkeep paid today runs to the same time tomorrow (the screen's date, UTC).
         DateTime until = DateTime.UtcNow.AddDays(1);
         string format = Localization.Get("TXT_14");
         Assert.True(ClientSession.WaitFor("m_txtTime: " + string.Format(format.Substring(0, format.IndexOf("{3}")), until.Year, until.Month, until.Day)));
-    }
-
-    [Fact]
-    public void FleetRaceScoresTheMetresDrivenForTheMemberAndTheFleet()
-    {
-        KeepNewFleetUp("s17");
-        Click("UIFleetMaintain/OnClickExit");
-        Click("UIFleet2/m_TitlePanelControl/returnButton");
-        Click("UIMainInterface_StartGameButton");
-        Click("1/6");
-        Click("601/ClickButton");
-        Click("UIOwnerRacingPreparation_StartButton");
-        for (int i = 0; i < 30 && !ClientSession.Shows("UIResultCount"); i++)
-        {
-            Program.Command("wait 5", false);
-        }
-        uint metres = (uint)((GameSceneMainGame)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer.mCurrentMoveDistance;
-        Program.Command("wait 3", false);
-        Click("UIResultCount/OnClickMaskBg");
-        RunUntil(() => ClientSession.Shows("UIResultCarTeamNew"));
-        // The team score is the metres driven; they are the member's best on the stage and the fleet's score.
-        Assert.True(ClientSession.WaitFor("[69cdff]" + metres + "[-]"));
-        Assert.True(ClientSession.WaitFor("m_score_label: " + metres));
-        Assert.Equal(metres, FleetMyData.Instance().integer);
     }
 
     [Fact]
