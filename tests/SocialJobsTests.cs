@@ -538,11 +538,11 @@ public class SocialJobsTests : IDisposable
     }
 
     [Fact]
-    public void VipTwoDayGiftIsSoldOnceAndTheNextLevelsGiftIsRefused()
+    public void VipTwoGiftsAreSoldOnceAndTheNextLevelsGiftIsRefused()
     {
-        // VIP 2's day gift (shop row 3021) costs 20 diamonds and gives 2000 gold coins once a day;
-        // a second buy (UIActivity_55) and VIP 3's gift (the profile's VIP page) are refused by the
-        // client and not sent.
+        // VIP 2's day gift (shop row 3021) costs 20 diamonds and gives 2000 gold coins once a day,
+        // its exclusive gift (3022) 40 diamonds for 4000 once; a second buy (UIActivity_55/54) and
+        // VIP 3's gift (the profile's VIP page) are refused by the client and not sent.
         Start("s13", 2);
         zenvodor.app.unit.CharacterInfoForClient info = SessionOf("s13").m_Character.m_Info;
         NetTests.NetProbe probe = m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REQ_MALL_BUY_TYPE);
@@ -555,9 +555,16 @@ public class SocialJobsTests : IDisposable
         Assert.Equal(diamonds - 20, info.gold);
         Click("award2/OnClickBuyDayGift");
         Assert.True(ClientSession.WaitFor(Localization.Get("UIActivity_55")));
+        Click("OKButtonOnClick");
+        Click("award2/OnClickBuySuperGift");
+        RunUntil(() => info.copper == coins + 6000 && DataUserManager.Singleton().GetUserInfo().vipActivityForeverFlag == 4);
+        Assert.Equal(diamonds - 60, info.gold);
+        Assert.True(ClientSession.WaitFor("GOLD4000"));
+        Click("award2/OnClickBuySuperGift");
+        Assert.True(ClientSession.WaitFor(Localization.Get("UIActivity_54")));
         Click("award3/OnClickBuyDayGift");
         Assert.True(ClientSession.WaitFor("Main_UIProfile"));
-        Assert.Single(probe.m_Got[GameEvent.WebEvent.kMSGIDX_REQ_MALL_BUY_TYPE]);
+        Assert.Equal(2, probe.m_Got[GameEvent.WebEvent.kMSGIDX_REQ_MALL_BUY_TYPE].Count);
     }
 
     [Fact]
