@@ -154,10 +154,18 @@ public class ProfileJobsTests : IDisposable
         Do("click OnClickOKButton");
         RunUntil(() => ClientSession.Shows("Main_UIProfile"));
         GameObject row = GameObject.Find("Pages/UIProfileAchievement/m_grid/a0");
+        Assert.Contains("IntroLabel: Win 10 races", Program.Screens());
+        Assert.Contains("IntroLabel: Win 10 gold coins in races", Program.Screens());
 
-        // The last stage claimed finishes it: the row slides out and is sorted in again, last ("c").
-        Do("click honor0", "click item0/OnClickDraw", "click item1/OnClickDraw", "wait 1");
+        // Each stage is claimed from the row and paid once; the last one finishes it: the row
+        // slides out and is sorted in again, last ("c").
+        ulong coins = Held("e48f").copper;
+        Do("click a0/OnClickDraw");
+        RunUntil(() => Held("e48f").copper == coins + 100);
+        Assert.Contains("IntroLabel: Win 20 races", Program.Screens());
+        Do("click a0/OnClickDraw", "wait 1", "click c0/OnClickDraw", "wait 0.5");
         Assert.Equal("c0", row.name);
+        Assert.Equal(coins + 200, Held("e48f").copper);
     }
 
     [Fact]

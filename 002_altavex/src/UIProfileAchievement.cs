@@ -135,6 +135,9 @@ public class UIProfileAchievement : Controller
                     DataAchievementInfo data = AchievementDataManager.Singleton().GetAchievementInfo(mainType);
                     if (data != null)
                     {
+                        // The row goes on to the stage after the claimed one (its own handler, after
+                        // this one, keeps the config it is given here).
+                        m_itemDic[mainType].show(data, data.Config);
                         if (data.IsFinished())
                         {
                             // A finished achievement slides out first; resetSort runs after the
@@ -169,6 +172,7 @@ public class UIProfileAchievement : Controller
             // Temporary name; resetSort renames every row straight after.
             profile.name = "item"+i;
             m_itemDic[item.MainType] = profile;
+            profile.show(item, item.Config);
         }
 
         m_grid.Reposition();
