@@ -197,6 +197,24 @@ public class GarageJobsTests : IDisposable
     }
 
     [Fact]
+    public void RefitScreensReturnLeavesItForTheMainInterfaceFromEachTab()
+    {
+        EnterMain("gj15r", 1001);
+        PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
+        // The refit screen's own title bar (not its attribute panel's) returns to the main
+        // interface, from its unit, part and paint tabs alike.
+        foreach (string tab in new string[] { "UIUpdateCar_MainUnitBtn", "UIUpdateCar_SubUnitBtn", "UIUpdateCar_PaintBtn" })
+        {
+            Click("UIMainInterface_CarModificationButton");
+            Opened("UIUpdateCarInterface");
+            Click(tab);
+            Click("UIUpdateCarInterface/m_TitlePanelControl/returnButton");
+            RunUntil(() => !ClientSession.Shows("UIUpdateCarInterface"));
+            Assert.True(ClientSession.Shows("UIMainInterface"));
+        }
+    }
+
+    [Fact]
     public void SuitPaintBoughtOnThePaintTabIsPaidAndPutOnTheCar()
     {
         EnterMain("gj16", 1001);
