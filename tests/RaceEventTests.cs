@@ -661,5 +661,9 @@ public class RaceEventTests : IDisposable
         RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH].Count > loads);
         ClickTile(CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
         RunUntil(() => Program.Screens().Contains("m_LeftRaceTimesLabel: 0/1"));
+
+        // The list's return asks for the main scene, whose answer closes the list.
+        Click("UICarTeamChallengeRacingInterface/m_TitlePanelControl/returnButton");
+        RunUntil(() => !ClientSession.Shows("UICarTeamChallengeRacingInterface"));
     }
 }

@@ -36,10 +36,10 @@ public class UIRaceStartBase : UIRaceBase
     protected int currentInstanceLevel;
 
     /// <summary>
-    /// Set by ReqTransferScene until the server's EnterScene arrives, so only the screen that asked
-    /// builds the race.
+    /// Set by ReqTransferScene (or by a screen's own ReqTransfer, such as a list's return to the main
+    /// scene) until the server's EnterScene arrives, so only the screen that asked builds the race.
     /// </summary>
-    private bool m_IsReqTransfer;
+    protected bool m_IsReqTransfer;
     private bool m_IsDownloadingScene;
 
     /// <summary>

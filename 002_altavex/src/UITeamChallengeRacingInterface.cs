@@ -805,6 +805,7 @@ public class UITeamChallengeRacingInterface : UIRaceStartBase
         LogManager.Log("返回！");
         ReqTransfer reconnect = new ReqTransfer();
         reconnect.dst_scene_type_idx = (int)SceneType.SCENE_MAIN;
+        m_IsReqTransfer = true;
         SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_TRANSFER, reconnect);
     }
 
