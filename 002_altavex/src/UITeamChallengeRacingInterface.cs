@@ -675,6 +675,7 @@ public class UITeamChallengeRacingInterface : UIRaceStartBase
             FleetDataManager.Instance.ReqMyFleetData(true);
             ReqTransfer reconnect = new ReqTransfer();
             reconnect.dst_scene_type_idx = (int)SceneType.SCENE_MAIN;
+            m_IsReqTransfer = true;
             SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_TRANSFER, reconnect);
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT", true), Localization.Get("RACE_CARTEAMCHALLENGE5", true), new string[] { Localization.Get("COMMON_KNOW", true) }));
         }
@@ -682,6 +683,7 @@ public class UITeamChallengeRacingInterface : UIRaceStartBase
         { 
             ReqTransfer reconnect = new ReqTransfer();
             reconnect.dst_scene_type_idx = (int)SceneType.SCENE_MAIN;
+            m_IsReqTransfer = true;
 
             SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_TRANSFER, reconnect);
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT", true), Localization.Get("RACE_CARTEAMCHALLENGE6", true), new string[] { Localization.Get("COMMON_KNOW", true) }));
