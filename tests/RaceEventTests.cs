@@ -80,6 +80,20 @@ public class RaceEventTests : IDisposable
     }
 
     /// <summary>
+    /// The reward screen a result screen opens shows the gold coins the race's result paid, which
+    /// the coins had before the race and have now agree on; its button goes on.
+    /// </summary>
+    private void CollectShownReward(DataUserInfo user, ulong coins)
+    {
+        RunUntil(() => ClientSession.Shows("UIResultCareerReward"));
+        uint copper = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT).copper;
+        Assert.True(copper > 0);
+        Assert.Contains("NameLabel: CURRENCY GOLD" + copper, Program.Screens());
+        Assert.Equal(coins + copper, user.CoinCount);
+        Click("RewardButtonOnClick");
+    }
+
+    /// <summary>
     /// The race selection's tile of the mode (tiles are named after their race type, under their
     /// page's grid).
     /// </summary>
@@ -530,6 +544,7 @@ public class RaceEventTests : IDisposable
     public void DistanceChallengeRunsToItsResultThenItsDayIsUsedAndTheDriftChallengeIsRefusedWithoutDiamonds()
     {
         DataUserInfo user = EnterMain("re12");
+        ulong coins = user.CoinCount;
         ClickTile(CompetitionType.eDISTANCE_COMPETITION);
         Click("901-0");
         WaitFor("UIResultCount");
@@ -539,6 +554,7 @@ public class RaceEventTests : IDisposable
         Program.Command("wait 0.5", false);
         int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
         Click("UIResultDistanceChallenge/OnClickMaskBg");
+        CollectShownReward(user, coins);
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered && ClientSession.Shows("UIDistanceChallengeInterface"));
 
         // The VIP level's one play a day is used, in this login and in the next one.
@@ -564,19 +580,30 @@ public class RaceEventTests : IDisposable
     }
 
     [Fact]
-    public void DriftChallengeAsksItsDiamondCostBeforeTheRace()
+    public void DriftChallengeAsksItsDiamondCostThenRacesToTheRewardItsResultShows()
     {
-        EnterMain("re12b", 500);
+        DataUserInfo user = EnterMain("re12b", 500);
+        ulong coins = user.CoinCount;
         ClickTile(CompetitionType.eDRIFT_COMPETITION);
         Click("1001-0");
         RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 0);
         Assert.Equal("This race costs 300 diamonds. Race now?", LastTip());
+        Click("UITip_Button0");
+        WaitFor("UIResultCount");
+        Program.Command("wait 2", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultDriftChallenge"));
+        Program.Command("wait 0.5", false);
+        Click("UIResultDriftChallenge/OnClickMaskBg");
+        CollectShownReward(user, coins);
+        RunUntil(() => ClientSession.Shows("UIDriftChallengeInterface"));
+        Assert.Equal(200u, user.DiamondCount);
     }
 
     [Fact]
     public void MadmanRaceRunsEachTierFromItsTabToItsResultAndBackToItsRanks()
     {
-        EnterMain("re13");
+        DataUserInfo user = EnterMain("re13");
         ClickTile(CompetitionType.eMADMAN_COMPETITION);
         RunUntil(() => ClientSession.Shows("UICrazyMenRankInterface"));
         // The ranks hook their start button when they start.
@@ -585,6 +612,7 @@ public class RaceEventTests : IDisposable
         int[] titles = { 31, 32, 33, 35 };
         for (int tier = 0; tier < titles.Length; tier++)
         {
+            ulong coins = user.CoinCount;
             Click("tog_" + (tier + 1));
             Click("startGameButton");
             RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > tier);
@@ -597,6 +625,7 @@ public class RaceEventTests : IDisposable
             Assert.Contains("m_title_label: " + Localization.Get("RACE_RESULT_" + titles[tier]), result);
             int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
             Click("UIResultMad/OnClickMaskBg");
+            CollectShownReward(user, coins);
             RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered && ClientSession.Shows("UICrazyMenRankInterface"));
             Program.Command("wait 1", false);
             string ranks = Program.Screens();

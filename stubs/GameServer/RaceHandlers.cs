@@ -134,6 +134,7 @@ namespace GameServerStandIn
             {
                 copper += shown[i][0] == 1 && shown[i][1] == (uint)UnitModType.UMT_copper ? shown[i][2] : 0u;
             }
+            Console.WriteLine("session " + session.m_ID + ": result of " + instance + " pays " + copper + " gold coins");
             reply.Put(copper);              // copper
             reply.Put((byte)0);             // material_amount
             reply.Put(0u);                  // material_id
@@ -203,13 +204,16 @@ namespace GameServerStandIn
         /// finish bought (buy_finish_count) and the highest InstanceReward tier of the rule its
         /// measure reached; a fleet challenge (UIResultCarTeamChallenge) the level's reward when won;
         /// a car challenge (UIResultCarMasterChallenge) and a material race (UIResultCount, its
-        /// pickups only) none. Null for the other modes (RaceCopper). bin stands at drift_distance
-        /// and is left there.
+        /// pickups only) none; the distance and drift challenges (UIResultDistanceChallenge,
+        /// UIResultDriftChallenge) as the owners' race (their one level is their list's 0), a
+        /// madman race (UIResultMad) its rule's tier as a classic race, with no bar reward. Null
+        /// for the other modes (RaceCopper). bin stands at drift_distance and is left there.
         /// </summary>
         private static System.Collections.Generic.List<uint[]> ShownRewards(zenvodor.app.scene.CompetitionType mode, XmlElement level, byte ranking, uint costTime, uint distance, ByteArray bin)
         {
             System.Collections.Generic.List<uint[]> shown = new System.Collections.Generic.List<uint[]>();
-            if (mode == zenvodor.app.scene.CompetitionType.eCAR_MASTER_COMPETITION)
+            if (mode == zenvodor.app.scene.CompetitionType.eCAR_MASTER_COMPETITION || mode == zenvodor.app.scene.CompetitionType.eDISTANCE_COMPETITION
+                || mode == zenvodor.app.scene.CompetitionType.eDRIFT_COMPETITION)
             {
                 foreach (XmlElement row in GarageHandlers.Table("InstanceReward"))
                 {
@@ -219,7 +223,7 @@ namespace GameServerStandIn
                     }
                 }
             }
-            else if (mode == zenvodor.app.scene.CompetitionType.eCLASSICAL_COMPETITION)
+            else if (mode == zenvodor.app.scene.CompetitionType.eCLASSICAL_COMPETITION || mode == zenvodor.app.scene.CompetitionType.eMADMAN_COMPETITION)
             {
                 int at = bin.mRP;
                 uint drift;
@@ -247,7 +251,7 @@ namespace GameServerStandIn
                     }
                 }
                 uint[] measures = { distance / 100, drift / 100, (uint)(n1 + n2 * 2 + n3 * 3), costTime / 1000 };
-                uint type = rule - (uint)JalvoLiaRuleType.None + 1;
+                uint type = rule - (uint)(mode == zenvodor.app.scene.CompetitionType.eMADMAN_COMPETITION ? JalvoLiaRuleType.Mad_Race : JalvoLiaRuleType.None) + 1;
                 XmlElement tier = null;
                 foreach (XmlElement row in GarageHandlers.Table("InstanceReward"))
                 {
