@@ -181,7 +181,10 @@ public class RacingTests : IDisposable
     {
         EnterMain("owner", 5);
         OpenMode("0/1");
+        // The list and the start screen show the prize the result then pays.
+        Assert.Contains("m_RewardLabel: 600", Program.Screens());
         Click("1101");
+        Assert.Contains("m_RewardLabel: [dfe192]最高奖金：[ffffff]600", Program.Screens());
         Click("m_StartButton");
         RaceToResult("UIResultOwner");
         Assert.Contains("UIResultOwner 1", Program.Screens());
@@ -268,6 +271,8 @@ public class RacingTests : IDisposable
         OpenMode("1/2");
         Click("m_itemMater/OnClickItem");
         Assert.Contains("m_RaceNameLabel: Material 1", Program.Screens());
+        // No coin prize shown: the race pays none.
+        Assert.Contains("introLabel_1: UIGlodenRace 10 0", Program.Screens());
         Click("UICareerRacingPreparation_StartButton");
         Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
         // The fire button does nothing until the car has driven through the missile pickup; the
