@@ -50,6 +50,17 @@ public class RacingTests : IDisposable
     }
 
     /// <summary>
+    /// Waits (at most 30 s) while a gold or material item counts down its cooldown.
+    /// </summary>
+    private static void WaitOutCooldown()
+    {
+        for (int i = 0; i < 30 && Program.Screens().Contains("mCDText"); i++)
+        {
+            Program.Command("wait 1", false);
+        }
+    }
+
+    /// <summary>
     /// The race button and the tile of the mode (page/tile, tiles are named by race type).
     /// </summary>
     private static void OpenMode(string tile)
@@ -291,6 +302,40 @@ public class RacingTests : IDisposable
         Click("UIResultCareerReward/RewardButtonOnClick", 6);
         Assert.True(ClientSession.Shows("UIGlodenRacingInterface"));
         Assert.Equal(4, Player().m_Info.physical);
+    }
+
+    [Fact]
+    public void MaterialRaceAfterARaceOpensAgainAndIsSweptForTheDiamondsItsButtonShows()
+    {
+        EnterMain("materialagain", 5, 3, 3);
+        OpenMode("1/2");
+        Click("m_itemMater/OnClickItem");
+        Click("UICareerRacingPreparation_StartButton");
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        for (int i = 0; i < 30 && !Program.Screens().Contains("mItemCountLabel: MainGame UI Sub Item 1"); i++)
+        {
+            Click("OnClickMissile");
+        }
+        RaceToResult("UIResultCareerReward");
+        Click("UIResultCareerReward/RewardButtonOnClick", 6);
+        // Past its cooldown (the MaterialRace row's CD), the next race costs a diamond (row 1) and
+        // its start screen opens.
+        WaitOutCooldown();
+        Assert.Contains("mCostValue: 1", Program.Screens());
+        Click("m_itemMater/OnClickItem");
+        Assert.True(ClientSession.Shows("UIGlodenRacingStartInterface"));
+        Click("UIGlodenRacingStartInterface/m_TitlePanelControl/returnButton");
+        // The sweep takes the diamonds its button shows; past its cooldown, one more is refused
+        // short of them.
+        Assert.Contains("mOverNowBtnLabel: UIGlodenRace 8 2", Program.Screens());
+        Click("m_itemMater/OnClickBtnOverNow", 2);
+        Assert.Contains(Localization.Get("UIGlodenRace_4"), Program.Screens());
+        Assert.Equal(1u, Player().m_Info.gold);
+        Click("UITip_Button0");
+        WaitOutCooldown();
+        Click("m_itemMater/OnClickBtnOverNow", 2);
+        Assert.Contains("m_MessageLabel: SHOP 0", Program.Screens());
+        Assert.Equal(1u, Player().m_Info.gold);
     }
 
     [Fact]

@@ -1041,7 +1041,7 @@ namespace GameServerStandIn
         /// c2ss.ReqCalcResultAtOnce { byte competition_type, byte calc_type, slot_idx, scene_id,
         /// car_tid } → ss2c.RepCalcInsResultAtOnceResult { competition_type, result_type }. A gold
         /// or material level the character has finished pays its copper again (twice for
-        /// eCALC_MULTIPLE), a gold level's for the diamonds of GoldSweepCost; a car challenge slot nobody holds is taken at once. Anything else is
+        /// eCALC_MULTIPLE) for the diamonds of SweepCost; a car challenge slot nobody holds is taken at once. Anything else is
         /// eCALC_AT_ONCE_ERROR.
         /// </summary>
         private static void OnReqCalcResultAtOnce(Session session, ByteArray bin)
@@ -1091,7 +1091,8 @@ namespace GameServerStandIn
                 {
                     best = s_Results.Find(r => r.m_CharID == session.m_Character.m_Info.char_id && r.m_Scene == scene);
                 }
-                if (best != null && ((CompetitionType)type != CompetitionType.eGOLD_COMPETITION || GarageHandlers.Spend(session, (uint)UnitModType.UMT_gold, GoldSweepCost(state, best))))
+                bool priced = (CompetitionType)type == CompetitionType.eGOLD_COMPETITION || (CompetitionType)type == CompetitionType.eMATERIAL_COMPETITION;
+                if (best != null && (!priced || GarageHandlers.Spend(session, (uint)UnitModType.UMT_gold, SweepCost(state, best, (CompetitionType)type))))
                 {
                     GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, best.m_Copper * ((CalcType)calc == CalcType.eCALC_MULTIPLE ? 2u : 1u));
                     result = CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS;
@@ -1105,26 +1106,29 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// The diamonds a gold race sweep costs, as its button shows them (UIGlodenRacingItemGold):
-        /// the FinCostValue of the GoldRace row of the races run plus one, and the entry cost
-        /// (CostValue) of the row of the level's races when its CostID is gold coins or diamonds
-        /// (ItemIDReference 1, 2); a count past the table takes its last row.
+        /// The diamonds a gold or material race sweep costs, as its button shows them
+        /// (UIGlodenRacingItemGold, UIGlodenRacingItemMaterial): the FinCostValue of the GoldRace
+        /// (MaterialRace) row of the mode's races run plus one, and the entry cost (CostValue) of the
+        /// row of the level's races when its CostID is gold coins or diamonds (ItemIDReference 1, 2;
+        /// the material item's 4, 3); a count past the table takes its last row.
         /// </summary>
-        private static uint GoldSweepCost(ModeState state, RaceResult best)
+        private static uint SweepCost(ModeState state, RaceResult best, CompetitionType mode)
         {
+            bool gold = mode == CompetitionType.eGOLD_COMPETITION;
+            string count = gold ? "Times" : "Count";
             uint times;
-            state.m_Times.TryGetValue(CompetitionType.eGOLD_COMPETITION, out times);
+            state.m_Times.TryGetValue(mode, out times);
             XmlElement sweep = null;
             XmlElement entry = null;
-            foreach (XmlElement row in GarageHandlers.Table("GoldRace"))
+            foreach (XmlElement row in GarageHandlers.Table(gold ? "GoldRace" : "MaterialRace"))
             {
-                uint at = GarageHandlers.UInt(row, "Times");
-                sweep = sweep == null || at <= times + 1 && GarageHandlers.UInt(sweep, "Times") < at ? row : sweep;
-                entry = entry == null || at <= best.m_Runs && GarageHandlers.UInt(entry, "Times") < at ? row : entry;
+                uint at = GarageHandlers.UInt(row, count);
+                sweep = sweep == null || at <= times + 1 && GarageHandlers.UInt(sweep, count) < at ? row : sweep;
+                entry = entry == null || at <= best.m_Runs && GarageHandlers.UInt(entry, count) < at ? row : entry;
             }
             uint cost = sweep == null ? 0 : GarageHandlers.UInt(sweep, "FinCostValue");
             uint costID = entry == null ? 0 : GarageHandlers.UInt(entry, "CostID");
-            return cost + (costID == 1 || costID == 2 ? GarageHandlers.UInt(entry, "CostValue") : 0);
+            return cost + (costID == (gold ? 1u : 3u) || costID == (gold ? 2u : 4u) ? GarageHandlers.UInt(entry, "CostValue") : 0);
         }
 
         /// <summary>
