@@ -256,6 +256,9 @@ public class RacingTests : IDisposable
         Click("UIResultCareerReward/RewardButtonOnClick", 6);
         Assert.True(ClientSession.Shows("UIGlodenRacingInterface"));
         Assert.Contains("m_GoldCoinCount: " + copper, Program.Screens());
+        // The list's own title bar (its items hold one each) leaves it.
+        Click("UIGlodenRacingInterface/m_TitlePanelControl/returnButton");
+        Assert.False(ClientSession.Shows("UIGlodenRacingInterface"));
     }
 
     [Fact]
