@@ -440,6 +440,10 @@ public class GarageJobsTests : IDisposable
         Click("UIPartUpGrade2/OnUpGradeBtnClicked");
         RunUntil(() => m_State.m_Cars[0].m_Parts[0].m_Type == part.NextID);
         RunUntil(() => user.CoinCount == 6000 - part.LevelUp_Resource_Value);
+        // Its return shows the garage and leaves the part page closed.
+        Click("UIPartUpGrade2/m_TitlePanelControl/returnButton");
+        Assert.False(ClientSession.Shows("UIPartUpGrade2"));
+        Assert.True(ClientSession.Shows("UIUpdateCarInterface"));
     }
 
     [Fact]
@@ -578,14 +582,18 @@ public class GarageJobsTests : IDisposable
     {
         EnterMain("gj17f", 1001);
         PassCareer(DataConfigGame.Update[0], (byte)DataConfigGame.Update[1]);
-        // A turbo part and a brake part, as race rewards give them.
+        // A turbo part and a brake part, as race rewards give them; the car's turbo slot (SUB
+        // UNIT 1) empty, as its part unloaded would leave it.
+        m_State.m_Cars[0].m_Parts[0].m_Type = 0;
+        GarageHandlers.SendCarList(m_Session, m_State);
         GarageHandlers.AddItem(m_Session, m_State, 20011, 1, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
         GarageHandlers.AddItem(m_Session, m_State, 20311, 1, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
         RunUntil(() => ItemDataManager.Instance.GetHasItemCount(20011) == 1 && ItemDataManager.Instance.GetHasItemCount(20311) == 1);
 
         // The pack opened and closed from the main interface lists both; opened again from the
-        // empty brake slot (SUB UNIT 3) it lists the brake part alone, its "all" tab refused, and
-        // the brake part's cell equips it there.
+        // empty brake slot (SUB UNIT 3) it lists the brake part alone, its "all" tab refused; its
+        // return closes it, and the turbo slot in the same visit opens it on the turbo part alone,
+        // whose cell equips it there.
         Click("UIMainInterface_OpenPackButton");
         PackCell(20011);
         Click("UIPack/m_TitlePanelControl/returnButton");
@@ -594,11 +602,17 @@ public class GarageJobsTests : IDisposable
         Click("m_InitNode/Item_1");
         Opened("UIPack");
         Click("m_togList/0");
-        string brake = PackCell(20311);
+        PackCell(20311);
         Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<UIPackItem>(), i => i.info != null && i.info.id == 20011);
-        Click(brake + "/OnClickItem");
-        RunUntil(() => m_State.m_Cars[0].m_Parts[2].m_Type == 20311);
-        Assert.Equal(1, ItemDataManager.Instance.GetHasItemCount(20011));
+        Click("UIPack/m_TitlePanelControl/returnButton");
+        Assert.False(ClientSession.Shows("UIPack"));
+        Click("m_InitNode/Item_3");
+        Opened("UIPack");
+        string turbo = PackCell(20011);
+        Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<UIPackItem>(), i => i.info != null && i.info.id == 20311);
+        Click(turbo + "/OnClickItem");
+        RunUntil(() => m_State.m_Cars[0].m_Parts[0].m_Type == 20011);
+        Assert.Equal(1, ItemDataManager.Instance.GetHasItemCount(20311));
     }
 
     [Fact]

@@ -127,10 +127,13 @@ public class RaceEventTests : IDisposable
         Assert.Equal(Localization.Get("GoldRace_UI_TIP_9"), LastTip());
         Click("UITip_Button0");
 
-        // Opened again, the slot is the player's, and a held slot can't be finished at once.
+        // Opened again from the list its return shows, the slot is the player's, and a held slot
+        // can't be finished at once.
         Click("UICarChallengeParkingInterface/m_TitlePanelControl/returnButton");
         RunUntil(() => !ClientSession.Shows("UICarChallengeParkingInterface"));
-        OpenCarChallengeParking();
+        int listed = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_INFO_LIST].Count;
+        Click("1201");
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_INFO_LIST].Count > listed);
         // Held slots are listed after the free ones: the last of the four.
         Assert.Contains(string.Format(Localization.Get("CAR_CHALLENGE_1"), DataUserManager.Singleton().GetUserInfo().UserName), Program.Screens());
         Click("3/ButtonFast");

@@ -118,6 +118,11 @@ public class RacingTests : IDisposable
         Assert.Contains("m_StarCount: 4/30", Program.Screens());
         Click("102/ClickLevelButton");
         Assert.Contains("m_RaceNameLabel: Career 1-2", Program.Screens());
+        // The start screen's return leaves the map alone shown; the level opened again is raced.
+        Click("UICareerRacingStartInterface/m_TitlePanelControl/returnButton");
+        Assert.False(ClientSession.Shows("UICareerRacingStartInterface"));
+        Assert.True(ClientSession.Shows("UICareerMapInterface"));
+        Click("102/ClickLevelButton");
         Click("UICareerRacingPreparation_StartButton");
         RaceToResult("UIResultCareerNew");
         Assert.Equal(3, Player().m_Info.physical);
@@ -451,6 +456,8 @@ public class RacingTests : IDisposable
         EnterMain("bounty", 5);
         OpenMode("1/5");
         Assert.Contains("rewardCountLabel: 0/100", Program.Screens());
+        string thrown = null;
+        Application.logMessageReceived += (text, stack, type) => thrown = text.Contains("Exception") ? text : thrown;
         Click("startButton");
         Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
         // The race ends on its time; the bounty race has no result screen of its own, so the
@@ -462,6 +469,8 @@ public class RacingTests : IDisposable
         Assert.Equal(4, Player().m_Info.physical);
         Click("OnClickStopGame");
         Click("ClickExit", 6);
+        // The start screen, closed once the race was in, heard none of the records sent after it.
+        Assert.Null(thrown);
         OpenMode("1/5");
         Assert.Contains("rewardCountLabel: 1/100", Program.Screens());
         // VIP 0's one entry is used (the stand-in's record of the race), so the next start is

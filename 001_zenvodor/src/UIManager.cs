@@ -6,8 +6,10 @@ using UnityEngine;
 /// is loaded through ResourcesManager the first time, instantiated under this object (again when
 /// the screen was hidden, except the main interface) and named after the prefab; each show
 /// activates it and calls ShowUI(pSender). EVENT_UI_HIDE_UI
-/// (name) calls HideUI. Showing a screen does not hide the others; screens hide themselves or each
-/// other. The current screen is the one shown last that is still shown.
+/// (name) calls HideUI. Showing a new screen does not hide the others; showing again a screen that
+/// others were shown over (a return to the screen they came from) hides those others, except the
+/// main interface, as showing the main interface hides nothing. The current screen is the one
+/// shown last that is still shown.
 /// Tips (EVENT_UI_SHOW_UITIP) get one UITip each, so a tip can open over another; the tip closes
 /// when one of its buttons is clicked, or by its tag.
 /// </summary>
@@ -63,6 +65,7 @@ public class UIManager : Controller
         RegistEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI, OnHandleHideUI);
         RegistEvent(GameEvent.UIEvent.EVENT_UI_DESTROY_ALL_UI, OnHandleDestroyAllUI);
         RegistEvent(GameEvent.SceneEvent.EVENT_SCENE_WILL_LOAD, OnHandleSceneWillLoad);
+        RegistEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, OnHandleInitLevelFinish);
         RegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, OnHandleShowTip);
         RegistEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UITIP_BY_TAG, OnHandleHideTipByTag);
         RegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIPTEXT, OnHandleShowTipText);
@@ -80,6 +83,7 @@ public class UIManager : Controller
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI, OnHandleHideUI);
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_DESTROY_ALL_UI, OnHandleDestroyAllUI);
         UnRegistEvent(GameEvent.SceneEvent.EVENT_SCENE_WILL_LOAD, OnHandleSceneWillLoad);
+        UnRegistEvent(GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH, OnHandleInitLevelFinish);
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, OnHandleShowTip);
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UITIP_BY_TAG, OnHandleHideTipByTag);
         UnRegistEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIPTEXT, OnHandleShowTipText);
@@ -196,6 +200,15 @@ public class UIManager : Controller
         {
             return null;
         }
+        PruneShowList();
+        int vIndex = vName == GlobalConst.UIMainInterface ? -1 : m_ShowList.IndexOf(vUI);
+        foreach (UIBase vOver in vIndex < 0 ? new List<UIBase>() : m_ShowList.GetRange(vIndex + 1, m_ShowList.Count - vIndex - 1))
+        {
+            if (vOver.name != GlobalConst.UIMainInterface)
+            {
+                OnHandleHideUI(vOver.name);
+            }
+        }
         m_ShowList.Remove(vUI);
         m_ShowList.Add(vUI);
         if (m_ShownFrame != Time.frameCount)
@@ -236,11 +249,14 @@ public class UIManager : Controller
     /// by nothing on its return. Leaving a race, only the main interface (under every other screen),
     /// such a screen and one shown in the frame of the load (the start screen of a restart) stay: the
     /// race's screens go, and each screen shown after it (the career map with the stars just won) is
-    /// built afresh. Tips stay.
+    /// built afresh. Tips stay. Going into a race, the screens shown before its load (the start
+    /// screen, which starts the race as the load begins) stay until the race is ready, then hide.
     /// </summary>
     private object OnHandleSceneWillLoad(object pSender)
     {
         bool vLeavingRace = GameSceneManager.Singleton() != null && GameSceneManager.Singleton().mCurrentLevel is GameSceneMainGame;
+        PruneShowList();
+        m_ShownBeforeLoad = vLeavingRace ? new List<UIBase>() : new List<UIBase>(m_ShowList);
         foreach (UIBase vUI in new List<UIBase>(m_UIMap.Values))
         {
             bool vShownNow = m_ShownFrame == Time.frameCount && m_ShownInFrame.Contains(vUI);
@@ -252,6 +268,22 @@ public class UIManager : Controller
             m_ShowList.Remove(vUI);
             Destroy(vUI.gameObject);
         }
+        return null;
+    }
+
+    private List<UIBase> m_ShownBeforeLoad = new List<UIBase>();
+
+    private object OnHandleInitLevelFinish(object pSender)
+    {
+        bool vInRace = GameSceneManager.Singleton() != null && GameSceneManager.Singleton().mCurrentLevel is GameSceneMainGame;
+        foreach (UIBase vUI in m_ShownBeforeLoad)
+        {
+            if (vInRace && vUI != null && !vUI.IsHide && vUI.name != GlobalConst.UIMainInterface)
+            {
+                OnHandleHideUI(vUI.name);
+            }
+        }
+        m_ShownBeforeLoad.Clear();
         return null;
     }
 

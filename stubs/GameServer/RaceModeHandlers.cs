@@ -499,8 +499,6 @@ namespace GameServerStandIn
         /// level's record with its races run as param_1 (NotifyPlayerCompetitionList). The start
         /// screen refuses a race past the VIP level's entries by param_1
         /// (UIRewardRacingStartInterface, RACE_REWARD_UPDATEVIP); the client itself raises only times.
-        /// (The open start screen's own handler of the list takes its first level unchecked and logs
-        /// the empty list's index error; the screen reads the record when it starts again.)
         /// </summary>
         private static void SendBountyRecord(Session session, uint instance)
         {
