@@ -142,7 +142,7 @@ public class RaceEventTests : IDisposable
     [Fact]
     public void CarChallengeRaceTakesNitroBrakeAndPauseAndItsQuitGoesBack()
     {
-        EnterMain("re2");
+        DataUserInfo user = EnterMain("re2");
         OpenCarChallengeParking();
         Click("0/Button");
         Click("UICareerRacingPreparation_StartButton");
@@ -156,9 +156,9 @@ public class RaceEventTests : IDisposable
         Click("OnPressNo2");
         Assert.Equal(1, car.GetNo2Level());
         Assert.True(car.mNo2Value < charge);
+        ulong coins = user.CoinCount;
         Click("OnClickSpace");
         Assert.True(car.mIsSpace);
-        Click("OnReleaseSpace");
 
         // Pause stops the clock; resume counts down and lets it run again.
         Click("OnClickStopGame");
@@ -169,6 +169,16 @@ public class RaceEventTests : IDisposable
             Program.Command("wait 0.1", false);
         }
         Assert.Equal(1f, Time.timeScale);
+
+        // Held on the brake, the car is out of time short of the line: lost, no result, nothing paid.
+        for (int i = 0; i < 20 && !Program.Screens().Contains("mTimeLabel: 00:00:00"); i++)
+        {
+            Program.Command("wait 5", false);
+        }
+        Assert.Contains("mTimeLabel: 00:00:00", Program.Screens());
+        Program.Command("wait 3", false);
+        Assert.Empty(m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT]);
+        Assert.Equal(coins, user.CoinCount);
 
         // Quit goes back to the main scene.
         int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
@@ -189,17 +199,20 @@ public class RaceEventTests : IDisposable
         RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_GAME_START].Count > 0);
         GameCarPlayer car = ((GameSceneMainChallengeMaster)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer;
 
-        // The car drives the default course round to its lap line, which ends the one-lap race won.
+        // The car drives the default course round to its lap line ahead of the rival, which ends the
+        // one-lap race won: first on the HUD.
         for (int i = 0; i < 90 && !ClientSession.Shows("UIResultCount"); i++)
         {
             Program.Command("wait 1", false);
         }
         Assert.Equal(1, car.mCurrentLap);
+        Assert.Contains("mCurrentRankLabel: 1名/2", Program.Screens());
         Program.Command("wait 2", false);
         Click("UIResultCount/OnClickMaskBg");
         RunUntil(() => ClientSession.Shows("UIResultCarMasterChallenge"));
+        RepInstanceResult result = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
         // The result shows no reward (a won challenge's is the slot's, from the list), and none is paid.
-        Assert.Equal(0u, m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT).copper);
+        Assert.Equal(0u, result.copper);
         Program.Command("wait 1", false);
         Assert.Equal(coins, user.CoinCount);
     }
@@ -344,7 +357,8 @@ public class RaceEventTests : IDisposable
         // Places 1, 2 and the third earn the row of the mean of 4 - place: (3 + 2 + 4 - place) / 3.
         string grade = DataConfigWorldMatch.Singleton().GetCfgInfoBySubType((uint)((9 - place) / 3)).Name;
         Assert.Contains("NameLabel: " + grade, Program.Screens());
-        Click("ShareButton");
+        // A won race also opens its achievement, which has a share button of its own.
+        Click("UIGetNewGrade/ShareButton");
 
         // The league's screen shows the grade; its weekly list ranks the player among the robots.
         RunUntil(() => ClientSession.Shows("UIWorldMatch"));
@@ -643,21 +657,19 @@ public class RaceEventTests : IDisposable
         Click("UIResultCount/OnClickMaskBg");
         RunUntil(() => ClientSession.Shows("UIResultCarTeamChallenge"));
         Program.Command("wait 0.5", false);
+        // Driven ahead of the rival to the line, the challenge is won (its block's first place) with
+        // its time, and paid the level's 500 coins (the slot list's reward for a win).
         RepInstanceResult result = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
-        bool won = result.carTeamChallengeResult.result_val == 0;
-        // A won challenge is paid the level's 500 coins (the slot list's reward for a win), a lost one nothing.
-        Assert.Equal(won ? 500u : 0u, result.copper);
-        RunUntil(() => user.CoinCount == coins + result.copper);
-        // The challenge's block: won (first place) or lost, as the screen's title says.
-        Assert.Contains("m_title_label: " + Localization.Get(won ? "RACE_RESULT_24" : "RACE_RESULT_22"), Program.Screens());
+        Assert.Equal(0, result.carTeamChallengeResult.result_val);
+        Assert.Equal(500u, result.copper);
+        RunUntil(() => user.CoinCount == coins + 500);
+        Assert.Contains("m_title_label: " + Localization.Get("RACE_RESULT_24"), Program.Screens());
+        Assert.Contains("m_Result_Tip_label: " + Localization.Get("RACE_RESULT_26"), Program.Screens());
 
-        // The screen is left, through its reward when won; the VIP row's one challenge is used.
+        // The screen is left through its reward; the VIP row's one challenge is used.
         int loads = m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH].Count;
         Click("UIResultCarTeamChallenge/OnClickMaskBg");
-        if (won)
-        {
-            Click("RewardButtonOnClick");
-        }
+        Click("RewardButtonOnClick");
         RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH].Count > loads);
         ClickTile(CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
         RunUntil(() => Program.Screens().Contains("m_LeftRaceTimesLabel: 0/1"));

@@ -13,7 +13,7 @@ using UnityEngine;
 /// instead: m_DefaultNodeCount nodes on a flat ring of radius m_DefaultRadius that starts at the
 /// map origin heading along the map's forward axis and turns right back to it, with the start
 /// points StartPos_0… (GameSceneMainGame.InitLevel) and PVP_0… (GameSceneMainPVP) laid out in pairs behind the head node,
-/// and the lap line behind them. A race
+/// the start line (GameStartLine) at the head node and the lap line behind the start points. A race
 /// scene gets this manager from GameSceneBase.Awake, before the scene reads its start points.
 /// </summary>
 public class PathCrossManager : MonoBehaviour
@@ -160,6 +160,14 @@ public class PathCrossManager : MonoBehaviour
                 RobPos.transform.localPosition = new Vector3((i % 2 == 0) ? -4f : 4f, 0f, -10f * (i / 2 + 1));
             }
         }
+        // The start line across the course at the head node, which the cars cross on leaving the grid.
+        BoxCollider StartLine = new GameObject("StartLine").AddComponent<BoxCollider>();
+        StartLine.transform.parent = transform;
+        StartLine.transform.localPosition = Vector3.zero;
+        StartLine.transform.localRotation = Quaternion.identity;
+        StartLine.isTrigger = true;
+        StartLine.size = new Vector3(60f, 10f, 4f);
+        StartLine.gameObject.AddComponent<GameStartLine>();
         CreateDefaultLapLine();
         CreateDefaultWalls();
     }
