@@ -200,7 +200,7 @@ public class RaceEventTests : IDisposable
         GameCarPlayer car = ((GameSceneMainChallengeMaster)GameSceneManager.Singleton().mCurrentLevel).m_GameCarPlayer;
 
         // The car drives the default course round to its lap line ahead of the rival, which ends the
-        // one-lap race won: first on the HUD.
+        // one-lap race won: first on the HUD and in the result, which the screen shows won.
         for (int i = 0; i < 90 && !ClientSession.Shows("UIResultCount"); i++)
         {
             Program.Command("wait 1", false);
@@ -211,6 +211,9 @@ public class RaceEventTests : IDisposable
         Click("UIResultCount/OnClickMaskBg");
         RunUntil(() => ClientSession.Shows("UIResultCarMasterChallenge"));
         RepInstanceResult result = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
+        Assert.Equal(1, result.carMasterChallengeResult.is_success);
+        Program.Command("wait 0.5", false);
+        Assert.Contains("m_title_label: " + Localization.Get("RACE_RESULT_24"), Program.Screens());
         // The result shows no reward (a won challenge's is the slot's, from the list), and none is paid.
         Assert.Equal(0u, result.copper);
         Program.Command("wait 1", false);

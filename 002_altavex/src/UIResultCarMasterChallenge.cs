@@ -108,8 +108,11 @@ public class UIResultCarMasterChallenge : UIBase
         // Time is rounded to 3 decimals through decimal to avoid float noise, e.g. 12.34567 shows
         // as 12.346.
         m_distance_label.text = (float)decimal.Round((decimal)m_Info.carPlayerInfo.mCurrentMoveTime, 3) + Localization.Get("TXT_20");
-        m_title_label.text =  Localization.Get("RACE_RESULT_22");
-        m_rank_label.text = Localization.Get("RACE_RESULT_23");
+        // A challenge the result's block reports won (is_success, as the car-team challenge's result_val)
+        // is titled won, any other failed.
+        bool won = m_Info.m_repResult.carMasterChallengeResult != null && m_Info.m_repResult.carMasterChallengeResult.is_success != 0;
+        m_title_label.text = Localization.Get(won ? "RACE_RESULT_24" : "RACE_RESULT_22");
+        m_rank_label.text = Localization.Get(won ? "RACE_RESULT_25" : "RACE_RESULT_23");
 
         Invoke("setCanClickNext", 0.2f);
     }

@@ -111,6 +111,7 @@ namespace GameServerStandIn
             bool fleetRace = mode == zenvodor.app.scene.CompetitionType.eCARTEAM_COMPETITION;
             bool madman = mode == zenvodor.app.scene.CompetitionType.eMADMAN_COMPETITION;
             bool fleetChallenge = mode == zenvodor.app.scene.CompetitionType.eCAR_TEAM_CHALL_COMPETITION;
+            bool carChallenge = mode == zenvodor.app.scene.CompetitionType.eCAR_CHALLENGE_COMPETITION;
             bool world = mode == zenvodor.app.scene.CompetitionType.eWORLD_COMPETITION && session.m_Character != null;
             if (world)
             {
@@ -124,8 +125,8 @@ namespace GameServerStandIn
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
             reply.Put((byte)1);             // is_finish
             // compition_type: a madman race's (its block: rank, add_score, add_honour), a fleet race's, a
-            // fleet challenge's, else an ordinary race
-            reply.Put((byte)(madman || fleetRace || fleetChallenge ? mode : 0));
+            // fleet or car challenge's, else an ordinary race
+            reply.Put((byte)(madman || fleetRace || fleetChallenge || carChallenge ? mode : 0));
             reply.Put(star);
             reply.Put((byte)0);             // cup_amount
             System.Collections.Generic.List<uint[]> shown = ShownRewards(mode, level, ranking, costTime, distance, bin);
@@ -138,9 +139,9 @@ namespace GameServerStandIn
             reply.Put((byte)0);             // material_amount
             reply.Put(0u);                  // material_id
             reply.Put(0u);                  // drawing_id
-            if (fleetChallenge)
+            if (fleetChallenge || carChallenge)
             {
-                PutFleetChallenge(session, reply, ranking, costTime);
+                PutChallenge(session, reply, ranking, costTime, fleetChallenge);
             }
             else
             {
@@ -159,7 +160,7 @@ namespace GameServerStandIn
                 reply.Put(fleet == null ? (byte)0 : fleet.m_Level);
                 reply.appendMargin(36);
             }
-            else if (!fleetChallenge)
+            else if (!fleetChallenge && !carChallenge)
             {
                 reply.appendMargin(madman ? 37 : 38);
             }
@@ -308,19 +309,25 @@ namespace GameServerStandIn
         /// A fleet challenge's block of the result (CarTeamChallengeResultInfo, 42 bytes):
         /// result_val (0 won: first place takes the challenged slot, 1 lost), score (the time as
         /// TimeScoreBase less the ms), src_player (the challenger), tar_player (the slot's holder
-        /// before), cur_player and cur_name[25] (its holder after the race).
+        /// before), cur_player and cur_name[25] (its holder after the race); a car challenge's
+        /// (CarMasterChallengeResultInfo and 4 bytes of padding) the same with is_success (1 won)
+        /// and no score.
         /// </summary>
-        private static void PutFleetChallenge(Session session, ByteArray reply, byte ranking, uint costTime)
+        private static void PutChallenge(Session session, ByteArray reply, byte ranking, uint costTime, bool fleet)
         {
             Character me = session.m_Character;
-            Character holder = me == null ? null : RaceModeHandlers.TeamSlotHolder(session);
+            Character holder = me == null ? null : RaceModeHandlers.SlotHolder(session, fleet);
             Character now = ranking == 1 ? me : holder;
-            reply.Put((byte)(ranking == 1 ? 0 : 1));
-            reply.Put(RaceModeHandlers.TimeScoreBase - costTime);
+            reply.Put((byte)(fleet ? (ranking == 1 ? 0 : 1) : (ranking == 1 ? 1 : 0)));
+            if (fleet)
+            {
+                reply.Put(RaceModeHandlers.TimeScoreBase - costTime);
+            }
             reply.Put(me == null ? 0u : me.m_Info.char_id);
             reply.Put(holder == null ? 0u : holder.m_Info.char_id);
             reply.Put(now == null ? 0u : now.m_Info.char_id);
             reply.Put(now == null ? string.Empty : now.m_Info.name, 25);
+            reply.appendMargin(fleet ? 0 : 4);
         }
 
         /// <summary>

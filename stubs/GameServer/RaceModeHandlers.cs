@@ -1470,16 +1470,17 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// The player holding the fleet challenge slot the session's race was entered for (null
-        /// when it is free).
+        /// The player holding the fleet (team) or car challenge slot the session's race was entered
+        /// for (null when it is free).
         /// </summary>
-        public static Character TeamSlotHolder(Session session)
+        public static Character SlotHolder(Session session, bool team)
         {
             ModeState state = StateOf(session);
             Slot slot;
             lock (s_CarSlots)
             {
-                if (state.m_TeamLevel < 0 || !TeamSlotsOf((byte)state.m_TeamLevel).TryGetValue(state.m_Condition[1], out slot))
+                if (team ? state.m_TeamLevel < 0 || !TeamSlotsOf((byte)state.m_TeamLevel).TryGetValue(state.m_Condition[1], out slot)
+                    : !SlotsOf(state.m_ChallengeCar).TryGetValue(state.m_Condition[1], out slot))
                 {
                     return null;
                 }
