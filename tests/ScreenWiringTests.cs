@@ -74,8 +74,8 @@ public class ScreenWiringTests : IDisposable
         uint before = m_Session.m_Character.m_Info.physical;
         Click("physicalButton");
         Click("UITip_Button0");
-        RunUntil(() => m_Session.m_Character.m_Info.buy_physical_count == 1);
-        Assert.True(m_Session.m_Character.m_Info.physical > before);
+        // The server counts the buy before it adds the stamina.
+        RunUntil(() => m_Session.m_Character.m_Info.buy_physical_count == 1 && m_Session.m_Character.m_Info.physical > before);
     }
 
     [Fact]
