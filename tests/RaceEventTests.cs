@@ -137,6 +137,29 @@ public class RaceEventTests : IDisposable
         RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 1);
         Assert.Equal(Localization.Get("RACE_CARTEAMCHALLENGE9"), LastTip());
         Assert.Equal(2, m_Probe.m_Got[atOnce].Count);
+
+        // Held for the reward's hour (the stand-in's clock put back), the list's level claims the
+        // slot's reward, which the list shows: the InstanceReward row's diamonds and coins.
+        Click("UITip_Button0");
+        Click("UICarChallengeParkingInterface/m_TitlePanelControl/returnButton");
+        Click("UICarChallengeRacingInterface/m_TitlePanelControl/returnButton");
+        RunUntil(() => ClientSession.Shows("UIMainInterface") && !ClientSession.Shows("UICarChallengeRacingInterface"));
+        var held = (System.Collections.IDictionary)typeof(RaceModeHandlers).GetField("s_CarSlots", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        foreach (System.Collections.IDictionary slots in held.Values)
+        {
+            foreach (object slot in slots.Values)
+            {
+                slot.GetType().GetField("m_Since").SetValue(slot, DateTime.UtcNow.AddHours(-1));
+            }
+        }
+        ClickTile(CompetitionType.eCAR_CHALLENGE_COMPETITION);
+        InstanceRewardConfigInfo row = DataConfigInstanceReward.Singleton().GetRewardConfigInfoByExType(12, 0, 20);
+        RunUntil(() => Program.Screens().Contains("m_CoinRewardLabel: " + row.RewardValue[1]));
+        Assert.Contains("m_DiaRewardLabel: " + row.RewardValue[0], Program.Screens());
+        ulong coins = user.CoinCount, diamonds = user.DiamondCount;
+        Click("1201");
+        RunUntil(() => user.CoinCount == coins + row.RewardValue[1] && user.DiamondCount == diamonds + row.RewardValue[0]);
+        Assert.Equal(Localization.Get("RACE_CLASSIC_GETREWARDSUCCESS"), LastTip());
     }
 
     [Fact]

@@ -481,29 +481,23 @@ public class RacingTests : IDisposable
         Assert.Equal(4, Player().m_Info.physical);
     }
 
-    [Fact]
-    public void OnlineRaceIsMatchedWithTheStandInsRobotRunsToItsResultAndIsPaidAndScored()
+    /// <summary>
+    /// The online tile's model button, the first grade and its race, run to UIResultOnline.
+    /// </summary>
+    private static void RaceOnline(string model, Action graded = null)
     {
-        EnterMain("online", 5);
-        m_Client.m_Server.SessionsOf(m_Account)[0].m_Character.m_Info.copper = 50000;
-        GarageHandlers.SendModification(m_Client.m_Server.SessionsOf(m_Account)[0], (uint)zenvodor.app.unit.UnitModType.UMT_copper);
-        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
-        GameSession.RunUntil(() => user.CoinCount == 50000);
-        ulong diamonds = user.DiamondCount;
         OpenMode("0/7");
-        Click("doubleModelButton", 3);
+        Click(model, 3);
         // The grade screen measures the loopback ping (below the DataSet limit) and lets the player on.
         Assert.Contains("netSpeed", Program.Screens());
+        graded?.Invoke();
         Click("button_1", 2);
         Click("okButton");
-        // The stand-in fills the room with its robot and enters the race on its own clock, after
+        // The stand-in fills the room with its robots and enters the race on its own clock, after
         // the room screen's countdown: the scripted frames run faster than that clock.
         Program.Command("wait 6", false);
         System.Threading.Thread.Sleep(6000);
         Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
-        // The grade's entry fee (PVPCost row of the double model and grade 1) is taken on entry.
-        uint fee = DataConfigPVPCost.Singleton().GetPVPCostConfigInfo(0, 1).CostValue;
-        Assert.Equal(50000 - fee, user.CoinCount);
         for (int i = 0; i < 60 && !ClientSession.Shows("UIResultCount"); i++)
         {
             Program.Command("wait 5", false);
@@ -514,13 +508,37 @@ public class RacingTests : IDisposable
         Program.Command("wait 3", false);
         Click("UIResultCount/OnClickMaskBg", 3);
         Assert.True(ClientSession.Shows("UIResultOnline"));
+    }
+
+    /// <summary>
+    /// A new character with 50000 gold coins for the online grades' entry fees.
+    /// </summary>
+    private DataUserInfo EnterOnline(string account)
+    {
+        EnterMain(account, 5);
+        m_Client.m_Server.SessionsOf(m_Account)[0].m_Character.m_Info.copper = 50000;
+        GarageHandlers.SendModification(m_Client.m_Server.SessionsOf(m_Account)[0], (uint)zenvodor.app.unit.UnitModType.UMT_copper);
+        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
+        GameSession.RunUntil(() => user.CoinCount == 50000);
+        return user;
+    }
+
+    [Fact]
+    public void OnlineRaceIsMatchedWithTheStandInsRobotRunsToItsResultAndIsPaidAndScored()
+    {
+        DataUserInfo user = EnterOnline("online");
+        ulong diamonds = user.DiamondCount;
+        PVPRewardConfigInfo row = DataConfigPVPReward.Singleton().getPvpRewardInfo(1, 1);
+        uint fee = DataConfigPVPCost.Singleton().GetPVPCostConfigInfo(0, 1).CostValue;
+        // The grade screen shows the win's reward of the row the race pays.
+        RaceOnline("doubleModelButton", () => Assert.Contains("reward_1: " + row.Reward_Value, Program.Screens()));
 
         // Paid as the result screen lists it (PVPReward row of the double model and the car's
-        // quality 1: the place's reward, the race's gold coins and a win's first-win reward) and
-        // scored (a win's Reward_Value).
+        // quality 1: the place's reward, the race's gold coins and a win's first-win reward), less
+        // the grade's entry fee (PVPCost row of the double model and grade 1), and scored (a win's
+        // Reward_Value).
         UIResultOnline screen = (UIResultOnline)UIManager.Singleton().GetCurrentUIWithName("UIResultOnline");
         int place = screen.m_Info.m_CarPlayerRank;
-        PVPRewardConfigInfo row = DataConfigPVPReward.Singleton().getPvpRewardInfo(1, 1);
         RewardElemInfo placed = new[] { row.m_No1Rewards, row.m_No2Rewards }[place - 1][0];
         Assert.Equal(50000 - fee + screen.m_Info.resultInfo.m_GoldCount + placed.value, user.CoinCount);
         Assert.Equal(1u, user.pvp_total_times);

@@ -300,14 +300,15 @@ public enum GameModeType
 }
 
 /// <summary>
-/// Online race grades shown by UIOnlineracegradeselection.
+/// The online models' PVPReward MainType, which UIOnlineracegradeselection shows: the numbering
+/// UIResultOnline.MainType pays by (1 double, 2 four, 3 diamond double, 4 diamond four).
 /// </summary>
 public enum RaceType
 {
-    ZAIXIANSAI = 0,     //在线赛
-    LIANCHUANGSAI = 1,  //连闯赛
-    T3DIAMOND = 2,
-    T4DIAMOND = 3,
+    ZAIXIANSAI = 1,     //在线赛
+    LIANCHUANGSAI = 2,  //连闯赛
+    T3DIAMOND = 3,
+    T4DIAMOND = 4,
 }
 
 public enum ECareerMapNodeType

@@ -1371,7 +1371,8 @@ namespace GameServerStandIn
         /// <summary>
         /// c2ss.ReqCarChallengeAcceptAward { car_tid } → ss2c.RepCarChallengeAwardResult {
         /// result_type (1 paid, 0 not), car_tid }: a slot of the car the character has held for
-        /// SlotRewardSeconds pays SlotRewardCopper and is given up.
+        /// SlotRewardSeconds pays the reward its list shows (UIShowCarChallengeItemInfo: the
+        /// InstanceReward row of the car's level's MainType, SubType 0 and ExType) and is given up.
         /// </summary>
         private static void OnReqCarChallengeAcceptAward(Session session, ByteArray bin)
         {
@@ -1397,7 +1398,14 @@ namespace GameServerStandIn
                     SlotsOf(car).Remove(held.m_SlotID);
                 }
             }
-            SendSlotAward(session, held != null, GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_AWARD_RESULT, (byte)(held != null ? 1 : 0), car);
+            uint mode = (uint)CompetitionType.eCAR_CHALLENGE_COMPETITION;
+            XmlElement level = GarageHandlers.Table("Instance").Find(r => GarageHandlers.UInt(r, "MainType") == mode && GarageHandlers.UInt(r, "Unlock_CarsID") == car);
+            if (held != null && level != null)
+            {
+                GarageHandlers.GrantRow(session, GarageHandlers.Table("InstanceReward").Find(r => GarageHandlers.UInt(r, "MainType") == mode && GarageHandlers.UInt(r, "SubType") == 0
+                    && GarageHandlers.UInt(r, "ExType") == GarageHandlers.UInt(level, "ExType")), "RewardType", "RewardID", "RewardValue");
+            }
+            SendSlotAward(session, false, GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_AWARD_RESULT, (byte)(held != null ? 1 : 0), car);
         }
 
         /// <summary>
@@ -1493,8 +1501,8 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// Both slot awards: a given-up slot pays SlotRewardCopper → the award result { result_type,
-        /// car_tid or slot_id }.
+        /// Both slot awards: the award result { result_type, car_tid or slot_id }; paid (a given-up
+        /// fleet slot) pays SlotRewardCopper first.
         /// </summary>
         private static void SendSlotAward(Session session, bool paid, uint header, byte result, uint id)
         {
