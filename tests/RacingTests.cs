@@ -554,6 +554,17 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
+    public void OnlineSixCarModelIsOpenAndRacedToItsResult()
+    {
+        DataUserInfo user = EnterOnline("online6");
+        // The stand-in opens the online activity (ACTIVITY_TYPE_PVP) the model checks: its room
+        // holds the player and three robots, all placed on the result screen.
+        RaceOnline("sixModelButton");
+        Assert.Contains("m_PlayerName: [ffffff]AI 3", Program.Screens());
+        Assert.Equal(1u, user.pvp_total_times);
+    }
+
+    [Fact]
     public void RelayRaceNeedsThreeCarsAndRunsThemToItsResult()
     {
         EnterMain("relay", 5);

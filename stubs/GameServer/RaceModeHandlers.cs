@@ -164,6 +164,7 @@ namespace GameServerStandIn
             zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_MADMAN,
             zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_BIG_LEAGUE,
             zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_WORLD_LEAGUE,
+            zenvodor.app.activity.ActivityType.ACTIVITY_TYPE_PVP,
         };
 
         /// <summary>
