@@ -482,9 +482,10 @@ public class RacingTests : IDisposable
     }
 
     /// <summary>
-    /// The online tile's model button, the first grade and its race, run to UIResultOnline.
+    /// The online tile's model button, the first grade and its race (the racing input given once
+    /// its start has counted down), run to UIResultOnline.
     /// </summary>
-    private static void RaceOnline(string model, Action graded = null)
+    private static void RaceOnline(string model, Action graded = null, Action racing = null)
     {
         OpenMode("0/7");
         Click(model, 3);
@@ -498,6 +499,8 @@ public class RacingTests : IDisposable
         Program.Command("wait 6", false);
         System.Threading.Thread.Sleep(6000);
         Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        Program.Command("wait 5", false);
+        racing?.Invoke();
         for (int i = 0; i < 60 && !ClientSession.Shows("UIResultCount"); i++)
         {
             Program.Command("wait 5", false);
@@ -527,23 +530,21 @@ public class RacingTests : IDisposable
     public void OnlineRaceIsMatchedWithTheStandInsRobotRunsToItsResultAndIsPaidAndScored()
     {
         DataUserInfo user = EnterOnline("online");
-        ulong diamonds = user.DiamondCount;
-        PVPRewardConfigInfo row = DataConfigPVPReward.Singleton().getPvpRewardInfo(1, 1);
-        uint fee = DataConfigPVPCost.Singleton().GetPVPCostConfigInfo(0, 1).CostValue;
-        // The grade screen shows the win's reward of the row the race pays.
-        RaceOnline("doubleModelButton", () => Assert.Contains("reward_1: " + row.Reward_Value, Program.Screens()));
-
-        // Paid as the result screen lists it (PVPReward row of the double model and the car's
-        // quality 1: the place's reward, the race's gold coins and a win's first-win reward), less
-        // the grade's entry fee (PVPCost row of the double model and grade 1), and scored (a win's
-        // Reward_Value).
-        UIResultOnline screen = (UIResultOnline)UIManager.Singleton().GetCurrentUIWithName("UIResultOnline");
-        int place = screen.m_Info.m_CarPlayerRank;
-        RewardElemInfo placed = new[] { row.m_No1Rewards, row.m_No2Rewards }[place - 1][0];
-        Assert.Equal(50000 - fee + screen.m_Info.resultInfo.m_GoldCount + placed.value, user.CoinCount);
-        Assert.Equal(1u, user.pvp_total_times);
-        Assert.Equal(place == 1 ? row.Reward_Value : 0, user.pvp_score);
-        Assert.Equal(diamonds + (place == 1 ? row.m_firstWinRewards[0].value : 0), user.DiamondCount);
+        // The settings' control page picks the touch steering.
+        Click("settingButton");
+        Click("Control/m_Child/2/ClickIcon");
+        Click("UIGameSettingMainUI/m_TitlePanelControl/returnButton");
+        // The grade screen shows the win's reward of the row the race pays; the wheel held over
+        // takes the ring's inside line, ahead of the robot, which reports its finish after the player's.
+        RaceOnline("doubleModelButton", () => Assert.Contains("reward_1: " + PvpRow().Reward_Value, Program.Screens()), () =>
+        {
+            Click("OnClickRightArrow", 0);
+            Program.Command("type mRightControlBar 0.95", false);
+        });
+        // Placed first, paid and scored as won (a win's first-win reward and Reward_Value).
+        AssertOnlinePaid(user, 1, PvpRow().m_No1Rewards[0].value);
+        Assert.Equal(PvpRow().Reward_Value, user.pvp_score);
+        Assert.Equal((ulong)PvpRow().m_firstWinRewards[0].value, user.DiamondCount);
 
         // Its rows flip in, the player's and the robot's, then its reward button shows the reward.
         Assert.Contains("m_PlayerName: [fff681]" + DataUserManager.Singleton().GetUserInfo().UserName, Program.Screens());
@@ -551,6 +552,39 @@ public class RacingTests : IDisposable
         Assert.Contains("Label: " + Localization.Get("RACE_RESULT_46"), Program.Screens());
         Click("OnGetRewardButtonClicked");
         Assert.True(ClientSession.Shows("UIResultCareerReward"));
+    }
+
+    /// <summary>
+    /// The PVPReward row of the double model and car quality 1 that the online race pays.
+    /// </summary>
+    private static PVPRewardConfigInfo PvpRow()
+    {
+        return DataConfigPVPReward.Singleton().getPvpRewardInfo(1, 1);
+    }
+
+    /// <summary>
+    /// The result screen places the player so, and the race was paid as it lists: the place's
+    /// reward and the race's gold coins, less the grade's entry fee (PVPCost row of the double
+    /// model and grade 1).
+    /// </summary>
+    private void AssertOnlinePaid(DataUserInfo user, int place, uint placed)
+    {
+        UIResultOnline screen = (UIResultOnline)UIManager.Singleton().GetCurrentUIWithName("UIResultOnline");
+        Assert.Equal(place, screen.m_Info.m_CarPlayerRank);
+        uint fee = DataConfigPVPCost.Singleton().GetPVPCostConfigInfo(0, 1).CostValue;
+        Assert.Equal(50000 - fee + screen.m_Info.resultInfo.m_GoldCount + placed, user.CoinCount);
+        Assert.Equal(1u, user.pvp_total_times);
+    }
+
+    [Fact]
+    public void OnlineRaceLostToTheRobotIsPlacedAndPaidAsLost()
+    {
+        DataUserInfo user = EnterOnline("onlinelost");
+        // The brake held all race: the robot, driving the ring, finishes and reports first.
+        RaceOnline("doubleModelButton", null, () => Click("OnClickSpace", 0));
+        AssertOnlinePaid(user, 2, PvpRow().m_No2Rewards[0].value);
+        Assert.Equal(0u, user.pvp_win_times);
+        Assert.Equal(0UL, user.DiamondCount);
     }
 
     [Fact]
