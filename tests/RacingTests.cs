@@ -543,29 +543,26 @@ public class RacingTests : IDisposable
         Assert.Equal(4, Player().m_Info.physical);
     }
 
-    [Fact]
-    public void OnlineRaceIsMatchedWithTheStandInsRobotRunsToItsResultAndIsPaidAndScored()
+    /// <summary>
+    /// The online tile's model button, the first grade and its race (the racing input given once
+    /// its start has counted down), run to UIResultOnline.
+    /// </summary>
+    private static void RaceOnline(string model, Action graded = null, Action racing = null)
     {
-        EnterMain("online", 5);
-        m_Client.m_Server.SessionsOf(m_Account)[0].m_Character.m_Info.copper = 50000;
-        GarageHandlers.SendModification(m_Client.m_Server.SessionsOf(m_Account)[0], (uint)zenvodor.app.unit.UnitModType.UMT_copper);
-        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
-        GameSession.RunUntil(() => user.CoinCount == 50000);
-        ulong diamonds = user.DiamondCount;
         OpenMode("0/7");
-        Click("doubleModelButton", 3);
+        Click(model, 3);
         // The grade screen measures the loopback ping (below the DataSet limit) and lets the player on.
         Assert.Contains("netSpeed", Program.Screens());
+        graded?.Invoke();
         Click("button_1", 2);
         Click("okButton");
-        // The stand-in fills the room with its robot and enters the race on its own clock, after
+        // The stand-in fills the room with its robots and enters the race on its own clock, after
         // the room screen's countdown: the scripted frames run faster than that clock.
         Program.Command("wait 6", false);
         System.Threading.Thread.Sleep(6000);
         Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
-        // The grade's entry fee (PVPCost row of the double model and grade 1) is taken on entry.
-        uint fee = DataConfigPVPCost.Singleton().GetPVPCostConfigInfo(0, 1).CostValue;
-        Assert.Equal(50000 - fee, user.CoinCount);
+        Program.Command("wait 5", false);
+        racing?.Invoke();
         for (int i = 0; i < 60 && !ClientSession.Shows("UIResultCount"); i++)
         {
             Program.Command("wait 5", false);
@@ -576,18 +573,40 @@ public class RacingTests : IDisposable
         Program.Command("wait 3", false);
         Click("UIResultCount/OnClickMaskBg", 3);
         Assert.True(ClientSession.Shows("UIResultOnline"));
+    }
 
-        // Paid as the result screen lists it (PVPReward row of the double model and the car's
-        // quality 1: the place's reward, the race's gold coins and a win's first-win reward) and
-        // scored (a win's Reward_Value).
-        UIResultOnline screen = (UIResultOnline)UIManager.Singleton().GetCurrentUIWithName("UIResultOnline");
-        int place = screen.m_Info.m_CarPlayerRank;
-        PVPRewardConfigInfo row = DataConfigPVPReward.Singleton().getPvpRewardInfo(1, 1);
-        RewardElemInfo placed = new[] { row.m_No1Rewards, row.m_No2Rewards }[place - 1][0];
-        Assert.Equal(50000 - fee + screen.m_Info.resultInfo.m_GoldCount + placed.value, user.CoinCount);
-        Assert.Equal(1u, user.pvp_total_times);
-        Assert.Equal(place == 1 ? row.Reward_Value : 0, user.pvp_score);
-        Assert.Equal(diamonds + (place == 1 ? row.m_firstWinRewards[0].value : 0), user.DiamondCount);
+    /// <summary>
+    /// A new character with 50000 gold coins for the online grades' entry fees.
+    /// </summary>
+    private DataUserInfo EnterOnline(string account)
+    {
+        EnterMain(account, 5);
+        m_Client.m_Server.SessionsOf(m_Account)[0].m_Character.m_Info.copper = 50000;
+        GarageHandlers.SendModification(m_Client.m_Server.SessionsOf(m_Account)[0], (uint)zenvodor.app.unit.UnitModType.UMT_copper);
+        DataUserInfo user = DataUserManager.Singleton().GetUserInfo();
+        GameSession.RunUntil(() => user.CoinCount == 50000);
+        return user;
+    }
+
+    [Fact]
+    public void OnlineRaceIsMatchedWithTheStandInsRobotRunsToItsResultAndIsPaidAndScored()
+    {
+        DataUserInfo user = EnterOnline("online");
+        // The settings' control page picks the touch steering.
+        Click("settingButton");
+        Click("Control/m_Child/2/ClickIcon");
+        Click("UIGameSettingMainUI/m_TitlePanelControl/returnButton");
+        // The grade screen shows the win's reward of the row the race pays; the wheel held over
+        // takes the ring's inside line, ahead of the robot, which reports its finish after the player's.
+        RaceOnline("doubleModelButton", () => Assert.Contains("reward_1: " + PvpRow().Reward_Value, Program.Screens()), () =>
+        {
+            Click("OnClickRightArrow", 0);
+            Program.Command("type mRightControlBar 0.95", false);
+        });
+        // Placed first, paid and scored as won (a win's first-win reward and Reward_Value).
+        AssertOnlinePaid(user, 1, PvpRow().m_No1Rewards[0].value);
+        Assert.Equal(PvpRow().Reward_Value, user.pvp_score);
+        Assert.Equal((ulong)PvpRow().m_firstWinRewards[0].value, user.DiamondCount);
 
         // Its rows flip in, the player's and the robot's, then its reward button shows the reward.
         Assert.Contains("m_PlayerName: [fff681]" + DataUserManager.Singleton().GetUserInfo().UserName, Program.Screens());
@@ -595,6 +614,50 @@ public class RacingTests : IDisposable
         Assert.Contains("Label: " + Localization.Get("RACE_RESULT_46"), Program.Screens());
         Click("OnGetRewardButtonClicked");
         Assert.True(ClientSession.Shows("UIResultCareerReward"));
+    }
+
+    /// <summary>
+    /// The PVPReward row of the double model and car quality 1 that the online race pays.
+    /// </summary>
+    private static PVPRewardConfigInfo PvpRow()
+    {
+        return DataConfigPVPReward.Singleton().getPvpRewardInfo(1, 1);
+    }
+
+    /// <summary>
+    /// The result screen places the player so, and the race was paid as it lists: the place's
+    /// reward and the race's gold coins, less the grade's entry fee (PVPCost row of the double
+    /// model and grade 1).
+    /// </summary>
+    private void AssertOnlinePaid(DataUserInfo user, int place, uint placed)
+    {
+        UIResultOnline screen = (UIResultOnline)UIManager.Singleton().GetCurrentUIWithName("UIResultOnline");
+        Assert.Equal(place, screen.m_Info.m_CarPlayerRank);
+        uint fee = DataConfigPVPCost.Singleton().GetPVPCostConfigInfo(0, 1).CostValue;
+        Assert.Equal(50000 - fee + screen.m_Info.resultInfo.m_GoldCount + placed, user.CoinCount);
+        Assert.Equal(1u, user.pvp_total_times);
+    }
+
+    [Fact]
+    public void OnlineRaceLostToTheRobotIsPlacedAndPaidAsLost()
+    {
+        DataUserInfo user = EnterOnline("onlinelost");
+        // The brake held all race: the robot, driving the ring, finishes and reports first.
+        RaceOnline("doubleModelButton", null, () => Click("OnClickSpace", 0));
+        AssertOnlinePaid(user, 2, PvpRow().m_No2Rewards[0].value);
+        Assert.Equal(0u, user.pvp_win_times);
+        Assert.Equal(0UL, user.DiamondCount);
+    }
+
+    [Fact]
+    public void OnlineSixCarModelIsOpenAndRacedToItsResult()
+    {
+        DataUserInfo user = EnterOnline("online6");
+        // The stand-in opens the online activity (ACTIVITY_TYPE_PVP) the model checks: its room
+        // holds the player and three robots, all placed on the result screen.
+        RaceOnline("sixModelButton");
+        Assert.Contains("m_PlayerName: [ffffff]AI 3", Program.Screens());
+        Assert.Equal(1u, user.pvp_total_times);
     }
 
     [Fact]
