@@ -344,6 +344,12 @@ public class RacingTests : IDisposable
         Click("m_itemMater/OnClickBtnOverNow", 2);
         Assert.Contains("m_MessageLabel: SHOP 0", Program.Screens());
         Assert.Equal(1u, Player().m_Info.gold);
+        // The second race takes the diamond its item shows.
+        Click("UITip_Button0");
+        Click("m_itemMater/OnClickItem");
+        Click("UICareerRacingPreparation_StartButton");
+        RaceToResult("UIGlodenRacingInterface");
+        Assert.Equal(0u, Player().m_Info.gold);
     }
 
     [Fact]

@@ -8,7 +8,7 @@ using UnityEngine;
 /// activates it and calls ShowUI(pSender). EVENT_UI_HIDE_UI
 /// (name) calls HideUI. Showing a new screen does not hide the others; showing again a screen that
 /// others were shown over (a return to the screen they came from) hides those others, except the
-/// main interface, as showing the main interface hides nothing. The current screen is the one
+/// main interface and those shown in the same frame, as showing the main interface hides nothing. The current screen is the one
 /// shown last that is still shown.
 /// Tips (EVENT_UI_SHOW_UITIP) get one UITip each, so a tip can open over another; the tip closes
 /// when one of its buttons is clicked, or by its tag.
@@ -204,7 +204,8 @@ public class UIManager : Controller
         int vIndex = vName == GlobalConst.UIMainInterface ? -1 : m_ShowList.IndexOf(vUI);
         foreach (UIBase vOver in vIndex < 0 ? new List<UIBase>() : m_ShowList.GetRange(vIndex + 1, m_ShowList.Count - vIndex - 1))
         {
-            if (vOver.name != GlobalConst.UIMainInterface)
+            // A screen shown in this frame (the one whose show brings this one again) stays.
+            if (vOver.name != GlobalConst.UIMainInterface && !(m_ShownFrame == Time.frameCount && m_ShownInFrame.Contains(vOver)))
             {
                 OnHandleHideUI(vOver.name);
             }

@@ -416,8 +416,8 @@ namespace GameServerStandIn
         /// <summary>
         /// Called by RaceHandlers for each ReqCalcInstanceResult once it has read instance_type_idx,
         /// cost_time, total_distance and ranking (bin stands at drift_distance): keeps the race as
-        /// the character's best on the level, counts the entry, takes a challenge slot won with
-        /// rank 1, and answers a classic race with RepClassicalInstnaceResultList.
+        /// the character's best on the level, counts the entry (taking a gold or material race's
+        /// TakeEntryCost), takes a challenge slot won with rank 1, and answers a classic race with RepClassicalInstnaceResultList.
         /// </summary>
         public static void Record(Session session, uint instance, uint costTime, uint distance, byte ranking, uint copper, byte star, ByteArray bin)
         {
@@ -444,6 +444,7 @@ namespace GameServerStandIn
             Array.Copy(state.m_Condition, result.m_Condition, 3);
             List<RaceResult> before = Ranked(SameLevel(result));
 
+            uint runsBefore = 0;
             lock (s_Results)
             {
                 RaceResult best = s_Results.Find(r => r.m_CharID == result.m_CharID && r.m_Scene == instance);
@@ -453,7 +454,7 @@ namespace GameServerStandIn
                 }
                 else
                 {
-                    best.m_Runs++;
+                    runsBefore = best.m_Runs++;
                     best.m_Star = result.m_Star = Math.Max(best.m_Star, star);
                     if (Score(result) > Score(best))
                     {
@@ -477,6 +478,7 @@ namespace GameServerStandIn
                         System.BitConverter.GetBytes(session.m_Character.m_Info.world_comp_join_times));
                 }
             }
+            TakeEntryCost(session, result.m_Mode, runsBefore);
             if (ranking == 1)
             {
                 TakeSlot(session, state, result);
@@ -1102,6 +1104,22 @@ namespace GameServerStandIn
             reply.Put(type);
             reply.Put((byte)result);
             session.Send(reply);
+        }
+
+        /// <summary>
+        /// A gold or material race's entry cost, as its item shows it (UIGlodenRacingItemGold,
+        /// UIGlodenRacingItemMaterial): CostValue of the GoldRace (MaterialRace) row of the level's
+        /// races run before, in gold coins for CostID 1 (the material item's 4), in diamonds for 2 (3).
+        /// </summary>
+        private static void TakeEntryCost(Session session, CompetitionType mode, uint runs)
+        {
+            bool gold = mode == CompetitionType.eGOLD_COMPETITION;
+            XmlElement row = gold || mode == CompetitionType.eMATERIAL_COMPETITION ? GarageHandlers.Row(gold ? "GoldRace" : "MaterialRace", gold ? "Times" : "Count", runs) : null;
+            uint costID = row == null ? 0 : GarageHandlers.UInt(row, "CostID");
+            if (costID == (gold ? 1u : 4u) || costID == (gold ? 2u : 3u))
+            {
+                GarageHandlers.Spend(session, costID == (gold ? 1u : 4u) ? (uint)UnitModType.UMT_copper : (uint)UnitModType.UMT_gold, GarageHandlers.UInt(row, "CostValue"));
+            }
         }
 
         /// <summary>
