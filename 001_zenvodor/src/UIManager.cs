@@ -8,8 +8,8 @@ using UnityEngine;
 /// activates it and calls ShowUI(pSender). EVENT_UI_HIDE_UI
 /// (name) calls HideUI. Showing a new screen does not hide the others; showing again a screen that
 /// others were shown over (a return to the screen they came from) hides those others, except the
-/// main interface and those shown in the same frame, as showing the main interface hides nothing. The current screen is the one
-/// shown last that is still shown.
+/// main interface and those shown in the same frame, as showing the main interface hides nothing.
+/// The current screen is the one shown last that is still shown.
 /// Tips (EVENT_UI_SHOW_UITIP) get one UITip each, so a tip can open over another; the tip closes
 /// when one of its buttons is clicked, or by its tag.
 /// </summary>
@@ -180,6 +180,11 @@ public class UIManager : Controller
     private List<UIBase> m_ShownInFrame = new List<UIBase>();
     private int m_ShownFrame = -1;
 
+    private bool IsShownThisFrame(UIBase vUI)
+    {
+        return m_ShownFrame == Time.frameCount && m_ShownInFrame.Contains(vUI);
+    }
+
     private object OnHandleShowUI(object pSender)
     {
         string vName = pSender as string;
@@ -202,12 +207,15 @@ public class UIManager : Controller
         }
         PruneShowList();
         int vIndex = vName == GlobalConst.UIMainInterface ? -1 : m_ShowList.IndexOf(vUI);
-        foreach (UIBase vOver in vIndex < 0 ? new List<UIBase>() : m_ShowList.GetRange(vIndex + 1, m_ShowList.Count - vIndex - 1))
+        if (vIndex >= 0)
         {
-            // A screen shown in this frame (the one whose show brings this one again) stays.
-            if (vOver.name != GlobalConst.UIMainInterface && !(m_ShownFrame == Time.frameCount && m_ShownInFrame.Contains(vOver)))
+            foreach (UIBase vOver in m_ShowList.GetRange(vIndex + 1, m_ShowList.Count - vIndex - 1))
             {
-                OnHandleHideUI(vOver.name);
+                // A screen shown in this frame (the one whose show brings this one again) stays.
+                if (vOver.name != GlobalConst.UIMainInterface && !IsShownThisFrame(vOver))
+                {
+                    OnHandleHideUI(vOver.name);
+                }
             }
         }
         m_ShowList.Remove(vUI);
@@ -255,13 +263,12 @@ public class UIManager : Controller
     /// </summary>
     private object OnHandleSceneWillLoad(object pSender)
     {
-        bool vLeavingRace = GameSceneManager.Singleton() != null && GameSceneManager.Singleton().mCurrentLevel is GameSceneMainGame;
+        bool vLeavingRace = IsInRace();
         PruneShowList();
         m_ShownBeforeLoad = vLeavingRace ? new List<UIBase>() : new List<UIBase>(m_ShowList);
         foreach (UIBase vUI in new List<UIBase>(m_UIMap.Values))
         {
-            bool vShownNow = m_ShownFrame == Time.frameCount && m_ShownInFrame.Contains(vUI);
-            if (vUI == null || vUI == m_Showing || vUI.name == GlobalConst.UIMainInterface || (!vUI.IsHide && (!vLeavingRace || vShownNow)))
+            if (vUI == null || vUI == m_Showing || vUI.name == GlobalConst.UIMainInterface || (!vUI.IsHide && (!vLeavingRace || IsShownThisFrame(vUI))))
             {
                 continue;
             }
@@ -272,16 +279,26 @@ public class UIManager : Controller
         return null;
     }
 
+    /// <summary>
+    /// Screens shown when a level began to load, other than on leaving a race.
+    /// </summary>
     private List<UIBase> m_ShownBeforeLoad = new List<UIBase>();
+
+    private static bool IsInRace()
+    {
+        return GameSceneManager.Singleton() != null && GameSceneManager.Singleton().mCurrentLevel is GameSceneMainGame;
+    }
 
     private object OnHandleInitLevelFinish(object pSender)
     {
-        bool vInRace = GameSceneManager.Singleton() != null && GameSceneManager.Singleton().mCurrentLevel is GameSceneMainGame;
-        foreach (UIBase vUI in m_ShownBeforeLoad)
+        if (IsInRace())
         {
-            if (vInRace && vUI != null && !vUI.IsHide && vUI.name != GlobalConst.UIMainInterface)
+            foreach (UIBase vUI in m_ShownBeforeLoad)
             {
-                OnHandleHideUI(vUI.name);
+                if (vUI != null && !vUI.IsHide && vUI.name != GlobalConst.UIMainInterface)
+                {
+                    OnHandleHideUI(vUI.name);
+                }
             }
         }
         m_ShownBeforeLoad.Clear();

@@ -1115,11 +1115,24 @@ namespace GameServerStandIn
         {
             bool gold = mode == CompetitionType.eGOLD_COMPETITION;
             XmlElement row = gold || mode == CompetitionType.eMATERIAL_COMPETITION ? GarageHandlers.Row(gold ? "GoldRace" : "MaterialRace", gold ? "Times" : "Count", runs) : null;
-            uint costID = row == null ? 0 : GarageHandlers.UInt(row, "CostID");
-            if (costID == (gold ? 1u : 4u) || costID == (gold ? 2u : 3u))
+            uint unit = row == null ? 0 : EntryCostUnit(gold, GarageHandlers.UInt(row, "CostID"));
+            if (unit != 0)
             {
-                GarageHandlers.Spend(session, costID == (gold ? 1u : 4u) ? (uint)UnitModType.UMT_copper : (uint)UnitModType.UMT_gold, GarageHandlers.UInt(row, "CostValue"));
+                GarageHandlers.Spend(session, unit, GarageHandlers.UInt(row, "CostValue"));
             }
+        }
+
+        /// <summary>
+        /// The money a GoldRace (MaterialRace) row's CostID names as its item reads it: gold coins
+        /// for 1 (the material item's 4), diamonds for 2 (3); 0 for an id the item shows no cost for.
+        /// </summary>
+        private static uint EntryCostUnit(bool gold, uint costID)
+        {
+            if (costID == (gold ? 1u : 4u))
+            {
+                return (uint)UnitModType.UMT_copper;
+            }
+            return costID == (gold ? 2u : 3u) ? (uint)UnitModType.UMT_gold : 0;
         }
 
         /// <summary>
@@ -1144,8 +1157,7 @@ namespace GameServerStandIn
                 entry = entry == null || at <= best.m_Runs && GarageHandlers.UInt(entry, count) < at ? row : entry;
             }
             uint cost = sweep == null ? 0 : GarageHandlers.UInt(sweep, "FinCostValue");
-            uint costID = entry == null ? 0 : GarageHandlers.UInt(entry, "CostID");
-            return cost + (costID == (gold ? 1u : 3u) || costID == (gold ? 2u : 4u) ? GarageHandlers.UInt(entry, "CostValue") : 0);
+            return cost + (entry != null && EntryCostUnit(gold, GarageHandlers.UInt(entry, "CostID")) != 0 ? GarageHandlers.UInt(entry, "CostValue") : 0);
         }
 
         /// <summary>
