@@ -729,10 +729,13 @@ public class RaceEventTests : IDisposable
         Click("UIResultCarTeamChallenge/OnClickMaskBg");
         Click("RewardButtonOnClick");
         RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH].Count > loads);
+        int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
         ClickTile(CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
         RunUntil(() => Program.Screens().Contains("m_LeftRaceTimesLabel: 0/1"));
 
-        // The list's return asks for the main scene, whose answer closes the list.
+        // Once the list's scene is entered (its mask stops the player before), the list's return
+        // asks for the main scene, whose answer closes the list.
+        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered);
         Click("UICarTeamChallengeRacingInterface/m_TitlePanelControl/returnButton");
         RunUntil(() => !ClientSession.Shows("UICarTeamChallengeRacingInterface"));
     }
