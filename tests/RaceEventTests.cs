@@ -175,8 +175,9 @@ public class RaceEventTests : IDisposable
         Assert.Contains("m_DiaRewardLabel: " + row.RewardValue[0], Program.Screens());
         ulong coins = user.CoinCount, diamonds = user.DiamondCount;
         Click("1201");
-        RunUntil(() => user.CoinCount == coins + row.RewardValue[1] && user.DiamondCount == diamonds + row.RewardValue[0]);
-        Assert.Equal(Localization.Get("RACE_CLASSIC_GETREWARDSUCCESS"), LastTip());
+        // The stand-in pays before it answers the claim, whose answer brings the tip.
+        RunUntil(() => user.CoinCount == coins + row.RewardValue[1] && user.DiamondCount == diamonds + row.RewardValue[0]
+            && LastTip() == Localization.Get("RACE_CLASSIC_GETREWARDSUCCESS"));
     }
 
     [Fact]
