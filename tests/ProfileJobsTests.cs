@@ -161,8 +161,8 @@ public class ProfileJobsTests : IDisposable
         // slides out and is sorted in again, last ("c").
         ulong coins = Held("e48f").copper;
         Do("click a0/OnClickDraw");
-        RunUntil(() => Held("e48f").copper == coins + 100);
-        Assert.Contains("IntroLabel: Win 20 races", Program.Screens());
+        // The stand-in pays before it answers the claim, whose answer moves the row on.
+        RunUntil(() => Held("e48f").copper == coins + 100 && Program.Screens().Contains("IntroLabel: Win 20 races"));
         Do("click a0/OnClickDraw", "wait 1", "click c0/OnClickDraw", "wait 0.5");
         Assert.Equal("c0", row.name);
         Assert.Equal(coins + 200, Held("e48f").copper);
