@@ -492,11 +492,23 @@ public class GarageJobsTests : IDisposable
         Opened("UIGirlInfoPanel");
         Click("UIGirlInfoPanel/OnClickSetCurrent");
         RunUntil(() => girls.m_selMainID == girl.MainID);
+        Assert.False(ClientSession.Shows("UINewGirlOpen"));
         Click("UIGirlInfoPanel/OnClickUp");
         Opened("UIGirlSendRose");
         Click("UIGirlSendRose/OnClickSend");
         RunUntil(() => girls.GetGirlInfo(girl.MainID).id == girl.NextModelID);
         Assert.Equal(0, ItemDataManager.Instance.GetHasItemCount(girl.LevelupID));
+        // Neither brought the new-girl pop-up; the girl screens stay.
+        Assert.False(ClientSession.Shows("UINewGirlOpen"));
+        Assert.True(ClientSession.Shows("UIGirl") && ClientSession.Shows("UIGirlInfoPanel"));
+
+        // The second girl unlocked with the page open does; its OK shows her in the list.
+        GiveMoney(DataConfigModel.Singleton().GetModelConfigInfo(100201).ActiveValue, 0);
+        Click("Girl1");
+        Opened("UINewGirlOpen");
+        Click("UINewGirlOpen/OnClickCheck");
+        Assert.False(ClientSession.Shows("UINewGirlOpen"));
+        Assert.True(ClientSession.Shows("UIGirl"));
     }
 
     [Fact]
@@ -624,6 +636,11 @@ public class GarageJobsTests : IDisposable
         Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<UIPackItem>(), i => i.info != null && i.info.id == 20011);
         Click("UIPack/m_TitlePanelControl/returnButton");
         Assert.False(ClientSession.Shows("UIPack"));
+        // The empty slot's refit button tips that no part is fitted; a click closes the tip.
+        Click("UIUpdateCarInterface/UIMainInterface_CarModificationButton");
+        Assert.True(Tip("PART_30"));
+        Click("UITip_Button0");
+        Assert.DoesNotContain("UITip (UITip)", Program.Screens());
         Click("m_InitNode/Item_3");
         Opened("UIPack");
         string turbo = PackCell(20011);

@@ -70,7 +70,8 @@ public class UITip : UIBase
         {
             m_Panel.depth = m_Info.m_Depth;
         }
-        string[] vHints = m_Info.m_HintArray ?? new string[0];
+        // A tip given no labels gets the one acknowledge button TipManager.ShowTip gives such a tip.
+        string[] vHints = m_Info.m_HintArray ?? new string[] { Localization.Get(GlobalLanguage.COMMON_KNOW, true) };
         for (int i = 0; i < vHints.Length; i++)
         {
             GameObject vButton = GetButton(i);

@@ -1356,11 +1356,15 @@ namespace GameServerStandIn
             return true;
         }
 
-        private static void SendGirlOptResult(Session session, ECarGirlOptResult result, uint girlID)
+        /// <summary>
+        /// ss2c.NotifyCarGirlOptResult { result, new_girl_id }: newGirlID is the girl the operation
+        /// unlocked (an activation), else 0, as the client opens its new-girl pop-up for it.
+        /// </summary>
+        private static void SendGirlOptResult(Session session, ECarGirlOptResult result, uint newGirlID)
         {
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_CAR_GIRL_OPT_RESULT);
             reply.Put((byte)result);
-            reply.Put(girlID);
+            reply.Put(newGirlID);
             session.Send(reply);
         }
 
@@ -1421,7 +1425,7 @@ namespace GameServerStandIn
                     state.m_CurGirl = GirlMainID(girlID);
                 }
             }
-            SendGirlOptResult(session, owned ? ECarGirlOptResult.ECarGirl_Opt_Succed : ECarGirlOptResult.ECarGirl_Opt_Not_Exist_ID, girlID);
+            SendGirlOptResult(session, owned ? ECarGirlOptResult.ECarGirl_Opt_Succed : ECarGirlOptResult.ECarGirl_Opt_Not_Exist_ID, 0);
             if (owned)
             {
                 SendGirlList(session, state, OptResultType.CarGirl_Update);
@@ -1470,12 +1474,12 @@ namespace GameServerStandIn
             }
             if (girl == null)
             {
-                SendGirlOptResult(session, ECarGirlOptResult.ECarGirl_Opt_Not_Exist_ID, girlID);
+                SendGirlOptResult(session, ECarGirlOptResult.ECarGirl_Opt_Not_Exist_ID, 0);
                 return;
             }
             if (roses == 0 || rose == null || rose.m_Count < roses)
             {
-                SendGirlOptResult(session, ECarGirlOptResult.ECarGirl_Opt_Req_Param_Error, girlID);
+                SendGirlOptResult(session, ECarGirlOptResult.ECarGirl_Opt_Req_Param_Error, 0);
                 return;
             }
             TakeItem(session, state, rose, roses, ItemAction.ITEM_ACTION_USE);
@@ -1493,7 +1497,7 @@ namespace GameServerStandIn
                     levelUp = true;
                 }
             }
-            SendGirlOptResult(session, levelUp ? ECarGirlOptResult.ECarGirl_Opt_Req_UpLevel_Suceed : ECarGirlOptResult.ECarGirl_Opt_Succed, girlID);
+            SendGirlOptResult(session, levelUp ? ECarGirlOptResult.ECarGirl_Opt_Req_UpLevel_Suceed : ECarGirlOptResult.ECarGirl_Opt_Succed, 0);
             SendGirlList(session, state, levelUp ? OptResultType.CarGirl_UpLevel : OptResultType.CarGirl_Update);
         }
         #endregion
