@@ -153,6 +153,10 @@ public class ProfileJobsTests : IDisposable
         RunUntil(() => ClientSession.Shows("UIGetAchievement"));
         Do("click OnClickOKButton");
         RunUntil(() => ClientSession.Shows("Main_UIProfile"));
+        // The cup's stages seen first (the honour page) leave the rows at their own current stage.
+        Do("click honor0");
+        RunUntil(() => ClientSession.Shows("UIHonor"));
+        Do("click OnClickExit", "click Tab1", "click Tab4");
         GameObject row = GameObject.Find("Pages/UIProfileAchievement/m_grid/a0");
         Assert.Contains("IntroLabel: Win 10 races", Program.Screens());
         Assert.Contains("IntroLabel: Win 10 gold coins in races", Program.Screens());

@@ -102,6 +102,9 @@ public class UIProfileAchievement : Controller
                 // stage not yet passed.
                 if (data.Elem.drawAwardFlag <= cfg.Progress)//已经领到最新的，但又没完成后面的，比如：连续23天已领取，但是25天任务未完成
                 {
+                    // The record is shared with the honour page, which leaves it on the stage it
+                    // drew last: the row goes back to the achievement's current stage.
+                    data.Config = DataAchievementInfo.GetCurConfig(data.Elem);
                     m_ShowList.Add(data);
                     m_InfoDic[cfg.MainType] = data;
                 }
