@@ -597,6 +597,7 @@ public class RaceEventTests : IDisposable
         RunUntil(() => ClientSession.Shows("UIResultDistanceChallenge"));
         Program.Command("wait 0.5", false);
         int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
+        string metres = System.Text.RegularExpressions.Regex.Match(Program.Screens(), @"m_distanceLabel_1: (\d+)").Groups[1].Value;
         Click("UIResultDistanceChallenge/OnClickMaskBg");
         CollectShownReward(user, coins);
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered && ClientSession.Shows("UIDistanceChallengeInterface"));
@@ -615,6 +616,14 @@ public class RaceEventTests : IDisposable
             }
         }
         Click("UIDistanceChallengeInterface/m_TitlePanelControl/returnButton");
+
+        // With the sponsor activity open (as its DataSet row opens it), its ranks list the race by
+        // the driver's name and the metres the result showed.
+        DataConfigGame.LanbetecActivityOpen = 1;
+        Click("UIMainInterface_CrazyMenRaceButton");
+        RunUntil(() => System.Text.RegularExpressions.Regex.IsMatch(Program.Screens(), @"\d\. " + user.UserName + " " + metres + @"(\.\d+)?\n"));
+        Click("UILanbetecRankInterface/m_TitlePanelControl/returnButton");
+        DataConfigGame.LanbetecActivityOpen = 0;
 
         // The drift challenge's stage costs diamonds the player lacks.
         ClickTile(CompetitionType.eDRIFT_COMPETITION);

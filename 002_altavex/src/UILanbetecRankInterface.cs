@@ -18,7 +18,22 @@ public class UILanbetecRankInterface : UIBase
 
     void OnEnable()
     {
+        RegistEvent(GameEvent.EventFriend.EVENT_PLAYER_UPDATE, OnPlayerUpdate);
         ShowRank(0);
+    }
+
+    void OnDisable()
+    {
+        UnRegistEvent(GameEvent.EventFriend.EVENT_PLAYER_UPDATE, OnPlayerUpdate);
+    }
+
+    /// <summary>
+    /// A player's name asked for by ShowList has come: the list is drawn again.
+    /// </summary>
+    private object OnPlayerUpdate(object pSender)
+    {
+        m_ShownRank = null;
+        return null;
     }
 
     void Update()
@@ -49,7 +64,7 @@ public class UILanbetecRankInterface : UIBase
         for (int i = 0; i < rank.m_RankDataList.Count; i++)
         {
             RankItemInfo item = rank.m_RankDataList[i];
-            lines.Append(item.ranking).Append(". ").Append(item.char_idx).Append(' ').Append(item.score);
+            lines.Append(item.ranking).Append(". ").Append(item.GetPlayerName()).Append(' ').Append(item.score);
             if (m_RankType == 1)
             {
                 lines.Append(' ').Append(item.param);

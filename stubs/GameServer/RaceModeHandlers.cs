@@ -1853,7 +1853,7 @@ namespace GameServerStandIn
             foreach (RaceResult r in list)
             {
                 reply.Put(r.m_CharID);
-                reply.Put(r.m_Distance * 100);
+                reply.Put(r.m_Distance);
                 reply.Put(r.m_CostTime);
             }
             session.Send(reply);
