@@ -122,6 +122,21 @@ public class RaceEventTests : IDisposable
         RunUntil(() => m_Probe.m_Got[slots].Count > listed);
     }
 
+    /// <summary>
+    /// Puts the stand-in's clock back an hour for the slots it holds (s_CarSlots or s_TeamSlots).
+    /// </summary>
+    private static void HeldForAnHour(string field)
+    {
+        var held = (System.Collections.IDictionary)typeof(RaceModeHandlers).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        foreach (System.Collections.IDictionary slots in held.Values)
+        {
+            foreach (object slot in slots.Values)
+            {
+                slot.GetType().GetField("m_Since").SetValue(slot, DateTime.UtcNow.AddHours(-1));
+            }
+        }
+    }
+
     [Fact]
     public void CarChallengeSweepTakesAFreeSlotAndIsRefusedOnAHeldOne()
     {
@@ -141,15 +156,10 @@ public class RaceEventTests : IDisposable
         Assert.Equal(Localization.Get("GoldRace_UI_TIP_9"), LastTip());
         Click("UITip_Button0");
 
-        // Opened again from the list its return shows, the slot is the player's, and a held slot
-        // can't be finished at once.
-        Click("UICarChallengeParkingInterface/m_TitlePanelControl/returnButton");
-        RunUntil(() => !ClientSession.Shows("UICarChallengeParkingInterface"));
-        int listed = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_INFO_LIST].Count;
-        Click("1201");
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_INFO_LIST].Count > listed);
-        // Held slots are listed after the free ones: the last of the four.
-        Assert.Contains(string.Format(Localization.Get("CAR_CHALLENGE_1"), DataUserManager.Singleton().GetUserInfo().UserName), Program.Screens());
+        // The car's slots come in after the take, so the slot shows the player's at once (held
+        // slots are listed after the free ones: the last of the four), and a held slot can't be
+        // finished at once.
+        RunUntil(() => Program.Screens().Contains(string.Format(Localization.Get("CAR_CHALLENGE_1"), user.UserName)));
         Click("3/ButtonFast");
         RunUntil(() => m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count > 1);
         Assert.Equal(Localization.Get("RACE_CARTEAMCHALLENGE9"), LastTip());
@@ -161,14 +171,7 @@ public class RaceEventTests : IDisposable
         Click("UICarChallengeParkingInterface/m_TitlePanelControl/returnButton");
         Click("UICarChallengeRacingInterface/m_TitlePanelControl/returnButton");
         RunUntil(() => ClientSession.Shows("UIMainInterface") && !ClientSession.Shows("UICarChallengeRacingInterface"));
-        var held = (System.Collections.IDictionary)typeof(RaceModeHandlers).GetField("s_CarSlots", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-        foreach (System.Collections.IDictionary slots in held.Values)
-        {
-            foreach (object slot in slots.Values)
-            {
-                slot.GetType().GetField("m_Since").SetValue(slot, DateTime.UtcNow.AddHours(-1));
-            }
-        }
+        HeldForAnHour("s_CarSlots");
         ClickTile(CompetitionType.eCAR_CHALLENGE_COMPETITION);
         InstanceRewardConfigInfo row = DataConfigInstanceReward.Singleton().GetRewardConfigInfoByExType(12, 0, 20);
         RunUntil(() => Program.Screens().Contains("m_CoinRewardLabel: " + row.RewardValue[1]));
@@ -739,5 +742,21 @@ public class RaceEventTests : IDisposable
         RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered);
         Click("UICarTeamChallengeRacingInterface/m_TitlePanelControl/returnButton");
         RunUntil(() => !ClientSession.Shows("UICarTeamChallengeRacingInterface"));
+
+        // Held for the reward's hour, the fleet's slot shows its InstanceReward row's first reward,
+        // as the list's intro does, and the slot's claim pays that.
+        HeldForAnHour("s_TeamSlots");
+        ClickTile(CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
+        InstanceRewardConfigInfo row = DataConfigInstanceReward.Singleton().GetRewardConfigInfoByExType(13, 0, 1);
+        UIShowCarTeamChallengeItemInfo slot = null;
+        RunUntil(() => (slot = GameObject.Find("1311")?.GetComponent<UIShowCarTeamChallengeItemInfo>()) != null && slot.mEle != null && slot.mEle.reward_left_time == 0);
+        Assert.Equal(row.RewardValue[0].ToString(), slot.m_RewardLabel.text);
+        string intro = Localization.Get("RACE_CARTEAMCHALLENGE2");
+        RunUntil(() => Program.Screens().Contains(intro.Substring(intro.IndexOf("{0}") + 3).Replace("{1}", row.RewardValue[0].ToString())));
+        coins = user.CoinCount;
+        ulong diamonds = user.DiamondCount;
+        Click("1311");
+        RunUntil(() => user.DiamondCount == diamonds + row.RewardValue[0]);
+        Assert.Equal(coins, user.CoinCount);
     }
 }

@@ -26,7 +26,6 @@ namespace GameServerStandIn
         /// A challenge slot pays out after it has been held this long.
         /// </summary>
         private const uint SlotRewardSeconds = 3600;
-        private const uint SlotRewardCopper = 1000;
 
         /// <summary>
         /// The scene the car challenge list transfers to (UICarChallengeRacingInterface).
@@ -1042,7 +1041,7 @@ namespace GameServerStandIn
         /// c2ss.ReqCalcResultAtOnce { byte competition_type, byte calc_type, slot_idx, scene_id,
         /// car_tid } → ss2c.RepCalcInsResultAtOnceResult { competition_type, result_type }. A gold
         /// or material level the character has finished pays its copper again (twice for
-        /// eCALC_MULTIPLE) for the diamonds of SweepCost; a car challenge slot nobody holds is taken at once. Anything else is
+        /// eCALC_MULTIPLE) for the diamonds of SweepCost; a car challenge slot nobody holds is taken at once (the car's slots follow). Anything else is
         /// eCALC_AT_ONCE_ERROR.
         /// </summary>
         private static void OnReqCalcResultAtOnce(Session session, ByteArray bin)
@@ -1104,6 +1103,10 @@ namespace GameServerStandIn
             reply.Put(type);
             reply.Put((byte)result);
             session.Send(reply);
+            if ((CompetitionType)type == CompetitionType.eCAR_CHALLENGE_COMPETITION && result == CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS)
+            {
+                SendCarSlots(session, car);
+            }
         }
 
         /// <summary>
@@ -1383,6 +1386,14 @@ namespace GameServerStandIn
                 state.m_ChallengeCar = car;
                 state.m_TeamLevel = -1;
             }
+            SendCarSlots(session, car);
+        }
+
+        /// <summary>
+        /// The car's taken slots (RepCarChallengeInfoList), asked for or after a slot taken at once.
+        /// </summary>
+        private static void SendCarSlots(Session session, uint car)
+        {
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_INFO_LIST);
             reply.Put((byte)1);
             reply.Put(car);
@@ -1435,10 +1446,9 @@ namespace GameServerStandIn
             XmlElement level = GarageHandlers.Table("Instance").Find(r => GarageHandlers.UInt(r, "MainType") == mode && GarageHandlers.UInt(r, "Unlock_CarsID") == car);
             if (held != null && level != null)
             {
-                GarageHandlers.GrantRow(session, GarageHandlers.Table("InstanceReward").Find(r => GarageHandlers.UInt(r, "MainType") == mode && GarageHandlers.UInt(r, "SubType") == 0
-                    && GarageHandlers.UInt(r, "ExType") == GarageHandlers.UInt(level, "ExType")), "RewardType", "RewardID", "RewardValue");
+                GarageHandlers.GrantRow(session, SlotRewardRow(mode, GarageHandlers.UInt(level, "ExType")), "RewardType", "RewardID", "RewardValue");
             }
-            SendSlotAward(session, false, GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_AWARD_RESULT, (byte)(held != null ? 1 : 0), car);
+            SendSlotAward(session, GameEvent.WebEvent.kMSGIDX_REP_CAR_CHALLENGE_AWARD_RESULT, (byte)(held != null ? 1 : 0), car);
         }
 
         /// <summary>
@@ -1483,7 +1493,9 @@ namespace GameServerStandIn
         /// <summary>
         /// c2ss.ReqCarTeamChallAcceptAward { slot_id } → ss2c.RepCarTeamChallAwardResult {
         /// result_type (0 paid, 1 not), slot_id }: a slot the character's fleet has held for
-        /// SlotRewardSeconds pays SlotRewardCopper and is given up.
+        /// SlotRewardSeconds pays the reward its list's row shows (UIShowCarTeamChallengeItemInfo:
+        /// the first of the InstanceReward row of MainType 13, SubType 0 and the level's ExType, the
+        /// fleet level it is listed at) and is given up.
         /// </summary>
         private static void OnReqCarTeamChallAcceptAward(Session session, ByteArray bin)
         {
@@ -1494,20 +1506,26 @@ namespace GameServerStandIn
                 return;
             }
             uint team = session.m_Character.m_Info.group;
-            bool paid = false;
+            int level = -1;
             lock (s_CarSlots)
             {
-                foreach (Dictionary<uint, Slot> slots in s_TeamSlots.Values)
+                foreach (KeyValuePair<byte, Dictionary<uint, Slot>> slots in s_TeamSlots)
                 {
                     Slot slot;
-                    if (!paid && team != 0 && slots.TryGetValue(slotID, out slot) && slot.m_TeamID == team && RewardLeft(slot) == 0)
+                    if (level < 0 && team != 0 && slots.Value.TryGetValue(slotID, out slot) && slot.m_TeamID == team && RewardLeft(slot) == 0)
                     {
-                        slots.Remove(slotID);
-                        paid = true;
+                        slots.Value.Remove(slotID);
+                        level = slots.Key;
                     }
                 }
             }
-            SendSlotAward(session, paid, GameEvent.WebEvent.kMSGIDX_REP_CAR_TEAM_CHALLENGE_AWARD_RESULT, (byte)(paid ? 0 : 1), slotID);
+            bool paid = level >= 0;
+            XmlElement row = paid ? SlotRewardRow((uint)CompetitionType.eCAR_TEAM_CHALL_COMPETITION, (uint)level) : null;
+            if (row != null)
+            {
+                GarageHandlers.Grant(session, GarageHandlers.StateOf(session), GarageHandlers.UInt(row, "RewardType"), GarageHandlers.UInt(row, "RewardID"), GarageHandlers.UInt(row, "RewardValue"));
+            }
+            SendSlotAward(session, GameEvent.WebEvent.kMSGIDX_REP_CAR_TEAM_CHALLENGE_AWARD_RESULT, (byte)(paid ? 0 : 1), slotID);
         }
 
         /// <summary>
@@ -1535,15 +1553,20 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// Both slot awards: the award result { result_type, car_tid or slot_id }; paid (a given-up
-        /// fleet slot) pays SlotRewardCopper first.
+        /// The InstanceReward row a held slot's list shows: the mode's SubType 0 row of the level's
+        /// ExType.
         /// </summary>
-        private static void SendSlotAward(Session session, bool paid, uint header, byte result, uint id)
+        private static XmlElement SlotRewardRow(uint mode, uint exType)
         {
-            if (paid)
-            {
-                GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, SlotRewardCopper);
-            }
+            return GarageHandlers.Table("InstanceReward").Find(r => GarageHandlers.UInt(r, "MainType") == mode && GarageHandlers.UInt(r, "SubType") == 0
+                && GarageHandlers.UInt(r, "ExType") == exType);
+        }
+
+        /// <summary>
+        /// Both slot awards: the award result { result_type, car_tid or slot_id }.
+        /// </summary>
+        private static void SendSlotAward(Session session, uint header, byte result, uint id)
+        {
             ByteArray reply = session.Reply(header);
             reply.Put(result);
             reply.Put(id);
