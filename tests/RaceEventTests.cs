@@ -509,6 +509,14 @@ public class RaceEventTests : IDisposable
         Click("startGameButton");
         RunUntil(() => ClientSession.Shows("UIDailyRewardCarSelection"));
         Program.Command("wait 0.5", false);
+        // The list opens with no tip; the unowned car 1002's tip comes once, when it is clicked.
+        Assert.DoesNotContain("UITip (UITip)", Program.Screens());
+        int tips = m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count;
+        Click("1002/m_toggle");
+        Assert.Equal(tips + 1, m_Probe.m_Got[GameEvent.UIEvent.EVENT_UI_SHOW_UITIP].Count);
+        Assert.Equal(Localization.Get("UITIP_NOCURRENTCAR", true).Replace("{0}", DataConfigCar.Singleton().getCarConfigInfo(1002).Name), LastTip());
+        Click("UITip_Button0");
+        Click("UIBuyCarInterface/m_TitlePanelControl/returnButton");
         Click("UIDailyRewardCarSelection/okButton");
         RunUntil(() => ClientSession.Shows("UIDailyRewardLevelInterface"));
 
@@ -527,6 +535,21 @@ public class RaceEventTests : IDisposable
         uint copper = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT).copper;
         Assert.True(copper > 0);
         RunUntil(() => user.CoinCount == coins + copper);
+
+        // The stage's start screen's return opens the big league car list, with no tip; its OK starts the race.
+        Program.Command("wait 0.5", false);
+        Click("OnClickGetRewardBtn");
+        RunUntil(() => ClientSession.Shows("UIBigRewardRacingStartInterface"));
+        Click("UIBigRewardRacingStartInterface/m_TitlePanelControl/returnButton");
+        RunUntil(() => ClientSession.Shows("UIBigRewardSelectCar"));
+        Program.Command("wait 0.5", false);
+        Assert.Contains("m_name: " + DataConfigCar.Singleton().getCarConfigInfo(1001).Name, Program.Screens());
+        Assert.DoesNotContain("UITip (UITip)", Program.Screens());
+        Click("UIBigRewardSelectCar/okButton");
+        RunUntil(() => ClientSession.Shows("UIBigRewardRacingStartInterface"));
+        Program.Command("wait 0.5", false);
+        Click("UIBigRewardRacingStartInterface/m_StartButton");
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"), Program.Screens());
     }
 
     /// <summary>

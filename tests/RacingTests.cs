@@ -561,6 +561,8 @@ public class RacingTests : IDisposable
         Assert.Contains("netSpeed", Program.Screens());
         graded?.Invoke();
         Click("button_1", 2);
+        // The car list opens with no tip (its unowned car's tip comes only when it is clicked).
+        Assert.DoesNotContain("UITip (UITip)", Program.Screens());
         Click("okButton");
         // The stand-in fills the room with its robots and enters the race on its own clock, after
         // the room screen's countdown: the scripted frames run faster than that clock.

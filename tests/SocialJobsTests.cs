@@ -529,6 +529,8 @@ public class SocialJobsTests : IDisposable
         uint diamonds = info.gold;
         ulong coins = info.copper;
         Click("tag_1/m_uiTog");
+        // The VIP tab's page shows alone: the sign-in tab went off with its page.
+        Assert.Null(GameObject.Find("UIActivity/m_contentList/Sign"));
         Click("award1/OnClickBuyDayGift");
         RunUntil(() => info.copper == coins + 1000 && DataUserManager.Singleton().GetUserInfo().vipActivityDailyFlag == 2);
         Assert.Equal(diamonds - 10, info.gold);

@@ -30,7 +30,10 @@ public class UIActivity : UIBase
 
     public UIActivityTagList m_tagList;
     public List<GameObject> m_contentList = new List<GameObject>();
-    public int group;
+    /// <summary>
+    /// The tabs' toggle group (one tab on at a time), apart from the other screens' tab groups.
+    /// </summary>
+    public int group = 3;
 
     private List<UITagInfo> m_tagListInfo = new List<UITagInfo>();
 

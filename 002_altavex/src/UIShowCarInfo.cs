@@ -15,6 +15,7 @@ public class UIShowCarInfo : MonoBehaviour
 
     private CarConfigInfo m_config;
     private bool m_IsSetting;
+    private bool m_Value;
 
     void Awake()
     {
@@ -58,15 +59,18 @@ public class UIShowCarInfo : MonoBehaviour
         }
         m_IsSetting = true;
         m_toggle.value = Value;
+        m_Value = Value;
         m_IsSetting = false;
     }
 
     void OnToggleChange()
     {
-        if (m_IsSetting || m_config == null || ChangeCar == null)
+        // The toggle's start reports its state unchanged, and ChangeCar may reset it: a player's click changes it.
+        if (m_IsSetting || m_config == null || ChangeCar == null || m_toggle.value == m_Value)
         {
             return;
         }
         ChangeCar(m_config.TypeId, m_toggle);
+        m_Value = m_toggle.value;
     }
 }
