@@ -366,7 +366,7 @@ public class RaceEventTests : IDisposable
         Click("UIResultWorldLeague/OnClickGetRewardBtn");
         RunUntil(() => ClientSession.Shows("UIResultCareerReward"));
         Assert.Contains("NameLabel: CURRENCY GOLD" + league.machRewardList[place - 1][0].value, Program.Screens());
-        Assert.Equal(coins + result.copper + league.machRewardList[place - 1][0].value, user.CoinCount);
+        Assert.Equal(coins + league.machRewardList[place - 1][0].value, user.CoinCount);
         Click("RewardButtonOnClick");
         Click("UIResultRankAnimation_B/m_ContinueBtn");
 
@@ -383,6 +383,7 @@ public class RaceEventTests : IDisposable
         // Two classification races run before (the stand-in's count), placed first and second.
         DataUserInfo user = EnterLeague("re14", 2);
         m_Session.m_Character.m_Info.classifyRankInfo.rank = new byte[] { 1, 2, 0 };
+        ulong coins = user.CoinCount;
         ClickTile(CompetitionType.eWORLD_COMPETITION);
         Click("OnClickEnter");
         Click("OnClickRace");
@@ -405,7 +406,9 @@ public class RaceEventTests : IDisposable
         Click("UIGetNewGrade/ShareButton");
 
         // The league's screen shows the grade; its weekly list ranks the player among the robots.
+        // A classification race shows no reward and pays none.
         RunUntil(() => ClientSession.Shows("UIWorldMatch"));
+        Assert.Equal(coins, user.CoinCount);
         Assert.Contains("m_GradeLabel: " + grade, Program.Screens());
         Click("OnClickTop");
         RunUntil(() => Program.Screens().Contains("txt_name: " + user.UserName));
@@ -679,6 +682,9 @@ public class RaceEventTests : IDisposable
             string mine = ranks.Substring(ranks.IndexOf(name));
             string place = mine.Substring(mine.IndexOf("rankLabel: ") + "rankLabel: ".Length).Split('\n')[0];
             Assert.Contains("m_rank_label: " + Localization.Get("RACE_RESULT_5").Replace("XX", place), result);
+            // The race and drift rules' rows show the metres their result shows.
+            string metres = result.Substring(result.IndexOf("m_distance_label: ") + 18).Split(Localization.Get("RACE_RESULT_4"))[0];
+            Assert.True(tier > 1 || mine.Contains("scoreLabel: " + metres + Localization.Get("TXT_19") + "\n"), mine);
         }
     }
 

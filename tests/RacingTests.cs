@@ -336,9 +336,12 @@ public class RacingTests : IDisposable
         // The sweep takes the diamonds its button shows; past its cooldown, one more is refused
         // short of them.
         Assert.Contains("mOverNowBtnLabel: UIGlodenRace 8 2", Program.Screens());
+        int material = ItemDataManager.Instance.GetHasItemCount(10021);
         Click("m_itemMater/OnClickBtnOverNow", 2);
         Assert.Contains(Localization.Get("UIGlodenRace_4"), Program.Screens());
         Assert.Equal(1u, Player().m_Info.gold);
+        // The sweep pays the material the race picked up once more.
+        Assert.True(material > 0 && ItemDataManager.Instance.GetHasItemCount(10021) == 2 * material);
         Click("UITip_Button0");
         WaitOutCooldown();
         Click("m_itemMater/OnClickBtnOverNow", 2);

@@ -192,8 +192,9 @@ namespace GameServerStandIn
                 GarageHandlers.SendModification(session, UnitModType.UMT_car_team_chall_fight_times,
                     BitConverter.GetBytes(session.m_Character.m_Info.car_team_chall_fight_times));
             }
-            PayPickups(session, bin);
-            RaceModeHandlers.Record(session, instance, costTime, distance, ranking, copper, star, bin);
+            System.Collections.Generic.List<uint[]> pickups = Pickups(bin);
+            PayPickups(session, pickups, 1);
+            RaceModeHandlers.Record(session, instance, costTime, distance, ranking, copper, star, bin, pickups);
         }
 
         /// <summary>
@@ -204,8 +205,9 @@ namespace GameServerStandIn
         /// 0); a classic race (UIResultClassicNew) its rule's (ExType) DataSet bar reward of the
         /// finish bought (buy_finish_count) and the highest InstanceReward tier of the rule its
         /// measure reached; a fleet challenge (UIResultCarTeamChallenge) the level's reward when won;
-        /// a car challenge (UIResultCarMasterChallenge) and a material race (UIResultCount, its
-        /// pickups only) none; the distance and drift challenges (UIResultDistanceChallenge,
+        /// a car challenge (UIResultCarMasterChallenge), a material race (UIResultCount, its
+        /// pickups only) and a world league race (UIResultWorldLeague, its place's MatchReward
+        /// only, PayWorldPlace) none; the distance and drift challenges (UIResultDistanceChallenge,
         /// UIResultDriftChallenge) as the owners' race (their one level is their list's 0), a
         /// madman race (UIResultMad) its rule's tier as a classic race, with no bar reward. Null
         /// for the other modes (RaceCopper). bin stands at drift_distance and is left there.
@@ -276,7 +278,8 @@ namespace GameServerStandIn
                     shown.Add(new uint[] { GarageHandlers.UInt(level, "Reward_Type"), GarageHandlers.UInt(level, "RewardResource_Type"), GarageHandlers.UInt(level, "RewardResource_Value") });
                 }
             }
-            else if (mode != zenvodor.app.scene.CompetitionType.eCAR_CHALLENGE_COMPETITION && mode != zenvodor.app.scene.CompetitionType.eMATERIAL_COMPETITION)
+            else if (mode != zenvodor.app.scene.CompetitionType.eCAR_CHALLENGE_COMPETITION && mode != zenvodor.app.scene.CompetitionType.eMATERIAL_COMPETITION
+                && mode != zenvodor.app.scene.CompetitionType.eWORLD_COMPETITION)
             {
                 return null;
             }
@@ -286,15 +289,16 @@ namespace GameServerStandIn
         /// <summary>
         /// The items the race picked up (InstanceResult.item_list, after the race's figures, the
         /// 64-byte mode block, buy_finish_count and eject_info): an award_type 1 entry is the item
-        /// award_value, award_expend of it, given to the character.
+        /// award_value, award_expend of it (item, amount), which PayPickups gives.
         /// </summary>
-        private static void PayPickups(Session session, ByteArray bin)
+        private static System.Collections.Generic.List<uint[]> Pickups(ByteArray bin)
         {
+            System.Collections.Generic.List<uint[]> items = new System.Collections.Generic.List<uint[]>();
             int at = bin.mRP;
             bin.mRP += 41 + 64 + 1 + 4;
             byte count;
             bin.Get_(out count);
-            for (int i = 0; i < count && session.m_Character != null; i++)
+            for (int i = 0; i < count; i++)
             {
                 byte type;
                 uint item, amount;
@@ -303,10 +307,22 @@ namespace GameServerStandIn
                 bin.Get_(out amount);
                 if (type == 1)
                 {
-                    GarageHandlers.AddItem(session, GarageHandlers.StateOf(session), item, (ushort)amount, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+                    items.Add(new uint[] { item, amount });
                 }
             }
             bin.mRP = at;
+            return items;
+        }
+
+        /// <summary>
+        /// Gives the character the items of Pickups, times over (a race's once, its sweep's again).
+        /// </summary>
+        public static void PayPickups(Session session, System.Collections.Generic.List<uint[]> items, uint times)
+        {
+            for (int i = 0; i < items.Count && session.m_Character != null; i++)
+            {
+                GarageHandlers.AddItem(session, GarageHandlers.StateOf(session), items[i][0], (ushort)(items[i][1] * times), zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+            }
         }
 
         /// <summary>

@@ -68,6 +68,10 @@ namespace GameServerStandIn
             public byte m_Star;
             public uint m_Copper;
             /// <summary>
+            /// The items (item, amount) the race picked up and was given (RaceHandlers.Pickups).
+            /// </summary>
+            public List<uint[]> m_Pickups = new List<uint[]>();
+            /// <summary>
             /// The three words of the ReqTransfer condition the race was entered with.
             /// </summary>
             public uint[] m_Condition = new uint[3];
@@ -419,7 +423,7 @@ namespace GameServerStandIn
         /// the character's best on the level, counts the entry (taking a gold or material race's
         /// TakeEntryCost), takes a challenge slot won with rank 1, and answers a classic race with RepClassicalInstnaceResultList.
         /// </summary>
-        public static void Record(Session session, uint instance, uint costTime, uint distance, byte ranking, uint copper, byte star, ByteArray bin)
+        public static void Record(Session session, uint instance, uint costTime, uint distance, byte ranking, uint copper, byte star, ByteArray bin, List<uint[]> pickups)
         {
             if (session.m_Character == null)
             {
@@ -440,6 +444,7 @@ namespace GameServerStandIn
             result.m_Ranking = ranking;
             result.m_Star = star;
             result.m_Copper = copper;
+            result.m_Pickups = pickups;
             ReadFigures(result, bin);
             Array.Copy(state.m_Condition, result.m_Condition, 3);
             List<RaceResult> before = Ranked(SameLevel(result));
@@ -674,22 +679,24 @@ namespace GameServerStandIn
 
         /// <summary>
         /// A larger score is a better race: the distance, drift (both in hundredths) or jet count
-        /// of the rules that measure those, the owners' race's distance (total_distance, in
-        /// hundredths of a metre, as UIResultOwner compares it), otherwise the inverted time.
+        /// of the rules that measure those, the owners' race's and the madman race and drift
+        /// rules' distance or drift as they come (in hundredths of a metre, as UIResultOwner
+        /// compares it and the madman rank list shows it in metres), otherwise the inverted time.
         /// </summary>
         private static uint Score(RaceResult r)
         {
             switch (r.m_Rule)
             {
                 case InstanceRuleType.IRT_CAR_MASTER:
+                case InstanceRuleType.IRT_MAD_RACE:
                     return r.m_Distance;
+                case InstanceRuleType.IRT_MAD_DRIFT:
+                    return r.m_Drift;
                 case InstanceRuleType.IRT_CLASSICAL_DIST:
                 case InstanceRuleType.IRT_DISTANCE:
-                case InstanceRuleType.IRT_MAD_RACE:
                     return r.m_Distance * 100;
                 case InstanceRuleType.IRT_CLASSICAL_DRIFT:
                 case InstanceRuleType.IRT_DRIFT:
-                case InstanceRuleType.IRT_MAD_DRIFT:
                     return r.m_Drift * 100;
                 case InstanceRuleType.IRT_CLASSICAL_JET:
                 case InstanceRuleType.IRT_MAD_JET:
@@ -1041,7 +1048,8 @@ namespace GameServerStandIn
         /// <summary>
         /// c2ss.ReqCalcResultAtOnce { byte competition_type, byte calc_type, slot_idx, scene_id,
         /// car_tid } → ss2c.RepCalcInsResultAtOnceResult { competition_type, result_type }. A gold
-        /// or material level the character has finished pays its copper again (twice for
+        /// or material level the character has finished pays its kept race's copper and picked-up
+        /// items again (twice for
         /// eCALC_MULTIPLE) for the diamonds of SweepCost; a car challenge slot nobody holds is taken at once. Anything else is
         /// eCALC_AT_ONCE_ERROR.
         /// </summary>
@@ -1095,7 +1103,9 @@ namespace GameServerStandIn
                 bool priced = (CompetitionType)type == CompetitionType.eGOLD_COMPETITION || (CompetitionType)type == CompetitionType.eMATERIAL_COMPETITION;
                 if (best != null && (!priced || GarageHandlers.Spend(session, (uint)UnitModType.UMT_gold, SweepCost(state, best, (CompetitionType)type))))
                 {
-                    GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, best.m_Copper * ((CalcType)calc == CalcType.eCALC_MULTIPLE ? 2u : 1u));
+                    uint times = (CalcType)calc == CalcType.eCALC_MULTIPLE ? 2u : 1u;
+                    GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, best.m_Copper * times);
+                    RaceHandlers.PayPickups(session, best.m_Pickups, times);
                     result = CalcResultAtOnce.eCALC_AT_ONCE_SUCCESS;
                 }
             }
