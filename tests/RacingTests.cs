@@ -701,7 +701,12 @@ public class RacingTests : IDisposable
         Assert.Contains("m_RaceNameLabel: Relay 1", Program.Screens());
         ulong copper = Player().m_Info.copper;
         Click("UIRelayRacingStartInterface/startButton");
+        // The HUD ranks the player as the cars pass: last of three off the grid, first at the
+        // finish, which the result names; each car taken over runs on from the one before.
+        Assert.True(ClientSession.WaitFor("mCurrentRankLabel: 3名/3"));
         RaceToResult("UIResultRelayNew");
+        Assert.Contains("mCurrentRankLabel: 1名/3", Program.Screens());
+        Assert.Contains("m_rank_label: Rank 1", Program.Screens());
         Assert.True(Player().m_Info.copper > copper);
     }
 }

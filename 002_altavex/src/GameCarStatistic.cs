@@ -360,6 +360,11 @@ public class GameCarStatistic : GameCarSupple
 		mCollideTimes = TargetCar.mCollideTimes;
 		mCurrentGold = TargetCar.mCurrentGold;
 		SetIsEnableSteerArrow(TargetCar.GetIsEnableSteerArrow());
+		// A relay's next car was put away before the start and never heard it: it takes over the
+		// started car's wheel and unlimited speed instead of the grid's rolling speed under AI control.
+		mIsStartGame = TargetCar.mIsStartGame;
+		mIsControlByAI = TargetCar.mIsControlByAI;
+		mLimitSpeed = TargetCar.mLimitSpeed;
 	}
 
 	protected override void OnEnable()

@@ -494,12 +494,23 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// c2ss.ReqSpeedVerify { float speed } → ss2c.RepSpeedVerifyResult { isSuccess = 1 }.
+        /// c2ss.ReqSpeedVerify { float speed } → ss2c.RepSpeedVerifyResult { isSuccess = 0 } for a
+        /// speed above the race's top speed (RaceModeHandlers.TopSpeed, with a hundredth for the
+        /// rounding of the client's sums), which the client takes as a failed check; a speed the car
+        /// can reach is not answered.
         /// </summary>
         private static void OnReqSpeedVerify(Session session, ByteArray bin)
         {
+            float speed;
+            bin.Get_(out speed);
+            float top = session.m_Character == null ? 0 : RaceModeHandlers.TopSpeed(session);
+            if (session.m_Character == null || speed <= top + 0.01f)
+            {
+                return;
+            }
+            Console.WriteLine("session " + session.m_ID + ": speed " + speed + " is above the car's top speed " + top);
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_SPEED_VERIFY_RESULT);
-            reply.Put((byte)1);
+            reply.Put((byte)0);
             session.Send(reply);
         }
 

@@ -414,6 +414,90 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// The top speed of the race's cars (those its transfer's condition names, and the garage's
+        /// current car) as the client works a car's out, GameCarParameter.GetNo2MaxSpeed(3) (which it
+        /// reports as addN2Speed): the Car.xml row's speed curve, Acceleration * log10(1.235 +
+        /// (time - 1) * AccelerationDecay), at Speed_Time plus N2OMaxSpeedUp, and its Ex_N2O_MaxSp,
+        /// with the additions of the car's modules, parts and paint, the driver's level, the fleet's
+        /// skills and the runes in the cells (which the world league race applies).
+        /// </summary>
+        public static float TopSpeed(Session session)
+        {
+            // The driver's additions, the same on each car: the level's, the fleet skills' and the runes'.
+            float[] driver = new float[4];
+            AddSpeed(driver, GarageHandlers.Row("DriverLv", "Level", session.m_Character.m_Info.driver_lv), 0);
+            SocialHandlers.Fleet fleet = SocialHandlers.FleetOf(session);
+            foreach (XmlElement tech in GarageHandlers.Table("TeamTech"))
+            {
+                uint type = GarageHandlers.UInt(tech, "MainUnitType");
+                if (fleet != null && type >= 1 && type <= 6 && fleet.m_Skills[type - 1] == GarageHandlers.UInt(tech, "Level"))
+                {
+                    AddSpeed(driver, tech, 0, "N2OMaxSpeedUpAdd_Value");
+                }
+            }
+            foreach (XmlElement rune in SocialHandlers3.FixedRunes(session))
+            {
+                AddSpeed(driver, rune, 1, "Ex_N2O_MaxSp1", "Ex_N2O_MaxSp2");
+            }
+            GarageHandlers.GarageState garage = GarageHandlers.StateOf(session);
+            float top = 0;
+            lock (garage)
+            {
+                GarageHandlers.Car current = garage.m_Cars.Find(c => c.m_ID == garage.m_CurCar);
+                List<uint> cars = new List<uint>(StateOf(session).m_Condition) { current == null ? 0 : current.m_Template };
+                foreach (XmlElement row in GarageHandlers.Table("Car"))
+                {
+                    uint id = GarageHandlers.UInt(row, "Id");
+                    if (!cars.Contains(id))
+                    {
+                        continue;
+                    }
+                    GarageHandlers.Car car = garage.m_Cars.Find(c => c.m_Template == id);
+                    float[] sum = { driver[0] + Number(row, "Acceleration"), driver[1] + Number(row, "AccelerationDecay"),
+                        driver[2] + Number(row, "Speed_Time") + Number(row, "N2OMaxSpeedUp"), driver[3] + Number(row, "Ex_N2O_MaxSp") + Number(row, "Ex_N2O_MaxSp", 1) };
+                    for (int i = 0; car != null && i < car.m_Modules.Length; i++)
+                    {
+                        AddSpeed(sum, GarageHandlers.Row("MainUnit", "ID", car.m_Modules[i].m_Type), 0, "N2OMaxSpeedUpAdd_Value");
+                        AddSpeed(sum, GarageHandlers.Row("SubUnit", "ItemID", car.m_Parts[i].m_Type), 0);
+                    }
+                    AddSpeed(sum, car == null ? null : GarageHandlers.Row("CarPaint", "ID", car.m_SuitPaint), 0, "N2OMaxSpeedUpAdd_Value");
+                    float curve = sum[0] * (sum[2] <= 1 ? (float)Math.Log10(1.235f) * sum[2] : (float)Math.Log10(1.235f + (sum[2] - 1) * sum[1]));
+                    top = Math.Max(top, curve + sum[3]);
+                }
+            }
+            return top;
+        }
+
+        /// <summary>
+        /// Adds a row's acceleration, acceleration decay and N2O speed-up (the part-th of its
+        /// "flag|value" words for a rune) and its flat speed additions to sum.
+        /// </summary>
+        private static void AddSpeed(float[] sum, XmlElement row, int part, params string[] flat)
+        {
+            if (row == null)
+            {
+                return;
+            }
+            sum[0] += Number(row, "AccelerationAdd", part);
+            sum[1] += Number(row, "AccelerationDecayAdd", part);
+            sum[2] += Number(row, "N2OMaxSpeedUpAdd", part);
+            foreach (string name in flat)
+            {
+                sum[3] += Number(row, name, part);
+            }
+        }
+
+        /// <summary>
+        /// The index-th number of a row's attribute (words split by ',' or '|'); 0 when absent.
+        /// </summary>
+        private static float Number(XmlElement row, string attr, int index = 0)
+        {
+            string[] parts = row.GetAttribute(attr).Split(new char[] { ',', '|' });
+            float value;
+            return index < parts.Length && float.TryParse(parts[index].Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value) ? value : 0;
+        }
+
+        /// <summary>
         /// Called by RaceHandlers for each ReqCalcInstanceResult once it has read instance_type_idx,
         /// cost_time, total_distance and ranking (bin stands at drift_distance): keeps the race as
         /// the character's best on the level, counts the entry (taking a gold or material race's

@@ -930,6 +930,26 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// The MysticUnit rows of the runes fixed in the player's cells.
+        /// </summary>
+        public static List<XmlElement> FixedRunes(Session session)
+        {
+            State state = StateOf(session);
+            List<XmlElement> rows = new List<XmlElement>();
+            lock (state)
+            {
+                foreach (RuneCell cell in CellsOf(state).Values)
+                {
+                    if (cell.m_Rune != 0)
+                    {
+                        rows.Add(GarageHandlers.Row("MysticUnit", "ID", cell.m_Rune));
+                    }
+                }
+            }
+            return rows;
+        }
+
+        /// <summary>
         /// c2ss.ReqRuneList → ss2c.RepRuneList { ushort amount, elems: rune_idx, rune_count }.
         /// </summary>
         private static void OnReqRuneList(Session session, ByteArray bin)
