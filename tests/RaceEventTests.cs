@@ -259,6 +259,14 @@ public class RaceEventTests : IDisposable
         Assert.Equal(0u, result.copper);
         Program.Command("wait 1", false);
         Assert.Equal(coins, user.CoinCount);
+
+        // Its continue goes back to the challenge list over the main interface; once the list's
+        // scene is entered, the list's return leaves it.
+        Click("UIResultCarMasterChallenge/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UICarChallengeRacingInterface") && ClientSession.Shows("UIMainInterface"));
+        RunUntil(() => m_Probe.Last<EnterScene>(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE).location.scene_type_idx == 3001);
+        Click("UICarChallengeRacingInterface/m_TitlePanelControl/returnButton");
+        RunUntil(() => !ClientSession.Shows("UICarChallengeRacingInterface"));
     }
 
     [Fact]
@@ -725,18 +733,17 @@ public class RaceEventTests : IDisposable
         Assert.Contains("m_title_label: " + Localization.Get("RACE_RESULT_24"), Program.Screens());
         Assert.Contains("m_Result_Tip_label: " + Localization.Get("RACE_RESULT_26"), Program.Screens());
 
-        // The screen is left through its reward; the VIP row's one challenge is used.
-        int loads = m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH].Count;
+        // The screen is left through its reward to the challenge list over the main interface;
+        // the VIP row's one challenge is used.
         Click("UIResultCarTeamChallenge/OnClickMaskBg");
         Click("RewardButtonOnClick");
-        RunUntil(() => m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL_FINISH].Count > loads);
-        int entered = m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count;
-        ClickTile(CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
+        RunUntil(() => ClientSession.Shows("UICarTeamChallengeRacingInterface") && ClientSession.Shows("UIMainInterface"));
         RunUntil(() => Program.Screens().Contains("m_LeftRaceTimesLabel: 0/1"));
 
         // Once the list's scene is entered (its mask stops the player before), the list's return
         // asks for the main scene, whose answer closes the list.
-        RunUntil(() => m_Probe.m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE].Count > entered);
+        RunUntil(() => m_Probe.Last<EnterScene>(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE).location.scene_type_idx == (int)SceneType.SCENE_CAR_TEAM_CHALLENGE);
+        Click("UITip_Button0");
         Click("UICarTeamChallengeRacingInterface/m_TitlePanelControl/returnButton");
         RunUntil(() => !ClientSession.Shows("UICarTeamChallengeRacingInterface"));
     }

@@ -26,8 +26,10 @@ public class GameSceneMainUI : GameSceneBase
 
     public override void InitSceneStart(object pSender)
     {
-        // The screens a result screen asked to see once the main scene is back (shown in InitSceneOver).
-        DataLevelSendInfo vInfo = pSender as DataLevelSendInfo;
+        // The screens a result screen asked to see once the main scene is back (shown in InitSceneOver),
+        // of the level sent last: the count screen under a mode's result asks for the main scene first,
+        // with none, and the mode result's request after it is dropped while this load runs.
+        DataLevelSendInfo vInfo = GlobalCacheValueManager.m_LastDataLevelSendInfo as DataLevelSendInfo;
         mCacheShowUIInfo = vInfo == null ? null : vInfo.mCacheShowUIInfo;
         // If the car list has not loaded yet, the garage is built later in OnListenCarList, once
         // the list arrives.
