@@ -509,6 +509,9 @@ public class GarageJobsTests : IDisposable
         Click("UINewGirlOpen/OnClickCheck");
         Assert.False(ClientSession.Shows("UINewGirlOpen"));
         Assert.True(ClientSession.Shows("UIGirl"));
+        // Her cell shows her unlocked: a click opens her info, with no second activation.
+        Click("Girl1");
+        Opened("UIGirlInfoPanel");
     }
 
     [Fact]

@@ -1310,9 +1310,10 @@ namespace GameServerStandIn
 
         /// <summary>
         /// ss2c.NotifyCarGirlList { curr_girl_id (model id), status, amount, SCarGirlInfoClient[]
-        /// with the main id and level }.
+        /// with the main id and level }: every girl, or only the one changed (the girl list's cell
+        /// of the first element is the one refreshed, UIGirlItem2).
         /// </summary>
-        private static void SendGirlList(Session session, GarageState state, OptResultType status)
+        private static void SendGirlList(Session session, GarageState state, OptResultType status, Girl only = null)
         {
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_CAR_GIRL_LIST);
             lock (state)
@@ -1320,8 +1321,9 @@ namespace GameServerStandIn
                 Girl cur = state.m_Girls.Find(g => g.m_ID == state.m_CurGirl);
                 reply.Put(cur == null ? 0u : cur.m_ID * 100 + cur.m_Level);
                 reply.Put((byte)status);
-                reply.Put((ushort)state.m_Girls.Count);
-                foreach (Girl girl in state.m_Girls)
+                List<Girl> girls = only == null ? state.m_Girls : new List<Girl> { only };
+                reply.Put((ushort)girls.Count);
+                foreach (Girl girl in girls)
                 {
                     reply.Put(girl.m_ID);
                     reply.Put((byte)1);         // lockState: unlocked
@@ -1351,8 +1353,8 @@ namespace GameServerStandIn
                     girl.m_Level = (byte)(id % 100);
                 }
                 state.m_Girls.Add(girl);
+                SendGirlList(session, state, OptResultType.CarGirl_Add, girl);
             }
-            SendGirlList(session, state, OptResultType.CarGirl_Add);
             return true;
         }
 
@@ -1396,7 +1398,7 @@ namespace GameServerStandIn
                     owned.m_Uses = (ushort)(owned.m_Uses + times);
                     owned.m_BuyTimes++;
                 }
-                SendGirlList(session, state, OptResultType.CarGirl_Update);
+                SendGirlList(session, state, OptResultType.CarGirl_Update, owned);
             }
             else if (ok)
             {
@@ -1498,7 +1500,7 @@ namespace GameServerStandIn
                 }
             }
             SendGirlOptResult(session, levelUp ? ECarGirlOptResult.ECarGirl_Opt_Req_UpLevel_Suceed : ECarGirlOptResult.ECarGirl_Opt_Succed, 0);
-            SendGirlList(session, state, levelUp ? OptResultType.CarGirl_UpLevel : OptResultType.CarGirl_Update);
+            SendGirlList(session, state, levelUp ? OptResultType.CarGirl_UpLevel : OptResultType.CarGirl_Update, girl);
         }
         #endregion
 

@@ -513,14 +513,15 @@ namespace GameServerStandIn
         /// c2ss.ReqSpeedVerify { float speed } → ss2c.RepSpeedVerifyResult { isSuccess = 0 } for a
         /// speed above the race's top speed (RaceModeHandlers.TopSpeed, with a hundredth for the
         /// rounding of the client's sums), which the client takes as a failed check; a speed the car
-        /// can reach is not answered.
+        /// can reach is not answered, nor one of a race in no car the character has or named (the
+        /// tutorial's, before the first car: top speed 0).
         /// </summary>
         private static void OnReqSpeedVerify(Session session, ByteArray bin)
         {
             float speed;
             bin.Get_(out speed);
             float top = session.m_Character == null ? 0 : RaceModeHandlers.TopSpeed(session);
-            if (session.m_Character == null || speed <= top + 0.01f)
+            if (session.m_Character == null || top == 0 || speed <= top + 0.01f)
             {
                 return;
             }
