@@ -1340,21 +1340,21 @@ namespace GameServerStandIn
 
         private static bool AddGirl(Session session, GarageState state, uint id)
         {
+            Girl girl = new Girl();
             lock (state)
             {
                 if (FindGirl(state, id) != null)
                 {
                     return false;
                 }
-                Girl girl = new Girl();
                 girl.m_ID = GirlMainID(id);
                 if (girl.m_ID != id)
                 {
                     girl.m_Level = (byte)(id % 100);
                 }
                 state.m_Girls.Add(girl);
-                SendGirlList(session, state, OptResultType.CarGirl_Add, girl);
             }
+            SendGirlList(session, state, OptResultType.CarGirl_Add, girl);
             return true;
         }
 

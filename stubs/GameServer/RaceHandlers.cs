@@ -520,8 +520,12 @@ namespace GameServerStandIn
         {
             float speed;
             bin.Get_(out speed);
-            float top = session.m_Character == null ? 0 : RaceModeHandlers.TopSpeed(session);
-            if (session.m_Character == null || top == 0 || speed <= top + 0.01f)
+            if (session.m_Character == null)
+            {
+                return;
+            }
+            float top = RaceModeHandlers.TopSpeed(session);
+            if (top == 0 || speed <= top + 0.01f)
             {
                 return;
             }
