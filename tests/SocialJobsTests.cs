@@ -105,6 +105,49 @@ public class SocialJobsTests : IDisposable
     }
 
     [Fact]
+    public void LoggedOutPlayerHasACardNamingItsFleetIsFollowedAndStaysAFriend()
+    {
+        Start("s51");
+        uint away;
+        using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s51b", "Away51"))
+        {
+            zenvodor.protocol.c2ss.ReqCarTeamOperation create = new zenvodor.protocol.c2ss.ReqCarTeamOperation();
+            create.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_CREATE;
+            create.team_name = "Nomads";
+            peer.Send(create);
+            RunUntil(() => peer.Last<RepCarTeamOperationResult>() != null);
+            away = SessionOf("s51b").m_Character.m_Info.char_id;
+        }
+        RunUntil(() => SessionOf("s51b") == null);
+
+        // The career ranking's row of the logged-out player opens its card, which names its fleet.
+        Program.Command("wait 5", false);
+        Click("UIMainInterface_TopRankButton");
+        Click("tag_1/m_uiTog");
+        string row = null;
+        RunUntil(() => (row = Enumerable.Range(0, 20).Select(i => "Instance/m_myGrid/" + i).FirstOrDefault(r => GameObject.Find(r)?.GetComponent<UITopRankInstanceItem>().txt_name.text == "Away51")) != null);
+        Click(row + "/OnClickItem");
+        Assert.True(ClientSession.WaitFor("m_playerName: Away51"));
+        Assert.Contains("m_FleetName: PLAYER 2 Nomads", Program.Screens());
+        Click("UIPlayerDetailInfo/m_TitlePanelControl/returnButton");
+        Click("UITopRank/OnClickReturn");
+
+        // Found by its id and followed, it is still a friend at the next login.
+        Click("UIMainInterface_FriendsButton");
+        Program.Command("type m_SearchInput " + away, false);
+        Click("UIRankInFriendsInterface/OnClickSearch");
+        Assert.True(ClientSession.WaitFor("m_playerName: Away51"));
+        Click("UIPlayerDetailInfo/OnClickCare");
+        RunUntil(() => FriendRow("Away51") != null);
+        Click("UIPlayerDetailInfo/m_TitlePanelControl/returnButton");
+        Click("UIRankInFriendsInterface/OnClickReturn");
+        m_Client.LogInAgain("s51");
+        Click("UIMainInterface_FriendsButton");
+        RunUntil(() => FriendRow("Away51") != null);
+        Assert.Contains("m_CountLabel: 1/", Program.Screens());
+    }
+
+    [Fact]
     public void FriendRequestMailIsAcceptedAndTheStaminaMailClaimed()
     {
         Start("s2");

@@ -79,6 +79,25 @@ namespace GameServerStandIn
             return false;
         }
 
+        /// <summary>
+        /// The character of that id, online or not; null for none.
+        /// </summary>
+        public Character FindCharacter(uint charID)
+        {
+            lock (m_Accounts)
+            {
+                foreach (Account account in m_Accounts.Values)
+                {
+                    Character character = account.m_Characters.Find(c => c.m_Info.char_id == charID);
+                    if (character != null)
+                    {
+                        return character;
+                    }
+                }
+            }
+            return null;
+        }
+
         public Character CreateCharacter(Account account, CharacterCreationParam param)
         {
             Character character = new Character();

@@ -707,6 +707,19 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// The name of the fleet of that id; empty for none.
+        /// </summary>
+        public static string FleetName(uint fleetID)
+        {
+            Fleet fleet;
+            lock (s_Fleets)
+            {
+                s_Fleets.TryGetValue(fleetID, out fleet);
+            }
+            return fleet == null ? string.Empty : fleet.m_Name;
+        }
+
+        /// <summary>
         /// A fleet race's score (the metres driven) on the fleet race level of branch slot index:
         /// the member keeps its best there (branch_integer), and every member online gets
         /// INTEGER_CHANGE { team_integer (TeamInteger), member_position, integer_index,

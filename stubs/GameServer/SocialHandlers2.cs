@@ -1,6 +1,6 @@
 // Stands in for the game server's friend services: following players, the friend list, player
-// search and detail, and the daily stamina gift, over the characters online, kept in memory for
-// as long as the stand-in runs. Register adds the handlers.
+// search and detail, and the daily stamina gift, over every character held, online or not, kept
+// in memory for as long as the stand-in runs. Register adds the handlers.
 using System;
 using System.Collections.Generic;
 using Net;
@@ -29,33 +29,30 @@ namespace GameServerStandIn
             server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PRESENT_ENERGY, OnReqPresentEnergy);
         }
 
-        private static CharacterInfoForClient Online(uint charID)
+        /// <summary>
+        /// The character of that id (AccountStore), online or not; null for none.
+        /// </summary>
+        private static CharacterInfoForClient Held(uint charID)
         {
-            foreach (Session other in s_Server.Sessions())
-            {
-                if (other.m_Character != null && other.m_Character.m_Info.char_id == charID)
-                {
-                    return other.m_Character.m_Info;
-                }
-            }
-            return null;
+            Character character = s_Server.m_Accounts.FindCharacter(charID);
+            return character == null ? null : character.m_Info;
         }
 
         /// <summary>
-        /// The characters of those ids that are online, in the order given.
+        /// The characters of those ids, online or not, in the order given.
         /// </summary>
-        private static List<CharacterInfoForClient> OnlineOf(List<uint> charIDs)
+        private static List<CharacterInfoForClient> HeldOf(List<uint> charIDs)
         {
-            List<CharacterInfoForClient> online = new List<CharacterInfoForClient>();
+            List<CharacterInfoForClient> held = new List<CharacterInfoForClient>();
             foreach (uint id in charIDs)
             {
-                CharacterInfoForClient info = Online(id);
+                CharacterInfoForClient info = Held(id);
                 if (info != null)
                 {
-                    online.Add(info);
+                    held.Add(info);
                 }
             }
-            return online;
+            return held;
         }
 
         /// <summary>
@@ -107,7 +104,7 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// ss2c.RepFriendListDetailList { is_finished, ushort num, friends } of the friends online;
+        /// ss2c.RepFriendListDetailList { is_finished, ushort num, friends } of the friends, online or not;
         /// also sent on entering the main scene, as the client's friend data waits for it.
         /// </summary>
         public static void SendFriendList(Session session)
@@ -115,11 +112,11 @@ namespace GameServerStandIn
             uint self = session.m_Character.m_Info.char_id;
             lock (s_Friends)
             {
-                List<CharacterInfoForClient> online = OnlineOf(GameServer.EntryOf(s_Friends, self));
+                List<CharacterInfoForClient> held = HeldOf(GameServer.EntryOf(s_Friends, self));
                 ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_FRIEND_DETAIL_INFO);
                 reply.Put((byte)1);
-                reply.Put((ushort)online.Count);
-                foreach (CharacterInfoForClient info in online)
+                reply.Put((ushort)held.Count);
+                foreach (CharacterInfoForClient info in held)
                 {
                     PutFriend(reply, self, info);
                 }
@@ -129,11 +126,11 @@ namespace GameServerStandIn
 
         /// <summary>
         /// c2ss.ReqFriendOP { is_finish, op_type, ushort count, char ids }. Follow and unfollow
-        /// answer RepFriendOPResult { opt_type, friend } for each player online; the friend list
+        /// answer RepFriendOPResult { opt_type, friend } for each player held; the friend list
         /// request answers RepFriendListDetailList { is_finished, ushort num, friends }; the
         /// player list request answers RepGlobalNameInitList { is_finish, ushort amount, elems:
         /// char_idx, pic_id, group_idx, morale, pvp_score, name[25], group_name[19] } for those
-        /// online, on a ranking (RaceModeHandlers.PlayerOf) or robots.
+        /// held, on a ranking (RaceModeHandlers.PlayerOf) or robots, with their fleet's name.
         /// </summary>
         private static void OnReqFriendOP(Session session, ByteArray bin)
         {
@@ -160,7 +157,7 @@ namespace GameServerStandIn
                     case FriendOperatorType.eREMOVE_FRIEND:
                         foreach (uint id in ids)
                         {
-                            CharacterInfoForClient info = Online(id);
+                            CharacterInfoForClient info = Held(id);
                             bool add = (FriendOperatorType)opType == FriendOperatorType.eADD_FRIEND;
                             if (info == null || id == self || friends.Contains(id) == add)
                             {
@@ -190,11 +187,11 @@ namespace GameServerStandIn
                         break;
                     case FriendOperatorType.eREQ_ALL_PLAYER_LIST:
                         {
-                            List<CharacterInfoForClient> online = ids.ConvertAll(id => Online(id) ?? RaceModeHandlers.PlayerOf(id)).FindAll(info => info != null);
+                            List<CharacterInfoForClient> held = ids.ConvertAll(id => Held(id) ?? RaceModeHandlers.PlayerOf(id)).FindAll(info => info != null);
                             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GLOBAL_NAME_INIT_LIST);
                             reply.Put((byte)1);
-                            reply.Put((ushort)online.Count);
-                            foreach (CharacterInfoForClient info in online)
+                            reply.Put((ushort)held.Count);
+                            foreach (CharacterInfoForClient info in held)
                             {
                                 reply.Put(info.char_id);
                                 reply.Put(info.pic_id);
@@ -202,7 +199,7 @@ namespace GameServerStandIn
                                 reply.Put(info.morale);
                                 reply.Put(info.pvp_score);
                                 reply.Put(info.name, 25);
-                                reply.Put(string.Empty, 19);
+                                reply.Put(SocialHandlers.FleetName(info.group), 19);
                             }
                             session.Send(reply);
                         }
@@ -215,8 +212,8 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// c2ss.ReqSearchPlayer { char_id } → the player's detail with op_type 1; nothing when the
-        /// player is not online.
+        /// c2ss.ReqSearchPlayer { char_id } → the player's detail with op_type 1; nothing when no
+        /// character has that id.
         /// </summary>
         private static void OnReqSearchPlayer(Session session, ByteArray bin)
         {
@@ -260,10 +257,10 @@ namespace GameServerStandIn
         /// </summary>
         private static void SendDetail(Session session, uint charID, byte opType)
         {
-            CharacterInfoForClient info = Online(charID);
+            CharacterInfoForClient info = Held(charID);
             if (info == null)
             {
-                Console.WriteLine("session " + session.m_ID + ": player " + charID + " not online");
+                Console.WriteLine("session " + session.m_ID + ": no player " + charID);
                 return;
             }
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_ROBOT_REP_PLAYER_DETAIL_INFO);
@@ -280,7 +277,7 @@ namespace GameServerStandIn
             reply.Put(info.name, 25);
             reply.Put(info.sign_name ?? string.Empty, 91);
             reply.Put(info.group);
-            reply.Put(string.Empty, 19);
+            reply.Put(SocialHandlers.FleetName(info.group), 19);
             reply.Put((uint)0);
             reply.appendMargin(24 * 4);
             reply.appendMargin(8 * 4);
