@@ -126,6 +126,8 @@ public class SocialJobsTests : IDisposable
         Click("tag_1/m_uiTog");
         string row = null;
         RunUntil(() => (row = Enumerable.Range(0, 20).Select(i => "Instance/m_myGrid/" + i).FirstOrDefault(r => GameObject.Find(r)?.GetComponent<UITopRankInstanceItem>().txt_name.text == "Away51")) != null);
+        // The player list behind the row (and a fleet challenge slot's holder) names the fleet too.
+        Assert.Equal("Nomads", FriendsDataManager.Instance.GetPlayerGlobalData(away).group_name);
         Click(row + "/OnClickItem");
         Assert.True(ClientSession.WaitFor("m_playerName: Away51"));
         Assert.Contains("m_FleetName: PLAYER 2 Nomads", Program.Screens());
@@ -140,7 +142,8 @@ public class SocialJobsTests : IDisposable
         Click("UIPlayerDetailInfo/OnClickCare");
         RunUntil(() => FriendRow("Away51") != null);
         Click("UIPlayerDetailInfo/m_TitlePanelControl/returnButton");
-        Click("UIRankInFriendsInterface/OnClickReturn");
+        Click("UIRankInFriendsInterface/m_TitlePanelControl/returnButton");
+        Assert.False(ClientSession.Shows("UIRankInFriendsInterface"));
         m_Client.LogInAgain("s51");
         Click("UIMainInterface_FriendsButton");
         RunUntil(() => FriendRow("Away51") != null);
