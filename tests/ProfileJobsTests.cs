@@ -314,6 +314,16 @@ public class ProfileJobsTests : IDisposable
     }
 
     [Fact]
+    public void MoraleRankingRowNamesThePlayersCar()
+    {
+        m_Client.EnterMain("f54c");
+        Do("wait 5", "click UIMainInterface_TopRankButton", "click tag_2/m_uiTog");
+        RunUntil(() => Program.Screens().Contains("txt_name: f54cx"));
+        // The player's own row above the list and its row in the list both name its car.
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(Program.Screens(), @"txt_name: f54cx\s+txt_morale: \d+\s+txt_car: Car 1").Count);
+    }
+
+    [Fact]
     public void AnnouncementPageLoadsOnTheFirstOpenOnceADayAndFaqPageFromTheSettings()
     {
         m_Client.EnterMain("g58");

@@ -2111,8 +2111,22 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// The Car.xml id of the character's current car (0: none).
+        /// </summary>
+        internal static uint CarOf(uint charID)
+        {
+            GarageHandlers.GarageState garage = GarageHandlers.StateOf(charID);
+            lock (garage)
+            {
+                GarageHandlers.Car current = garage.m_Cars.Find(c => c.m_ID == garage.m_CurCar);
+                return current == null ? 0 : current.m_Template;
+            }
+        }
+
+        /// <summary>
         /// c2ss.ReqMoraleTopRank { byte idx, char_idx } → ss2c.RepMoraleTopRank { is_finish,
-        /// self_ranking, ushort num, RepMoraleTopRankItem { char_idx, morale, car_tid } }.
+        /// self_ranking, ushort num, RepMoraleTopRankItem { char_idx, morale, car_tid } }: each
+        /// character with its current car, the robots with the Car table's first car (a new character's).
         /// </summary>
         private static void OnReqMoraleTopRank(Session session, ByteArray bin)
         {
@@ -2120,7 +2134,8 @@ namespace GameServerStandIn
             uint charID;
             bin.Get_(out idx);
             bin.Get_(out charID);
-            List<TopEntry> table = TopTable(session, p => new uint[] { p.m_Info.morale, 0 }, n => new uint[] { 400 - 100 * n, 0 });
+            uint robotCar = GarageHandlers.UInt(GarageHandlers.Table("Car")[0], "Id");
+            List<TopEntry> table = TopTable(session, p => new uint[] { p.m_Info.morale, CarOf(p.m_Info.char_id) }, n => new uint[] { 400 - 100 * n, robotCar });
             SendTop(session, GameEvent.WebEvent.kMSGIDX_REP_MORALE_TOP_RANK, table, charID);
         }
 
