@@ -114,6 +114,9 @@ public class AccountJobsTests : IDisposable
         Program.Command("wait 60", false);
         Assert.True(ClientSession.WaitFor("UIResultGreenHand (UIGameResult_GreenHand)"), Program.Screens());
         Program.Command("wait 3", false);
+        // Each goal row shows, and no goal reached (the tutorial marks all five so) reads "Failed".
+        Assert.Contains("m_tf: First", Program.Screens());
+        Assert.DoesNotContain("m_tip_label: Failed", Program.Screens());
         Program.Command("click OnClickMaskBg", false);
         Assert.True(ClientSession.WaitFor("UIGetNewCarInterface_GreenHand (UIGetNewCar_GreenHand)"), Program.Screens());
         Program.Command("wait 1", false);
