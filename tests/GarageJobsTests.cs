@@ -586,6 +586,43 @@ public class GarageJobsTests : IDisposable
     }
 
     [Fact]
+    public void ComposeCountPartUpgradeAndSecretShopCellButtonsWork()
+    {
+        EnterMain("gj46", 1001);
+        ComposeConfigInfo rule = DataConfigCompose.Singleton().getConfigInfo(3005);
+        GarageHandlers.AddItem(m_Session, m_State, rule.Com_Item_ID, (ushort)(2 * rule.Com_Num), zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        GarageHandlers.AddItem(m_Session, m_State, rule.Item_ID, 1, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(rule.Item_ID) == 1);
+
+        // The compose box opens on the most it can make (2); its minus and plus move the count and the cost.
+        Click("UIMainInterface_OpenPackButton");
+        Click(PackCell(rule.Com_Item_ID) + "/OnClickItem");
+        Opened("UIItemComposeBox");
+        Click("UIItemComposeBox/ReduceButton");
+        Assert.Contains("ComposeNumLabel: 1\n  costLabel: " + AwardTool.ChangeValue(rule.m_rewardList[0].value), Program.Screens());
+        Click("UIItemComposeBox/AddButton");
+        Assert.Contains("ComposeNumLabel: 2\n  costLabel: " + AwardTool.ChangeValue(2 * rule.m_rewardList[0].value), Program.Screens());
+        Click("UIItemComposeBox/OnExit");
+
+        // The turbo part's info box: its upgrade button opens the part's upgrade screen.
+        Click(PackCell(rule.Item_ID) + "/OnClickItem");
+        Opened("UIItemInfoBox");
+        Click("UIItemInfoBox/OkButton");
+        Opened("UIPartUpGrade2");
+        Assert.False(ClientSession.Shows("UIItemInfoBox"));
+        Click("UIPartUpGrade2/m_TitlePanelControl/returnButton");
+        Click("UIPack/m_TitlePanelControl/returnButton");
+
+        // A secret shop cell opens its goods' info box.
+        Click("UIMainInterface_OpenSecretShopButton");
+        Opened("UISecretShop");
+        SecretShopItem goods = System.Array.Find(UnityEngine.Object.FindObjectsOfType<SecretShopItem>(), i => i.m_configInfo != null);
+        Click("m_ItemListView/" + goods.transform.parent.parent.name + "/m_Grid/" + goods.name + "/OnShowItemInfo");
+        Opened("UIItemInfoBox");
+        Assert.Contains("NameLabel: " + goods.m_configInfo.colorName, Program.Screens());
+    }
+
+    [Fact]
     public void PartInTheBackpackIsEquippedOnItsEmptySlot()
     {
         EnterMain("gj17e", 1001);

@@ -92,6 +92,30 @@ public class ScreenWiringTests : IDisposable
     }
 
     [Fact]
+    public void AccountPageSharesAndTheImagePageKeepsItsVideoSwitch()
+    {
+        // On a platform that records video the image page shows its switch.
+        DataConfigAppPlatform.Singleton().GetConfigInfoWithName("GoogleHK").VideoTape = true;
+        Click("settingButton");
+        RunUntil(() => ClientSession.Shows("UIGameSettingMainUI"));
+        Program.Command("wait 0.5", false);
+        // The share buttons call the WeChat share (IOSWeChatUtil), whose native part is empty here.
+        Click("OnShareF");
+        Click("OnShareQ");
+        // The switch shows off (its OffLabel), is turned on, and shows on (OnLabel) when the screen opens again.
+        Click("Image/m_SwitchVideo/OffLabel");
+        Program.Command("type Image/m_SwitchVideo/Slider 0.9", false);
+        Assert.Equal(1, GlobalValueManager.GetAllowVideo());
+
+        Click("UIGameSettingMainUI/m_TitlePanelControl/returnButton");
+        RunUntil(() => !Program.Screens().Contains("UIGameSettingMainUI"));
+        Click("settingButton");
+        Program.Command("wait 0.5", false);
+        Click("Image/m_SwitchVideo/OnLabel");
+        Assert.Equal(0.76f, GameObject.Find("Image/m_SwitchVideo/Slider").GetComponent<UISlider>().value);
+    }
+
+    [Fact]
     public void TopRankTabSendsItsRankRequest()
     {
         NetTests.NetProbe probe = m_Client.Watch(GameEvent.WebEvent.kMSGIDX_REP_PVP_TOP_RANK);
