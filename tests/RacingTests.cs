@@ -672,6 +672,20 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
+    public void OnlineCarListTipOfAnUnownedCarOpensTheBuyScreenOnThatCar()
+    {
+        EnterOnline("onlinebuy");
+        OpenMode("0/7");
+        Click("doubleModelButton", 3);
+        Click("button_1", 2);
+        Click("1002/m_toggle");
+        Assert.Contains("m_MessageLabel: You do not have the Car 2.", Program.Screens());
+        Click("UITip_Button0", 3);
+        Assert.Equal(1002u, UIShopCarPort.Singleton().GetCurrentCar().m_CarConfig.TypeId);
+        Assert.Contains("carNameLabel: Car 2", Program.Screens());
+    }
+
+    [Fact]
     public void RelayRaceNeedsThreeCarsAndRunsThemToItsResult()
     {
         EnterMain("relay", 5);

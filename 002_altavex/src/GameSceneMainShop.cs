@@ -19,8 +19,8 @@ public class GameSceneMainShop : GameSceneBase
         // Set before the base call, so the flag is already true while base initialisation runs.
         IsInitScene = true;
         base.InitSceneStart(pSender);
-        // Parm must hold a boxed int, because unboxing any other type throws; here it selects the
-        // garage position.
+        // Parm must hold a boxed int, because unboxing any other type throws; here it is the table id
+        // of the car to show (0 = none).
         m_CarPort.InitCarPortWithPos((int)((DataLevelSendInfo)pSender).Parm);
         // Finishes the scene after a short delay rather than in the same frame.
         StartCoroutine(WaitToSceneOver(0.15f));

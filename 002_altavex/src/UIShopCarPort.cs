@@ -17,9 +17,9 @@ public class UIShopCarPort : UICarPort
     }
 
     /// <summary>
-    /// Rebuilds the shop garage and shows the car at Pos (-1 = the first).
+    /// Rebuilds the shop garage and shows the car of table id CarID (the first when it is not listed).
     /// </summary>
-    public new void InitCarPortWithPos(int Pos)
+    public new void InitCarPortWithPos(int CarID)
     {
         ClearCars();
         DataUserCarPort carPort = DataUserManager.Singleton().GetUserCarPort();
@@ -29,6 +29,6 @@ public class UIShopCarPort : UICarPort
             DataCarInfo info = carPort.GetCarDataWithCarID(ids[i]);
             AddCar(info == null ? 0 : info.m_UniID, ids[i], info);
         }
-        SetMovePos(Pos == -1 ? 0 : Pos);
+        SetMovePos(UnityEngine.Mathf.Max(0, GetPosByCarID((uint)CarID)));
     }
 }
