@@ -672,6 +672,24 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
+    public void OnlineRoomIsLeftByItsReturnToTheMainInterfaceWithNoTip()
+    {
+        EnterOnline("onlineleave");
+        OpenMode("0/7");
+        Click("doubleModelButton", 3);
+        Click("button_1", 2);
+        Click("okButton");
+        Assert.True(ClientSession.Shows("UIOnlineRaceStartInterface"));
+        // The return quits before the stand-in's clock enters the race: the stand-in puts the
+        // player back in the main scene, which closes the room, and no timeout tip comes after.
+        Click("cancelButton", 3);
+        Assert.False(ClientSession.Shows("UIOnlineRaceStartInterface"));
+        Program.Command("wait 20", false);
+        Assert.DoesNotContain("UITip (UITip)", Program.Screens());
+        Assert.True(ClientSession.Shows("UIMainInterface"));
+    }
+
+    [Fact]
     public void RelayRaceNeedsThreeCarsAndRunsThemToItsResult()
     {
         EnterMain("relay", 5);

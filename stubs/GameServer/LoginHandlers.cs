@@ -267,8 +267,15 @@ namespace GameServerStandIn
             SocialHandlers2.SendFriendList(session);
             SocialHandlers.SendTaskList(session);
             SocialHandlers3.SendLoginLists(session);
+            SendEnterMainScene(session);
+        }
 
-            reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE);
+        /// <summary>
+        /// ss2c.EnterScene at the main-menu scene (GlobalCacheValueManager.MainUISceneId).
+        /// </summary>
+        public static void SendEnterMainScene(Session session)
+        {
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE);
             reply.Put(0);                                               // location.pos.x
             reply.Put(0);                                               // location.pos.y
             reply.Put(GlobalCacheValueManager.MainUISceneId);           // location.scene_type_idx

@@ -114,7 +114,8 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// c2ss.ReqPvpQuit (no body) → RepPvpGroupQuit { uint char_idx, byte quit_type }.
+        /// c2ss.ReqPvpQuit (no body) → RepPvpGroupQuit { uint char_idx, byte quit_type }, then
+        /// EnterScene at the main scene.
         /// </summary>
         private static void OnReqPvpQuit(Session session, ByteArray bin)
         {
@@ -287,6 +288,8 @@ namespace GameServerStandIn
             reply.Put(session.m_Character.m_Info.char_id);
             reply.Put((byte)type);
             session.Send(reply);
+            // The room screen closes on the main scene's EnterScene (UIOnlineRaceStartInterface.OnHandleRepEnterScene).
+            LoginHandlers.SendEnterMainScene(session);
         }
 
         /// <summary>
