@@ -246,6 +246,22 @@ public class ProfileJobsTests : IDisposable
     }
 
     [Fact]
+    public void RuneBuyPickerShowsItsTwoCellsOnly()
+    {
+        m_Client.EnterMain("e50p");
+        Do("click UIMainInterface_StartGameButton", "click " + (int)zenvodor.app.scene.CompetitionType.eWORLD_COMPETITION, "click OnClickEnter");
+        RunUntil(() => ClientSession.Shows("UIWorldMatchMain"));
+        Do("click OnClickRune");
+        RunUntil(() => ClientSession.Shows("UIRune"));
+        // The shop's first rune: a diamond cell and a gold coin cell, not the cell template.
+        Do("click UIRune/Tab3", "click item_0/OnClickBuy");
+        string screens = Program.Screens();
+        Assert.Contains("txt_1: RUNE BUY SELECT 2 CURRENCY DIAMOND", screens);
+        Assert.Contains("txt_1: RUNE BUY SELECT 2 CURRENCY GOLD", screens);
+        Assert.DoesNotContain("type = 0", screens);
+    }
+
+    [Fact]
     public void RuneGiftsOfTheActivityCentreFillTheRuneBag()
     {
         // Activity 24's two gifts: three of rune 1 for 300 diamonds, one of rune 2 for 5000 coins;

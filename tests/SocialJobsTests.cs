@@ -388,6 +388,23 @@ public class SocialJobsTests : IDisposable
     }
 
     [Fact]
+    public void FleetTabsShowOnlyTheirOwnPage()
+    {
+        Start("s53");
+        // Created from the world list, then the manage tab and the info tab: the info page alone shows.
+        CreateFleet("s53", "Tabs");
+        Assert.DoesNotContain("m_txtFund", Program.Screens());
+        Click("tag_1/m_uiTog");
+        Assert.Contains("m_txtFund", Program.Screens());
+        Assert.DoesNotContain("m_txtPlacard", Program.Screens());
+        // Opened again, the info page shows without the world list's titles.
+        Click("UIFleet2/m_TitlePanelControl/returnButton");
+        Click("UIMainInterface_ShowFleetButton");
+        Assert.True(ClientSession.WaitFor("m_txtPlacard"));
+        Assert.DoesNotContain("FLEET LIST TITLE", Program.Screens());
+    }
+
+    [Fact]
     public void FleetOfTheListIsJoinedForItsCost()
     {
         Start("s12");
