@@ -259,6 +259,8 @@ public class ProfileJobsTests : IDisposable
         Assert.Contains("txt_1: RUNE BUY SELECT 2 CURRENCY DIAMOND", screens);
         Assert.Contains("txt_1: RUNE BUY SELECT 2 CURRENCY GOLD", screens);
         Assert.DoesNotContain("type = 0", screens);
+        Do("click OnClickExit");
+        Assert.False(ClientSession.Shows("UIRuneBuySelect"));
     }
 
     [Fact]
