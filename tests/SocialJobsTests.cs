@@ -111,11 +111,7 @@ public class SocialJobsTests : IDisposable
         uint away;
         using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s51b", "Away51"))
         {
-            zenvodor.protocol.c2ss.ReqCarTeamOperation create = new zenvodor.protocol.c2ss.ReqCarTeamOperation();
-            create.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_CREATE;
-            create.team_name = "Nomads";
-            peer.Send(create);
-            RunUntil(() => peer.Last<RepCarTeamOperationResult>() != null);
+            PeerCreatesFleet(peer, "Nomads");
             away = SessionOf("s51b").m_Character.m_Info.char_id;
         }
         RunUntil(() => SessionOf("s51b") == null);
@@ -346,6 +342,18 @@ public class SocialJobsTests : IDisposable
         RunUntil(() => FleetDataManager.Instance.CanOpenFleet(false));
     }
 
+    /// <summary>
+    /// The other player creates a fleet of that name (its request reached on the server).
+    /// </summary>
+    private static void PeerCreatesFleet(ProgressJobsTests.Peer peer, string name)
+    {
+        zenvodor.protocol.c2ss.ReqCarTeamOperation create = new zenvodor.protocol.c2ss.ReqCarTeamOperation();
+        create.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_CREATE;
+        create.team_name = name;
+        peer.Send(create);
+        RunUntil(() => peer.Last<RepCarTeamOperationResult>() != null);
+    }
+
     private void CreateFromFleetScreen(string name)
     {
         Click("UIFleet2/m_contentList/List/OnClickCreateCarTeam");
@@ -457,11 +465,7 @@ public class SocialJobsTests : IDisposable
         OpenFleet("s12");
         using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s12b", "Lead12"))
         {
-            zenvodor.protocol.c2ss.ReqCarTeamOperation create = new zenvodor.protocol.c2ss.ReqCarTeamOperation();
-            create.event_type = zenvodor.app.team.CarTeamEventType.CAR_TEAM_EVENT_TYPE_CREATE;
-            create.team_name = "Blazers";
-            peer.Send(create);
-            RunUntil(() => peer.Last<RepCarTeamOperationResult>() != null);
+            PeerCreatesFleet(peer, "Blazers");
 
             // The join asks to pay DataSet CarTeam/JoinCost (1000 gold coins), then takes it.
             Click("UIMainInterface_ShowFleetButton");

@@ -30,10 +30,7 @@ public class UIActivity : UIBase
 
     public UIActivityTagList m_tagList;
     public List<GameObject> m_contentList = new List<GameObject>();
-    /// <summary>
-    /// The tabs' toggle group (one tab on at a time), apart from the other screens' tab groups.
-    /// </summary>
-    public int group = 3;
+    public int group;
 
     private List<UITagInfo> m_tagListInfo = new List<UITagInfo>();
 

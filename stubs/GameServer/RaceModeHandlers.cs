@@ -446,8 +446,7 @@ namespace GameServerStandIn
             float top = 0;
             lock (garage)
             {
-                GarageHandlers.Car current = garage.m_Cars.Find(c => c.m_ID == garage.m_CurCar);
-                List<uint> cars = new List<uint>(StateOf(session).m_Condition) { current == null ? 0 : current.m_Template };
+                List<uint> cars = new List<uint>(StateOf(session).m_Condition) { CarOf(session.m_Character.m_Info.char_id) };
                 foreach (XmlElement row in GarageHandlers.Table("Car"))
                 {
                     uint id = GarageHandlers.UInt(row, "Id");
