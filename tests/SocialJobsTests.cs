@@ -606,6 +606,23 @@ public class SocialJobsTests : IDisposable
         Assert.Single(probe.m_Got[GameEvent.WebEvent.kMSGIDX_REQ_MALL_BUY_TYPE]);
     }
 
+    [Theory]
+    [InlineData(5, 2)]
+    [InlineData(0, 1)]
+    public void SignInPaysTheRewardTwiceFromItsVipLevel(byte vipLevel, int times)
+    {
+        // Day 1's row (500 gold coins, VipRewardLv 1) is shown and paid twice at VIP 5, once at VIP 0.
+        Start("s5v" + vipLevel, vipLevel, true);
+        zenvodor.app.unit.CharacterInfoForClient info = SessionOf("s5v" + vipLevel).m_Character.m_Info;
+        ulong coins = info.copper;
+        Click("UIMainInterface_OpenActivityButton");
+        Click("UIActivity/m_contentList/Sign/OnClickSign");
+        Assert.True(ClientSession.WaitFor("UIGetReward (UIGetReward)"));
+        string shown = Program.Screens().Substring(Program.Screens().IndexOf("UIGetReward ("));
+        Assert.Equal(times, shown.Split("NameLabel: CURRENCY GOLD500").Length - 1);
+        Assert.Equal(coins + 500ul * (ulong)times, info.copper);
+    }
+
     [Fact]
     public void VipTwoGiftsAreSoldOnceAndTheNextLevelsGiftIsRefused()
     {

@@ -74,6 +74,11 @@ public class UILoginReward : UIBase
         {
             m_DayLabel.text = vConfig.Date;
             m_RewardList.Add(vConfig.reward);
+            // Twice from the row's VipRewardLv on, as the activity centre's sign-in shows (and the server pays) it.
+            if (vConfig.VipRewardLv > 0 && DataUserManager.Singleton().GetUserInfo().VipLevel >= vConfig.VipRewardLv)
+            {
+                m_RewardList.Add(vConfig.reward);
+            }
         }
     }
     private object OnClickReward(object pSender)

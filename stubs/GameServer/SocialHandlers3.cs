@@ -368,6 +368,7 @@ namespace GameServerStandIn
         /// <summary>
         /// c2ss.ReqOnlineReceiveAwards { online_type }: the daily sign-in, once a day. The day count
         /// moves on, the LoginReward row of that day (MainType, RewardType, RewardValue) is given,
+        /// twice at a VIP level of at least its VipRewardLv,
         /// and ss2c.RepOnlineAwardsData { online_type, op_type accept } answers, after the last
         /// enter day count as NotifyCharModification. Once the day is signed, a waiting VIP login
         /// reward (vip_online_awards) is what the claim takes: the VIPLoginReward row of the day
@@ -410,7 +411,10 @@ namespace GameServerStandIn
             XmlElement row = GarageHandlers.Row("LoginReward", "ID", c.last_enter_day_count);
             if (row != null)
             {
-                GarageHandlers.Grant(session, GarageHandlers.StateOf(session), GarageHandlers.UInt(row, "MainType"), GarageHandlers.UInt(row, "RewardType"), GarageHandlers.UInt(row, "RewardValue"));
+                // Twice from the row's VipRewardLv on, as UIActivitySign.OnShowReward shows it.
+                uint vipLv = GarageHandlers.UInt(row, "VipRewardLv");
+                uint times = vipLv > 0 && c.vip_level >= vipLv ? 2u : 1u;
+                GarageHandlers.Grant(session, GarageHandlers.StateOf(session), GarageHandlers.UInt(row, "MainType"), GarageHandlers.UInt(row, "RewardType"), GarageHandlers.UInt(row, "RewardValue") * times);
             }
             GarageHandlers.SendModification(session, UnitModType.UMT_last_enter_day_count, new byte[] { c.last_enter_day_count });
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_ONLINE_AWARDS_INFO);
