@@ -364,4 +364,32 @@ public class ProfileJobsTests : IDisposable
         Do("click UIAnnouncement/OnClickClose");
         Assert.False(ClientSession.Shows("UIAnnouncement"));
     }
+
+    [Fact]
+    public void RuneListNamesEachRuneOnceAndItsChangeButtonSwapsTheSlotsRune()
+    {
+        m_Client.EnterMain("e50c");
+        Give("e50c", c => c.gold = 500, UnitModType.UMT_gold, BitConverter.GetBytes(500u));
+        Do("click UIMainInterface_StartGameButton", "click " + (int)zenvodor.app.scene.CompetitionType.eWORLD_COMPETITION, "click OnClickEnter");
+        RunUntil(() => ClientSession.Shows("UIWorldMatchMain"));
+        Do("click OnClickRune");
+        RunUntil(() => ClientSession.Shows("UIRune"));
+        RuneDataManager runes = RuneDataManager.Instance;
+        // One of rune 1 and one of rune 2 from the rune shop; the first cell is unlocked.
+        Do("click UIRune/Tab3", "click item_0/OnClickBuy", "click my_grid/item_0/OnClickItem", "click UITip_Button0");
+        Do("click item_1/OnClickBuy", "click my_grid/item_0/OnClickItem", "click UITip_Button0");
+        RunUntil(() => runes.GetRuneInfo(2) != null);
+        Do("click UIRune/Tab1", "click mPosItem(Clone)/ClickItem#1", "click UITip_Button1");
+        RunUntil(() => runes.GetCellInfo(1) != null);
+        Do("click mPosItem(Clone)/ClickItem#1");
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(Program.Screens(), "txt_name: Rune 1"));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(Program.Screens(), "txt_name: Rune 2"));
+        Do("click m_myGrid/item_0/OnClickItem", "click OnClickHandle");
+        RunUntil(() => runes.GetCellInfo(1).id == 1);
+
+        // The change button lists rune 2 and fits it; rune 1 goes back to the bag.
+        Do("click mPosItem(Clone)/ClickItem#1", "click ClickSwitchButton", "click m_myGrid/item_0/OnClickItem", "click OnClickHandle");
+        RunUntil(() => runes.GetCellInfo(1).id == 2 && runes.GetRuneInfo(1) != null && runes.GetRuneInfo(2) == null);
+        Assert.Contains("mItemInfoName: Rune 2", Program.Screens());
+    }
 }

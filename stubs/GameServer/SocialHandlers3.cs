@@ -1112,7 +1112,8 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// c2ss.ReqRuneFix { cell_idx, rune_idx }: an open, empty cell takes one rune of the bag.
+        /// c2ss.ReqRuneFix { cell_idx, rune_idx }: an open cell takes one rune of the bag; a filled
+        /// cell's rune goes back to the bag first (the rune list's change button, UIRuneList).
         /// </summary>
         private static void OnReqRuneFix(Session session, ByteArray bin)
         {
@@ -1123,6 +1124,7 @@ namespace GameServerStandIn
             State state = StateOf(session);
             ResultErrorType result = ResultErrorType.RUNE_ERROR_NONE;
             ByteArray attach = new ByteArray();
+            ushort changes = 1;
             lock (state)
             {
                 RuneCell cell;
@@ -1134,16 +1136,17 @@ namespace GameServerStandIn
                 {
                     result = ResultErrorType.cell_not_free;
                 }
-                else if (cell.m_State == CellStateType.CELL_STATE_FIXRUNE)
-                {
-                    result = ResultErrorType.cell_is_fixed;
-                }
                 else if (!state.m_Runes.ContainsKey(rune))
                 {
                     result = ResultErrorType.RUNE_ERROR_RUNE_IDX;
                 }
                 else
                 {
+                    if (cell.m_State == CellStateType.CELL_STATE_FIXRUNE)
+                    {
+                        AddRune(state, attach, cell.m_Rune, 1);
+                        changes++;
+                    }
                     AddRune(state, attach, rune, -1);
                     cell.m_Rune = rune;
                     cell.m_State = CellStateType.CELL_STATE_FIXRUNE;
@@ -1152,7 +1155,7 @@ namespace GameServerStandIn
             SendRuneResult(session, OperateType.RUNE_OPERATE_FIX, result, cellID, 0, rune, CellStateType.CELL_STATE_FIXRUNE);
             if (result == ResultErrorType.RUNE_ERROR_NONE)
             {
-                SendRuneAttach(session, OperateType.RUNE_OPERATE_FIX, 1, attach);
+                SendRuneAttach(session, OperateType.RUNE_OPERATE_FIX, changes, attach);
             }
         }
 
