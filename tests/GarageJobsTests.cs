@@ -772,4 +772,23 @@ public class GarageJobsTests : IDisposable
         RunUntil(() => user.CoinCount == 100);
         Assert.Equal(2, m_State.m_Cars[0].m_Colors[0]);
     }
+
+    [Fact]
+    public void PackItemInfoBoxClosesByItsCloseButton()
+    {
+        EnterMain("gj49", 1001);
+        GarageHandlers.AddItem(m_Session, m_State, 3002, 1, zenvodor.app.item.ItemAction.ITEM_ACTION_CREATE);
+        RunUntil(() => ItemDataManager.Instance.GetHasItemCount(3002) == 1);
+
+        // The part's info box closes by its close button; the pack opened again after its return shows none.
+        Click("UIMainInterface_OpenPackButton");
+        Click(PackCell(3002) + "/OnClickItem");
+        Opened("UIItemInfoBox");
+        Click("UIItemInfoBox/ExitButton");
+        Assert.False(ClientSession.Shows("UIItemInfoBox"));
+        Click("UIPack/m_TitlePanelControl/returnButton");
+        Click("UIMainInterface_OpenPackButton");
+        Opened("UIPack");
+        Assert.False(ClientSession.Shows("UIItemInfoBox"));
+    }
 }
