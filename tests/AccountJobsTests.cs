@@ -130,6 +130,41 @@ public class AccountJobsTests : IDisposable
     }
 
     [Fact]
+    public void TutorialRaceIsSteeredByTouchAndSlowedByItsBrake()
+    {
+        Start(0);
+        AddCharacter("a9s", "Rookie9s");
+        m_Client.Login("a9s");
+        Assert.True(ClientSession.WaitFor("UIChooseControl (UIChooseControl)"), Program.Screens());
+        Program.Command("click 2/ClickIcon", false);
+        Program.Command("click ClickReturn", false);
+        Assert.True(ClientSession.WaitFor("UIMainGame_GreenHand (UIMainGame_GreenHand_B)"), Program.Screens());
+        Program.Command("wait 10", false);
+        // The slider dragged over stays there and turns the wheel; let go, it follows the turned wheel
+        // back to the centre.
+        UISlider wheel = Panel<UIMainGame_GreenHand_B>("UIMainGame_GreenHand").mRightControlBar;
+        Program.Command("click OnClickRightArrow", false);
+        Program.Command("type mRightControlBar 0.9", false);
+        Program.Command("wait 1", false);
+        Assert.Equal(0.9f, wheel.value, 3);
+        Program.Command("click OnReleaseRightArrow", false);
+        Program.Command("wait 0.1", false);
+        Assert.InRange(wheel.value, 0.6f, 0.85f);
+        Program.Command("wait 1", false);
+        Assert.InRange(wheel.value, 0.5f, 0.55f);
+        // The held brake takes most of the speed within a second, and let go the car speeds up again.
+        Func<int> speed = () => int.Parse(System.Text.RegularExpressions.Regex.Match(Program.Screens(), @"mSpeedLabel: (\d+)").Groups[1].Value);
+        int before = speed();
+        Program.Command("click OnClickSpace", false);
+        Program.Command("wait 1", false);
+        int braked = speed();
+        Assert.True(braked < before / 2, before + " -> " + braked);
+        Program.Command("click OnReleaseSpace", false);
+        Program.Command("wait 1", false);
+        Assert.True(speed() > braked, Program.Screens());
+    }
+
+    [Fact]
     public void DailySignInGivesTheDaysLoginReward()
     {
         ServerSettings settings = new ServerSettings();
