@@ -459,6 +459,34 @@ public class SocialJobsTests : IDisposable
     }
 
     [Fact]
+    public void FleetRankTabsListTheFleetsByLevelAndByPoints()
+    {
+        Start("s54", 1);
+        using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s54b", "Lead54"))
+        {
+            // The other player's fleet has a fleet race's 500 metres.
+            PeerCreatesFleet(peer, "Racers");
+            SocialHandlers.CountFleetRace(SessionOf("s54b"), 0, 500);
+        }
+        // The player's fleet is kept up, then upgraded to level 2.
+        CreateFleet("s54", "Tabs");
+        KeepFleetUp();
+        Click("UIFleetMaintain/OnClickExit");
+        Click("UIFleet2/m_contentList/Manage/OnClickUpgrade");
+        Click("UIFleetUpgrade/OnClickUpgrade");
+        RunUntil(() => FleetMyData.Instance().lv == 2);
+        Click("UIFleetUpgrade/OnClickExit");
+
+        // The level tab lists the level 2 fleet first, the point tab the one with 500 points.
+        Click("tag_3/m_uiTog");
+        Assert.True(ClientSession.WaitFor("m_txtRank: 1\n  m_txtFleetName: Tabs\n  m_txtLeader: s54x\n  m_txtLv: 2"));
+        Assert.Contains("m_txtRank: 2\n  m_txtFleetName: Racers\n  m_txtLeader: Lead54\n  m_txtLv: 1", Program.Screens());
+        Click("tag_4/m_uiTog");
+        Assert.True(ClientSession.WaitFor("m_txtRank: 1\n  m_txtFleetName: Racers\n  m_txtLeader: Lead54\n  m_txtLv: 500"));
+        Assert.Contains("m_txtRank: 2\n  m_txtFleetName: Tabs\n  m_txtLeader: s54x\n  m_txtLv: 0", Program.Screens());
+    }
+
+    [Fact]
     public void FleetOfTheListIsJoinedForItsCost()
     {
         Start("s12");

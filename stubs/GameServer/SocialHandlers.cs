@@ -768,7 +768,7 @@ namespace GameServerStandIn
         /// <summary>
         /// The team operations after create: data and members of the own team, the team list, a
         /// team's view, joining (at once, or by applying when the team asks for it, then approved
-        /// by a leader), the join setting, the applicant list, donating and quitting.
+        /// by a leader), the join setting, the applicant list, donating, quitting and the points ranking.
         /// </summary>
         private static void OnCarTeamEvent(Session session, CarTeamEventType eventType, ByteArray bin)
         {
@@ -860,6 +860,9 @@ namespace GameServerStandIn
                         break;
                     case CarTeamEventType.CAR_TEAM_EVENT_TYPE_QUIT:
                         OnQuit(session);
+                        break;
+                    case CarTeamEventType.CAR_TEAM_EVENT_TYPE_DP_RANK:
+                        SendPointRank(session);
                         break;
                     default:
                         Console.WriteLine("session " + session.m_ID + ": car team operation " + eventType + " not handled");
@@ -981,6 +984,34 @@ namespace GameServerStandIn
                 at += amount;
             }
             while (at < end);
+        }
+
+        /// <summary>
+        /// RepCarTeamRankList { is_over, rank_version, rank_time_refresh, ushort num, elems:
+        /// team_idx, master_char_idx, master_name[25], team_name[19], rank, show_integer, lv,
+        /// uint member_count }: every team by its score (TeamInteger), then by id, in one list.
+        /// </summary>
+        private static void SendPointRank(Session session)
+        {
+            List<Fleet> ranked = new List<Fleet>(s_Fleets.Values);
+            ranked.Sort((a, b) => TeamInteger(a) != TeamInteger(b) ? TeamInteger(b).CompareTo(TeamInteger(a)) : a.m_ID.CompareTo(b.m_ID));
+            ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GROUP_RANK_LIST);
+            reply.Put((byte)1);
+            reply.Put((byte)0);
+            reply.Put(GameServer.Now() / 86400 * 86400 + 86400);
+            reply.Put((ushort)ranked.Count);
+            for (int i = 0; i < ranked.Count; i++)
+            {
+                reply.Put(ranked[i].m_ID);
+                reply.Put(ranked[i].m_Leader);
+                reply.Put(ranked[i].m_LeaderName, 25);
+                reply.Put(ranked[i].m_Name, 19);
+                reply.Put((uint)(i + 1));
+                reply.Put(TeamInteger(ranked[i]));
+                reply.Put(ranked[i].m_Level);
+                reply.Put((uint)ranked[i].m_Members.Count);
+            }
+            session.Send(reply);
         }
 
         /// <summary>
