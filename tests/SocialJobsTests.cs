@@ -676,4 +676,27 @@ public class SocialJobsTests : IDisposable
         Assert.False(ClientSession.Shows("UIShare"));
         Assert.Empty(Directory.GetFiles(WeChatShare.ScreenShotRootPath()));
     }
+
+    [Fact]
+    public void FleetMembersCardFromTheFriendListShowsItsPvpScoreAndSignature()
+    {
+        Start("s61");
+        using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s61b", "Mate61"))
+        {
+            PeerCreatesFleet(peer, "Comets");
+            zenvodor.app.unit.CharacterInfoForClient mate = SessionOf("s61b").m_Character.m_Info;
+            mate.pvp_score = 321;
+            // One word: the client drops a signature's spaces (RepPlayerDetailInfo.FromBin).
+            mate.sign_name = "seeyou";
+            Click("UIMainInterface_FriendsButton");
+            Program.Command("type m_SearchInput " + mate.char_id, false);
+            Click("UIRankInFriendsInterface/OnClickSearch");
+            Click("UIPlayerDetailInfo/OnClickCare");
+            Click("UIPlayerDetailInfo/m_TitlePanelControl/returnButton");
+            RunUntil(() => FriendRow("Mate61") != null);
+            Click(FriendRow("Mate61") + "/OnClickItem");
+            Assert.True(ClientSession.WaitFor("m_signLabel: seeyou"));
+            Assert.Contains("m_pvpScore: 321", Program.Screens());
+        }
+    }
 }
