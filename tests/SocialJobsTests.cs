@@ -47,6 +47,8 @@ public class SocialJobsTests : IDisposable
         }
         // The client's own fleet data outlives the start (a static singleton); character ids start over.
         FleetMyData.Instance().resetData();
+        // So are the rankings' request times (TopRankDataManager), on a clock that starts over.
+        TopRankDataManager.Instance?.SetIsInit(false);
         EngineHost.Reset();
     }
 
@@ -698,5 +700,17 @@ public class SocialJobsTests : IDisposable
             Assert.True(ClientSession.WaitFor("m_signLabel: seeyou"));
             Assert.Contains("m_pvpScore: 321", Program.Screens());
         }
+    }
+
+    [Fact]
+    public void RobotsRankingRowOpensItsCard()
+    {
+        Start("s62");
+        Click("UIMainInterface_TopRankButton");
+        Click("tag_3/m_uiTog");
+        RunUntil(() => GameObject.Find("PVP/m_myGrid/0")?.GetComponent<UITopRankPVPItem>().txt_name.text == "AI1");
+        Click("PVP/m_myGrid/0/OnClickItem");
+        Assert.True(ClientSession.WaitFor("m_playerName: AI1"));
+        Assert.Contains("m_pvpScore: 1200", Program.Screens());
     }
 }

@@ -841,7 +841,7 @@ namespace GameServerStandIn
 
         /// <summary>
         /// A ranked player's character (one who has raced, online or not) or a robot of Ranked, for
-        /// the player list the client asks names by; null for anyone else.
+        /// the player list the client asks names by and the card; null for anyone else.
         /// </summary>
         public static CharacterInfoForClient PlayerOf(uint charID)
         {
@@ -858,6 +858,11 @@ namespace GameServerStandIn
             robot.char_id = charID;
             robot.name = s_RobotNames[charID - 1];
             robot.pic_id = (byte)charID;
+            // The figures its morale and online race ranking rows show.
+            robot.morale = 400 - 100 * charID;
+            robot.pvp_score = 1500 - 300 * charID;
+            robot.pvp_win_times = 10 - 2 * charID;
+            robot.pvp_total_times = 20;
             return robot;
         }
 
@@ -2134,7 +2139,7 @@ namespace GameServerStandIn
             bin.Get_(out idx);
             bin.Get_(out charID);
             uint robotCar = GarageHandlers.UInt(GarageHandlers.Table("Car")[0], "Id");
-            List<TopEntry> table = TopTable(session, p => new uint[] { p.m_Info.morale, CarOf(p.m_Info.char_id) }, n => new uint[] { 400 - 100 * n, robotCar });
+            List<TopEntry> table = TopTable(session, p => new uint[] { p.m_Info.morale, CarOf(p.m_Info.char_id) }, n => new uint[] { PlayerOf(n).morale, robotCar });
             SendTop(session, GameEvent.WebEvent.kMSGIDX_REP_MORALE_TOP_RANK, table, charID);
         }
 
@@ -2149,7 +2154,8 @@ namespace GameServerStandIn
             uint charID;
             bin.Get_(out idx);
             bin.Get_(out charID);
-            List<TopEntry> table = TopTable(session, p => new uint[] { p.m_Info.pvp_score, p.m_Info.pvp_win_times, p.m_Info.pvp_total_times }, n => new uint[] { 1500 - 300 * n, 10 - 2 * n, 20 });
+            Func<CharacterInfoForClient, uint[]> pvp = i => new uint[] { i.pvp_score, i.pvp_win_times, i.pvp_total_times };
+            List<TopEntry> table = TopTable(session, p => pvp(p.m_Info), n => pvp(PlayerOf(n)));
             SendTop(session, GameEvent.WebEvent.kMSGIDX_REP_PVP_TOP_RANK, table, charID);
         }
         #endregion

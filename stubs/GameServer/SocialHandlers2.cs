@@ -236,7 +236,8 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// c2ss.ReqPlayerDetailInfo { char_id, op_type } → the player's detail with that op_type.
+        /// c2ss.ReqPlayerDetailInfo { char_id, op_type } → the player's detail with that op_type,
+        /// a ranking's robot's too (RaceModeHandlers.PlayerOf).
         /// </summary>
         private static void OnReqPlayerDetailInfo(Session session, ByteArray bin)
         {
@@ -244,7 +245,7 @@ namespace GameServerStandIn
             byte opType;
             bin.Get_(out charID);
             bin.Get_(out opType);
-            SendDetail(session, charID, opType);
+            SendDetail(session, charID, opType, true);
         }
 
         /// <summary>
@@ -255,9 +256,9 @@ namespace GameServerStandIn
         /// achievement stage, 24 car scores, 8 girls (level, lock, ushort exp), 24 car colours
         /// (10 bytes), 24 suit paints }.
         /// </summary>
-        private static void SendDetail(Session session, uint charID, byte opType)
+        private static void SendDetail(Session session, uint charID, byte opType, bool robots = false)
         {
-            CharacterInfoForClient info = Held(charID);
+            CharacterInfoForClient info = Held(charID) ?? (robots ? RaceModeHandlers.PlayerOf(charID) : null);
             if (info == null)
             {
                 Console.WriteLine("session " + session.m_ID + ": no player " + charID);
