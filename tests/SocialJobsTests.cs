@@ -47,6 +47,8 @@ public class SocialJobsTests : IDisposable
         }
         // The client's own fleet data outlives the start (a static singleton); character ids start over.
         FleetMyData.Instance().resetData();
+        // So are the rankings' request times (TopRankDataManager), on a clock that starts over.
+        TopRankDataManager.Instance?.SetIsInit(false);
         EngineHost.Reset();
     }
 
@@ -720,5 +722,40 @@ public class SocialJobsTests : IDisposable
         Click("UIShare/OnButtonClicked_Close");
         Assert.False(ClientSession.Shows("UIShare"));
         Assert.Empty(Directory.GetFiles(WeChatShare.ScreenShotRootPath()));
+    }
+
+    [Fact]
+    public void FleetMembersCardFromTheFriendListShowsItsPvpScoreAndSignature()
+    {
+        Start("s61");
+        using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s61b", "Mate61"))
+        {
+            PeerCreatesFleet(peer, "Comets");
+            zenvodor.app.unit.CharacterInfoForClient mate = SessionOf("s61b").m_Character.m_Info;
+            mate.pvp_score = 321;
+            // One word: the client drops a signature's spaces (RepPlayerDetailInfo.FromBin).
+            mate.sign_name = "seeyou";
+            Click("UIMainInterface_FriendsButton");
+            Program.Command("type m_SearchInput " + mate.char_id, false);
+            Click("UIRankInFriendsInterface/OnClickSearch");
+            Click("UIPlayerDetailInfo/OnClickCare");
+            Click("UIPlayerDetailInfo/m_TitlePanelControl/returnButton");
+            RunUntil(() => FriendRow("Mate61") != null);
+            Click(FriendRow("Mate61") + "/OnClickItem");
+            Assert.True(ClientSession.WaitFor("m_signLabel: seeyou"));
+            Assert.Contains("m_pvpScore: 321", Program.Screens());
+        }
+    }
+
+    [Fact]
+    public void RobotsRankingRowOpensItsCard()
+    {
+        Start("s62");
+        Click("UIMainInterface_TopRankButton");
+        Click("tag_3/m_uiTog");
+        RunUntil(() => GameObject.Find("PVP/m_myGrid/0")?.GetComponent<UITopRankPVPItem>().txt_name.text == "AI1");
+        Click("PVP/m_myGrid/0/OnClickItem");
+        Assert.True(ClientSession.WaitFor("m_playerName: AI1"));
+        Assert.Contains("m_pvpScore: 1200", Program.Screens());
     }
 }
