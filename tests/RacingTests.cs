@@ -746,4 +746,42 @@ public class RacingTests : IDisposable
         Assert.Contains("m_rank_label: Rank 1", Program.Screens());
         Assert.True(Player().m_Info.copper > copper);
     }
+
+    [Fact]
+    public void OnlineGradeWhoseCarListOffersTheOwnedCarLetsInAndAGradeWithoutOneIsRefused()
+    {
+        EnterOnline("onlinegrade");
+        Session session = m_Client.m_Server.SessionsOf(m_Account)[0];
+        GarageHandlers.AddCar(session, GarageHandlers.StateOf(session), 1002);
+        Program.Command("wait 2", false);
+        OpenMode("0/7");
+        Click("doubleModelButton", 3);
+        // Car 2 (quality 2) is in grade 1's list (qualities 1, 2), not in grade 2's (3, 4).
+        Click("button_1", 2);
+        Assert.Contains("m_name: Car 2", Program.Screens());
+        Click("UIOnlineRaceCarSelection/m_TitlePanelControl/returnButton", 2);
+        Click("button_2", 2);
+        Assert.Contains("m_MessageLabel: RACE BIGREWARD CARLOCK", Program.Screens());
+    }
+
+    [Fact]
+    public void OnlineWinStreakCountsWinsInARowOnTheModelScreenAndALossEndsIt()
+    {
+        EnterOnline("onlinestreak");
+        Player().m_Info.pvp_win_streak_times = 1;               // a won race before
+        Click("settingButton");
+        Click("Control/m_Child/2/ClickIcon");
+        Click("UIGameSettingMainUI/m_TitlePanelControl/returnButton");
+        RaceOnline("doubleModelButton", null, () =>
+        {
+            Click("OnClickRightArrow", 0);
+            Program.Command("type mRightControlBar 0.95", false);
+        });
+        Click("OnGetRewardButtonClicked");
+        Click("UIResultCareerReward/RewardButtonOnClick", 6);
+        Assert.Contains("pvpStreakWin: 2场", Program.Screens());
+        Click("UIOnlineRaceModelSelection/m_TitlePanelControl/returnButton", 2);
+        RaceOnline("doubleModelButton", null, () => Click("OnClickSpace", 0));
+        Assert.Equal(0, DataUserManager.Singleton().GetUserInfo().pvpWinStreakTimes);
+    }
 }

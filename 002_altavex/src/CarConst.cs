@@ -15,15 +15,15 @@ public enum CarBuyResource
 /// </summary>
 public enum CarQualityControl
 {
-    //! values are guesses: the car table's quality numbering is not in the repo
+    //! values as UIOnlineSelectCar lists each grade's cars: grades 1-3 take 1/2, 3/4, 5/6, the diamond model's tiers 1-4 take 3-6
     SILVER_YI = 1,
-    SILVER_ER = 2,
-    SILVER_SAN = 3,
-    GOLD_YI = 4,
-    GOLD_ER = 5,
+    SILVER_ER = 3,
+    SILVER_SAN = 5,
+    GOLD_YI = 2,
+    GOLD_ER = 4,
     GOLD_SAN = 6,
-    DIAMOND_YI = 7,
-    DIAMOND_ER = 8,
-    DIAMOND_SAN = 9,
-    DIAMOND_ZHU = 10,
+    DIAMOND_YI = 4,
+    DIAMOND_ER = 5,
+    DIAMOND_SAN = 6,
+    DIAMOND_ZHU = 3,
 }

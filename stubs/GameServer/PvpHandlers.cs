@@ -230,14 +230,14 @@ namespace GameServerStandIn
         /// <summary>
         /// The entry fee the grade screen asks for (UIOnlineracegradeselection.HasEnoughMoney): the
         /// PVPCost row of the model (MainType) and of the grade whose cars the car is among (SubType,
-        /// as HasCurrentLevelCar takes them: qualities 1/4, 2/5, 3/6 for grades 1 to 3, in the
-        /// diamond four model 10, 7, 8, 9 for grades 1 to 4), in its CostType (3 diamonds, 4 gold coins).
+        /// as HasCurrentLevelCar takes them: qualities 1/2, 3/4, 5/6 for grades 1 to 3, in the
+        /// diamond four model 3, 4, 5, 6 for grades 1 to 4), in its CostType (3 diamonds, 4 gold coins).
         /// </summary>
         private static void TakeFee(Session session, PvpModel model, uint car)
         {
             System.Xml.XmlElement row = GarageHandlers.Row("Car", "Id", car);
             uint quality = row == null ? 1 : GarageHandlers.UInt(row, "Quality");
-            uint grade = model == PvpModel.ePVP_DIAMOND_FOUR_MODEL ? (quality == 10 ? 1 : quality - 6) : (quality - 1) % 3 + 1;
+            uint grade = model == PvpModel.ePVP_DIAMOND_FOUR_MODEL ? quality - 2 : (quality + 1) / 2;
             System.Xml.XmlElement cost = GarageHandlers.Table("PVPCost").Find(r => GarageHandlers.UInt(r, "MainType") == (uint)model && GarageHandlers.UInt(r, "SubType") == grade);
             if (cost != null)
             {
@@ -383,8 +383,8 @@ namespace GameServerStandIn
         /// first-win reward (FRW_*) of the PVPReward row of the room's model (MainType: 1 the
         /// double and friends' models, 2 four, 3 diamond double, 4 diamond four) and the car's
         /// quality (SubType: (quality + 1) / 2, quality - 2 for diamond four). The race counts in
-        /// pvp_total_times, a win in pvp_win_times and pvp_score (the row's Reward_Value); each
-        /// told by NotifyCharModification.
+        /// pvp_total_times, a win in pvp_win_times and pvp_score (the row's Reward_Value), the wins
+        /// in a row in pvp_win_streak_times (set by SendResult); each told by NotifyCharModification.
         /// </summary>
         private static void Pay(PvpRoom room, int place, uint copper)
         {
@@ -407,6 +407,7 @@ namespace GameServerStandIn
             }
             c.pvp_total_times++;
             GarageHandlers.SendModification(session, UnitModType.UMT_pvp_total_times, BitConverter.GetBytes(c.pvp_total_times));
+            GarageHandlers.SendModification(session, UnitModType.UMT_pvp_win_streak_times, BitConverter.GetBytes(c.pvp_win_streak_times));
             if (place == 1)
             {
                 c.pvp_win_times++;
@@ -440,12 +441,17 @@ namespace GameServerStandIn
             Console.WriteLine("session " + room.m_Owner.m_ID + ": pvp place " + place + " of " + ranked.Count);
 
             uint copper = (uint)(ranked.Count - place + 1) * 100u;  // 100 for each car beaten, and 100
+            CharacterInfoForClient info = room.m_Owner.m_Character == null ? null : room.m_Owner.m_Character.m_Info;
+            if (info != null)
+            {
+                info.pvp_win_streak_times = (ushort)(place == 1 ? info.pvp_win_streak_times + 1 : 0);
+            }
             ByteArray reply = room.m_Owner.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_UDPATE);
             reply.Put((byte)InstanceEventType.ET_ING_COMBAT_CALC);
             reply.Put(copper);
             reply.Put(0u);                                          // honor
             reply.Put((byte)(place == 1 ? 1 : 0));                  // isFirstWin
-            reply.Put((ushort)0);                                   // pvp_win_streak_times
+            reply.Put(info == null ? (ushort)0 : info.pvp_win_streak_times);
             for (int i = 0; i < 6; i++)
             {
                 reply.Put(i < ranked.Count ? ranked[i].m_ID : 0u);
