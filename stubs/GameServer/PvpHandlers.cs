@@ -228,6 +228,17 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// The grade of a car's Car.xml Quality (quality 1 when the car is not listed), the SubType of
+        /// its PVPCost and PVPReward rows: (quality + 1) / 2, in the diamond four model quality - 2.
+        /// </summary>
+        private static uint GradeOf(bool diamondFour, uint car)
+        {
+            System.Xml.XmlElement row = GarageHandlers.Row("Car", "Id", car);
+            uint quality = row == null ? 1 : GarageHandlers.UInt(row, "Quality");
+            return diamondFour ? quality - 2 : (quality + 1) / 2;
+        }
+
+        /// <summary>
         /// The entry fee the grade screen asks for (UIOnlineracegradeselection.HasEnoughMoney): the
         /// PVPCost row of the model (MainType) and of the grade whose cars the car is among (SubType,
         /// as HasCurrentLevelCar takes them: qualities 1/2, 3/4, 5/6 for grades 1 to 3, in the
@@ -235,9 +246,7 @@ namespace GameServerStandIn
         /// </summary>
         private static void TakeFee(Session session, PvpModel model, uint car)
         {
-            System.Xml.XmlElement row = GarageHandlers.Row("Car", "Id", car);
-            uint quality = row == null ? 1 : GarageHandlers.UInt(row, "Quality");
-            uint grade = model == PvpModel.ePVP_DIAMOND_FOUR_MODEL ? quality - 2 : (quality + 1) / 2;
+            uint grade = GradeOf(model == PvpModel.ePVP_DIAMOND_FOUR_MODEL, car);
             System.Xml.XmlElement cost = GarageHandlers.Table("PVPCost").Find(r => GarageHandlers.UInt(r, "MainType") == (uint)model && GarageHandlers.UInt(r, "SubType") == grade);
             if (cost != null)
             {
@@ -392,9 +401,7 @@ namespace GameServerStandIn
             CharacterInfoForClient c = session.m_Character.m_Info;
             byte[] mainTypes = { 1, 2, 1, 3, 4 };
             uint mainType = (int)room.m_Model < mainTypes.Length ? mainTypes[(int)room.m_Model] : 1u;
-            System.Xml.XmlElement car = GarageHandlers.Row("Car", "Id", room.m_Cars[0].m_CarTemplate);
-            int quality = car == null ? 1 : (int)GarageHandlers.UInt(car, "Quality");
-            uint subType = (uint)(mainType == 4 ? quality - 2 : (quality + 1) / 2);
+            uint subType = GradeOf(mainType == 4, room.m_Cars[0].m_CarTemplate);
             System.Xml.XmlElement row = GarageHandlers.Table("PVPReward").Find(r => GarageHandlers.UInt(r, "MainType") == mainType && GarageHandlers.UInt(r, "SubType") == subType);
             GarageHandlers.Earn(session, (uint)UnitModType.UMT_copper, copper);
             if (row != null && place <= 4)
