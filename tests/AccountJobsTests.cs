@@ -48,6 +48,20 @@ public class AccountJobsTests : IDisposable
         m_Server.m_Accounts.CreateCharacter(held, param);
     }
 
+    /// <summary>
+    /// A new character's login (the tutorial race on) opens the control picker; the third scheme is
+    /// picked and its enter button starts the tutorial race.
+    /// </summary>
+    private void EnterTutorialRace(string account, string name)
+    {
+        Start(0);
+        AddCharacter(account, name);
+        m_Client.Login(account);
+        Assert.True(ClientSession.WaitFor("UIChooseControl (UIChooseControl)"), Program.Screens());
+        Program.Command("click 2/ClickIcon", false);
+        Program.Command("click ClickReturn", false);
+    }
+
     private static T Panel<T>(string screen) where T : Component
     {
         return UIManager.Singleton().GetCurrentUIWithName(screen).GetComponentInChildren<T>();
@@ -94,15 +108,9 @@ public class AccountJobsTests : IDisposable
     [Fact]
     public void NewPlayerChoosesAControlSchemeAndRacesTheTutorialToItsResult()
     {
-        Start(0);
-        AddCharacter("a9", "Rookie9");
-        m_Client.Login("a9");
-        Assert.True(ClientSession.WaitFor("UIChooseControl (UIChooseControl)"), Program.Screens());
-
         // The third scheme is picked, then the enter button starts the tutorial race on the
         // tutorial level of the tables.
-        Program.Command("click 2/ClickIcon", false);
-        Program.Command("click ClickReturn", false);
+        EnterTutorialRace("a9", "Rookie9");
         Assert.Equal(2, GlobalValueManager.GetIsEnableOtherControl());
         Assert.True(ClientSession.WaitFor("UIMainGame_GreenHand (UIMainGame_GreenHand_B)"), Program.Screens());
         DataLevelSendInfo level = (DataLevelSendInfo)m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL][m_Probe.m_Got[GameEvent.FightingEvent.EVENT_FIGHT_INIT_LEVEL].Count - 1];
@@ -132,12 +140,7 @@ public class AccountJobsTests : IDisposable
     [Fact]
     public void TutorialRaceIsSteeredByTouchAndSlowedByItsBrake()
     {
-        Start(0);
-        AddCharacter("a9s", "Rookie9s");
-        m_Client.Login("a9s");
-        Assert.True(ClientSession.WaitFor("UIChooseControl (UIChooseControl)"), Program.Screens());
-        Program.Command("click 2/ClickIcon", false);
-        Program.Command("click ClickReturn", false);
+        EnterTutorialRace("a9s", "Rookie9s");
         Assert.True(ClientSession.WaitFor("UIMainGame_GreenHand (UIMainGame_GreenHand_B)"), Program.Screens());
         Program.Command("wait 10", false);
         // The slider dragged over stays there and turns the wheel; let go, it follows the turned wheel

@@ -47,6 +47,17 @@ public class ProfileJobsTests : IDisposable
         Program.Command("wait 0.5", false);
     }
 
+    /// <summary>
+    /// The world league tile, its enter button, then the league screen's rune button.
+    /// </summary>
+    private static void OpenRunes()
+    {
+        Do("click UIMainInterface_StartGameButton", "click " + (int)zenvodor.app.scene.CompetitionType.eWORLD_COMPETITION, "click OnClickEnter");
+        RunUntil(() => ClientSession.Shows("UIWorldMatchMain"));
+        Do("click OnClickRune");
+        RunUntil(() => ClientSession.Shows("UIRune"));
+    }
+
     private CharacterInfoForClient Held(string account)
     {
         return m_Client.m_Server.SessionsOf(account)[0].m_Character.m_Info;
@@ -204,10 +215,7 @@ public class ProfileJobsTests : IDisposable
         m_Client.EnterMain("e50");
         Give("e50", c => c.gold = 500, UnitModType.UMT_gold, BitConverter.GetBytes(500u));
         Give("e50", c => c.copper = 1000, UnitModType.UMT_copper, BitConverter.GetBytes(1000ul));
-        Do("click UIMainInterface_StartGameButton", "click " + (int)zenvodor.app.scene.CompetitionType.eWORLD_COMPETITION, "click OnClickEnter");
-        RunUntil(() => ClientSession.Shows("UIWorldMatchMain"));
-        Do("click OnClickRune");
-        RunUntil(() => ClientSession.Shows("UIRune"));
+        OpenRunes();
         RuneDataManager runes = RuneDataManager.Instance;
 
         // Compounding nothing is refused.
@@ -249,10 +257,7 @@ public class ProfileJobsTests : IDisposable
     public void RuneBuyPickerShowsItsTwoCellsOnly()
     {
         m_Client.EnterMain("e50p");
-        Do("click UIMainInterface_StartGameButton", "click " + (int)zenvodor.app.scene.CompetitionType.eWORLD_COMPETITION, "click OnClickEnter");
-        RunUntil(() => ClientSession.Shows("UIWorldMatchMain"));
-        Do("click OnClickRune");
-        RunUntil(() => ClientSession.Shows("UIRune"));
+        OpenRunes();
         // The shop's first rune: a diamond cell and a gold coin cell, not the cell template.
         Do("click UIRune/Tab3", "click item_0/OnClickBuy");
         string screens = Program.Screens();
@@ -370,10 +375,7 @@ public class ProfileJobsTests : IDisposable
     {
         m_Client.EnterMain("e50c");
         Give("e50c", c => c.gold = 500, UnitModType.UMT_gold, BitConverter.GetBytes(500u));
-        Do("click UIMainInterface_StartGameButton", "click " + (int)zenvodor.app.scene.CompetitionType.eWORLD_COMPETITION, "click OnClickEnter");
-        RunUntil(() => ClientSession.Shows("UIWorldMatchMain"));
-        Do("click OnClickRune");
-        RunUntil(() => ClientSession.Shows("UIRune"));
+        OpenRunes();
         RuneDataManager runes = RuneDataManager.Instance;
         // One of rune 1 and one of rune 2 from the rune shop; the first cell is unlocked.
         Do("click UIRune/Tab3", "click item_0/OnClickBuy", "click my_grid/item_0/OnClickItem", "click UITip_Button0");
