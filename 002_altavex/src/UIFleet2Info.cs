@@ -173,7 +173,7 @@ public class UIFleet2Info : UIBase
 
         canApply = true;
 		// Joining needs a full FleetInfo, no existing team, and a join type other than
-		// GROUP_JOIN_TYPE_ORDER. Otherwise the button shows the alternate label, and OnClickJoin
+		// GROUP_JOIN_TYPE_PROHIBIT. Otherwise the button shows the alternate label, and OnClickJoin
 		// only closes the screen.
 		if (FleetDataManager.Instance.HasCarTeam || m_info == null || m_info.join_type == GroupJoinType.GROUP_JOIN_TYPE_PROHIBIT)
         {
