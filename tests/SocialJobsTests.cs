@@ -748,6 +748,39 @@ public class SocialJobsTests : IDisposable
     }
 
     [Fact]
+    public void FleetInfoFromAFriendsCardReturnsToTheCardAndTheListToTheMainInterface()
+    {
+        Start("s63");
+        using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s63b", "Mate63"))
+        {
+            PeerCreatesFleet(peer, "Comets");
+            Click("UIMainInterface_FriendsButton");
+            Program.Command("type m_SearchInput " + SessionOf("s63b").m_Character.m_Info.char_id, false);
+            Click("UIRankInFriendsInterface/OnClickSearch");
+            Click("UIPlayerDetailInfo/OnClickCare");
+            Click("UITip_Button0");
+            Click("UIPlayerDetailInfo/m_TitlePanelControl/returnButton");
+            Click("UIRankInFriendsInterface/m_TitlePanelControl/returnButton");
+            // Twice: the friend's card, its fleet name, the fleet info, then each return back to the main interface.
+            for (int i = 0; i < 2; i++)
+            {
+                Click("UIMainInterface_FriendsButton");
+                RunUntil(() => FriendRow("Mate63") != null);
+                Click(FriendRow("Mate63") + "/OnClickItem");
+                Assert.True(ClientSession.WaitFor("m_playerName: Mate63"));
+                Click("UIPlayerDetailInfo/OnClickFleet");
+                Assert.True(ClientSession.WaitFor("m_txt_name: Comets"));
+                Click("UIFleetInfo/OnClickReturn");
+                Click("UIPlayerDetailInfo/m_TitlePanelControl/returnButton");
+                Click("UIRankInFriendsInterface/m_TitlePanelControl/returnButton");
+                Assert.Equal(new[] { "UIMainInterface (UIMainInterface)" }, Program.Screens().Split('\n').Where(l => l.Length > 0 && l[0] != ' '));
+            }
+            // The player, without a fleet, has sent no join request.
+            Assert.Single(SocialHandlers.FleetOf(SessionOf("s63b")).m_Members);
+        }
+    }
+
+    [Fact]
     public void RobotsRankingRowOpensItsCard()
     {
         Start("s62");
