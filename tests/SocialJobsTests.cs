@@ -489,6 +489,25 @@ public class SocialJobsTests : IDisposable
     }
 
     [Fact]
+    public void FleetPageShowsItsPointRankAndPointsWhenOpenedAgain()
+    {
+        // The player's fleet, no race run yet, is the only one: first by points.
+        Start("s56");
+        CreateFleet("s56", "Tabs");
+        Assert.True(ClientSession.WaitFor("m_txtRank: 1\n  m_txtPoint: 0"));
+        Click("UIFleet2/m_TitlePanelControl/returnButton");
+        using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s56b", "Lead56"))
+        {
+            // The other player's fleet has a fleet race's 500 metres.
+            PeerCreatesFleet(peer, "Racers");
+            SocialHandlers.CountFleetRace(SessionOf("s56b"), 0, 500);
+        }
+        // Opened again, the page shows the fleet's place in the point ranking now, second.
+        Click("UIMainInterface_ShowFleetButton");
+        Assert.True(ClientSession.WaitFor("m_txtRank: 2\n  m_txtPoint: 0"));
+    }
+
+    [Fact]
     public void FleetOfTheListIsJoinedForItsCost()
     {
         Start("s12");

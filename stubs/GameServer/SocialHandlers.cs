@@ -874,7 +874,8 @@ namespace GameServerStandIn
         /// <summary>
         /// RepCarTeamOperationResult DATA: TeamData { team_idx, team_name[19], join_type,
         /// morale_index, master_char_idx, fleet_funds, fleet_level, maintaining_time,
-        /// fleet_placard[193], show_integer, rank, integer, enlist_time, instance_num,
+        /// fleet_placard[193], show_integer and rank (its score, TeamInteger, and its place in the
+        /// point ranking, PointRanked), integer, enlist_time, instance_num,
         /// member_count, rank_time_refresh (the next UTC day's start, when the ranking is counted
         /// again), shop_lv (1 for a new team: TeamShop.xml's first level) }, then SKIL_LEVEL {
         /// the six skill levels, group_funds }.
@@ -892,8 +893,8 @@ namespace GameServerStandIn
             reply.Put(fleet.m_Level);
             reply.Put(fleet.m_MaintainTime);
             reply.Put(fleet.m_Placard, 193);
-            reply.Put((uint)0);
-            reply.Put((uint)0);
+            reply.Put(TeamInteger(fleet));
+            reply.Put((uint)(PointRanked().IndexOf(fleet) + 1));
             reply.Put(TeamInteger(fleet));
             FleetMember self = fleet.m_Members.Find(m => m.m_CharID == session.m_Character.m_Info.char_id);
             reply.Put(self != null ? self.m_Time : 0);
@@ -993,8 +994,7 @@ namespace GameServerStandIn
         /// </summary>
         private static void SendPointRank(Session session)
         {
-            List<Fleet> ranked = new List<Fleet>(s_Fleets.Values);
-            ranked.Sort((a, b) => TeamInteger(a) != TeamInteger(b) ? TeamInteger(b).CompareTo(TeamInteger(a)) : a.m_ID.CompareTo(b.m_ID));
+            List<Fleet> ranked = PointRanked();
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_GROUP_RANK_LIST);
             reply.Put((byte)1);
             reply.Put((byte)0);
@@ -1012,6 +1012,16 @@ namespace GameServerStandIn
                 reply.Put((uint)ranked[i].m_Members.Count);
             }
             session.Send(reply);
+        }
+
+        /// <summary>
+        /// The point ranking's order: every team by its score (TeamInteger), the most first, then by id.
+        /// </summary>
+        private static List<Fleet> PointRanked()
+        {
+            List<Fleet> ranked = new List<Fleet>(s_Fleets.Values);
+            ranked.Sort((a, b) => TeamInteger(a) != TeamInteger(b) ? TeamInteger(b).CompareTo(TeamInteger(a)) : a.m_ID.CompareTo(b.m_ID));
+            return ranked;
         }
 
         /// <summary>
