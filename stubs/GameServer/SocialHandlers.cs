@@ -893,9 +893,10 @@ namespace GameServerStandIn
             reply.Put(fleet.m_Level);
             reply.Put(fleet.m_MaintainTime);
             reply.Put(fleet.m_Placard, 193);
-            reply.Put(TeamInteger(fleet));
+            uint score = TeamInteger(fleet);
+            reply.Put(score);
             reply.Put((uint)(PointRanked().IndexOf(fleet) + 1));
-            reply.Put(TeamInteger(fleet));
+            reply.Put(score);
             FleetMember self = fleet.m_Members.Find(m => m.m_CharID == session.m_Character.m_Info.char_id);
             reply.Put(self != null ? self.m_Time : 0);
             reply.Put((uint)0);
