@@ -358,13 +358,21 @@ public class SocialJobsTests : IDisposable
 
     private void CreateFromFleetScreen(string name)
     {
-        Click("UIFleet2/m_contentList/List/OnClickCreateCarTeam");
-        Program.Command("type UIFleetCreateWorld/m_txtName " + name, false);
-        Click("UIFleetCreateWorld/OnClickCreate");
+        AskForFleet(name);
         RunUntil(() => FleetDataManager.Instance.HasCarTeam);
         Click("tag_1/m_uiTog");
         Click("tag_0/m_uiTog");
         RunUntil(() => FleetMyData.Instance().GetMyMemberData != null);
+    }
+
+    /// <summary>
+    /// The fleet screen's create dialog, the name typed, asks for the fleet.
+    /// </summary>
+    private static void AskForFleet(string name)
+    {
+        Click("UIFleet2/m_contentList/List/OnClickCreateCarTeam");
+        Program.Command("type UIFleetCreateWorld/m_txtName " + name, false);
+        Click("UIFleetCreateWorld/OnClickCreate");
     }
 
     [Fact]
@@ -525,6 +533,30 @@ public class SocialJobsTests : IDisposable
             Click("UITip_Button0");
             RunUntil(() => FleetDataManager.Instance.HasCarTeam);
             Assert.Equal(59000ul, SessionOf("s12").m_Character.m_Info.copper);
+        }
+    }
+
+    [Fact]
+    public void FleetUnderATakenNameIsRefusedWithItsTipAndCostsNothing()
+    {
+        Start("s13");
+        OpenFleet("s13");
+        using (ProgressJobsTests.Peer peer = new ProgressJobsTests.Peer(m_Client, "s13b", "Lead13"))
+        {
+            PeerCreatesFleet(peer, "Alphas");
+
+            // The taken name is refused with FLEET_ERROR_10 and the 100 diamonds are kept.
+            Click("UIMainInterface_ShowFleetButton");
+            Assert.True(ClientSession.WaitFor("UIFleet2"));
+            AskForFleet("Alphas");
+            Assert.True(ClientSession.WaitFor("m_MessageLabel: " + Localization.Get("FLEET_ERROR_10")));
+            Assert.False(FleetDataManager.Instance.HasCarTeam);
+            Assert.Equal(500u, SessionOf("s13").m_Character.m_Info.gold);
+            Click("UITip_Button0");
+
+            // A free name creates the fleet.
+            CreateFromFleetScreen("Betas");
+            Assert.Equal("Betas", FleetMyData.Instance().name);
         }
     }
 

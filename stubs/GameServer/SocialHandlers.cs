@@ -562,7 +562,8 @@ namespace GameServerStandIn
         /// c2ss.ReqCarTeamOperation { event_type, 20 bytes of arguments }. Create (team_name[19],
         /// morale_index) → ss2c.RepCarTeamOperationResult { event_type, team_idx, team_name[19],
         /// master_char_idx, morale_index, maintaining_time }; refused when the character already
-        /// has a team, the name is taken or it can't pay DataSet CarTeam/CreatCost (type_value).
+        /// has a team, the name is taken (REP_GROUP_OPERATION_ERROR TEAM_NAME_REPEAT, nothing
+        /// charged) or it can't pay DataSet CarTeam/CreatCost (type_value).
         /// </summary>
         private static void OnReqCarTeamOperation(Session session, ByteArray bin)
         {
@@ -584,6 +585,10 @@ namespace GameServerStandIn
                 foreach (Fleet other in s_Fleets.Values)
                 {
                     nameTaken |= other.m_Name == name;
+                }
+                if (nameTaken)
+                {
+                    SendError(session, CarTeamEventType.CAR_TEAM_EVENT_TYPE_CREATE, CarTeamResultType.CAR_TEAM_RESULT_TYPE_TEAM_NAME_REPEAT, 0);
                 }
                 if (state.m_FleetID != 0 || nameTaken || !SocialHandlers3.ChargeDataSet(session, "DataSet/CarTeam/CreatCost"))
                 {
