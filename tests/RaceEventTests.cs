@@ -741,6 +741,28 @@ public class RaceEventTests : IDisposable
         Assert.False(ClientSession.Shows("UILanbetecRankInterface"));
     }
 
+    /// <summary>
+    /// The fleet challenge list's level raced from its start screen: driven ahead of the rival to
+    /// the line, the challenge is won (its block's first place) with its time, and paid the level's
+    /// 500 coins (the slot list's reward for a win).
+    /// </summary>
+    private void WinFleetChallenge(DataUserInfo user, string level)
+    {
+        ClickTile(CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
+        Click(level);
+        ulong coins = user.CoinCount;
+        Click("UICareerRacingPreparation_StartButton");
+        WaitFor("UIResultCount");
+        Program.Command("wait 2", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultCarTeamChallenge"));
+        Program.Command("wait 0.5", false);
+        RepInstanceResult result = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
+        Assert.Equal(0, result.carTeamChallengeResult.result_val);
+        Assert.Equal(500u, result.copper);
+        RunUntil(() => user.CoinCount == coins + 500);
+    }
+
     [Fact]
     public void FleetChallengeWithAFleetRunsToItsResultPaysItsRewardAndCountsAgainstTheDaysChallenges()
     {
@@ -756,21 +778,7 @@ public class RaceEventTests : IDisposable
         RunUntil(() => FleetDataManager.Instance.HasCarTeam);
         Click("UIFleet2/m_TitlePanelControl/returnButton");
 
-        ClickTile(CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
-        Click("1311");
-        ulong coins = user.CoinCount;
-        Click("UICareerRacingPreparation_StartButton");
-        WaitFor("UIResultCount");
-        Program.Command("wait 2", false);
-        Click("UIResultCount/OnClickMaskBg");
-        RunUntil(() => ClientSession.Shows("UIResultCarTeamChallenge"));
-        Program.Command("wait 0.5", false);
-        // Driven ahead of the rival to the line, the challenge is won (its block's first place) with
-        // its time, and paid the level's 500 coins (the slot list's reward for a win).
-        RepInstanceResult result = m_Probe.Last<RepInstanceResult>(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
-        Assert.Equal(0, result.carTeamChallengeResult.result_val);
-        Assert.Equal(500u, result.copper);
-        RunUntil(() => user.CoinCount == coins + 500);
+        WinFleetChallenge(user, "1311");
         Assert.Contains("m_title_label: " + Localization.Get("RACE_RESULT_24"), Program.Screens());
         Assert.Contains("m_Result_Tip_label: " + Localization.Get("RACE_RESULT_26"), Program.Screens());
 
@@ -798,10 +806,49 @@ public class RaceEventTests : IDisposable
         Assert.Equal(row.RewardValue[0].ToString(), slot.m_RewardLabel.text);
         string intro = Localization.Get("RACE_CARTEAMCHALLENGE2");
         RunUntil(() => Program.Screens().Contains(intro.Substring(intro.IndexOf("{0}") + 3).Replace("{1}", row.RewardValue[0].ToString())));
-        coins = user.CoinCount;
+        ulong coins = user.CoinCount;
         ulong diamonds = user.DiamondCount;
         Click("1311");
         RunUntil(() => user.DiamondCount == diamonds + row.RewardValue[0]);
         Assert.Equal(coins, user.CoinCount);
+    }
+
+    [Fact]
+    public void FleetUpgradedToItsTopLevelTakesASlotOfItsLevelsChallengeListAndShowsItsFleetRacePrize()
+    {
+        // Donations need VIP 1; the fleet race is open.
+        m_Server.m_Settings.m_StartVipLevel = 1;
+        m_Server.m_Settings.m_CarTeamRace = true;
+        DataUserInfo user = EnterMain("re16", 500);
+        SocialJobsTests.OpenFleet(m_Session);
+        Click("UIMainInterface_ShowFleetButton");
+        SocialJobsTests.CreateFromFleetScreen("Hawks");
+        // Kept up (the fleet race needs it), then upgraded to level 2, which has no next level.
+        SocialJobsTests.KeepFleetUp();
+        Click("UIFleetMaintain/OnClickExit");
+        Click("UIFleet2/m_contentList/Manage/OnClickUpgrade");
+        Click("UIFleetUpgrade/OnClickUpgrade");
+        RunUntil(() => FleetMyData.Instance().lv == 2 && FleetMyData.Instance().isMaxLevel);
+        Click("UIFleetUpgrade/OnClickExit");
+        Click("UIFleet2/m_TitlePanelControl/returnButton");
+
+        // The challenge list shows level 2's first slot (2001); won, the race takes it for the
+        // fleet, as the list shows when the result is left.
+        WinFleetChallenge(user, "1321");
+        Click("UIResultCarTeamChallenge/OnClickMaskBg");
+        Click("RewardButtonOnClick");
+        UIShowCarTeamChallengeItemInfo slot = null;
+        RunUntil(() => (slot = GameObject.Find("1321")?.GetComponent<UIShowCarTeamChallengeItemInfo>()) != null && slot.mEle != null);
+        Assert.Equal(2001u, slot.mEle.slot_id);
+        Assert.Equal(user.ID, slot.mEle.char_id);
+
+        // Fleet race 601's start screen shows the prize of level 2's TeamRace.xml row.
+        RunUntil(() => m_Probe.Last<EnterScene>(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE).location.scene_type_idx == (int)SceneType.SCENE_CAR_TEAM_CHALLENGE);
+        Click("UITip_Button0");
+        Click("UICarTeamChallengeRacingInterface/m_TitlePanelControl/returnButton");
+        RunUntil(() => !ClientSession.Shows("UICarTeamChallengeRacingInterface"));
+        ClickTile(CompetitionType.eCARTEAM_COMPETITION);
+        Click("601/ClickButton");
+        Assert.True(ClientSession.WaitFor("本场奖金500"));
     }
 }

@@ -356,7 +356,7 @@ public class SocialJobsTests : IDisposable
         RunUntil(() => peer.Last<RepCarTeamOperationResult>() != null);
     }
 
-    private void CreateFromFleetScreen(string name)
+    public static void CreateFromFleetScreen(string name)
     {
         Click("UIFleet2/m_contentList/List/OnClickCreateCarTeam");
         Program.Command("type UIFleetCreateWorld/m_txtName " + name, false);
@@ -571,7 +571,7 @@ public class SocialJobsTests : IDisposable
     /// The leader of the fleet shown donates 30 diamonds and pays a day of upkeep on the upkeep
     /// screen.
     /// </summary>
-    private void KeepFleetUp()
+    public static void KeepFleetUp()
     {
         Click("tag_1/m_uiTog");
         Click("UIFleet2/m_contentList/Manage/OnClickDonate");
