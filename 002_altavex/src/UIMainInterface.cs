@@ -1053,7 +1053,7 @@ public class UIMainInterface : UIBase
         }
 
         int taskCount = TaskDataManager.Instance.taskList.Count;
-        m_taskTip.GetComponentInChildren<UILabel>().text = taskCount.ToString();
+        m_taskTip.GetComponentInChildren<UILabel>(true).text = taskCount.ToString();
         m_taskTip.SetActive(taskCount > 0);
 
         if (need)
