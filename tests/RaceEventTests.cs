@@ -772,9 +772,7 @@ public class RaceEventTests : IDisposable
         // its screen.
         SocialJobsTests.OpenFleet(m_Session);
         Click("UIMainInterface_ShowFleetButton");
-        Click("UIFleet2/m_contentList/List/OnClickCreateCarTeam");
-        Program.Command("type UIFleetCreateWorld/m_txtName Hawks", false);
-        Click("UIFleetCreateWorld/OnClickCreate");
+        SocialJobsTests.AskForFleet("Hawks");
         RunUntil(() => FleetDataManager.Instance.HasCarTeam);
         Click("UIFleet2/m_TitlePanelControl/returnButton");
 

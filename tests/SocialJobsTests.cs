@@ -368,7 +368,7 @@ public class SocialJobsTests : IDisposable
     /// <summary>
     /// The fleet screen's create dialog, the name typed, asks for the fleet.
     /// </summary>
-    private static void AskForFleet(string name)
+    public static void AskForFleet(string name)
     {
         Click("UIFleet2/m_contentList/List/OnClickCreateCarTeam");
         Program.Command("type UIFleetCreateWorld/m_txtName " + name, false);
