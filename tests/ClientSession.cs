@@ -118,13 +118,14 @@ public class ClientSession : System.IDisposable
 
     /// <summary>
     /// Developer login of a new account whose character (named the account and "x") is created
-    /// on the creation screen; returns once the main interface is shown.
+    /// on the creation screen; returns once the main interface is shown and the creation screen
+    /// has closed on the scene reply, which can come a frame after the character info.
     /// </summary>
     public void EnterMain(string account)
     {
         Login(account);
         RunUntil(() => GameObject.Find("startButton") != null);
         CreateCharacter(account + "x");
-        RunUntil(() => Shows("UIMainInterface"));
+        RunUntil(() => Shows("UIMainInterface") && !Shows("UIPPCreateCharacter"));
     }
 }
