@@ -104,16 +104,20 @@ public class ClientSession : System.IDisposable
 
     /// <summary>
     /// The title bar's setting button, the account page's logout, then the developer login of the
-    /// account again: a new login of its character; returns once the main interface is shown.
+    /// account again: a new login of its character; returns once the main interface is shown and
+    /// the scene reply has come, the last of the entry's messages after the character info (the
+    /// lists the screens are built from come in between).
     /// </summary>
     public void LogInAgain(string account)
     {
+        List<object> entered = Watch(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE).m_Got[GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE];
+        int before = entered.Count;
         Program.Command("click settingButton", false);
         RunUntil(() => GameObject.Find("Logout") != null);
         Program.Command("click Logout", false);
         RunUntil(() => Shows("UILogin"));
         Login(account);
-        RunUntil(() => Shows("UIMainInterface"));
+        RunUntil(() => Shows("UIMainInterface") && entered.Count > before);
     }
 
     /// <summary>
