@@ -749,6 +749,8 @@ public class RaceEventTests : IDisposable
     private void WinFleetChallenge(DataUserInfo user, string level)
     {
         ClickTile(CompetitionType.eCAR_TEAM_CHALL_COMPETITION);
+        // Before a slot is held, the list's header shows the full hour a slot is held for its reward.
+        Assert.True(ClientSession.WaitFor("Time left: 01:00:00"));
         Click(level);
         ulong coins = user.CoinCount;
         Click("UICareerRacingPreparation_StartButton");

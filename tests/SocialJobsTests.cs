@@ -579,8 +579,32 @@ public class SocialJobsTests : IDisposable
         Click("UIFleetMaintain/OnClickExit");
         Click("UIFleet2/m_TitlePanelControl/returnButton");
 
-        // The tile opens the stage map; the first stage races to the fleet result and pays.
-        ulong copper = SessionOf("s9").m_Character.m_Info.copper;
+        // The tile opens the stage map; the first stage races to the fleet result and pays what its
+        // reward screen lists: TeamRace.xml's Reward on the first win.
+        uint metres = RaceFleetStage("s9", 500);
+        // The team score is the metres driven; they are the member's best on the stage and the fleet's score.
+        Assert.True(ClientSession.WaitFor("[69cdff]" + metres + "[-]"));
+        Assert.True(ClientSession.WaitFor("m_score_label: " + metres));
+        Assert.Equal(metres, FleetMyData.Instance().integer);
+        Click("OnClickGetRewardBtn");
+        Assert.True(ClientSession.WaitFor("NameLabel: CURRENCY GOLD500"));
+
+        // Left to the main interface, the stage raced again pays and lists its NormalReward.
+        Click("RewardButtonOnClick");
+        Click("UIResultRankAnimation_B/m_ContinueBtn");
+        Click("UIMainInterface_StartGameButton");
+        RaceFleetStage("s9", 100);
+        Click("OnClickGetRewardBtn");
+        Assert.True(ClientSession.WaitFor("NameLabel: CURRENCY GOLD100"));
+    }
+
+    /// <summary>
+    /// From the race selection, races fleet stage 601 to its result, which has paid the gold coins
+    /// given; returns the metres driven.
+    /// </summary>
+    private uint RaceFleetStage(string account, ulong paid)
+    {
+        ulong copper = SessionOf(account).m_Character.m_Info.copper;
         Click("1/6");
         Click("601/ClickButton");
         Click("UIOwnerRacingPreparation_StartButton");
@@ -592,11 +616,8 @@ public class SocialJobsTests : IDisposable
         Program.Command("wait 3", false);
         Click("UIResultCount/OnClickMaskBg");
         RunUntil(() => ClientSession.Shows("UIResultCarTeamNew"));
-        Assert.Equal(copper + 500UL, SessionOf("s9").m_Character.m_Info.copper);
-        // The team score is the metres driven; they are the member's best on the stage and the fleet's score.
-        Assert.True(ClientSession.WaitFor("[69cdff]" + metres + "[-]"));
-        Assert.True(ClientSession.WaitFor("m_score_label: " + metres));
-        Assert.Equal(metres, FleetMyData.Instance().integer);
+        Assert.Equal(copper + paid, SessionOf(account).m_Character.m_Info.copper);
+        return metres;
     }
 
     /// <summary>

@@ -122,6 +122,11 @@ namespace GameServerStandIn
                 // A fleet race scores the metres driven (the distance is in hundredths).
                 SocialHandlers.CountFleetRace(session, RaceModeHandlers.ListID(mode, level), distance / 100);
             }
+            // A fleet race: its first win on the level and the fleet's level (the result screen's
+            // TeamRace.xml row).
+            byte firstWin = (byte)(fleetRace && star > 0 && !RaceModeHandlers.HasWon(session.m_Character.m_Info.char_id, instance) ? 1 : 0);
+            SocialHandlers.Fleet fleet = fleetRace ? SocialHandlers.FleetOf(session) : null;
+            byte fleetLevel = fleet == null ? (byte)0 : fleet.m_Level;
             ByteArray reply = session.Reply(GameEvent.WebEvent.kMSGIDX_REP_INSTANCE_RESULT);
             reply.Put((byte)1);             // is_finish
             // compition_type: a madman race's (its block: rank, add_score, add_honour), a fleet race's, a
@@ -129,7 +134,7 @@ namespace GameServerStandIn
             reply.Put((byte)(madman || fleetRace || fleetChallenge || carChallenge ? mode : 0));
             reply.Put(star);
             reply.Put((byte)0);             // cup_amount
-            System.Collections.Generic.List<uint[]> shown = ShownRewards(mode, level, ranking, costTime, distance, bin);
+            System.Collections.Generic.List<uint[]> shown = ShownRewards(mode, level, ranking, costTime, distance, bin, fleetLevel, firstWin);
             uint copper = shown == null ? CharacterHandlers.RaceCopper(instance, star) : 0u;
             for (int i = 0; shown != null && i < shown.Count; i++)
             {
@@ -154,11 +159,9 @@ namespace GameServerStandIn
             }
             if (fleetRace)
             {
-                // A fleet race: its first win on the level, the fleet's level (the result screen's
-                // TeamRace.xml row), then the padding of that block.
-                SocialHandlers.Fleet fleet = SocialHandlers.FleetOf(session);
-                reply.Put((byte)(star > 0 && !RaceModeHandlers.HasWon(session.m_Character.m_Info.char_id, instance) ? 1 : 0));
-                reply.Put(fleet == null ? (byte)0 : fleet.m_Level);
+                // A fleet race's first win, its fleet's level, then the padding of that block.
+                reply.Put(firstWin);
+                reply.Put(fleetLevel);
                 reply.appendMargin(36);
             }
             else if (!fleetChallenge && !carChallenge)
@@ -209,10 +212,13 @@ namespace GameServerStandIn
         /// pickups only) and a world league race (UIResultWorldLeague, its place's MatchReward
         /// only, PayWorldPlace) none; the distance and drift challenges (UIResultDistanceChallenge,
         /// UIResultDriftChallenge) as the owners' race (their one level is their list's 0), a
-        /// madman race (UIResultMad) its rule's tier as a classic race, with no bar reward. Null
-        /// for the other modes (RaceCopper). bin stands at drift_distance and is left there.
+        /// madman race (UIResultMad) its rule's tier as a classic race, with no bar reward; a fleet
+        /// race (UIResultCarTeamNew) the TeamRace row of the fleet's level, the race's index and
+        /// Type 6: its Reward on the level's first win, else its NormalReward (none when Reward is
+        /// empty). Null for the other modes (RaceCopper). bin stands at drift_distance and is left
+        /// there.
         /// </summary>
-        private static System.Collections.Generic.List<uint[]> ShownRewards(zenvodor.app.scene.CompetitionType mode, XmlElement level, byte ranking, uint costTime, uint distance, ByteArray bin)
+        private static System.Collections.Generic.List<uint[]> ShownRewards(zenvodor.app.scene.CompetitionType mode, XmlElement level, byte ranking, uint costTime, uint distance, ByteArray bin, byte fleetLevel, byte firstWin)
         {
             System.Collections.Generic.List<uint[]> shown = new System.Collections.Generic.List<uint[]>();
             if (mode == zenvodor.app.scene.CompetitionType.eCAR_MASTER_COMPETITION || mode == zenvodor.app.scene.CompetitionType.eDISTANCE_COMPETITION
@@ -276,6 +282,17 @@ namespace GameServerStandIn
                 if (ranking == 1)
                 {
                     shown.Add(new uint[] { GarageHandlers.UInt(level, "Reward_Type"), GarageHandlers.UInt(level, "RewardResource_Type"), GarageHandlers.UInt(level, "RewardResource_Value") });
+                }
+            }
+            else if (mode == zenvodor.app.scene.CompetitionType.eCARTEAM_COMPETITION)
+            {
+                XmlElement row = GarageHandlers.Table("TeamRace").Find(r => GarageHandlers.UInt(r, "TeamLv") == fleetLevel
+                    && GarageHandlers.UInt(r, "Index") == RaceModeHandlers.ListID(mode, level) && GarageHandlers.UInt(r, "Type") == 6);
+                string rewards = row == null || row.GetAttribute("Reward") == "" ? "" : row.GetAttribute(firstWin > 0 ? "Reward" : "NormalReward");
+                foreach (string reward in rewards.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string[] parts = reward.Split('|');
+                    shown.Add(new uint[] { uint.Parse(parts[0]), uint.Parse(parts[1]), uint.Parse(parts[2]) });
                 }
             }
             else if (mode != zenvodor.app.scene.CompetitionType.eCAR_CHALLENGE_COMPETITION && mode != zenvodor.app.scene.CompetitionType.eMATERIAL_COMPETITION
