@@ -126,17 +126,7 @@ namespace GameServerStandIn
             }
             c.vip_forever_reward_flag |= flag;
             XmlElement row = GarageHandlers.Row("VIP", "ID", (uint)tier);
-            foreach (string group in (row == null ? string.Empty : row.GetAttribute("Reward")).Split(','))
-            {
-                string[] parts = group.Split('|');
-                uint type;
-                uint id;
-                uint value;
-                if (parts.Length >= 3 && uint.TryParse(parts[0], out type) && uint.TryParse(parts[1], out id) && uint.TryParse(parts[2], out value))
-                {
-                    GarageHandlers.Grant(session, GarageHandlers.StateOf(session), type, id, value);
-                }
-            }
+            SocialHandlers3.GrantList(session, row == null ? null : row.GetAttribute("Reward"));
             GarageHandlers.SendModification(session, UnitModType.UMT_vip_forever_reward_flag, System.BitConverter.GetBytes(c.vip_forever_reward_flag));
         }
     }

@@ -288,12 +288,7 @@ namespace GameServerStandIn
             {
                 XmlElement row = GarageHandlers.Table("TeamRace").Find(r => GarageHandlers.UInt(r, "TeamLv") == fleetLevel
                     && GarageHandlers.UInt(r, "Index") == RaceModeHandlers.ListID(mode, level) && GarageHandlers.UInt(r, "Type") == 6);
-                string rewards = row == null || row.GetAttribute("Reward") == "" ? "" : row.GetAttribute(firstWin > 0 ? "Reward" : "NormalReward");
-                foreach (string reward in rewards.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-                {
-                    string[] parts = reward.Split('|');
-                    shown.Add(new uint[] { uint.Parse(parts[0]), uint.Parse(parts[1]), uint.Parse(parts[2]) });
-                }
+                shown.AddRange(SocialHandlers3.RewardGroups(row == null || row.GetAttribute("Reward") == "" ? "" : row.GetAttribute(firstWin > 0 ? "Reward" : "NormalReward")));
             }
             else if (mode != zenvodor.app.scene.CompetitionType.eCAR_CHALLENGE_COMPETITION && mode != zenvodor.app.scene.CompetitionType.eMATERIAL_COMPETITION
                 && mode != zenvodor.app.scene.CompetitionType.eWORLD_COMPETITION)

@@ -156,6 +156,19 @@ namespace GameServerStandIn
                 return;
             }
             GarageHandlers.GarageState garage = GarageHandlers.StateOf(session);
+            foreach (uint[] reward in RewardGroups(rewards))
+            {
+                GarageHandlers.Grant(session, garage, reward[0], reward[1], reward[2]);
+            }
+        }
+
+        /// <summary>
+        /// The (type, id, value) of "type|id|value,..." reward groups; a group of fewer than three
+        /// numbers is skipped, as ConfigValueReader.ToRewardList skips it.
+        /// </summary>
+        public static List<uint[]> RewardGroups(string rewards)
+        {
+            List<uint[]> list = new List<uint[]>();
             foreach (string group in rewards.Split(','))
             {
                 string[] parts = group.Split('|');
@@ -164,9 +177,10 @@ namespace GameServerStandIn
                 uint value;
                 if (parts.Length >= 3 && uint.TryParse(parts[0], out type) && uint.TryParse(parts[1], out id) && uint.TryParse(parts[2], out value))
                 {
-                    GarageHandlers.Grant(session, garage, type, id, value);
+                    list.Add(new uint[] { type, id, value });
                 }
             }
+            return list;
         }
 
         private static string ReadString(ByteArray bin, int len)
