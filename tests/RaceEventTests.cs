@@ -788,6 +788,8 @@ public class RaceEventTests : IDisposable
         Click("RewardButtonOnClick");
         RunUntil(() => ClientSession.Shows("UICarTeamChallengeRacingInterface") && ClientSession.Shows("UIMainInterface"));
         RunUntil(() => Program.Screens().Contains("m_LeftRaceTimesLabel: 0/1"));
+        // The list's header shows the held slot's time left of its hour, as the slot does.
+        Assert.True(ClientSession.WaitFor("Time left: 00:5"));
 
         // Once the list's scene is entered (its mask stops the player before), the list's return
         // asks for the main scene, whose answer closes the list.
@@ -805,7 +807,7 @@ public class RaceEventTests : IDisposable
         RunUntil(() => (slot = GameObject.Find("1311")?.GetComponent<UIShowCarTeamChallengeItemInfo>()) != null && slot.mEle != null && slot.mEle.reward_left_time == 0);
         Assert.Equal(row.RewardValue[0].ToString(), slot.m_RewardLabel.text);
         string intro = Localization.Get("RACE_CARTEAMCHALLENGE2");
-        RunUntil(() => Program.Screens().Contains(intro.Substring(intro.IndexOf("{0}") + 3).Replace("{1}", row.RewardValue[0].ToString())));
+        RunUntil(() => Program.Screens().Contains(intro.Replace("{0}", "00:00:00").Replace("{1}", row.RewardValue[0].ToString())));
         ulong coins = user.CoinCount;
         ulong diamonds = user.DiamondCount;
         Click("1311");
@@ -841,6 +843,7 @@ public class RaceEventTests : IDisposable
         RunUntil(() => (slot = GameObject.Find("1321")?.GetComponent<UIShowCarTeamChallengeItemInfo>()) != null && slot.mEle != null);
         Assert.Equal(2001u, slot.mEle.slot_id);
         Assert.Equal(user.ID, slot.mEle.char_id);
+        Assert.True(ClientSession.WaitFor("Time left: 00:5"));
 
         // Fleet race 601's start screen shows the prize of level 2's TeamRace.xml row.
         RunUntil(() => m_Probe.Last<EnterScene>(GameEvent.WebEvent.kMSGIDX_REP_ENTER_SCENE).location.scene_type_idx == (int)SceneType.SCENE_CAR_TEAM_CHALLENGE);

@@ -299,6 +299,7 @@ public class UITeamChallengeRacingInterface : UIRaceStartBase
             if (protocol.elems[m].car_team_id == FleetMyData.Instance().fleet_id)
             {         
                 carTeamChallEle = protocol.elems[m];
+                isOnTheList = true;
             }
             mCacheList.Add(protocol.elems[m]);
         }

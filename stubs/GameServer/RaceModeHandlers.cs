@@ -1553,7 +1553,8 @@ namespace GameServerStandIn
         /// c2ss.ReqCarTeamChallGlobalInfoList { byte group_lv } → ss2c.RepCarTeamChallInfoList {
         /// is_finish, group_lv, ushort amount, CarTeamChallInfoEle { char_id, slot_id, score,
         /// reward_left_time, capture_left_time, car_team_fund_time, car_team_id, car_tid,
-        /// car_team_capture_time } }: the slots fleets hold at that fleet level.
+        /// car_team_capture_time } }: the slots fleets hold at that fleet level; the fund time is the
+        /// hour a slot is held for its reward, the capture time when it was taken (GameServer.Now).
         /// </summary>
         private static void OnReqCarTeamChallGlobalInfoList(Session session, ByteArray bin)
         {
@@ -1579,10 +1580,10 @@ namespace GameServerStandIn
                     reply.Put(slot.m_Score);
                     reply.Put(RewardLeft(slot));
                     reply.Put(0u);                  // capture_left_time
-                    reply.Put(0u);                  // car_team_fund_time
+                    reply.Put(SlotRewardSeconds);   // car_team_fund_time
                     reply.Put(slot.m_TeamID);
                     reply.Put(slot.m_CarTid);
-                    reply.Put((uint)(DateTime.UtcNow - slot.m_Since).TotalSeconds);
+                    reply.Put(GameServer.Now() - (uint)(DateTime.UtcNow - slot.m_Since).TotalSeconds);
                 }
             }
             session.Send(reply);
