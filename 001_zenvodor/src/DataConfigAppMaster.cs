@@ -62,7 +62,8 @@ public class DataConfigAppMasterInfo
 	public DataConfigAppMasterInfo(XmlElement xe = null)
 	{
 		// Built with no element, m_PlatformInfo stays null. GetHongKongPayUrl and GetPlatformID
-		// then return their fixed defaults, and every other platform getter throws.
+		// then return their fixed defaults, GetBeforeLoginVersion, GetBeforeLoginMD5 and
+		// GetLoginVersion return empty lists, and every other platform getter throws.
 		if (xe == null) return;
 		
 		m_PlatformInfo = DataConfigAppPlatform.Singleton();
@@ -166,9 +167,9 @@ public class DataConfigAppMasterInfo
 		}
 
 		if(xe.HasAttribute("Tecncent_Share_Big_Pic_Quality") == true){
-			// float.Parse uses the current culture and throws FormatException on text that is not
+			// float.Parse uses the invariant culture and throws FormatException on text that is not
 			// a number.
-			Tecncent_Share_Big_Pic_Quality = float.Parse(xe.GetAttribute("Tecncent_Share_Big_Pic_Quality"));
+			Tecncent_Share_Big_Pic_Quality = float.Parse(xe.GetAttribute("Tecncent_Share_Big_Pic_Quality"), System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		if(xe.HasAttribute("EnableAutoChangeTencentPicRelateToNetwork") == true){
@@ -230,7 +231,8 @@ public class DataConfigAppMasterInfo
 
 	/// <summary>
 	/// This getter and all those below read the "GoogleHK" entry. They need m_PlatformInfo to be
-	/// set and that entry to exist.
+	/// set (except GetBeforeLoginVersion, GetBeforeLoginMD5 and GetLoginVersion) and that
+	/// entry to exist.
 	/// </summary>
 	public string GetPlatformName()
 	{
@@ -329,6 +331,8 @@ public class DataConfigAppMasterInfo
 
 	public List<string> GetBeforeLoginVersion()
 	{
+		if (m_PlatformInfo == null)
+			return new List<string>();
 		return m_PlatformInfo.GetConfigInfoWithName("GoogleHK").ValidateClientVersionBeforeLogin;
 	}
 
@@ -338,11 +342,15 @@ public class DataConfigAppMasterInfo
     /// <returns></returns>
     public List<string> GetBeforeLoginMD5()
     {
+        if (m_PlatformInfo == null)
+            return new List<string>();
         return m_PlatformInfo.GetConfigInfoWithName("GoogleHK").ValidateClientMD5;
     }
 
 	public List<string> GetLoginVersion()
 	{
+		if (m_PlatformInfo == null)
+			return new List<string>();
 		return m_PlatformInfo.GetConfigInfoWithName("GoogleHK").ValidateClientVersion;
 	}
 }
@@ -449,6 +457,9 @@ public class DataConfigAppMaster : DataConfigBase {
     {
         if (string.IsNullOrEmpty(MD5))
             return false;
+
+        if (m_Info == null)
+            return true;
 
         if (m_Info.GetBeforeLoginMD5().Count == 0)
             return true;
