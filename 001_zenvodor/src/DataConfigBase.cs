@@ -82,8 +82,11 @@ public abstract class DataConfigBase : MonoBehaviour {
 			XmlDocument doc = new XmlDocument();
 			// With no resolver, external DTDs and entities are not fetched while parsing.
 			doc.XmlResolver = null;
-			doc.LoadXml(Target.text);
-			OnReadNode(doc);
+			if (!string.IsNullOrEmpty(Target.text))
+			{
+				doc.LoadXml(Target.text);
+				OnReadNode(doc);
+			}
 			LoadTimeDocument += Time.realtimeSinceStartup - Starttime;
 		}
 		// An empty asset does not count as loaded, so the local .xml fallback still runs.
@@ -151,7 +154,7 @@ public abstract class DataConfigBase : MonoBehaviour {
 	
 	public static bool ContainsUnicodeAnd(string vStr)
 	{
-		return vStr.Contains("&");
+		return vStr.Contains(UnicodeAnd);
 	}
 	
     public static string UrlFromXMLString(string vStr)
