@@ -252,6 +252,9 @@ public class DownLoadManager : Controller
             {
                 string xml = DataUtils.BinToUtf8(buffer);
 
+                XmlDocument check = new XmlDocument();
+                check.LoadXml(xml);
+
                 ParseVersionFile(xml, mRemoteFileMd5);
 
                 // Saved before any file is downloaded. The next start trusts it as the local list,
@@ -464,10 +467,10 @@ public class DownLoadManager : Controller
                 // previous version looking current. File.Delete ignores a missing file.
                 File.Delete(dirToSave);
                 WebClient one = new WebClient();
-                one.DownloadFileAsync(new System.Uri(url), dirToSave);
-                one.DownloadFileCompleted += new AsyncCompletedEventHandler(_DownloadAssetListImplFinish);
                 // One 30-second budget covers the whole file. Progress does not extend it.
                 ResetDownLoadTimer(one);
+                one.DownloadFileCompleted += new AsyncCompletedEventHandler(_DownloadAssetListImplFinish);
+                one.DownloadFileAsync(new System.Uri(url), dirToSave);
             }
             catch (System.SystemException e)
             {
@@ -523,7 +526,12 @@ public class DownLoadManager : Controller
                 try
                 {
                     if (CurrentClient != null)
-                        CurrentClient.Dispose();
+                    {
+                        WebClient timedOut = CurrentClient;
+                        CurrentClient = null;
+                        timedOut.CancelAsync();
+                        timedOut.Dispose();
+                    }
                 }
                 catch (System.Exception)
                 {
@@ -541,6 +549,8 @@ public class DownLoadManager : Controller
     /// </summary>
     void _DownloadAssetListImplFinish(object sender, AsyncCompletedEventArgs arg)
     {
+        if (sender != CurrentClient)
+            return;
         if (arg.Error != null)
         {
             Debug.LogError("-----error:" + arg.Error.Message);
