@@ -57,7 +57,13 @@ public class DownLoadUtils : Controller
         {
             timeStamp = Time.realtimeSinceStartup;
             LogManager.Log("download url:" + url + " storePath:" + storePath);
+            if (m_AsyncWebClient != null)
+            {
+                m_AsyncWebClient.CancelAsync();
+            }
             m_AsyncWebClient = new WebClient();
+            m_DownLoadCompletedTag = false;
+            m_DownloadProgressChangedTag = false;
             m_AsyncWebClient.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler(AsyncDownloadFileCompleted);
 
             m_AsyncWebClient.DownloadProgressChanged += new System.Net.DownloadProgressChangedEventHandler(AsyncDownloadProgressChanged);
@@ -76,6 +82,10 @@ public class DownLoadUtils : Controller
 	
     void AsyncDownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs arg)
     {
+        if (sender != m_AsyncWebClient)
+        {
+            return;
+        }
         if (arg.Error != null)
         {
             Debug.LogError("DownLoad Error:" + arg.Error.Message);
@@ -95,6 +105,10 @@ public class DownLoadUtils : Controller
     {
         // Only the latest percentage is kept. Several changes within one frame collapse into a
         // single callback.
+        if (sender != m_AsyncWebClient)
+        {
+            return;
+        }
         m_DownloadProgressChangedProgress = arg.ProgressPercentage;
         m_DownloadProgressChangedTag = true;
     }
