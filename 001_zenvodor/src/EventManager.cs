@@ -10,7 +10,7 @@ public class EventFighting
     /// The fields are instance fields, not const or readonly, so any holder of the shared instance
     /// can overwrite an id at runtime. Every listener comparing against it then sees the new value.
     /// </summary>
-    public uint EVENT_FIGHT_GAME_READY = 0x03000009;
+    public uint EVENT_FIGHT_GAME_READY = 0x0300000D;
     public uint EVENT_FIGHT_GAME_START = 0x03000000;
     public uint EVENT_FIGHT_GAME_PRE_START = 0x0300000A;
     public uint EVENT_FIGHT_GAME_BEGIN = 0x03000001;
@@ -60,7 +60,7 @@ public class EventFighting
     public uint EVENT_FIGHT_INTI_SNOW = 0x03000048;
 
     public uint EVENT_FIGHT_INIT_BOSS = 0x03000064;
-    public uint EVENT_FIGHT_INIT_BOSS_FINISH = 0x03000064;
+    public uint EVENT_FIGHT_INIT_BOSS_FINISH = 0x03000065;
     
     public uint EVENT_FIGHT_TRIGGER_ATK_MISSILE = 0x03000066;
     
@@ -109,8 +109,8 @@ public class EventFighting
     public uint EVENT_FIGHT_CAR_CANT_MOVE_START = 0x03004030;
     public uint EVENT_FIGHT_CAR_CANT_MOVE_END = 0x03004031;
     public uint EVENT_FIGHT_CAR_REFRESH = 0x03004034;
-    public uint EVENT_FIGHT_CAR_STOP = 0x03004034;
-    public uint EVENT_FIGHT_CAR_RESUME = 0x03004034;
+    public uint EVENT_FIGHT_CAR_STOP = 0x03004035;
+    public uint EVENT_FIGHT_CAR_RESUME = 0x03004036;
 
     /// <summary>
     /// The prop ids use 0x030041xx, so prop pickups stay apart from the plain car-state ids in
