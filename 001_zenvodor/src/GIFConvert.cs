@@ -102,9 +102,9 @@ public class GIFConvert
     /// </summary>
     public static void SavaDataToFile(string path, byte[] Data)
     {
-        // OpenOrCreate does not truncate, so bytes from a longer existing file remain past the new
-        // data's end.
-        FileStream fs =  System.IO.File.Open(path, FileMode.OpenOrCreate);
+        // Create truncates an existing file, so no bytes from a longer earlier file remain past the
+        // new data's end.
+        FileStream fs =  System.IO.File.Open(path, FileMode.Create);
 
         fs.Write(Data, 0, Data.Length);
 
