@@ -54,8 +54,14 @@ public class GateIPRequest : Controller
             return;
         }
         // The address is the text between the first start marker and the first end marker.
-        int starterIndex = reply.IndexOf(GetOutIPStarter) + GetOutIPStarter.Length;
+        int starterPos = reply.IndexOf(GetOutIPStarter);
+        int starterIndex = starterPos + GetOutIPStarter.Length;
         int enderIndex = reply.IndexOf(GetOutIPEnder);
+        if (starterPos < 0 || enderIndex < starterIndex)
+        {
+            LogManager.LogError("gate ip reply has no address");
+            return;
+        }
         string tmpStr = reply.Substring(starterIndex, enderIndex - starterIndex);
         LogManager.Log("gate ip:" + tmpStr);
         SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_GATE_IP_REP, tmpStr);
