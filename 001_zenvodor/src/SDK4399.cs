@@ -241,9 +241,9 @@ public class SDK4399JavaMsgReceiver : PlatformReveiceBase
     }
     private void onDownloading(string str)
     {
-        // Splits on the characters of "&&", i.e. on every '&', so "a&&b" yields "a", "", "b" and
-        // the value after the tag sits at index 2, not 1.
-        string[] t_Args = str.Split("&&".ToCharArray());
+        // Splits on the whole "&&" separator, so "a&&b" yields "a", "b" and the value after the
+        // tag sits at index 1.
+        string[] t_Args = str.Split(new string[] { "&&" }, StringSplitOptions.None);
         if(t_Args[0].Equals("start"))
         {
 
