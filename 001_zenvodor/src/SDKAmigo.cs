@@ -103,6 +103,11 @@ public class SDKAmigo : PlatformSDK
     public void onPortalCB(string url, string error, string reply, object userData)
     {
         Debug.Log("onPortalCB() -- " + reply);
+        if (!string.IsNullOrEmpty(error) || string.IsNullOrEmpty(reply))
+        {
+            Debug.Log("_onPortalCB() -- do pay failed:" + error);
+            return;
+        }
 
         System.Xml.XmlDocument t_Xml = new System.Xml.XmlDocument();
         // With no resolver, external DTDs and entities in the reply are not fetched.
