@@ -27,6 +27,7 @@ public class SDKHuaweiJavaMsgReceiver : PlatformReveiceBase
         Debug.Log("onInit -- " + str);
         if (str.Equals("init_success"))//成功
         {
+            mSDKInited = true;
         }
         else if (str.Equals("init_failed"))//失败
         {
