@@ -16,7 +16,7 @@ public class SDKMobile :PlatformSDK
     /// </summary>
     /// <param name="payInfo">支付信息</param>
     /// <returns></returns>
-    public  bool DoPay(SDKPayInfo payInfo)
+    public override bool DoPay(SDKPayInfo payInfo)
     {
         SDKMobilePayInfo mobilePayInfo = payInfo as SDKMobilePayInfo;
         
