@@ -53,16 +53,15 @@ public class SDKRalvilor : PlatformSDK
     }
 
     /// <summary>
-    /// The Java result is discarded; the return value reflects only the asyn flag, not whether the
-    /// permission is held.
+    /// Returns true only when the call succeeds and the Java side reports the permission as held.
     /// </summary>
     public bool GetIsOwnPermission(string Permission, string packageName)
 	{
 		bool asyn = false;
 		object[] objs = { Permission, packageName };
-		InvokeJavaMethod<bool>(false, "GetIsOwnPermission", objs, ref asyn);
+		bool isOwn = InvokeJavaMethod<bool>(false, "GetIsOwnPermission", objs, ref asyn);
 
-		return (!asyn);
+		return (!asyn) && isOwn;
     }
 
     public bool SwitchAccount(bool isLandScape, bool isShowClose, bool isSupportOffline, bool isHideWellcome)
