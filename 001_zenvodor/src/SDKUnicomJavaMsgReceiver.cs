@@ -122,7 +122,7 @@ public class SDKUnicomJavaMsgReceiver : PlatformReveiceBase
 
         Debug.Log("Unicom.DoPayOnline Result:" + str);
 
-        if (str.Equals("success"))
+        if (str.Equals("success") || strs[0].Equals("ok"))
         {
             SendEvent(SysEvent.kMSGIDX_REQ_PAY_SUCCESS, null);
         }
