@@ -126,8 +126,20 @@ public class SDKVivo : PlatformSDK
         SDKVivoGetPortalPayInfo _inputInfo = userData as SDKVivoGetPortalPayInfo;
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.XmlResolver = null;
+        if (!string.IsNullOrEmpty(error) || string.IsNullOrEmpty(reply))
+        {
+            Debug.Log("_onPortalCB() -- request failed: " + error);
+            Facade.Singleton().SendEvent(GameEvent.SysEvent.ACT_CARD_PAY_NOT_FINISHED, null);
+            return;
+        }
         xmlDoc.LoadXml(reply);
         XmlNode belravelNode = xmlDoc.SelectSingleNode("belravel");
+        if (belravelNode == null)
+        {
+            Debug.Log("_onPortalCB() -- do pay failed");
+            Facade.Singleton().SendEvent(GameEvent.SysEvent.ACT_CARD_PAY_NOT_FINISHED, null);
+            return;
+        }
 
         string state = string.Empty;
         foreach (XmlNode child in belravelNode.ChildNodes)
