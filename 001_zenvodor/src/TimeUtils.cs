@@ -198,7 +198,7 @@ public class TimeUtils
         // Unsigned result; a time later than now wraps to a large value instead of going negative.
         return second - time;
     }
-    //从2009开始过去的秒数转化为时间  yyyy-MM-dd hh:mm
+    //从2009开始过去的秒数转化为时间  yyyy-MM-dd HH:mm
     public static string GetTimeSince2009(uint second, out uint year, out uint month, out uint day, out uint hour, out uint min)
     {
         DateTime startDate = new DateTime(2009, 1, 1);
@@ -208,9 +208,9 @@ public class TimeUtils
         day = (uint)startDate.Day;
         hour = (uint)startDate.Hour;
         min = (uint)startDate.Minute;
-        // "hh" is the 12-hour clock with no AM/PM marker, so 20:03 prints as 08:03; the out values
-        // keep the 24-hour hour.
-        return startDate.ToString("yyyy-MM-dd hh:mm");
+        // "HH" is the 24-hour clock, so 20:03 prints as 20:03, matching the out values'
+        // 24-hour hour.
+        return startDate.ToString("yyyy-MM-dd HH:mm");
     }
 
     public static string GetTimeSince2009(uint second)
