@@ -417,11 +417,12 @@ namespace zenvodor.app.mail
             bin.Put(ranking);
             bin.Put(award_count);
 
-            // Each slot is replaced with a new item before writing, so the items read by FromBin
-            // are discarded by this call.
+            // Empty slots are filled with a new item before writing, so the block stays fixed
+            // length.
             for (int i = 0; i < RANK_AWARD_MAX_COUNT; ++i)
             {
-                award_item[i] = new CharaRankAwardItem();
+                if (award_item[i] == null)
+                    award_item[i] = new CharaRankAwardItem();
                 bin.Put(award_item[i].ToBin());
             }
 
