@@ -214,7 +214,7 @@ public class CameraShake : Controller
     /// </summary>
     public void Shack(EShackDirector TargetDirector, float ShakeTime, Vector3 ShakeAmount, float ShakeSpeed, float ShakeDecay, float ShackRotatePower = -1)
     {
-        if (m_ShakeAmount.sqrMagnitude > ShakeAmount.sqrMagnitude)
+        if (m_IsShack && m_ShakeAmount.sqrMagnitude > ShakeAmount.sqrMagnitude)
         {
             return;
         }
