@@ -172,7 +172,7 @@ public class ChatFacePane : Controller
        else if (m_btnRight.gameObject == go)
        {
             LogManager.Log("right btn clicked!");
-            if (currentPage < 2)
+            if (currentPage < pageCount - 1)
             {                
                 currentPage++;
                 changePage(currentPage);
