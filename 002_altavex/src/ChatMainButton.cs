@@ -72,6 +72,7 @@ public class ChatMainButton : Controller
         }
         else
         {
+            isShow = true;
             OnTxtMoveFinish();
         }
     }
