@@ -78,7 +78,8 @@ public class DataCompress
         
         try
         {
-            FileStream mFile = File.Open(Path, FileMode.Open);
+            using (FileStream mFile = File.Open(Path, FileMode.Open))
+            {
             // A file of 4 bytes or less cannot hold a length and data.
             if (mFile.Length <= 4)
                 return null;
@@ -110,6 +111,7 @@ public class DataCompress
             }
 
             return mBuffer;
+            }
         }
         catch (Exception e)
         {
