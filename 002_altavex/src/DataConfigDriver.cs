@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -88,8 +89,8 @@ public class DriverConfigInfo
 
         if (xe.HasAttribute("Attribute_Value"))
         {
-            // float.Parse uses the current culture, unlike the XmlConvert calls around it.
-            Attribute_Value = float.Parse(xe.GetAttribute("Attribute_Value"));
+            // float.Parse uses the invariant culture, like the XmlConvert calls around it.
+            Attribute_Value = float.Parse(xe.GetAttribute("Attribute_Value"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("UpgradeCost_Type"))
@@ -104,7 +105,7 @@ public class DriverConfigInfo
 
         if (xe.HasAttribute("UpgradePro"))
         {
-            UpgradePro = float.Parse(xe.GetAttribute("UpgradePro"));
+            UpgradePro = float.Parse(xe.GetAttribute("UpgradePro"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("NextID"))
@@ -175,7 +176,7 @@ public class DriverConfigInfo
         Attribute_Type = uint.Parse(xe.GetAttribute("Attribute_Type"));
 
 
-        Attribute_Value = float.Parse(xe.GetAttribute("Attribute_Value"));
+        Attribute_Value = float.Parse(xe.GetAttribute("Attribute_Value"), CultureInfo.InvariantCulture);
 
 
         UpgradeCost_Type = uint.Parse(xe.GetAttribute("UpgradeCost_Type"));
@@ -184,7 +185,7 @@ public class DriverConfigInfo
         UpgradeCost_Value = uint.Parse(xe.GetAttribute("UpgradeCost_Value"));
 
 
-        UpgradePro = float.Parse(xe.GetAttribute("UpgradePro"));
+        UpgradePro = float.Parse(xe.GetAttribute("UpgradePro"), CultureInfo.InvariantCulture);
 
 
         NextID = uint.Parse(xe.GetAttribute("NextID"));
