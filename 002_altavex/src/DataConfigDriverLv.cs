@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 using CodeStage;
@@ -48,37 +49,37 @@ public class DriverLvConfigInfo
         // Values go through the properties, so each assignment is stored in obscured form.
         if (xe.HasAttribute("AccelerationAdd"))
         {
-            AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"));
+            AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("AccelerationDecayAdd"))
         {
-            AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"));
+            AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("N2OAccelerationUpAdd"))
         {
-            N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"));
+            N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("N2OMaxSpeedUpAdd"))
         {
-            N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"));
+            N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("N2OMaxSpeedUpAdd_Value"))
         {
-            N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"));
+            N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("HPAdd"))
         {
-            HPAdd = float.Parse(xe.GetAttribute("HPAdd"));
+            HPAdd = float.Parse(xe.GetAttribute("HPAdd"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("N2OAdd"))
         {
-            N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"));
+            N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("Exp"))
@@ -117,17 +118,17 @@ public class DriverLvConfigInfo
 
         NextLevelID = uint.Parse(xe.GetAttribute("NextLevelID"));
 
-        AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"));
+        AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"), CultureInfo.InvariantCulture);
 
-        AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"));
+        AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"), CultureInfo.InvariantCulture);
 
-        N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"));
-        N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"));
-        N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"));
+        N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"), CultureInfo.InvariantCulture);
+        N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"), CultureInfo.InvariantCulture);
+        N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"), CultureInfo.InvariantCulture);
 
-        HPAdd = float.Parse(xe.GetAttribute("HPAdd"));
+        HPAdd = float.Parse(xe.GetAttribute("HPAdd"), CultureInfo.InvariantCulture);
 
-        N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"));
+        N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"), CultureInfo.InvariantCulture);
 
         Exp = uint.Parse(xe.GetAttribute("Exp"));
 
