@@ -161,8 +161,9 @@ public class DataConfigFleetShop : DataConfigBase
 
     public override void Purge()
     {
-        // infoKeyDic is not cleared here.
+        // Both lookups and the list are cleared here.
         infoDic.Clear();
+        infoKeyDic.Clear();
         m_InfoList.Clear();
     }
 }
