@@ -97,9 +97,17 @@ public class DataConfigForbidden : DataConfigBase
         dst = src;
         foreach (DataConfigForbiddenInfo node in infoDic.Values)
         {
-            // A new Regex is built for every entry on every call. An invalid pattern throws here,
-            // outside the try block.
-            Regex reg = new Regex(node.Str);
+            // A new Regex is built for every entry on every call. An invalid pattern is matched
+            // as plain text.
+            Regex reg;
+            try
+            {
+                reg = new Regex(node.Str);
+            }
+            catch (ArgumentException)
+            {
+                reg = new Regex(Regex.Escape(node.Str));
+            }
             Match mat = reg.Match(src);
             if (mat.Success)
             {
