@@ -441,7 +441,7 @@ public class DataConfigGame : DataConfigBase
     /// <summary>
     /// A node that is absent leaves the field at its declared default or its previous value. A node
     /// with malformed text throws and stops every read after it. The XmlConvert calls parse
-    /// culture-invariantly, while float.Parse, int.Parse and uint.Parse follow the current culture.
+    /// culture-invariantly, while int.Parse and uint.Parse follow the current culture.
     /// </summary>
     public override void OnReadNode(XmlDocument xmlDoc)
     {
@@ -570,27 +570,27 @@ public class DataConfigGame : DataConfigBase
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/GRemind/GRemindCollectNo2Time");
         if (tmpNode != null)
-            GRemindCollectNo2Time = float.Parse(tmpNode.InnerText);
+            GRemindCollectNo2Time = XmlConvert.ToSingle(tmpNode.InnerText);
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/GRemind/GRemindDriftTime");
         if (tmpNode != null)
-            GRemindDriftTime = float.Parse(tmpNode.InnerText);
+            GRemindDriftTime = XmlConvert.ToSingle(tmpNode.InnerText);
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/GRemind/GRemindSpaceTime");
         if (tmpNode != null)
-            GRemindSpaceTime = float.Parse(tmpNode.InnerText);
+            GRemindSpaceTime = XmlConvert.ToSingle(tmpNode.InnerText);
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/GRemind/GRemindFullNo2Time");
         if (tmpNode != null)
-            GRemindFullNo2Time = float.Parse(tmpNode.InnerText);
+            GRemindFullNo2Time = XmlConvert.ToSingle(tmpNode.InnerText);
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/GRemind/GRemindFrctionTime");
         if (tmpNode != null)
-            GRemindFrctionTime = float.Parse(tmpNode.InnerText);
+            GRemindFrctionTime = XmlConvert.ToSingle(tmpNode.InnerText);
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/GRemind/GRemindBreakTime");
         if (tmpNode != null)
-            GRemindBreakTime = float.Parse(tmpNode.InnerText);
+            GRemindBreakTime = XmlConvert.ToSingle(tmpNode.InnerText);
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/SpeedUp/SuperSpeedUpLv1");
         if (tmpNode != null)
@@ -693,7 +693,7 @@ public class DataConfigGame : DataConfigBase
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Common/RefreshReqPlayerInfoTime");
         if (tmpNode != null)
         {
-            m_RefreshReqPlayerInfoTime = float.Parse(tmpNode.InnerText);
+            m_RefreshReqPlayerInfoTime = XmlConvert.ToSingle(tmpNode.InnerText);
         }
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Common/DefaultPlayerHighMesh");
@@ -788,7 +788,7 @@ public class DataConfigGame : DataConfigBase
         if (tmpNode != null)
         {
             // The float converts into ObscuredFloat.
-            m_CrashSpeed = float.Parse(tmpNode.InnerText);
+            m_CrashSpeed = XmlConvert.ToSingle(tmpNode.InnerText);
         }
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Great/PlayTime");
@@ -797,7 +797,7 @@ public class DataConfigGame : DataConfigBase
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Great/PlaySpeed");
         if (tmpNode != null)
-            BigLeaguePlaySpeed = float.Parse(tmpNode.InnerText);
+            BigLeaguePlaySpeed = XmlConvert.ToSingle(tmpNode.InnerText);
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Great/JoinTicketID");
         if (tmpNode != null)
@@ -817,31 +817,31 @@ public class DataConfigGame : DataConfigBase
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Great/RewardNum0");
         if (tmpNode != null)
-            BigLeagueRewardNum0 = float.Parse(tmpNode.InnerText);
+            BigLeagueRewardNum0 = XmlConvert.ToSingle(tmpNode.InnerText);
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Great/RewardLimit0");
         if (tmpNode != null)
-            BigLeagueRewardLimit0 = float.Parse(tmpNode.InnerText);
+            BigLeagueRewardLimit0 = XmlConvert.ToSingle(tmpNode.InnerText);
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Great/RewardNum1");
         if (tmpNode != null)
-            BigLeagueRewardNum1 = float.Parse(tmpNode.InnerText);
+            BigLeagueRewardNum1 = XmlConvert.ToSingle(tmpNode.InnerText);
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Great/RewardLimit1");
         if (tmpNode != null)
-            BigLeagueRewardLimit1 = float.Parse(tmpNode.InnerText);
+            BigLeagueRewardLimit1 = XmlConvert.ToSingle(tmpNode.InnerText);
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Great/RewardNum2");
         if (tmpNode != null)
-            BigLeagueRewardNum2 = float.Parse(tmpNode.InnerText);
+            BigLeagueRewardNum2 = XmlConvert.ToSingle(tmpNode.InnerText);
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Great/RewardLimit2");
         if (tmpNode != null)
-            BigLeagueRewardLimit2 = float.Parse(tmpNode.InnerText);
+            BigLeagueRewardLimit2 = XmlConvert.ToSingle(tmpNode.InnerText);
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Great/RewardNum3");
         if (tmpNode != null)
-            BigLeagueRewardNum3 = float.Parse(tmpNode.InnerText);
+            BigLeagueRewardNum3 = XmlConvert.ToSingle(tmpNode.InnerText);
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Great/RewardLimit3");
         if (tmpNode != null)
-            BigLeagueRewardLimit3 = float.Parse(tmpNode.InnerText);
+            BigLeagueRewardLimit3 = XmlConvert.ToSingle(tmpNode.InnerText);
 
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/LeagueMatch/DefaultRank");
@@ -980,7 +980,7 @@ public class DataConfigGame : DataConfigBase
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Repair/RepairActiveParam");
         if (tmpNode != null)
-            m_RepairActiveParam = float.Parse(tmpNode.InnerText);
+            m_RepairActiveParam = XmlConvert.ToSingle(tmpNode.InnerText);
         #endregion
 
         #region 替换账号
@@ -1072,11 +1072,11 @@ public class DataConfigGame : DataConfigBase
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Game/ReportGameCarSpeedStartTime");
         if (tmpNode != null) {
-            ReportGameCarSpeedStartTime = float.Parse(tmpNode.InnerText);
+            ReportGameCarSpeedStartTime = XmlConvert.ToSingle(tmpNode.InnerText);
         }
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Game/ReportGameCarSpeedSpaceTime");
         if (tmpNode != null) {
-            ReportGameCarSpeedSpaceTime = float.Parse(tmpNode.InnerText);
+            ReportGameCarSpeedSpaceTime = XmlConvert.ToSingle(tmpNode.InnerText);
         }
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Game/ReportGameCarState");
         if (tmpNode != null) {
@@ -1085,7 +1085,7 @@ public class DataConfigGame : DataConfigBase
 
         tmpNode = xmlDoc.SelectSingleNode ("DataSet/Game/RecordCarPathMaxTime");
         if (tmpNode != null) {
-            RecordCarPathMaxTime = float.Parse (tmpNode.InnerText);
+            RecordCarPathMaxTime = XmlConvert.ToSingle(tmpNode.InnerText);
         }
 
         tmpNode = xmlDoc.SelectSingleNode ("DataSet/Ralvilor/RalvilorLinkURL");
@@ -1322,7 +1322,7 @@ public class DataConfigGame : DataConfigBase
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/Campaign/CarSaleReqWaitTime");
         if (tmpNode != null) {
-            CarSaleReqWaitTime = float.Parse(tmpNode.InnerText);
+            CarSaleReqWaitTime = XmlConvert.ToSingle(tmpNode.InnerText);
         }
 
         tmpNode = xmlDoc.SelectSingleNode("DataSet/CarAppear/Appear");
