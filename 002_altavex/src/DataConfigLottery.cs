@@ -66,8 +66,8 @@ public class LotteryConfigInfo
     #region 脚本读表
 
     /// <summary>
-    /// The script loader path: every attribute is required here, uint.Parse throws on a missing
-    /// one, and effType is never set.
+    /// The script loader path: every attribute is required here, and uint.Parse throws on a missing
+    /// one.
     /// </summary>
     public LotteryConfigInfo(XmlTextLoader xe = null)
     {
@@ -81,6 +81,8 @@ public class LotteryConfigInfo
         Item_ID = uint.Parse(xe.GetAttribute("Item_ID"));
         Item_Value = uint.Parse(xe.GetAttribute("Item_Value"));
         PathID = uint.Parse(xe.GetAttribute("PathID"));
+
+        effType = AwardHandle.GetRewardType(Item_Type);
     }
     #endregion
 
