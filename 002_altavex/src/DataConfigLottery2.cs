@@ -164,6 +164,11 @@ public class DataConfigLottery2 : DataConfigBase
                     info.ExRewardList.Add(reward1);
                     info.LotExReward = reward1;
                 }
+                else
+                {
+                    info.Ex_ID = 0;
+                    info.LotExReward = new RewardElemInfo();
+                }
                 RewardElemInfo reward = new RewardElemInfo(info.TypeArr[i], info.IDArr[i], info.ValueArr[i]);
                 info.RewardList.Add(reward);
                 // Each pass adds to the shared RewardList, so the copy made for LotID i holds
