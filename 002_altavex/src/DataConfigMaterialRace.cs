@@ -25,8 +25,8 @@ public class MaterialRaceConfigInfo
         CostID = XmlConvert.ToInt32(xe.GetAttribute("CostID"));
         CostValue = XmlConvert.ToUInt32(xe.GetAttribute("CostValue"));
         CountParam = XmlConvert.ToDouble(xe.GetAttribute("CountParam"));
-        // CD uses culture-dependent float.Parse, unlike CountParam, which uses XmlConvert.
-        CD = float.Parse(xe.GetAttribute("CD"));
+        // CD, like CountParam, uses XmlConvert.
+        CD = XmlConvert.ToSingle(xe.GetAttribute("CD"));
         FinCostType = XmlConvert.ToUInt32(xe.GetAttribute("FinCostType"));
         FinCostValue = XmlConvert.ToUInt32(xe.GetAttribute("FinCostValue"));
         DouCostType = XmlConvert.ToUInt32(xe.GetAttribute("DouCostType"));
