@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using System;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// 模型配置信息
@@ -85,7 +86,7 @@ public class ModelConfigInfo
         if (xe.HasAttribute("skill_Type"))
             skill_Type = XmlConvert.ToInt32(xe.GetAttribute("skill_Type"));
         if (xe.HasAttribute("skill_Value"))
-            skill_Value = float.Parse(xe.GetAttribute("skill_Value"));
+            skill_Value = float.Parse(xe.GetAttribute("skill_Value"), CultureInfo.InvariantCulture);
         if (xe.HasAttribute("Icon"))
             Icon = xe.GetAttribute("Icon");
         if (xe.HasAttribute("Prefab"))
@@ -174,7 +175,7 @@ public class ModelConfigInfo
         MainType = uint.Parse(xe.GetAttribute("MainType"));
         SubType = uint.Parse(xe.GetAttribute("SubType"));
         skill_Type = int.Parse(xe.GetAttribute("skill_Type"));
-        skill_Value = float.Parse(xe.GetAttribute("skill_Value"));
+        skill_Value = float.Parse(xe.GetAttribute("skill_Value"), CultureInfo.InvariantCulture);
         Icon = xe.GetAttribute("Icon");
         Prefab = xe.GetAttribute("Prefab");
         LevelupType = uint.Parse(xe.GetAttribute("LevelupType"));
