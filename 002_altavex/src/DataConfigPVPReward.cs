@@ -180,9 +180,9 @@ public class PVPRewardConfigInfo
 		#endregion
 
 		//胜利玩家奖励
-		uint[] Type = OtherTool.SplitToUInt(xe.GetAttribute("CW_Type"),',');
-		uint[] ID = OtherTool.SplitToUInt(xe.GetAttribute("CW_ID"),',');
-		uint[] Value = OtherTool.SplitToUInt(xe.GetAttribute("CW_Value"),',');
+		uint[] Type = OtherTool.SplitToUInt(xe.GetAttribute("CW_Type").Replace('|', ','),',');
+		uint[] ID = OtherTool.SplitToUInt(xe.GetAttribute("CW_ID").Replace('|', ','),',');
+		uint[] Value = OtherTool.SplitToUInt(xe.GetAttribute("CW_Value").Replace('|', ','),',');
 		
 		for(int i=0; i<Type.Length; i++)
 		{
