@@ -60,7 +60,7 @@ public  class DataConfigPush : DataConfigBase
 	}
 	public override void OnReadNode(XmlDocument xmlDoc)
 	{
-		// Loads once per component; the flag is not reset by Purge, so later reads are ignored.
+		// Loads once per component; Purge resets the flag so the next read loads again.
 		if(!m_Frist)return;
 		m_Frist = false;
 		
@@ -93,6 +93,7 @@ public  class DataConfigPush : DataConfigBase
 	public override void Purge()
 	{
 		infoDic.Clear();
+		m_Frist = true;
 	}
 	
 }
