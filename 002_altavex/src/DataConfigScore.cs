@@ -49,7 +49,7 @@ public class DataConfigScoreInfo
 		Score = new float[arr.Length];
 		
 		for( int i=0; i<arr.Length; ++i ){
-			Score[i] = float.Parse(arr[i]);
+			Score[i] = float.Parse(arr[i], System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 	
