@@ -564,6 +564,30 @@ public class RaceEventTests : IDisposable
         Program.Command("wait 0.5", false);
         Click("UIBigRewardRacingStartInterface/m_StartButton");
         Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"), Program.Screens());
+
+        // Back from its result through both returns, the stage map shows a kept time, not only the no-score text.
+        WaitFor("UIResultCount");
+        Program.Command("wait 2", false);
+        Click("UIResultCount/OnClickMaskBg");
+        RunUntil(() => ClientSession.Shows("UIResultGrandPrix"));
+        Program.Command("wait 0.5", false);
+        Click("OnClickGetRewardBtn");
+        RunUntil(() => ClientSession.Shows("UIBigRewardRacingStartInterface"));
+        Click("UIBigRewardRacingStartInterface/m_TitlePanelControl/returnButton");
+        RunUntil(() => ClientSession.Shows("UIBigRewardSelectCar"));
+        Program.Command("wait 0.5", false);
+        Click("UIBigRewardSelectCar/m_TitlePanelControl/returnButton");
+        RunUntil(() => !ClientSession.Shows("UIBigRewardSelectCar"));
+        Click("FriendsRankPanel/showButton");
+        RunUntil(() => ClientSession.Shows("UIDailyRewardRacingInterface"));
+        Program.Command("wait 0.5", false);
+        Click("startGameButton");
+        RunUntil(() => ClientSession.Shows("UIDailyRewardCarSelection"));
+        Program.Command("wait 0.5", false);
+        Click("UIDailyRewardCarSelection/okButton");
+        RunUntil(() => ClientSession.Shows("UIDailyRewardLevelInterface"));
+        Program.Command("wait 0.5", false);
+        Assert.Contains("m_ScoreLabel: " + Localization.Get("UICareerRaceControl2", true).Replace("{0}", ""), Program.Screens());
     }
 
     /// <summary>

@@ -430,8 +430,8 @@ public class DataUserInstance : DataUserBase
         if (Ele != null)
         {           
 			// For grand-prix times a lower value is better, so only a smaller time replaces the
-			// stored one.
-			if(inTScore < Ele.param_2)
+			// stored one, and any time is kept when none is stored yet.
+			if(Ele.param_2 == 0 || inTScore < Ele.param_2)
             {
 				Ele.param_2 = inTScore;
 			}
@@ -752,10 +752,9 @@ public class DataUserInstance : DataUserBase
                 continue;
             }
 
-            CarrerClientEle m_Ele = CarrerList.Find(p => p.pass_info.instance_id == tmpInfo.elems[i].param_1);
-            if (m_Ele == null)
+            CarrerClientEle m_Ele = CarrerList.Find(p => p.pass_info.instance_id == tmpInfo.elems[i].scene_id);
+            if (m_Ele != null)
             {
-                m_Ele = new CarrerClientEle();
                 m_Ele.times = tmpInfo.elems[i].param_1;
             }
             else
@@ -1241,11 +1240,10 @@ public class DataUserInstance : DataUserBase
         for (int i = 0; i < myLevelRankInfos.Count; i++)
         {
 
-            // This stops at the first mismatch rather than skipping it, so a score is found only
-            // when the matching rank comes first in the list.
+            // Ranks for other types or scenes are skipped.
             if (myLevelRankInfos[i].competitionType != m_CompetitionType ||
                 myLevelRankInfos[i].ID != m_sceneID)
-                break;
+                continue;
 
             for (int rankDataCount = 0; rankDataCount < myLevelRankInfos[i].m_RankDataList.Count; rankDataCount++)
             {
