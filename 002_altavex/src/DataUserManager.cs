@@ -207,7 +207,7 @@ public class DataUserManager : Controller
     }
     public ChatDataManager GetChatManager()
     {
-        return m_DataList[26] as ChatDataManager;
+        return m_DataList[27] as ChatDataManager;
     }
 
     public void SetUserInfoLoaded()
