@@ -66,8 +66,8 @@ public class Debug_Crash : MonoBehaviour
 
     private string GetTime()
     {
-        // The name has one-second resolution. Two errors in the same second map to the same file,
-        // and CreateFile then keeps the first one's text but still reports success.
+        // The name has one-second resolution. Two errors in the same second get the same base name,
+        // and CreateFile then adds a counter so each report keeps its own file.
         return DateTime.Now.Month + "-" + DateTime.Now.Day + "-" + DateTime.Now.Hour + "_" + DateTime.Now.Minute + "_" + DateTime.Now.Second;
     }
 
@@ -78,7 +78,7 @@ public class Debug_Crash : MonoBehaviour
 
     private string GetUrl(string FileName)
     {
-        return Crash_URL + "/" + GetTime() + GetUserID() + "_.txt";
+        return Crash_URL + "/" + FileName;
     }
 
     public void AppendErrorInfo(string Info)
@@ -96,18 +96,25 @@ public class Debug_Crash : MonoBehaviour
 
     public void UploadInfo(string FileName)
     {
+        bool wasUploading = IsUpLoad;
         IsUpLoad = true;
-        // The newest file goes to the front, so it is uploaded next. The queue is saved at once so
-        // a crash does not lose it.
-        mCacheUploadList.Insert(0, FileName);
+        // The newest file goes to the front, or just behind the file being uploaded, so it is
+        // uploaded next. The queue is saved at once so a crash does not lose it.
+        mCacheUploadList.Insert(wasUploading && mCacheUploadList.Count > 0 ? 1 : 0, FileName);
         InitLocalSave(mCacheUploadList);
-        IsUpLoad = false;
+        IsUpLoad = wasUploading;
     }
 
     private bool CreateFile(string content, out string vOutFileName)
     {
         vOutFileName = GetFileName();
         string szFilePath = GetSavePath() + "/" + vOutFileName;
+        string baseName = Path.GetFileNameWithoutExtension(vOutFileName);
+        for (int n = 1; File.Exists(szFilePath); n++)
+        {
+            vOutFileName = baseName + "_" + n + ".txt";
+            szFilePath = GetSavePath() + "/" + vOutFileName;
+        }
         LogManager.Log("Save file:" + szFilePath);
         try
         {
@@ -117,7 +124,6 @@ public class Debug_Crash : MonoBehaviour
                 Directory.CreateDirectory(dir);
             }
 
-            // An existing file is left untouched and still counts as created.
             if (!File.Exists(szFilePath))
             {
                 FileStream output = File.Open(szFilePath, FileMode.OpenOrCreate);
