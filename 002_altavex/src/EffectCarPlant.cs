@@ -305,8 +305,8 @@ public class EffectCarPlant : Controller {
 
         // Resets body and wheel colours. IsPaintWholeTattoo is cleared first, so these calls do
         // not come back here.
-        SetTattooWithPos(1, mUnitInfo.body_rim.color_1, 0);
-        SetTattooWithPos(2, mUnitInfo.body_rim.color_2, 0);
+        SetTattooWithPos(1, mUnitInfo == null ? 0u : mUnitInfo.body_rim.color_1, 0);
+        SetTattooWithPos(2, mUnitInfo == null ? 0u : mUnitInfo.body_rim.color_2, 0);
         for (int i = 0; i < mTattooMesh.Count; ++i)
         {
             // Only decals that still have a texture are shown again; cleared slots stay hidden.
