@@ -2588,7 +2588,7 @@ public class FleetDataManager: DataUserBase
                 FleetMemberInfo data = FleetMyData.Instance().GetMyMemberData;
                 // Members with rights are offered a way to the management tab, or the given
                 // callback. Others are only told the team is not maintained.
-                if (data.hasPower)
+                if (data != null && data.hasPower)
                 {
                     msg = vTip == string.Empty ? Localization.Get("CAR_TEAM_76") : vTip;
                     TipManager.Instance.ShowTip(msg, PopupGoFleetManage, new string[] { Localization.Get("CAR_TEAM_38") }, maintaining_callback);
