@@ -1,4 +1,5 @@
 using CodeStage;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -79,39 +80,39 @@ public class FleetSkillConfigInfo
 
         if (xe.HasAttribute("AccelerationAdd"))
         {
-            // float.Parse uses the current culture, so a decimal point can be read differently on
-            // a machine whose locale uses a comma.
-            AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"));
+            // Parsed with the invariant culture, so a decimal point reads the same on every
+            // machine whatever its locale.
+            AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("AccelerationDecayAdd"))
         {
-            AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"));
+            AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("N2OAccelerationUpAdd"))
         {
-            N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"));
+            N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("N2OMaxSpeedUpAdd"))
         {
-            N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"));
+            N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("N2OMaxSpeedUpAdd_Value"))
         {
-            N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"));
+            N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("HPAdd"))
         {
-            HPAdd = float.Parse(xe.GetAttribute("HPAdd"));
+            HPAdd = float.Parse(xe.GetAttribute("HPAdd"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("N2OAdd"))
         {
-            N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"));
+            N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"), CultureInfo.InvariantCulture);
         }
 
         if (xe.HasAttribute("Impact"))
@@ -138,13 +139,13 @@ public class FleetSkillConfigInfo
         Level = uint.Parse(xe.GetAttribute("Level"));
         NextID = uint.Parse(xe.GetAttribute("LevelUp_Next"));
         LevelUp_Value = uint.Parse(xe.GetAttribute("LevelUp_Value"));
-        AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"));
-        AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"));
-        N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"));
-        N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"));
-        N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"));
-        HPAdd = float.Parse(xe.GetAttribute("HPAdd"));
-        N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"));
+        AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"), CultureInfo.InvariantCulture);
+        AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"), CultureInfo.InvariantCulture);
+        N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"), CultureInfo.InvariantCulture);
+        N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"), CultureInfo.InvariantCulture);
+        N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"), CultureInfo.InvariantCulture);
+        HPAdd = float.Parse(xe.GetAttribute("HPAdd"), CultureInfo.InvariantCulture);
+        N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"), CultureInfo.InvariantCulture);
         Impact = OtherTool.SplitToFloat(xe.GetAttribute("Impact"), ',');
     }
 
