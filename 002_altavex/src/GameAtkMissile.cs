@@ -200,12 +200,13 @@ public class GameAtkMissile : GamePropsBase
 	}
 
 	/// <summary>
-	/// Restores the flag and mesh before handing the object back, so a reused missile starts
+	/// Restores the flags and mesh before handing the object back, so a reused missile starts
 	/// visible and hittable.
 	/// </summary>
 	private void DestroySelf()
 	{
 		this.m_IsDestroy = false;
+		this.pathEnd = false;
 		this.m_Mesh.gameObject.SetActive(true);
 		GamePropsManager.Singleton().DestroyProps(this);
 	}
