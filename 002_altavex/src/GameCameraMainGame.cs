@@ -76,8 +76,8 @@ public class GameCameraMainGame : Controller
     object OnListenSwitchCar(object pSender)
     {
         mCar = (GameCarPlayer)pSender;
-        // A car switch pauses updates until the next game start event sets IsRefresh again.
-        IsRefresh = false;
+        // A car switch keeps the camera following the new car.
+        IsRefresh = true;
         return null;
     }
     private float mCacheEuler_Z;
