@@ -396,7 +396,7 @@ public class GameCarAI : GameCarOverTake
 					// counts as flying and eases it down.
 					if(hit.point.y - transform.position.y > -0.215f)
 					{
-                        if (m_CarType == ECarType.Player && m_IsInFly)
+                        if (m_IsInFly)
                         {
                             m_IsInFly = false;
                         }
