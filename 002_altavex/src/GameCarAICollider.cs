@@ -9,8 +9,9 @@ public class GameCarAICollider : GameCarRecordPath
 		Vector3 ContactVector = MakeContactPoint(CollisionInfo.contacts) - m_CurrentTransform.position;
 		
 		// Damage grows with the speed gap and with how head-on the hit is, plus 10 at least. Needs
-		// the other body to have a rigidbody and a nonzero speed.
-		float DamagePoint = -(Mathf.Abs(mCurrenMoveSpeed - Vector3.Dot(CollisionInfo.rigidbody.velocity, mRigidBody.velocity) / mCurrenMoveSpeed) * (Mathf.Abs(Vector3.Angle(mCarMoveDirector, Normal) - 90) / 90) + 10);
+		// the other body to have a rigidbody.
+		float SpeedRatio = mCurrenMoveSpeed != 0 ? Vector3.Dot(CollisionInfo.rigidbody.velocity, mRigidBody.velocity) / mCurrenMoveSpeed : 0;
+		float DamagePoint = -(Mathf.Abs(mCurrenMoveSpeed - SpeedRatio) * (Mathf.Abs(Vector3.Angle(mCarMoveDirector, Normal) - 90) / 90) + 10);
 
 		SetHP(mHP + DamagePoint);
 		
