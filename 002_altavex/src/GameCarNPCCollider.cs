@@ -65,9 +65,8 @@ public class GameCarNPCCollider : GameCarCollider
 		#region 碰撞驾驶不科学完美撞击
 
 		// The value is always at most -10. It goes below -150 only when the speed gap is large and
-		// the hit is close to head-on or side-on. A zero mCurrenMoveSpeed makes the division go
-		// infinite.
-		float			Value								= -(((Mathf.Abs(mCurrenMoveSpeed - Vector3.Dot(CollisionInfo.rigidbody.velocity, mRigidBody.velocity) / mCurrenMoveSpeed) * (Mathf.Abs(Vector3.Angle(mCarMoveDirector, ContactNormal) - 90.0f) / 90.0f)) + 10.0f));
+		// the hit is close to head-on or side-on.
+		float			Value								= -(((Mathf.Abs(mCurrenMoveSpeed - (mCurrenMoveSpeed != 0 ? Vector3.Dot(CollisionInfo.rigidbody.velocity, mRigidBody.velocity) / mCurrenMoveSpeed : 0)) * (Mathf.Abs(Vector3.Angle(mCarMoveDirector, ContactNormal) - 90.0f) / 90.0f)) + 10.0f));
 		if (Value < -150f && Vector3.Dot(ContactNormal, mCarAngle) > 0.0f)
 		{
 			SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_CAR_PERFECT_COLLIDE, CollisionInfo.gameObject);
@@ -111,6 +110,8 @@ public class GameCarNPCCollider : GameCarCollider
 		mRigidBody.angularVelocity				*= 0;
 
 		SetIsEnableCollider(true);
+		mHitCounter								= new Counter();
+		mIsTouchWithOther						= false;
 
 		mAnimator.enabled = false;
 		m_IsDestroy								= false;
