@@ -38,6 +38,8 @@ public class GameCarOverTake : GameCarAICollider {
     /// </summary>
     private static float mGlobalOverTakeTime = 0;
 
+    private static int mGlobalOverTakeFrame = -1;
+
     private int mRefreshOverTakeFactor = 0;
 
     private GameCarPlayer mCachePlayer;
@@ -48,7 +50,10 @@ public class GameCarOverTake : GameCarAICollider {
             return;
         }
         mOverTakeTimer -= DeltaTime;
-        mGlobalOverTakeTime -= DeltaTime;
+        if (mGlobalOverTakeFrame != Time.frameCount) {
+            mGlobalOverTakeFrame = Time.frameCount;
+            mGlobalOverTakeTime -= Time.deltaTime;
+        }
         UpdateOverTake();
     }
 
