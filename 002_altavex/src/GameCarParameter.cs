@@ -257,10 +257,11 @@ public class GameCarParameter
     void InitCarBuff()
     {
         uint mainUnitLowLevel = GetMainUnitLowLevel();
+        mCarBuffList.Clear();
 
         for (int i = 0; i < DataConfigUpdateBuff.Singleton().GetConfigCount(); i++)
         {
-            // Buffs are appended, never cleared here. Every buff whose required level is at or
+            // The list is rebuilt from scratch here. Every buff whose required level is at or
             // below the lowest main-part level is added.
             if (mainUnitLowLevel >= DataConfigUpdateBuff.Singleton().getConfigInfo(i).GetLevel)
             {
@@ -856,7 +857,7 @@ public class GameCarParameter
         // speed-up. It does not scale HP or the N2O max speed-up.
         mCarAcceleration = (mAcceleration + mAddMainAcceleration + mAddSubAcceleration + mAddFleetSkillAcceleration + mAddCharacterSkillAcceleration + mAddPaintAcceleration + mAddRuneAcceleration) * m_PropertyFactor;
         mCarAccelerationFactor = (mAccelerationFactor + mAddMainAccelerationFactor + mAddSubAccelerationFactor + mAddFleetSkillAccelerationFactor + mAddCharacterSkillAccelerationFactor + mAddPaintAccelerationFactor + mAddRuneAccelerationFactor) * m_PropertyFactor;
-        mCarMaxHP = mMaxHP + mAddMainMaxHP + mAddSubMaxHP + mAddFleetSkillMaxHP + mAddRuneMaxHP;
+        mCarMaxHP = mMaxHP + mAddMainMaxHP + mAddSubMaxHP + mAddFleetSkillMaxHP + mAddPaintMaxHP + mAddRuneMaxHP;
         mCarNo2 = m_Info.N2O_OPCarry;
         mCarMaxNo2 = (mNo2MaxValue + mAddMainNo2MaxValue + mAddSubNo2MaxValue + mAddFleetSkillNo2MaxValue + mAddCharacterSkillNo2MaxValue + mAddPaintNo2MaxValue + mAddRuneNo2MaxValue) * m_PropertyFactor;
         mCarNo2MaxSpeedUP = mNo2MaxSpeedUp + mAddMainNo2MaxSpeedUp + mAddSubNo2MaxSpeedUp + mAddFleetSkillNo2MaxSpeedUp + mAddCharacterSkillNo2MaxSpeedUp + mAddPaintNo2MaxSpeedUp + mAddRuneNo2MaxSpeedUp;
