@@ -80,7 +80,7 @@ public class GameCarPlayerCollider : GameCarRecordPath
             //发出震动事件
             SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_CAR_COLLIDE, SendInfo);
         }
-        if (CollisionInfo.gameObject.tag != "WoodRigid")
+        if (CollisionInfo.gameObject.tag != "WoodRigid" && CollisionInfo.gameObject.tag != "RigidCollider")
         {
             // Damage grows with how head-on the hit is; at an angle of 30 and impulse 100 with no
             // reductions, that is 60 * 100 * 0.05 / mCollisionHpFactor.
