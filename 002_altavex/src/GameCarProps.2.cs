@@ -287,9 +287,8 @@ public class GameCarProps : GameCarSkill
 	{
 		if (!GetIsOwnSkill_NoHurt())
 		{
-			// Adds HurtValue, whereas the boss trigger subtracts it, so the sign the sender uses
-			// decides whether an oil drum harms or heals.
-			SetHP(mHP + HurtValue);
+			// Subtracts HurtValue, the same as the boss trigger.
+			SetHP(mHP - HurtValue);
 		}
 		SendEvent(FightingEvent.EVENT_FIGHT_CAR_COLLIDE, new ShackSendInfo(gameObject, ECollideShackType.ECollideSaid, 300, m_CurrentTransform.forward * 100 / 130));
 	}
