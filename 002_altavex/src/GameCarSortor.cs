@@ -6,7 +6,7 @@ public class GameCarSortor : IComparer<GameCarPathNode>
 {
     /// <summary>
     /// Cars with mIsRefreshRank set sort ahead of those without, then higher lap first, then
-    /// greater distance first. The int cast truncates, so gaps under 1 count as a tie.
+    /// greater distance first. Distances are compared exactly, so any gap decides the order.
     /// </summary>
     public int Compare(GameCarPathNode x, GameCarPathNode y)
     {
@@ -35,7 +35,7 @@ public class GameCarSortor : IComparer<GameCarPathNode>
             }
             else
             {
-                return (int)(SourceB.GetDistance() - SourceA.GetDistance());
+                return SourceB.GetDistance().CompareTo(SourceA.GetDistance());
             }
         }
     }
@@ -49,7 +49,7 @@ public class GameCarSortorBaseOnlyDistance : IComparer<GameCarPathNode>
         GameCarPathNode SourceA = x;
         GameCarPathNode SourceB = y;
 
-        // The same truncation applies: distance gaps under 1 compare as equal.
-        return (int)(SourceB.GetDistance() - SourceA.GetDistance());
+        // Greater distance sorts first; distances are compared exactly.
+        return SourceB.GetDistance().CompareTo(SourceA.GetDistance());
     }
 }
