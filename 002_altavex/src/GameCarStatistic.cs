@@ -647,6 +647,7 @@ public class GameCarStatistic : GameCarSupple
 			return;
 		}
 		mCollideSpaceTimer -= DeltaTime;
+		UpdateInTimesValue(DeltaTime);
 		// Below speed 140 the countdown is held at its full 45 seconds. A perfect drive therefore
 		// needs 45 seconds at or above that speed with no counted collision.
 		if(mCurrenMoveSpeed < 140)
