@@ -172,6 +172,7 @@ public class GameCarTank : GameCarRob
         mSpaceSpeed = 0.95f;
         StartBreak();
         m_IsRefreshMine = false;
+        m_OilShoot.SetRefresh(false, 0);
         SendEvent(GameEvent.FightingEvent.EVENT_FIGHT_CAR_DESTROY, m_CarType);
 
         // 播放自动爆炸音效
