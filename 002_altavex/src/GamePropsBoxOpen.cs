@@ -155,7 +155,7 @@ public class GamePropsBoxOpen : GamePropsBase
                 }
                 // Coins can only be collected after they land.
                 SetCanTrigger(true);
-                StartCoroutine(WaitClearGold());
+                StartCoroutine("WaitClearGold");
             }
         }
     }
