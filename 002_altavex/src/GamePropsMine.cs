@@ -28,6 +28,8 @@ public class GamePropsMine : GamePropsBase //地雷
         transform.localPosition = new Vector3(Random.Range(-4, 4), 20, Random.Range(-4, 4));
         m_Callback = Callback;//开启方法
         mIsActiveBomb = false;
+        mDestroyTimer = 0f;
+        m_MeshNode.SetActive(true);
         OtherTool.SetLayer(gameObject, LayerMask.NameToLayer("Props"));
     }
 
