@@ -142,7 +142,7 @@ public class GameSceneGreenHand_0 : GameSceneMainGame
 
     public override void InitSceneStart(object pSender)
     {
-        UIGuideManager.Singleton().setGuideInCareerFlag(ExitID, false);
+        UIGuideManager.Singleton().setGuideInCareerFlag(EnterID, false);
         base.InitSceneStart(pSender);
     }
 }
