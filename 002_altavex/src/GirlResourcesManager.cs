@@ -46,7 +46,7 @@ public class GirlResourcesManager : MonoBehaviour
     public void ClearGirl( string Prefab){
         List<GameObject> TmpGirlList = new List<GameObject>();
         for(int i=0;i<m_GirlList.Count;i++){
-            if(m_GirlList[i].name == Prefab){
+            if(m_GirlList[i].name != Prefab){
             }else{
                 TmpGirlList.Add(m_GirlList[i]);
             }
