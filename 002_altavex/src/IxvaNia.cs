@@ -4,6 +4,7 @@ public class IxvaNia : Controller {
 	public GameObject pos1;
 	public GameObject pos2;
 	private UniWebView _webView;
+	private bool _reloadedAfterFailure;
 	/// <summary>
 	/// WebViewManager sets this before it shows UIWebview, and Start reads it once.
 	/// </summary>
@@ -36,10 +37,14 @@ public class IxvaNia : Controller {
 
 	protected void OnLoadComplete(UniWebView webView, bool success, string errorMessage) {
 		if (success) {
+			_reloadedAfterFailure = false;
 			webView.Show();
-		} else {
-			// A failed load reloads the same url each time, with no count.
+		} else if (!_reloadedAfterFailure) {
+			// A failed load reloads the same url once.
+			_reloadedAfterFailure = true;
 			_webView.Load();
+		} else {
+			LogManager.Log("load failed" + errorMessage);
 		}
 	}
 
@@ -98,9 +103,9 @@ public class IxvaNia : Controller {
 		
 		if (orientation == UniWebViewOrientation.Portrait) {
 			LogManager.Log("InsetsForScreenOreitation Portrait");
-			// The arguments are in top, left, bottom, right order. Portrait puts widthMargin in
-			// top and bottom, while landscape puts it in left and right.
-			return new UniWebViewEdgeInsets(widthMargin, heightMargin_top, widthMargin, heightMargin_bottom);
+			// The arguments are in top, left, bottom, right order. Both orientations put widthMargin in
+			// left and right.
+			return new UniWebViewEdgeInsets(heightMargin_top, widthMargin, heightMargin_bottom, widthMargin);
 		} else {
 			LogManager.Log("InsetsForScreenOreitation LandScape");
 			return new UniWebViewEdgeInsets(heightMargin_top, widthMargin, heightMargin_bottom, widthMargin);
