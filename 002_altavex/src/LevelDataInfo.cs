@@ -217,9 +217,9 @@ public class LevelDataInfo
             IsCarrerBoos = temp22[0] == "1";
             if(temp22.Length>=2)
             {
-                // float.Parse follows the current culture, so the decimal separator in the data
-                // must match the device locale.
-                BossAttackTimer = float.Parse(temp22[1]);
+                // float.Parse uses the invariant culture, so the data must use a dot as the
+                // decimal separator.
+                BossAttackTimer = float.Parse(temp22[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
     }
@@ -376,7 +376,7 @@ public class LevelDataInfo
             IsCarrerBoos = temp22[0] == "1";
             if (temp22.Length >= 2)
             {
-                BossAttackTimer = float.Parse(temp22[1]);
+                BossAttackTimer = float.Parse(temp22[1], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
     }
