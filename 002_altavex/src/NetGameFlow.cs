@@ -412,6 +412,11 @@ public class NetGameFlow : Controller
             if ((int)m_EventWebEnum == temp)
             {
                 m_EventWebEnum = EventWebEnum.eDevelop_NONE;
+                if (m_MarkTimeForRequestTimeOut > 0)
+                {
+                    m_MarkTimeForRequestTimeOut = -1;
+                    SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_LOADING_TRANSPARENT, -1f);
+                }
             }
 
         }
