@@ -492,11 +492,12 @@ public class PlatformsPortalBase : Controller
 
     protected virtual void BindingGame(string url, string error, string reply, object userData)
     {
-        if (error != null)
+        if (error != null || reply == string.Empty)
+        {
+            LogManager.Log("Binging error:" + error);
+            OnBingingResult("-1");
             return;
-
-        if (reply == string.Empty)
-            return;
+        }
 
         LogManager.Log("Binging reply=" + reply);
         XmlDocument doc = new XmlDocument();
