@@ -189,9 +189,9 @@ public class RuneDataManager : DataUserBase
                     if(fix_info == null)
                     {
                         LogManager.LogError("RuneCellInfo is null, id = " + msg.cell_idx);
+                        break;
                     }
-                    // If the cell is unknown, the log above does not stop execution and this
-                    // assignment throws on the null reference.
+                    // An unknown cell is logged above and the operation is skipped.
                     fix_info.id = msg.rune_idx;
                     // Setting id also reloads the config through the RuneInfo setter, so Name,
                     // Level and Icon follow the new rune.
@@ -207,10 +207,11 @@ public class RuneDataManager : DataUserBase
                     if (unfix_info == null || unfix_info.cell_idx == 0)
                     {
                         LogManager.LogError("RuneCellInfo is null, id = " + msg.cell_idx);
+                        if (unfix_info == null)
+                            break;
                     }
 
-                    // Indexing the dictionary directly throws KeyNotFoundException when the cell
-                    // is absent, even after the log above.
+                    // The cell is known to be present here, so indexing the dictionary is safe.
                     mCellDic[msg.cell_idx].ClearRune();
                     mCellList.Clear();
                     mCellList = new List<RuneCellInfo>(mCellDic.Values);
@@ -320,14 +321,14 @@ public class RuneDataManager : DataUserBase
     #endregion
 
     /// <summary>
-    /// Only the dictionary is updated; mCellList is not rebuilt, so a newly unlocked cell shows in
-    /// the list only after a later rebuild or full refresh. A null argument is ignored.
+    /// The dictionary is updated and mCellList is rebuilt from it. A null argument is ignored.
     /// </summary>
     private void UnlockCell(RuneCellInfo info)
     {
         if (info !=null)
         {
             mCellDic[info.cell_idx] = info;
+            mCellList = new List<RuneCellInfo>(mCellDic.Values);
             SendEvent((uint)GameEvent.EventRune.EVE_OPERATE_DEBLOCK, info);
         }
     }
