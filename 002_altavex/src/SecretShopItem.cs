@@ -40,6 +40,7 @@ public class SecretShopItem : Controller
 	void Start ()
 	{
 		Init();
+		fillInfo();
 	}
 	
 	private void OnEnable()
