@@ -63,7 +63,7 @@ public class ShopBuyMaterView : UIBase
         // the base price.
         uint curBuyCount = ShopDataManager.Singleton().getShopBuyCount((uint)m_info.Slot);
         // Only item rewards (type 10000 and up) get a title and the tiered cost; other rewards
-        // show base price times quantity, and cost is left unchanged.
+        // show base price times quantity, and cost is set to that total.
         if (m_info.Gain_Resource_Type >= 10000)
         {
             ItemConfigInfo iinfo = DataConfigItem.Singleton().getItemConfigInfo((uint)m_info.Gain_Resource_Type);
@@ -103,7 +103,10 @@ public class ShopBuyMaterView : UIBase
             }
         }
 		else
-		str = ShopDataManager.getCostString((ResourceType)(int)m_info.Buy_Resource_Type,(int)m_info.Buy_Resource_Value*m_num);
+		{
+		cost = (int)m_info.Buy_Resource_Value*m_num;
+		str = ShopDataManager.getCostString((ResourceType)(int)m_info.Buy_Resource_Type,cost);
+		}
 		m_introLabel.text = str;
     }
 
@@ -133,16 +136,17 @@ public class ShopBuyMaterView : UIBase
     private object BuyMaterButtonOnClick(object arg)
     {
 		LogManager.Log("购买！");
+        if (IsInvoking("BuyItemExt")) return null;
         // Entries whose ID divided by 1000 is 3 skip the currency checks and send no request here.
         uint buyRMBID = m_info.ID / 1000;
         string str = string.Empty;
         if (buyRMBID != 3)
         {
-            // Resource type 5 is paid in honour; every other type is checked against diamonds.
+            // Resource type 5 is paid in honour; gold-priced entries are left to the server, every
+            // other type is checked against diamonds.
             if (m_info.Buy_Resource_Type == 5)
             {
-                // Checked against cost from the last refresh, which is zero if the entry is not an
-                // item reward.
+                // Checked against cost from the last refresh.
                 if ((int)DataUserManager.Singleton().GetUserInfo().honor < cost)
                 {
                     SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("COMMON_BUY"), Localization.Get("SHOP_25"), new string[] { Localization.Get("COMMON_BUY") }));
@@ -150,7 +154,7 @@ public class ShopBuyMaterView : UIBase
                     return null;
                 }
             }
-            else if ((int)DataUserManager.Singleton().GetUserInfo().DiamondCount < cost)
+            else if (m_info.Buy_Resource_Type != (uint)ResourceType.Gold && (int)DataUserManager.Singleton().GetUserInfo().DiamondCount < cost)
             {
                 SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("COMMON_BUY"), Localization.Get("SHOP_0"), new string[] { Localization.Get("COMMON_BUY"), Localization.Get("RACE_DIAMOND_ONLINE") }, new UITipShowInfo.TipButtonClickCallBack(OnUITipButtonClicked2)));
                 CloseButtonOnClick(null);
@@ -176,7 +180,11 @@ public class ShopBuyMaterView : UIBase
 
                 // Above the limit, the part still at base price is bought now and the rest is
                 // bought later under Change_ID.
-                if ((curBuyCount + m_num) > m_info.Buy_Count && m_info.Buy_Count > 0)
+                if (curBuyCount >= m_info.Buy_Count && m_info.Buy_Count > 0)
+                {
+                    ShopDataManager.Singleton().reqBuy(m_info.Change_ID, (uint)m_num);
+                }
+                else if ((curBuyCount + m_num) > m_info.Buy_Count && m_info.Buy_Count > 0)
                 {
                     // m_num keeps only the part above the limit, which BuyItemExt then requests.
                     m_num -= (int)(m_info.Buy_Count - curBuyCount);
@@ -262,6 +270,7 @@ public class ShopBuyMaterView : UIBase
 		// m_info is null if pSender is not a ShopConfigInfo, and the later code reads it without a
 		// check.
 		m_info = pSender as ShopConfigInfo;
+		showViewBynum();
     }
 
     public override void HideUI(string Name)
