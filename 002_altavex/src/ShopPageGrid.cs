@@ -137,6 +137,7 @@ public class ShopPageGrid : MonoBehaviour
             if (m_list.Count > i)
             {
                 ModelConfigInfo dataInfo = m_list[i] as ModelConfigInfo;
+                itemObj.SetActive(true);
                 itemObj.GetComponent<UIGirlBuyItem>().ShowInfo(dataInfo);
             }
             else if(itemObj!=null)
