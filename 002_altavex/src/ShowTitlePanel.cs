@@ -39,11 +39,17 @@ public class ShowTitlePanel : MonoBehaviour {
     }
 
     /// <summary>
-    /// Tabs are added on every call and m_id2objDic is not cleared, so a second call throws on a
-    /// repeated key.
+    /// Tabs are rebuilt on every call; earlier tabs are destroyed and both maps are cleared first.
     /// </summary>
     void createTabs()
     {
+        foreach (GameObject oldItem in m_ItemList)
+        {
+            oldItem.transform.parent = null;
+            Destroy(oldItem);
+        }
+        m_ItemList.Clear();
+        m_id2objDic.Clear();
         m_Obj2InfoDic.Clear();
         if (m_infoList.Count <= 0)
         {
