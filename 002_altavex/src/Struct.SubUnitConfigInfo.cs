@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 /// <summary>
@@ -80,13 +81,13 @@ public class SubUnitConfigInfo
             // The key comes from the ItemID attribute.
             ID = XmlConvert.ToUInt32(xe.GetAttribute("ItemID"));
 
-            // float.Parse uses the current culture, and a missing attribute throws.
-            AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"));
-            AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"));
-            N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"));
-            N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"));
-            HPAdd = float.Parse(xe.GetAttribute("HPAdd"));
-            N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"));
+            // float.Parse uses the invariant culture, and a missing attribute throws.
+            AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"), CultureInfo.InvariantCulture);
+            AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"), CultureInfo.InvariantCulture);
+            N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"), CultureInfo.InvariantCulture);
+            N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"), CultureInfo.InvariantCulture);
+            HPAdd = float.Parse(xe.GetAttribute("HPAdd"), CultureInfo.InvariantCulture);
+            N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"), CultureInfo.InvariantCulture);
 
             LevelUp_EXP = XmlConvert.ToUInt32(xe.GetAttribute("LevelUp_EXP"));
             LevelUp_Resource_Type = XmlConvert.ToUInt32(xe.GetAttribute("LevelUp_Resource_Type"));
@@ -121,12 +122,12 @@ public class SubUnitConfigInfo
         {
             ID = uint.Parse(xe.GetAttribute("ItemID"));
 
-            AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"));
-            AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"));
-            N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"));
-            N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"));
-            HPAdd = float.Parse(xe.GetAttribute("HPAdd"));
-            N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"));
+            AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"), CultureInfo.InvariantCulture);
+            AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"), CultureInfo.InvariantCulture);
+            N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"), CultureInfo.InvariantCulture);
+            N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"), CultureInfo.InvariantCulture);
+            HPAdd = float.Parse(xe.GetAttribute("HPAdd"), CultureInfo.InvariantCulture);
+            N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"), CultureInfo.InvariantCulture);
 
             LevelUp_EXP = uint.Parse(xe.GetAttribute("LevelUp_EXP"));
             LevelUp_Resource_Type = uint.Parse(xe.GetAttribute("LevelUp_Resource_Type"));
