@@ -134,7 +134,7 @@ public class TaskConfigInfo
             }
             // The reward count is the length of the type list. RewardID and RewardValue must have
             // at least as many entries.
-            rewardCount = (uint)rewardType.Length;
+            rewardCount = rewardType == null ? 0 : (uint)rewardType.Length;
             if (rewardCount > 0)
             {
                 for (int i = 0; i < rewardCount; i++)
