@@ -62,6 +62,11 @@ public class TaskInfo
 
     private void SetFinishRate()
     {
+        if (config == null)
+        {
+            m_progressRate = 0;
+            return;
+        }
         // Averages progress over the configured targets; extra progress entries are ignored.
         // Example: targets {10, 4}, progress {5, 4} gives (0.5 + 1) / 2 = 0.75.
         int count = config.targetValue.Length;
