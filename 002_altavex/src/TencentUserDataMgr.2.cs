@@ -108,6 +108,7 @@ public class TencentUserDataMgr : Controller
             {
                 if (string.IsNullOrEmpty(result))
                 {
+                    i++;
                     continue;
                 }
                 switch (i++)
