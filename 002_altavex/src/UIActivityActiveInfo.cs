@@ -64,7 +64,10 @@ public class UIActivityActiveInfo : MonoBehaviour
 					// thresholds 0 at 0.0 and 100 at 0.5, a value of 40 gives 0.0 + 40 * (0.5 /
 					// 100) = 0.2.
 					int currentInTterval = (int)nowLivelyValue - startInttervalValue;
-					barValue += (currentInTterval * ((infoWithID.Act_Point[1] - barValue) / (infoWithID.Act_Point[0] - startInttervalValue)));
+					if (infoWithID.Act_Point[0] == startInttervalValue)
+						barValue = infoWithID.Act_Point[1];
+					else
+						barValue += (currentInTterval * ((infoWithID.Act_Point[1] - barValue) / (infoWithID.Act_Point[0] - startInttervalValue)));
 					break;
 				}
 			}
