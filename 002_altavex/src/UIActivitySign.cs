@@ -187,7 +187,7 @@ public class UIActivitySign : UIActivityBase
 		// for the current day count. With a count of 3 this picks child 2.
 		int idx = isFirst? childCount : user_info.last_enter_day_count;
 		// The index is kept at zero or above, so a count of 0 picks child 0.
-		Transform child = m_grid.transform.GetChild(Mathf.Min(childCount,Mathf.Max(0,idx-1)));
+		Transform child = m_grid.transform.GetChild(Mathf.Min(childCount-1,Mathf.Max(0,idx-1)));
 		if(child == null)
 		{
 			return;
