@@ -386,7 +386,7 @@ public class UIBigRewardSelectCar : UIBase
             Camera cam = GameObject.Find("UICamera_0").camera;
             // This is the ratio of the screen aspect to 4:3. At 1920x1080 it gives about 1.33, so
             // pages sit about 2747 units apart.
-            scale_x = cam.pixelWidth / cam.pixelHeight / (4.0f / 3.0f);
+            scale_x = (float)cam.pixelWidth / cam.pixelHeight / (4.0f / 3.0f);
         }
 
         GameObject newItemObj = Instantiate(gridPrefab) as GameObject;
