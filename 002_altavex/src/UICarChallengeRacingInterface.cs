@@ -310,11 +310,15 @@ public class UICarChallengeRacingInterface : UIRaceBase
 		m_RacingID = Convert.ToUInt32(level.name);
 		currentLevelData = DataConfigLevel.Singleton().GetLevelInfoByID(m_RacingID);
 		List<ClientCompetitionEle> targetCompitionList = m_UserInstance.GetTargetCompitionList(CompetitionType.eCAR_CHALLENGE_COMPETITION, currentLevelData.Unlock_CarsID);
-		// kr keeps its previous value when no entry exists for this car, so it may hold the state
-		// of a level picked earlier.
+		// kr is cleared when no entry exists for this car, so it never holds the state of a level
+		// picked earlier.
 		if (targetCompitionList != null && targetCompitionList.Count != 0)
 		{
 			kr = targetCompitionList[0];
+		}
+		else
+		{
+			kr = null;
 		}
 		LogManager.Log("当前关卡：" + m_RacingID);
 		string arg = string.Empty;
@@ -354,7 +358,7 @@ public class UICarChallengeRacingInterface : UIRaceBase
 				VIPRaceConfigInfo vIPRaceConfigInfo = DataConfigVIPRace.Singleton().GetVIPRaceConfigInfo((uint)currentLevelData.MainType, currentLevelData.ExType, (uint)DataUserManager.Singleton().GetUserInfo().VipLevel);
 				// Unsigned arithmetic: if times exceeds Count the difference wraps to a large
 				// value and this branch is skipped.
-				if (vIPRaceConfigInfo.Count - kr.times <= 0u)
+				if ((kr == null) ? (vIPRaceConfigInfo.Count <= 0u) : (vIPRaceConfigInfo.Count - kr.times <= 0u))
 				{
 					// A count of zero at this VIP level means the challenge needs a higher VIP
 					// level, so the tip below offers the VIP page.
