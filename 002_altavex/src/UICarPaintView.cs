@@ -314,7 +314,7 @@ public class UICarPaintView : Controller
             if (m_curItemInfo.m_info != null || m_curItemInfo.m_configInfo.ID == 0)
             {
                 // Choosing the paint that is already equipped sends nothing.
-                if (curCarInfo.m_Data.m_PaintInfo.curr_idx == m_curItemInfo.m_configInfo.ID) return;
+                if (curCarInfo.m_Data.m_PaintInfo != null && curCarInfo.m_Data.m_PaintInfo.curr_idx == m_curItemInfo.m_configInfo.ID) return;
                 ShopDataManager.Singleton().reqSwitchSuitPaint(m_curItemInfo.m_configInfo.ID, curCarInfo.m_Data.m_UniID);
             }
             else
