@@ -22,6 +22,7 @@ public class UICarSale : UIBase
     public UISprite spr_txt1;
     public UIButton btn_recharge;
     private GameObject m_beforeQuality;
+    private GameObject m_car;
 
     //car sale info
     private CarConfigInfo m_car_config;
@@ -76,6 +77,13 @@ public class UICarSale : UIBase
     private void ShowInfo()
     {
         mCarSaleList.Clear();
+        m_shop_config = null;
+        m_car_config = null;
+        if (m_car != null)
+        {
+            GameObject.Destroy(m_car);
+            m_car = null;
+        }
         // The scan works on a copy of the manager's list.
         mCarSaleList.AddRange(ShopDataManager.Singleton().mCarSaleList);
         for (int i = 0; i < mCarSaleList.Count; i++)
@@ -161,6 +169,7 @@ public class UICarSale : UIBase
         // The preview uses the first high-detail prefab and the first colour entry.
         string prefab = m_car_config.PrefabHigh[0];
         GameObject car = (GameObject)GameObject.Instantiate(ResourcesManager.Singleton().LoadGameCarObj(prefab, true));
+        m_car = car;
         car.transform.parent = carPanel.transform;
         car.transform.localPosition = Vector3.zero;
         car.transform.localEulerAngles = Vector3.zero;
