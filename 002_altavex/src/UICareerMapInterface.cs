@@ -87,8 +87,8 @@ public partial class UICareerMapInterface : UIRaceBase
             currentLastLevelID = (int)GetLastCanPlayLevel();
         }
 
-            // Pages are only created up to the chapter of the last playable level, so later
-            // chapters have no page object.
+            // Pages are only created up to the chapter of the newer of the unlock and last playable
+            // level, so later chapters have no page object.
             AddAllEmptyChapter();
             LogManager.Log("currentLastLevelID:" + currentLastLevelID + " currentUnlockID:" + currentUnlockID);
             // Open on the chapter of the newer of the two IDs. SubType is the 1-based chapter, so
@@ -209,7 +209,7 @@ public partial class UICareerMapInterface : UIRaceBase
     private void AddAllEmptyChapter()
     {
 
-        chapterCount = (int)DataConfigLevel.Singleton().GetLevelInfoByID((uint)currentLastLevelID).SubType;
+        chapterCount = (int)DataConfigLevel.Singleton().GetLevelInfoByID((uint)Math.Max(currentUnlockID, currentLastLevelID)).SubType;
 
         for (int i = 0; i < chapterCount; i++)
         {
