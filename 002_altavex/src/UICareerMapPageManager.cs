@@ -354,10 +354,10 @@ public class UICareerMapPageManager : Controller
     private void ShowCareerStory(LevelDataInfo arg)
     {
         LogManager.Log("显示剧情信息！");
-        // A story is skipped when none exists, or when ExType % 6 is 1 and it has not been
+        // A story is skipped when none exists, or when ExType % 6 is 1 and it has already been
         // recorded as played before.
         if (!DataConfigStory.Singleton().HasGameStory(arg.ID)
-            || ((arg.ExType % 6) == 1 && !HadPlayedGameStory(arg.ID)) )
+            || ((arg.ExType % 6) == 1 && HadPlayedGameStory(arg.ID)) )
         {
             return;
         }
