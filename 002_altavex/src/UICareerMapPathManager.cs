@@ -33,6 +33,10 @@ public class UICareerMapPathManager : MonoBehaviour {
         Vector3 StartPoint = Vector3.zero;
         float CurrentPointSpace = m_PointSpace;
         GetCreateCount(StartPos, EndPos, out StartPoint, out Count, out CurrentPointSpace);
+        if (IsAni && Count == 0)
+        {
+            OnAniOver();
+        }
 
         for (int i = 0; i < Count; i++)
         {
