@@ -208,10 +208,10 @@ public class UICareerRacingInterface : UIRaceBase
             if (index % m_ColumnLimit == 1)
             {
                 gridCount++;
-                // gridCount is incremented before the call, so the first grid gets 1 and grid
-                // names run from 1 to gridCount. OnCenterChanged parses the name as a page number
+                // gridCount is incremented before the call, so gridCount - 1 is passed and grid
+                // names run from 0 to gridCount - 1. OnCenterChanged parses the name as a page number
                 // and uses it to index uiGrids, which starts at 0.
-                tempGrid = CreateNewGrid(gridPrefab, gridCount, scrollView.transform);
+                tempGrid = CreateNewGrid(gridPrefab, gridCount - 1, scrollView.transform);
                 m_ColumnLimit = 6;
                 //一行最大数量
                 tempGrid.maxPerLine = 3;
@@ -688,8 +688,10 @@ public class UICareerRacingInterface : UIRaceBase
                 }
                 break;
             case 10:
+                isReached = true;
                 break;
             case 11:
+                isReached = true;
                 break;
             case 12:
                 if (!DataUserManager.Singleton().GetUserCarPort().GetIsOwnCar((uint)requireValue))
