@@ -118,7 +118,7 @@ public class UIClientUpdate : UIBase
     {
         // With the Tencent switch off, both buttons hand off to UpdateClientByYW and no phase
         // tracking happens here.
-        if (DataConfigAppMaster.Singleton().m_Info.UpdateClientByTencent)
+        if ((DataConfigAppMaster.Singleton().m_Info ?? new DataConfigAppMasterInfo(null)).UpdateClientByTencent)
         {
             ClickUpdate();
 
@@ -165,7 +165,7 @@ public class UIClientUpdate : UIBase
 
     public void OnClickNormalUpdateButton()
     {
-        if (DataConfigAppMaster.Singleton().m_Info.UpdateClientByTencent)
+        if ((DataConfigAppMaster.Singleton().m_Info ?? new DataConfigAppMasterInfo(null)).UpdateClientByTencent)
         {
             ClickUpdate();
 
