@@ -27,7 +27,7 @@ public class UIColorItem:MonoBehaviour {
 	public Alin_Type m_type;
 	void Start()
 	{
-		m_selectFlag.gameObject.SetActive(false);
+		m_selectFlag.gameObject.SetActive(isSelected);
 	}
 	private void setColor(ColorRGB rgb)
 	{
