@@ -321,6 +321,11 @@ public class UICrazyMenRankInterface : UIRaceStartBase
 
         // Setting the toggle updates only the visual; the rank list is loaded by SwitchRaceGrade.
         targetTog.GetComponent<UIToggle>().value = true;
+
+        if (m_UserInstance != null)
+        {
+            SwitchRaceGrade(targetTog);
+        }
     }
 
     void OnClickReturn()
