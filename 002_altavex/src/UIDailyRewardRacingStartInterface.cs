@@ -44,6 +44,7 @@ public class UIDailyRewardRacingStartInterface : UIRaceStartBase
 
     RaceInfo raceInfo;
     private InstanceRewardConfigInfo rewardInfo;
+    private bool m_ClipRegionScaled = false;
 
 	protected override void OnEnable()
     {
@@ -199,11 +200,14 @@ public class UIDailyRewardRacingStartInterface : UIRaceStartBase
             return;
         }
         
-        // Widens the list clip region by scale_x. Because this runs on every InitControl call, the
-        // width is multiplied again each time the handler fires.
-        Vector4 tempV4 = scrollView.gameObject.GetComponent<UIPanel>().baseClipRegion;
-        scrollView.gameObject.GetComponent<UIPanel>().baseClipRegion 
-                    = new Vector4(tempV4.x, tempV4.y, tempV4.z * scale_x, tempV4.w);
+        // Widens the list clip region by scale_x, only on the first InitControl call.
+        if (!m_ClipRegionScaled)
+        {
+            m_ClipRegionScaled = true;
+            Vector4 tempV4 = scrollView.gameObject.GetComponent<UIPanel>().baseClipRegion;
+            scrollView.gameObject.GetComponent<UIPanel>().baseClipRegion 
+                        = new Vector4(tempV4.x, tempV4.y, tempV4.z * scale_x, tempV4.w);
+        }
 
         m_RaceNameLabel.text = DataConfigScene.Singleton().GetTargetSceneName(currentLevelData.MapPrefab);
         // A param_2 of 0 shows the no-score text; otherwise it is formatted in as the current
