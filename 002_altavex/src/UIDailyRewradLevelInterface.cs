@@ -151,7 +151,8 @@ public class UIDailyRewradLevelInterface : UIRaceBase
             {
                 UIGreatMapPageManager uiPageCS = (Instantiate(PagePrefab) as GameObject).GetComponent<UIGreatMapPageManager>();
                 OtherTool.FixTransformParent(InitPos.transform, uiPageCS.transform);
-                uiPageCS.name = ((i + 1) % m_ColumnLimit).ToString();
+                uiPageCS.name = ((i + 1) / m_ColumnLimit - 1).ToString();
+                gridCount++;
                 // The page number is (i + 1) / 6, plus 6 when level is above 2. For example, i =
                 // 11 at level 3 gives 2 + 6 = 8.
                 uiPageCS.InitLevelWithInfoList((i + 1) / 6 + (GetSubStationID() > 2 ? 6 : 0), pageLevelList, this, GetSubStationID(), mPath, 0);
