@@ -263,6 +263,7 @@ public class UIDriverFile : Controller
         {
             GameObject.Destroy(titleEffect.gameObject.transform.GetChild(0).gameObject);
         }
+        m_eff_name = string.Empty;
         // Fixed coordinates for the button when no title effect is shown; ShowTitleEffect moves it
         // down and shrinks it.
         btn_title.transform.localPosition = new Vector3(105, -95, 0);
@@ -271,8 +272,7 @@ public class UIDriverFile : Controller
 
     void ShowTitleEffect(uint type, uint rank)
     {
-        // Runs first, so the effect is always removed even when the early return below keeps
-        // m_eff_name.
+        // Runs first, so the effect is always removed and m_eff_name is cleared.
         DestroyEffect();
         
         if (type == 0 || rank == 0)
@@ -284,8 +284,7 @@ public class UIDriverFile : Controller
         // Name from prefix, type, "_0" and rank; e.g. type 2, rank 3 gives
         // "chenghao_effect_LV2_03". Ranks of 10 or more keep the "0".
         string eff_name = TITLE_NAME_1 + type + "_0" + rank;
-        // DestroyEffect has already removed the object, so a repeat of the same name leaves no
-        // effect shown.
+        // DestroyEffect has already cleared m_eff_name, so the effect is always recreated here.
         if (m_eff_name == eff_name)
         {
             return;
