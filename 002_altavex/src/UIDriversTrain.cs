@@ -286,6 +286,7 @@ public class UIDriversTrain : Controller
         {
             // At max level, current and next are equal, so the rows show no change.
             attrCar_list[0].cur_val = attrCar_list[0].next_val = gameCarPara.GetUIAcceleration();
+            attrCar_list[0].cur2_val = attrCar_list[0].next2_val = (float)(decimal.Round((decimal)gameCarPara.GetTimeWithSpeed(100), 2));//换成界面显示数值
             attrCar_list[1].cur_val = attrCar_list[1].next_val = gameCarPara.GetMaxSpeed();
             attrCar_list[2].cur_val = attrCar_list[2].next_val = gameCarPara.GetNo2SpeedUp();
             attrCar_list[3].cur_val = attrCar_list[3].next_val = gameCarPara.GetMaxHP();
