@@ -121,7 +121,7 @@ public class UIFleet2Award : UIBase
             rankEnd = rankData.RankUInt[i];
 
             // A rank of 0 matches no tier, because rankStart is never below 1, so gold stays 0.
-            isRank = (FleetMyData.Instance().rank >= rankStart && FleetMyData.Instance().rank <= rankEnd);
+            isRank = (FleetMyData.Instance().rank >= rankStart && (rankEnd == 0 || FleetMyData.Instance().rank <= rankEnd));
             if (isRank)
             {
                 gold = rankData.RewardValue[i];
