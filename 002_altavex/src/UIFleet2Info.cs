@@ -93,8 +93,8 @@ public class UIFleet2Info : UIBase
 
     public override void ShowUI(object pSender)
     {
-        // Each branch sets only its own field. Fields from an earlier ShowUI call are not cleared,
-        // so an older m_info still takes priority in ShowInfo.
+        // Each branch sets only its own field, except that a FleetBaseInfo clears an older m_info
+        // so that the new team is requested. Otherwise an older m_info still takes priority in ShowInfo.
         if (pSender is FleetInfo)
         {
             m_info = pSender as FleetInfo;
@@ -102,6 +102,7 @@ public class UIFleet2Info : UIBase
         }
 		else if(pSender is FleetBaseInfo)
 		{
+			m_info = null;
 			m_base_info = pSender as FleetBaseInfo;
 			player_ui_name = m_base_info.uiName;
 		}
