@@ -92,8 +92,8 @@ public class UIFleet2Item : Controller
     {
         FleetInfo info = pSender as FleetInfo;
         // m_info is null until ShowInfo has run with data, and is null again after ShowInfo(null).
-        // An event arriving then will dereference null.
-        if (info != null && info.fleet_id == m_info.fleet_id)
+        // An event arriving then is ignored.
+        if (info != null && m_info != null && info.fleet_id == m_info.fleet_id)
         {
             m_txtApply.text = Localization.Get("CAR_TEAM_64");
         }
