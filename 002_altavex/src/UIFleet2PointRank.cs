@@ -68,6 +68,7 @@ public class UIFleet2PointRank : Controller
     }
     void ShowList()
     {
+        HideList();
         // With no teams no page exists, so there is no child to centre on below.
         if (m_pageCount == 0)
             return;
@@ -75,7 +76,7 @@ public class UIFleet2PointRank : Controller
         for (int i = 0; i < m_pageCount; i++)
         {
             // Pages are kept in m_itemDic and reused across refreshes. Pages beyond a shrunken
-            // page count are left as they were.
+            // page count stay hidden.
             if (!m_itemDic.TryGetValue(i, out page))
             {
                 page = CreateNewGrid(i);
