@@ -24,9 +24,8 @@ public class UIFleet2SetPlacard : UIBase {
 
     public void OnClickSet()
     {
-        // Reads the label text, not the input value, so the check below compares what is shown on
-        // screen.
-        string txt = m_inputPlacard.label.text;
+        // Reads the input value, not the label text, so the check below compares what was entered.
+        string txt = m_inputPlacard.value;
 
         // An unchanged notice closes the dialog without sending a request.
         if (txt == FleetMyData.Instance().fleet_placard)
