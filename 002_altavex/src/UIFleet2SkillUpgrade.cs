@@ -216,6 +216,13 @@ public class UIFleet2SkillUpgrade : UIBase
                     minX = txtList[i].width;
                 }
             }
+            for (int i = list.Count; i < txtList.Count && i < txt2List.Count && i < cur_txtList.Count && i < next_txtList.Count; i++)
+            {
+                txtList[i].text = string.Empty;
+                txt2List[i].text = string.Empty;
+                cur_txtList[i].text = string.Empty;
+                next_txtList[i].text = string.Empty;
+            }
             // The value columns start 30 units right of the widest name label, so longer localized
             // text never overlaps the values.
             cur_grid.transform.localPosition = new Vector3(txt_grid.transform.localPosition.x + minX + 30, cur_grid.transform.localPosition.y, 0);
