@@ -108,6 +108,8 @@ public class UIFriendPotRankItem : Controller
 
     object OnHandleReceiveNameFromPortal(object arg)
     {
+        if (m_info == null)
+            return null;
         RoleNameLabel.text = DataConfigPlayer.Singleton().GetPlayerName(m_info.char_idx);
         return null;
     }
