@@ -63,7 +63,7 @@ public class UIGetNewCar :  UIBase
  
             UIGuideManager.Singleton().showGuideById(170);
         }
-		else if (IsRewardCar(carConfig))
+		else if (carConfig != null && IsRewardCar(carConfig))
 		{
 		    SendEvent(GameEvent.UIEvent.EVENT_UI_HIDE_UI, "UIGetNewCarInterface");
             SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UI, "UIShowCarDetailInterface");
@@ -129,6 +129,7 @@ public class UIGetNewCar :  UIBase
 
 		if (carConfig != null && carConfig.IsShare == (uint)DataConfigCar.FuncCarState.CarCanBeShare)//可分享
 		{
+			OKButton.SetActive(true);
 			UIEventListener.Get(OKButton.gameObject).onClick = OKButtonOnClick;
 			UIEventListener.Get(ShareButton.gameObject).onClick = ShareButtonOnClick;
 			shareLabel.text = Localization.Get("TXT_22");
