@@ -126,6 +126,7 @@ public class UIGirlBuyItem : Controller
     // pSender must be a boxed uint MainID; only the matching row refreshes.
     if ( m_config != null && m_config.MainID == ( uint ) pSender )
     {
+      m_info = CarGirlDataManager.Singleton ().GetGirlInfo ( m_config.MainID );
       ShowDetail ();
     }
     return null;
