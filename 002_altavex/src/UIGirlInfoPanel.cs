@@ -15,9 +15,9 @@ public class UIGirlInfoPanel : UIBase
 		this.m_btnUp.GetComponentInChildren<UILabel>().text = Localization.Get("GIRL_11", true);
 		base.SetTitle(Localization.Get("GIRL_4", true));
 		this.ShowInfo();
-		// Progress is exp over the next level's LevelupValue; with no next level ShowInfo has
-		// already set the bar to full, and this line then overwrites it with 0.
-		this.RateSlider.value = ((this.m_nextConfig == null) ? 0f : (this.newSlider / (float)this.m_nextConfig.LevelupValue));
+		// Progress is exp over the next level's LevelupValue; with no next level the bar stays
+		// full, as ShowInfo set it.
+		this.RateSlider.value = ((this.m_nextConfig == null) ? 1f : (this.newSlider / (float)this.m_nextConfig.LevelupValue));
 		// The slide-finish callback is one of the two conditions OpenNewGirl waits for before
 		// showing the unlock popup.
 		this.RateSlider.changeFinish = new UIProgressBar.ChangeFinishFunction(this.SliderChangeFinish);
