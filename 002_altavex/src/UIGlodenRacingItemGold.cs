@@ -141,7 +141,7 @@ public class UIGlodenRacingItemGold : UIGlodenRacingItemBase
                     // With a paid entry, the remaining count is the VIP allowance minus entries
                     // used. With free entries still left, the remaining free count is shown
                     // instead.
-                    if(goldConfig.CostID != 0)
+                    if(goldConfig != null && goldConfig.CostID != 0)
                     {
                         mLoseTimesLabel.text = string.Format(Localization.Get("GoldRace_UI_TIP_7", true), GoldRaceTimes - kr.times);
                     }
@@ -161,7 +161,7 @@ public class UIGlodenRacingItemGold : UIGlodenRacingItemBase
             }
             else if (GoldRaceTimes > kr.times)
             {
-                if (goldConfig.CostID != 0)
+                if (goldConfig != null && goldConfig.CostID != 0)
                 {
                     mLoseTimesLabel.text = string.Format(Localization.Get("GoldRace_UI_TIP_7", true), GoldRaceTimes - kr.times);
                 }
@@ -240,7 +240,7 @@ public class UIGlodenRacingItemGold : UIGlodenRacingItemBase
         }
 
         //立即完成文本
-        mOverNowBtnLabel.text = string.Format(Localization.Get("UIGlodenRace_8", true), config.FinCostValue + CurrentCostValue);
+        mOverNowBtnLabel.text = string.Format(Localization.Get("UIGlodenRace_8", true), (config != null ? config.FinCostValue : 0) + CurrentCostValue);
     }
     
     /// <summary>
