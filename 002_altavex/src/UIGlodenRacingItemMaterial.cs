@@ -63,8 +63,9 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
         time = m_UserInstance.m_raceType2TimeDic[(uint)CompetitionType.eMATERIAL_COMPETITION];
 
         tmpInfo = DataConfigMaterialRace.Singleton().GetMaterialInfoWithTimes(time + 1);
-        // tmpInfo must not be null here. Every reachable attempt count needs a config row.
-        overNowCost = tmpInfo.FinCostValue;
+        // With no config row for the next attempt the instant-finish price keeps its last value.
+        if (tmpInfo != null)
+            overNowCost = tmpInfo.FinCostValue;
         InitControl();
     }
 
@@ -121,7 +122,7 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
                 {
                     // Paid attempts show the VIP allowance left. Free attempts show the free
                     // allowance left while it lasts.
-                    if (tmpInfo.CostID != 0)
+                    if (tmpInfo != null && tmpInfo.CostID != 0)
                     {
                         mLoseTimesLabel.text = string.Format(Localization.Get("GoldRace_UI_TIP_7"), configVipTimes - kr.times);
                     }
@@ -143,7 +144,7 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
             }
             if (configVipTimes > kr.times)
             {
-                if (tmpInfo.CostID != 0)
+                if (tmpInfo != null && tmpInfo.CostID != 0)
                 {
                     mLoseTimesLabel.text = string.Format(Localization.Get("GoldRace_UI_TIP_7"), configVipTimes - kr.times);
                 }
@@ -156,7 +157,6 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
                     mLoseTimesLabel.text = string.Format(Localization.Get("GoldRace_UI_TIP_1"), configVipTimes - kr.times);
                 }
                 this.mCDText.enabled = false;
-                // This is reached only after tmpInfo has already been dereferenced just above.
                 if (tmpInfo == null)
                 {
                     this.mLoseTimesLabel.text = string.Format(Localization.Get("UIGlodenRace_6"), kr.times);
@@ -221,7 +221,8 @@ public class UIGlodenRacingItemMaterial : UIGlodenRacingItemBase
         }
         // The instant-finish price is the finish fee plus the entry cost. This line also runs on
         // the empty-list path, where tmpInfo comes from Start.
-        this.mOverNowBtnLabel.text = string.Format(Localization.Get("UIGlodenRace_8"), tmpInfo.FinCostValue + CurrentCostValue);
+        if (tmpInfo != null)
+            this.mOverNowBtnLabel.text = string.Format(Localization.Get("UIGlodenRace_8"), tmpInfo.FinCostValue + CurrentCostValue);
     }
 
     public void OnClickBtnOverNow()
