@@ -81,6 +81,13 @@ public class UIHonor : UIBase
                 show = false;
             }
         }
+        foreach (KeyValuePair<int, UIAchievementItem> kv in m_item2Dic)
+        {
+            if (kv.Key >= m_list.Count)
+            {
+                kv.Value.gameObject.SetActive(false);
+            }
+        }
 
         m_grid.Reposition();
     }
