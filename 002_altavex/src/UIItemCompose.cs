@@ -127,10 +127,14 @@ public class UIItemCompose : UIBase
 
         //----------------------获取合成所需要的碎片
         m_composeConfig = DataConfigCompose.Singleton().getConfigInfo(m_config.ID);
-        // With no compose rule for this fragment the labels keep their old values and
-        // needComposeNum is unchanged.
+        // With no compose rule for this fragment the names, icons and fragment count keep their
+        // old values; the compose count is reset to 0 with no cost shown.
         if (m_composeConfig == null)
+        {
+            needComposeNum = canComposeNum = 0;
+            initNumLabel();
             return;
+        }
 
         ItemConfigInfo m_composeLook = DataConfigItem.Singleton().getItemConfigInfo(m_composeConfig.Item_ID);
         ItemNumLabel.text = fragmentNum > 0 ? fragmentNum.ToString() : string.Empty;
@@ -174,6 +178,15 @@ public class UIItemCompose : UIBase
         ComposeNumLabel.text = needComposeNum.ToString();
         ItemNumLabel2.text = needComposeNum.ToString();
 
+        diamondCost = 0;
+        goldCost = 0;
+        m_diamondObj.SetActive(false);
+        m_goldObj.SetActive(false);
+        diamond_label.text = string.Empty;
+        costLabel.text = string.Empty;
+        if (m_composeConfig == null)
+            return;
+
         // Costs are stacked at y -50 and 50 when there are two cost entries, otherwise both sit at
         // the centre.
         if (m_composeConfig.m_rewardList.Count < 2)
@@ -192,8 +205,7 @@ public class UIItemCompose : UIBase
             // each cost 60.
             if (item.id == 57u)
             {
-                // A cost type missing from the rule keeps its last value, so the checks in
-                // OnComposeClick may use a stale figure.
+                // A cost type missing from the rule stays at 0 and hidden.
                 diamondCost = (int)(needComposeNum * item.value);
                 m_diamondObj.SetActive(true);
                 diamond_label.text = AwardTool.ChangeValue((uint)diamondCost);
