@@ -37,6 +37,7 @@ public class UIItemInfoShow : UIBase {
 
 	public override void ShowUI(object pSender) {
 		base.ShowUI(pSender);
+		m_info = null;
 		if (pSender is DataItemInfo) {
 			m_info = pSender as DataItemInfo;
 			showInfo();
