@@ -21,6 +21,7 @@ public class UILanbetecChallenge :UIBase
     private LevelDataInfo m_CurrentLevelInfo;
     
     private bool canClickNext;
+    private bool m_Started;
 	
 	protected virtual void OnEnable()
     {
@@ -86,13 +87,17 @@ public class UILanbetecChallenge :UIBase
         m_btnShareLabel.text = Localization.Get("RACE_RESULT_53");
 
 	    // Start runs after ShowUI has stored m_Info; if ShowUI returned early, m_Info is null and
-	    // this call throws.
-	    OnCallbackShowMainAniOver();
+	    // the result text stays empty.
+	    m_Started = true;
+	    if (m_Info != null)
+	        OnCallbackShowMainAniOver();
 	}
 
     public override void ShowUI(object pSender)
     {
         base.ShowUI(pSender);
+        canClickNext = false;
+        CancelInvoke("setCanClickNext");
         m_Info = pSender as GoldenResult_info;
         if (m_Info == null)
         {
@@ -106,6 +111,8 @@ public class UILanbetecChallenge :UIBase
         }
         m_CurrentLevelInfo = DataConfigLevel.Singleton().GetLevelInfoByID(m_Info.resultInfo.m_ID);
         SoundManager.Singleton().m_SoundEffect.Play("FinishGame");
+        if (m_Started)
+            OnCallbackShowMainAniOver();
     }
 
     public void OnCallbackShowMainAniOver()
