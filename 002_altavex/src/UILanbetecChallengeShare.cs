@@ -58,8 +58,9 @@ public class UILanbetecChallengeShare :UIBase
 		m_btn_Friend.enabled = false;
 		m_btn_FriendCircle.enabled = false;
 	  
-	    // Needs m_Info from ShowUI; with null data the distance line throws.
-	    OnCallbackShowMainAniOver();
+	    // Needs m_Info from ShowUI; with null data the labels stay empty.
+	    if (m_Info != null)
+	        OnCallbackShowMainAniOver();
 	}
 
     public override void ShowUI(object pSender)
@@ -76,6 +77,7 @@ public class UILanbetecChallengeShare :UIBase
             Debug.LogError("m_Info.resultInfo == null, pSender:" + pSender);
             return;
         }
+        OnCallbackShowMainAniOver();
     }
 
     public void OnCallbackShowMainAniOver()
