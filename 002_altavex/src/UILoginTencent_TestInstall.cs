@@ -32,6 +32,7 @@ public class UILoginTencent_TestInstall : Controller
 		if (isInstallWeixin)
 		{
 			installSum += 1;
+			mButton[0].SetActive(true);
 		}
 		else
 		{
@@ -41,6 +42,7 @@ public class UILoginTencent_TestInstall : Controller
 		if (isInstallQQ)
 		{
 			installSum += 1;
+			mButton[1].SetActive(true);
 		}
 		else
 		{
@@ -50,6 +52,7 @@ public class UILoginTencent_TestInstall : Controller
 		if (isGuestSupport)
 		{
 			installSum += 1;
+			mButton[2].SetActive(true);
 		}
 		else
 		{
