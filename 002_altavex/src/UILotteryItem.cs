@@ -108,7 +108,7 @@ public class UILotteryItem : Controller
         if (m_info == null)
             return;
         ItemConfigInfo ic = null;
-        if (m_info.Icon != "0")
+        if (!string.IsNullOrEmpty(m_info.Icon) && m_info.Icon != "0")
         {
             uint id = 0;
             if (uint.TryParse(m_info.Icon, out id))
