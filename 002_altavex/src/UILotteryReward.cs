@@ -61,6 +61,7 @@ public class UILotteryReward : UIBase
     }
     public void ShowAwardList()
     {
+        itemInfoDic.Clear();
         int num = 0;
         int count = 0;
         foreach(var rewardItem in tmpList)
