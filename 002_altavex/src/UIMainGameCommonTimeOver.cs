@@ -82,7 +82,7 @@ public class UIMainGameCommonTimeOver : UIMainGameTimeOver_Base
 
 		// Config arrays are indexed by 2 - PlayerBuyCount, which assumes 1 to 3 buys are left. A
 		// count of 3 reads index -1, and 0 reads index 2.
-		mCostType.name = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
+		mCostType.spriteName = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
 
 		mCostLabel.text = GetTimePrice().ToString();
 		mTimeLabel.text = "再跑" + GetTimeAdd() + "秒";
