@@ -35,9 +35,9 @@ public class UIMainGameCommonTimeOver_Drift : UIMainGameCommonTimeOver
 	{
 		InstanceRewardConfigInfo mSelectedInfo = GetNextLevelReward();
 		mTargetScore = mSelectedInfo.Function_Value[0];
-		// This text uses the move distance, not the drift distance shown in
+		// This text uses the drift distance, the same as
 		// GetCurrentScoreMessage.
-		return OtherTool.ConvertColorToNGUIColor(InfoLabelTxtrolor) + "  再行驶 " + OtherTool.ConvertColorToNGUIColor(InfoLabelNumberolor) + (mSelectedInfo.Function_Value[0] - (int)m_Player.mCurrentMoveDistance) + OtherTool.ConvertColorToNGUIColor(InfoLabelTxtrolor) + " 米可获得";
+		return OtherTool.ConvertColorToNGUIColor(InfoLabelTxtrolor) + "  再行驶 " + OtherTool.ConvertColorToNGUIColor(InfoLabelNumberolor) + (mSelectedInfo.Function_Value[0] - (int)m_Player.mCurrentDriftDistance) + OtherTool.ConvertColorToNGUIColor(InfoLabelTxtrolor) + " 米可获得";
 	}
 
 	protected override List<StructBuyTimeReward> GetRewardList()
