@@ -35,9 +35,8 @@ public class UIMainGameCommonTimeOver_No2 : UIMainGameCommonTimeOver
 	{
 		InstanceRewardConfigInfo mSelectedInfo = GetNextLevelReward();
 		mTargetScore = mSelectedInfo.Function_Value[0];
-		// This text uses the move distance and not the No2 score, so it can disagree with
-		// GetCurrentScoreMessage.
-		return OtherTool.ConvertColorToNGUIColor(InfoLabelTxtrolor) + "  再行驶 " + OtherTool.ConvertColorToNGUIColor(InfoLabelNumberolor) + (mSelectedInfo.Function_Value[0] - (int)m_Player.mCurrentMoveDistance) + OtherTool.ConvertColorToNGUIColor(InfoLabelTxtrolor) + " 米可获得";
+		// This text uses the No2 score, the same as GetCurrentScoreMessage.
+		return OtherTool.ConvertColorToNGUIColor(InfoLabelTxtrolor) + "  再行驶 " + OtherTool.ConvertColorToNGUIColor(InfoLabelNumberolor) + (mSelectedInfo.Function_Value[0] - m_Player.GetNo2Score()) + OtherTool.ConvertColorToNGUIColor(InfoLabelTxtrolor) + " 米可获得";
 	}
 
 	protected override List<StructBuyTimeReward> GetRewardList()
