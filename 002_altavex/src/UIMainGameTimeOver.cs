@@ -44,7 +44,7 @@ public class UIMainGameTimeOver : UIMainGameTimeOver_Base
 	{
 		base.ShowUI(pSender);
 
-		mCostType.name = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
+		mCostType.spriteName = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
 
 		mCostLabel.text = DataConfigGame.Classical_Distance_Time_Price[2 - PlayerBuyCount].ToString();
 		mTimeLabel.text = "再跑" + DataConfigGame.Classical_Distance_Time_Add[2 - PlayerBuyCount].ToString() + "秒";
@@ -63,12 +63,14 @@ public class UIMainGameTimeOver : UIMainGameTimeOver_Base
 		// already first. Otherwise the panel shows the generic MadMan_01 text.
 		if (mCurRankinfo != null && mCurRankinfo.m_RankDataList.Count > 0 && mCurRankinfo.m_RankDataList[0].char_idx != DataUserManager.Singleton().GetUserInfo().ID)
 		{
-			// A result of -1 means no rank target was found. The method then returns early, so the
-			// money labels below keep their old text.
+			// A result of -1 means no rank target was found. The method then sets the money labels
+			// and returns early.
 			int Index = mCurRankinfo.GetRankWithValue(m_Player.mCurrentMoveDistance);
 			if (Index == -1)
 			{
 				mRankNumberLabel.text = Localization.Get("MadMan_01", true);
+				mMoneyLabel_1.text = ((uint)m_Player.mCurrentGold).ToString();
+				mMoneyLabel_2.text = GameCarPlayer.m_NextReward.ToString();
 				return;
 			}
 			else
