@@ -68,7 +68,7 @@ public class UIMainGameTimeOver_Base : UIBase
 		List<StructBuyTimeReward> mTimeReward = GetRewardList();
 
 		// Returns null for a count that is 0 or below, or larger than the reward list.
-		if (BuyTimeCount <= 0 || BuyTimeCount > mTimeReward.Count)
+		if (mTimeReward == null || BuyTimeCount <= 0 || BuyTimeCount > mTimeReward.Count)
 		{
 			return null;
 		}
