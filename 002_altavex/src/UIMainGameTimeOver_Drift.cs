@@ -101,7 +101,7 @@ public class UIMainGameTimeOver_Drift : UIMainGameTimeOver_Base
 
         // Price, currency and seconds all use 2 - PlayerBuyCount; PlayerBuyCount must stay within
         // 0..2.
-        mCostType.name = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
+        mCostType.spriteName = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
         mCostLabel.text = DataConfigGame.Classical_Drift_Time_Price[2 - PlayerBuyCount].ToString();
         mTimeLabel.text = "再跑" + DataConfigGame.Classical_Drift_Time_Add[2 - PlayerBuyCount].ToString() + "秒";
 
@@ -127,8 +127,10 @@ public class UIMainGameTimeOver_Drift : UIMainGameTimeOver_Base
             if (rank == -1)
             {
                 mRankNumberLabel.text = Localization.Get("MadMan_01");
-                // This early return skips setting the gold labels, which keep whatever text they
-                // had before.
+                // This early return skips the code below, so the gold labels are set here as
+                // well.
+                mMoneyLabel_1.text = ((uint)m_Player.mCurrentGold).ToString();
+                mMoneyLabel_2.text = GameCarPlayer.m_NextReward.ToString();
                 return;
             }
             else
