@@ -100,7 +100,7 @@ public class UIMainGameTimeOver_No2 : UIMainGameTimeOver_Base
         base.ShowUI(pSender);
 
         // Indexes 2 - PlayerBuyCount; values outside 0..2 overflow the tables.
-        mCostType.name = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
+        mCostType.spriteName = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
         mCostLabel.text = DataConfigGame.Classical_No2_Time_Price[2 - PlayerBuyCount].ToString();
         mTimeLabel.text = "再跑" + DataConfigGame.Classical_No2_Time_Add[2 - PlayerBuyCount].ToString() + "秒";
 
@@ -128,7 +128,9 @@ public class UIMainGameTimeOver_No2 : UIMainGameTimeOver_Base
             if (rank == -1)
             {
                 mRankNumberLabel.text =Localization.Get("MadMan_01");
-                // Returning early leaves the gold labels unchanged from before.
+                // The gold labels are set before returning early.
+                mMoneyLabel_1.text = ((uint)m_Player.mCurrentGold).ToString();
+                mMoneyLabel_2.text = GameCarPlayer.m_NextReward.ToString();
                 return;
             }
             else
