@@ -32,8 +32,8 @@ public class UIMainGame_Component_SwitchControl : UIBase
 	public void ClickSwitch(object pSender)
 	{
 		LogManager.Log(pSender);
-		// The scheme id comes from this object's name, which must parse as an int.
-		int num = int.Parse(base.gameObject.name);
+		// The scheme id comes from the clicked object's name, which must parse as an int.
+		int num = int.Parse(((UnityEngine.Object)pSender).name);
 		if (num != CurrentControl)
 		{
 			CurrentControl = num;
