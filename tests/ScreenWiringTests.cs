@@ -137,4 +137,21 @@ public class ScreenWiringTests : IDisposable
         Program.Command("wait 2", false);
         Assert.Contains("chapterLabel: 1/", Program.Screens());
     }
+
+    [Fact]
+    public void MoreButtonSlidesTheExtraButtonsOutAndBack()
+    {
+        // The "more" button slides the extra buttons' panel out and back, its label following, and throws nothing.
+        string thrown = null;
+        Application.logMessageReceived += (text, stack, type) => thrown = text.Contains("Exception") ? text : thrown;
+        Click("UIMainInterface_ShowButton");
+        Program.Command("wait 1.5", false);
+        Assert.Contains("m_MoreLabel: " + Localization.Get("UIMainInterface17"), Program.Screens());
+        Assert.Equal(50f, GameObject.Find("UIMainInterface/buttonPanel").transform.localPosition.x);
+        Click("UIMainInterface_ShowButton");
+        Program.Command("wait 1.5", false);
+        Assert.Contains("m_MoreLabel: " + Localization.Get("UIMainInterface18"), Program.Screens());
+        Assert.Equal(800f, GameObject.Find("UIMainInterface/buttonPanel").transform.localPosition.x);
+        Assert.Null(thrown);
+    }
 }

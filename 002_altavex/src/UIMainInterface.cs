@@ -127,6 +127,8 @@ public class UIMainInterface : UIBase
     void Awake()
     {
         InitButtonMessage(transform);
+        tweenRotation = arrowSprite.GetComponent<TweenRotation>();
+        buttonsPanelTweenPos = buttonPanel.GetComponent<TweenPosition_Extern>();
         recommondInfo = GetComponentInChildren<UIRecommondInfo>();
         recommondInfo.gameObject.SetActive(false);
 
