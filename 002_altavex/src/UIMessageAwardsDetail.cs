@@ -51,6 +51,7 @@ public class UiMessageAwardsDetail : UIBase
             Transform item_root_tran = OtherTool.GetChildWithName("SpriteFrame" + (index + 1).ToString(), m_ItemObj.transform);
             if (index < m_content_info.m_ListItem.Count)
             {
+                item_root_tran.gameObject.SetActive(true);
                 zenvodor.app.game_notice.EAwardType t = m_content_info.m_ListItem[index].mType;
                 uint sprite_name = m_content_info.m_ListItem[index].mItemType;
                 UITexture tex = OtherTool.GetChildWithName("ItemTexture", item_root_tran).gameObject.GetComponent<UITexture>();
@@ -85,8 +86,8 @@ public class UiMessageAwardsDetail : UIBase
             }
             else
             {
-                // Hidden slots are never reactivated in this method, so reusing the window with
-                // more rewards than last time leaves those slots hidden.
+                // Slots past the reward count are hidden; they are reactivated above when the
+                // window is reused with more rewards.
                 item_root_tran.gameObject.SetActive(false);
             }
         }
