@@ -124,6 +124,7 @@ public class UiMessageDetail : UIBase
             Transform item_root_tran = OtherTool.GetChildWithName("SpriteFrame" + (index + 1).ToString(), m_ItemObj.transform);
             if (index < m_content_info.m_ListItem.Count)
             {
+                item_root_tran.gameObject.SetActive(true);
                 zenvodor.app.game_notice.EAwardType t = m_content_info.m_ListItem[index].mType;
                 uint item_id = m_content_info.m_ListItem[index].mItemType;
                 UITexture tex = OtherTool.GetChildWithName("ItemTexture", item_root_tran).gameObject.GetComponent<UITexture>();
@@ -148,7 +149,7 @@ public class UiMessageDetail : UIBase
             }
             else
             {
-                // Hidden slots are never reactivated in this method.
+                // Unused slots are hidden; they are shown again when a later mail fills them.
                 item_root_tran.gameObject.SetActive(false);
             }
         }
