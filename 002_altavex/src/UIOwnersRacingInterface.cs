@@ -126,6 +126,9 @@ public class UIOwnersRacingInterface : UIRaceBase {
         LogManager.Log("更新车主赛关卡数据！");
         InitControl();
         InitScrollViewItem();
+        if (showPageScript != null) {
+            showPageScript.PageCount = gridCount;
+        }
         ReqFirstList();
         //设置默认中心位置
         if (centerOnGrid != null) {
