@@ -19,14 +19,14 @@ public class UIPanelDepthControl : MonoBehaviour
     {
         for (int i = 0; i < mEnableList.Length; ++i)
         {
-            mEnableList[i].DepthLayer = mEnableList[i].DepthLayer;
+            mEnableList[i].Target.depth = mEnableList[i].DepthLayer;
         }
     }
     void OnDisable()
     {
         for (int i = 0; i < mDisableList.Length; ++i)
         {
-            mDisableList[i].DepthLayer = mDisableList[i].DepthLayer;
+            mDisableList[i].Target.depth = mDisableList[i].DepthLayer;
         }
     }
 }
