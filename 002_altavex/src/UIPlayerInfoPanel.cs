@@ -116,10 +116,9 @@ public partial class UIPlayerInfoPanel : UIBase
         txt_injection_two_lv.text = string.Empty;
         txt_injection_ultimate_lv.text = string.Empty;
         m_instance = this;
-        // Covers both the companion config list and the grid's children. If the grid has fewer
-        // children than the config list, GetChild in ShowGirlList and HideGirlList can go out of
-        // range. If the config list is shorter, m_typeList[i] can go out of range.
-        girlCount = Mathf.Max(DataConfigModel.Singleton().m_typeList.Count, m_girlGrid.transform.childCount);
+        // Limited to the smaller of the companion config list and the grid's children, so
+        // GetChild in ShowGirlList and HideGirlList and m_typeList[i] stay in range.
+        girlCount = Mathf.Min(DataConfigModel.Singleton().m_typeList.Count, m_girlGrid.transform.childCount);
     }
 
     /// <summary>
@@ -147,9 +146,8 @@ public partial class UIPlayerInfoPanel : UIBase
     {
         //排行榜标题
         SetTitle(Localization.Get("TITLE_4"));
-        // Runs in Start, which comes after the ShowUI call that sets m_char_id. Start runs only
-        // once per component, so isSelf is not recomputed if the panel is shown again for another
-        // player.
+        // Runs in Start, which comes after the ShowUI call that sets m_char_id. ShowUI also
+        // recomputes isSelf when the panel is shown again for another player.
         isSelf = m_char_id == DataUserManager.Singleton().GetUserInfo().ID;
 
         //页码点
@@ -218,6 +216,8 @@ public partial class UIPlayerInfoPanel : UIBase
             m_select_car = (pSender as UIPlayerShowInfo).car_id;
         }
         
+        isSelf = m_char_id == DataUserManager.Singleton().GetUserInfo().ID;
+        m_info = null;
         FriendsDataManager.Instance.ReqGetPlayerDetail(m_char_id, true);
         // RequestPlayerID is kept for the timeout tip in RefreshPlayerInfo, which compares it with
         // the id of the last reply seen.
