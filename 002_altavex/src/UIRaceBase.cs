@@ -50,9 +50,9 @@ public class UIRaceBase : UIBase
     {
         Camera camera = GameObject.Find("UICamera_0").camera;
 
-        // pixelWidth and pixelHeight are ints, so the division truncates before the 4:3 ratio is
-        // applied. For example, 1920/1080 gives 1, so the zoom is 0.75.
-        float aspect = (camera.pixelWidth / camera.pixelHeight) / 1.3333334f;
+        // pixelWidth and pixelHeight are ints, so they are divided as floats before the 4:3 ratio is
+        // applied. For example, 1920/1080 gives about 1.78, so the zoom is about 1.33.
+        float aspect = ((float)camera.pixelWidth / camera.pixelHeight) / 1.3333334f;
         return aspect;
     }
 
