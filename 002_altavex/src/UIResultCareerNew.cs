@@ -261,8 +261,9 @@ public class UIResultCareerNew :UIBase {
         }
 		
 		
-		// Scheduled even when pSender was not a UIResultCareerInfo.
-		Invoke("showResultItems", 0.4f);
+		// Scheduled only when pSender was a UIResultCareerInfo.
+		if (resultInfo != null)
+			Invoke("showResultItems", 0.4f);
 
 	}
 
