@@ -426,6 +426,11 @@ public class UIResultCareerReward : UIBase {
             m_Tip.gameObject.SetActive(true);
         }
 
+        if (m_rewardInfoList == null)
+        {
+            m_rewardInfoList = new List<RewardElemInfo>();
+        }
+
         GameObject item;
         RewardElemInfo rewardInfo;
         for (int i = 0; i < m_rewardInfoList.Count; i++)
