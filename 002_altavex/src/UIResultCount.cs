@@ -81,8 +81,16 @@ public class UIResultCount : UIBase {
 
 	private void creatList()
 	{
-		// Clears the list before building it again so a repeat ShowUI does not stack old rows
-		// ahead of the five new ones.
+		// Detaches and destroys the old rows and clears the list before building it again so a
+		// repeat ShowUI does not stack old rows ahead of the five new ones.
+		foreach (UIResultCountItem oldItem in m_itemList)
+		{
+			if (oldItem != null)
+			{
+				oldItem.transform.parent = null;
+				GameObject.Destroy(oldItem.gameObject);
+			}
+		}
 		m_itemList.Clear();
 		
 		GameObject go;
