@@ -85,7 +85,8 @@ public class UIResultGrandPrix : UIBase
 
         // Times are compared with the stored value, where lower is better, so equalling the stored
         // time also counts as a new record.
-        int historyValue = m_Info.resultInfo.rankInfo.GetValueWithID(DataUserManager.Singleton().GetUserInfo().ID);
+        LevelRankInfo historyRank = m_Info.resultInfo.rankInfo ?? new LevelRankInfo();
+        int historyValue = historyRank.GetValueWithID(DataUserManager.Singleton().GetUserInfo().ID);
         if (m_Info.carPlayerInfo.mCurrentMoveTime <= historyValue)
         {
             m_record_score_label.text = Localization.Get("RACE_RECORD_BREAK");
