@@ -146,7 +146,7 @@ public class UIRewardRacingStartInterface : UIRaceStartBase
         rewardCountLabel.text = "" + rewardTimes.times;
         // Slot 3 of the level's match parameters gives the count a denominator: when its type is
         // 4, the label shows a form like "37/100", with the value from the same slot.
-        if (currentLevelData.MatchParam_Type[3] == 4u)
+        if (currentLevelData != null && currentLevelData.MatchParam_Type[3] == 4u)
         {
             rewardCountLabel.text += "/" + currentLevelData.MatchParam_Value[3];
         }
