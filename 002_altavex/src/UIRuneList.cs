@@ -18,8 +18,8 @@ public class UIRuneList : UIBase
     public UIGrid m_myGrid;
 
     /// <summary>
-    /// PosID is not reset when the picker opens in compound mode, so a value left from an earlier
-    /// slot open would send OnClickHandle down the equip path.
+    /// PosID is reset to zero when the picker opens in compound mode, so OnClickHandle sends the
+    /// choice back to the compound screen.
     /// </summary>
     uint PosID;
 
