@@ -140,10 +140,10 @@ public class UIShowCarChallengeItemInfo : Controller
             {
                 this.m_TimesLabel.text = VIPRaceInfo.Count + "";
             }
-            // VIPRaceInfo is dereferenced here without the null checks used above. A Count of 0
+            // A missing VIPRaceInfo is skipped here, as above. A Count of 0
             // means this VIP level gets no tries, so the title switches to a hint and the number
             // is hidden.
-            if (VIPRaceInfo.Count <= 0u)
+            if (VIPRaceInfo != null && VIPRaceInfo.Count <= 0u)
             {
                 // The lookup without a VIP level is used to name the level at which tries become
                 // available. A null result shows the generic text instead.
@@ -375,7 +375,10 @@ public class UIShowCarChallengeItemInfo : Controller
             this.m_BgSprite_1.SetActive(false);
             this.m_BgSprite_2.SetActive(true);
             this.m_BgSprite_3.SetActive(false);
-            this.m_ServerInfo.param_1 = 0u;
+            if (this.m_ServerInfo != null)
+            {
+                this.m_ServerInfo.param_1 = 0u;
+            }
             string newString = string.Format(Localization.Get("RACE_CARCHANLLENGE_BEATED1"), this.m_LevelName, notifyCarChallengeEvent.challenger_name);
             base.SendEvent(GameEvent.UIEvent.EVENT_UI_SHOW_UITIP, new UITipShowInfo(Localization.Get("UITIP_HINT"), newString, new string[]
             {
