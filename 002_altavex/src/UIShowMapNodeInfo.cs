@@ -161,6 +161,8 @@ public class UIShowMapNodeInfo : Controller
                     mask = OtherTool.GetChildWithName("Mask", parentScrollView.transform.parent).gameObject;
                     mask.SetActive(true);
 
+                    toPos = curLevel.position;
+
 					// Only levels with ExType % 6 equal to 1 unlock at once here; for other types,
 					// input stays blocked until UnLockLevelCallBack is called from elsewhere.
 					if (curLevel.ExType % 6 == 1)
@@ -199,8 +201,8 @@ public class UIShowMapNodeInfo : Controller
 
                         toPos = curLevel.position;
 
-                        // toPos is set only on this path, so readyCallBack otherwise receives its
-                        // default zero vector.
+                        // toPos is set here and on the new-level unlock path before readyCallBack
+                        // receives it.
                         StartCoroutine(DelayToShowPlayedInfo(1.5f, item));
                     }
                     else
@@ -319,7 +321,11 @@ public class UIShowMapNodeInfo : Controller
         parentScrollView.enabled = true;
 
         unlockEffect.SetActive(false);
-        // Assumes the mask was found during setup; an unlock without that path would fail here.
+        // The mask may not have been found during setup, so it is looked up again here.
+        if (mask == null)
+        {
+            mask = OtherTool.GetChildWithName("Mask", parentScrollView.transform.parent).gameObject;
+        }
         mask.SetActive(false);
 
         DataUserManager.Singleton().GetUserInstance().ClearLevelUnLockInfo();
