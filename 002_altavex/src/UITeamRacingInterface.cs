@@ -251,6 +251,9 @@ public class UITeamRacingInterface : UIRaceBase
         // rebuilt pages.
         pageCount = 0;
         InitScrollViewItem();
+        showPageScript.PageCount = pageCount;
+        if (currentPage >= pageCount) currentPage = Mathf.Max(pageCount - 1, 0);
+        showPageScript.CurrentPage = currentPage;
         return null;
     }
 
