@@ -129,7 +129,7 @@ public class UITeamRacingStartInterface : UIRaceStartBase
     /// </summary>
     private void InitEnterFee()
     {
-        InstanceRewardConfigInfo levelConfig = DataConfigInstanceReward.Singleton().GetRewardConfigInfoByExType((int)InstanceRewardType.CarteamRace, 0, kr.id);
+        InstanceRewardConfigInfo levelConfig = kr != null ? DataConfigInstanceReward.Singleton().GetRewardConfigInfoByExType((int)InstanceRewardType.CarteamRace, 0, kr.id) : null;
 
         // Outside the same period the branch count is treated as zero, so an earlier period's
         // plays do not relabel the button.
@@ -140,12 +140,14 @@ public class UITeamRacingStartInterface : UIRaceStartBase
         {
             m_ButtonLabel.text = Localization.Get("ENTER_GAME_AGAIN",true);
         }
-        // levelConfig is looked up through kr.id before kr is null-checked here.
+        // levelConfig is looked up through kr.id only when kr is set.
         if (levelConfig != null && kr != null)
         {
             // When times is zero the race is free, and the cost widgets are hidden.
             if (kr.times != 0)
             {
+                m_IntroLabel.SetActive(true);
+                m_CostLabel.gameObject.SetActive(true);
                 m_CurrentCostType = levelConfig.CostID;
                 // The fee grows geometrically with times. With CostValue {100, 2} and times 3 it
                 // is 100 * 2^2 = 400. The float result is truncated to uint.
@@ -217,8 +219,8 @@ public class UITeamRacingStartInterface : UIRaceStartBase
     }
 
     /// <summary>
-    /// Only a finished team-competition update refreshes the screen. The entry is then taken by
-    /// index, not by matching id as in ShowUI.
+    /// Only a finished team-competition update refreshes the screen. The entry is then found by
+    /// matching id, as in ShowUI.
     /// </summary>
     object OnHandleUpdateInstance(object pSender)
     {
@@ -229,7 +231,14 @@ public class UITeamRacingStartInterface : UIRaceStartBase
             TeamData = DataUserManager.Singleton().GetUserInstance().GetTargetCompitionList(CompetitionType.eCARTEAM_COMPETITION, 0);
             if (TeamData.Count != 0)
             {
-                kr = TeamData[levelIndex];
+                for (int i = 0; i < TeamData.Count; i++)
+                {
+                    if ((long)TeamData[i].id == levelIndex)
+                    {
+                        kr = TeamData[i];
+                        break;
+                    }
+                }
                 if (kr != null)
                 {
                     times = kr.param_1;
@@ -242,6 +251,7 @@ public class UITeamRacingStartInterface : UIRaceStartBase
             currentLevelData = DataConfigLevel.Singleton().GetLevelInfoByID(m_RacingID);
 
             InitControl();
+            InitEnterFee();
         }
         return null;
     }
