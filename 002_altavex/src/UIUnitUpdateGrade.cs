@@ -126,7 +126,7 @@ public class UIUnitUpdateGrade : UIBase {
 
         if (m_list.Count > 1)
         {
-            m_bar2.SetActive(true);
+            m_bar3.SetActive(true);
             PartAttInfo tInfo = m_list[1];
             m_progressBar3.value = 0;
             m_attNameLabel3.text = tInfo.name;
