@@ -566,8 +566,8 @@ public class UIUpdateCarAttributesPanel : UIBase
                     // Fills the required experience from the item stacks in list order. A whole
                     // stack is used while it cannot cover the remainder. Otherwise only enough
                     // items for the remainder are taken and the loop stops. Example: consume 250,
-                    // stacks of 2×100 then 5×100 give 2 from the first stack, then 50/100 = 0 from
-                    // the second, since division truncates.
+                    // stacks of 2×100 then 5×100 give 2 from the first stack, then 50/100 rounded
+                    // up = 1 from the second.
                     if (consume > (dataItem.elem.amount * dataItem.itemConfig.FunctionValue(ItemFunctionType.ITEM_FUN_TYPE_SWALLOW_UP_EXP)))
                     {
                         elem.count = (ushort)dataItem.elem.amount;
@@ -578,7 +578,7 @@ public class UIUpdateCarAttributesPanel : UIBase
                     }
                     else
                     {
-                        elem.count = (ushort)(consume / dataItem.itemConfig.FunctionValue(ItemFunctionType.ITEM_FUN_TYPE_SWALLOW_UP_EXP));
+                        elem.count = (ushort)((consume + (int)dataItem.itemConfig.FunctionValue(ItemFunctionType.ITEM_FUN_TYPE_SWALLOW_UP_EXP) - 1) / (int)dataItem.itemConfig.FunctionValue(ItemFunctionType.ITEM_FUN_TYPE_SWALLOW_UP_EXP));
 
                         info.list.Add(elem);
 
