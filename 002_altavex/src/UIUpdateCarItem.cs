@@ -70,9 +70,10 @@ public class UIUpdateCarItem : Controller
     public string getLockTip()
     {
         string tip;
-		// A zero in SubUnit_OpenArr means this car never opens the slot, so the level-based hint
-		// does not apply. Order is 1-based, hence the minus one.
-		if(int.Parse(m_Father.currentCar.m_Info.SubUnit_OpenArr[(int)m_posConfig.Order -1]) == 0)
+		// A zero in SubUnit_OpenArr, or an empty unlock list, means this car never opens the slot,
+		// so the level-based hint does not apply. Order is 1-based, hence the minus one.
+		if(int.Parse(m_Father.currentCar.m_Info.SubUnit_OpenArr[(int)m_posConfig.Order -1]) == 0
+            || m_Father.currentCar.m_Info.SubUnit_Path_Unlock_List.Count < 1)
         {
             tip = Localization.Get("PART_41", true);
             tip = tip.Replace("XX", getPartName(m_posConfig.Order - 1));
