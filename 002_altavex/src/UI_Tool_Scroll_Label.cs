@@ -24,9 +24,16 @@ public class UI_Tool_Scroll_Label : MonoBehaviour
         m_SpaceTime = SpaceTime;
         m_CallBack = CallBack;
         CurrentStopIndex = 0;
+        for (int i = 0; i < mScrollList.Count; i++)
+        {
+            if (mScrollList[i] != null)
+            {
+                Destroy(mScrollList[i].gameObject);
+            }
+        }
         mScrollList.Clear();
         mScrollNumber.Clear();
-        // Only the lists are cleared here; labels made by an earlier call stay as children.
+        // Labels made by an earlier call are destroyed before the lists are cleared.
         StartScroll();
 
         int tmpLength = GetNumberBit(Value);
