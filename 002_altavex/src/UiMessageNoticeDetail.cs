@@ -58,6 +58,7 @@ public class UiMessageNoticeDetail : UIBase
                     LogManager.LogError("物品id错误:" + sprite_name);
                     continue;
                 }
+                item_root_tran.gameObject.SetActive(true);
                 UITexture tex = OtherTool.GetChildWithName("ItemTexture", item_root_tran).gameObject.GetComponent<UITexture>();
                 switch (t)
                 {
@@ -91,7 +92,7 @@ public class UiMessageNoticeDetail : UIBase
             }
             else
             {
-                // Slots beyond the reward count are hidden and not reactivated in this method.
+                // Slots beyond the reward count are hidden; filled slots are reactivated above.
                 item_root_tran.gameObject.SetActive(false);
             }
         }
