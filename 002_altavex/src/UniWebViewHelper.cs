@@ -41,14 +41,14 @@ public class UniWebViewEdgeInsets {
 
 	public static bool operator == (UniWebViewEdgeInsets inset1, UniWebViewEdgeInsets inset2)
 	{
-		// The left operand must not be null because Equals is called on it. A null right operand
+		// Either operand may be null. Two nulls are equal, and a single null operand
 		// gives false.
-		return inset1.Equals(inset2);
+		return object.Equals(inset1, inset2);
 	}
 
 	public static bool operator != (UniWebViewEdgeInsets inset1, UniWebViewEdgeInsets inset2)
 	{
-		return !inset1.Equals(inset2);
+		return !object.Equals(inset1, inset2);
 	}
 }
 
