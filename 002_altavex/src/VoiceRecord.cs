@@ -150,6 +150,7 @@ public class VoiceRecord : Controller
     {
         if(mDownloadList.Count <= 0)
         {
+            mIsInDownload = false;
             return;
         }
         
