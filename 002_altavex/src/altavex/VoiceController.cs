@@ -28,7 +28,10 @@ public class VoiceController : MonoBehaviour{
 
         mIsRecordingVoice = true;
 
-        StartRecord();
+        if (!StartRecord()){
+            AudioListener.pause = mPrevPauseState;
+            mIsRecordingVoice = false;
+        }
     }
 
     public void VoiceRecordingEnd(){
@@ -50,10 +53,12 @@ public class VoiceController : MonoBehaviour{
  
         AudioListener.pause = true;
 
-        StartPlay(voiceFileName);
-
-        // The flag is set whatever StartPlay returns.
-        mIsPlayingVoice = true;
+        // The flag is set only when StartPlay succeeds.
+        if (StartPlay(voiceFileName)){
+            mIsPlayingVoice = true;
+        } else if (!mIsPlayingVoice) {
+            AudioListener.pause = mPrevPauseState;
+        }
     }
 
     void Start(){
