@@ -91,7 +91,7 @@ public class UIMainGameTimeOver_ChallengeDrift : UIMainGameTimeOver_Base
 
         // The price tables are read from the back: index 2 - PlayerBuyCount, so with a count of 2
         // the first entry is used and with 0 the third; a count outside 0..2 runs off the array.
-        mCostType.name = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
+        mCostType.spriteName = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
         mCostLabel.text = DataConfigGame.Challenge_Drift_Time_Price[2 - PlayerBuyCount].ToString();
         // The seconds shown here come from the same index as the seconds actually added on
         // purchase, so the label matches what is granted.

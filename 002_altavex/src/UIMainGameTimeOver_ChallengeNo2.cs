@@ -97,7 +97,7 @@ public class UIMainGameTimeOver_ChallengeNo2 : UIMainGameTimeOver_Base
 
         // Index 2 - PlayerBuyCount reads the tables from the back; a PlayerBuyCount outside 0..2
         // runs off the arrays.
-        mCostType.name = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
+        mCostType.spriteName = "UIMainGameTimeOver_Icon_" + MoneyType[2 - PlayerBuyCount];
         mCostLabel.text = DataConfigGame.Challenge_No2_Time_Price[2 - PlayerBuyCount].ToString();
         // The seconds shown come from the same index that is added on purchase.
         mTimeLabel.text = "再跑" + DataConfigGame.Challenge_No2_Time_Add[2 - PlayerBuyCount].ToString() + "秒";
