@@ -56,9 +56,9 @@ static public class CommonFunction
         {
             for (int i = 0; i < strValues.Length; ++i)
             {
-                // float.Parse uses the current culture, so "1.5" can fail or misread on locales
+                // float.Parse uses the invariant culture, so "1.5" reads the same on locales
                 // whose decimal mark is a comma.
-                valueList.Add((T)((object)float.Parse(strValues[i])));
+                valueList.Add((T)((object)float.Parse(strValues[i], System.Globalization.CultureInfo.InvariantCulture)));
             }
         }
         else if (typeof(T) == typeof(string))

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO.Compression;
 using System.Xml;
 using ICSharpCode.SharpZipLib.Zip;
@@ -201,31 +202,31 @@ public class CarConfigInfo
 		Name = xe.GetAttribute("Name");
 		Icon = xe.GetAttribute("Icon");
 		Morale = int.Parse(xe.GetAttribute("Morale"));
-		Morale_Ratio = float.Parse(xe.GetAttribute("Morale_Ratio"));
+		Morale_Ratio = float.Parse(xe.GetAttribute("Morale_Ratio"), CultureInfo.InvariantCulture);
 		PrefabLow = OtherTool.SplitToString(xe.GetAttribute("PrefabLow"),',');
 		PrefabMiddle = OtherTool.SplitToString(xe.GetAttribute("PrefabMiddle"),',');
 		PrefabHigh = OtherTool.SplitToString(xe.GetAttribute("PrefabHigh"),',');
 		IsLocalPath = XmlConvert.ToBoolean(xe.GetAttribute("IsLocalPath"));
-		Acceleration = float.Parse(xe.GetAttribute("Acceleration"));
-		AccelerationDecay = float.Parse(xe.GetAttribute("AccelerationDecay"));
-		N2OAccelerationUp = float.Parse(xe.GetAttribute("N2OAccelerationUp"));
-		N2OMaxSpeedUp = float.Parse(xe.GetAttribute("N2OMaxSpeedUp"));
+		Acceleration = float.Parse(xe.GetAttribute("Acceleration"), CultureInfo.InvariantCulture);
+		AccelerationDecay = float.Parse(xe.GetAttribute("AccelerationDecay"), CultureInfo.InvariantCulture);
+		N2OAccelerationUp = float.Parse(xe.GetAttribute("N2OAccelerationUp"), CultureInfo.InvariantCulture);
+		N2OMaxSpeedUp = float.Parse(xe.GetAttribute("N2OMaxSpeedUp"), CultureInfo.InvariantCulture);
 		// Optional column: without it, DriftCheckValue keeps its default of 200.
-		if(xe.HasAttribute("DriftCheckValue")) DriftCheckValue = float.Parse(xe.GetAttribute("DriftCheckValue"));
-		Hp = float.Parse(xe.GetAttribute("Hp"));
-		N2O = float.Parse(xe.GetAttribute("N2O"));
-		N2O_OPCarry = float.Parse(xe.GetAttribute("N2O_OPCarry"));
-		N2O_Recover = float.Parse(xe.GetAttribute("N2O_Recover"));
-		N2O_Time = float.Parse(xe.GetAttribute("N2O_Time"));
-		N2O_Wastage = float.Parse(xe.GetAttribute("N2O_Wastage"));
-		Maxspeed = float.Parse(xe.GetAttribute("Maxspeed"));
-		MaxAcc = float.Parse(xe.GetAttribute("MaxAcc"));
-		MaxHP = float.Parse(xe.GetAttribute("MaxHP_Range"));
-		MaxN2OAcc = float.Parse(xe.GetAttribute("MaxN2OAcc"));
-		MaxN2OMaxSpeedUp = float.Parse(xe.GetAttribute("MaxN2OMaxSpeedUp"));
-		MaxN2O = float.Parse(xe.GetAttribute("MaxN2O"));
-		AccRatio_1 = float.Parse(xe.GetAttribute("AccRatio_1"));
-		AccRatio_2 = float.Parse(xe.GetAttribute("AccRatio_2"));
+		if(xe.HasAttribute("DriftCheckValue")) DriftCheckValue = float.Parse(xe.GetAttribute("DriftCheckValue"), CultureInfo.InvariantCulture);
+		Hp = float.Parse(xe.GetAttribute("Hp"), CultureInfo.InvariantCulture);
+		N2O = float.Parse(xe.GetAttribute("N2O"), CultureInfo.InvariantCulture);
+		N2O_OPCarry = float.Parse(xe.GetAttribute("N2O_OPCarry"), CultureInfo.InvariantCulture);
+		N2O_Recover = float.Parse(xe.GetAttribute("N2O_Recover"), CultureInfo.InvariantCulture);
+		N2O_Time = float.Parse(xe.GetAttribute("N2O_Time"), CultureInfo.InvariantCulture);
+		N2O_Wastage = float.Parse(xe.GetAttribute("N2O_Wastage"), CultureInfo.InvariantCulture);
+		Maxspeed = float.Parse(xe.GetAttribute("Maxspeed"), CultureInfo.InvariantCulture);
+		MaxAcc = float.Parse(xe.GetAttribute("MaxAcc"), CultureInfo.InvariantCulture);
+		MaxHP = float.Parse(xe.GetAttribute("MaxHP_Range"), CultureInfo.InvariantCulture);
+		MaxN2OAcc = float.Parse(xe.GetAttribute("MaxN2OAcc"), CultureInfo.InvariantCulture);
+		MaxN2OMaxSpeedUp = float.Parse(xe.GetAttribute("MaxN2OMaxSpeedUp"), CultureInfo.InvariantCulture);
+		MaxN2O = float.Parse(xe.GetAttribute("MaxN2O"), CultureInfo.InvariantCulture);
+		AccRatio_1 = float.Parse(xe.GetAttribute("AccRatio_1"), CultureInfo.InvariantCulture);
+		AccRatio_2 = float.Parse(xe.GetAttribute("AccRatio_2"), CultureInfo.InvariantCulture);
 		CostType = OtherTool.SplitToInt(xe.GetAttribute("CostType"),',');
 		CostValue = OtherTool.SplitToInt(xe.GetAttribute("CostValue"),',');
 		Gear_Num = int.Parse(xe.GetAttribute("Gear_Num"));
@@ -251,13 +252,13 @@ public class CarConfigInfo
 		No2Effect = OtherTool.SplitToString(xe.GetAttribute("No2Effect"),',');
 		MainUnit_Level_Rang = int.Parse(xe.GetAttribute("MainUnit_Level_Rang"));
 
-		Height = float.Parse (xe.GetAttribute ("Height"));
-		Overtake_Reward = float.Parse (xe.GetAttribute ("Overtake_Reward"));
+		Height = float.Parse (xe.GetAttribute ("Height"), CultureInfo.InvariantCulture);
+		Overtake_Reward = float.Parse (xe.GetAttribute ("Overtake_Reward"), CultureInfo.InvariantCulture);
 		SubUnit_Unlock = XmlConvert.ToUInt32(xe.GetAttribute ("SubUnit_Unlock"));
 		AppearValue = XmlConvert.ToUInt32(xe.GetAttribute ("AppearValue"));
-		CarParam = float.Parse (xe.GetAttribute ("CarParam"));
-		TimeParam = float.Parse (xe.GetAttribute ("TimeParam"));
-		DistanParam = float.Parse (xe.GetAttribute ("DistanParam"));
+		CarParam = float.Parse (xe.GetAttribute ("CarParam"), CultureInfo.InvariantCulture);
+		TimeParam = float.Parse (xe.GetAttribute ("TimeParam"), CultureInfo.InvariantCulture);
+		DistanParam = float.Parse (xe.GetAttribute ("DistanParam"), CultureInfo.InvariantCulture);
 
 		// The loop appends to lists created by the field initializers, so each entry adds exactly
 		// one item to SubUnit_Path_Unlock_List, and at most one to the reordered list.
@@ -281,31 +282,31 @@ public class CarConfigInfo
 		GreenHand_Cost_Type = XmlConvert.ToUInt32(xe.GetAttribute ("GreenHand_Cost_Type"));
 		GreenHand_Cost_Value = XmlConvert.ToUInt32(xe.GetAttribute ("GreenHand_Cost_Value"));
 		Honor_Shop_ID = XmlConvert.ToUInt32(xe.GetAttribute ("Honor_Shop_ID"));
-		N2O_Recover_Rang = float.Parse (xe.GetAttribute ("N2O_Recover_Rang"));
+		N2O_Recover_Rang = float.Parse (xe.GetAttribute ("N2O_Recover_Rang"), CultureInfo.InvariantCulture);
 		Ex_N2O_MaxSp = OtherTool.SplitToFloat(xe.GetAttribute ("Ex_N2O_MaxSp"),',');
 		Ex_N2O_MaxSp_Rang = OtherTool.SplitToFloat(xe.GetAttribute ("Ex_N2O_MaxSp_Rang"),',');
 		Ope_Param = OtherTool.SplitToFloat(xe.GetAttribute ("Ope_Param"),',');
-		Ope_Param_Rang = float.Parse (xe.GetAttribute("Ope_Param_Rang"));
+		Ope_Param_Rang = float.Parse (xe.GetAttribute("Ope_Param_Rang"), CultureInfo.InvariantCulture);
 
-		Break = float.Parse (xe.GetAttribute("Break"));
+		Break = float.Parse (xe.GetAttribute("Break"), CultureInfo.InvariantCulture);
 		// Break2 feeds Extern_BreakValue, Break3 feeds Break_3DTouch, and Speed_Time feeds
 		// Base_SpeedTime.
-		Extern_BreakValue = float.Parse (xe.GetAttribute("Break2"));
+		Extern_BreakValue = float.Parse (xe.GetAttribute("Break2"), CultureInfo.InvariantCulture);
 		Break_3DTouch = OtherTool.SplitToFloat(xe.GetAttribute ("Break3"),',');
-		Base_SpeedTime = float.Parse (xe.GetAttribute("Speed_Time"));
+		Base_SpeedTime = float.Parse (xe.GetAttribute("Speed_Time"), CultureInfo.InvariantCulture);
 		
 		// X_Swing and Y_Swing overwrite their initial value of 1, so both columns are required
 		// here.
-		X_Swing = float.Parse (xe.GetAttribute ("X_Swing"));
-		Y_Swing = float.Parse (xe.GetAttribute ("Y_Swing"));
+		X_Swing = float.Parse (xe.GetAttribute ("X_Swing"), CultureInfo.InvariantCulture);
+		Y_Swing = float.Parse (xe.GetAttribute ("Y_Swing"), CultureInfo.InvariantCulture);
 
 		DiscountType = XmlConvert.ToUInt32(xe.GetAttribute ("DiscountType"));
 		DiscountValue = XmlConvert.ToUInt32(xe.GetAttribute ("DiscountValue"));
 		DiscountShopID = XmlConvert.ToUInt32(xe.GetAttribute ("DiscountShopID"));
 	}	
 	/// <summary>
-	/// Reads the same columns from the streaming loader, using culture-sensitive Parse calls
-	/// instead of XmlConvert.
+	/// Reads the same columns from the streaming loader, using Parse calls instead of XmlConvert;
+	/// the float ones pass the invariant culture.
 	/// </summary>
 	public CarConfigInfo(XmlTextLoader xe = null){
 		if (xe == null) 
@@ -319,33 +320,33 @@ public class CarConfigInfo
 		Name = xe.GetAttribute ("Name"); 
 		Icon = xe.GetAttribute ("Icon");
 		Morale = int.Parse(xe.GetAttribute ("Morale")); 
-		Morale_Ratio = float.Parse(xe.GetAttribute ("Morale_Ratio")); 
+		Morale_Ratio = float.Parse(xe.GetAttribute ("Morale_Ratio"), CultureInfo.InvariantCulture); 
 		PrefabLow = OtherTool.SplitToString(xe.GetAttribute ("PrefabLow"),','); 
 		PrefabMiddle = OtherTool.SplitToString(xe.GetAttribute ("PrefabMiddle"),','); 
 		PrefabHigh  = OtherTool.SplitToString(xe.GetAttribute ("PrefabHigh"),','); 
 		// bool.Parse accepts only "True" or "False" (any case), whereas XmlConvert.ToBoolean in
 		// the other constructor accepts "true", "false", "1" and "0".
 		IsLocalPath  = bool.Parse(xe.GetAttribute ("IsLocalPath"));
-		Acceleration  = float.Parse(xe.GetAttribute ("Acceleration")); 
-		AccelerationDecay  = float.Parse(xe.GetAttribute ("AccelerationDecay")); 
-		N2OAccelerationUp  = float.Parse(xe.GetAttribute ("N2OAccelerationUp"));
-		N2OMaxSpeedUp = float.Parse(xe.GetAttribute ("N2OMaxSpeedUp")); 
+		Acceleration  = float.Parse(xe.GetAttribute ("Acceleration"), CultureInfo.InvariantCulture); 
+		AccelerationDecay  = float.Parse(xe.GetAttribute ("AccelerationDecay"), CultureInfo.InvariantCulture); 
+		N2OAccelerationUp  = float.Parse(xe.GetAttribute ("N2OAccelerationUp"), CultureInfo.InvariantCulture);
+		N2OMaxSpeedUp = float.Parse(xe.GetAttribute ("N2OMaxSpeedUp"), CultureInfo.InvariantCulture); 
 		// Here DriftCheckValue is parsed without a HasAttribute check, so the row must supply it.
-		DriftCheckValue  = float.Parse(xe.GetAttribute ("DriftCheckValue"));
-		Hp  = float.Parse(xe.GetAttribute ("Hp")); 
-		N2O  = float.Parse(xe.GetAttribute ("N2O")); 
-		N2O_OPCarry = float.Parse(xe.GetAttribute ("N2O_OPCarry")); 
-		N2O_Recover  = float.Parse(xe.GetAttribute ("N2O_Recover")); 
-		N2O_Time  = float.Parse(xe.GetAttribute ("N2O_Time")); 
-		N2O_Wastage = float.Parse(xe.GetAttribute ("N2O_Wastage")); 
-		Maxspeed  = float.Parse(xe.GetAttribute ("Maxspeed")); 
-		MaxAcc  = float.Parse(xe.GetAttribute ("MaxAcc")); 
-		MaxHP  = float.Parse(xe.GetAttribute ("MaxHP_Range")); 
-		MaxN2OAcc  = float.Parse(xe.GetAttribute ("MaxN2OAcc")); 
-		MaxN2OMaxSpeedUp  = float.Parse(xe.GetAttribute ("MaxN2OMaxSpeedUp")); 
-		MaxN2O  = float.Parse(xe.GetAttribute ("MaxN2O")); 
-		AccRatio_1  = float.Parse(xe.GetAttribute ("AccRatio_1")); 
-		AccRatio_2   = float.Parse(xe.GetAttribute ("AccRatio_2")); 
+		DriftCheckValue  = float.Parse(xe.GetAttribute ("DriftCheckValue"), CultureInfo.InvariantCulture);
+		Hp  = float.Parse(xe.GetAttribute ("Hp"), CultureInfo.InvariantCulture); 
+		N2O  = float.Parse(xe.GetAttribute ("N2O"), CultureInfo.InvariantCulture); 
+		N2O_OPCarry = float.Parse(xe.GetAttribute ("N2O_OPCarry"), CultureInfo.InvariantCulture); 
+		N2O_Recover  = float.Parse(xe.GetAttribute ("N2O_Recover"), CultureInfo.InvariantCulture); 
+		N2O_Time  = float.Parse(xe.GetAttribute ("N2O_Time"), CultureInfo.InvariantCulture); 
+		N2O_Wastage = float.Parse(xe.GetAttribute ("N2O_Wastage"), CultureInfo.InvariantCulture); 
+		Maxspeed  = float.Parse(xe.GetAttribute ("Maxspeed"), CultureInfo.InvariantCulture); 
+		MaxAcc  = float.Parse(xe.GetAttribute ("MaxAcc"), CultureInfo.InvariantCulture); 
+		MaxHP  = float.Parse(xe.GetAttribute ("MaxHP_Range"), CultureInfo.InvariantCulture); 
+		MaxN2OAcc  = float.Parse(xe.GetAttribute ("MaxN2OAcc"), CultureInfo.InvariantCulture); 
+		MaxN2OMaxSpeedUp  = float.Parse(xe.GetAttribute ("MaxN2OMaxSpeedUp"), CultureInfo.InvariantCulture); 
+		MaxN2O  = float.Parse(xe.GetAttribute ("MaxN2O"), CultureInfo.InvariantCulture); 
+		AccRatio_1  = float.Parse(xe.GetAttribute ("AccRatio_1"), CultureInfo.InvariantCulture); 
+		AccRatio_2   = float.Parse(xe.GetAttribute ("AccRatio_2"), CultureInfo.InvariantCulture); 
 		CostType   = OtherTool.SplitToInt(xe.GetAttribute ("CostType"),','); 
 		CostValue   = OtherTool.SplitToInt(xe.GetAttribute ("CostValue"),','); 
 		Gear_Num   = int.Parse(xe.GetAttribute ("Gear_Num"));
@@ -370,13 +371,13 @@ public class CarConfigInfo
 		SubUnit  = OtherTool.SplitToUInt(xe.GetAttribute ("SubUnit"),',');
 		No2Effect  = OtherTool.SplitToString(xe.GetAttribute ("No2Effect"),',');
 		MainUnit_Level_Rang  = int.Parse(xe.GetAttribute ("MainUnit_Level_Rang")); 
-		Height  = float.Parse(xe.GetAttribute ("Height")); 
-		Overtake_Reward  = float.Parse(xe.GetAttribute ("Overtake_Reward")); 
+		Height  = float.Parse(xe.GetAttribute ("Height"), CultureInfo.InvariantCulture); 
+		Overtake_Reward  = float.Parse(xe.GetAttribute ("Overtake_Reward"), CultureInfo.InvariantCulture); 
 		SubUnit_Unlock  = uint.Parse(xe.GetAttribute ("SubUnit_Unlock")); 
 		AppearValue  = uint.Parse(xe.GetAttribute ("AppearValue"));
-		CarParam  = float.Parse(xe.GetAttribute ("CarParam"));
-		TimeParam  = float.Parse(xe.GetAttribute ("TimeParam"));
-		DistanParam  = float.Parse(xe.GetAttribute ("DistanParam")); 
+		CarParam  = float.Parse(xe.GetAttribute ("CarParam"), CultureInfo.InvariantCulture);
+		TimeParam  = float.Parse(xe.GetAttribute ("TimeParam"), CultureInfo.InvariantCulture);
+		DistanParam  = float.Parse(xe.GetAttribute ("DistanParam"), CultureInfo.InvariantCulture); 
 		
 		// Builds the same two unlock lists as the XmlElement constructor, with the same
 		// [1],[0],[2] reordering for entries of three or more parts.
@@ -399,19 +400,19 @@ public class CarConfigInfo
 		GreenHand_Cost_Type  = uint.Parse(xe.GetAttribute ("GreenHand_Cost_Type")); 
 		GreenHand_Cost_Value  = uint.Parse(xe.GetAttribute ("GreenHand_Cost_Value")); 
 		Honor_Shop_ID  = uint.Parse(xe.GetAttribute ("Honor_Shop_ID")); 
-		N2O_Recover_Rang  =	float.Parse(xe.GetAttribute ("N2O_Recover_Rang")); 
+		N2O_Recover_Rang  =	float.Parse(xe.GetAttribute ("N2O_Recover_Rang"), CultureInfo.InvariantCulture); 
 		Ex_N2O_MaxSp  = OtherTool.SplitToFloat(xe.GetAttribute ("Ex_N2O_MaxSp"),','); 
 		Ex_N2O_MaxSp_Rang  = OtherTool.SplitToFloat(xe.GetAttribute ("Ex_N2O_MaxSp_Rang"),','); 
 		Ope_Param  = OtherTool.SplitToFloat(xe.GetAttribute ("Ope_Param"),',');
-		Ope_Param_Rang  = float.Parse (xe.GetAttribute("Ope_Param_Rang"));  
-		Break  = float.Parse (xe.GetAttribute("Break"));
+		Ope_Param_Rang  = float.Parse (xe.GetAttribute("Ope_Param_Rang"), CultureInfo.InvariantCulture);  
+		Break  = float.Parse (xe.GetAttribute("Break"), CultureInfo.InvariantCulture);
 		// Same column-to-field mapping as above: Break2, Break3 and Speed_Time.
-		Extern_BreakValue  = float.Parse (xe.GetAttribute("Break2"));
+		Extern_BreakValue  = float.Parse (xe.GetAttribute("Break2"), CultureInfo.InvariantCulture);
 		Break_3DTouch  = OtherTool.SplitToFloat(xe.GetAttribute ("Break3"),','); 
-		Base_SpeedTime  = float.Parse (xe.GetAttribute("Speed_Time"));
+		Base_SpeedTime  = float.Parse (xe.GetAttribute("Speed_Time"), CultureInfo.InvariantCulture);
 		
-		X_Swing   = float.Parse (xe.GetAttribute ("X_Swing"));
-		Y_Swing   = float.Parse (xe.GetAttribute ("Y_Swing"));
+		X_Swing   = float.Parse (xe.GetAttribute ("X_Swing"), CultureInfo.InvariantCulture);
+		Y_Swing   = float.Parse (xe.GetAttribute ("Y_Swing"), CultureInfo.InvariantCulture);
 		
 		DiscountType  = uint.Parse(xe.GetAttribute ("DiscountType")); 
 		DiscountValue  = uint.Parse(xe.GetAttribute ("DiscountValue")); 

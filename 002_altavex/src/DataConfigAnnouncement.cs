@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -18,8 +19,8 @@ public class AnnouncementConfigInfo
     {
         ID = uint.Parse(xe.GetAttribute("ID"));
         URL = DataConfigBase.UrlFromXMLString(xe.GetAttribute("URL"));
-        BeginTime = float.Parse(xe.GetAttribute("BeginTime"));
-        EndTime = float.Parse(xe.GetAttribute("EndTime"));
+        BeginTime = float.Parse(xe.GetAttribute("BeginTime"), CultureInfo.InvariantCulture);
+        EndTime = float.Parse(xe.GetAttribute("EndTime"), CultureInfo.InvariantCulture);
         Times = int.Parse(xe.GetAttribute("Times"));
         PlatformId = ConfigValueReader.SplitList<uint>(xe.GetAttribute("PlatformId"));
     }

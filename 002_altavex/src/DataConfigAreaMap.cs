@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// One row of the AreaMap table, keyed by AreaId. Either constructor given null leaves every field
@@ -47,8 +48,8 @@ public class DataConfigAreaMapInfo
 	}	
 	
 	/// <summary>
-	/// Same columns read from the streaming loader. uint.Parse and double.Parse follow the current
-	/// culture, while the XmlConvert path above does not.
+	/// Same columns read from the streaming loader. uint.Parse follows the current culture, while
+	/// double.Parse here (invariant culture) and the XmlConvert path above do not.
 	/// </summary>
 	public DataConfigAreaMapInfo(XmlTextLoader xe = null){
 		if (xe == null) 
@@ -59,9 +60,9 @@ public class DataConfigAreaMapInfo
 		Intro = xe.GetAttribute ("Intro");
 		NextAreaId = uint.Parse(xe.GetAttribute ("NextAreaId"));
 		NeedDefense = uint.Parse(xe.GetAttribute ("NeedDefense"));
-		PopulationIntell = double.Parse(xe.GetAttribute ("PopulationIntell"));
-		ProvisionIntell = double.Parse(xe.GetAttribute ("ProvisionIntell"));
-		CopperIntell = double.Parse (xe.GetAttribute ("CopperIntell"));
+		PopulationIntell = double.Parse(xe.GetAttribute ("PopulationIntell"), CultureInfo.InvariantCulture);
+		ProvisionIntell = double.Parse(xe.GetAttribute ("ProvisionIntell"), CultureInfo.InvariantCulture);
+		CopperIntell = double.Parse (xe.GetAttribute ("CopperIntell"), CultureInfo.InvariantCulture);
 		PlunderNumber = uint.Parse(xe.GetAttribute ("PlunderNumber"));
 		InvadeTime = uint.Parse(xe.GetAttribute ("InvadeTime"));
 		InvadeTrigger = uint.Parse (xe.GetAttribute ("InvadeTrigger"));

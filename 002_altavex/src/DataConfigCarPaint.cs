@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -43,13 +44,13 @@ public class CarPaintConfigInfo
         Body_RGB_list = ConfigValueReader.SplitList<string>(xe.GetAttribute("Body_RGB")).ToArray();
         Graph_ID_list = ConfigValueReader.SplitList<string>(xe.GetAttribute("Graph_ID")).ToArray();
         Graph_RGB_list = ConfigValueReader.SplitList<string>(xe.GetAttribute("Graph_RGB")).ToArray();
-        AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"));
-        AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"));
-        HPAdd = float.Parse(xe.GetAttribute("HPAdd"));
-        N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"));
-        N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"));
-        N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"));
-        N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"));
+        AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"), CultureInfo.InvariantCulture);
+        AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"), CultureInfo.InvariantCulture);
+        HPAdd = float.Parse(xe.GetAttribute("HPAdd"), CultureInfo.InvariantCulture);
+        N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"), CultureInfo.InvariantCulture);
+        N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"), CultureInfo.InvariantCulture);
+        N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"), CultureInfo.InvariantCulture);
+        N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"), CultureInfo.InvariantCulture);
     }
 }
 

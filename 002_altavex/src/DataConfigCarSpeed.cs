@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -13,9 +14,9 @@ public class CarSpeedConfigInfo
 
     public CarSpeedConfigInfo(XmlElement xe)
     {
-        ShowSpeed = float.Parse(xe.GetAttribute("ShowSpeed"));
-        RealSpeed = float.Parse(xe.GetAttribute("RealSpeed"));
-        RealSpeedFactor = float.Parse(xe.GetAttribute("RealSpeedFactor"));
+        ShowSpeed = float.Parse(xe.GetAttribute("ShowSpeed"), CultureInfo.InvariantCulture);
+        RealSpeed = float.Parse(xe.GetAttribute("RealSpeed"), CultureInfo.InvariantCulture);
+        RealSpeedFactor = float.Parse(xe.GetAttribute("RealSpeedFactor"), CultureInfo.InvariantCulture);
     }
 }
 

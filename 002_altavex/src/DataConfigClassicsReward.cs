@@ -22,9 +22,9 @@ public class DataConfigClassicsRewardInfo
         // XmlConvert throws when an attribute is absent, so every row needs Rang, Reward and Time.
         Rang = XmlConvert.ToUInt32(xe.GetAttribute("Rang"));
         Reward = XmlConvert.ToUInt32(xe.GetAttribute("Reward"));
-        // float.Parse follows the current culture, so a decimal written with a dot depends on the
-        // device locale.
-        AddTime = float.Parse(xe.GetAttribute("Time"));
+        // XmlConvert does not follow the current culture, so a decimal written with a dot reads
+        // the same on every device locale.
+        AddTime = XmlConvert.ToSingle(xe.GetAttribute("Time"));
     }
 }
 

@@ -21,7 +21,7 @@ public class GoldRaceConfigInfo
         CostID = int.Parse(xe.GetAttribute("CostID"));
         CostValue = uint.Parse(xe.GetAttribute("CostValue"));
         FinCostValue = uint.Parse(xe.GetAttribute("FinCostValue"));
-        CountParam = float.Parse(xe.GetAttribute("CountParam"));
+        CountParam = float.Parse(xe.GetAttribute("CountParam"), System.Globalization.CultureInfo.InvariantCulture);
     }
 }
 

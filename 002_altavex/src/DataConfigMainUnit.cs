@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 
 //主角
@@ -84,15 +85,15 @@ public class DataConfigMainUnitInfo
         UnitName = xe.GetAttribute("UnitName");
         Tex = xe.GetAttribute("Tex");
         Level = XmlConvert.ToUInt32(xe.GetAttribute("Level"));
-        // float.Parse uses the current culture, so decimals written with a dot can fail or misread
+        // float.Parse uses the invariant culture, so decimals written with a dot read the same
         // under a comma-decimal locale.
-        AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"));
-        AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"));
-        N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"));
-        N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"));
-        HPAdd = float.Parse(xe.GetAttribute("HPAdd"));
-        N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"));
-        N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"));
+        AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"), CultureInfo.InvariantCulture);
+        AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"), CultureInfo.InvariantCulture);
+        N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"), CultureInfo.InvariantCulture);
+        N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"), CultureInfo.InvariantCulture);
+        HPAdd = float.Parse(xe.GetAttribute("HPAdd"), CultureInfo.InvariantCulture);
+        N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"), CultureInfo.InvariantCulture);
+        N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"), CultureInfo.InvariantCulture);
         LevelUp_Resource_Type = int.Parse(xe.GetAttribute("LevelUp_Resource_Type"));
         LevelUp_Resource_Value = int.Parse(xe.GetAttribute("LevelUp_Resource_Value"));
         LevelUp_Param_ID = int.Parse(xe.GetAttribute("LevelUp_Param_ID"));
@@ -118,13 +119,13 @@ public class DataConfigMainUnitInfo
         UnitName = xe.GetAttribute("UnitName");
         Tex = xe.GetAttribute("Tex");
         Level = uint.Parse(xe.GetAttribute("Level"));
-        AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"));
-        AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"));
-        N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"));
-        N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"));
-        N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"));
-        HPAdd = float.Parse(xe.GetAttribute("HPAdd"));
-        N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"));
+        AccelerationAdd = float.Parse(xe.GetAttribute("AccelerationAdd"), CultureInfo.InvariantCulture);
+        AccelerationDecayAdd = float.Parse(xe.GetAttribute("AccelerationDecayAdd"), CultureInfo.InvariantCulture);
+        N2OAccelerationUpAdd = float.Parse(xe.GetAttribute("N2OAccelerationUpAdd"), CultureInfo.InvariantCulture);
+        N2OMaxSpeedUpAdd = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd"), CultureInfo.InvariantCulture);
+        N2OMaxSpeedUpAdd_Value = float.Parse(xe.GetAttribute("N2OMaxSpeedUpAdd_Value"), CultureInfo.InvariantCulture);
+        HPAdd = float.Parse(xe.GetAttribute("HPAdd"), CultureInfo.InvariantCulture);
+        N2OAdd = float.Parse(xe.GetAttribute("N2OAdd"), CultureInfo.InvariantCulture);
         LevelUp_Resource_Type = int.Parse(xe.GetAttribute("LevelUp_Resource_Type"));
         LevelUp_Resource_Value = int.Parse(xe.GetAttribute("LevelUp_Resource_Value"));
         LevelUp_Param_ID = int.Parse(xe.GetAttribute("LevelUp_Param_ID"));

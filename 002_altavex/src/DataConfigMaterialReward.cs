@@ -18,7 +18,7 @@ public class MaterialRewardConfigInfo
             return;
 
         CarID = XmlConvert.ToUInt32(xe.GetAttribute("CarID"));
-        BoosHp = float.Parse(xe.GetAttribute("BoosHp"));
+        BoosHp = XmlConvert.ToSingle(xe.GetAttribute("BoosHp"));
         Missile = XmlConvert.ToUInt32(xe.GetAttribute("Missile"));
         Income = OtherTool.SplitToUInt(xe.GetAttribute("Income"), ',');
     }

@@ -18,7 +18,7 @@ public class UpdateBuffConfigInfo
         ID = int.Parse(xe.GetAttribute("ID"));
         GetLevel = uint.Parse(xe.GetAttribute("GetLevel"));
         BuffType = int.Parse(xe.GetAttribute("BuffType"));
-        BuffValue = float.Parse(xe.GetAttribute("BuffValue"));
+        BuffValue = float.Parse(xe.GetAttribute("BuffValue"), System.Globalization.CultureInfo.InvariantCulture);
         Introduction = xe.GetAttribute("Introduction");
     }
 }

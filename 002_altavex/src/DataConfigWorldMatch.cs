@@ -57,7 +57,7 @@ public class WorldMatchCfg
                 PaintList.Add(set);
             }
         }
-        EndScore = float.Parse(xe.GetAttribute("EndScore"));
+        EndScore = float.Parse(xe.GetAttribute("EndScore"), System.Globalization.CultureInfo.InvariantCulture);
         MatchScoreList = ConfigValueReader.SplitList<uint>(xe.GetAttribute("MatchScore"));
         string reward = xe.GetAttribute("MatchReward");
         if (!string.IsNullOrEmpty(reward))
