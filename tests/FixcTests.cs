@@ -4,8 +4,7 @@ using Xunit;
 using static zenvodor.protocol.ss2c;
 
 /// <summary>
-/// Social jobs fixed in the fixc round, through the first commit's own classes. Pending until
-/// FriendsDataManager and DataUserInstance leave build-excluded.txt.
+/// Social jobs through the first commit's own classes.
 /// </summary>
 [Collection("Engine")]
 public class FixcTests : IDisposable

@@ -84,7 +84,7 @@ public class GarageJobsTests : IDisposable
 
     /// <summary>
     /// Career level played with the stars given, as the server's pass list (RepInstancePassInfo)
-    /// tells it after a race; the races issue plays the level itself.
+    /// tells it after a race.
     /// </summary>
     private void PassCareer(uint level, byte stars)
     {

@@ -207,7 +207,7 @@ public class PlatformTests : IDisposable
     }
 
     /// <summary>
-    /// Issue 11 (2): the portal names an update for an outdated client; the load stops before the
+    /// The portal names an update for an outdated client; the load stops before the
     /// login, and the code's own incremental update asks for its screen (UIIncrementalUpdate, whose
     /// script the first commit lacks) and prompts the download of the newest version.
     /// </summary>
@@ -226,7 +226,7 @@ public class PlatformTests : IDisposable
     }
 
     /// <summary>
-    /// Issue 11 (3): the download the update screen starts fetches the package from the portal,
+    /// The download the update screen starts fetches the package from the portal,
     /// checks its MD5 against IncrementalConfig and saves it where the install takes it from.
     /// </summary>
     [Fact]

@@ -9,7 +9,7 @@ using zenvodor.app.unit;
 using static GameSession;
 
 /// <summary>
-/// The server's part of the jobs (issue 15) in the started client against the game server
+/// The server's part of the jobs in the started client against the game server
 /// stand-in with the settings' starting values: what a new character has, what a race and a
 /// purchase do to it, the day's first login, the request log and the portal's token check.
 /// </summary>
