@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>
 /// Race pieces: a recorded car path read back from its binary form.
 /// </summary>
-public class FixaTests
+public class RecordedPathTests
 {
     [Fact]
     public void RecordedPathReadsBackWhatWasWritten()
