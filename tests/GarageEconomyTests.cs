@@ -13,7 +13,7 @@ using zenvodor.protocol;
 /// and the investment screen hears the tier count the server changes.
 /// </summary>
 [Collection("Engine")]
-public class FixbTests
+public class GarageEconomyTests
 {
     [Fact]
     public void EquipRequestNamesThePickedCarInTheFourByteUnitSlot()
@@ -62,7 +62,7 @@ public class FixbTests
     public void InvestScreenHearsTheTierCountTheServerChanges()
     {
         EngineHost.Reset();
-        string vRoot = Path.Combine(Path.GetTempPath(), "fixb-tests");
+        string vRoot = Path.Combine(Path.GetTempPath(), "garage-economy-tests");
         EngineHost.SetDataRoot(vRoot);
         new GameObject("Framework").AddComponent<Facade>();
 
