@@ -7,9 +7,9 @@ using static zenvodor.protocol.ss2c;
 /// Social jobs through the first commit's own classes.
 /// </summary>
 [Collection("Engine")]
-public class FixcTests : IDisposable
+public class GlobalCareerTests : IDisposable
 {
-    public FixcTests()
+    public GlobalCareerTests()
     {
         EngineHost.Reset();
         new GameObject("UserDataConfigInfo");
