@@ -138,7 +138,7 @@ public class ProfileJobsTests : IDisposable
     {
         m_Client.EnterMain("e48");
         // Ten races won (as the server stand-in counts them): the first stage of achievement 1.
-        SocialHandlers3.AddAchievement(m_Client.m_Server.SessionsOf("e48")[0], (zenvodor.app.achievement.AchievementType)1, 10);
+        SocialHandlers3.AddAchievement(m_Client.m_Server.SessionsOf("e48")[0], zenvodor.app.achievement.AchievementType.ACHIEVEMENT_CAR_COMPETE_RELIEVE, 10);
         RunUntil(() => ClientSession.Shows("UIGetAchievement"));
         Assert.Contains("NameLabel: Racer 1", Program.Screens());
 
@@ -160,7 +160,7 @@ public class ProfileJobsTests : IDisposable
         m_Client.EnterMain("e48f");
         // Twenty races won: both stages of achievement 1, its row first (claimable) on the
         // profile's achievement page that its OK button opens.
-        SocialHandlers3.AddAchievement(m_Client.m_Server.SessionsOf("e48f")[0], (zenvodor.app.achievement.AchievementType)1, 20);
+        SocialHandlers3.AddAchievement(m_Client.m_Server.SessionsOf("e48f")[0], zenvodor.app.achievement.AchievementType.ACHIEVEMENT_CAR_COMPETE_RELIEVE, 20);
         RunUntil(() => ClientSession.Shows("UIGetAchievement"));
         Do("click OnClickOKButton");
         RunUntil(() => ClientSession.Shows("Main_UIProfile"));
