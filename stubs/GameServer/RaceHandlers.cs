@@ -236,14 +236,14 @@ namespace GameServerStandIn
             {
                 int at = bin.mRP;
                 uint drift;
-                ushort skip16, n1, n2;
-                byte n3, finish;
+                ushort skip16, levelOneN2, levelTwoN2;
+                byte thirdN2, finish;
                 bin.Get_(out drift);
                 bin.Get_(out skip16);       // crash_count
-                bin.Get_(out n1);
-                bin.Get_(out n2);
+                bin.Get_(out levelOneN2);
+                bin.Get_(out levelTwoN2);
                 bin.mRP = at + 34;
-                bin.Get_(out n3);           // trigger_third_N2
+                bin.Get_(out thirdN2);      // trigger_third_N2
                 bin.mRP = at + 41 + 64;
                 bin.Get_(out finish);       // buy_finish_count
                 bin.mRP = at;
@@ -259,7 +259,7 @@ namespace GameServerStandIn
                         shown.Add(new uint[] { uint.Parse(parts[0]), uint.Parse(parts[1]), uint.Parse(parts[2]) });
                     }
                 }
-                uint[] measures = { distance / 100, drift / 100, (uint)(n1 + n2 * 2 + n3 * 3), costTime / 1000 };
+                uint[] measures = { distance / 100, drift / 100, (uint)(levelOneN2 + levelTwoN2 * 2 + thirdN2 * 3), costTime / 1000 };
                 uint type = rule - (uint)(mode == zenvodor.app.scene.CompetitionType.eMADMAN_COMPETITION ? JalvoLiaRuleType.Mad_Race : JalvoLiaRuleType.None) + 1;
                 XmlElement tier = null;
                 foreach (XmlElement row in GarageHandlers.Table("InstanceReward"))
