@@ -37,7 +37,7 @@ namespace GameServerStandIn
             PvpHandlers.Register(this);
             SocialHandlers.Register(this);
             RaceModeHandlers.Register(this);
-            SocialHandlers2.Register(this);
+            FriendHandlers.Register(this);
             GarageHandlers.Register(this);
             SocialHandlers3.Register(this);
             ProfileHandlers.Register(this);

@@ -264,7 +264,7 @@ namespace GameServerStandIn
             session.Send(reply);
             RaceModeHandlers.SendLoginLists(session);
             GarageHandlers.SendLoginLists(session);
-            SocialHandlers2.SendFriendList(session);
+            FriendHandlers.SendFriendList(session);
             SocialHandlers.SendTaskList(session);
             SocialHandlers3.SendLoginLists(session);
             SendEnterMainScene(session);

@@ -8,7 +8,7 @@ using zenvodor.app.unit;
 
 namespace GameServerStandIn
 {
-    public static class SocialHandlers2
+    public static class FriendHandlers
     {
         private static GameServer s_Server;
         /// <summary>
