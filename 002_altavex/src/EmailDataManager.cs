@@ -25,20 +25,20 @@ public class EmailDataManager : Controller
 
     void OnEnable()
     {
-        this.RegistEvent((uint)GameEvent.WebEvent.kMSGIDX_REP_MAIL_LIST, OnMailListMsg);
-        this.RegistEvent((uint)GameEvent.WebEvent.kMSGIDX_REP_READ_MAIL, OnReadMailMsg);
-        this.RegistEvent((uint)GameEvent.WebEvent.kMSGIDX_REP_MAIL_COMMAND, OnMailCommandMsg);
-        this.RegistEvent((uint)GameEvent.WebEvent.kMSGIDX_NOTIFY_DELETE_MAIL, OnDeleteMailMsg);
-        this.RegistEvent((uint)GameEvent.WebEvent.EVENT_WEB_CONNECTED, OnHandleSocketConnect);
+        this.RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_MAIL_LIST, OnMailListMsg);
+        this.RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_READ_MAIL, OnReadMailMsg);
+        this.RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_MAIL_COMMAND, OnMailCommandMsg);
+        this.RegistEvent(GameEvent.WebEvent.kMSGIDX_NOTIFY_DELETE_MAIL, OnDeleteMailMsg);
+        this.RegistEvent(GameEvent.WebEvent.EVENT_WEB_CONNECTED, OnHandleSocketConnect);
     }
 
     void OnDisable()
     {
-        this.UnRegistEvent((uint)GameEvent.WebEvent.kMSGIDX_REP_MAIL_LIST, OnMailListMsg);
-        this.UnRegistEvent((uint)GameEvent.WebEvent.kMSGIDX_REP_READ_MAIL, OnReadMailMsg);
-        this.UnRegistEvent((uint)GameEvent.WebEvent.kMSGIDX_REP_MAIL_COMMAND, OnMailCommandMsg);
-        this.UnRegistEvent((uint)GameEvent.WebEvent.kMSGIDX_NOTIFY_DELETE_MAIL, OnDeleteMailMsg);
-        this.UnRegistEvent((uint)GameEvent.WebEvent.EVENT_WEB_CONNECTED, OnHandleSocketConnect);
+        this.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_MAIL_LIST, OnMailListMsg);
+        this.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_READ_MAIL, OnReadMailMsg);
+        this.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_MAIL_COMMAND, OnMailCommandMsg);
+        this.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_NOTIFY_DELETE_MAIL, OnDeleteMailMsg);
+        this.UnRegistEvent(GameEvent.WebEvent.EVENT_WEB_CONNECTED, OnHandleSocketConnect);
     }
 
     object OnHandleSocketConnect(object arg)
@@ -98,7 +98,7 @@ public class EmailDataManager : Controller
     {
         LogManager.Log("[packet]SendMailListMsg");
         ReqMailList req = new ReqMailList();
-        SendEvent((uint)GameEvent.WebEvent.kMSGIDX_REQ_MAIL_LIST, req);
+        SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_MAIL_LIST, req);
         // As for the award mails, the reply is the only content.
         ClearAllMail();
     }
@@ -108,7 +108,7 @@ public class EmailDataManager : Controller
         LogManager.Log("[packet]SendReadMailMsg");
         ReqReadMail req = new ReqReadMail();
         req.mail_message_idx = mail_message_idx;
-        SendEvent((uint)GameEvent.WebEvent.kMSGIDX_REQ_READ_MAIL, req);
+        SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_READ_MAIL, req);
     }
 
     public void SendTakeMailMsg(ulong mail_message_idx, int delete_mail)
@@ -117,7 +117,7 @@ public class EmailDataManager : Controller
         ReqTakeMail req = new ReqTakeMail();
         req.mail_message_idx = mail_message_idx;
         req.delete_mail = (byte)delete_mail;
-        SendEvent((uint)GameEvent.WebEvent.kMSGIDX_REQ_TAKE_MAIL, req);
+        SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_TAKE_MAIL, req);
     }
 
     public void SendDeleteMailMsg(ulong[] mailIds)
@@ -129,14 +129,14 @@ public class EmailDataManager : Controller
         {
             req.elems[i] = mailIds[i];
         }
-        SendEvent((uint)GameEvent.WebEvent.kMSGIDX_REQ_DELETE_MAIL, req);
+        SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_DELETE_MAIL, req);
     }
 
     public void SendTestMailMsg()
     {
         LogManager.Log("[packet]SendTestMailMsg");
         ReqMailTest req = new ReqMailTest();
-        SendEvent((uint)GameEvent.WebEvent.kMSGIDX_REQ_MAIL_TEST, req);
+        SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_MAIL_TEST, req);
     }
 
     object OnMailListMsg(object pSender)
@@ -218,7 +218,7 @@ public class EmailDataManager : Controller
 
     void RefreshTips()
     {
-        Facade.Singleton().SendEvent((uint)GameEvent.WebEvent.kMSGIDX_REFRESH_MAIL_TIPS, null);
-        Facade.Singleton().SendEvent((uint)GameEvent.WebEvent.kMSGIDX_UPDATE_MAIL_SHOW, null);
+        Facade.Singleton().SendEvent(GameEvent.WebEvent.kMSGIDX_REFRESH_MAIL_TIPS, null);
+        Facade.Singleton().SendEvent(GameEvent.WebEvent.kMSGIDX_UPDATE_MAIL_SHOW, null);
     }
 }

@@ -25,20 +25,20 @@ public class NoticeDataManager : Controller
 
     void OnEnable()
     {
-        this.RegistEvent((uint)GameEvent.WebEvent.kMSGIDX_REP_GAME_NOTICE_LIST, OnNoticeListMsg);
-        this.RegistEvent((uint)GameEvent.WebEvent.kMSGIDX_REP_GAME_NOTICE_UPDATE, OnNoticeUpdateMsg);
-        this.RegistEvent((uint)GameEvent.WebEvent.kMSGIDX_REP_GAME_NOTICE_DELETE, OnNoticeDeleteMsg);
-        this.RegistEvent((uint)GameEvent.WebEvent.kMSGIDX_REP_GET_NOTICE_RESULT, OnNoticeAwardResultMsg);
-        this.RegistEvent((uint)GameEvent.WebEvent.EVENT_WEB_CONNECTED, OnHandleSocketConnect);
+        this.RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_GAME_NOTICE_LIST, OnNoticeListMsg);
+        this.RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_GAME_NOTICE_UPDATE, OnNoticeUpdateMsg);
+        this.RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_GAME_NOTICE_DELETE, OnNoticeDeleteMsg);
+        this.RegistEvent(GameEvent.WebEvent.kMSGIDX_REP_GET_NOTICE_RESULT, OnNoticeAwardResultMsg);
+        this.RegistEvent(GameEvent.WebEvent.EVENT_WEB_CONNECTED, OnHandleSocketConnect);
     }
 
     void OnDisable()
     {
-        this.UnRegistEvent((uint)GameEvent.WebEvent.kMSGIDX_REP_GAME_NOTICE_LIST, OnNoticeListMsg);
-        this.UnRegistEvent((uint)GameEvent.WebEvent.kMSGIDX_REP_GAME_NOTICE_UPDATE, OnNoticeUpdateMsg);
-        this.UnRegistEvent((uint)GameEvent.WebEvent.kMSGIDX_REP_GAME_NOTICE_DELETE, OnNoticeDeleteMsg);
-        this.UnRegistEvent((uint)GameEvent.WebEvent.kMSGIDX_REP_GET_NOTICE_RESULT, OnNoticeAwardResultMsg);
-        this.UnRegistEvent((uint)GameEvent.WebEvent.EVENT_WEB_CONNECTED, OnHandleSocketConnect);
+        this.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_GAME_NOTICE_LIST, OnNoticeListMsg);
+        this.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_GAME_NOTICE_UPDATE, OnNoticeUpdateMsg);
+        this.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_GAME_NOTICE_DELETE, OnNoticeDeleteMsg);
+        this.UnRegistEvent(GameEvent.WebEvent.kMSGIDX_REP_GET_NOTICE_RESULT, OnNoticeAwardResultMsg);
+        this.UnRegistEvent(GameEvent.WebEvent.EVENT_WEB_CONNECTED, OnHandleSocketConnect);
     }
 
     object OnHandleSocketConnect(object arg)
@@ -51,7 +51,7 @@ public class NoticeDataManager : Controller
     {
         LogManager.Log("[packet]SendNoticeListMsg");
         ReqGetCharNoticeList req = new ReqGetCharNoticeList();
-        SendEvent((uint)GameEvent.WebEvent.kMSGIDX_REQ_GET_CHAR_NOTICE_LIST, req);
+        SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_GET_CHAR_NOTICE_LIST, req);
     }
 
     public void SendGetNoticeAward(uint message_idx)
@@ -59,7 +59,7 @@ public class NoticeDataManager : Controller
         LogManager.Log("[packet]SendGetNoticeAward");
         ReqGetNoticeAward req = new ReqGetNoticeAward();
         req.message_idx = message_idx;
-        SendEvent((uint)GameEvent.WebEvent.kMSGIDX_REQ_NOTICE_AWARD, req);
+        SendEvent(GameEvent.WebEvent.kMSGIDX_REQ_NOTICE_AWARD, req);
     }
 
     /// <summary>
@@ -152,7 +152,7 @@ public class NoticeDataManager : Controller
 
     void RefreshTips()
     {
-        Facade.Singleton().SendEvent((uint)GameEvent.WebEvent.kMSGIDX_REFRESH_MAIL_TIPS, null);
-        Facade.Singleton().SendEvent((uint)GameEvent.WebEvent.kMSGIDX_UPDATE_MAIL_SHOW, null);
+        Facade.Singleton().SendEvent(GameEvent.WebEvent.kMSGIDX_REFRESH_MAIL_TIPS, null);
+        Facade.Singleton().SendEvent(GameEvent.WebEvent.kMSGIDX_UPDATE_MAIL_SHOW, null);
     }
 }
