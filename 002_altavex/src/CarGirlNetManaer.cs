@@ -31,7 +31,7 @@ public class CarGirlNetManaer : DataUserBase
         ReqSelectCarGirl req = new ReqSelectCarGirl();
         req.girl_id = GirlID;
         req.ToBin();
-        SendEvent((uint)((PacketBase)req).header, req);
+        SendEvent(req.header, req);
     }
 
     /// <summary>
@@ -46,7 +46,7 @@ public class CarGirlNetManaer : DataUserBase
         req.index = Index;
         req.rose_count = RoseCount;
         req.ToBin();
-        SendEvent((uint)((PacketBase)req).header, req);
+        SendEvent(req.header, req);
     }
 
     public void ReqBuyCarGirl(uint GirlID, ushort Times)
@@ -55,6 +55,6 @@ public class CarGirlNetManaer : DataUserBase
         req.girl_idx = GirlID;
         req.times = Times;
         req.ToBin();
-        SendEvent((uint)((PacketBase)req).header, req);
+        SendEvent(req.header, req);
     }
 }
