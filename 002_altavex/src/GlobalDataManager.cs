@@ -16,7 +16,7 @@ public class GlobalDataManager : DataUserBase
     public bool IsHaveVipReward()
     {
         DataUserInfo userInfo = DataUserManager.Singleton().GetUserInfo();
-        for (int lv = 1; lv <= (int)userInfo.VipLevel; lv++)
+        for (int lv = 1; lv <= userInfo.VipLevel; lv++)
         {
             if ((userInfo.vip_forever_reward_flag & (1ul << lv)) == 0)
             {
