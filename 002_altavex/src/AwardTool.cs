@@ -80,7 +80,7 @@ public class AwardTool
 			{
 				// This truncates rather than rounds: 12345 with roundCount 1 gives (int)(123450 /
 				// 10000) = 12, shown as 1.2.
-				int new_value = (int)(value * Math.Pow(10, roundCount) / 10000);
+				int new_value = (int)(value * Math.Pow(10, roundCount) / AwardTool.TEN_THOUSAND);
 				return ((float)(new_value / Math.Pow(10, roundCount))) + Localization.Get("TXT_24");
 			}
 		}
