@@ -6,7 +6,7 @@ Usage: python3 tools/prune.py [--out FILE] [--keep] [--try FILE...]   (run from 
   --keep      start from the current list instead of trying every file
   --try F...  build with the list less these files and print their errors; writes nothing
 Each round builds Game.csproj, moves every source file with a compile error out of the build,
-and builds again, until the rest builds. Errors outside 001_zenvodor/ and 002_altavex/ stop it.
+and builds again, until the rest builds. Errors outside src/ stop it.
 Set BUILDTAG to build in a folder of your own under /tmp.
 """
 import os, re, subprocess, sys
@@ -26,7 +26,7 @@ def build(listfile):
                 other.append(line.strip())
             continue
         path = os.path.relpath(m.group(1), ROOT)
-        if path.startswith(('001_zenvodor/', '002_altavex/')):
+        if path.startswith('src/'):
             errs.setdefault(path, []).append('%s(%s): %s %s' % (path, m.group(2), m.group(3), m.group(4)))
         else:
             other.append(line.strip())
@@ -74,9 +74,11 @@ def main():
     os.replace(tmp, out)
     first = subprocess.run(['git', 'ls-tree', '-r', '--name-only', subprocess.run(['git', 'rev-list', '--max-parents=0', 'HEAD'],
                            capture_output=True, text=True, cwd=ROOT).stdout.split()[-1]], capture_output=True, text=True, cwd=ROOT).stdout.split('\n')
+    # The first commit's two parts, 001_zenvodor/src and 002_altavex/src, now stand together in src/.
+    first = [re.sub(r'^00[12]_[a-z]+/src/', 'src/', p) for p in first]
     for path in sorted(excluded - set(first)):
         print('new file left out:', path)
-    total = sum(1 for d in ('001_zenvodor', '002_altavex') for _, _, fs in os.walk(os.path.join(ROOT, d)) for f in fs if f.endswith('.cs'))
+    total = sum(1 for _, _, fs in os.walk(os.path.join(ROOT, 'src')) for f in fs if f.endswith('.cs'))
     print('%d of %d files build; %d listed in %s' % (total - len(excluded), total, len(excluded), os.path.relpath(out, ROOT)))
 
 main()
