@@ -88,6 +88,16 @@ public class UIResultCareerNew :UIBase {
 	/// </summary>
 	private void creatList(){
 		itemInfoCount = m_CurrentLevelInfo.StarsContent.Length;
+		// The rows of an earlier ShowUI are detached and destroyed, so a repeat ShowUI does not
+		// stack the old rows under the new ones.
+		if(m_itemList != null){
+			foreach(UIResultCareerItem oldItem in m_itemList){
+				if(oldItem != null){
+					oldItem.transform.parent = null;
+					GameObject.Destroy(oldItem.gameObject);
+				}
+			}
+		}
 		m_itemList = new List<UIResultCareerItem>();
 		int startY = itemInfoCount/2;
 		int offsetY;
