@@ -63,15 +63,12 @@ public class UIMainGameTimeOver : UIMainGameTimeOver_Base
 		// already first. Otherwise the panel shows the generic MadMan_01 text.
 		if (mCurRankinfo != null && mCurRankinfo.m_RankDataList.Count > 0 && mCurRankinfo.m_RankDataList[0].char_idx != DataUserManager.Singleton().GetUserInfo().ID)
 		{
-			// A result of -1 means no rank target was found. The method then sets the money labels
-			// and returns early.
+			// A result of -1 means no rank target was found. The money labels below are then set as
+			// on every other path.
 			int Index = mCurRankinfo.GetRankWithValue(m_Player.mCurrentMoveDistance);
 			if (Index == -1)
 			{
 				mRankNumberLabel.text = Localization.Get("MadMan_01", true);
-				mMoneyLabel_1.text = ((uint)m_Player.mCurrentGold).ToString();
-				mMoneyLabel_2.text = GameCarPlayer.m_NextReward.ToString();
-				return;
 			}
 			else
 			{

@@ -127,11 +127,6 @@ public class UIMainGameTimeOver_Drift : UIMainGameTimeOver_Base
             if (rank == -1)
             {
                 mRankNumberLabel.text = Localization.Get("MadMan_01");
-                // This early return skips the code below, so the gold labels are set here as
-                // well.
-                mMoneyLabel_1.text = ((uint)m_Player.mCurrentGold).ToString();
-                mMoneyLabel_2.text = GameCarPlayer.m_NextReward.ToString();
-                return;
             }
             else
             {

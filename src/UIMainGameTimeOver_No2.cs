@@ -128,10 +128,6 @@ public class UIMainGameTimeOver_No2 : UIMainGameTimeOver_Base
             if (rank == -1)
             {
                 mRankNumberLabel.text =Localization.Get("MadMan_01");
-                // The gold labels are set before returning early.
-                mMoneyLabel_1.text = ((uint)m_Player.mCurrentGold).ToString();
-                mMoneyLabel_2.text = GameCarPlayer.m_NextReward.ToString();
-                return;
             }
             else
             {

@@ -566,9 +566,7 @@ public class UIShowCarTeamChallengeItemInfo : Controller
         {
             //摆放领取成功逻辑
             ShowRaceButton(RaceState.RewardCd);
-            uint elapsedSpan = (uint)int.MaxValue;
-            uint elapsed = elapsedSpan - TimeUtils.RemainTime(elapsedSpan, m_ReceiveTime);
-            mEle.reward_left_time = (uint)rewardInfo.Function_Value[1] + elapsed;
+            mEle.reward_left_time = (uint)rewardInfo.Function_Value[1] + (TimeUtils.RealtimeSinceStartup - m_ReceiveTime);
             InvokeRepeating("RefreshRewardTime", 0.0f, 0.2f);
         }
 
