@@ -102,7 +102,7 @@ public class SDKUnicom : PlatformSDK
     public bool EnterUserCenter()
     {
         bool isError = false;
-        InvokeJavaMethod(false, "closeFloatIcon", null, ref isError);
+        InvokeJavaMethod(false, "enterUserCenter", null, ref isError);
         return !isError;
     }
 
