@@ -35,7 +35,7 @@ public class UIRuneBoxItem : Controller
             tex_icon.mainTexture = ResourcesManager.Singleton().LoadIconItemTexture(info.Icon);
             tex_icon.MakePixelPerfect();
         }
-        // Always unlocks, which also re-shows txt_tip even after it was hidden above.
+        // Always unlocks; the tip comes back only on an empty slot.
         this.Lock = false;
     }
 
@@ -57,7 +57,8 @@ public class UIRuneBoxItem : Controller
     }
 
     /// <summary>
-    /// Locking shows the lock sprite and hides the tip label; unlocking does the reverse.
+    /// Locking shows the lock sprite and hides the tip label; unlocking hides the sprite and shows
+    /// the tip again on an empty slot.
     /// </summary>
     public bool Lock
     {
@@ -66,7 +67,7 @@ public class UIRuneBoxItem : Controller
         { 
             isLock = value;
             sprLock.gameObject.SetActive(isLock);
-            txt_tip.gameObject.SetActive(!isLock);
+            txt_tip.gameObject.SetActive(!isLock && info == null);
         }
     }
 

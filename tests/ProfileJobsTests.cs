@@ -247,6 +247,8 @@ public class ProfileJobsTests : IDisposable
         {
             Do("click boxObj/item_" + i + "/OnClickItem", "click m_myGrid/item_0/OnClickItem", "click OnClickHandle");
         }
+        // Filled slots show no empty-slot hint (the other two are locked).
+        Assert.DoesNotContain("txt_tip: RUNE 3", Program.Screens());
         Do("click OnClickCompound");
         RunUntil(() => runes.GetRuneInfo(2) != null && runes.GetRuneInfo(1) == null);
         RunUntil(() => Program.Screens().Contains("NameLabel: Rune 2"));
