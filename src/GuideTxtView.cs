@@ -4,9 +4,9 @@ public class GuideTxtView : MonoBehaviour
 {
 	private void Start()
 	{
-		this.m_label.text = string.Empty;
 		if (!this.isShowed)
 		{
+			this.m_label.text = string.Empty;
 			base.gameObject.SetActive(false);
 		}
 	}
