@@ -40,12 +40,12 @@ public class UIGirl : UIBase
 
   void Update()
   {
-    // Runs once, on the first frame, after the grid has children to measure.
+    // Runs once, on the first frame the stretch has finished, after the grid has children to measure.
     if (!needCheck) return;
-    needCheck = false;
     // Layout is measured only when the stretch has stopped resizing the view.
     if (!m_scrollView.GetComponent<UIStretch>().enabled)
     {
+      needCheck = false;
       m_scrollView.ResetPosition();
       m_scrollView.ResetPosToBegin();
       GetPageShowCount();
