@@ -112,8 +112,6 @@ public class UICarPaintAttPane : Controller
         if (curNoUpdatdeValue_1 != curUpdatdeValue_1)
         {
             m_AccelerationBar_NextLevel.gameObject.SetActive(true);
-            // Only the acceleration branch forces the base bar down to 0.1.
-            m_AccelerationBar.value = 0.1f;
 
             // The diff compares the unrounded new value with the rounded base and is then rounded.
             // For example, 3.456 - 3.40 = 0.056, which rounds to 0.06. The plus sign is added only

@@ -224,12 +224,18 @@ public class GarageJobsTests : IDisposable
 
         // The refit screen's paint tab lists the base paint and the car's suit paint; the second
         // is picked and its button buys it for diamonds, then puts it on the car.
+        CarPaintConfigInfo paint = DataConfigCarPaint.Singleton().getInfoByCarIdAndPathType(car.m_CarID, 7);
+        paint.AccelerationAdd = 10;
         Click("UIMainInterface_CarModificationButton");
         Opened("UIUpdateCarInterface");
         Click("UIUpdateCar_PaintBtn");
+        UICarPaintAttPane stats = Program.FindNamed("m_attPane").GetComponent<UICarPaintAttPane>();
+        float baseAcceleration = stats.m_AccelerationBar.value;
         Click("m_itemPrefab(Clone)/OnClickItem#2");
+        // The paint's quicker acceleration shows on its own bar; the base bar keeps the car's.
+        Assert.True(stats.m_AccelerationBar_NextLevel.gameObject.activeSelf);
+        Assert.Equal(baseAcceleration, stats.m_AccelerationBar.value);
         Click("m_carPaintView/OnClickButton");
-        CarPaintConfigInfo paint = DataConfigCarPaint.Singleton().getInfoByCarIdAndPathType(car.m_CarID, 7);
         RunUntil(() => car.m_PaintInfo.curr_idx == paint.ID);
         Assert.Equal(150 - (ulong)paint.Cost_Value, user.DiamondCount);
         Assert.Equal(paint.ID, m_State.m_Cars[0].m_SuitPaint);
