@@ -21,12 +21,11 @@ public class UIChangeRenderQueue : MonoBehaviour
 
     void ChangeRenderQueue()
     {
-        // With runOnlyOnce set in play mode, Start applies nothing: the component disables itself
-        // before the queue is set.
+        // With runOnlyOnce set in play mode, Start sets the queue once and the component disables
+        // itself, so Update never runs.
         if (runOnlyOnce && Application.isPlaying)
         {
             enabled = false;
-            return;
         }
         if (renderer != null && renderer.sharedMaterial != null)
         {

@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The engine stand-in running first-commit scripts: a delayed destroy armed in OnEnable, and a
-/// config read out of an asset bundle file.
+/// The engine stand-in running first-commit scripts: a delayed destroy armed in OnEnable, a render
+/// queue set once, and a config read out of an asset bundle file.
 /// </summary>
 [Collection("Engine")]
 public class EngineTests
@@ -22,6 +22,20 @@ public class EngineTests
         Assert.True(vEffect != null);
         EngineHost.Run(0.2f, 0.02f);
         Assert.True(vEffect == null);
+    }
+
+    [Fact]
+    public void RenderQueueSetOnlyOnceIsSetBeforeItsScriptTurnsOff()
+    {
+        EngineHost.Reset();
+        GameObject vPanel = new GameObject("Panel");
+        vPanel.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
+        UIChangeRenderQueue vQueue = vPanel.AddComponent<UIChangeRenderQueue>();
+        vQueue.runOnlyOnce = true;
+        vQueue.renderQueue = 4000;
+        EngineHost.Run(0.1f, 0.02f);
+        Assert.Equal(4000, vPanel.renderer.sharedMaterial.renderQueue);
+        Assert.False(vQueue.enabled);
     }
 
     [Fact]
