@@ -4087,8 +4087,7 @@ namespace zenvodor.protocol
 		public class RepOnlineAwardsData: PackBaseSTC
 		{
 			/// <summary>
-			/// Never given an object here. FromBin writes into it, so the caller must set it before
-			/// decoding or a NullReferenceException is thrown.
+			/// A struct, so FromBin fills its fields in place on a new packet.
 			/// </summary>
 			public zenvodor.app.award.OnlineAwardsData2C info;
 
