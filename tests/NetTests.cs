@@ -83,6 +83,18 @@ public class NetTests : IDisposable
     }
 
     [Fact]
+    public void EnterSceneReadsTheCreateRuleInTheOrderItIsWritten()
+    {
+        zenvodor.app.scene.CreateInstanceRule rule = new zenvodor.app.scene.CreateInstanceRule();
+        rule.sub_rule_type = zenvodor.app.scene.InstanceRuleType.IRT_GOLD;
+        rule.max_allow_player_count = 1;
+        zenvodor.app.scene.CreateInstanceRule read = new zenvodor.app.scene.CreateInstanceRule();
+        read.FromBin(new Net.ByteArray(rule.ToBin()));
+        Assert.Equal(zenvodor.app.scene.InstanceRuleType.IRT_GOLD, read.sub_rule_type);
+        Assert.Equal(1u, read.max_allow_player_count);
+    }
+
+    [Fact]
     public void WrongPasswordIsRefused()
     {
         m_Session.Login("test", "wrong");

@@ -280,8 +280,8 @@ namespace GameServerStandIn
             reply.Put(0);                                               // location.pos.y
             reply.Put(GlobalCacheValueManager.MainUISceneId);           // location.scene_type_idx
             reply.Put((ulong)GlobalCacheValueManager.MainUISceneId);    // location.scene_obj_idx
-            reply.Put((byte)0);                                         // instance_create_rules.sub_rule_type
             reply.Put(0u);                                              // instance_create_rules.max_allow_player_count
+            reply.Put((byte)0);                                         // instance_create_rules.sub_rule_type
             session.Send(reply);
         }
 

@@ -269,8 +269,8 @@ namespace GameServerStandIn
             reply.Put(0);                                       // location.pos.y
             reply.Put(PvpLevelID);                              // location.scene_type_idx
             reply.Put(((ulong)session.m_ID << 32) | PvpLevelID); // location.scene_obj_idx
-            reply.Put((byte)InstanceRuleType.IRT_PVP_ARENA);    // instance_create_rules.sub_rule_type
             reply.Put((uint)room.m_Cars.Count);                 // instance_create_rules.max_allow_player_count
+            reply.Put((byte)InstanceRuleType.IRT_PVP_ARENA);    // instance_create_rules.sub_rule_type
             session.Send(reply);
         }
 

@@ -46,8 +46,8 @@ namespace GameServerStandIn
             reply.Put(0);                   // location.pos.y
             reply.Put(sceneType);           // location.scene_type_idx
             reply.Put(sceneObj);            // location.scene_obj_idx
-            reply.Put((byte)RuleOf(sceneType));  // instance_create_rules.sub_rule_type
             reply.Put(1u);                  // instance_create_rules.max_allow_player_count
+            reply.Put((byte)RuleOf(sceneType));  // instance_create_rules.sub_rule_type
             session.Send(reply);
             RaceModeHandlers.SendCompetitions(session, sceneType);
         }

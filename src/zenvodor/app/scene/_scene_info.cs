@@ -102,10 +102,10 @@ namespace zenvodor.app.scene
 
         public void FromBin(ByteArray bin)
         {
+            bin.Get_(out max_allow_player_count);
             byte sub_rule_type_;
             bin.Get_(out sub_rule_type_);
             sub_rule_type = (InstanceRuleType)sub_rule_type_;
-            bin.Get_(out max_allow_player_count);
         }
     }
 
