@@ -456,12 +456,15 @@ public class RacingTests : IDisposable
         // wheel keeps after the brake; the released wheel ends it.
         Program.Command("wait 8", false);
         int before = int.Parse(Label("UIMainGame", "m_Classical_Drift/mDriftLabel").TrimEnd('m'));
+        System.Collections.Generic.List<object> ended = m_Client.Watch(GameEvent.FightingEvent.EVENT_FIGHT_CAR_DRIFT_END).m_Got[GameEvent.FightingEvent.EVENT_FIGHT_CAR_DRIFT_END];
         Click("OnClickRightArrow", 0);
         Program.Command("type mRightControlBar 0.9", false);
         Click("OnClickSpace");
         Click("OnReleaseSpace");
         Click("OnReleaseRightArrow", 2);
         Assert.True(int.Parse(Label("UIMainGame", "m_Classical_Drift/mDriftLabel").TrimEnd('m')) > before);
+        // The drift's end is told as such.
+        Assert.NotEmpty(ended);
         // The time-over panel offers more time in diamonds; closed, the race ends on its drift and its result.
         for (int i = 0; i < 40 && !ClientSession.Shows("UIMainGameCommonTimeOver_Drift"); i++)
         {
