@@ -915,7 +915,7 @@ public class GameSceneMainGame : GameSceneBase
         TargetResult.result.master_drift_distance = (uint)(m_GameCarPlayer.mCurrentMasterDriftDistance * 100);
         TargetResult.result.perfect_drive_distance = (uint)(m_GameCarPlayer.mCurrentPerfectDriveDistance * 100);
         TargetResult.result.drift_count = (ushort)m_GameCarPlayer.mCurrentDriftTimes;
-        TargetResult.result.perfect_drift_distance = (uint)(m_GameCarPlayer.mCurrentPerfectDriftTimes * 100f);
+        TargetResult.result.perfect_drift_distance = (uint)(m_GameCarPlayer.mCurrentPerfectDriftDistance * 100f);
         TargetResult.result.buy_finish_count = (byte)GetFinishScoreIndex();
         TargetResult.result.eject_info = m_GameCarPlayer.GetSuperSpeedUpUseCount();
         Dictionary<int, int> TargetItemDic = m_GameCarPlayer.GetPickItemList();
