@@ -343,11 +343,11 @@ public class LevelRankInfo
     {
         if (competitionType == CompetitionType.eDRIFT_COMPETITION || competitionType == CompetitionType.eRELAY_COMPETITION || competitionType == CompetitionType.eCAR_MASTER_COMPETITION)
         {
-            m_RankDataList.Sort(new RankInfoSortor());
+            m_RankDataList.Sort(new RankInfoSortor(competitionType));
         }
         else if (competitionType == CompetitionType.eCARTEAM_COMPETITION || competitionType == CompetitionType.eDISTANCE_COMPETITION)
         {
-            m_RankDataList.Sort(new RankInfoSortor1());
+            m_RankDataList.Sort(new RankInfoSortor1(competitionType));
         }
         else if (competitionType == CompetitionType.eCLASSICAL_COMPETITION)
         {
@@ -355,10 +355,10 @@ public class LevelRankInfo
             switch (ruleType)
             {
                 case InstanceRuleType.IRT_CLASSICAL_CHASE:
-                    m_RankDataList.Sort(new RankInfoSortor());
+                    m_RankDataList.Sort(new RankInfoSortor(competitionType));
                     break;
                 default:
-                    m_RankDataList.Sort(new RankInfoSortor1());
+                    m_RankDataList.Sort(new RankInfoSortor1(competitionType));
                     break;
             }
         }
@@ -366,15 +366,17 @@ public class LevelRankInfo
         {
             // CarLevelRule 
             if (ruleType == InstanceRuleType.IRT_MAD_CHASE)
-                m_RankDataList.Sort(new RankInfoSortor());
+                m_RankDataList.Sort(new RankInfoSortor(competitionType));
             else
-                m_RankDataList.Sort(new RankInfoSortor1());
+                m_RankDataList.Sort(new RankInfoSortor1(competitionType));
         }
     }
 
     public class RankInfoSortor : IComparer<RankItemInfo>
     {
-        public RankInfoSortor() { }
+        private CompetitionType m_CompetitionType;
+
+        public RankInfoSortor(CompetitionType competitionType) { m_CompetitionType = competitionType; }
 
         /// <summary>
         /// Ascending by score. Mathf.Approximately treats nearly equal floats as a tie and hands
@@ -388,9 +390,9 @@ public class LevelRankInfo
             }
             else if (Mathf.Approximately(x.score, y.score))
             {
-                // The tie-break reads competitionType from this new, default-constructed
-                // LevelRankInfo, not from the list being sorted.
+                // The tie-break reads the board type the list is sorted for.
                 LevelRankInfo vLevelRankInfo = new LevelRankInfo();
+                vLevelRankInfo.competitionType = m_CompetitionType;
                 int vResult = vLevelRankInfo.CompareResultWhenScoreTheSame(x.char_idx, y.char_idx);
                 return vResult;
             }
@@ -403,7 +405,9 @@ public class LevelRankInfo
 
     public class RankInfoSortor1 : IComparer<RankItemInfo>
     {
-        public RankInfoSortor1() { }
+        private CompetitionType m_CompetitionType;
+
+        public RankInfoSortor1(CompetitionType competitionType) { m_CompetitionType = competitionType; }
 
         /// <summary>
         /// Descending by score, with the same approximate tie handling.
@@ -417,6 +421,7 @@ public class LevelRankInfo
             else if (Mathf.Approximately(x.score, y.score))
             {
                 LevelRankInfo vLevelRankInfo = new LevelRankInfo();
+                vLevelRankInfo.competitionType = m_CompetitionType;
 
                 int vResult = vLevelRankInfo.CompareResultWhenScoreTheSame(x.char_idx, y.char_idx);
                 return vResult;
