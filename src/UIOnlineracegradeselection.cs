@@ -110,7 +110,7 @@ public class UIOnlineRaceGradeSelection : UIBase {
 
     /// <summary>
     /// Runs only while the component is enabled, the same span in which the ping reply handler is
-    /// registered. One request goes out per 0.2 s of fixed time.
+    /// registered. One request goes out per 0.2 s of fixed time, once the last one has its reply.
     /// </summary>
     void FixedUpdate()
     {
@@ -118,10 +118,10 @@ public class UIOnlineRaceGradeSelection : UIBase {
         {
             currentTimeSpan -= Time.fixedDeltaTime;
         }
-        else
+        else if (repTime >= reqTime)
         {
-            // The timer is reset before sending, so the interval does not depend on whether
-            // replies arrive.
+            // The next request waits for the reply to this one, so each reply is timed against
+            // the request it answers.
             currentTimeSpan = countDownTimeSpan;
             ReqPingInfo();
         }
@@ -575,8 +575,7 @@ public class UIOnlineRaceGradeSelection : UIBase {
     //处理ping值回应
     private object OnHandleRepPingInfo(object pSender)
     {
-        // Measured against the most recent request time. Requests go out every 0.2 s whether or
-        // not the last reply has arrived.
+        // Measured against the request it answers: no new request goes out before this reply.
         repTime = Time.realtimeSinceStartup;
         int ping = GetPing();
         netSpeed.text = ping + "毫秒";

@@ -689,6 +689,20 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
+    public void OnlineGradeScreenRefusesEntryWhenThePingRepliesComeLate()
+    {
+        EnterOnline("onlineping");
+        // The stand-in answers each ping a second late, longer than the screen's 0.2 s between requests.
+        m_Client.m_Server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PING, (session, bin) =>
+            System.Threading.Tasks.Task.Delay(1000).ContinueWith(t => session.Send(session.Reply(GameEvent.WebEvent.kMSGIDX_REP_PING))));
+        OpenMode("0/7");
+        Click("doubleModelButton", 20);
+        Click("button_1", 2);
+        Assert.Contains("m_MessageLabel: " + Localization.Get("UITIP_NET_STATE_NOTGOOD"), Program.Screens());
+        Assert.False(ClientSession.Shows("UIOnlineRaceCarSelection"));
+    }
+
+    [Fact]
     public void OnlineRoomIsLeftByItsReturnToTheMainInterfaceWithNoTip()
     {
         EnterOnline("onlineleave");
