@@ -427,7 +427,9 @@ public class UIOnlineRaceStartInterface : UIBase
 			}
 		}
 		// Receiving the car list starts the visible countdown. The mask stays on while the client
-		// waits for the enter-scene reply.
+		// waits for the enter-scene reply. The room is full: the join's timeout ends, and the
+		// countdown starts its own when it is over.
+		CancelInvoke("NoRepEnterScene");
 		canCountDown = true;
 		RefreshPlayersPanelInfo();
 		cancelButton.GetComponentInChildren<UISprite>().m_IsGray = true;
@@ -691,8 +693,8 @@ public class UIOnlineRaceStartInterface : UIBase
 			// The join request goes out after the panel is drawn. It uses the first selected car.
 			SendJoin();
 			MaskControl(open: true);
-			// If the server sends no enter-scene reply within 15 s, NoRepEnterScene shows a tip
-			// and leaves the room. OnHandleRepEnterScene cancels this timer.
+			// If the room is not full (no car list) within 15 s, NoRepEnterScene shows a tip and
+			// leaves the room. OnHandlePVPCarInfo and OnHandleRepEnterScene cancel this timer.
 			Invoke("NoRepEnterScene", 15f);
 		}
 	}

@@ -703,6 +703,25 @@ public class RacingTests : IDisposable
     }
 
     [Fact]
+    public void OnlineRoomFilledLateIsRacedAfterItsCountdown()
+    {
+        EnterOnline("onlinelate");
+        // The stand-in fills the room 11 s after the join: the countdown runs past the join's 15 s.
+        Action join = null;
+        m_Client.m_Server.Register(GameEvent.WebEvent.kMSGIDX_REQ_PVP_ADD, (session, bin) => join = () =>
+            typeof(PvpHandlers).GetMethod("OnReqPvpAdd", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { session, bin }));
+        OpenMode("0/7");
+        Click("doubleModelButton", 3);
+        Click("button_1", 2);
+        Click("okButton", 11);
+        join();
+        Program.Command("wait 6", false);
+        System.Threading.Thread.Sleep(6000);
+        Assert.True(ClientSession.WaitFor("UIMainGame (UIMainGame_B)"));
+        Assert.DoesNotContain(Localization.Get("RACE_ONLINE_CANNOTENTER"), Program.Screens());
+    }
+
+    [Fact]
     public void OnlineRoomIsLeftByItsReturnToTheMainInterfaceWithNoTip()
     {
         EnterOnline("onlineleave");
