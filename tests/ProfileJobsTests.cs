@@ -236,6 +236,9 @@ public class ProfileJobsTests : IDisposable
         Do("click UIRune/Tab1", "click mPosItem(Clone)/ClickItem#1", "click UITip_Button1");
         RunUntil(() => runes.GetCellInfo(1) != null && runes.GetCellInfo(1).state_type == zenvodor.app.rune.CellStateType.CELL_STATE_UNLOCK);
         Assert.Equal(diamonds - 3 * 20 - 100, Held("e50").gold);
+        // The next locked cell of the tree is the one the second cell's click unlocks.
+        Do("click mPosItem(Clone)/ClickItem#2", "click UITip_Button1");
+        RunUntil(() => runes.GetCellInfo(2) != null && runes.GetCellInfo(2).state_type == zenvodor.app.rune.CellStateType.CELL_STATE_UNLOCK);
         Do("click mPosItem(Clone)/ClickItem#1", "click m_myGrid/item_0/OnClickItem", "click OnClickHandle");
         RunUntil(() => runes.GetCellInfo(1).id == 1 && runes.GetRuneInfo(1).count == 2);
         Do("click mPosItem(Clone)/ClickItem#1", "click ClickOffButton");
