@@ -190,6 +190,9 @@ public class PlayerConfigInfo
 		
 		if(xe.HasAttribute("FMLName"))
 			FMLName = xe.GetAttribute("FMLName");
+
+		if(xe.HasAttribute("Name"))
+			Name = xe.GetAttribute("Name");
 	}
 	
 }
@@ -284,8 +287,7 @@ public class DataConfigPlayer : DataConfigBase
 	public string GetDataConfigName(uint id)
 	{
 		PlayerConfigInfo info = GetPlayerConfigInfo(id);
-		// Name is never set by the constructor, so a found row returns null here; only a missing
-		// row gives "YW-" plus the id.
+		// A found row gives its Name column; a missing row gives "YW-" plus the id.
 		if(info != null)	return info.Name;
 		return "YW-" + id;
 	}

@@ -173,9 +173,8 @@ public class DataUserCarPort : DataUserBase
                             }
                             // Compares the part already in the slot with the incoming one before
                             // the slot is overwritten. Moving this below the Update calls would
-                            // make old and new always match. It reads m_SubUnit even for robot
-                            // parts.
-                            compareInfo(tempData.m_SubUnit[(int)op.item_data.item_info.slot_idx].m_ID, op.item_data.item_info.item_type_idx, (zenvodor.app.item.ItemGroupID)op.item_data.item_info.group);
+                            // make old and new always match. Robot parts are read from m_MainUnit.
+                            compareInfo(((zenvodor.app.item.ItemGroupID)op.item_data.item_info.group == zenvodor.app.item.ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_MASTER ? tempData.m_MainUnit : tempData.m_SubUnit)[(int)op.item_data.item_info.slot_idx].m_ID, op.item_data.item_info.item_type_idx, (zenvodor.app.item.ItemGroupID)op.item_data.item_info.group);
                             if ((zenvodor.app.item.ItemGroupID)op.item_data.item_info.group == zenvodor.app.item.ItemGroupID.ITEM_STORAGE_TYPE_INVENTORY_MASTER)
                                 tempData.UpdateMainUnitInfo(op.item_data.item_info.slot_idx, modulePart);
                             else

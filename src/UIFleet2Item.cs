@@ -71,6 +71,7 @@ public class UIFleet2Item : Controller
             m_txt_leaderName.text = m_info.leader_name;
             m_txt_teamName.text = m_info.name;
             m_txtPeople.text = m_info.member_count + "/" + m_info.maxPerson;
+            m_txt_morale.text = AwardTool.ChangeValue(m_info.morale, 0, false);
             // Teams already applied to stay marked when a recycled row is filled again.
             bool isApply = FleetDataManager.Instance.tmpApplyDic.ContainsKey(m_info.fleet_id);
             m_txtApply.text = isApply ? Localization.Get("CAR_TEAM_64") : string.Empty;
@@ -81,6 +82,7 @@ public class UIFleet2Item : Controller
             m_txt_leaderName.text = string.Empty;
             m_txt_teamName.text = string.Empty;
             m_txtPeople.text = string.Empty;
+            m_txt_morale.text = string.Empty;
             m_txtApply.text = string.Empty;
         }
     }

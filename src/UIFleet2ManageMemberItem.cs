@@ -29,16 +29,18 @@ public class UIFleet2ManageMemberItem : Controller
 
     void OnEnable()
     {
-        // Both events go to OnUpdateMember, which redraws only when the payload's char_idx matches
+        // Both member events go to OnUpdateMember, which redraws only when the payload's char_idx matches
         // this row. Registration follows enable state, so hidden rows ignore the events.
         base.RegistEvent(GameEvent.EventFleet.EVENT_FLEET_MEMBER_DONATE, OnUpdateMember);
         base.RegistEvent(GameEvent.EventFleet.EVENT_FLEET_CHANG_EMEMBER_POWER, OnUpdateMember);
+        base.RegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, OnHandleLoadedPortrait);
     }
 
     void OnDisable()
     {
         base.UnRegistEvent(GameEvent.EventFleet.EVENT_FLEET_MEMBER_DONATE, OnUpdateMember);
         base.UnRegistEvent(GameEvent.EventFleet.EVENT_FLEET_CHANG_EMEMBER_POWER, OnUpdateMember);
+        base.UnRegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, OnHandleLoadedPortrait);
     }
 
     /// <summary>

@@ -269,6 +269,14 @@ public class UIOnlineRaceGradeSelection : UIBase {
         if (raceInfo.m_RaceModel == PvpModel.ePVP_DIAMOND_DOUBLE_MODEL || raceInfo.m_RaceModel == PvpModel.ePVP_DIAMOND_FOUR_MODEL)
         {
             PVPCostConfigInfo costConfigInfo;
+            // Panels hidden by an earlier showing of another model are shown again.
+            entryFeePanel_1.SetActive(true);
+            entryFeePanel_2.SetActive(true);
+            entryFeePanel_3.SetActive(true);
+            if (entryFeePanel_4 != null)
+            {
+                entryFeePanel_4.SetActive(true);
+            }
 
             //初级赛；
             costConfigInfo = pvpCostConfig.GetPVPCostConfigInfo((uint)raceInfo.m_RaceModel, (uint)PvpMode1.QUICK);
@@ -544,7 +552,8 @@ public class UIOnlineRaceGradeSelection : UIBase {
     }
 
     /// <summary>
-    /// Each showing starts a fresh ping window. A null sender keeps the previous raceInfo.
+    /// Each showing starts a fresh ping window. A null sender keeps the previous raceInfo; a new
+    /// one shows its own model's rewards and fees.
     /// </summary>
     public override void ShowUI(object pSender)
     {
@@ -554,6 +563,7 @@ public class UIOnlineRaceGradeSelection : UIBase {
         if (pSender != null)
         {
             raceInfo = pSender as RaceInfo;
+            ShowPVPCost();
         }
     }
 
