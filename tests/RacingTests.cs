@@ -688,6 +688,30 @@ public class RacingTests : IDisposable
         Assert.Contains("carNameLabel: Car 2", Program.Screens());
     }
 
+    /// <summary>
+    /// A grade the player has no car for opens the showroom over the double model's grade screen;
+    /// the diamond car refused there for want of diamonds offers the diamond online race, which
+    /// shows that grade screen again for the diamond model: with that model's first-grade reward
+    /// and entry fee, not those of the double model shown first.
+    /// </summary>
+    [Fact]
+    public void OnlineGradeScreenShownAgainFromTheShowroomForTheDiamondModelShowsItsRewardAndFee()
+    {
+        EnterOnline("onlinediamond");
+        OpenMode("0/7");
+        Click("doubleModelButton", 3);
+        Assert.Contains("reward_1: " + PvpRow().Reward_Value + "\n", Program.Screens());
+        Click("button_2");
+        Click("UITip_Button0", 3);
+        // The third car costs diamonds, of which the player has none.
+        Click("UIBuyCarInterface/nextButton");
+        Click("UIBuyCarInterface/nextButton");
+        Click("buyButton_Dia");
+        Click("UITip_Button1", 3);
+        Assert.Contains("reward_1: " + DataConfigPVPReward.Singleton().getPvpRewardInfo((uint)RaceType.T3DIAMOND, 1).Reward_Value + "\n", Program.Screens());
+        Assert.Contains("enterFeeLabel_1: " + DataConfigPVPCost.Singleton().GetPVPCostConfigInfo((uint)zenvodor.app.scene.PvpModel.ePVP_DIAMOND_DOUBLE_MODEL, 1).CostValue + "\n", Program.Screens());
+    }
+
     [Fact]
     public void OnlineGradeScreenRefusesEntryWhenThePingRepliesComeLate()
     {
