@@ -36,8 +36,10 @@ public class UIBigRewardRankItem : Controller
 
     void OnEnable()
     {
-        // Registered while enabled so hidden pooled rows do not react to player updates.
+        // Registered while enabled so hidden pooled rows do not react to player updates or
+        // loaded portraits.
         RegistEvent(GameEvent.EventFriend.EVENT_PLAYER_UPDATE, OnHandlePlayerInfo);
+        RegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, OnHandleLoadedPortrait);
     }
 
     /// <summary>
@@ -46,6 +48,7 @@ public class UIBigRewardRankItem : Controller
     void OnDisable()
     {
         UnRegistEvent(GameEvent.EventFriend.EVENT_PLAYER_UPDATE, OnHandlePlayerInfo);
+        UnRegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, OnHandleLoadedPortrait);
     }
 
 

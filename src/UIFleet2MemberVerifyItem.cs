@@ -21,6 +21,16 @@ public class UIFleet2MemberVerifyItem : Controller
     {
     }
 
+    void OnEnable()
+    {
+        base.RegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, OnHandleLoadedPortrait);
+    }
+
+    void OnDisable()
+    {
+        base.UnRegistEvent(GameEvent.EventTencent.Event_Tencent_REP_LoadedPortrait, OnHandleLoadedPortrait);
+    }
+
     /// <summary>
     /// Null hides the row and clears its labels. Non-null shows it and fills name, title and
     /// morale.
